@@ -1,0 +1,42 @@
+/// <summary>
+/// Values are implicit by position, so inserting a member renumbers every command after it.
+/// </summary>
+public enum ADMIN_COMMAND
+{
+	CreateHero,
+	DeleteHero,
+	DeleteAllHero,
+	DeletePlayer,
+	CreateItem,
+	DeleteAllItem,
+	AddGold,
+	AddCarat,
+	Addhonor,
+	SetGold,
+	SetCarat,
+	SetHonor,
+	AllDieAlly,
+	AllDieEnemy,
+	Stage,
+	CreateEquipment,
+	SetHeroExp,
+	CreateAllHero,
+	ResetCoolTime,
+	SetQuest,
+	SetRegionPoint,
+	SetPlayerLevel,
+	SetStamina,
+    SetCardExp,
+	SetPlayerBuff,
+    RewardRate,
+    DeleteAllQuest,
+    JackpotRate,
+    Minimap,
+    CreateJewel,
+	SetGuildLevel,
+	CreateWorldBoss,
+	DeleteAllPlayerBuff,
+
+	DeleteAllEquipment,
+	DeleteAllJewel,
+}

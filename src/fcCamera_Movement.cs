@@ -1,0 +1,109 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class fcCamera_Movement : MonoBehaviour
+{
+	public GameObject _focus_character;
+
+	private Vector3 _center;
+
+	public GameObject _front_character;
+
+	public Vector3 _front_view_offset;
+
+	public Vector3 _focus_view_offset;
+
+	public float _fadein_speed;
+
+	public fcEffectMarker.eMarkingPosition _marking_position;
+
+	public float _dtime;
+
+	public void Test_FrontCharacterView(GameObject front_character, Vector3 front_view_offset, Vector3 focus_view_offset, float fadein_speed, fcEffectMarker.eMarkingPosition marking_position)
+	{
+		_front_character = front_character;
+		_front_view_offset = front_view_offset;
+		_focus_view_offset = focus_view_offset;
+		_marking_position = marking_position;
+		_fadein_speed = fadein_speed;
+		_dtime = 0f;
+	}
+
+	public void FocusCharacter(GameObject go)
+	{
+		if (!(go == null))
+		{
+			Collider component = go.GetComponent<Collider>();
+			if (!(component == null))
+			{
+				_focus_character = go;
+				// Stores the collider centre as an offset from the pivot so the orbit follows the
+				// character as it moves.
+				_center = component.bounds.center - _focus_character.transform.position;
+				Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, Camera.main.nearClipPlane));
+				// Shifts the camera so the screen centre lands on the collider centre, then backs
+				// off 5 units along its view direction.
+				base.transform.position += _focus_character.transform.position + _center - position;
+				base.transform.position -= base.transform.forward * 5f;
+			}
+		}
+	}
+
+	private void Update()
+	{
+		if ((bool)_front_character)
+		{
+			// _dtime grows by _fadein_speed per second and is passed on each frame unclamped.
+			_dtime += _fadein_speed * Time.deltaTime;
+			fcBattleCamera.UpdateBattleCamera_FrontCharacterView(Camera.main, _front_character, _marking_position, _front_view_offset, _focus_view_offset, _dtime);
+		}
+		if (Input.GetMouseButtonDown(0))
+		{
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hitInfo = default(RaycastHit);
+			if (Physics.Raycast(ray, out hitInfo, float.PositiveInfinity, fcLayer.p_mask_character_all))
+			{
+				FocusCharacter(hitInfo.collider.gameObject);
+			}
+		}
+		float num = 1f;
+		if (Input.GetKey(KeyCode.LeftShift))
+		{
+			// Holding Left Shift halves the speed of zoom, orbit and pan.
+			num = 0.5f;
+		}
+		float axis = Input.GetAxis("Mouse ScrollWheel");
+		base.transform.position += base.transform.forward * axis * Time.deltaTime * 200f * num;
+		if (Input.GetMouseButton(1))
+		{
+			if ((bool)_focus_character)
+			{
+				Vector3 vector = _focus_character.transform.position + _center;
+				// Looking back along -forward gives the angles of the target-to-camera direction,
+				// so the camera orbits at a fixed distance num2.
+				Vector3 eulerAngles = Quaternion.LookRotation(-base.transform.forward, base.transform.up).eulerAngles;
+				float num2 = Vector3.Distance(vector, base.transform.position);
+				float f = Input.GetAxis("Mouse X") * Time.deltaTime * 300f * num;
+				float f2 = Input.GetAxis("Mouse Y") * Time.deltaTime * 300f * num;
+				Quaternion rotation = Quaternion.Euler(f2 + eulerAngles.x, f + eulerAngles.y, 0f);
+				base.transform.position = rotation * (Vector3.forward * num2) + vector;
+				base.transform.LookAt(vector);
+			}
+			else
+			{
+				float num3 = base.transform.localEulerAngles.x;
+				float num4 = base.transform.localEulerAngles.y;
+				num4 += Input.GetAxis("Mouse X") * Time.deltaTime * 300f * num;
+				num3 -= Input.GetAxis("Mouse Y") * Time.deltaTime * 300f * num;
+				base.transform.localEulerAngles = new Vector3(num3, num4, 0f);
+			}
+		}
+		else if (Input.GetMouseButton(2))
+		{
+			base.transform.position -= base.transform.right * Input.GetAxis("Mouse X") * Time.deltaTime * 10f * num;
+			base.transform.position -= base.transform.up * Input.GetAxis("Mouse Y") * Time.deltaTime * 10f * num;
+			// Panning drops the focus, so right-drag returns to free look.
+			_focus_character = null;
+		}
+	}
+}

@@ -1,0 +1,4 @@
+public class fcClientVersion
+{
+    public const int CLIENT_VERSION = 18;
+}

@@ -1,0 +1,31 @@
+public abstract class fcPacketBase_Ack : fcSerializedObject
+{
+	public fcPacketHeader	_header = new fcPacketHeader();
+
+	public abstract fcPacketType type { get; }
+
+	/// <summary>
+	/// The type getter is a subclass override, but it runs while the base constructor runs, before
+	/// any subclass field initializers.
+	/// </summary>
+	public fcPacketBase_Ack() { _header.type = (ushort)type; }
+
+	public void Deserialize(ref fcByteStream buff)
+	{
+		_header.Deserialize(ref buff);
+	}
+
+	// 직렬화된 데이터로 부터 패킷으로 원복시킵니다.
+	public void ByteToPacket(byte[] data)
+	{
+		fcByteStream dataStream = new fcByteStream(data);
+		// The header is read first, so that _ByteToPacket starts at the packet's own data.
+		Deserialize(ref dataStream);
+		_ByteToPacket(ref dataStream);
+		if (dataStream.Size != 0)
+		{
+		}
+	}
+
+	protected abstract void _ByteToPacket(ref fcByteStream stream);
+}

@@ -1,0 +1,24 @@
+/// <summary>
+/// Requests the rank board for a world.
+/// </summary>
+public class fcPacket_GetGuildBattleRankBoardReq : fcPacketBase_Req
+{
+    public ulong _player_no;
+    public long _guild_no;
+    public short _gameplay;
+    public short _world_no;
+
+    public fcPacket_GetGuildBattleRankBoardReq() { }
+    public override fcPacketType type { get { return fcPacketType.Packet_GetGuildBattleRankBoardReq; } }
+
+    /// <summary>
+    /// _world_no is written last.
+    /// </summary>
+    protected override void _PacketToByte(ref fcByteStream stream)
+    {
+        Serialize(ref stream, _player_no);
+        Serialize(ref stream, _guild_no);
+        Serialize(ref stream, _gameplay);
+        Serialize(ref stream, _world_no);
+    }
+}

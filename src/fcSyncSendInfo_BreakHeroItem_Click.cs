@@ -1,0 +1,31 @@
+/// <summary>
+/// Click payload for a break hero item, with a menu string and the clicked item.
+/// </summary>
+public class fcSyncSendInfo_BreakHeroItem_Click : fcSyncSendInfoBase
+{
+	private fcE_SyncSpecific _type;
+	private string _menu = string.Empty;
+	private fcUI_BreakHeroItem _dragItem;
+
+	public fcSyncSendInfo_BreakHeroItem_Click(fcE_SyncSpecific type, string strMenu, fcUI_BreakHeroItem dragInfo)
+	{
+		_type = type;
+		_menu = strMenu;
+		_dragItem = dragInfo;
+	}
+
+	public override fcE_SyncSpecific p_type
+	{
+		get { return _type; }
+	}
+
+	public string menu
+	{
+		get { return _menu; }
+	}
+
+	public fcUI_BreakHeroItem dragItem
+	{
+		get { return _dragItem; }
+	}
+}
