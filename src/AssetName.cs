@@ -1,7 +1,4 @@
-using fastCSharp.code.cs_define;
-using fastCSharp.setup;
 using UnityEngine;
-using MiniJSON;
 /// <summary>
 /// Holds only fixed asset names as static fields, grouped by nested class. Callers read them
 /// through the type name, so nothing here keeps any state.

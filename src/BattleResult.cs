@@ -8,4 +8,5 @@ public enum BattleResult : byte
     Draw,
     TimeOver,   //Attacker Draw
     FinishContent,
+    None,
 }

@@ -16,4 +16,5 @@ public enum CHAT_RETURN_CODE : byte
 
     BlockedPlayer,
     BlockedMe,
+    CHAT_BAN,
 }

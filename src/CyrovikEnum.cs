@@ -295,6 +295,9 @@ public enum REWARD_REASON : int
 	EventDungeon_CostumeShop,
 	EventDungeon_PointReward,
 	Tapjoy_Reward,
+	FORTRESS_RANKING_REWARD,
+	MINE_CAMP_RANKING_REWARD,
+	PET_COMPOSE_DROP,
 	Max,
 }
 #region MessengerData

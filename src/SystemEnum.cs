@@ -374,7 +374,7 @@ public enum fcE_Match_Result
 }
 
 /// <summary>
-/// Byte-backed. Count is 6 and can size per-stamina arrays. Arena to NotoriousBoss follow the same
+/// Byte-backed. Count is 8 and can size per-stamina arrays. Arena to NotoriousBoss follow the same
 /// order as the Stamina_ members of ProductType and PRESENT_TYPE.
 /// </summary>
 public enum STAMINA_TYPE : byte
@@ -385,6 +385,8 @@ public enum STAMINA_TYPE : byte
 	Normal,
 	NotoriousBoss,
 	WorldBoss,
+	Event,
+	StarGate,
 	Count,
 }
 

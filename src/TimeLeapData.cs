@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using fcLIB;
 
 /// <summary>
 /// Data for a fast-forward stage replay: stage, deck, preset and difficulty, plus which UI to

@@ -3,6 +3,16 @@ using UnityEngine;
 public class WebHandler_Auth : WebHandler
 {
     /// <summary>
+    /// The Status of maintenance/current: 0 means open (RemainSeconds is then absent).
+    /// </summary>
+    public enum fcE_MAINTENANCE_STATUS
+    {
+        NONE = 0,
+        MAINTENANCE,
+        DEVELOPER_INJECTION,
+    }
+
+    /// <summary>
     /// Shared result handling for every login route; success means the request itself succeeded,
     /// and req.result tells whether the login was accepted.
     /// </summary>
@@ -32,7 +42,7 @@ public class WebHandler_Auth : WebHandler
 
                     fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox(msg_key, fcE_MESSAGEBOX_TYPE.OK, delegate(fcE_MESSAGEBOX_CONFIRM_TYPE type)
                     {
-                        if( type == fcE_MESSAGEBOX_CONFIRM_TYPE.Confirm )
+                        if( type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK )
                         {
                             fcSingleton<fcGameManager>.Instance.Quit();
                         }
@@ -123,7 +133,7 @@ public class WebHandler_Auth : WebHandler
             fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox("GoogleWebAuth Failed : " + msg, fcE_MESSAGEBOX_TYPE.OK,
                                              (fcE_MESSAGEBOX_CONFIRM_TYPE type) =>
                                              {
-                                                 if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.Confirm)
+                                                 if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
                                                  {
                                                      if (error_callback != null)
                                                      {
@@ -238,7 +248,7 @@ public class WebHandler_Auth : WebHandler
             fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox("FacebookWebAuth Failed : " + msg, fcE_MESSAGEBOX_TYPE.OK,
                                              (fcE_MESSAGEBOX_CONFIRM_TYPE type) =>
                                              {
-                                                 if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.Confirm)
+                                                 if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
                                                  {
                                                      if (error_callback != null)
                                                      {
@@ -349,7 +359,7 @@ public class WebHandler_Auth : WebHandler
 			fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox("KakaoWebAuth Failed : " + msg, fcE_MESSAGEBOX_TYPE.OK,
 			                                                       (fcE_MESSAGEBOX_CONFIRM_TYPE type) =>
 			                                                       {
-				if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.Confirm)
+				if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
 				{
 					if (error_callback != null)
 					{

@@ -123,7 +123,7 @@ public class alnoDex_Packet_AddHeroAck : fcGameMessage
 		case ContentsRewardType.Normal:
 			if (fcSingleton<fcUIManager>.Instance.p_currentFocusPopup != null && fcSingleton<fcUIManager>.Instance.p_currentFocusPopup.p_ui_type == fcE_UI_Type.Popup_Hero_List_Preview)
 			{
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (uint)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroCountText, false);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroCountText, false);
 			}
 			break;
 		}
@@ -133,7 +133,7 @@ public class alnoDex_Packet_AddHeroAck : fcGameMessage
 			fcSingleton<fcPlayerInfo>.Instance.CollectHeroStory( _heroinfo.hero_key);
 		}
 		//영웅 리스트 갱신
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (uint)fcUI_HeroList.ReqMsg_Type.Update);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.Refresh);
 
 		return false;
 	}

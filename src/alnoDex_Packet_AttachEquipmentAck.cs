@@ -63,7 +63,7 @@ public class alnoDex_Packet_AttachEquipmentAck : fcGameMessage
 
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.Refresh);
 
 			fcSyncSendInfoExtend.Notify(new fcSyncSendinfo_UpdateEquipStatus(this._attach_equpment_info._attach_equipment_no, _detachEquipmentNo));
         }

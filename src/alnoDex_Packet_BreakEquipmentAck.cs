@@ -45,8 +45,8 @@ public class alnoDex_Packet_BreakEquipmentAck : fcGameMessage
 			
             if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
             {
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH);
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH, true);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.Refresh);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.Refresh, true);
             }
         }
         

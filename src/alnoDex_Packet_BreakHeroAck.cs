@@ -36,7 +36,7 @@ public class alnoDex_Packet_BreakHeroAck : fcGameMessage
             }
 
             //각성상자 슬라이드 카드 정보 갱신
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, fcE_SyncSpecific.Hero_Break_Update);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.Refresh);
    
             fcContentRewardInfo pContentsRewardInfo;
             // Creates a HeroBreak reward collector only if none exists yet, and waits up to 10
@@ -51,7 +51,7 @@ public class alnoDex_Packet_BreakHeroAck : fcGameMessage
         // The NPC slide is refreshed with the result code even when the break failed.
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_BreakHero, fcE_SyncSpecific.NpcPopup_Refresh, (int)_result);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_BreakHero, (int)fcUI_Company_BreakHeroPanel.fcE_Sub_Type.BreakHero, (int)_result);
         }
 
         return false;

@@ -51,7 +51,7 @@ public class alnoDex_Packet_BreakJewelAck : fcGameMessage
 
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_BreakJewel, fcE_SyncSpecific.NpcPopup_Refresh, (int)_ack.result);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_BreakJewel, (int)fcUI_Company_BreakJewelPanel.fcE_Sub_Type.BreakJewel, (int)_ack.result);
         }		
 
 		return false;

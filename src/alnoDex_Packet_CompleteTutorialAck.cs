@@ -1,5 +1,4 @@
 using UnityEngine;
-using IdleHero.Tutorial;
 
 /// <summary>
 /// Reply sent when a tutorial step finishes. Key 3 clears the temporary heroes and rewards set up

@@ -42,7 +42,7 @@ public class alnoDex_Packet_DetachEquipmentAck : fcGameMessage
 
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.Refresh);
 			fcSyncSendInfoExtend.Notify(new fcSyncSendinfo_UpdateEquipStatus(0, _detachEquipmentNo));
 		}
 

@@ -56,7 +56,7 @@ public class alnoDex_Packet_DetachEquipmentListAck : fcGameMessage
 
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.Refresh);
 
 			// Attach info is always empty here, so the sync carries only detached items.
 			fcSyncSendInfoExtend.Notify(new fcSyncSendinfo_UpdateEquipStatus(_attach_equpment_info, _detachEquipmentNo));

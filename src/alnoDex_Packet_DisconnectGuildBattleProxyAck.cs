@@ -21,12 +21,12 @@ public class alnoDex_Packet_DisconnectGuildBattleProxyAck : fcGameMessage
 		fcSingleton<fcGuildManager>.Instance.SetSeason_FinishTime( 0 );
 		fcSingleton<fcGuildManager>.Instance.SetSeason_StartTime( 0 );
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Guild_Main, ( uint )fcUI_Guild_ReqMsg_Type.GuildBattle_Update );
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Guild_Main, (int)fcUI_Guild_ReqMsg_Type.GuildBattle_Update );
 
 		// The board is cleared before the tab message, so the ranking popup redraws from an empty
 		// list.
 		fcSingleton<fcPlayerInfo>.Instance.lstGuildBattleRankingBorad.Clear();
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_HeroRanking, (uint)fcUI_HeroRanking_ReqMsg_Type.Message_SelectRankingHeroTap, (uint)HERO_RANKING_KIND_TAP_TYPE.GUILD_BATTLE);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_HeroRanking, (int)fcUI_HeroRanking_ReqMsg_Type.Message_SelectRankingHeroTap, (int)HERO_RANKING_KIND_TAP_TYPE.GUILD_BATTLE);
 		return false;
 	}
 }

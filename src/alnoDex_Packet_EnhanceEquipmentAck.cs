@@ -42,7 +42,7 @@ public class alnoDex_Packet_EnhanceEquipmentAck : fcGameMessage
 
             // The server sends the gold balance after the cost; the difference from the old value,
             // usually negative, is what the status bar shows.
-            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = (long)_gold;
+            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = (uint)_gold;
 
 			fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - iOldGold);
         }
@@ -73,8 +73,8 @@ public class alnoDex_Packet_EnhanceEquipmentAck : fcGameMessage
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
 			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_Upgrade, (int)fcUI_Upgrade.CMD.ENHANCE_RESULT);
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH);
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH, true);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.Refresh);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.Refresh, true);
 
             if (this._equipment_info.hero_no != 0)
             {

@@ -92,7 +92,7 @@ public class alnoDex_Packet_EquipCostumeAck : fcGameMessage
                         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
                         {
                             //업데이트가 늦는 문제가 있어 호출 순서가 중요
-                            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, fcE_SyncSpecific.HeroPanel_Costume_Update, true, (int)StateInfoDataType.Stat, true);
+                            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.Refresh, true, (int)StateInfoDataType.Stat, true);
                             // The preview refresh must go out before this window closes, or the
                             // panel updates late.
                             fcSingleton<fcUIManager>.Instance.CloseWindow(fcE_UI_Type.Popup_Hero_List_Preview_Costume);

@@ -69,7 +69,7 @@ public class alnoDex_Packet_ExchangeCostumeAck : fcGameMessage
                                 
                 if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
                 {
-                    fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, fcE_SyncSpecific.HeroPanel_Costume_Update, true, (int)StateInfoDataType.Stat, true);
+                    fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.Refresh, true, (int)StateInfoDataType.Stat, true);
                     fcSingleton<fcUIManager>.Instance.CloseWindow(fcE_UI_Type.Popup_Hero_List_Preview_Costume);
                 }
 

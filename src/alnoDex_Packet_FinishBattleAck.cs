@@ -45,7 +45,7 @@ public class alnoDex_Packet_FinishBattleAck : fcGameMessage
                 // get their own event.
                 TapjoyUnity.Tapjoy.TrackEvent("전투결과", pDataInfo._stageType.ToString(), "BattleResult: " + finish_result.ToString(), string.Format("Stage: 대륙:{0}/지역:{1}/색터:{2}/난이도:{3}", pDataInfo._continentGroupKey, pDataInfo._regionGroupKey, pDataInfo._sectorIndex, pDataInfo._difficulty), "PlayerLevel_" + fcPlayerInfo.Instance.playerBasicInfo.level.ToString(), 1, null, 0, null, 0);
 
-                if (pDataInfo._stageType == StageType.Nomal || pDataInfo._stageType == StageType.Tutorial)
+                if (pDataInfo._stageType == StageType.Normal || pDataInfo._stageType == StageType.Tutorial)
                 {
                     if (finish_result == BattleResult.Failed || finish_result == BattleResult.TimeOver)
                     {
@@ -55,7 +55,7 @@ public class alnoDex_Packet_FinishBattleAck : fcGameMessage
             }
         }
 
-        if ( finish_result == BattleResult.CreatingJewelry )
+        if ( finish_result == BattleResult.Succeed )
 		{
 			// 튜토리얼 중 스테이지A에서의 승리 처리
 			int iCompleteTutorialIndex = fcDataManager.Instance._other_data.GetPregameTutorialKey( fcBattleManager.Instance.SelectStageKey );

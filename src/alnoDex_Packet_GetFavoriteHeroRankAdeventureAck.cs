@@ -62,7 +62,7 @@ public class alnoDex_Packet_GetFavoriteHeroRankAdeventureAck : fcGameMessage
         }
 
         // Only the adventure slide is refreshed here, and no popup is opened.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, fcE_SyncSpecific.CheckFavoriteRank_Refresh_Rank);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, (int)fcUI_Battle_Adventure.fcE_Sub_Type.OpenAdventurePreference);
 
         return false;
     }

@@ -36,7 +36,7 @@ public class alnoDex_Packet_GetFavoriteHeroRankArenaAck : fcGameMessage
             }
         }
 
-        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, fcUI_Define.UI_CommonHeroPopupOpenType.Arena, fcE_Canvas_SortOrder.Popup);
+        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, fcUI_HeroPreferencePopup.HeroPreferenceType.Arena, fcE_Canvas_SortOrder.Popup);
 
         return false;
     }

@@ -55,7 +55,7 @@ public class alnoDex_Packet_GetFavoriteHeroRankOutpostAck : fcGameMessage
             }
         }
 
-        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, fcUI_Define.UI_CommonHeroPopupOpenType.OutPost, fcE_Canvas_SortOrder.Popup);
+        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, fcUI_HeroPreferencePopup.HeroPreferenceType.Outpost, fcE_Canvas_SortOrder.Popup);
 
         return false;
     }

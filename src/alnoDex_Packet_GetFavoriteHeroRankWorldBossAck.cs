@@ -55,7 +55,7 @@ public class alnoDex_Packet_GetFavoriteHeroRankWorldBossAck : fcGameMessage
         // The popup opens only on the reply flagged as complete.
         if (send_complete)
         {
-            fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, fcUI_Define.UI_CommonHeroPopupOpenType.WorldBoss, fcE_Canvas_SortOrder.Popup);
+            fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, fcUI_HeroPreferencePopup.HeroPreferenceType.WorldBoss, fcE_Canvas_SortOrder.Popup);
         }
 
         return false;

@@ -35,7 +35,7 @@ public class alnoDex_Packet_GetGuildBattleEnemyInfoAck : fcGameMessage
 		// The playing flag passed here is always false, because the true case returned above.
 		fcSingleton<fcGuildManager>.Instance.SetShowDetailUserInfo( _ack._enemy_player_no, _ack._enemy_is_playing_battle, _ack._guild_battle_enemy_deck );
 
-		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_GuildBattle_BattleUserPopup, ( uint )fcUI_GuildBattle_BattleUserPopup.ReqMsg_Type.ShowUserInfo, _ack._enemy_player_no );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_GuildBattle_BattleUserPopup, (int)fcUI_GuildBattle_BattleUserPopup.fcE_Sub_Type.ShowDetailUser, (object)_ack._enemy_player_no );
 
 		return false;
 	}

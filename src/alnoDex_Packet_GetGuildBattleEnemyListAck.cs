@@ -34,7 +34,7 @@ public class alnoDex_Packet_GetGuildBattleEnemyListAck : fcGameMessage
 		}
 		else
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_GuildBattle_BattleUserPopup, (uint)fcUI_GuildBattle_BattleUserPopup.ReqMsg_Type.Battle_InfoUpdate);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_GuildBattle_BattleUserPopup, (int)fcUI_GuildBattle_BattleUserPopup.fcE_Sub_Type.UserInfoRefresh);
         }
 
 		return false;

@@ -19,7 +19,7 @@ public class alnoDex_Packet_GetGuildBattleGuildInfoAck : fcGameMessage
 		fcSingleton<fcGuildManager>.Instance.SetGuildBattleScore(_ack._battle_point );
 		fcSingleton<fcGuildManager>.Instance.SetWinRate(_ack._win_count, _ack._lose_count );
 
-		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_GuildBattle_GuildSquadWarApplyPopup, ( uint )fcUI_GuildSquadWarApply_ReqMsg_Type.Update );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_GuildBattle_GuildSquadWarApplyPopup, (int)fcUI_GuildSquadWarApply_ReqMsg_Type.Update );
 		return false;
 	}
 }

@@ -28,7 +28,7 @@ public class alnoDex_Packet_GetStarGateHeroListAck : fcGameMessage
         // The lobby is refreshed only after the last reply.
         if (_ack.send_complete)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, fcE_SyncSpecific.HeroLobby_Refresh_RewardPossible);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, (int)fcUI_Lobby.fcE_Sub_Type.StarGateHeroList);
         }     
 
         return false;

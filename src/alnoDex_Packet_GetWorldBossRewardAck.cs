@@ -46,7 +46,7 @@ public class alnoDex_Packet_GetWorldBossRewardAck : fcGameMessage
 			fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - beforeGold);
 			fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddCarat(deltaCarat);
 			
-			fcSingleton<fcUIManager>.Instance.AddContentsRewardInfo(ContentsRewardType.WorldBoss, fcUI_Define.UI_RewardListPopup.RewardType.Carat, REWARD_REASON.WorldBoss_Reward, 1, (int)deltaCarat);
+			fcSingleton<fcUIManager>.Instance.AddContentsRewardInfo(ContentsRewardType.WorldBoss, fcUI_Define.UI_RewardListPopup.RewardType.Carat, REWARD_REASON.WorldBoss_Reward, 1, (int)deltaCarat, 0);
 			
 			fcSingleton<fcUIManager>.Instance.ShowRewardListPopup(ContentsRewardType.WorldBoss);
 

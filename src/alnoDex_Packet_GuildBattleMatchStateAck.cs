@@ -21,8 +21,8 @@ public class alnoDex_Packet_GuildBattleMatchStateAck : fcGameMessage
 		int match_state = _ack._guild_match_state;
 		fcSingleton<fcGuildManager>.Instance.SetGuildBattleState(match_state);
 
-		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Guild_Main, ( uint )fcUI_Guild_ReqMsg_Type.GuildBattle_Update );
-		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_GuildBattle_GuildSquadWarApplyPopup, ( uint )fcUI_GuildSquadWarApply_ReqMsg_Type.Update );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Guild_Main, (int)fcUI_Guild_ReqMsg_Type.GuildBattle_Update );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_GuildBattle_GuildSquadWarApplyPopup, (int)fcUI_GuildSquadWarApply_ReqMsg_Type.Update );
 
 		// The system chat line and message box are only raised when the guild manager reports a
 		// change into battle progress, so they are not repeated for other state changes.

@@ -27,7 +27,7 @@ public class alnoDex_Packet_GuildBattleSeasonStateAck : fcGameMessage
 		}
 		fcSingleton<fcNetManager>.Instance.m_packetHandler_GuildBattle.GetGuildBattleGuildInfoReq();
 
-		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Guild_Main, (uint)fcUI_Guild_ReqMsg_Type.GuildBattle_Update);
+		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Guild_Main, (int)fcUI_Guild_ReqMsg_Type.GuildBattle_Update);
 
 		return false;
 	}

@@ -81,7 +81,7 @@ public class alnoDex_Packet_ImmediatelyCompleteCompanyProductAck : fcGameMessage
 
         fcSingleton<fcUIManager>.Instance.RefreshPlayerMileage();
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_MAKING_CMD.REFRESH_BTN_STATUS);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_Company_MakingPanel.fcE_Sub_Type.RefreshStatus);
 
 		// The reward record is created here and filled by a later reward reply; the waiting
 		// indicator blocks input for up to 10 seconds until that reply arrives.

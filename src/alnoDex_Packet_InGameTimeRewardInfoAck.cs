@@ -41,7 +41,7 @@ public class alnoDex_Packet_InGameTimeRewardInfoAck : fcGameMessage
 				// Unlock is sent only when the state was locked before this reply.
 				if(bIsLock)
 				{
-					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Lobby_Attendance, (int)fcUI_Define.UI_ATTENDANCE_MESSAGE.UNLOCK);
+					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Lobby_Attendance, (int)fcUI_AttendancePopup.fcE_Sub_Type.IngameTimeRewardRefresh);
 				}
 			}
 		}

@@ -57,7 +57,7 @@ public class alnoDex_Packet_JoinGuildAck : fcGameMessage
         fcSingleton<fcGuildManager>.Instance.JoinGuildCheck((GUILD_JOIN_OPTION)_ack.guild_join_option, _ack.guild_no);
 
         // 가입 신청 일 경우.
-        if ((GUILD_JOIN_OPTION)_ack.guild_join_option == GUILD_JOIN_OPTION.REQUEST_OPTION)
+        if ((GUILD_JOIN_OPTION)_ack.guild_join_option == GUILD_JOIN_OPTION.GJO_APPROVAL)
         {
             // 길드 리스트 갱신.
             fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.Guild_GuildList_Update));

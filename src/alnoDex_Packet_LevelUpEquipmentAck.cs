@@ -45,7 +45,7 @@ public class alnoDex_Packet_LevelUpEquipmentAck : fcGameMessage
             // item is missing locally.
             long iOldGold = fcSingleton<fcPlayerInfo>.Instance.CurrentGold;
 
-            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = (long)_gold;
+            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = (uint)_gold;
 
             fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - iOldGold);
         }
@@ -142,9 +142,9 @@ public class alnoDex_Packet_LevelUpEquipmentAck : fcGameMessage
 
             if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
             {
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH);
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcEquipmentSlide.CMD.EQUIP_TABREFRESH, true);
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_MAKING_CMD.REFRESH_BTN_STATUS);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.Refresh);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.Refresh, true);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_Company_MakingPanel.fcE_Sub_Type.RefreshStatus);
 
                 if (info.hero_no != 0)
                 {

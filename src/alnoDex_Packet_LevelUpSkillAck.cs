@@ -51,7 +51,7 @@ public class alnoDex_Packet_LevelUpSkillAck : fcGameMessage
 
 		fcSingleton<fcPlayerInfo>.Instance.SetSkillInfo(skillInfo);
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (uint)fcUI_HeroList_Preview.ReqMsg_Type.SkillLevelUp, _hero_no, _skill_key);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.SkillLevelUp, (object)_hero_no, _skill_key);
 
 		return false;
 	}

@@ -19,7 +19,7 @@ public class alnoDex_Packet_NotifyWorldBossPowerUpAck : fcGameMessage
 		// Holds the score after a power-up until the next battle start clears it.
 		fcSingleton<fcBattleManager>.Instance.SetWorldBossScroeHold(true);
 
-		fcSyncSendInfo syncInfo = new fcSyncSendInfo_Basic(fcE_SyncSpecific.Battle_UI_WorldBoss_Recovery);
+		fcSyncSendInfo_Basic syncInfo = new fcSyncSendInfo_Basic(fcE_SyncSpecific.Battle_UI_WorldBoss_Recovery);
 		// Tells the battle UI that recovery happened, with value 0.
 		syncInfo._data_int1 = 0;
 		fcSyncSendInfoExtend.Notify(syncInfo);

@@ -47,7 +47,7 @@ public class alnoDex_Packet_PurchaseEventDungeonShopAck : fcGameMessage
 
 			// One costume is queued as a reward and then shown straight away in the costume reward
 			// list.
-			fcSingleton<fcUIManager>.Instance.AddContentsRewardInfo (ContentsRewardType.Costume, fcUI_Define.UI_RewardListPopup.RewardType.Costume, REWARD_REASON.EventDungeon_CostumeShop, (ulong)_costume_key, 1);
+			fcSingleton<fcUIManager>.Instance.AddContentsRewardInfo (ContentsRewardType.Costume, fcUI_Define.UI_RewardListPopup.RewardType.Costume, REWARD_REASON.EventDungeon_CostumeShop, (ulong)_costume_key, 1, 0);
 			fcSingleton<fcUIManager>.Instance.ShowRewardListPopup (ContentsRewardType.Costume);
 
 			var syncinfo = new fcSyncSendInfo_Basic (fcE_SyncSpecific.Shop_Product_BuySuccess);

@@ -62,7 +62,7 @@ public class alnoDex_Packet_GetActiveQuestInfoAck : fcGameMessage
             if (fcUIManager.Instance != null)
             {
                 // Button Key 정보..
-                if (pCheckQuest._questType == QuestType.MainQuest)
+                if (pCheckQuest._questType == QuestType.NormalQuest)
                 {
                     fcUI_MainQuestPopup pMainQuestPopup = fcUIManager.Instance.GetUI<fcUI_MainQuestPopup>(fcE_UI_Type.Popup_Hero_Lobby_MainQuest);
                     // The main-quest popup is loaded on demand so its data can be refreshed even
@@ -196,7 +196,7 @@ public class alnoDex_Packet_GetQuestRewardAck : fcGameMessage
                 {
                     // In battle only the main-quest popup is closed; pDataQuest must exist for the
                     // quest key or this throws.
-                    if (pDataQuest._questType == QuestType.MainQuest)
+                    if (pDataQuest._questType == QuestType.NormalQuest)
                         fcUIManager.Instance.CloseWindow(fcE_UI_Type.Popup_Hero_Lobby_MainQuest);
                 }
 

@@ -32,7 +32,7 @@ public class alnoDex_Packet_ReceiveInGameTimeRewardAck : fcGameMessage
 			// Recomputed after the copy so the count matches the rewards just marked as taken.
 			fcSingleton<fcPlayerInfo>.Instance.p_ingameTimeRewardInfo._receptibleRewardCount = fcSingleton<fcPlayerInfo>.Instance.GetAbleReceiveIngameTimeRewardCount();
 
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Lobby_Attendance, (int)fcUI_Define.UI_ATTENDANCE_MESSAGE.UPDATE_INGAMEREWARD_GETED_IDX);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Lobby_Attendance, (int)fcUI_AttendancePopup.fcE_Sub_Type.IngameTimeRewardRefresh);
 			fcSingleton<fcUIManager>.Instance.UpdateNewTag(fcE_UI_Type.Slide_Hero_Lobby, (int)fcE_SlideHeroLobbyMessage.NewTag);
 		}
 		else

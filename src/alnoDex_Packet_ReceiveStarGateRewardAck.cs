@@ -28,7 +28,7 @@ public class alnoDex_Packet_ReceiveStarGateRewardAck : fcGameMessage
             fcSingleton<fcPlayerInfo>.Instance.AddStartGateUseHero(_ack.heroKey_list[i]);
         }
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_HotTimeDungeonPopup, fcE_SyncSpecific.HotTimeDungeonPopup_Update, _ack.heroKey_list);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_HotTimeDungeonPopup, (int)fcUI_HotTimeDungeonPopup.fcE_Sub_Type.ReceiveStarGate, _ack.heroKey_list);
 
         return false;
 	}

@@ -1,7 +1,5 @@
 using UnityEngine;
-using DataTable;
 using System.Collections.Generic;
-using IdleHero.Tutorial;
 using System;
 
 /// <summary>

@@ -78,7 +78,7 @@ public class alnoDex_Packet_SelectAllTargetAck : fcGameMessage
 				if( pAttacker.isMyCharacter == true )
 				{
 					// Fighters under Taunt keep their current target.
-					if( pAttacker.abnormalCount[ (int)fcE_ABNORMAL_TYPE.Taunt ] <= 0 )
+					if( pAttacker.abnormalCount[ (int)fcE_ABNORMAL_TYPE.Provoke ] <= 0 )
 					{
 						pAttacker.targetCharacter = pCharacter;
 					}

@@ -67,7 +67,7 @@ public class alnoDex_Packet_SetCardsLevelExpAck : fcGameMessage
 			if(bChangeCheck == true && fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
             {
                 fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.HeroPanel_UpdateAbilityInfo));
-                fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (uint)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroInfo, true);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroInfo, true);
 			}
         }
 

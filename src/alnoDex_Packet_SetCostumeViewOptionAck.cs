@@ -37,7 +37,7 @@ public class alnoDex_Packet_SetCostumeViewOptionAck : fcGameMessage
         // 캐릭터 뷰 갱신을 먼저 해줘야 해서 보냄.
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, fcE_SyncSpecific.HeroPanel_Costume_Update, true, (int)StateInfoDataType.Stat, true);            
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.Refresh, true, (int)StateInfoDataType.Stat, true);            
         }
         
 		return false;

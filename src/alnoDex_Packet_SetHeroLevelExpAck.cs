@@ -41,7 +41,7 @@ public class alnoDex_Packet_SetHeroLevelExpAck : fcGameMessage
 				heroInfo.CalcStat();
 
                 fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.HeroPanel_UpdateAbilityInfo));
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (uint)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroInfo, true);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroInfo, true);
 			}
 
 			fcSingleton<fcTutorialManager>.Instance.CheckConditionType(fcE_Tutorial_Condition_Type.HeroInfo_HeroLevel);

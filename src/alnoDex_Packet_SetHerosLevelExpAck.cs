@@ -65,14 +65,14 @@ public class alnoDex_Packet_SetHerosLevelExpAck : fcGameMessage
 				changeLevel = true;
 
 				heroInfo.CalcStat();
-				fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (uint)fcUI_PlayerInfo.ReqMsg_Type.UpdatePlayerInfo, Vector3.zero, true);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.Refresh, Vector3.zero, true);
 			}
 		}
 
 		if (changeLevel && fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
 		{
             fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.HeroPanel_UpdateAbilityInfo));
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (uint)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroInfo, true);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroList_Preview.ReqMsg_Type.Update_HeroInfo, true);
 		}
 
 		fcSingleton<fcTutorialManager>.Instance.CheckConditionType(fcE_Tutorial_Condition_Type.HeroInfo_HeroLevel);

@@ -68,7 +68,7 @@ public class alnoDex_Packet_StartBattleAck : fcGameMessage
             // 반복전투 정지1
             {
                 // 반복 전투 정지.
-                if (fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info != null && fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info._repeat_battle_type != REPEATE_BATTLE_TYPE.None)
+                if (fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info != null && (REPEATE_BATTLE_TYPE)fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info._repeat_battle_type != REPEATE_BATTLE_TYPE.None)
                 {
                     // 게임 서버로 서버도 정지 요청함.
                     fcSingleton<fcNetManager>.Instance.m_packetHandler_Battle.RepeatBattleReq(REPEATE_BATTLE_TYPE.None, 0, fcSingleton<fcBattleManager>.Instance.SelectStageKey);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IdleHero.Tutorial;
 using System.Collections.Generic;
 
 /// <summary>

@@ -212,7 +212,7 @@ public class alnoDex_Packet_SetPlayerLevelAndExpAck : fcGameMessage
 			fcTapjoy.p_instance.SetUserLevel( fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.level );
 		}
 		// The UI receives the deltas, not the totals; both can be zero or negative.
-		fcUIManager.SendUIMessage( fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.UIS_MSG_PLAYER_INFO.UPDATE_LEVEL_EXP, levelDiff, expDiff );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.PlayAnimationToNormalExp, levelDiff, expDiff );
 
 		if( fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene )
 		{

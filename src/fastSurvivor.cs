@@ -349,7 +349,7 @@ public class fcUI_AutoReplaySettingPopup : fcUI_PopupBase
 		_is_press_minus = false;
 		_is_press_plus = false;
 
-		if (_stage_type != StageType.AutoBattleMission)
+		if (_stage_type != StageType.Normal)
 		{
 			// The region-point toggle is re-enabled at every open and hidden again here, so only
 			// AutoBattleMission shows it.
@@ -497,7 +497,7 @@ public class fcUI_AutoReplaySettingPopup : fcUI_PopupBase
 
 		// The matching stage-info popup is messaged so it can react after this popup closes; other
 		// stage types send nothing.
-		if (_stage_type == StageType.Mission)
+		if (_stage_type == StageType.Normal)
 		{
 			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_StageInfo, 0);
 		}

@@ -672,7 +672,7 @@ public class fcBattleCamera : MonoBehaviour
                             fcCharacter fcCharacter = enumerator.Current;
                             if (fcCharacter.isOurTeam)
                             {
-                                if (fcCharacter.characterInfo.p_Character_create_type == CharacterCreateType.NORMAL)
+                                if (fcCharacter.characterInfo.p_Character_create_type == HERO_CREATE_TYPE.Create)
                                 {
                                     if (this._resultCharacterIndex <= num)
                                     {
@@ -761,7 +761,7 @@ public class fcBattleCamera : MonoBehaviour
                 fcCharacter fcCharacter = enumerator.Current;
                 if (fcCharacter.isLive)
                 {
-                    if (fcCharacter.characterInfo.p_Character_create_type == CharacterCreateType.NORMAL)
+                    if (fcCharacter.characterInfo.p_Character_create_type == HERO_CREATE_TYPE.Create)
                     {
                         if (fcCharacter.isOurTeam)
                         {

@@ -48,7 +48,7 @@ public class fcBattleLinkProcessor
 		fcE_SetPosType set_pos_type = info0._set_pos_type;
 		// The first positional waypoint is placed at the terrain's maximum height instead of its
 		// raw position.
-		if( set_pos_type == fcE_SetPosType.POSITION && _link_step == 0 ) {
+		if( set_pos_type == fcE_SetPosType.Position && _link_step == 0 ) {
 			set_pos_type = fcE_SetPosType.TerrainMaxHeight;
 		}
 

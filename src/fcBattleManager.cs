@@ -184,7 +184,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
     #endregion Result log
 
     #region Battle Speed Up
-    BATTLE_SPEED_TYPE                       _current_Battle_Speed_Type      = BATTLE_SPEED_TYPE.BS_NONE;
+    BATTLE_SPEED_TYPE                       _current_Battle_Speed_Type      = BATTLE_SPEED_TYPE.BS_1_0X;
 
     #endregion Battle Speed Up
 
@@ -1282,9 +1282,9 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
         string animationName = skill._animation_name;
         if (skill._skill_type == fcE_SKILL_TYPE.NormalAttack)
         {
-            // A NormalAttackChange abnormal on the attacker switches normal attacks to the
+            // A ChangeMode abnormal on the attacker switches normal attacks to the
             // "C_Attack1" frame set, so the hits follow that clip's frames.
-            if (0 < attacker.abnormalCount[(int)fcE_ABNORMAL_TYPE.NormalAttackChange])
+            if (0 < attacker.abnormalCount[(int)fcE_ABNORMAL_TYPE.ChangeMode])
                 animationName = "C_Attack1";
             else
                 animationName = "Attack1";
@@ -1467,9 +1467,9 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
 
         // A heal is capped at the HP the target is missing. Example: max 1000, current 950, heal
         // 100 gives +50.
-        if (decreaseInfoHp > 0.0f && target.characterInfo.p_Hp + decreaseInfoHp > target.characterInfo.p_Stat[(int)fcE_CharacterStat.Type.Hp])
+        if (decreaseInfoHp > 0.0f && target.characterInfo.p_Hp + decreaseInfoHp > target.characterInfo.p_Stat[(int)fcE_CHARACTER_STAT_TYPE.HP])
         {
-            decreaseInfoHp = target.characterInfo.p_Stat[(int)fcE_CharacterStat.Type.Hp] - target.characterInfo.p_Hp;
+            decreaseInfoHp = target.characterInfo.p_Stat[(int)fcE_CHARACTER_STAT_TYPE.HP] - target.characterInfo.p_Hp;
         }
         else if (decreaseInfoHp < 0.0f)
         {
@@ -1989,6 +1989,15 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
     public void SetWorldBossScroeHold(bool scoreHold)
     {
         _worldBossScoreHold = scoreHold;
+    }
+    bool _worldBossFever = false;
+    public void StartWorldBossFever()
+    {
+        _worldBossFever = true;
+    }
+    public void EndtWorldBossFever()
+    {
+        _worldBossFever = false;
     }
     public void UpdateTraingMaxDps(int maxDps)
     {

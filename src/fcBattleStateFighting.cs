@@ -70,7 +70,7 @@ public class fcBattleStateFighting : fcBattleState
 			if( fcBattleManager.Instance.isReConnect )
 			{
 				var cameraMode = fcBattleManager.Instance.battleCamera.p_camera_mode;
-				if( cameraMode == fcBattleCamera.CameraMode.None )
+				if( cameraMode == fcBattleCamera.CameraMode.Default )
 					cameraMode = fcBattleCamera.CameraMode.Ready;
 			
 				fcBattleManager.Instance.battleCamera.SetCameraMode( cameraMode, true );

@@ -32,7 +32,7 @@ public class fcBattleStateMoveNext : fcBattleState
 		// are no links and _Update moves on at once.
 		if( _wave_index == -1 )
 		{
-			if( fcBattleManager.Instance.currentStageType == fcE_BattleStage_Type.Story &&
+			if( fcBattleManager.Instance.currentStageType == StageType.Normal &&
 				fcBattleManager.Instance.SelectStageKey != fcBattleManager.Instance.previousStageKey ) 
 			{
 				var stageData = fcBattleManager.Instance.previousStageKey != 0 ? fcDataManager.Instance.GetDataInfo<fcDataInfoStage>( fcBattleManager.Instance.previousStageKey, fcE_DATAINFO_TYPE.Stage ) : null;

@@ -54,7 +54,7 @@ public class fcBattleStateResult : fcBattleState
 
 					// The closing cutscene plays only when the stage was not already marked
 					// cleared and no battle result has been set.
-					if (false == fcSingleton<fcBattleManager>.Instance.p_check_clear && BattleResult.NoneBattle == fcSingleton<fcBattleManager>.Instance.battleResult)
+					if (false == fcSingleton<fcBattleManager>.Instance.p_check_clear && BattleResult.None == fcSingleton<fcBattleManager>.Instance.battleResult)
 					{
 						// 스테이지 종료 컷신 재생
 						if (fcSingleton<fcBattleManager>.Instance.selectStageData._endCutscene.Length > 0)
@@ -116,7 +116,7 @@ public class fcBattleStateResult : fcBattleState
 						_wait_time = 1.5f;
 						
 						var result = fcSingleton<fcBattleManager>.Instance.battleResult;
-						if(BattleResult.NoneBattle != result)
+						if(BattleResult.None != result)
 						{
 							fcBattleUIManager.instance.ShowResultUI(result);
 						}
@@ -189,7 +189,7 @@ public class fcBattleStateResult : fcBattleState
 
 
 					var battle_result = fcSingleton<fcBattleManager>.Instance.battleResult;
-					if(BattleResult.NoneBattle == battle_result)
+					if(BattleResult.None == battle_result)
 						fcSingleton<fcBattleManager>.Instance.battleCamera.SetCameraMode(fcBattleCamera.CameraMode.Result_CharacterFocus, false);
 
 					var stage_type = fcSingleton<fcBattleManager>.Instance.currentStageType;
@@ -566,13 +566,12 @@ public class fcBattleStateResult : fcBattleState
 				break;
 		}
 
-		// Final pass keeps only characters created as OurTeam; enemies picked above for a loss are
-		// hidden and removed here, so the list can end up empty. The index advances only when
-		// nothing is removed.
+		// Final pass keeps only characters of create type Create; summons and illusions are hidden
+		// and removed here. The index advances only when nothing is removed.
 		for (int i = 0; i < _result_character_list.Count;)
 		{
 			var one_character = _result_character_list[i];
-			if (one_character.characterInfo.p_Character_create_type != fcE_Character_Create_type.OurTeam)
+			if (one_character.characterInfo.p_Character_create_type != HERO_CREATE_TYPE.Create)
 			{
 				one_character.characterObject.SetActive(false);
 				_result_character_list.Remove(one_character);

@@ -257,7 +257,7 @@ public class fcBattleUIManager : fcUIBase
             {
                 if (isOn)
                 {
-                    if (fcSingleton<fcTutorialManager>.Instance.CheckPregame() == TutorialTag.NON)
+                    if (fcSingleton<fcTutorialManager>.Instance.CheckPregame() == 0)
                     {
                         _battle_chat_areaShow.ResetAlpha(isOn);
                     }
@@ -281,7 +281,7 @@ public class fcBattleUIManager : fcUIBase
 
             // Chat controls are hidden during the pre-game tutorial. The toggle and message
             // handlers check the same tutorial state before showing the chat area again.
-            if (fcSingleton<fcTutorialManager>.Instance.CheckPregame() != TutorialTag.NON)
+            if (fcSingleton<fcTutorialManager>.Instance.CheckPregame() != 0)
             {
                 _chat_btn.SetActive(false);
                 _btn_plug.SetActive(false);
@@ -362,7 +362,7 @@ public class fcBattleUIManager : fcUIBase
                 _battleArena = instanceGo.GetComponent<fcBattleUI_Arena>();
                 if(_battleArena)
                 {
-                    _battleArena.SetData(fcSingleton<fcPlayerInfo>.Instance.deckInfo[(int)HeroDeckType.ArenaOffence]);
+                    _battleArena.SetData(fcSingleton<fcPlayerInfo>.Instance.deckInfo[(int)HeroDeckType.Arena]);
                 }
             }
             break;
@@ -1574,7 +1574,7 @@ public class fcBattleUIManager : fcUIBase
             else
                 _chatShowArea.sizeDelta = _battle_chatAreaSize_Origin;
 
-            if (fcSingleton<fcTutorialManager>.Instance.CheckPregame() == TutorialTag.NON)
+            if (fcSingleton<fcTutorialManager>.Instance.CheckPregame() == 0)
             {
                 _battle_chat_areaShow.ResetAlpha(_simpleChatOnOff.isOn);
             }
@@ -1808,7 +1808,7 @@ public class fcBattleUIManager : fcUIBase
         bool enableSleepMode_UI = false;
         // The power-saving button appears only for repeat battles that are really repeating. It
         // stays hidden on a Normal stage that has not yet been cleared.
-        if (fcSingleton<fcBattleManager>.Instance.IsRepeatStageType() == true && fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info != null && fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info._repeat_battle_type != RepeatType.None)
+        if (fcSingleton<fcBattleManager>.Instance.IsRepeatStageType() == true && fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info != null && fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info._repeat_battle_type != (byte)REPEATE_BATTLE_TYPE.None)
         {
             enableSleepMode_UI = true;
         }

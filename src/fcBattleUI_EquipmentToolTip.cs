@@ -4,7 +4,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using fcGame;
 
 /// <summary>
 /// 전투중 장비에대한 툴팁을 출력
@@ -168,14 +167,14 @@ public class fcBattleUI_EquipmentToolTip : fcUI_ToolTipBase
 	/// <param name="serial_no"></param>
 	public override void ShowTooltip(ulong serial_no)
 	{
-		var data = fcSingleton<fcPlayerInfo>.Instance.GetEquipmentInfo(serial_no: serial_no);
+		var data = fcSingleton<fcPlayerInfo>.Instance.GetEquipmentInfo(serial_no);
 		if (data == null)
 		{	//장비 데이터가 없으면 종료
 			DirectCloseTooltip();
 			return;
 		}
 
-		var equipInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEquipment>(dataKey: data.key, type: fcE_DATAINFO_TYPE.Equipment);
+		var equipInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEquipment>(data.key, fcE_DATAINFO_TYPE.Equipment);
 		if (null == equipInfo)
 		{	// 장비정보가 없으면 종료
 			DirectCloseTooltip();
@@ -260,14 +259,14 @@ public class fcBattleUI_EquipmentToolTip : fcUI_ToolTipBase
 	/// </summary>
 	public override void ShowTooltip(int key)
 	{
-		var EquipInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEquipment>(dataKey: key, type: fcE_DATAINFO_TYPE.Equipment);
+		var EquipInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEquipment>(key, fcE_DATAINFO_TYPE.Equipment);
 		if (null == EquipInfo)
 		{	// 장비정보가 없으면 종료
 			DirectCloseTooltip();
 		}
 		else
 		{
-			base.ShowTooltip(dataKey: key);
+			base.ShowTooltip(key);
 
 			if (_txtItemName)
 			{   // 이름 텍스트 출력
@@ -282,13 +281,13 @@ public class fcBattleUI_EquipmentToolTip : fcUI_ToolTipBase
 				// The two calls below fill placeholders in shared text that p_temp_text later
 				// reads, so they must come before item.Set.
 				fcGameText.SetText("UI_EquipmentToolTip_OptionNumRange");
-				fcGameText.Replace(findKey:"{MinValue}", replaceValue:EquipInfo._optionMinNum.ToString());
-				fcGameText.Replace(findKey:"{MaxValue}", replaceValue:EquipInfo._optionMaxNum.ToString());
+				fcGameText.Replace("{MinValue}", EquipInfo._optionMinNum.ToString());
+				fcGameText.Replace("{MaxValue}", EquipInfo._optionMaxNum.ToString());
 			}
 			else
 			{
 				fcGameText.SetText("UI_EquipmentToolTip_OptionNum");
-				fcGameText.Replace(findKey: "{Value}", replaceValue: EquipInfo._optionMinNum.ToString());
+				fcGameText.Replace("{Value}", EquipInfo._optionMinNum.ToString());
 			}
 
 			// 텍스트 박스를 하나 가져온다.

@@ -1,4 +1,3 @@
-using fcGame;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using fcGame;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -17,12 +16,12 @@ public class fcBattleUI_GameSpeedButton : fcMonoSync
     #endregion    
     protected override void Inner_Bind()
     {
-        this.Bind<fcSyncSendInfo_Basic>(specificKey: fcE_SyncSpecific.Battle_Speed_Change       , _CallBack: this._OnNotify_SpeedChange     );
+        this.Bind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Speed_Change       , this._OnNotify_SpeedChange     );
     }
 
     protected override void Inner_UnBind()
     {
-        this.UnBind<fcSyncSendInfo_Basic>(specificKey: fcE_SyncSpecific.Battle_Speed_Change     , _CallBack: this._OnNotify_SpeedChange     );
+        this.UnBind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Speed_Change     , this._OnNotify_SpeedChange     );
     }
     #region Method
     /// 컴포넌트 연결
@@ -55,7 +54,7 @@ public class fcBattleUI_GameSpeedButton : fcMonoSync
         // 게임 멈춘상태이면 끄기.
         if (fcSingleton<fcBattleManager>.Instance == null ||
             fcBattleUIManager.instance.IsBattleFinish ||
-            fcSingleton<fcBattleManager>.Instance.IsBattleSpeedBuff_AvailableStage(type: fcSingleton<fcBattleManager>.Instance.currentStageType) == false )
+            fcSingleton<fcBattleManager>.Instance.IsBattleSpeedBuff_AvailableStage(fcSingleton<fcBattleManager>.Instance.currentStageType) == false )
         {
             _canvasGroup.blocksRaycasts = false;
             _canvasGroup.alpha = Mathf.Max( 0f, _canvasGroup.alpha - Time.deltaTime );
@@ -110,7 +109,7 @@ public class fcBattleUI_GameSpeedButton : fcMonoSync
 
             // The speed is only requested here; the icon changes in _OnNotify_SpeedChange once the
             // change is reported back.
-            fcSingleton<fcNetManager>.Instance.m_packetHandler_Battle.SetBattleSpeedReq(speed : next_type);
+            fcSingleton<fcNetManager>.Instance.m_packetHandler_Battle.SetBattleSpeedReq(next_type);
 	}
 
     /// <summary>
@@ -171,7 +170,7 @@ public class fcBattleUI_GameSpeedButton : fcMonoSync
         // An unlisted speed leaves texName empty, so the current sprite is kept.
         if ( texName != string.Empty)
         {
-            _buttonImage.sprite = fcResourceManager.Load<Sprite>( texName, fcE_Preload_Type.None, _IsLogging: true );
+            _buttonImage.sprite = fcResourceManager.Load<Sprite>( texName, fcE_Preload_Type.None, true );
         }
 
 
@@ -207,7 +206,7 @@ public class fcBattleUI_GameSpeedButton : fcMonoSync
         // The text is placed a quarter of the button height below the button's centre.
         textpos.y -= (_buttonImage.GetComponent<RectTransform>().sizeDelta.y / 4.0f);
 
-        fcUI_PlayerStatus.instance.ShowSimpleTextAnimation(resultString: showText, charSize: 25,  medialPos: textpos, pivot: TextAnchor.MiddleCenter);
+        fcUI_PlayerStatus.instance.ShowSimpleTextAnimation(showText, 25,  textpos, TextAnchor.MiddleCenter);
     }
 
     #endregion

@@ -1,4 +1,3 @@
-using fcGame;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -186,7 +185,7 @@ public class fcBattleUI_GrowthGuide : fcUI_PopupBase
 
         if( find != null)
         {
-            _guide_text_bottum.text = fcGame.fcSingleton<fcGameText>.Instance.GetText(find._bottumTextkey);
+            _guide_text_bottum.text = fcSingleton<fcGameText>.Instance.GetText(find._bottumTextkey);
             var go = _guideTips.Find(match : x=>x.name == find._TipObjName);
             // Tip prefabs are loaded and created on first use, then found again by object name.
             if(go == null)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using fcGame;
 
 /// <summary>
 /// 진형 조종의 쿨타임 효과

@@ -272,7 +272,7 @@ public class fcBattleUI_HeroLevelUpBar : fcMono
 					{
 						bool isAbleUpgrade = fcSingleton<fcPlayerInfo>.Instance.IsAbleHeroUpgrade(_character.characterInfo.p_Hero_no, _character.characterData);
 						
-						fcE_EFFECT_TYPE effectType = isAbleUpgrade ? fcE_EFFECT_TYPE.Red : fcE_EFFECT_TYPE.Green;
+						fcE_EFFECT_TYPE effectType = isAbleUpgrade ? fcE_EFFECT_TYPE.HeroAbleUpgradeResult : fcE_EFFECT_TYPE.CardLevelUp;
 						fcEffectObject effectObject = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(effectType, gameObject, (int)fcE_EFFECT_EXCEPT_TYPE._NONE_);
 						effectObject.transform.localScale = Vector3.one;
 					}

@@ -187,7 +187,7 @@ public class fcBattleUI_HeroList : fcMonoSync
 	public void AddHeroSkillButton(fcCharacter heroCharacter)
 	{
 		// Only normally created characters get a button; summoned or other types are skipped.
-		if(heroCharacter.characterInfo.p_Character_create_type != fcE_Create_Character_Type.Normal)
+		if(heroCharacter.characterInfo.p_Character_create_type != HERO_CREATE_TYPE.Create)
 		{
 			return;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KakaoGame.Base;
 using System.Collections.Generic;
 using UnityEngine.UI;
 

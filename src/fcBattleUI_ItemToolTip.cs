@@ -1,4 +1,3 @@
-using fcDataTable;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -186,7 +186,7 @@ public class fcBattleUI_RepeatButton : fcMonoSync
 		}
 
 		// 일반 맵의 경우 스테이지 클리어하지 않았으면 비활성화.
-		if( fcSingleton<fcBattleManager>.Instance.selectStageData._stageType == fcE_STAGE_TYPE.NORMAL && fcSingleton<fcBattleManager>.Instance.CheckStageClear(fcSingleton<fcBattleManager>.Instance.selectStageData) == false )
+		if( fcSingleton<fcBattleManager>.Instance.selectStageData._stageType == StageType.Normal && fcSingleton<fcBattleManager>.Instance.CheckStageClear(fcSingleton<fcBattleManager>.Instance.selectStageData) == false )
 		{
 			is_active = false;
 		}

@@ -205,7 +205,7 @@ public class fcBattleUI_Result : fcUIBase
 	//
 	private BattleResultType			_curResultType		= BattleResultType.Count;
 	//
-	private fcE_BATTLE_RESULT_MENU_TYPE	_menuType			= fcE_BATTLE_RESULT_MENU_TYPE.NONE;
+	private fcE_BATTLE_RESULT_MENU_TYPE	_menuType			= fcE_BATTLE_RESULT_MENU_TYPE.Show_All;
 
 	private bool						_isEnableRequest	= false;
 	private const float					_ENABLE_REQUEST_DELAY	= 1.5f;

@@ -183,10 +183,10 @@ public class fcBattleUI_Result_Arena : fcBattleUI_Result_Base
         }
 
         if (_rtWin)
-            _rtWin.anchoredPosition = new Vector2(fcSingleton<fcBattleManager>.Instance.battleResult == BattleResult.win ? -181 : 181, 104);
+            _rtWin.anchoredPosition = new Vector2(fcSingleton<fcBattleManager>.Instance.battleResult == BattleResult.Succeed ? -181 : 181, 104);
 
         if (_rtLose)
-            _rtLose.anchoredPosition = new Vector2(fcSingleton<fcBattleManager>.Instance.battleResult != BattleResult.win ? -181 : 181, 104);
+            _rtLose.anchoredPosition = new Vector2(fcSingleton<fcBattleManager>.Instance.battleResult != BattleResult.Succeed ? -181 : 181, 104);
 
         var enemyRankInfo = fcSingleton<fcBattleManager>.Instance.selectedArenaEnemy;
 

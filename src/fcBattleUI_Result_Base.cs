@@ -1087,11 +1087,11 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
 
 		// 패배인 경우에는 성장 가이드 보여주기.
 		StageType stagetype = fcSingleton<fcBattleManager>.Instance.currentStageType;
-		// The growth guide opens only after a failure or timeout in Adventure or UseStamina
+		// The growth guide opens only after a failure or timeout in Adventure or Normal
 		// stages.
 		if(_battleResult == BattleResult.Failed || _battleResult == BattleResult.TimeOver)
 		{
-			if(stagetype == StageType.Adventure || stagetype == StageType.UseStamina)
+			if(stagetype == StageType.Adventure || stagetype == StageType.Normal)
 			{
 				// 2초 뒤에 열리도록 한다
 				yield return new WaitForSeconds(2.0f);

@@ -126,11 +126,11 @@ public class fcBattleUI_Result_GuildBattle : fcBattleUI_Result_Base
 		{
 			// Win and lose labels swap sides: on a win "win" sits at -181 and "lose" at 181;
 			// otherwise they trade places.
-			_rtWin.anchoredPosition = new Vector2(fcBattleManager.Instance.battleResult == BattleResult.BATTLE_WIN ? -181 : 181, 104);
+			_rtWin.anchoredPosition = new Vector2(fcBattleManager.Instance.battleResult == BattleResult.Succeed ? -181 : 181, 104);
 		}
 		if (_rtLose)
 		{
-			_rtLose.anchoredPosition = new Vector2(fcBattleManager.Instance.battleResult == BattleResult.BATTLE_WIN ? 181 : -181, 104);
+			_rtLose.anchoredPosition = new Vector2(fcBattleManager.Instance.battleResult == BattleResult.Succeed ? 181 : -181, 104);
 		}
 
 		ArenaEnemyRankInfo	rankInfo	= fcBattleManager.Instance.selectedArenaEnemy;

@@ -161,7 +161,7 @@ public class fcBattleUI_Result_GuildBoss : fcBattleUI_Result_Base
 
 		// The no-reward text is shown only on a win with an empty reward list and no hero
 		// experience; a loss never shows it.
-		if (content_reward_info != null && content_reward_info._reward_info_list.Count <= 0 && battle_result == BattleResult.BATTLE_WIN && bExpExist == false)
+		if (content_reward_info != null && content_reward_info._reward_info_list.Count <= 0 && battle_result == BattleResult.Succeed && bExpExist == false)
 		{
 			_no_reward_label.gameObject.SetActive(true);
 		}

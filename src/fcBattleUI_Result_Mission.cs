@@ -241,7 +241,7 @@ public class fcBattleUI_Result_Mission : fcBattleUI_Result_Base
         }
 
 
-        if (fcSingleton<fcBattleManager>.Instance.selectStageData._stageType == StageType.Mission)
+        if (fcSingleton<fcBattleManager>.Instance.selectStageData._stageType == StageType.Normal)
         {
 
 			if (_txtRegionRewardDescription)
@@ -328,7 +328,7 @@ public class fcBattleUI_Result_Mission : fcBattleUI_Result_Base
     }
 	IEnumerator _UpdateRegionRewardGauge()
 	{
-		if (fcSingleton<fcBattleManager>.Instance.selectStageData._stageType != StageType.Mission && fcSingleton<fcBattleManager>.Instance.selectStageData._stageType != StageType.Adventure)
+		if (fcSingleton<fcBattleManager>.Instance.selectStageData._stageType != StageType.Normal && fcSingleton<fcBattleManager>.Instance.selectStageData._stageType != StageType.Adventure)
 			yield break;
 		
 		int				icon_index															= 0;
@@ -515,7 +515,7 @@ public class fcBattleUI_Result_Mission : fcBattleUI_Result_Base
 
     private void _OnHandle_RegionRewardReq()
     {
-        if (fcSingleton<fcBattleManager>.Instance.currentStageType != StageType.Mission)
+        if (fcSingleton<fcBattleManager>.Instance.currentStageType != StageType.Normal)
             return;
 
 		// A claim is refused until the gauge animation has reached the current points, so a click

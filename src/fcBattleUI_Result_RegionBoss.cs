@@ -23,7 +23,7 @@ public class fcBattleUI_Result_RegionBoss : fcBattleUI_Result_Base
 
 	[SerializeField] fcUIButton _change_page_button;
 	[SerializeField] Text _timerText;
-	[SerializeField] fcUIToggle[] _tapToggles = new fcUIToggle[ (int)fcE_battle_resultTap.Max ];
+	[SerializeField] fcUIToggle[] _tapToggles = new fcUIToggle[ (int)fcE_battle_resultTap.Count ];
 	[SerializeField] GameObject[] _heroInfo_objects;
 	[SerializeField] GameObject _reward_page_obj;       // 보상 페이지
 	[SerializeField] GameObject _statistics_page_obj;   // 통계 페이지
@@ -86,7 +86,7 @@ public class fcBattleUI_Result_RegionBoss : fcBattleUI_Result_Base
 		_change_page_label.text = fcSingleton < fcGameText >.Instance.GetText ( "UI_GuildBossResult_Statistics" );
 		_change_page_button.onClick.AddListener( _OnClick_ChangePage );
 
-		for( int i = 0 ; i < (int)fcE_battle_resultTap.Max; ++i )
+		for( int i = 0 ; i < (int)fcE_battle_resultTap.Count; ++i )
 		{
 			fcBattleUI_Result_Base.fcE_battle_resultTap tap = (fcBattleUI_Result_Base.fcE_battle_resultTap)i;
 			// A copy of the tab is taken per iteration so each listener keeps its own tab and not

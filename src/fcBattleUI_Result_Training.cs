@@ -27,7 +27,7 @@ public class fcBattleUI_Result_Training : fcBattleUI_Result_Base
 
 	[SerializeField] fcUIButton _back_to_worldmap_button;               // 월드맵으로 이동 버튼
 	[SerializeField] fcUIButton _retry_button;
-	[SerializeField] fcUIToggle[] _tapToggles = new fcUIToggle[ (int)fcE_battle_resultTap.Max ];
+	[SerializeField] fcUIToggle[] _tapToggles = new fcUIToggle[ (int)fcE_battle_resultTap.Count ];
 	[SerializeField] GameObject[] _heroInfo_objects;
 
 	//========================
@@ -65,7 +65,7 @@ public class fcBattleUI_Result_Training : fcBattleUI_Result_Base
 		if (_txtAvgDpsLabel)
 			_txtAvgDpsLabel.text = fcSingleton < fcGameText >.Instance.GetText( "UI_TrainningResult_Avg_Dps_Label" );	
 
-		for (int i = 0; i < (int)fcE_battle_resultTap.Max; ++i)
+		for (int i = 0; i < (int)fcE_battle_resultTap.Count; ++i)
 		{
 			fcBattleUI_Result_Base.fcE_battle_resultTap tap = (fcBattleUI_Result_Base.fcE_battle_resultTap)i;
 			_tapToggles[i].onValueChanged.AddListener((bool isOn) => {

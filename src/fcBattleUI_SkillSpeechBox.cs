@@ -99,7 +99,7 @@ public class fcBattleUI_SkillSpeechBox : MonoBehaviour
 			_skillName.color = ourTeamColor;
 			// Only S rarity or higher special skills on our team get the special sprites and a 1.5
 			// times size.
-			if(_character.characterData._heroRarity >= eHeroRarity.S && skill.IsSpecialSkill())
+			if(_character.characterData._heroRarity >= HERO_RARITY_TYPE.Unique && skill.IsSpecialSkill())
 			{
 				_skillName.color = ourTeamSpecailSkillColor;
 				_backgroundLeft.sprite = _specailSkillBackGroundLeft_img2;

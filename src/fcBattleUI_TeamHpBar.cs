@@ -76,7 +76,7 @@ public class fcBattleUI_TeamHpBar : fcMonoSync {
 		foreach(var character in fcSingleton<fcBattleManager>.Instance.p_hero_list.Values) {
 			// Only NORMAL characters count; other creation types add neither max nor current
 			// health.
-			if(character.characterInfo.p_Character_create_type != fcE_CharacterCreateType.NORMAL) {
+			if(character.characterInfo.p_Character_create_type != HERO_CREATE_TYPE.Create) {
 				continue;
 			}
 
@@ -93,7 +93,7 @@ public class fcBattleUI_TeamHpBar : fcMonoSync {
 		// overwritten by live health during the refill animation.
 		if(_worldBoss_Recovery == false) {
 			foreach(var character in fcSingleton<fcBattleManager>.Instance.p_monster_list.Values) {
-				if(character.characterInfo.p_Character_create_type != fcE_CharacterCreateType.NORMAL) {
+				if(character.characterInfo.p_Character_create_type != HERO_CREATE_TYPE.Create) {
 					continue;
 				}
 

@@ -250,7 +250,7 @@ public class fcBattleUI_TrainningStageInGame : fcMonoSync, fcI_AutoSetUIComp
 
 		foreach (fcCharacter character in fcSingleton<fcBattleManager>.Instance.p_monster_list.Values)
 		{
-			if (character.characterInfo.p_Character_create_type != fcE_character_sub_type.Enemy)
+			if (character.characterInfo.p_Character_create_type != HERO_CREATE_TYPE.Create)
 				continue;
 
 			total_hp += character.characterInfo.p_Max_hp;

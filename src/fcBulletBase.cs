@@ -186,7 +186,7 @@ public class fcBulletBase
 			if (_attack_info.target == null || _attack_info.target.characterObject == null)
 				return target_position;
 
-			if (_bullet_info._target_type == fcE_Bullet_TargetType.Estimate)
+			if (_bullet_info._target_type == fcE_Bullet_Target_Type.Center)
 				target_position = _attack_info.target.objectCenter;
 			else
 				target_position = _attack_info.target.p_position;
@@ -203,7 +203,7 @@ public class fcBulletBase
 			target_position = _target_position;
 			
 			// Estimate-type bullets that do not follow keep their own height, so they fly level.
-			if(_bullet_info._target_type == fcE_Bullet_TargetType.Estimate)
+			if(_bullet_info._target_type == fcE_Bullet_Target_Type.Center)
 				target_position.y = _effect_object.gameObject.transform.position.y;
 		}
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using LibPGClient;
-using LibPGAdventureData;
 
 
 public class fcBulletParabola : fcBulletBase

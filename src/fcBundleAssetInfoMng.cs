@@ -3,9 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using fastCSharp.json;
-using TreeDataStruct;
-using fastCSharp.code.cs_define;
 using Hash128 = System.String;
 
 /// <summary>

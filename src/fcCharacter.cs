@@ -1,4 +1,3 @@
-using P31;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -1556,7 +1555,7 @@ public class fcCharacter
 
 	public void CreateRetreatIcon(float showtime)
 	{
-		fcBattleUIManager.instance.CreateUI_SkillSpeechBox(this, out GameObject prefab, is_Special: false);
+		fcBattleUIManager.instance.CreateUI_SkillSpeechBox(this, out GameObject prefab, false);
 		fcBattleUI_SkillSpeechBox component = prefab.GetComponent<fcBattleUI_SkillSpeechBox>();
 		component.SetDataIcon(this, prefab, showtime);
 	}
@@ -1566,7 +1565,7 @@ public class fcCharacter
 		// Team ring size is the collider radius × 3 when a collider is present, otherwise the data
 		// capsule scale. In CreateGameObject the collider is assigned before this call.
 		float size = ((!(capsuleCollider != null)) ? _characterInfo.p_Data_character._scale_capsule : (capsuleCollider.radius * 3f));
-		if (fcBattleManager.GetTeamType(teamId) == TeamType.OUR)
+		if (fcBattleManager.GetTeamType(teamId) == fcSingleton<fcBattleManager>.Instance.myTeamType)
 		{
 			_teamObject = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.Team_Our, _characterObject, size);
 		}
@@ -1589,7 +1588,7 @@ public class fcCharacter
 		{
 			UnityEngine.Object.Destroy(_skillObject.gameObject);
 		}
-		if (fcBattleManager.GetTeamType(teamId) == TeamType.OUR)
+		if (fcBattleManager.GetTeamType(teamId) == fcSingleton<fcBattleManager>.Instance.myTeamType)
 		{
 			_skillObject = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.TEAM_Our_UseSkill, _characterObject, size);
 		}

@@ -10,7 +10,7 @@ public class fcCharacterStateRetreat : fcCharacterState
 	protected override void _Start ()
 	{
 		// Tells the hero list UI which hero is retreating before the retreat icon is made.
-		fcSyncSendInfo info	= new fcSyncSendInfo_Basic(fcE_SyncSpecific.Battle_UI_HeroList_Retreat);
+		fcSyncSendInfo_Basic info	= new fcSyncSendInfo_Basic(fcE_SyncSpecific.Battle_UI_HeroList_Retreat);
 		info._data_int1		= _character.characterInfo.p_Battle_id;
 		fcSyncSendInfoExtend.Notify(info);
 		

@@ -49,9 +49,9 @@ public class fcCharacterStateSkillAttack : fcCharacterStateSkillBase
 		else
 		{
 			animation_name = skilldata._animation_name;
-			// Cursed characters play the "C_" variant of the skill animation, for example "Skill1"
+			// Characters under ChangeMode play the "C_" variant of the skill animation, for example "Skill1"
 			// becomes "C_Skill1".
-			if( 0 < _character.abnormalCount[(int)fcE_AbnormalStatus.Curse] )
+			if( 0 < _character.abnormalCount[(int)fcE_ABNORMAL_TYPE.ChangeMode] )
 			{
 				animation_name = "C_" + animation_name;
 			}

@@ -96,7 +96,7 @@ public class fcCostumeJewelInfo
 		get
 		{ 
 			//	Attack type
-			if( _costumeJewelLevelData._statType == fcE_DATAINFO_EQUIPMENT_STAT_TYPE.NONE )
+			if( _costumeJewelLevelData._statType == EquipmentStatType.Attack )
 			{
 				//	물리
 				if( _herodata._attackType == HERO_ATTACK_TYPE.Attack )

@@ -243,7 +243,7 @@ public class fcDataInfoCharacterBase : fcDataInfoBase
         if (this._name_key == string.Empty)
             return PrintError("name is null !!! ", true);
 
-        if (this._heroRarity == HERO_RARITY_TYPE.NONE)
+        if (this._heroRarity == HERO_RARITY_TYPE.None)
             return PrintError("herorarity is none !!! ", true);
 
         if (this._hero_prefab == string.Empty)

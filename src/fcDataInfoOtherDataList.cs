@@ -84,7 +84,7 @@ public class fcDataInfoOtherDataList : fcDataInfoBase
         {
             return fcSingleton<fcDataManager>.Instance._other_data.AddRegionRewardNum(this);
         }
-        else if (_type ==  fcE_Other_Data_List_Type.OpenContent_Level)
+        else if (_type ==  fcE_Other_Data_List_Type.OpenContentLevel)
         {
             return fcSingleton<fcDataManager>.Instance._other_data.AddOpenContentLevel(this); 
         }

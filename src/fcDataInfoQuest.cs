@@ -78,7 +78,7 @@ public class fcDataInfoQuest : fcDataInfoBase
         // Registration happens inside Load, before CheckData runs. Only daily quests and
         // achievements are registered; a row of any other valid quest type loads OK but is kept
         // nowhere by this code.
-        if (_questType == QuestType.DailyQuest)
+        if (_questType == QuestType.NormalQuest)
             fcSingleton<fcDataManager>.Instance.SetQuestData(this);
         else if (_questType == QuestType.Achievement)
             fcSingleton<fcDataManager>.Instance.SetAchievementData(this);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Toolbox;
 
 /// <summary>
 /// Tutorial rows are not registered with the manager here; they are reached only through the base

@@ -1,11 +1,15 @@
 using System.Collections.Generic;
 using System;
-using KakaoGame.Base;
 using DG.Tweening;
 using UnityEngine;
 
 public class fcDataManager : fcSingleton<fcDataManager>
 {
+	public enum fcE_Define
+	{
+		MAX_HERO_STACK = 10,
+	}
+
 	/// <summary>
 	/// A region group key with this value marks a boss that is added to every region's list instead
 	/// of being registered under its own key.
@@ -412,7 +416,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 			{
 				create_dataInfo._key = dataInfo._key;
 				create_dataInfo._service_group = dataInfo._service_group;
-				if(dataInfo._currentServiceType == fcE_SERVICE_TYPE.SERVER)
+				if(dataInfo._currentServiceType == fcE_SERVICE_TYPE.ST_ALL)
 				{
 					if(_service_info.ContainsKey(dataInfo._service_group) == true)
 						return false;

@@ -4,4 +4,5 @@
 public enum fcE_NET_TYPE {
     Game,       // 인게임 서버
     Community,  // 커뮤니티 서버
+    LoadBalancer,
 }

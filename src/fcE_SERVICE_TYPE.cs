@@ -5,5 +5,6 @@ public enum fcE_SERVICE_TYPE {
     DEV, 
     KOR,
     GLOBAL,
+    ST_ALL,
     Count
 }

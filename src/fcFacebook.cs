@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-using P31RestKit;
 using Facebook.Unity;
 using Facebook.MiniJSON;
 

@@ -74,7 +74,7 @@ public class fcFrameCameraAction_StartActionView : fcFrameEdit, fcFrameBase
         if( animController != null && animController.character != null && animController.character.isMyCharacter )
         {   
             // 서포트 제외
-            if(animController.character.characterInfo.p_Character_create_type != default(fcE_Character_Create_Type))
+            if(animController.character.characterInfo.p_Character_create_type != default(HERO_CREATE_TYPE))
                 return false;
 
             // LR 가능 여부 추가 ( lower recommend )

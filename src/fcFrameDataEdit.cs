@@ -1,10 +1,3 @@
-public interface fcFrameBase
-{
-    float p_frameTime { get; set; }
-    void Execute(UnityEngine.GameObject parent, float currentTime, bool isVisible);
-    void EndProcess(UnityEngine.GameObject parent);
-    void CollectPreloadAsset();
-}
 [System.Serializable]
 public class fcFrameData : UnityEngine.MonoBehaviour
 {
@@ -811,9 +804,9 @@ public class fcFrameEffect : fcFrameEdit, fcFrameBase
 
         fcAnimationController animController = parent.GetComponent<fcAnimationController>();
 
-        // Any target type other than Self moves the effect onto the current target's object when
+        // Any target type other than None moves the effect onto the current target's object when
         // one exists, otherwise it stays on the caster.
-        if (this._targetType != fcE_FrameEffectTargetType.Self)
+        if (this._targetType != fcE_FrameEffectTargetType.None)
         {
             if (null != animController)
             {

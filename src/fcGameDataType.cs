@@ -1,6 +1,3 @@
-using fastCSV;
-using Kakao;
-using MovementEffects;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Rendering;

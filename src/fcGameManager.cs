@@ -168,7 +168,7 @@ public class fcGameManager : fcSingleton<fcGameManager>
                     _loginStep = LoginStep.WaitConnectGameServer;
                     fcUI_WaitingMessageManager.instance.Show();
                     fcGameServerInfo game_server_info = fcSingleton<fcPlayerInfo>.Instance.p_game_server_info;
-                    fcSingleton<fcNetManager>.Instance.Connect(game_server_info.gameServerIp, game_server_info.gameServerPort);                    break;
+                    fcSingleton<fcNetManager>.Instance.Connect(game_server_info.gameServerIp, game_server_info.gameServerPort, true);                    break;
                 }
 
             case LoginStep.CheckLogin:
@@ -455,7 +455,7 @@ public class fcGameManager : fcSingleton<fcGameManager>
     {
         // All alarms are cleared and then rebuilt from the saved times, so alarms whose check is
         // turned off stay cancelled.
-        fcMessageAlarm.ClearAlarm();
+        fcGCM.ClearAlarm();
 
         fcSingleton<fcUserConfig>.Instance.LoadAlarmCheck();
 
@@ -522,7 +522,7 @@ public class fcGameManager : fcSingleton<fcGameManager>
     void _SetAlarm(int time, string contents)
     {
         // The game name is used for both the title and the second text argument.
-        fcMessageAlarm.SetAlarm(time, contents, fcSingleton<fcGameText>.Instance.GetText("GT_GameName"), fcSingleton<fcGameText>.Instance.GetText("GT_GameName"));
+        fcGCM.SetAlarm(time, contents, fcSingleton<fcGameText>.Instance.GetText("GT_GameName"), fcSingleton<fcGameText>.Instance.GetText("GT_GameName"));
     }
 
     //-------------------------------------------------------------------------------------------------

@@ -61,7 +61,7 @@ public class alnoDex_Packet_DoRequestCancelBuddyAck : fcGameMessage
             removeInfo._do_request = false;
 
             fcSingleton<fcPlayerInfo>.Instance.p_community_info.RemovBuddyInfo(fcE_Buddy_Type.DoRequest, player_no);
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Change);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshCategory);
         }
         else
             fcDebug.LogError("[ERROR] Not Found Delete AddRequest GetBuddyInfo()");
@@ -106,10 +106,10 @@ public class alnoDex_Packet_AcceptBuddyAck : fcGameMessage
                         fcSingleton<fcPlayerInfo>.Instance.p_community_info.AddBuddyInfo(fcE_Buddy_Type.Friend, target);
                         fcSingleton<fcPlayerInfo>.Instance.p_community_info.RemovBuddyInfo(fcE_Buddy_Type.Request, _buddy_player_no);
 
-                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Change);
+                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshCategory);
                         // Three UI refreshes: the friend list, the incoming request list and the
                         // lobby slide, which also depends on the request count.
-                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.RequestListChange);
+                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshRequestFriend);
                         fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, 0);
                     }
                     else
@@ -176,8 +176,8 @@ public class alnoDex_Packet_AcceptCancelBuddyAck : fcGameMessage
                     {
                         fcSingleton<fcPlayerInfo>.Instance.p_community_info.RemovBuddyInfo(fcE_Buddy_Type.Request, _buddy_player_no);
 
-                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Change);
-                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.RequestListChange);
+                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshCategory);
+                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshRequestFriend);
                         fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, 0);
                     }
                     else
@@ -233,7 +233,7 @@ public class alnoDex_Packet_DeleteBuddyAck : fcGameMessage
                     {
                         fcSingleton<fcPlayerInfo>.Instance.p_community_info.RemovBuddyInfo(fcE_Buddy_Type.Friend, _buddy_player_no);
 
-                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Change);
+                        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshCategory);
                     }
                     else
                         fcDebug.LogError("[ERROR] Not Found Delete GetBuddyInfo()");

@@ -35,8 +35,8 @@ public class alnoDex_Packet_SendPresentBuddyAck : fcGameMessage
                 find._can_send_present = 1;
             }
 
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Refresh_PresentButtonSprite);
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Change);        // 갱신 필요
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.ShowSendingGiftMessage);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshCategory);        // 갱신 필요
         }
         else if (_result == (int)BUDDY_RETURN_CODE.NOTFOUNDPLAYER)
         {
@@ -75,8 +75,8 @@ public class alnoDex_Packet_SendPresentTotalBuddyAck : fcGameMessage
             for (int i = 0; i < recvList.Count; i++)
                 recvList[i]._can_send_present = 1;
 
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Refresh_ALLPresentButtonSprite);
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)HEROLOBBY_FRIENDS_SYNC.Change);        // 갱신 필요
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.ShowAllSendingGiftMessage);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshCategory);        // 갱신 필요
         }
         else if (_result == 100)
         {

@@ -20,7 +20,7 @@ public class alnoDex_Packet_JoinChatRoomAck : fcGameMessage
 
     public override bool Update()
     {
-        if (_ack._result != (byte)CHAT_RETURN_CODE.OK)
+        if (_ack._result != (byte)CHAT_RETURN_CODE.Success)
         {
             fcAssert.Log("Failed To JoinChatRoom!");
             return false;
@@ -64,7 +64,7 @@ public class alnoDex_Packet_MoveChatRoomAck : fcGameMessage
 
     public override bool Update()
     {
-        if (_ack._result != (byte)CHAT_RETURN_CODE.OK)
+        if (_ack._result != (byte)CHAT_RETURN_CODE.Success)
         {
             CHAT_RETURN_CODE retCode = (CHAT_RETURN_CODE)_ack._result;
             switch (retCode)
@@ -128,7 +128,7 @@ public class alnoDex_Packet_ChatBaseAck : fcGameMessage
     public override bool Update()
     {        
         // Non-OK codes are send failures for the local player, so the message is not queued.
-        if (_ack._result != (byte)CHAT_RETURN_CODE.OK)
+        if (_ack._result != (byte)CHAT_RETURN_CODE.Success)
         {
             CHAT_RETURN_CODE retCode = (CHAT_RETURN_CODE)_ack._result;
             switch (retCode)
@@ -167,14 +167,14 @@ public class alnoDex_Packet_ChatBaseAck : fcGameMessage
                                                          (AUTH_LEVEL)_ack._auth_level);
         // Server messages also appear in the notice panel, which is loaded first if it is not open
         // yet, so the sync message has somewhere to go.
-        if (_ack._type == (byte)Chat_Packet_Type.SERVER)
+        if (_ack._type == (byte)CHAT_TYPE.Notice)
         {
             fcUI_ChatWindow_Notice noticeUI = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_ChatWindow_Notice>(fcE_UI_Type.Panel_ChatNotice);
             if (noticeUI == null)
             {
                 fcSingleton<fcUIManager>.Instance.LoadUI<fcUI_ChatWindow_Notice>(fcE_UI_Type.Panel_ChatNotice, fcE_Canvas_SortOrder.Notice);
             }
-            fcUIManager.SendUIMessage(fcE_UI_Type.Panel_ChatNotice, (int)fcUI_ChatWindow_Notice.SyncType.DisplayNotice, (int)_ack._type);   //. 공지 타입일 경우 
+            fcUIManager.SendUIMessage(fcE_UI_Type.Panel_ChatNotice, 0, (int)_ack._type);   //. 공지 타입일 경우 
         }
         // The chat popup is told about every new message, including server notices already shown
         // in the notice panel.
@@ -269,7 +269,7 @@ public class alnoDex_Packet_GetChatPlayerInfoAck : fcGameMessage
 
     public override bool Update()
     {
-        if (_ack._result != (byte)CHAT_RETURN_CODE.OK)
+        if (_ack._result != (byte)CHAT_RETURN_CODE.Success)
         {
             string comment = fcSingleton<fcGameText>.Instance.GetText("UI_Chat_User_not_Login");
             fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox(comment, fcE_MESSAGEBOX_TYPE.OK);
@@ -326,7 +326,7 @@ public class alnoDex_Packet_SetChatBlockPlayerAck : fcGameMessage
             return false;
         }
 
-        bool isRegist = _ack._mode == (byte)BLOCK_MODE.REGIST ? true : false;
+        bool isRegist = _ack._mode == (byte)BLOCK_PLAYER_MODE.ADD ? true : false;
         string refreshComment = string.Empty;
         if (isRegist)
         {

@@ -76,7 +76,7 @@ public class alnoDex_Packet_MakeCompanyProductAck : fcGameMessage
 
     public override bool Update()
     {
-        if (_result != (byte)COMPANY_PRODUCT_RECV.OK)
+        if (_result != (byte)PACKET_ERROR_TYPE.PACKET_ERROR_TYPE_SUCCESS)
         {
             return false;
         }
@@ -108,7 +108,7 @@ public class alnoDex_Packet_MakeCompanyProductAck : fcGameMessage
         fcSingleton<fcPlayerInfo>.Instance.CurrentGold = _gold;
         fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - oldValue);
 
-        fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Npc_Making, fcSyncSpecificInfo.BasicData.Inventory.SlideCallSyncMsg ); // inventory 갱신
+        fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Npc_Making, (int)fcUI_MAKING_CMD.REFRESH_BTN_STATUS ); // inventory 갱신
         
         fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_MAKING_START, true, 1f, false);
         fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_MAKING_CLOCK, true, 1f, false);
@@ -141,23 +141,22 @@ public class alnoDex_Packet_GetCompletedCompanyProductAck : fcGameMessage
 
     public override bool Update()
     {
-        if (_result != (byte)COMPANY_PRODUCT_RECV.OK)
+        if (_result != (byte)PACKET_ERROR_TYPE.PACKET_ERROR_TYPE_SUCCESS)
         {
             switch (_result)
             {
-                // Count and missing-product errors show no message.
-                case (byte)RETURN_CODE.ITEM_CNT_ERROR:
-                case (byte)RETURN_CODE.NOT_FIND_NPC_PRODUCT:
+                // A missing product shows no message.
+                case (byte)PACKET_ERROR_TYPE.IMMEDIATELY_COMPLETE_COMPANY_PRODUCT_NOT_EXIST_PRODUCT:
                     break;
                 // A full weapon, armor or accessory inventory shows the limit message for that
                 // equipment type.
-                case (byte)RETURN_CODE.CANT_ADD_WEAPON:
+                case (byte)PACKET_ERROR_TYPE.PLAYER_INVENTORY_FULL_WEAPON:
                     fcUIUtil.ShowLimitEquipmentErrMassege(EQUIPMENT_TYPE.Equipment_Weapon);
                     break;
-                case (byte)RETURN_CODE.CANT_ADD_ARMOR:
+                case (byte)PACKET_ERROR_TYPE.PLAYER_INVENTORY_FULL_ARMOR:
                     fcUIUtil.ShowLimitEquipmentErrMassege(EQUIPMENT_TYPE.Equipment_Armor);
                     break;
-                case (byte)RETURN_CODE.CANT_ADD_ACCESSORY1:
+                case (byte)PACKET_ERROR_TYPE.PLAYER_INVENTORY_FULL_ACCESSARY:
                     fcUIUtil.ShowLimitEquipmentErrMassege(EQUIPMENT_TYPE.Equipment_Accessory1);
                     break;
             }
@@ -172,7 +171,7 @@ public class alnoDex_Packet_GetCompletedCompanyProductAck : fcGameMessage
         {
             fcUI_CompanyScrollPanel.instance.UpdateSlot( _product_key );
         }
-        fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Npc_Making, fcSyncSpecificInfo.BasicData.Inventory.SlideCallSyncMsg ); // inventory 갱신
+        fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Npc_Making, (int)fcUI_MAKING_CMD.REFRESH_BTN_STATUS ); // inventory 갱신
 
 
         // 보상 오픈

@@ -1,4 +1,3 @@
-using fcGameCommon;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -80,7 +79,7 @@ public class alnoDex_Packet_AdminCommandAck : fcGameMessage
 						// refresh after it has an effect, and it runs only when a region reward
 						// for key 1 and _param_value1 exists.
 						info.Copy(info);
-						fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (byte)fcE_Navi_Msg.UpdateRegion);
+						fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.UpdateRegionReward);
 					}
 				}
 				break;
@@ -88,7 +87,7 @@ public class alnoDex_Packet_AdminCommandAck : fcGameMessage
 				fcSingleton<fcPlayerInfo>.Instance.ClearQuest();
 				break;
 			case ADMIN_COMMAND.Minimap:
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (byte)fcE_Navi_Msg.UpdateNavi);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.UpdateAll);
 				break;
 		}
 
@@ -284,11 +283,11 @@ public class alnoDex_Packet_SetAdventureDeckInfoAck : fcGameMessage
 	{
 		if (result == 0)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (byte)fcE_HeroPanelMsg.HPM_Open, (byte)HERO_DECK_TYPE.AdventureDeck);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetRestoreDeck, (int)HeroDeckType.Adventure);
 		}
 		else
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (byte)fcE_HeroPanelMsg.HPM_Close, (byte)HERO_DECK_TYPE.AdventureDeck);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.RestoreDeck, (int)HeroDeckType.Adventure);
 		}
 
 		return false;
@@ -479,7 +478,7 @@ public class alnoDex_Packet_GetArenaAttackEnemyListAck : fcGameMessage
 	{
 		if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (byte)fcE_ArenaPopupMsg.Open_SelectEnemyPanel);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (int)fcUI_Battle_ArenaPopup.fcE_Sub_Type.UpdateBattleScrollList);
 		}
 
 		return false;
@@ -562,7 +561,7 @@ public class alnoDex_Packet_GetArenaAttackEnemyInfoAck : fcGameMessage
 				// player number is set on the copy and not on the message's own deck.
 				fcSingleton<fcPlayerInfo>.Instance.arenaBattleInfo._arenaEnemyDetails[deckIndex] = (ArenaEnemyDeck)arena_enemy_deck.Clone();
 				fcSingleton<fcPlayerInfo>.Instance.arenaBattleInfo._arenaEnemyDetails[deckIndex]._enemy_player_no = enemy_player_no;
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (byte)fcE_ArenaPopupMsg.Update_CurSelectedEnemyInfo, enemy_player_no, deckIndex);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (int)fcUI_Battle_ArenaPopup.fcE_Sub_Type.UpdateBattleScrollItem, enemy_player_no, deckIndex);
 			}
 		}
 		else
@@ -745,7 +744,7 @@ public class alnoDex_Packet_GetArenaHistoryAck : fcGameMessage
 	{
 		if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (byte)fcE_ArenaPopupMsg.Open_AttackedHistoryPanel);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (int)fcUI_Battle_ArenaPopup.fcE_Sub_Type.UpdateHistoryScrollList);
 		}
 
 		return false;
@@ -810,11 +809,11 @@ public class alnoDex_Packet_SetArenaDeckInfoAck : fcGameMessage
 	{
 		if (result == 0)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (byte)fcE_HeroPanelMsg.HPM_Open, (byte)HERO_DECK_TYPE.ArenaDeck);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetRestoreDeck, (int)HeroDeckType.Arena);
 		}
 		else
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (byte)fcE_HeroPanelMsg.HPM_Close, (byte)HERO_DECK_TYPE.ArenaDeck);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.RestoreDeck, (int)HeroDeckType.Arena);
 		}
 
 		return false;

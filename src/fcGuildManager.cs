@@ -702,7 +702,7 @@ public class fcGuildManager : fcSingleton<fcGuildManager>, IDisposable, fcI_Sync
         foreach (fcDataInfoBase ibase in reward_list.Values)
         {
             fcDataInfoNotoriousBossReward info = ibase as fcDataInfoNotoriousBossReward;
-            if (info._rankType == NotoriousBossRankType.Absolute)
+            if (info._rankType == NotoriousBossRankType.Ranking)
             {
                 if (maxRank < info._rank_max)
                     maxRank = info._rank_max;
@@ -775,7 +775,7 @@ public class fcGuildManager : fcSingleton<fcGuildManager>, IDisposable, fcI_Sync
         foreach (fcDataInfoBase ibase in reward_list.Values)
         {
             fcDataInfoNotoriousBossReward info = ibase as fcDataInfoNotoriousBossReward;
-            if (info._rankType == NotoriousBossRankType.Absolute)
+            if (info._rankType == NotoriousBossRankType.Ranking)
             {
                 if (maxRank < info._rank_max)
                     maxRank = info._rank_max;

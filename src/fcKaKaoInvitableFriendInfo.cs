@@ -47,7 +47,7 @@ public class fcKaKaoInvitableFriendInfo
         // String	thumbnailImageUrl 카카오톡 사용자의 프로필 사진 URL
         _thumbnailImgUrl = KGProfile.thumbnailImageUrl;
         // KGKakaoProfile.KaTalk_OSType	kakaotalkOS 카카오톡 사용자의 단말기 종(Android/iOS)
-        _talkOSType = KGProfile.kakaoTalkOS;
+        _talkOSType = (KaTalk_OSType)KGProfile.kakaoTalkOS;
         // int	remainingInviteCount 단말기 당일 초대 가능 건 수 
         _remaininginviteCount = KGProfile.remainingInviteCount;
         // int	remainingGroupMessageCount 당일 그룹 메시지 전송 가능 건 수

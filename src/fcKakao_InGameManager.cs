@@ -279,7 +279,7 @@ public class fcKakao_InGameManager : fcSingleton< fcKakao_InGameManager>, System
         }
 
         // Profiles with no messenger OS type are skipped without a message.
-        if ( inviteFriendInfo._talkOSType == KaTalk_OSType.NONE)
+        if ( inviteFriendInfo._talkOSType == KaTalk_OSType.Unknown)
         {
             return;
         }

@@ -1,4 +1,3 @@
-using DungeonDefence;
 using UnityEngine;
 using UnityEngine.UI;
 

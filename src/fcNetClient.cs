@@ -168,12 +168,14 @@ public class fcNetClient
 		
 		System.Random rand = new System.Random();
 		byte rand_key = Convert.ToByte(rand.Next(1, 255));
+		// The body may already carry the key written by PacketToByte: swap it for the new one.
+		byte xor_key = (byte)(rand_key ^ packet[HEADER_SIZE - 1]);
 		byte[] key = BitConverter.GetBytes(Convert.ToInt16(rand_key));
 		Array.Copy(key, 0, packet, HEADER_SIZE - 1, 1);
 
 		for (int i = HEADER_SIZE; i < size; i++)
 		{
-			packet[i] ^= rand_key; 
+			packet[i] ^= xor_key; 
 		}
 		
 		try

@@ -236,7 +236,7 @@ public class fcNetManager : fcSingleton<fcNetManager>
 
             if (_is_send_keep_alive)
             {
-                if (fcUI_LoadingSceneManager.instance.p_state == fcUI_LoadingSceneManager.STATE.NONE &&
+                if (fcUI_LoadingSceneManager.instance.p_state == fcUI_LoadingSceneManager.State.None &&
                     fcGameManager.Instance.p_eCurrentGameSceneType != fcE_GAME_SCENE_TYPE.LoginScene)
                 {
                     _receive_keep_alive_time += fcGlobalObject.p_GlobalObject.p_delta_time;

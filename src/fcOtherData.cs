@@ -777,7 +777,7 @@ public class fcOtherData
 		// single value, while ranking rows pile up with no duplicate check.
 		switch( type )
 		{
-		case fcE_GuildBattle_Score.SurvivorForPerson:
+		case fcE_GuildBattle_Score.SurvivorForPersonScore:
 			{
 				if( false == float.TryParse( data._param2, out _GuildBattle_SurvivorForPersonScore ) ) return fcE_DATA_LOAD_RESULT.FAIL;
 			}

@@ -50,6 +50,7 @@ public class fcPacketHandler_System : fcPacketHandler
         case fcPacketType.Packet_SetTalentPointAck:                     TGM = new alnoDex_Packet_SetTalentPointAck();      break;
         case fcPacketType.Packet_GetPlayerTalentInfoListAck:            TGM = new alnoDex_Packet_GetPlayerTalentInfoListAck();      break;
         case fcPacketType.Packet_UpgradePlayerTalentInfoAck:            TGM = new alnoDex_Packet_UpgradePlayerTalentInfoAck();      break;
+        case fcPacketType.Packet_ResetPlayerTalentInfoAck:              TGM = new alnoDex_Packet_ResetPlayerTalentInfoAck();        break;
 		case fcPacketType.Packet_GetStaminaByTypeAck:                   TGM = new alnoDex_Packet_GetStaminaByTypeAck();			 break;
 		case fcPacketType.Packet_AddCostumeAck:                         TGM = new alnoDex_Packet_AddCostumeAck();			 break;
 		case fcPacketType.Packet_GetStaminaListAck:						TGM = new alnoDex_Packet_GetStaminaListAck();			break;

@@ -20,6 +20,7 @@ public class fcPacketHandler_WorldBoss : fcPacketHandler
             case fcPacketType.Packet_NotifyWorldBossPowerUpAck: TGM = new alnoDex_Packet_NotifyWorldBossPowerUpAck(); break;            
 			case fcPacketType.Packet_SetWorldBossDeckInfoAck: TGM = new alnoDex_Packet_SetWorldBossDeckInfoAck(); break;
 			case fcPacketType.Packet_GetWorldBossDeckInfoAck: TGM = new alnoDex_Packet_GetWorldBossDeckInfoAck(); break;
+			case fcPacketType.Packet_NotifyWorldBossFeverTimeAck: TGM = new alnoDex_Packet_NotifyWorldBossFeverTimeAck(); break;
         }
         return TGM;
     }

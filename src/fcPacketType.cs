@@ -303,6 +303,8 @@ public enum fcPacketType
     Packet_RecommendRewardInfoAck,              // 12558.추천인에 대한 보상 정보 응답
     Packet_ReceiveRecommendRewardReq,           // 12559.추천인에 대한 보상 받기 요청
     Packet_ReceiveRecommendRewardAck,           // 12560.추천인에 대한 보상 받기 응답
+    Packet_ResetPlayerTalentInfoReq             = 12561,    // 12561.플레이어 재능 초기화 요청
+    Packet_ResetPlayerTalentInfoAck,            // 12562.플레이어 재능 초기화 답변
     /// <summary>
     /// This jumps to 13000 directly after 12560. The player run has no explicit boundary of its own
     /// beyond 12999.
@@ -444,6 +446,7 @@ public enum fcPacketType
 	Packet_SetWorldBossDeckInfoReq,							// 15511.월드 보스 덱 세팅 요청
 	Packet_SetWorldBossDeckInfoAck,							// 15512.월드 보스 덱 세팅 답변
 	Packet_GetWorldBossDeckInfoAck,							// 15513.월드 보스 덱 정보 답변
+	Packet_NotifyWorldBossFeverTimeAck			= 15514,	// 15514.월드 보스 피버 타임 통보
 	/// <summary>
 	/// The equipment run is anchored at 16000 and runs through 16019.
 	/// </summary>

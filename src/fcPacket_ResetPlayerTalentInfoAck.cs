@@ -1,5 +1,4 @@
 using UnityEngine;
-using Exceptions;
 
 public class fcPacket_ResetPlayerTalentInfoAck : fcPacketBase_Ack
 {

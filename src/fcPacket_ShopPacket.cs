@@ -24,6 +24,26 @@ internal class fcPacket_PurchaseShopReq : fcPacketBase_Req
 }
 public class fcPacket_PurchaseShopAck : fcPacketBase_Ack
 {	
+	public enum result_type : byte
+	{
+		success = 0,
+		failed_openDate,
+		failed_lackOfcost,
+		failed_exceedLimitCountHero,
+		failed_exceedLimitCount,
+		failed_requireUserLevel,
+		failed_MaxEquipmentInventory,
+		failed_MaxHeroInventory,
+		failed_MaxFriendshipCost,
+		failed_AleadyPresentedHero,
+		failed_SelectHeroPresentedNotExist,
+		failed_RequireSomeHeroGrade,
+		failed_NotExistProduct,
+		failed_NotBuySomeHeroGrade,
+		failed_LackSpecialFriendshipPoint,
+		failed_Aready_Expired_Product,
+	}
+
 	public byte result;				
 	public int	product_key;		
 	
@@ -146,6 +166,11 @@ public class fcPacket_PurchaseCashShopReq : fcPacketBase_Req
 }
 public class fcPacket_PurchaseCashShopAck : fcPacketBase_Ack
 {	
+	public enum result_type : byte
+	{
+		success = 0,
+	}
+
 	public byte		result;			
 	public ulong 	player_no;		
 	public short	product_key;	

@@ -46,7 +46,7 @@ public class fcParabolaObject
             }
             switch ( _targetType )
             {
-                case fcE_Bullet_Target_Type.To_Bone:
+                case fcE_Bullet_Target_Type.Center:
                     newTargetPosition = _targetObject.objectCenter;
                     break;
                 default:
@@ -101,7 +101,7 @@ public class fcParabolaObject
         {
             switch ( _targetType )
             {
-                case fcE_Bullet_Target_Type.To_Bone:
+                case fcE_Bullet_Target_Type.Center:
                     _targetPosition = target_object.objectCenter;
                     break;
                 default:

@@ -51,23 +51,23 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 		// WorldBoss and GuildBattle hold 10 each. Any other index is left null.
 		for (int i = 0; i < _deckInfo.Length; i++)
 		{
-			if(i < (int)DeckViewKind.Adventure)
+			if(i < (int)HeroDeckType.Adventure)
 			{
 				_deckInfo[i] = new HeroInfo[5];
 			}
-			else if(i == (int)DeckViewKind.Adventure)
+			else if(i == (int)HeroDeckType.Adventure)
 			{
 				_deckInfo[i] = new HeroInfo[10];
 			}
-			else if(i == (int)DeckViewKind.Arena)
+			else if(i == (int)HeroDeckType.Arena)
 			{
 				_deckInfo[i] = new HeroInfo[10];
 			}
-            else if (i == (int)DeckViewKind.WorldBoss)
+            else if (i == (int)HeroDeckType.WorldBoss)
             {
                 _deckInfo[i] = new HeroInfo[10];
             }
-            else if (i == (int)DeckViewKind.GuildBattle)
+            else if (i == (int)HeroDeckType.GuildBattle)
             {
                 _deckInfo[i] = new HeroInfo[10];
             }
@@ -112,7 +112,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 		{
 			stage_record		= new StageRecordInfo();
 			stage_record._continent	= (byte)contienet;
-			stage_record._difficulty	= (byte)DIFFICULTY_TYPE.NORMAL;
+			stage_record._difficulty	= (byte)StageDifficulty.Normal;
 			stage_record._region		= (byte)1;
 			stage_record._stage		= (byte)0;
 			stage_record._is_clear	= false;
@@ -164,7 +164,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 
 
     /// <summary>
-    /// Nine decks indexed by DeckViewKind. The inner arrays are created in Initialization, so use
+    /// Nine decks indexed by HeroDeckType. The inner arrays are created in Initialization, so use
     /// before that sees null rows.
     /// </summary>
     private HeroInfo[][] _deckInfo = new HeroInfo[9][];		//[deckIndex][slotIndex]
@@ -807,7 +807,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 		_game_server_info.gamePlayNo = 0;
 
 		//덱뷰 초기화
-		for (int i = 0; i < (int)DeckViewKind.Adventure; i++)
+		for (int i = 0; i < (int)HeroDeckType.Adventure; i++)
 		{
 			if(_deckInfo[i] != null)
 			{
@@ -1118,9 +1118,9 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 	// 영웅 덱
     public void SetHeroDeck(int slotIndex, ulong[] hero_no)
     {
-        // Only stage deck slot indices in [StageDeckSlotIndex.First, Count) are accepted. Other
+        // Only deck indices in [HeroDeckType.Normal1, Adventure) are accepted. Other
         // values are ignored silently.
-        if (slotIndex < (byte)StageDeckSlotIndex.First || slotIndex >= (byte)StageDeckSlotIndex.Count) //어드벤쳐 덱 슬롯 인덱스
+        if (slotIndex < (int)HeroDeckType.Normal1 || slotIndex >= (int)HeroDeckType.Adventure) //어드벤쳐 덱 슬롯 인덱스
         {
             return;
         }
@@ -1138,7 +1138,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 		// slot.
 		for (int i = 0; i < 10; i++)
 		{
-			_deckInfo[(int)DeckViewKind.Adventure][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
+			_deckInfo[(int)HeroDeckType.Adventure][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
 		}
 	}
 
@@ -1146,7 +1146,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 	{
 		for (int i = 0; i < 10; i++)
 		{
-			_deckInfo[(int)DeckViewKind.WorldBoss][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
+			_deckInfo[(int)HeroDeckType.WorldBoss][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
 		}
 	}
 
@@ -1154,7 +1154,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 	{
 		for (int i = 0; i < 10; i++)
 		{
-			_deckInfo[(int)DeckViewKind.GuildBattle][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
+			_deckInfo[(int)HeroDeckType.GuildBattle][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
 		}
 	}
 
@@ -1176,7 +1176,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 	{
 		for (int i = 0; i < 10; i++)
 		{
-			_deckInfo[(int)DeckViewKind.Arena][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
+			_deckInfo[(int)HeroDeckType.Arena][i] = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfo(hero_no[i]);
 		}
 	}
 	
@@ -1642,9 +1642,9 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 		get { return _deckInfo; }
 	}
 
-	public HeroInfo[] guildBattleDeckInfo { get { return _deckInfo[(int)DeckViewKind.GuildBattle]; } }
-	public HeroInfo[] adventureDeckInfo { get { return _deckInfo[(int)DeckViewKind.Adventure]; } }
-	public HeroInfo[] arenaDeckInfo { get { return _deckInfo[(int)DeckViewKind.Arena]; } }
+	public HeroInfo[] guildBattleDeckInfo { get { return _deckInfo[(int)HeroDeckType.GuildBattle]; } }
+	public HeroInfo[] adventureDeckInfo { get { return _deckInfo[(int)HeroDeckType.Adventure]; } }
+	public HeroInfo[] arenaDeckInfo { get { return _deckInfo[(int)HeroDeckType.Arena]; } }
 	
 	//////////////////////////////////////////////////////////////////////////////////////////
 	public Dictionary<int, int> dicLastContentUseDeckSlotIndex
@@ -2623,7 +2623,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 				
 				if (dataInfoQuest == null)	continue;
 
-				if (dataInfoQuest._questType == QuestType.Quest)
+				if (dataInfoQuest._questType == QuestType.NormalQuest)
 				{
 					_rewardOnQuestCount += 1;
 				}
@@ -3158,7 +3158,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 
                         Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> purchase_callback = delegate(fcE_MESSAGEBOX_CONFIRM_TYPE callback)
                         {
-                            if (callback == fcE_MESSAGEBOX_CONFIRM_TYPE.Ok
+                            if (callback == fcE_MESSAGEBOX_CONFIRM_TYPE.OK
                             && MoveContent != ShortcutContent.Count)
                             {
                                 // Moving to the shop needs purchases left today. Otherwise an
@@ -3607,7 +3607,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 		//별 정원 & 파편 진입시 체크
 		case StageType.Adventure:
 			//어드벤쳐 한정 보석 타입별 갯수 배열
-			int[] equipLimitCountArray = new int[(int)JEWEL_TYPE.Count];
+			int[] equipLimitCountArray = new int[(int)JewelType.Count];
 
 			//해당 장비 종류별 갯수 확인
 			foreach (fcJewelInfo item in fcSingleton<fcPlayerInfo>.Instance.p_DicJewelInfo.Values)

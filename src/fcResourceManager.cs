@@ -68,7 +68,7 @@ public sealed class fcResourceManager : fcSingleton< fcResourceManager >
         _resources.Init();
         
         // Startup text resources are bundled locally and placed in the Scene group right away.
-        _CollectResources( "Global/GameStartText", ( int )fcE_Preload_Type.Scene );
+        _CollectResources( "Global/GameStartText", ( int )fcE_Preload_Type.Global );
     } 
     //---------------------------------------------------------------------------------------------[[
     public static void AddPreloadObject( fcE_Preload_Type preload_type, string file_name_upper, Object obj )

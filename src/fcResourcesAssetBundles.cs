@@ -171,7 +171,7 @@ public class fcResourcesAssetBundles : MonoBehaviour, fcResource
             if (is_log == true)
             {
                 fcLog.LogError(string.Format("Failed to Load From AssetBundle (www == null) - FileName : {0} / Bundle : {1} / Convert : {2} / AssetPath : {3} "
-                    , upper_name, asset_info.m_strBundleName, asset_info.m_strConvertName, asset_info.m_strFileName));
+                    , upper_name, asset_info.m_strBundleName, upper_name, asset_info.m_strFileName));
             }
             return null;
         }
@@ -181,7 +181,7 @@ public class fcResourcesAssetBundles : MonoBehaviour, fcResource
             if (is_log == true)
             {
                 fcLog.LogError(string.Format("Failed to Load From AssetBundle (assetBundle == null) - FileName : {0} / Bundle : {1} / Convert : {2} / AssetPath : {3} "
-                    , upper_name, asset_info.m_strBundleName, asset_info.m_strConvertName, asset_info.m_strFileName));
+                    , upper_name, asset_info.m_strBundleName, upper_name, asset_info.m_strFileName));
             }
             return null;
         }

@@ -1,4 +1,3 @@
-using LibPGClient;
 using UnityEngine;
 
 
@@ -192,7 +191,7 @@ using UnityEngine;
 
 				// Ground movers cannot aim flight-target skills at enemies.
 				if (skill_data._skill_target_type == SKILL_TARGET_TYPE.Flight &&
-					attacker.characterData._move_type == BATTLE_MOVE_TYPE.GROUND)
+					attacker.characterData._move_type == MOVE_TYPE.Ground)
 					return false;
 			}
 

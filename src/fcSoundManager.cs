@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using fcTableData;
 using System;
 using System.IO;
 using System.Reflection;
@@ -168,13 +167,13 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
     {
         RemoveAll();
 
-        AudioListener[] delete_objs = FindObjectsOfType<AudioListener>();
+        AudioListener[] delete_objs = UnityEngine.Object.FindObjectsOfType<AudioListener>();
         for (int i = 0; i < delete_objs.Length; ++i)
         {
             if (delete_objs[i].gameObject.name == fcGlobalObject.SOUND_OBEJCT_TAG)
                 continue;
 
-            Destroy(delete_objs[i]);
+            UnityEngine.Object.Destroy(delete_objs[i]);
         }
 
         if( Camera.main != null)
@@ -413,7 +412,7 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
                     continue;
 
                 if (info.m_BGSound != null)
-                    Destroy(info.m_BGSound);
+                    UnityEngine.Object.Destroy(info.m_BGSound);
 
                 _SoundList.Remove(info);
 

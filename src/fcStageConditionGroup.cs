@@ -79,7 +79,7 @@ public class fcStageConditionGroup
 			{
 				list.Add(condition);
 			}
-			else if(condition._logicalOperatorType == fcE_LogicalOperatorType.AND)
+			else if(condition._logicalOperatorType == fcE_LogicalOperatorType.And)
 			{
 				list.Add(condition);
 			}

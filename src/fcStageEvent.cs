@@ -113,7 +113,7 @@ public class fcStageEvent
 			{
 				list.Add(condition_group);
 			}
-			else if(condition_group._logicalOperatorType == fcE_LogicalOperatorType.AND)
+			else if(condition_group._logicalOperatorType == fcE_LogicalOperatorType.And)
 			{
 				list.Add(condition_group);
 			}

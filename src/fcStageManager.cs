@@ -406,7 +406,7 @@ public class fcStageManager : fcSingleton<fcStageManager>
     {
         result_pos = pos;
 
-        if (fcE_SetPosType.Normal == set_pos_type ||
+        if (fcE_SetPosType.Terrain == set_pos_type ||
             fcE_SetPosType.TerrainMaxHeight == set_pos_type)
         {
             RaycastHit hit;

@@ -139,7 +139,7 @@ public class fcStartSceneObject : MonoBehaviour {
             return;
         }, (string message) => {
             _message_box.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("GT_Not_Found_Network") + "\n(Init Check)", fcE_MESSAGEBOX_TYPE.OK, (type) => {
-                if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.YES) {
+                if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK) {
                     fcSingleton<fcGameManager>.Instance.Quit();
                 }
             });
@@ -160,7 +160,7 @@ public class fcStartSceneObject : MonoBehaviour {
 
                             if (agree == false) {
                                 _message_box_PermissionAgree.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("GT_Permission_Android"), fcE_MESSAGEBOX_TYPE.OK, (type) => {
-                                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.YES) {
+                                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK) {
                                         fcGameConfig.Set(PERMISSION_AGREE, true);
                                         fcGameConfig.Save();
                                         _ChangeStep(Step.CheckPermission);
@@ -184,7 +184,7 @@ public class fcStartSceneObject : MonoBehaviour {
                                 _ChangeStep(Step.InitializePlugin);
                             } else {
                                 _message_box.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("GT_Permission_Start"), fcE_MESSAGEBOX_TYPE.OKCANCEL, (type) => {
-                                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.YES) {
+                                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK) {
                                         _ChangeStep(Step.CheckPermission);
                                     } else {
                                         fcGameConfig.Set(PERMISSION_AGREE, false);
@@ -397,7 +397,7 @@ public class fcStartSceneObject : MonoBehaviour {
 
                                     fcE_MESSAGEBOX_TYPE type = fcE_MESSAGEBOX_TYPE.OK;
                                     this._message_box.ShowMessageBox(maintenance_message, type, (type1) => {
-                                        if (type1 == fcE_MESSAGEBOX_CONFIRM_TYPE.YES) {
+                                        if (type1 == fcE_MESSAGEBOX_CONFIRM_TYPE.OK) {
                                             Application.Quit();
                                         }
                                     });
@@ -594,7 +594,7 @@ public class fcStartSceneObject : MonoBehaviour {
                 } break;
             case Step.DownloadData: {
                     fcUI_LoadingSceneManager.instance.CurrentProgress = fcDownloadManager.Instance.p_progress;
-                    if (fcDownloadManager.Instance.p_state != fcDownloadManager.fcE_FILE_DOWN_STATUS.NONE || fcDownloadManager.Instance.p_count > 0) {
+                    if (fcDownloadManager.Instance.p_state != fcE_Down_State.Idle || fcDownloadManager.Instance.p_count > 0) {
                         if (fcDownloadManager.Instance._error_key.Length > 0) {
                             _ShowError(fcDownloadManager.Instance._error_key);
                         }
@@ -634,7 +634,7 @@ public class fcStartSceneObject : MonoBehaviour {
                         warning += "\n(" + _GetFileSize(fcResourceManager._total_download_size) + ")";
                         _message_box.ShowMessageBox(warning, fcE_MESSAGEBOX_TYPE.OKCANCEL, (type) =>
                             {
-                                if( type == fcE_MESSAGEBOX_CONFIRM_TYPE.YES ) {
+                                if( type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK ) {
                                     this._ChangeStep(Step.StartCachingBundles);
                                 }
                                 else if( type == fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL ) {
@@ -758,7 +758,7 @@ public class fcStartSceneObject : MonoBehaviour {
                 } break;
             case fcVersionInfo.fcE_Client_Update_Type.Necessary: {
                     _message_box.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("GT_Client_Update_Necessary"), fcE_MESSAGEBOX_TYPE.OK, (type) => {
-                        if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.YES) {
+                        if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK) {
                             WebViewObject.OpenURL(fcVersionInfo.s_store_link);
                             Application.Quit();
                         }
@@ -766,7 +766,7 @@ public class fcStartSceneObject : MonoBehaviour {
                 } break;
             case fcVersionInfo.fcE_Client_Update_Type.Advice: {
                     _message_box.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("GT_Client_Update_Advice"), fcE_MESSAGEBOX_TYPE.OKCANCEL, (type) => {
-                        if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.YES) {
+                        if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK) {
                             WebViewObject.OpenURL(fcVersionInfo.s_store_link);
                             Application.Quit();
                         } else if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL) {
@@ -797,7 +797,7 @@ public class fcStartSceneObject : MonoBehaviour {
 
         fcE_MESSAGEBOX_TYPE type = fcE_MESSAGEBOX_TYPE.OK;
         this._message_box.ShowMessageBox(is_text_key ? fcSingleton<fcGameText>.Instance.GetText(message) : message, type, (type1) => {
-            if (type1 == fcE_MESSAGEBOX_CONFIRM_TYPE.YES) {
+            if (type1 == fcE_MESSAGEBOX_CONFIRM_TYPE.OK) {
                 Application.Quit();
             }
         });

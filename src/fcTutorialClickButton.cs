@@ -219,9 +219,9 @@ public class fcTutorialClickButton
                 if (_object_name.Length > 0)
                 {
 
-                    // With no parent found, Name falls back to a scene-wide search, but Script
+                    // With no parent found, Object falls back to a scene-wide search, but Script
                     // needs a parent and leaves the target null.
-                    if (_find_type == fcE_TutorialFind_Type.Name)
+                    if (_find_type == fcE_TutorialFind_Type.Object)
                     {
                         if (parent_obj != null)
                         {
@@ -815,7 +815,7 @@ public class fcTutorialClickButton
     {
         GameObject find_object = null;
 
-        if (find_type == fcE_TutorialFind_Type.Name)
+        if (find_type == fcE_TutorialFind_Type.Object)
         {
             List<GameObject> find_object_list = fcUIUtil.FindChildList(parent_object, child_name);
             

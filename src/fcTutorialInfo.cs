@@ -124,13 +124,13 @@ public class fcTutorialInfo
     }
 
     /// <summary>
-    /// Place conditions are skipped, so this can be true while a Place condition is still unmet.
+    /// Place conditions (ChangeScene, OpenWindow) are skipped, so this can be true while a Place condition is still unmet.
     /// </summary>
     public bool IsCompleteConditionWithoutPlace()
     {
         for (int i = 0; i < _conditions.Count; i++)
         {
-            if(_conditions[i]._condition_type == fcE_Tutorial_Condition_Type.Place)
+            if(_conditions[i]._condition_type == fcE_Tutorial_Condition_Type.ChangeScene || _conditions[i]._condition_type == fcE_Tutorial_Condition_Type.OpenWindow)
                 continue;
             
             if (_conditions[i]._is_checked == false)

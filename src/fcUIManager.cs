@@ -104,7 +104,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	public int GetPopupIndex(int sort_oder, fcE_PopupDepth depth)
 	{
-		if (depth < fcE_PopupDepth.Depth1 || depth >= fcE_PopupDepth.Max)
+		if (depth < fcE_PopupDepth.Depth1 || depth >= fcE_PopupDepth.Count)
 		{
 			return -1;
 		}
@@ -474,7 +474,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// The message box is loaded once, with its script added if it is missing, and then reused for
 	/// every later call.
 	/// </summary>
-	public void ShowMessageBox(string message, fcE_MESSAGEBOX_TYPE messageType, Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> callBack = null, float closeMessageBoxTime = 0f, string openSound = "")
+	public void ShowMessageBox(string message, fcE_MESSAGEBOX_TYPE messageType = fcE_MESSAGEBOX_TYPE.OK, Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> callBack = null, float closeMessageBoxTime = 0f, string openSound = "")
 	{
 		fcUI_MessageBox.Info data = new fcUI_MessageBox.Info
 		{
@@ -538,7 +538,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		}
 	}
 
-	public void ShowMessageBoxFromGameText(string text_key, fcE_MESSAGEBOX_TYPE messageType, Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> callBack = null, float closeMessageBoxTime = 0f, string openSound = "")
+	public void ShowMessageBoxFromGameText(string text_key, fcE_MESSAGEBOX_TYPE messageType = fcE_MESSAGEBOX_TYPE.OK, Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> callBack = null, float closeMessageBoxTime = 0f, string openSound = "")
 	{
 		this.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText(text_key, true), messageType, callBack, closeMessageBoxTime, openSound);
 	}
@@ -1957,7 +1957,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 				fcE_GuildBoss_State p_State = fcSingleton<fcGuildManager>.Instance.p_Current_BossTimeInfo.p_State;
 				if (p_State == fcE_GuildBoss_State.Start)
 				{
-					StaminaInfo staminaInfo = fcSingleton<fcPlayerInfo>.Instance.GetStaminaInfo(STAMINA_TYPE.GuildBoss);
+					StaminaInfo staminaInfo = fcSingleton<fcPlayerInfo>.Instance.GetStaminaInfo(STAMINA_TYPE.NotoriousBoss);
 					if (staminaInfo != null)
 					{
 						result = (int)staminaInfo._stamina;

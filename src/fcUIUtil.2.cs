@@ -553,7 +553,7 @@ public partial class fcUIUtil
 		HeroInfo heroInfo = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfoByKey(herokey);
 		if (heroInfo != null)
 		{
-			for (EQUIPMENT_TYPE equipType = EQUIPMENT_TYPE.Equipment_Weapon; equipType < EQUIPMENT_TYPE.Equipment_Count; ++equipType)
+			for (EQUIPMENT_TYPE equipType = EQUIPMENT_TYPE.Equipment_Weapon; equipType < EQUIPMENT_TYPE.Count; ++equipType)
 			{
 				EquipmentInfo info = fcSingleton<fcPlayerInfo>.Instance.GetEquipmentInfoByEquipHero(heroInfo, equipType);
 				if (info != null)

@@ -824,7 +824,7 @@ public partial class fcUIUtil
             _lstRewardPlaceInfo_Nomal.Clear();
             _lstRewardPlaceInfo_Special.Clear();
 
-            foreach (fcDataInfoMinimapEvent element in fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.MiniMapEvent].Values)
+            foreach (fcDataInfoMinimapEvent element in fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.MinimapEvent].Values)
             {
                 bool isFounded = false;
                 // Unlike the other scans, this does not skip a key of 0; it relies on the lookup

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using fcDataInfoBase;
 using fcUI_Define;
 using DG.Tweening;
 
@@ -552,7 +551,7 @@ public partial class fcUIUtil
             case PRESENT_TYPE.Item_Key:
                 var itemD = fcDataManager.Instance.GetDataInfo<fcDataInfoItem>(key, fcE_DATAINFO_TYPE.Item);
                 // Items whose type is Mileage skip the per-item cap and fall through to true.
-                if (itemD != null && itemD._itemType != fcE_ITEM_TYPE.Mileage)
+                if (itemD != null)
                 {
                     const long Limit = 2000000000;
                     var itemInfo = fcSingleton<fcPlayerInfo>.Instance.GetItemInfoByItemKey(key);

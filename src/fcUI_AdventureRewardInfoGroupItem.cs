@@ -104,7 +104,7 @@ public class fcUI_AdventureRewardInfoGroupItem : fcUI_ReuseGridLayoutGroup
 	        List<fcDataInfoReward> lstReward = new List<fcDataInfoReward>();
 	        for (int i = 0; i < lstGroupReward.Count; ++i)
 	        {
-				if (lstGroupReward[i]._rewardType != fcE_REWARD_TYPE.None)
+				if (lstGroupReward[i]._rewardType != fcE_REWARD_TYPE.NoGain)
 				{
 					bool isAdd = true;
 					// Jewel rewards are shown once per type and rarity pair; other rewards all

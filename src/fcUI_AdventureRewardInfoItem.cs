@@ -49,7 +49,7 @@ public class fcUI_AdventureRewardInfoItem : ScrollItem
 		List<fcDataInfoReward> lstReward = new List<fcDataInfoReward> ();
 		for (int i = 0; i < lstGroupReward.Count; ++i)
 		{
-			if (lstGroupReward[i]._rewardType != fcE_REWARD_TYPE.None)
+			if (lstGroupReward[i]._rewardType != fcE_REWARD_TYPE.NoGain)
 			{
 				bool isAdd = true;
 				if(lstGroupReward[i].p_is_Jewel)

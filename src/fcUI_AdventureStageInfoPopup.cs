@@ -128,12 +128,12 @@ public class fcUI_AdventureStageInfoPopup : fcUI_StageInfoPopupBase
         // index.
         _heroDeckIndex = 5;
 		fcUIUtil.SetActive( _btnBattleStart, _stageData._stageType == StageType.Adventure );
-        fcUIUtil.SetActive(_btnTimeLeap, fcDataManager.p_instance._other_data.p_timeLeapUseValue.ContainsKey(_stageData._stageType) && is_clear);
+        fcUIUtil.SetActive(_btnTimeLeap, fcDataManager.Instance._other_data.p_timeLeapUseValue.ContainsKey(_stageData._stageType) && is_clear);
 
 		//========================================
 		#region Stamina
 		StaminaInfo staminaInfo = null;
-		if ( fcSingleton<fcPlayerInfo>.Instance.GetStaminaInfo( STAMINA_TYPE.ADVENTURE, out staminaInfo ) == true ) {}
+		if ( fcSingleton<fcPlayerInfo>.Instance.GetStaminaInfo( STAMINA_TYPE.Adventure, out staminaInfo ) == true ) {}
 
 		if( _txtStaminaAmount != null )
 		{
@@ -152,7 +152,7 @@ public class fcUI_AdventureStageInfoPopup : fcUI_StageInfoPopupBase
 
         _OnHandleChangeHeroDeck(true, 5);
 
-        SetAttributeIcon(fcStageManager.p_instance.sector);
+        SetAttributeIcon(fcStageManager.Instance.sector);
 
         _isToggleImpossible = false;
 		// Listeners are removed before isOn is set so that restoring the saved state does not open
@@ -199,13 +199,13 @@ public class fcUI_AdventureStageInfoPopup : fcUI_StageInfoPopupBase
 			fcUIUtil.DestroyChildren( _monsterSlotGridLayoutGroup.transform );
 		}
 
-		if( fcStageManager.p_instance.sector == null )
+		if( fcStageManager.Instance.sector == null )
 			return;
 
 		// 드래곤 리스트 세팅
 		int count = 0;
 
-		foreach( int monsterKey in fcStageManager.p_instance.sector._display_monster )
+		foreach( int monsterKey in fcStageManager.Instance.sector._display_monster )
 		{
 			fcDataInfoMonster monster = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoMonster>( monsterKey, fcE_DATAINFO_TYPE.Monster );
 

@@ -118,7 +118,7 @@ public class fcUI_ArenaLeagueAdvancementAnimation : fcUI_PopupBase
 
 	fcEffectObject	CreateEffect( fcE_EFFECT_TYPE type , GameObject parent )
 	{
-		fcEffectObject effobj = fcSingleton< fcEffectManager>.Instance.CreateUIEffect( type, parent, (int)(fcE_Canvas_SortOrder.Top) );
+		fcEffectObject effobj = fcSingleton< fcEffectManager>.Instance.CreateUIEffect( type, parent, (int)(fcE_Canvas_SortOrder.TopUI) );
 		// Effects are kept and reused across opens, so each is marked as not life-cycle managed
 		// and started inactive.
 		effobj.isNonLifeCycleEffect = true;

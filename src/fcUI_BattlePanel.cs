@@ -430,7 +430,7 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
                     if (tag == null)
                         return;
 
-                    if (info._state == (int)WorldBossState.RankingUpdate)
+                    if (info._state == (int)WorldBossState.Finished)
                     {
                         // During ranking update, a star appears only if the player ranked and has
                         // not yet claimed the reward.

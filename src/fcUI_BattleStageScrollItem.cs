@@ -259,7 +259,7 @@ public class fcUI_BattleStageScrollItem : MonoBehaviour {
 				// difficulty.
 				_mini_map_scroll_object.AddMiniMap(add_region_data[i]._mini_map_resource[_current_difficulty - 1]);
 
-				if (fcUI_LoadingSceneManager.instance.p_state != fcUI_LoadingSceneManager.E_LOAD_STATE.NONE) {
+				if (fcUI_LoadingSceneManager.instance.p_state != fcUI_LoadingSceneManager.State.None) {
 					// During a scene load, the first six regions of a difficulty not loaded before
 					// are spread over separate frames.
 					if (false == isLoaded && 5 >= i) {

@@ -65,7 +65,7 @@ public class fcUI_Battle_AdventureSelectStepItem : ScrollItem
     void _OnHandler_SelectStep()
     {
         // Sends the step number, not the stage key, to the adventure slide UI.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, (int)UI_MESSAGE.SELECT_STEP_STAGE, _curStep);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, (int)fcUI_Battle_Adventure.fcE_Sub_Type.SelectStep, _curStep);
     }
 
     public override void UpdateItem(ulong key)

@@ -94,7 +94,7 @@ public class fcUI_Battle_ArenaPanel : fcMono
 
         // Unlike the fields above, these references are used without null checks and must be
         // assigned.
-        _txtMyDeckPoint.text = fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Big, fcSingleton<fcPlayerInfo>.Instance.GetPartyDeckHeroPoint((int)DECK_TYPE.ARENA));
+        _txtMyDeckPoint.text = fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Big, fcSingleton<fcPlayerInfo>.Instance.GetPartyDeckHeroPoint((int)HeroDeckType.Arena));
 
         _arenaBattleScrollRect.gameObject.SetActive(type == fcUI_Battle_ArenaPopup.ArenaPopupType.Battle);
         _arenaHistoryScrollRect.gameObject.SetActive(type == fcUI_Battle_ArenaPopup.ArenaPopupType.History);

@@ -37,7 +37,7 @@ public class fcUI_Battle_ArenaPlayerItem : fcMono
     /// Indexed by hero class value; index 0 is never written by SetHeroClassCount.
     /// </summary>
     [SerializeField]
-    Text[] _lstHeroClassInfo = new Text[(int)fcE_HeroClass.Count];
+    Text[] _lstHeroClassInfo = new Text[(int)fcE_HERO_CLASS.Count];
     [SerializeField]
     fcUIButton _btnBattleStart;
     public fcUIButton btnBattleStart { get { return _btnBattleStart; } }
@@ -244,7 +244,7 @@ public class fcUI_Battle_ArenaPlayerItem : fcMono
     /// </summary>
     private void SetHeroClassCount(ArenaEnemyDeck deckInfo)
     {
-        int[] classCount = new int[(int)(fcE_HeroClass.Count)];
+        int[] classCount = new int[(int)(fcE_HERO_CLASS.Count)];
 
         for (int i = 0; i < deckInfo._enemy_info.Length; i++)
         {
@@ -253,7 +253,7 @@ public class fcUI_Battle_ArenaPlayerItem : fcMono
                 fcDataInfoCharacterBase heroInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoCharacterBase>(deckInfo._enemy_info[i].hero_key, fcE_DATAINFO_TYPE.Hero);
                 // An unknown hero maps to Count, which is out of the array range, so it is skipped
                 // by the bounds check below.
-                int heroClass = heroInfo == null ? (int)fcE_HeroClass.Count : (int)heroInfo._heroClass;
+                int heroClass = heroInfo == null ? (int)fcE_HERO_CLASS.Count : (int)heroInfo._heroClass;
 
                 if (classCount.Length > heroClass)
                 {

@@ -43,9 +43,9 @@ public class fcUI_Battle_Arena_Start : fcMono
 		HeroInfo[] arrInfo = null;
 
 		if (fcSingleton<fcBattleManager>.Instance.currentStageType == StageType.GuildBattle)
-			arrInfo = fcSingleton<fcPlayerInfo>.Instance.deckInfo[(int)Type_5Vs5Deck.GuildBattle];
+			arrInfo = fcSingleton<fcPlayerInfo>.Instance.deckInfo[(int)HeroDeckType.GuildBattle];
 		else
-			arrInfo = fcSingleton<fcPlayerInfo>.Instance.deckInfo[(int)Type_5Vs5Deck.Arena];
+			arrInfo = fcSingleton<fcPlayerInfo>.Instance.deckInfo[(int)HeroDeckType.Arena];
 
 		// The loop runs over 10 slots to match the serialized card arrays; decks shorter than 10
 		// hide the remaining slots.

@@ -105,7 +105,7 @@ public class fcUI_Battle_Mission : fcUIBase
 	protected override void _OnAwake()
 	{
 		// 스테이지 스크롤 패널을 찾기
-		fcUIUtil.FindComponent(gameObject, "Scroll_MissionSelect", out _stageScrollPanel, false);
+		fcUIUtil.FindComponent(gameObject, "Scroll_MissionSelect", ref _stageScrollPanel, false);
 		// 스크롤 패널 자기 자신(BattleMission)을 등록.
 		_stageScrollPanel.SetBattleMission(this);
 		
@@ -122,10 +122,10 @@ public class fcUI_Battle_Mission : fcUIBase
 		});
 
 
-		fcUIUtil.FindComponent(gameObject, "Btn_DifficultySelect", out _btnSelectDifficulty, false);
+		fcUIUtil.FindComponent(gameObject, "Btn_DifficultySelect", ref _btnSelectDifficulty, false);
 		if (_btnSelectDifficulty)
 		{
-			fcUIUtil.FindComponent(_btnSelectDifficulty.gameObject, "Text", out _txtSelectDifficulty, false);
+			fcUIUtil.FindComponent(_btnSelectDifficulty.gameObject, "Text", ref _txtSelectDifficulty, false);
 			_imgSelectDifficulty = _btnSelectDifficulty.gameObject.GetComponent<Image>();
 		}
 
@@ -177,7 +177,7 @@ public class fcUI_Battle_Mission : fcUIBase
 			_region_reward_notice = fcUIUtil.FindChild(_btn_region_reward.gameObject, "NoticeIcon");
 			if (_region_reward_notice != null)
 			{
-				fcUIUtil.FindComponent(_region_reward_notice, "NoticeText", out _region_reward_notice_text, false);
+				fcUIUtil.FindComponent(_region_reward_notice, "NoticeText", ref _region_reward_notice_text, false);
 				_region_reward_notice.gameObject.SetActive(false);
 			}
 		}
@@ -193,7 +193,7 @@ public class fcUI_Battle_Mission : fcUIBase
 		}
 		if (_goNotice)
 		{
-			fcUIUtil.FindComponent(_goNotice, "NoticeText", out _txtNotice, false);
+			fcUIUtil.FindComponent(_goNotice, "NoticeText", ref _txtNotice, false);
 		}
 		if(_region_reward_clear_text != null)
 			_region_reward_clear_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_RegionReward_Completed");
@@ -438,7 +438,7 @@ public class fcUI_Battle_Mission : fcUIBase
 			if (animationInfo.p_is_next_difficulty) {
 				fcSingleton<fcUIManager>.Instance.lstStageOpenAnimationInfo.Clear();
 				
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_Battle_Mission_Panel.fcE_Sub_Type.SelectStage
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_BattlePanel.fcE_Sub_Type.ChangeContinent
 					, fcSingleton<fcBattleManager>.Instance.p_select_continent
 					, animationInfo.difficult
 					);
@@ -457,7 +457,7 @@ public class fcUI_Battle_Mission : fcUIBase
 		}
 		else {
 			UpdateSelectMissionDifficulty();
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_Battle_Mission_Panel.fcE_Sub_Type.FocusStage);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_BattlePanel.fcE_Sub_Type.Refresh);
 		}
 	}
 
@@ -608,7 +608,7 @@ public class fcUI_Battle_Mission : fcUIBase
 
 		if (stage_data.IsEnableStage())
 		{			
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_Battle_Mission_Panel.fcE_Sub_Type.SelectStage, stage_data._continentGroupKey, stage_data._difficulty);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_BattlePanel.fcE_Sub_Type.ChangeContinent, stage_data._continentGroupKey, stage_data._difficulty);
 			StartCoroutine(_MoveStage(stage_data, true));
 		}
 		else if (stage_data.IsEnableRegion())
@@ -627,7 +627,7 @@ public class fcUI_Battle_Mission : fcUIBase
 		if (record_stage == null || regionInfo.IsEnableRegion() == false)
 			return;
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_Battle_Mission_Panel.fcE_Sub_Type.SelectStage, continent, difficulty);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_BattlePanel.fcE_Sub_Type.ChangeContinent, continent, difficulty);
 
 		List<fcDataInfoStage> stage_list = fcSingleton<fcDataManager>.Instance.GetWorldMapStageData(continent, region);
 		// Focuses on the stage with sector index 4 at the requested difficulty. If none matches,

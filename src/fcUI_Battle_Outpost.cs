@@ -360,7 +360,7 @@ public class fcUI_Battle_Outpost : fcUIBase, fcUI_ISubPanel
 		{
             int maxStamina = fcSingleton<fcDataManager>.Instance.GetMaxStamina(fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.level, STAMINA_TYPE.Outpost);
             StaminaInfo staminaInfo;
-            if (fcSingleton<fcPlayerInfo>.Instance.GetStaminaInfo(STAMINA_TYPE.Boss, out staminaInfo))
+            if (fcSingleton<fcPlayerInfo>.Instance.GetStaminaInfo(STAMINA_TYPE.Outpost, out staminaInfo))
 			{
                 _txtTicketAmount.supportRichText = false;
 				if (_txtTicketAmount)

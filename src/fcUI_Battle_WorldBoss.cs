@@ -448,7 +448,7 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
             foreach (fcDataInfoBase dataInfo in dic.Values)
             {
                 fcDataInfoWorldBossReward rewardInfo = dataInfo as fcDataInfoWorldBossReward;
-                if (rewardInfo._rankType == WorldBossRankType.Rank)
+                if (rewardInfo._rankType == WorldBossRankType.Ranking)
                 {
                     if (maxRanking < rewardInfo._maxRank)
                     {

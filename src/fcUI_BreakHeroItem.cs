@@ -76,7 +76,7 @@ public class fcUI_BreakHeroItem : fcUI_HeroItemBase
         // is in the deck now.
         fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_BreakHeroItem_Click
             (
-                _isJoinPartyHero ? fcE_SyncSpecific.BreakHero_JoinParty : fcE_SyncSpecific.BreakHero_LeaveParty, string.Empty, this 
+                _isJoinPartyHero ? fcE_SyncSpecific.Company_BreakHero_Click_SelectedHero : fcE_SyncSpecific.Company_BreakHero_Click_Hero, string.Empty, this 
             )
         );
 

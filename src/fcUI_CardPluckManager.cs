@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using KakaoJson;
-using fastCSharp.Code;
 using System;
 using System.Linq;
 using DG.Tweening;

@@ -474,7 +474,7 @@ public class fcUI_CardPluckView : fcMono
 		{
 			// With no hero assigned there is nothing left to draw, so the shop popup is asked to
 			// close.
-			fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcE_UI_SHOP_LIST_CARDPLUCK_MSG.CloseMe );
+			fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.ClickExit );
 		}
 	}
 	/// <summary>
@@ -889,7 +889,7 @@ public class fcUI_CardPluckView : fcMono
         }
 
         // 리워드 정리 및 연출 일시정지 해지
-        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcE_UI_SHOP_LIST_CARDPLUCK_MSG.CardPLuckAnimationDone, (int)fcE_UI_SHOP_LIST_CARDPLUCK_MSG.ResumeScript );
+        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.SetCurrentCardPluckState );
 	}
 
 	private void _DestroyEffectShowHero()

@@ -91,7 +91,7 @@ public class fcUI_CardPluck_JackPotAnimation : fcMono
 	{
 		if ((bool)_cardPluckJoker)
 		{
-			_cardPluckJoker.SetData(transplantinfo, 0, bWithIamge: false, bWithState: false, bWithEffect: false, bWithLotti: true);
+			_cardPluckJoker.SetData(transplantinfo, 0, false, false, false, true);
 		}
 		_cardCount = cardCount;
 	}

@@ -124,7 +124,7 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 				_lstItem.Add(fcUI_CardPluck_TenMultiItem2);
 			}
 			// Tooltip and input events stay off until the reveal coroutine ends.
-			fcUI_CardPluck_TenMultiItem2.EnableEvent(enable: false);
+			fcUI_CardPluck_TenMultiItem2.EnableEvent(false);
 			fcUI_CardPluck_TenMultiItem2.SetData(lstTransplantInfo[j]);
 			fcUI_CardPluck_TenMultiItem2.p_HeroCommonInfo.DestroyEffect();
 		}
@@ -237,7 +237,7 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 		_scrollRect.vertical = true;
 		for (int k = 0; k < _lstItem.Count; k++)
 		{
-			_lstItem[k].EnableEvent(enable: true);
+			_lstItem[k].EnableEvent(true);
 		}
 	}
 

@@ -209,7 +209,7 @@ public class fcUI_ChangeNickName : fcUI_PopupBase
             fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox(_changeType.GetAskText(changeNick), fcE_MESSAGEBOX_TYPE.OKCANCEL,
                 delegate(fcE_MESSAGEBOX_CONFIRM_TYPE callback)
                 {
-                    if (callback == fcE_MESSAGEBOX_CONFIRM_TYPE.CONFIRM)
+                    if (callback == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
                     {
                         _changeType.SendChange(changeNick);
                     }

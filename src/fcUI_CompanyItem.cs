@@ -338,7 +338,7 @@ public class fcUI_CompanyItem : fcMono, fcUI_IDataInfo
 
 	public void ConfirmCarat(fcE_MESSAGEBOX_CONFIRM_TYPE eType)
 	{
-		if (eType == fcE_MESSAGEBOX_CONFIRM_TYPE.YES_TYPE)
+		if (eType == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
 		{
             fcNetManager.Instance.m_packetHanlder_Company.ImmediatelyCompleteCompanyProductReq(_companyProductData._key, _carat);
 		}

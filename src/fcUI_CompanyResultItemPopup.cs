@@ -84,7 +84,7 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 		goButton			= fcUIUtil.FindChild(gameObject, "Btn_Cancel");
 		_CancelButton		= goButton.GetComponent<fcUIButton>();
 		_CancelButton.onClick.AddListener( _CloseWindow );
-		fcUIUtil.SetGameTextToChild(      _CancelButton, "Text", GameText.Key.UI_SYSTEM_Cancel );
+		fcUIUtil.SetGameTextToChild(      _CancelButton, "Text", "UI_SYSTEM_Cancel" );
 
 		// 아이템 이미지
 		fcUIUtil.FindComponent<Image>( gameObject, "Icon", ref _itemIcon, false );
@@ -138,7 +138,7 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 		fcUIUtil.FindComponent<Image>( goButton, "QuestionMark"  , ref _questionMark, false );
 
 		// 배달 재료 Text
-		fcUIUtil.SetGameTextToChild(gameObject, "MaterialText", GameText.Key.UX_CompanyProduct_Source );
+		fcUIUtil.SetGameTextToChild(gameObject, "MaterialText", "UX_CompanyProduct_Source" );
 
 		// 배경 버튼(창이 닫히는 기능)
 		goButton				= fcUIUtil.FindChild(gameObject, "CoverImage");
@@ -149,7 +149,7 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 		GameObject goSlider			= fcUIUtil.FindChild(gameObject, "BottomSlider");
 		fcUIUtil.FindComponent<Slider>( goSlider, "ItemAmount_Slider"  , ref _amount_slider, false );
 		fcUIUtil.FindComponent<Text>( goSlider, "Text"  , ref _make_amount, false );
-		fcUIUtil.SetGameTextToChild( goSlider, "ItemAmountDesc", GameText.Key.UX_CompanyProduct_ProductAmount );	//제작수량
+		fcUIUtil.SetGameTextToChild( goSlider, "ItemAmountDesc", "UX_CompanyProduct_ProductAmount" );	//제작수량
 
 		// With whole numbers on, the slider passes only integer values to CalValueChange.
 		_amount_slider.wholeNumbers = true;
@@ -243,11 +243,11 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 
 		if(_companyData.slotType[_slotIndex] == CompanyCompleteType.InstantlyExcute)		//즉시 완료인 경우
 		{
-			_timeText.text = fcSingleton<fcGameText>.Instance.GetText(GameText.Key.UX_Company_ImmediatelyComplete);
+			_timeText.text = fcSingleton<fcGameText>.Instance.GetText("UX_Company_ImmediatelyComplete");
 		}
 		else					// 그외의 타입
 		{
-			_timeText.text = fcSingleton<fcGameText>.Instance.GetTimeString(fcSingleton<fcGameText>.Instance.GetText(GameText.Key.UX_CompanyProduct_CoolTime), sendTimeLeft.Days, sendTimeLeft.Hours, sendTimeLeft.Minutes, sendTimeLeft.Seconds, true);
+			_timeText.text = fcSingleton<fcGameText>.Instance.GetTimeString(fcSingleton<fcGameText>.Instance.GetText("UX_CompanyProduct_CoolTime"), sendTimeLeft.Days, sendTimeLeft.Hours, sendTimeLeft.Minutes, sendTimeLeft.Seconds, true);
 		}
 
 		//보유골드 이하이면.. 칼라 안바꾸기
@@ -285,10 +285,10 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 			}
 		}
 
-		fcGameText.SetText( GameText.Key.UI_CraftItemAmount );
+		fcGameText.SetText( "UI_CraftItemAmount" );
 		// The quantity label is built through the shared fcGameText temp buffer, so SetText,
 		// Replace and the read of p_temp_text must stay together in this order.
-		fcGameText.Replace( GameText.Param.value, fcUIUtil.ConvertNumberAsciiType( NumberConvertType.Small,  _craftAble_check.p_craftable_amount ) );
+		fcGameText.Replace( "{value}", fcUIUtil.ConvertNumberAsciiType( NumberConvertType.Small,  _craftAble_check.p_craftable_amount ) );
 		_make_amount.text	= fcGameText.p_temp_text;
 	}
 
@@ -373,8 +373,8 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 				if(itemInfo != null)
 				{
 					ownCount				= itemInfo._value;
-					string currentAmount	= fcSingleton<fcGameText>.Instance.GetText(GameText.Key.UI_TimeLeap_MyTimeLeapAmountDesc);
-					string info				= fcSingleton<fcGameText>.Instance.GetText(GameText.Key.UI_CraftItemAmount);
+					string currentAmount	= fcSingleton<fcGameText>.Instance.GetText("UI_TimeLeap_MyTimeLeapAmountDesc");
+					string info				= fcSingleton<fcGameText>.Instance.GetText("UI_CraftItemAmount");
 					info					= info.Replace( "{value}", fcUIUtil.ConvertNumberToString( (uint)ownCount ) );
 					_ItemInfoAmount.text	= currentAmount + " " + info;
 				}

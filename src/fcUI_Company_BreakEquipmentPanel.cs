@@ -727,7 +727,7 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
             {
                 fcSingleton<fcUIManager>.Instance.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("UI_Company_BreakEquipment_EnchantedAsk"), fcE_MESSAGEBOX_TYPE.OKCANCEL, (type) =>
                 {
-                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.Positive)
+                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
                     {
                         fcSingleton<fcNetManager>.Instance.m_packetHandler_Equipment.BreakEquipmentReq(ref _requestBreakEquipments);
                     }
@@ -751,7 +751,7 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
     /// </summary>
     private void _UpdateBreakEquipmentComplete(int result)
     {
-        if (result != (int)(Protocols.Error.NONE))
+        if (result != 0)
         {
             return;
         }

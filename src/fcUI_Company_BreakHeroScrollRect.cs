@@ -51,7 +51,7 @@ public class fcUI_Company_BreakHeroScrollRect : fcUI_ScrollRect
                 continue ;
             
             /// #1. Filter Rarity에 따른 작업. 
-            fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( lstTemp[i].hero_key );
+            fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( lstTemp[i].hero_key, fcE_DATAINFO_TYPE.Hero );
             if ( heroData == null ) continue;
             // The rarity is used as an index into filter_rarity, which must therefore cover every
             // rarity value.

@@ -75,7 +75,7 @@ public class fcUI_Company_BreakJewelItem : fcUI_ItemBase
         _nameBG.gameObject.SetActive( jewelinfo.p_HeroKey != 0 );
         if( jewelinfo.p_HeroKey != 0 )
         {
-            fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( jewelinfo.p_HeroKey );
+            fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( jewelinfo.p_HeroKey, fcE_DATAINFO_TYPE.Hero );
             if( heroData != null )
             {
                 _heroName.text = heroData._name;

@@ -152,7 +152,7 @@ public class fcUI_Company_BreakJewelPanel : fcUIBase, fcUI_ISubPanel
             }
 
             // 2등급이상 보석 진행 X
-            if (jewel.p_Jewelinfo.p_Grade >= JEWEL_GRADE_TYPE.Enchanted) {
+            if (jewel.p_Jewelinfo.p_Grade >= ITEM_GRADE_TYPE.Grade2) {
                 continue;
             }
 
@@ -573,7 +573,7 @@ public class fcUI_Company_BreakJewelPanel : fcUIBase, fcUI_ISubPanel
                 }
 
                 // One jewel at Enchanted grade or above is enough to require confirmation.
-                if (jewelInfo.p_Grade >= JEWEL_GRADE_TYPE.Enchanted) {
+                if (jewelInfo.p_Grade >= ITEM_GRADE_TYPE.Grade2) {
                     hasEnchantedJewel = true;
                     break;
                 }

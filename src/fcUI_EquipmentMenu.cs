@@ -82,12 +82,12 @@ public class fcUI_EquipmentMenu : fcMono {
 
 		// Each button's visibility comes from the item's per-menu flag list, indexed by the menu
 		// enum; the list must hold an entry for every enum value used here.
-		fcUIUtil.SetActive( _btnUpgrade , 	equipItem.lstIsOpenMenu[ (int)fcE_EquipmentItemMenuIndex.Upgrade ] );
-		fcUIUtil.SetActive( _btnLevelUp , 	equipItem.lstIsOpenMenu[ (int)fcE_EquipmentItemMenuIndex.LevelUp  ] );
-		fcUIUtil.SetActive( _btnDecomposition , 	equipItem.lstIsOpenMenu[ (int)fcE_EquipmentItemMenuIndex.Decomposition ] );
-		fcUIUtil.SetActive( _btnDropInfo , 	equipItem.lstIsOpenMenu[ (int)fcE_EquipmentItemMenuIndex.DropInfo  ] );
+		fcUIUtil.SetActive( _btnUpgrade , 	equipItem.lstIsOpenMenu[ (int)fcUI_EquipmentItem.fcE_MenuType.Upgrade ] );
+		fcUIUtil.SetActive( _btnLevelUp , 	equipItem.lstIsOpenMenu[ (int)fcUI_EquipmentItem.fcE_MenuType.LevelUp  ] );
+		fcUIUtil.SetActive( _btnDecomposition , 	equipItem.lstIsOpenMenu[ (int)fcUI_EquipmentItem.fcE_MenuType.Decomposition ] );
+		fcUIUtil.SetActive( _btnDropInfo , 	equipItem.lstIsOpenMenu[ (int)fcUI_EquipmentItem.fcE_MenuType.DropInfo  ] );
 
-		fcUIUtil.SetActive( _btnStatChange , 	equipItem.lstIsOpenMenu[ (int)fcE_EquipmentItemMenuIndex.StatChange  ] );
+		fcUIUtil.SetActive( _btnStatChange , 	equipItem.lstIsOpenMenu[ (int)fcUI_EquipmentItem.fcE_MenuType.StatChange  ] );
 
 		// Stored last, and every later click handler reads it, so OpenMenu must run before any
 		// menu button is pressed.
@@ -127,7 +127,7 @@ public class fcUI_EquipmentMenu : fcMono {
 
 		// Always sent after any branch, including an unknown key, so the inventory slide is told
 		// the menu was used with the item that was clicked.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)FC_SLIDE_MESSAGE_TYPE.HandleClickedEquipmentMenu, _equipmentItem);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.CloseItemSelectMenu, _equipmentItem);
 	}
  
 	#endregion

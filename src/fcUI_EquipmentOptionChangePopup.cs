@@ -512,7 +512,7 @@ public class fcUI_EquipmentOptionChangePopup : fcUI_PopupBase
 			{
 				// Fills the reel with one copy of the icon template per stat type that has an
 				// icon, in enum order.
-				for(EquipmentStatType i = EquipmentStatType.Attack;i < EquipmentStatType.Max; i++)
+				for(EquipmentStatType i = EquipmentStatType.Attack;i < EquipmentStatType.Count; i++)
 				{
 					Sprite spr;
 					if(fcUIUtil.GetEquipment_StatType_Icon( i , out spr)  )
@@ -531,9 +531,9 @@ public class fcUI_EquipmentOptionChangePopup : fcUI_PopupBase
 		{
 			// Randomises the first Max grid children, so the grid must have at least that many
 			// children.
-			for(int i =0 ; i< (int)EquipmentStatType.Max ; i++)
+			for(int i =0 ; i< (int)EquipmentStatType.Count ; i++)
 			{
-				int random = fcUIUtil.p_Random.Next( 0 , (int)EquipmentStatType.Max);
+				int random = fcUIUtil.p_Random.Next( 0 , (int)EquipmentStatType.Count);
 				Sprite spr;
 				if(fcUIUtil.GetEquipment_StatType_Icon( (EquipmentStatType)random , out spr)  )
 				{

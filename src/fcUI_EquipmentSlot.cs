@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -123,7 +123,7 @@ public class fcUI_EquipmentSlotGroupItem : fcUI_ReuseGridLayoutGroup
                 if (equip_info.stat_info[loop_0].value != 0 && hero_data != null)
                 {
                     EquipmentStatType target = (EquipmentStatType)equip_info.stat_info[loop_0].type;
-                    if (target == EquipmentStatType.AttackDamage && hero_data._attackType != HERO_ATTACK_TYPE.Attack ||
+                    if (target == EquipmentStatType.Attack && hero_data._attackType != HERO_ATTACK_TYPE.Attack ||
                         target == EquipmentStatType.MagicAttack && hero_data._attackType != HERO_ATTACK_TYPE.MagicAttack)
                     {
                         bInsert = false;

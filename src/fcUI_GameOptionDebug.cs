@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using KakaoGame;
 using KakaoGame.SDK.Kakao;
-using KakaoGame.Base;
 using System.Collections.Generic;
 
 /// <summary>

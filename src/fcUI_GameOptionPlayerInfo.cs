@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Kakaogame.SDK;
 using Kakaogame.SDK.Schemes;
-using WebApiPacket_WorldList;
+using static WebApiPacket_WorldList;
 
 /// <summary>
 /// Settings panel for the player's identity: shows name and login ID, and switches which link,

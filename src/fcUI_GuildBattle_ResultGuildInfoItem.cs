@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using fcUI;
 
 /// <summary>
 /// One ranking row: rank text, guild name, level, score and a rank flag sprite.

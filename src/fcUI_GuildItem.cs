@@ -147,7 +147,7 @@ public class fcUI_GuildItem : ScrollItem
             fcNetManagerExtend.Send( new fcPacket_CancelGuildReq() 
             {
                 guild_no = _guildInfo.p_GuildNo
-            } , isFree:false , time:10f );
+            } , false , 10f );
         }
         else
         {

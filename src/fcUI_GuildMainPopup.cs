@@ -74,35 +74,17 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 	private fcUIButton _guildbattle_rewardHelpBtn;
 	[SerializeField]
 	private fcUIButton _guildbattle_RuleHelpBtn;
-	[fcUIAttrAutoSetUIComp("Btn_SquadWar", new object[]
-	{
-		"SquadWarBanner"
-	})]
+	[fcUIAttrAutoSetUIComp("Btn_SquadWar", "SquadWarBanner")]
 	private fcUIButton _squadWarButton;
-	[fcUIAttrAutoSetUIComp("Btn_Text", new object[]
-	{
-		"Btn_SquadWar"
-	})]
+	[fcUIAttrAutoSetUIComp("Btn_Text", "Btn_SquadWar")]
 	private Text _squadWar_label;
-	[fcUIAttrAutoSetUIComp("Text", new object[]
-	{
-		"SquadWarState"
-	})]
+	[fcUIAttrAutoSetUIComp("Text", "SquadWarState")]
 	private Text _squadWar_StateText;
-	[fcUIAttrAutoSetUIComp("Amount", new object[]
-	{
-		"SquadWarRewardTag"
-	})]
+	[fcUIAttrAutoSetUIComp("Amount", "SquadWarRewardTag")]
 	private Text _RewardTagText;
-	[fcUIAttrAutoSetUIComp("StateTag", new object[]
-	{
-		""
-	})]
+	[fcUIAttrAutoSetUIComp("StateTag", "")]
 	private GameObject _seasonTagObj;
-	[fcUIAttrAutoSetUIComp("Text", new object[]
-	{
-		"StateTag"
-	})]
+	[fcUIAttrAutoSetUIComp("Text", "StateTag")]
 	private Text _seasonTag;
 	private fcGuildInfo _player_guildInfo;
 	private Action _StateClickAction;
@@ -241,7 +223,7 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 		// guild master is sent to the rename screen.
 		if (this._player_guildInfo != null && this._player_guildInfo.p_Name[0] == '#' && fcSingleton<fcGuildManager>.Instance.p_Player_memberInfo != null && fcSingleton<fcGuildManager>.Instance.p_Player_memberInfo.p_isMaster)
 		{
-			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_ChangeNickName, fcUI_ChangeNickName.ChangeType.GuildName_OverLap, fcE_Canvas_SortOrder.TopUI, null, null);
+			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_ChangeNickName, fcUI_ChangeNickName.ChangeType.GuildName_OverLap, fcE_Canvas_SortOrder.TopUI);
 		}
 		this._Check_SquadWarState();
 	}
@@ -255,7 +237,7 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 	}
 	private void _OnClick_Option()
 	{
-		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_Option, null, fcE_Canvas_SortOrder.Popup, null, null);
+		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_Option, null, fcE_Canvas_SortOrder.Popup);
 	}
 	private void _OnClick_TyrantBattle()
 	{
@@ -264,10 +246,10 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 		{
 		case fcE_GuildBoss_State.Start:
 		case fcE_GuildBoss_State.Calculating:
-			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RegionBoss, null, fcE_Canvas_SortOrder.Popup, null, null);
+			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RegionBoss, null, fcE_Canvas_SortOrder.Popup);
 			break;
 		case fcE_GuildBoss_State.End:
-			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RegionBossReward, null, fcE_Canvas_SortOrder.Popup, null, null);
+			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RegionBossReward, null, fcE_Canvas_SortOrder.Popup);
 			break;
 		}
 	}
@@ -276,7 +258,7 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 		// The member list is requested before the member screen opens, so the screen can fill in
 		// when the reply arrives.
 		fcSingleton<fcNetManager>.Instance.m_packetHandler_Guild.GetGuildMemberListReq(false);
-		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_Memeber, null, fcE_Canvas_SortOrder.Popup, null, null);
+		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_Memeber, null, fcE_Canvas_SortOrder.Popup);
 	}
 	private void _SetGuildInfo()
 	{
@@ -456,7 +438,7 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 			fcE_GuildBoss_State p_State = fcSingleton<fcGuildManager>.Instance.p_Current_BossTimeInfo.p_State;
 			// The reward mark shows only outside the Start state, and only while the server
 			// reports the reward as not yet received.
-			if (p_State != fcE_GuildBoss_State.Start && fcSingleton<fcGuildManager>.Instance.p_Complete_reward == fcE_ServerBool_Type.False)
+			if (p_State != fcE_GuildBoss_State.Start && fcSingleton<fcGuildManager>.Instance.p_Complete_reward == fcE_GuildRewardFlag.Can_Receive)
 			{
 				this._RewardTag.transform.parent.gameObject.SetActive(true);
 			}
@@ -478,11 +460,11 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 	}
 	private void _OnClick_Question_Notorious()
 	{
-		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RewardList, fcE_DATAINFO_TYPE.NotoriousBossReward, fcE_Canvas_SortOrder.Popup, null, null);
+		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RewardList, fcE_DATAINFO_TYPE.NotoriousBossReward, fcE_Canvas_SortOrder.Popup);
 	}
 	private void _OnClick_Question_GuildBattleReward()
 	{
-		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RewardList, fcE_DATAINFO_TYPE.GuildBattleReward, fcE_Canvas_SortOrder.Popup, null, null);
+		fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_Guild_RewardList, fcE_DATAINFO_TYPE.GuildBattleReward, fcE_Canvas_SortOrder.Popup);
 	}
 	private void _OnClick_Question_GuildBattleRule()
 	{
@@ -607,7 +589,7 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 		}
 		else if (fcE_UI_Type.None != this._currentSquadWarStateOpenUI)
 		{
-			fcSingleton<fcUIManager>.Instance.OpenUI(this._currentSquadWarStateOpenUI, null, fcE_Canvas_SortOrder.Popup, null, null);
+			fcSingleton<fcUIManager>.Instance.OpenUI(this._currentSquadWarStateOpenUI, null, fcE_Canvas_SortOrder.Popup);
 		}
 	}
 }

@@ -187,7 +187,7 @@ public class fcUI_GuildMemberItem : ScrollItem
 			return; 
 		}
 
-		if(fcSingleton<fcPlayerInfo>.Instance.CheckStageEnterDeckCount(StageType.Buddy, DECK_NUMBER.BUDDY) == false )
+		if(fcSingleton<fcPlayerInfo>.Instance.CheckStageEnterDeckCount(StageType.Buddy, (int)HeroDeckType.Arena) == false )
 		{
 			return;
 		}
@@ -223,7 +223,7 @@ public class fcUI_GuildMemberItem : ScrollItem
 																// before sending, so the grade change can be handled
 																// when the reply arrives.
 																fcSingleton<fcGuildManager>.Instance.p_ToMasterMemberInfo = p_Memberinfo;
-																fcNetManagerExtend.Send(new fcPacket_ChangeGuildMemberGradeReq{ to_player_no = p_Memberinfo.p_Player_no, to_guild_member_grade = (int)fcE_GuildRank.Master }, false, 10f);
+																fcNetManagerExtend.Send(new fcPacket_ChangeGuildMemberGradeReq{ to_player_no = p_Memberinfo.p_Player_no, to_guild_member_grade = (int)GUILD_MEMBER_GRADE.GMG_MASTER }, false, 10f);
 															}
 																								   });
 	}

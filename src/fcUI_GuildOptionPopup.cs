@@ -300,7 +300,7 @@ public class fcUI_GuildOptionPopup : fcUI_PopupBase {
 	/// toggling from flooding the server.
 	/// </summary>
 	void _SendJoinOption() {
-		fcNetManagerExtend.Send( new fcPacket_SetGuildJoinOptionReq() { guild_join_option = _freeJoin == true ? (byte)GUILD_JOIN_OPTION.GJO_AUTO : (byte)GUILD_JOIN_OPTION.GJO_APPROVE_REQUIRED }, false, 10f );
+		fcNetManagerExtend.Send( new fcPacket_SetGuildJoinOptionReq() { guild_join_option = _freeJoin == true ? (byte)GUILD_JOIN_OPTION.GJO_AUTO : (byte)GUILD_JOIN_OPTION.GJO_APPROVAL }, false, 10f );
 		_joinoption_coroutine = StartCoroutine( _SendJoinOptionDelay() );
 	}
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using FC.Data;
 
 public class fcUI_HeroDeckPointAnimation : fcMono {
     [SerializeField] private Text _txtHeroPoint = default;

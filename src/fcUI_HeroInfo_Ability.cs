@@ -689,7 +689,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
 
         if (_heroInfo != null)
         {
-            for (EQUIPMENT_TYPE equip = EQUIPMENT_TYPE.Equipment_Weapon; equip < EQUIPMENT_TYPE.Equipment_Count; equip++)
+            for (EQUIPMENT_TYPE equip = EQUIPMENT_TYPE.Equipment_Weapon; equip < EQUIPMENT_TYPE.Count; equip++)
             {
                 EquipmentInfo info = fcSingleton<fcPlayerInfo>.Instance.GetEquipmentInfoByEquipHero(_heroInfo, equip);
                 if (info != null)
@@ -1027,7 +1027,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
     {
         if (result == 0)
         {
-            fcDataInfoItem pItem = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoItem>(item_key);
+            fcDataInfoItem pItem = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoItem>(item_key, fcE_DATAINFO_TYPE.Item);
             if (pItem == null)
                 return;
 
@@ -1096,7 +1096,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
     {
         if (result == 0)
         {
-            fcDataInfoItem pItem = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoItem>(item_key);
+            fcDataInfoItem pItem = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoItem>(item_key, fcE_DATAINFO_TYPE.Item);
             if (pItem == null)
                 return;
 

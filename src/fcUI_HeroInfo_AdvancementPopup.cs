@@ -286,7 +286,7 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
         _oldGrade = _heroInfo.grade;
 
         // Opening or switching heroes clears the selection mark in the hero list.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (uint)fcUI_HeroSettingPanel.fcE_Sub_Type.ClearSelectedMark);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.CloseHeroSelectMenu);
 
         // Hero stepping is offered only in promotion mode.
         fcUIUtil.SetActive(_btnPrevHero, !_isShowJoker);
@@ -914,7 +914,7 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
             fcSingleton<fcUIManager>.Instance.ShowMessageBox(strText, fcE_MESSAGEBOX_TYPE.OKCANCEL,
                 (type) =>
                 {
-                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.YES)
+                    if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
                     {
                         // The joker item is looked up by its configured key, and its serial number
                         // goes in the request.

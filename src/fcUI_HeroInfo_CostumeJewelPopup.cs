@@ -430,8 +430,8 @@ public class fcUI_HeroInfo_CostumeJewelPopup : fcUI_PopupBase
             
             Sprite spStatusIcon = null;
             EquipmentStatType statType = _info.p_CostumeJewelLevelData._statType;
-            // A stat type of None on a magic hero is shown with the magic attack icon.
-            if (EquipmentStatType.None == statType && _info.p_Herodata._attackType == HERO_ATTACK_TYPE.MagicAttack)
+            // A stat type of Attack (0) on a magic hero is shown with the magic attack icon.
+            if (EquipmentStatType.Attack == statType && _info.p_Herodata._attackType == HERO_ATTACK_TYPE.MagicAttack)
             {
                 statType = EquipmentStatType.MagicAttack;
             }

@@ -104,7 +104,7 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
         GameObject oPrefab = fcResourceManager.LoadPrefab(_dragResourceName);
         // One slot per equipment type from weapon up to EquipmentCount; a prefab without the slot
         // component is left inactive and not added to the dictionary.
-        for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.EquipmentCount; ++equipTypeIndex)
+        for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.Count; ++equipTypeIndex)
         {
             // 드래그 게임오브젝트 생성
             GameObject oDragObject = null;
@@ -221,7 +221,7 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
             }
             _equipEffects.Clear();
 
-            for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.EquipmentCount; ++equipTypeIndex)
+            for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.Count; ++equipTypeIndex)
             {
                 EquipmentInfo _equipInfo = fcSingleton<fcPlayerInfo>.Instance.GetEquipmentInfoByEquipHero(_heroInfo, equipTypeIndex);
 
@@ -532,9 +532,9 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
         // the equipped item just closes the picker.
         if (_equipmentInfo != null && _equipmentInfo.hero_no != _heroInfo.hero_no)
         {
-            // The loading indicator is shown before the request and stays until the preview popup
-            // is told otherwise.
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcE_UI_HeroInfo_Preview_Message.Notify_Loading, true);
+            // The preview popup is told to refresh on close before the request; it stays set until
+            // told otherwise.
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.IsUpdateWhileCloseThisPopup, true);
             fcSingleton<fcNetManager>.Instance.m_packetHandler_Equipment.AttachEquipmentReq(serial_no, _heroInfo.hero_no);
         }
 
@@ -680,7 +680,7 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
     {
         //장비 자동착용
         List<AttachEquipmentInfo> autoEquipList = new List<AttachEquipmentInfo>();
-        for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.EquipmentCount; ++equipTypeIndex)
+        for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.Count; ++equipTypeIndex)
         {
             EquipmentInfo bestItem = GetBestItem(equipTypeIndex);
             if(bestItem != null)
@@ -689,7 +689,7 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
             }
         }
         // The loading message is sent even when the list is empty and no request follows.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcE_UI_HeroInfo_Preview_Message.Notify_Loading, true);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.IsUpdateWhileCloseThisPopup, true);
 
         // One item uses the single attach request; several are sent as one list request.
         if (autoEquipList.Count == 1)
@@ -722,7 +722,7 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
         bool canUnEquip = true;
         List<ulong> autoUnEquipList = new List<ulong>();
 
-        for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.EquipmentCount; equipTypeIndex++)
+        for (EQUIPMENT_TYPE equipTypeIndex = EQUIPMENT_TYPE.Equipment_Weapon; equipTypeIndex < EQUIPMENT_TYPE.Count; equipTypeIndex++)
         {
             if (UnEquipAble(equipTypeIndex) == false)
             {
@@ -748,7 +748,7 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
 
         if (canUnEquip)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcE_UI_HeroInfo_Preview_Message.Notify_Loading, true);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.IsUpdateWhileCloseThisPopup, true);
             if (autoUnEquipList.Count > 0) 
             {
                 // A single item uses the single detach request; several use the list request.
@@ -782,7 +782,7 @@ public class fcUI_HeroInfo_Equipment : fcUI_HeroInfo_Base
                 fcSingleton<fcSoundManager>.Instance.PlaySound(_soundNameDetachEquipment, true, fcE_SOUND_MIXER_GROUP.UI);
             }
 
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcE_UI_HeroInfo_Preview_Message.Notify_Equip_StatUpdate, false, 1, true);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.Refresh, false, 1, true);
         }
     }
 

@@ -118,8 +118,8 @@ public class fcUI_HeroInfo_SkillIcon : fcMono
         {
             fcJewelInfo info = fcSingleton<fcPlayerInfo>.Instance.GetJewelInfo(_ignore_Jewel_serial_no);
             // Jewel bonus for this skill slot; with no jewel found the slot type passed is
-            // CostumeType.None.
-            var addValue_jewel = fcUIUtil.GetJewelSkillValue(_heroInfo.hero_key, _heroData.GetArrayNumSkillKey(_skillData._key), (CostumeType)(info == null ? (int)CostumeType.None : (int)info.JewelData._slot_type));
+            // CostumeType.Count.
+            var addValue_jewel = fcUIUtil.GetJewelSkillValue(_heroInfo.hero_key, _heroData.GetArrayNumSkillKey(_skillData._key), (CostumeType)(info == null ? (int)CostumeType.Count : (int)info.JewelData._slot_type));
             // index -1 skips the per-slot jewel bonus; otherwise p_SkillLevel[index] is added when
             // the array is long enough.
             if (info != null && index != -1 && info.p_SkillLevel.Length > index)
@@ -242,7 +242,7 @@ public class fcUI_HeroInfo_SkillIcon : fcMono
 
         if (!fcPaymentConfirm.CheckGold( _skill_up_cost._levelUpGold, false) ) return;
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcE_HeroList_Popup_Preview.RefreshHeroInfoDetail_OnlyLevelUpOfSkill, true);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.UpdateHeroPreview, true);
 
         fcSingleton<fcNetManager>.Instance.m_packetHandler_Hero.LevelUpSkillReq(_heroInfo.hero_no, _skillData._key, _skill_up_cost._levelUpGold, ((SkillLevel != null) ? SkillLevel.skill_level : (byte)1));
         _onClickLevelUpListener.Invoke();
@@ -288,7 +288,7 @@ public class fcUI_HeroInfo_SkillIcon : fcMono
         // The experience gain animation only starts when this hero rarity grants player experience
         // for a skill upgrade.
         if ( fcSingleton<fcDataManager>.Instance._other_data.GetPlayerExpByHeroSkillUp(_heroData._heroRarity) > 0)
-            fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcE_UITopMessage.SetExp, _imgSkillIcon.transform.position);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.SetAnimationExpData, _imgSkillIcon.transform.position);
 
         _effectSkillLevelUp.Play();
         fcSingleton<fcSoundManager>.Instance.PlaySound(_soundNameSkillLevelUp, true, fcE_SOUND_MIXER_GROUP.UI, 1f, false);

@@ -367,7 +367,7 @@ public class fcUI_HeroPreferencePopup : fcUI_PopupBase
 
 			case HeroPreferenceType.WorldBoss:
 
-				Dictionary<int, fcDataInfoBase> dataList = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossRegion];
+				Dictionary<int, fcDataInfoBase> dataList = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossData];
 
 				int i = 0;
 				// The world boss filter index is the position of the boss key in the data table's
@@ -423,7 +423,7 @@ public class fcUI_HeroPreferencePopup : fcUI_PopupBase
 			case HeroPreferenceType.WorldBoss:
 				int index = 0;
 
-				Dictionary<int, fcDataInfoBase> dataList = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossRegion];
+				Dictionary<int, fcDataInfoBase> dataList = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossData];
 
 				foreach (int bossKey in dataList.Keys)
 				{

@@ -856,7 +856,7 @@ public class fcUI_HeroRankingPopup :fcUI_PopupBase
     /// </summary>
     int _GetWorldBossKey(int index)
     {
-        Dictionary<int, fcDataInfoBase> dicData     = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DataSql.battle_group_data1];
+        Dictionary<int, fcDataInfoBase> dicData     = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossData];
         int                             indexCount  = 0;
 
         Dictionary<int, fcDataInfoBase>.KeyCollection t = dicData.Keys;
@@ -885,7 +885,7 @@ public class fcUI_HeroRankingPopup :fcUI_PopupBase
                     // This walks the same key order as _GetWorldBossKey, so the index it returns
                     // maps back to the current boss key. If the boss key is not found, the index
                     // equals the key count.
-                    Dictionary<int, fcDataInfoBase> dicData = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DataSql.battle_group_data1];
+                    Dictionary<int, fcDataInfoBase> dicData = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossData];
                     Dictionary<int, fcDataInfoBase>.KeyCollection t = dicData.Keys;
 
                     foreach (int key in t)

@@ -971,7 +971,7 @@ public class fcUI_HeroRenderView : fcMono
         {
             // The special frame aura needs EPIC or higher rarity and grade 4 or more; it is
             // created once and then only toggled.
-            bool isAbleCardFrameEffect = (hero_info == null ? false : (int)heroData._heroRarity >= (int)HERO_RARITY_TYPE.EPIC && hero_info.grade >= 4);
+            bool isAbleCardFrameEffect = (hero_info == null ? false : (int)heroData._heroRarity >= (int)HERO_RARITY_TYPE.Unique && hero_info.grade >= 4);
             if (_specialCardFrameEffect == null && isAbleCardFrameEffect)
             {
                 _specialCardFrameEffect = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.SpecialAuraHeroCardFrame, this.gameObject);
@@ -1062,7 +1062,7 @@ public class fcUI_HeroRenderView : fcMono
         bool _bEnableEffect = _canvasGroup == null ? false : _canvasGroup.alpha > 0f && !_isIgnoreEffect;
         if (_specialCardFrameEffect)
         {
-            bool _active = _bEnableEffect ? (_heroInfo == null ? false : (int)_heroData._heroRarity >= (int)HERO_RARITY_TYPE.EPIC) && _heroInfo.grade >= 4 : false;
+            bool _active = _bEnableEffect ? (_heroInfo == null ? false : (int)_heroData._heroRarity >= (int)HERO_RARITY_TYPE.Unique) && _heroInfo.grade >= 4 : false;
             SetActiveEffect(_specialCardFrameEffect, _active, this.gameObject, 0);
         }
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using SOCKET;
-using DBDATA;
-using JsonFx.Json;
 
 /// <summary>
 /// Renders one hero into its own texture through a private camera and shows it in a RawImage, with

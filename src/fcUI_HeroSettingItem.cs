@@ -6,8 +6,6 @@ using System;
 using DG.Tweening;
 
 using UnityEngine.EventSystems;
-using telneDor.Res;
-using telneDor.RES;
 
 public class fcUI_HeroSettingItem : fcUI_HeroItemBase, IDragItemHandler
 {
@@ -288,7 +286,7 @@ public class fcUI_HeroSettingItem : fcUI_HeroItemBase, IDragItemHandler
                 {
                     int costumeJewelCount = fcUIUtil.GetJewelSkillValue(heroInfo.hero_key, heroData.GetArrayNumSkillKey(lstSkillData[i]._key), CostumeType.Count);
 
-                    var data = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>(lstSkillData[i]._key);
+                    var data = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>(lstSkillData[i]._key, fcE_DATAINFO_TYPE.Skill);
                     // Special skills only check the costume jewel count. Both upgrade flags are
                     // forced false for them, so a special skill never turns the arrow on.
                     if (data != null && data.IsSpecialSkill())
@@ -354,7 +352,7 @@ public class fcUI_HeroSettingItem : fcUI_HeroItemBase, IDragItemHandler
             // check.
             Canvas canvas = fcUIUtil.FindParentComponent<Canvas>(transform);
             fcUIMessage_Basic msgOpenMenu = new fcUIMessage_Basic( fcE_UI_Type.Slide_Hero_List);
-            msgOpenMenu._sub_type = (int)fcUI_HeroSettingPanel.fcE_Invoke.OpenMenu;
+            msgOpenMenu._sub_type = (int)fcUI_HeroSettingPanel.fcE_Sub_Type.OpenHeroSelectMenu;
             msgOpenMenu._data_object = this;
 
             // _data_int1 is 2 for a party-deck hero, 1 when hero_no is 0, and 0 otherwise.
@@ -378,7 +376,7 @@ public class fcUI_HeroSettingItem : fcUI_HeroItemBase, IDragItemHandler
         // The panel is told to close only when this card had its menu open. The local flags are
         // always cleared.
         if (_isOpenMenu)
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Invoke.CloseMenu, false);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.CloseHeroSelectMenu, false);
 
         for (int i = 0; i < _lstIsOpenMenu.Length; ++i)
             _lstIsOpenMenu[i] = false;
@@ -479,7 +477,7 @@ public class fcUI_HeroSettingItem : fcUI_HeroItemBase, IDragItemHandler
         //영웅 선택.
         {
             // Party-deck cards send a different event ID than cards in the plain list.
-            fcSyncSendInfo_HeroItem_Click actSelect = new fcSyncSendInfo_HeroItem_Click((_isJoinPartyHero ? fcE_SyncSpecific.ID_DecideJoinPartyHero : fcE_SyncSpecific.ID_ClickHeroSelect),
+            fcSyncSendInfo_HeroItem_Click actSelect = new fcSyncSendInfo_HeroItem_Click((_isJoinPartyHero ? fcE_SyncSpecific.HeroPanel_Click_PartyHero : fcE_SyncSpecific.HeroPanel_Click_Hero),
                                                                                         string.Empty, this);
             fcSyncSendInfoExtend.Notify(actSelect);
         }
@@ -507,14 +505,14 @@ public class fcUI_HeroSettingItem : fcUI_HeroItemBase, IDragItemHandler
     /// </summary>
     public void OnHandle_ClickedMenu( string strMenu)
     {
-        var actMenu = new fcSyncSendInfo_HeroItem_Click( ( _isJoinPartyHero ? fcE_SyncSpecific.ID_ClickSubMenuButtonForParty : fcE_SyncSpecific.ID_ClickSubMenuButtonForCharacterList),
+        var actMenu = new fcSyncSendInfo_HeroItem_Click( ( _isJoinPartyHero ? fcE_SyncSpecific.HeroPanel_OpenMenu_PartyHero : fcE_SyncSpecific.HeroPanel_OpenMenu_Hero),
                                                          strMenu, this);
         fcSyncSendInfoExtend.Notify( actMenu);
     }
 
     public void OnHandle_PartySelect()
     {
-        var actMenu = new fcSyncSendInfo_HeroItem_Click( ( _isJoinPartyHero ? fcE_SyncSpecific.ID_ClickSubMenuButtonForParty : fcE_SyncSpecific.ID_ClickSubMenuButtonForCharacterList),
+        var actMenu = new fcSyncSendInfo_HeroItem_Click( ( _isJoinPartyHero ? fcE_SyncSpecific.HeroPanel_OpenMenu_PartyHero : fcE_SyncSpecific.HeroPanel_OpenMenu_Hero),
                                                          "PartySelect", this);
         fcSyncSendInfoExtend.Notify( actMenu);
     }

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using System;
 
 using DG.Tweening;
-using telneDor.Res;
-using telneDor.RES;
 
 /// <summary>
 /// Menu rows for one hero card. It runs either bound to a card, or in key-only mode after
@@ -112,13 +110,13 @@ public class fcUI_HeroSettingMenu : fcMono
         // This path needs a card bound through OpenMenu first.
         if ( _selectOnlyHeroKey == 0)
         {
-            var actMenu = new fcSyncSendInfo_HeroItem_Click( ( _heroSettingItem.isJoinPartyHero ? fcE_SyncSpecific.ID_ClickSubMenuButtonForParty : fcE_SyncSpecific.ID_ClickSubMenuButtonForCharacterList),
+            var actMenu = new fcSyncSendInfo_HeroItem_Click( ( _heroSettingItem.isJoinPartyHero ? fcE_SyncSpecific.HeroPanel_OpenMenu_PartyHero : fcE_SyncSpecific.HeroPanel_OpenMenu_Hero),
                                                              strMenu, _heroSettingItem);
             fcSyncSendInfoExtend.Notify( actMenu);
         }
         else
         {
-            fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( _selectOnlyHeroKey);
+            fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( _selectOnlyHeroKey, fcE_DATAINFO_TYPE.Hero);
             // Contains matches "Information_Ability" and any other menu name with "Information" in
             // it.
             if (strMenu.Contains( "Information"))
@@ -140,7 +138,7 @@ public class fcUI_HeroSettingMenu : fcMono
                 // The tab message is sent after OpenUI, so it reaches the popup that was just
                 // opened.
                 fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_List_Preview, 
-                                           (int)fcUI_HeroPreviewManager.fcE_Invoke.ChangeInfoTap, false);
+                                           (int)fcUI_HeroPreviewManager.fcE_Sub_Type.UpdateHeroPreview, false);
             }
             else if ( strMenu == "DropInfo")
             {
@@ -157,7 +155,7 @@ public class fcUI_HeroSettingMenu : fcMono
     {
         _selectOnlyHeroKey = HeroKey;
 
-        fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( _selectOnlyHeroKey);
+        fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>( _selectOnlyHeroKey, fcE_DATAINFO_TYPE.Hero);
 
         fcUIUtil.SetActive(_btnHeroInformation, heroData == null ? false : true);
         fcUIUtil.SetActive(_btnDropInfo, heroData == null ? false : heroData.rewardPlaceInfoCount > 0);

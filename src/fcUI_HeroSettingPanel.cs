@@ -62,17 +62,17 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 	/// Baseline copy of each deck taken when the panel refreshes; RestoreDeck writes it back into
 	/// the player's deckInfo to undo edits.
 	/// </summary>
-	private ulong[][]				_restoreHeroDeck			= new ulong[(int)HeroDeckType.DeckMax][];		// 되돌리기 용 파티 덱			(취소)
+	private ulong[][]				_restoreHeroDeck			= new ulong[(int)HeroDeckType.Count][];		// 되돌리기 용 파티 덱			(취소)
 	/// <summary>
 	/// Copy of each deck taken on the first edit after a save; _checkDeckChange compares against it
 	/// to decide whether a deck is sent to the server.
 	/// </summary>
-	private ulong[][]				_tempHeroDeck				= new ulong[(int)HeroDeckType.DeckMax][];		// 임시 저장용 파티 덱			(완료)
+	private ulong[][]				_tempHeroDeck				= new ulong[(int)HeroDeckType.Count][];		// 임시 저장용 파티 덱			(완료)
 	/// <summary>
 	/// Set by SaveHeroDeck on the first edit of a deck and cleared by _checkDeckChange, so the
 	/// snapshot in _tempHeroDeck is taken only once per edit session.
 	/// </summary>
-	private bool[]					_isSaveHeroDeck				= new bool[(int)HeroDeckType.DeckMax];
+	private bool[]					_isSaveHeroDeck				= new bool[(int)HeroDeckType.Count];
 
 	/// <summary>
 	/// Filter flags indexed by the enum value, 1 shows and 0 hides; index 0 is the NONE value and
@@ -106,22 +106,22 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 		base._OnAwake ();
 
 		// Create Window sorting Order가 zOrder이므로 Create시에 보이고 싶은 순서로 Create
-		for (int i = 0; i < (int)HeroDeckType.DeckMax; ++ i)
+		for (int i = 0; i < (int)HeroDeckType.Count; ++ i)
 		{
 			// Adventure, arena, world boss and guild battle decks hold 10 slots, every other deck
 			// 5. SaveHeroDeck copies deckInfo into these arrays by deckInfo's length, so they must
 			// be at least as long as the player's deck.
-			if (i == (int)HeroDeckType.DeckAdventure)
+			if (i == (int)HeroDeckType.Adventure)
 			{
 				_tempHeroDeck[i]		= new ulong[10];
 				_restoreHeroDeck[i]		= new ulong[10];
 			}
-			else if (i == (int)HeroDeckType.DeckArena)
+			else if (i == (int)HeroDeckType.Arena)
 			{
 				_tempHeroDeck[i]		= new ulong[10];
 				_restoreHeroDeck[i]		= new ulong[10];
 			}
-			else if (i == (int)HeroDeckType.DeckWorldBoss)
+			else if (i == (int)HeroDeckType.WorldBoss)
 			{
 				_tempHeroDeck[i]		= new ulong[10];
 				_restoreHeroDeck[i]		= new ulong[10];
@@ -514,7 +514,7 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 	private bool IsCheckShowHeroRarity(HERO_RARITY_TYPE rarity)
 	{
 		// NONE, negative values, and anything past the array are hidden.
-		if (rarity <= HERO_RARITY_TYPE.HERO_RARITY_NONE
+		if (rarity <= HERO_RARITY_TYPE.None
 			|| (int)rarity >= _filterHeroRarity.Length)		{ return false; }
 		return _filterHeroRarity[(int)rarity]	== 1;
 	}
@@ -735,16 +735,16 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 			switch(strMenu)
 			{
 			case "Information_Ability":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Basic;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Ability;
 				break;
 			case "Information_Equip":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Equipment;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Equipment;
 				break;
 			case "Information_Story":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Lifestory;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.HeroStory;
 				break;
 			case "Information_Costume":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Costume;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Costume;
 				break;
 			}
 			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_List_Preview, info, fcE_Canvas_SortOrder.Popup); 
@@ -800,16 +800,16 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 			switch(strMenu)
 			{
 			case "Information_Ability":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Basic;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Ability;
 				break;
 			case "Information_Equip":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Equipment;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Equipment;
 				break;
 			case "Information_Story":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Lifestory;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.HeroStory;
 				break;
 			case "Information_Costume":
-				info._tabIndex	= (int)fcUI_HeroPreviewManager.fcE_Tab_Hero.Costume;
+				info._tabIndex	= (int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Costume;
 				break;
 			}
 			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_List_Preview, info, fcE_Canvas_SortOrder.Popup);
@@ -1077,16 +1077,16 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 	#region 덱 정보 요청 Section
 	private void SetHeroDeck_Req()
 	{
-		for (int deckIndex = 0; deckIndex < (int)HeroDeckType.DeckMax; ++ deckIndex)
+		for (int deckIndex = 0; deckIndex < (int)HeroDeckType.Count; ++ deckIndex)
 		{
 			// _checkDeckChange clears the save flag, so a deck is sent at most once per close. The
 			// guild battle branch only sends a read request here; its deck is saved by
 			// _SaveCostDeck.
 			if (_checkDeckChange(deckIndex))
 			{
-				if (deckIndex == (int)HeroDeckType.DeckAdventure)			{ fcSingleton<fcNetManager>.Instance.m_packetHandler_Adventure.SetAdventureDeckInfoReq(GetHeroDeckNo(deckIndex));	}
-				else if(deckIndex == (int)HeroDeckType.DeckArena)			{ fcSingleton<fcNetManager>.Instance.m_packetHandler_Arena.SetArenaDeckInfoReq(GetHeroDeckNo(deckIndex));			}
-				else if(deckIndex == (int)HeroDeckType.DeckWorldBoss)		{ fcSingleton<fcNetManager>.Instance.m_packetHandler_WorldBoss.SetWorldBossDeckInfoReq(GetHeroDeckNo(deckIndex));	}
+				if (deckIndex == (int)HeroDeckType.Adventure)			{ fcSingleton<fcNetManager>.Instance.m_packetHandler_Adventure.SetAdventureDeckInfoReq(GetHeroDeckNo(deckIndex));	}
+				else if(deckIndex == (int)HeroDeckType.Arena)			{ fcSingleton<fcNetManager>.Instance.m_packetHandler_Arena.SetArenaDeckInfoReq(GetHeroDeckNo(deckIndex));			}
+				else if(deckIndex == (int)HeroDeckType.WorldBoss)		{ fcSingleton<fcNetManager>.Instance.m_packetHandler_WorldBoss.SetWorldBossDeckInfoReq(GetHeroDeckNo(deckIndex));	}
                 else if (deckIndex == (int)HeroDeckType.GuildBattle)        { fcSingleton<fcNetManager>.Instance.m_packetHandler_GuildBattle.GetGuildBattleDeckInfoReq();	}
                 else														{ fcSingleton<fcNetManager>.Instance.m_packetHandler_System.Packet_SetHeroDeckReq(deckIndex);					}
             }
@@ -1102,7 +1102,7 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 	/// <param name="isOn"></param>
 	private void OnToggleHeroRarityFilter(HERO_RARITY_TYPE heroRarity, bool isOn)
 	{
-		if (heroRarity <= HERO_RARITY_TYPE.HERO_RARITY_NONE
+		if (heroRarity <= HERO_RARITY_TYPE.None
 			|| (int)heroRarity >= _filterHeroRarity.Length)	{ return; }
 
 		_filterHeroRarity[(int)heroRarity]	= isOn ? 1 : 0;

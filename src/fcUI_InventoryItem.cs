@@ -189,7 +189,7 @@ public class fcUI_InventoryItem : fcUI_ItemBase
             // true anyway, so the next toggle closes.
             if (_IsOpenMenuButton())
             {
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcE_UI_Message.Open, this);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.OpenItemSelectMenu, this);
             }
 
             _isOpenMenu = true;
@@ -202,7 +202,7 @@ public class fcUI_InventoryItem : fcUI_ItemBase
         {
             // Sends Close only when a menu was open, so closing an already closed item has no side
             // effect.
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcE_UI_Message.Close);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.CloseItemSelectMenu);
         }
 
         for (int i = 0; i < _lstIsOpenMenu.Length; i++)

@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using fcDefine;
 
 /// <summary>
 /// Inventory screen panel. It keeps one selected entry across the item list, the info panel and the

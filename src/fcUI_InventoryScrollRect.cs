@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using fcDefine;
 
 /// <summary>
 /// Scroll view that holds exactly one inventory group item, created from a prefab in Awake.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using fcDefine;
 
 /// <summary>
 /// Base list item whose common info view is built in Awake. Data access goes through that view and

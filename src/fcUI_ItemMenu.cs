@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using fcDefine;
 using System.Collections.Generic;
 using System.Linq;
 

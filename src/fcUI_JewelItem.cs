@@ -213,7 +213,7 @@ public class fcUI_JewelItem : fcUI_ItemBase
             // key comes from the base SetData. Upgrade needs a grade below Max, and DropInfo needs
             // at least one reward place.
             _SetMenuOpen(fcE_MenuType.Decomposition,    key != 0 );
-            _SetMenuOpen(fcE_MenuType.Upgrade,          key != 0 && _jewelInfo.p_Grade < fcE_JEWEL_GRADE.Max);
+            _SetMenuOpen(fcE_MenuType.Upgrade,          key != 0 && _jewelInfo.p_Grade < ITEM_GRADE_TYPE.Grade7);
             _SetMenuOpen(fcE_MenuType.DropInfo,         jewlInfo.JewelData.p_rewardPlaceInfoCount > 0);
 
             // Message 1 tells the inventory slide a menu opened for this cell, and message 2 on

@@ -512,9 +512,9 @@ public class fcUI_JewelryUpgradePopup : fcUI_PopupBase
         // pressed. Without this, listeners would pile up and one click would run several times.
         _btn_confirm.onClick.RemoveAllListeners();
 
-        // At DIAMOND or above there is no further upgrade. Confirm just closes the window and the
+        // At Grade7, the top grade, there is no further upgrade. Confirm just closes the window and the
         // material list is emptied.
-        if (_jewelInfo.p_Grade >= fcE_JEWEL_GRADE.DIAMOND)
+        if (_jewelInfo.p_Grade >= ITEM_GRADE_TYPE.Grade7)
         {
             _btn_Upgrade.gameObject.SetActive(false);
             _btn_confirm.gameObject.SetActive(true);

@@ -395,7 +395,7 @@ public class fcUI_LoadingSceneManager : fcMono
             }
             else
             {
-                if (fcSingleton<fcGameManager>.Instance.p_ePrevGameSceneType != fcE_GAME_SCENE_TYPE.NONE)
+                if (fcSingleton<fcGameManager>.Instance.p_ePrevGameSceneType != fcE_GAME_SCENE_TYPE.StartScene)
                 {
                     SetActiveCover(true);
                 }

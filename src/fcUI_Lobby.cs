@@ -259,7 +259,7 @@ public class fcUI_Lobby : fcUIBase, fcUI_ISubPanel
 		//메인씬 타입이 아니면 패스
 		if( fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType != fcE_GAME_SCENE_TYPE.MainScene ) return;
 		//로딩씬 상태가 기본 상태가 아니면 패스
-		if( fcUI_LoadingSceneManager.instance.p_state != fcUI_LoadingSceneManager.E_STATE.NONE ) return;
+		if( fcUI_LoadingSceneManager.instance.p_state != fcUI_LoadingSceneManager.State.None ) return;
 		//로그인 스탭이 끝나면 체크 ok
 		if( fcGameManager.loginStep != fcGameManager.LoginStep.Done ) return;
 

@@ -239,7 +239,7 @@ public class fcUI_LobbyActivityList : fcMono
                             }
                             else
                             {
-                                if(fcSingleton<fcGuildManager>.Instance.p_Complete_reward == fcE_GuildStage_Complete.Incomplete)
+                                if(fcSingleton<fcGuildManager>.Instance.p_Complete_reward == fcE_GuildRewardFlag.Can_Receive)
                                 {
                                     _menuNewTagText[(int)i].text = "★";
                                 }

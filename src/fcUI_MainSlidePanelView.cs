@@ -1,4 +1,3 @@
-using General;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -172,7 +171,7 @@ public class fcUI_MainSlidePanelView : fcUI_Scroll
 
 		// Panel Enter/Leave follows visibility only while the loading scene manager reports
 		// Active.
-		if(fcUI_LoadingSceneManager.instance.p_state == fcUI_LoadingSceneManager.State.Active)
+		if(fcUI_LoadingSceneManager.instance.p_state == fcUI_LoadingSceneManager.State.None)
 		{
 			_UpdatePanelAlpha();
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SBS.BattleEngine.Data;
 using System.Collections.Generic;
 
 /// <summary>

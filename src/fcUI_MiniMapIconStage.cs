@@ -121,7 +121,7 @@ public class fcUI_MiniMapIconStage : fcUI_MiniMapIconBase
 
 		// 스테이지 상태에 따라 아이콘을 다르게 표시함.
 		bool bCurStage = false;
-		if( _dataInfoStage._stageType == GameContentType.Stage )
+		if( _dataInfoStage._stageType == StageType.Normal )
 		{
 			// The current stage is the first uncleared one in the player's record whose
 			// difficulty, region and index all match this stage.

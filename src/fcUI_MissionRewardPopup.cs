@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using SBS.BattleEngine.Data;
 using DG.Tweening;
 
 /// <summary>

@@ -117,7 +117,7 @@ public class fcUI_PlanetEnterPopup : fcUI_PopupBase
 
 		// The stage view opens at the difficulty of the last play on this continent.
 		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, 
-								  (int)COMMON_UI_MSG.Message_Show_Mission_Stage,
+								  (int)fcUI_BattlePanel.fcE_Sub_Type.ChangeContinent,
 								  _continent,
 								  (int)record_info._difficulty);
 	}

@@ -106,7 +106,7 @@ public class fcUI_PlanetSelectPopup : fcUI_PopupBase
 	{
 		base._CloseWindow();
 		// Closing tells the global bottom bar to restore its mission top/bottom layout.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom, (int)DEFINE_UI_MSG.Globla_Bottom_Msg_Close_Mission_Top_Bottom, 5, false);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom, (int)fcUI_Global_Bottom.fcE_Sub_Type.ChangeMainSlidePanel, 5, false);
 	}
 
 	//-------------------------------------------------------------------------------------------------------

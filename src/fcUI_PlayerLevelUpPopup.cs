@@ -278,7 +278,7 @@ public class fcUI_PlayerLevelUpPopup : fcUI_PopupBase
            || _scrollRectRewardSlot == null)
         {
             // The top player-info bar is refreshed even when nothing can be shown.
-            fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)REWARD_ANIMATION_TYPE.BALANCE);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.Refresh);
             yield break;
         }
 
@@ -424,7 +424,7 @@ public class fcUI_PlayerLevelUpPopup : fcUI_PopupBase
             fcSingleton<fcUIManager>.Instance.RemoveContentsRewardInfoList(ContentsRewardType.PlayerLevelUp);
         }
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)REWARD_ANIMATION_TYPE.BALANCE);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.Refresh);
     }
 
     /// <summary>

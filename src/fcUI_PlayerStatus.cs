@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
 using SimpleJSON;
 using System;
 using System.Collections;

@@ -144,7 +144,7 @@ public class fcUI_PresentDragInfo : ScrollItem
             // 리워드 개별 타입
             case fcE_REWARD_TYPE.Item_Key:
                 {
-                    fcDataInfoItem dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoItem>((int)_presentInfo._present_key);
+                    fcDataInfoItem dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoItem>((int)_presentInfo._present_key, fcE_DATAINFO_TYPE.Item);
                     if (dataInfo != null)
                     {
                         _rewardItem.SetData(dataInfo, (int)present_info._present_value);
@@ -153,7 +153,7 @@ public class fcUI_PresentDragInfo : ScrollItem
                 break;
             case fcE_REWARD_TYPE.Hero_Key:
                 {
-                    fcDataInfoHero dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoHero>((int)_presentInfo._present_key);
+                    fcDataInfoHero dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoHero>((int)_presentInfo._present_key, fcE_DATAINFO_TYPE.Hero);
                     if (dataInfo != null)
                     {
                         _rewardItem.SetData(dataInfo, (int)present_info._present_value);
@@ -162,7 +162,7 @@ public class fcUI_PresentDragInfo : ScrollItem
                 break;
             case fcE_REWARD_TYPE.Equipment_Key:
                 {
-                    fcDataInfoEquipment dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoEquipment>((int)_presentInfo._present_key);
+                    fcDataInfoEquipment dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoEquipment>((int)_presentInfo._present_key, fcE_DATAINFO_TYPE.Equipment);
                     if (dataInfo != null)
                     {
                         _rewardItem.SetData(dataInfo, (int)present_info._present_value);
@@ -199,7 +199,7 @@ public class fcUI_PresentDragInfo : ScrollItem
             // PlayerBuff
             case fcE_REWARD_TYPE.PlayerBuff:
                 {
-                    fcDataInfoPlayerBuff dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoPlayerBuff>((int)present_info._present_key);
+                    fcDataInfoPlayerBuff dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoPlayerBuff>((int)present_info._present_key, fcE_DATAINFO_TYPE.PlayerBuff);
                     if (dataInfo != null)
                     {
                         var buffInfo = new KeyValuePair<int, int>();
@@ -214,7 +214,7 @@ public class fcUI_PresentDragInfo : ScrollItem
             // Costume
             case fcE_REWARD_TYPE.Costume_Key:
                 {
-                    fcDataInfoCostume dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoCostume>((int)present_info._present_key);
+                    fcDataInfoCostume dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoCostume>((int)present_info._present_key, fcE_DATAINFO_TYPE.Costume);
                     if (dataInfo != null)
                     {
                         _rewardItem.SetData(dataInfo, (int)present_info._present_value);
@@ -228,7 +228,7 @@ public class fcUI_PresentDragInfo : ScrollItem
             case fcE_REWARD_TYPE.Jewel_Ruby_All:
             case fcE_REWARD_TYPE.Jewel_Sapphire_All:
                 {
-                    fcDataInfoJewel dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoJewel>((int)present_info._present_key);
+                    fcDataInfoJewel dataInfo = fcDataManager.Instance.GetDataInfo<fcDataInfoJewel>((int)present_info._present_key, fcE_DATAINFO_TYPE.Jewel);
                     if (dataInfo != null)
                     {
                         _rewardItem.SetData(dataInfo, (int)present_info._present_value);

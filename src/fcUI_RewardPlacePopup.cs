@@ -140,14 +140,14 @@ public class fcUI_RewardPlacePopup : fcUI_PopupBase
             }
         }
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, fcUI_Message.ClearData);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.CloseHeroSelectMenu);
         // Hides the hero slide list while the pop-up is open; closing the window shows it again.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, fcUI_Message.EnableParent, false);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetActive, false);
     }
 
     protected override void _CloseWindow()
     {
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, fcUI_Message.EnableParent, true);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetActive, true);
 
         base._CloseWindow();
     }

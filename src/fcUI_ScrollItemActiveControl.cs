@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Extensions;
 using System.Collections.Generic;
 using UnityEngine.UI;
 

@@ -336,7 +336,7 @@ public class fcUI_ShopScrollItem	: fcMonoSync
 
 					bool isAccountClose = false;
 
-					if(cashdata._active && cashdata._cashShoType == fcE_CashShopType.Cash)
+					if(cashdata._active && cashdata._cashShoType == fcE_CashShowType.Normal)
                         isAccountClose = true;
 
 					return isAccountClose;

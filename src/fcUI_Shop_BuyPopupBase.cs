@@ -42,7 +42,7 @@ public abstract class fcUI_Shop_BuyPopupBase : fcUI_PopupBase
         // product must be a cash-shop entry, and a base that is not one sends no request at all.
         if (_itemDataBase._product_type == ProductType.Carat)
         {//캐럿 아이템은 캐쉬샵에서 바로 구매 요청
-            wsNET.User.ItemInfo get_item_info = fcUIUtil.CanBuyFreeByTicketItem(_itemDataBase);
+            ItemInfo get_item_info = fcUIUtil.CanBuyFreeByTicketItem(_itemDataBase);
             if(get_item_info != null)
             {
                 fcSingleton<fcNetManager>.Instance.m_packetHandler_Purchase.UseTicketCashShopReq(_itemDataBase._key, get_item_info._serial_no);
@@ -63,7 +63,7 @@ public abstract class fcUI_Shop_BuyPopupBase : fcUI_PopupBase
             _itemData = _itemDataBase as fcDataInfoShop;
 
             //무료 구매.
-            wsNET.User.ItemInfo get_item_info = fcUIUtil.CanBuyFreeByTicketItem(_itemDataBase);
+            ItemInfo get_item_info = fcUIUtil.CanBuyFreeByTicketItem(_itemDataBase);
             // Free purchase is checked before the ticket, so a product that is free and also
             // ticket-eligible never uses up a ticket.
             if(fcUIUtil.IsEnableShopFreeBuyProduct(_itemData))

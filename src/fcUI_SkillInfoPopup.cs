@@ -163,7 +163,7 @@ public class fcUI_SkillInfoPopup : fcUI_PopupBase
 			}
 		}
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, fcUI_HeroPlayerInfo_StateMsg.fcUI_HeroPlayerInfo_FlyGold, _btnLevelUp.transform.position);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.Refresh);
 		// Runs after the block above, which assigns the effect whenever it was null.
 		_effectSkillLevelUp.Play();
 
@@ -274,9 +274,9 @@ public class fcUI_SkillInfoPopup : fcUI_PopupBase
 			int slotArrayNum = heroData.GetArrayNumSkillKey(_skillData._key);
 			bool isEnableSkill = true;
 
-			// The jewel's slot type is passed when a jewel is given; otherwise CostumeType.Max is
+			// The jewel's slot type is passed when a jewel is given; otherwise CostumeType.Count is
 			// passed in its place.
-			int jewelLevel = fcUIUtil.GetJewelSkillValue(heroData._key, slotArrayNum, _jewel_Info == null? CostumeType.Max : _jewel_Info.JewelData._slot_type);
+			int jewelLevel = fcUIUtil.GetJewelSkillValue(heroData._key, slotArrayNum, _jewel_Info == null? CostumeType.Count : _jewel_Info.JewelData._slot_type);
 			if (_jewel_Info != null)
 			{
 				// A slot index of -1 means the skill is not in the hero's slots; the length check
@@ -529,9 +529,9 @@ public class fcUI_SkillInfoPopup : fcUI_PopupBase
 		// purchase flow can take over.
 		if (!(fcPaymentConfirm.CheckGold(skillLevelUpCost._levelUpGold, true, _OnHandle_JumpGoldPurchse)))			return;
 
-		// The preview popup is set busy before the request goes out; the effect and refresh in
+		// The preview popup is set to refresh on close before the request goes out; the effect and refresh in
 		// SetSkillLevelUp run later, not here.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, fcUI_HeroPreview_StateMsg.fcUI_HeroPreview_OnBusy, true);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.IsUpdateWhileCloseThisPopup, true);
 		fcSingleton<fcNetManager>.Instance.m_packetHandler_Hero.LevelUpSkillReq(
 			heroInfo.hero_no, 
 			_skillData._key, 

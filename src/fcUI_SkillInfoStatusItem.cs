@@ -55,7 +55,7 @@ public class fcUI_SkillInfoStatusItem : MonoBehaviour
 
 
 	
-	private HERO_RARITY_TYPE _heroRarity = HERO_RARITY_TYPE.L;
+	private HERO_RARITY_TYPE _heroRarity = HERO_RARITY_TYPE.Unique;
 
 	private fcDataInfoAbnormal _abnormalData = null;
 	private fcDataInfoSkillLevelUp _abnormalLevelUpData = null;

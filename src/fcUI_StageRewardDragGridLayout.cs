@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using fcLIB;
 
 /// <summary>
 /// Grid of reward icons for a set of reward groups; rows are pooled in _lstStageRewardDrag and
@@ -147,7 +146,7 @@ public class fcUI_StageRewardDragGridLayout : fcUI_GridLayoutGroup
                 continue;
             }
 
-            if (rewardData._rewardType == fcE_REWARD_TYPE.None)
+            if (rewardData._rewardType == fcE_REWARD_TYPE.NoGain)
             {
                 continue;
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using fcLIB;
 
 /// <summary>
 /// One pooled grid cell; it owns a single reward icon with a tooltip and forwards each SetData to

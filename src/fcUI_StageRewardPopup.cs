@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using System.Collections.Generic;
 
-using fcLIB;
 
 /// <summary>
 /// Open parameter for the popup when counts should be shown; holds a copy of the keys so later

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using fcLIB;
 
 public class fcUI_StageRewardScrollRect : fcUI_ScrollRect
 {

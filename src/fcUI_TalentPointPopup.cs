@@ -855,7 +855,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 	private void _SelectPresetIndex(int index)
 	{
 		_presetIndex = (byte)index;
-		fcSingleton<fcPlayerInfo>.Instance.CheckTalentPointPresetPremium(ref _presetIndex, bChangeEnable: true);
+		fcSingleton<fcPlayerInfo>.Instance.CheckTalentPointPresetPremium(ref _presetIndex, true);
 		// Arena (4) and guild battle (5) use fixed titles, cannot be renamed, and are not
 		// remembered as the preset to restore on close.
 		bool isNamedPreset = index != 4 && index != 5;

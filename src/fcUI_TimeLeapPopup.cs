@@ -285,7 +285,7 @@ public class fcUI_TimeLeapPopup : fcUI_PopupBase
                 break;
 
             case fcE_Sub_Type.OpenResult:
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (uint)fcE_Sub_Type_Mission_Minimap.CLOSE);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.UpdateAll);
                 fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_TimeLeapResult, _timeLeapData);
                 break;
         }

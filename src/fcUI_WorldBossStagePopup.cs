@@ -86,7 +86,7 @@ public class fcUI_WorldBossStagePopup : fcUI_StageInfoPopupBase
         {
             // The deck and the ticket loop are set up only when stage data exists; without it the
             // popup opens with no ticket display running.
-            _OnHandleChangeHeroDeck(true, (int)fcE_EditDeck.WorldBoss);
+            _OnHandleChangeHeroDeck(true, (int)HeroDeckType.WorldBoss);
             SetStamina();
         }
     }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public delegate void DownCallback(fcDownInfo downInfo, bool error);
-
 public sealed class fcVersionInfo
 {
 	public enum fcE_Client_Update_Type

@@ -1,0 +1,7 @@
+/// <summary>
+/// Costume slot number: 0 is not worn, nonzero is worn.
+/// </summary>
+public enum CostumeSlotType
+{
+    EQUIP = 1,
+}

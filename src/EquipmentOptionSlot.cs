@@ -1,0 +1,7 @@
+/// <summary>
+/// Bonus option slots of an equipment item.
+/// </summary>
+public enum EquipmentOptionSlot
+{
+    Max = 3,
+}

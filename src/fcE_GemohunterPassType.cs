@@ -1,0 +1,7 @@
+/// <summary>
+/// Pass kinds offered when a stage boss start lacks a ticket.
+/// </summary>
+public enum fcE_GemohunterPassType
+{
+    ORIHARUKON_TICKET,
+}

@@ -1,0 +1,4 @@
+public abstract class fcSyncUIInfoBase
+{
+	public abstract fcE_UI_Type p_type { get; }
+}

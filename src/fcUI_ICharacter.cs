@@ -1,0 +1,4 @@
+public interface fcUI_ICharacter
+{
+	fcCharacter p_character { get; }
+}

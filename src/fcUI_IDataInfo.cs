@@ -1,0 +1,4 @@
+public interface fcUI_IDataInfo
+{
+	int p_data_key { get; }
+}

@@ -1,0 +1,4 @@
+public interface fcUI_IHeroInfo
+{
+	HeroInfo p_hero_info { get; }
+}

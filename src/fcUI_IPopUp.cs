@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface fcUI_IPopUp
+{
+	GameObject gameObject { get; }
+	fcE_UI_Type p_ui_type { get; }
+}

@@ -1,0 +1,6 @@
+public interface fcUI_ISubPanel
+{
+	void Enter();
+	void Leave();
+	void SlideCompletion();
+}

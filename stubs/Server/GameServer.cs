@@ -1,0 +1,460 @@
+// Stand-in for the load balancer, game server and community server: the client's TCP packets, answered from the player state.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+/// <summary>
+/// One client connection. Frame: ushort total length (header included), ushort packet type, byte XOR
+/// key of the body, then the body; every value little-endian, char as one UTF-16 unit.
+/// </summary>
+public class GameServer
+{
+	const int HEADER_SIZE = 5;
+	const int BATTLE_HERO_SIZE = 42 + 22 * 4 + 10 * 4 + 10 + 8 * 4 + 1 + 4 + 1 + 1;
+
+	readonly TcpClient _client;
+	readonly NetworkStream _stream;
+	readonly string _name;
+	readonly object _send_lock = new object();
+	int _battle_no;
+
+	GameServer(TcpClient client, string name)
+	{
+		_client = client;
+		_stream = client.GetStream();
+		_name = name;
+	}
+
+	public static void Listen(int port, string name)
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+		listener.Start();
+		new Thread(() =>
+		{
+			while (true)
+			{
+				TcpClient client = listener.AcceptTcpClient();
+				client.NoDelay = true;
+				new Thread(new GameServer(client, name + ":" + port).Run) { IsBackground = true }.Start();
+			}
+		}) { IsBackground = true }.Start();
+	}
+
+	void Run()
+	{
+		Program.Log("tcp " + _name + " connected");
+		try
+		{
+			byte[] header = new byte[HEADER_SIZE];
+			while (ReadExactly(header, HEADER_SIZE))
+			{
+				int size = BitConverter.ToUInt16(header, 0);
+				fcPacketType type = (fcPacketType)BitConverter.ToUInt16(header, 2);
+				byte[] body = new byte[Math.Max(0, size - HEADER_SIZE)];
+				if (!ReadExactly(body, body.Length))
+				{
+					break;
+				}
+				for (int i = 0; i < body.Length; i++)
+				{
+					body[i] ^= header[4];
+				}
+				Program.Log("tcp " + _name + " recv " + type + " (" + size + " bytes)");
+				lock (Program.s_state)
+				{
+					Handle(type, new BinaryReader(new MemoryStream(body)));
+				}
+			}
+		}
+		catch (Exception e)
+		{
+			Program.Log("tcp " + _name + " error " + e.Message);
+		}
+		_battle_no++;
+		_client.Close();
+		Program.Log("tcp " + _name + " closed");
+	}
+
+	bool ReadExactly(byte[] buffer, int count)
+	{
+		for (int read = 0; read < count; )
+		{
+			int n = _stream.Read(buffer, read, count - read);
+			if (n <= 0)
+			{
+				return false;
+			}
+			read += n;
+		}
+		return true;
+	}
+
+	void Send(fcPacketType type, Action<BinaryWriter> write)
+	{
+		MemoryStream body = new MemoryStream();
+		BinaryWriter w = new BinaryWriter(body);
+		if (write != null)
+		{
+			write(w);
+		}
+		w.Flush();
+		byte[] frame = new byte[HEADER_SIZE + body.Length];
+		BitConverter.GetBytes((ushort)frame.Length).CopyTo(frame, 0);
+		BitConverter.GetBytes((ushort)type).CopyTo(frame, 2);
+		body.ToArray().CopyTo(frame, HEADER_SIZE);
+		lock (_send_lock)
+		{
+			_stream.Write(frame, 0, frame.Length);
+		}
+		Program.Log("tcp " + _name + " send " + type + " (" + frame.Length + " bytes)");
+	}
+
+	/// <summary>
+	/// A fixed char[length] field; the text is cut so that a terminating zero always fits.
+	/// </summary>
+	static void WriteChars(BinaryWriter w, string text, int length)
+	{
+		for (int i = 0; i < length; i++)
+		{
+			w.Write((ushort)(i < length - 1 && i < text.Length ? text[i] : '\0'));
+		}
+	}
+
+	static string ReadChars(BinaryReader r, int length)
+	{
+		char[] chars = new char[length];
+		for (int i = 0; i < length; i++)
+		{
+			chars[i] = (char)r.ReadUInt16();
+		}
+		string text = new string(chars);
+		int end = text.IndexOf('\0');
+		return end >= 0 ? text.Substring(0, end) : text;
+	}
+
+	void Handle(fcPacketType type, BinaryReader r)
+	{
+		PlayerState state = Program.s_state;
+		switch (type)
+		{
+			case fcPacketType.Packet_LoginReq:
+				{
+					long account_no = r.ReadInt64();
+					string token = ReadChars(r, 1025);
+					uint session_id = r.ReadUInt32();
+					bool ok = account_no == state.Account.AccountNo && token.Length > 0 && token == state.Account.Token;
+					Send(fcPacketType.Packet_LoginAck, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						w.Write((ulong)account_no);
+						w.Write(session_id);
+						for (int i = 0; i < 5; i++)
+						{
+							w.Write(ok && i == 0 ? state.Player.PlayerNo : 0UL);
+							w.Write(ok && i == 0 ? state.Player.Level : (byte)0);
+							WriteChars(w, ok && i == 0 ? state.Player.Nickname : "", 21);
+						}
+					});
+					break;
+				}
+			case fcPacketType.Packet_GetGameplayReq:
+				{
+					ulong player_no = r.ReadUInt64();
+					ushort gameplay_no = r.ReadUInt16();
+					Send(fcPacketType.Packet_GetGameplayAck, w =>
+					{
+						w.Write((byte)(player_no == state.Player.PlayerNo ? 0 : 6));
+						WriteChars(w, "127.0.0.1", 66);
+						w.Write(BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0));
+						w.Write((ushort)Program.s_game_port);
+						w.Write(gameplay_no == 0 ? (ushort)1 : gameplay_no);
+					});
+					break;
+				}
+			case fcPacketType.Packet_CheckLoginReq:
+				{
+					long account_no = r.ReadInt64();
+					r.ReadInt32();
+					r.ReadInt32();
+					string token = ReadChars(r, 1025);
+					r.ReadUInt32();
+					ulong player_no = r.ReadUInt64();
+					bool ok = account_no == state.Account.AccountNo && token == state.Account.Token && player_no == state.Player.PlayerNo;
+					Send(fcPacketType.Packet_CheckLoginAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(false); });
+					if (ok)
+					{
+						SendLoginPushes(state);
+					}
+					break;
+				}
+			case fcPacketType.Packet_KeepAliveReq:
+				Send(fcPacketType.Packet_KeepAliveAck, null);
+				break;
+			case fcPacketType.Packet_StartBattleReq:
+				{
+					ushort stage_key = r.ReadUInt16();
+					bool is_restart = r.ReadBoolean();
+					r.ReadBoolean();
+					r.ReadByte();
+					r.ReadByte();
+					byte speed = r.ReadByte();
+					Send(fcPacketType.Packet_StartBattleAck, w =>
+					{
+						w.Write((byte)(stage_key == state.Stage.Key ? 0 : 1));
+						w.Write(stage_key);
+						w.Write(is_restart);
+						w.Write((byte)0);
+						w.Write((byte)0);
+						w.Write(speed);
+					});
+					break;
+				}
+			case fcPacketType.Packet_LoadCompleteBattleRoomReq:
+				StartFight(state);
+				break;
+			case fcPacketType.Packet_ExitBattleReq:
+				_battle_no++;
+				Send(fcPacketType.Packet_ExitBattleAck, w => w.Write((byte)0));
+				break;
+			case fcPacketType.Packet_JoinChatRoomReq:
+				Send(fcPacketType.Packet_JoinChatRoomAck, w => { w.Write((byte)0); w.Write(r.ReadUInt64()); w.Write(1UL); });
+				break;
+			case fcPacketType.Packet_Chat16Req:
+			case fcPacketType.Packet_Chat32Req:
+			case fcPacketType.Packet_Chat64Req:
+				{
+					int length = type == fcPacketType.Packet_Chat16Req ? 16 : type == fcPacketType.Packet_Chat32Req ? 32 : 64;
+					byte chat_type = r.ReadByte();
+					r.ReadBytes(8 + 8 + 42);
+					ulong recv_player_no = r.ReadUInt64();
+					r.ReadBytes(42 + 8 + 1 + 1);
+					string text = ReadChars(r, length);
+					Program.Log("chat [" + chat_type + "] " + state.Player.Nickname + ": " + text);
+					Send(type + 1, w =>
+					{
+						w.Write((byte)0);
+						w.Write(chat_type);
+						w.Write(recv_player_no);
+						w.Write(state.Player.PlayerNo);
+						WriteChars(w, state.Player.Nickname, 21);
+						for (int i = 0; i < length; i++)
+						{
+							w.Write((ushort)(i < text.Length ? text[i] : '\0'));
+						}
+						w.Write((byte)0);
+					});
+					break;
+				}
+			default:
+				{
+					// Any other request gets its own ack with an all-zero body: result 0 and empty lists.
+					string name = type.ToString();
+					fcPacketType ack;
+					if (name.EndsWith("Req") && Enum.TryParse(name.Substring(0, name.Length - 3) + "Ack", out ack))
+					{
+						Send(ack, null);
+					}
+					break;
+				}
+		}
+	}
+
+	/// <summary>
+	/// What the game server pushes after a good CheckLogin, ending with GetLoginPlayerInfoAck, which
+	/// moves the client on to the main scene.
+	/// </summary>
+	void SendLoginPushes(PlayerState state)
+	{
+		PlayerState.PlayerData p = state.Player;
+		Send(fcPacketType.Packet_TutorialInfoAck, w =>
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				w.Write(i < state.CompletedTutorials.Count ? state.CompletedTutorials[i] : 0);
+			}
+			w.Write((byte)Math.Min(20, state.CompletedTutorials.Count));
+			w.Write((byte)1);
+		});
+		Send(fcPacketType.Packet_GetPlayerInfoAck, w =>
+		{
+			w.Write((byte)0);
+			w.Write((ulong)state.Account.AccountNo);
+			w.Write(p.PlayerNo);
+			w.Write(p.Level);
+			w.Write(p.Exp);
+			w.Write(0);
+			w.Write((byte)0);
+			w.Write((short)0);
+			w.Write(0);
+			WriteChars(w, p.Nickname, 21);
+			w.Write(p.Gold);
+			w.Write(p.PurchaseCarat);
+			w.Write(p.RewardCarat);
+			w.Write(p.Honor);
+			w.Write(p.Stamina);
+			w.Write(p.Energy);
+			w.Write(p.Mileage);
+			w.Write(0L);
+			w.Write((byte)0);
+			w.Write(0);
+			w.Write(false);
+			w.Write(0L);
+			w.Write((byte)0);
+			w.Write((byte)0);
+		});
+		Send(fcPacketType.Packet_GetHeroListAck, w =>
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				PlayerState.HeroData h = i < state.Heroes.Count ? state.Heroes[i] : new PlayerState.HeroData();
+				w.Write(h.HeroNo);
+				w.Write(h.HeroKey);
+				w.Write(h.Grade);
+				w.Write(h.Level);
+				w.Write(0);
+				w.Write((ushort)0);
+				w.Write(0);
+				w.Write((ushort)0);
+				w.Write((byte)0);
+			}
+			w.Write((byte)Math.Min(20, state.Heroes.Count));
+			w.Write((byte)1);
+		});
+		Send(fcPacketType.Packet_GetHeroDeckListAck, w =>
+		{
+			for (int i = 0; i < 5 * 5; i++)
+			{
+				w.Write(i < 5 && i < state.Heroes.Count ? state.Heroes[i].HeroNo : 0UL);
+			}
+		});
+		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
+	}
+
+	static uint TeamId(int team_type, int team_no)
+	{
+		return (uint)((team_type << 16) | team_no);
+	}
+
+	static void WriteBattleHero(BinaryWriter w, bool monster, int key, ulong no, ushort battle_id, ushort level, float hp, float attack, float defense, int skill_key, uint team, float x, float dir_x)
+	{
+		w.Write((byte)0);
+		w.Write((byte)(monster ? 1 : 0));
+		w.Write(key);
+		w.Write(no);
+		w.Write(battle_id);
+		w.Write(level);
+		w.Write((int)hp);
+		w.Write(team);
+		w.Write(x);
+		w.Write(0f);
+		w.Write(dir_x);
+		w.Write(0f);
+		float[] stat = new float[22];
+		stat[0] = attack;
+		stat[2] = defense;
+		stat[4] = hp;
+		stat[5] = 1f;
+		stat[6] = 3f;
+		foreach (float v in stat)
+		{
+			w.Write(v);
+		}
+		w.Write(skill_key);
+		w.Write(new byte[9 * 4]);
+		w.Write((byte)1);
+		w.Write(new byte[9 + 8 * 4 + 1 + 4 + 1 + 1]);
+	}
+
+	/// <summary>
+	/// Sets up the room (our heroes on team A, the stage's monster on the monster team) and then plays
+	/// a short fight out on a timer: the heroes hit the monster until its hp is gone, the monster hits
+	/// back, and FinishBattleAck reports the win.
+	/// </summary>
+	void StartFight(PlayerState state)
+	{
+		PlayerState.StageData stage = state.Stage;
+		List<PlayerState.HeroData> heroes = state.Heroes.GetRange(0, Math.Min(4, state.Heroes.Count));
+		ushort monster_id = (ushort)(heroes.Count + 1);
+		uint my_team = TeamId(0, 1);
+
+		Send(fcPacketType.Packet_LoadCompleteBattleRoomAck, w => w.Write((byte)0));
+		Send(fcPacketType.Packet_BattleRoomAddPlayerAck, w => { w.Write(state.Player.PlayerNo); w.Write(my_team); });
+		Send(fcPacketType.Packet_BattleRoomHeroListAck, w =>
+		{
+			for (int i = 0; i < heroes.Count; i++)
+			{
+				PlayerState.HeroData h = heroes[i];
+				WriteBattleHero(w, false, h.HeroKey, h.HeroNo, (ushort)(i + 1), h.Level, h.MaxHp, h.Attack, h.Defense, h.AttackSkillKey, my_team, -4f, 1f);
+			}
+			WriteBattleHero(w, true, stage.MonsterKey, 0, monster_id, stage.MonsterLevel, stage.MonsterHp, stage.MonsterAttack, 0f, stage.MonsterAttackSkillKey, TeamId(2, 1), 4f, -1f);
+			w.Write(new byte[(5 - heroes.Count - 1) * BATTLE_HERO_SIZE]);
+			w.Write((byte)(heroes.Count + 1));
+			w.Write((byte)1);
+		});
+		Send(fcPacketType.Packet_BattleInfoAck, w => { w.Write(0f); w.Write(false); w.Write(0f); });
+
+		int battle_no = ++_battle_no;
+		new Thread(() =>
+		{
+			float monster_hp = stage.MonsterHp;
+			float[] hero_hp = heroes.ConvertAll(h => h.MaxHp).ToArray();
+			try
+			{
+				for (int turn = 0; monster_hp > 0f; turn++)
+				{
+					Thread.Sleep(1000);
+					if (battle_no != _battle_no)
+					{
+						return;
+					}
+					for (int i = 0; i < heroes.Count && monster_hp > 0f; i++)
+					{
+						float damage = Math.Min(monster_hp, Math.Max(1f, heroes[i].Attack));
+						monster_hp -= damage;
+						SendAttack((ushort)(i + 1), monster_id, heroes[i].AttackAbnormalKey, damage);
+					}
+					if (monster_hp > 0f && heroes.Count > 0)
+					{
+						int target = turn % heroes.Count;
+						float damage = Math.Min(hero_hp[target] - 1f, Math.Max(0f, stage.MonsterAttack - heroes[target].Defense));
+						hero_hp[target] -= damage;
+						SendAttack(monster_id, (ushort)(target + 1), stage.MonsterAttackAbnormalKey, damage);
+					}
+				}
+				Thread.Sleep(500);
+				if (battle_no != _battle_no)
+				{
+					return;
+				}
+				lock (state)
+				{
+					stage.ClearCount++;
+					state.Player.Gold += stage.RewardGold;
+					state.Player.Exp += stage.RewardExp;
+					state.Save();
+				}
+				Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+			}
+			catch (Exception e)
+			{
+				Program.Log("tcp " + _name + " battle stopped: " + e.Message);
+			}
+		}) { IsBackground = true }.Start();
+	}
+
+	void SendAttack(ushort attacker, ushort target, int abnormal_key, float damage)
+	{
+		Send(fcPacketType.Packet_AttackInfoAck, w =>
+		{
+			w.Write(attacker);
+			w.Write(target);
+			w.Write(abnormal_key);
+			w.Write((byte)0);
+			w.Write(damage);
+			w.Write(0f);
+		});
+	}
+}

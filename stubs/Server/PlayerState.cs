@@ -1,0 +1,50 @@
+// Stand-in for the game's account and player database: one small JSON file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+public class PlayerState
+{
+	public class AccountData { public long AccountNo; public string Username = ""; public string Token = ""; public int LastLoginWorldNo; }
+	public class WorldData { public int No; public int Status; public int Congestion; }
+	public class PlayerData { public ulong PlayerNo; public string Nickname = ""; public byte Level; public int Exp; public uint Gold; public uint PurchaseCarat; public uint RewardCarat; public ushort Honor; public ushort Stamina; public ushort Energy; public uint Mileage; }
+	public class HeroData { public ulong HeroNo; public ushort HeroKey; public byte Grade; public ushort Level; public float Attack; public float Defense; public float MaxHp; public int AttackSkillKey; public int AttackAbnormalKey; }
+	public class StageData { public ushort Key; public int MonsterKey; public ushort MonsterLevel; public float MonsterHp; public float MonsterAttack; public int MonsterAttackSkillKey; public int MonsterAttackAbnormalKey; public uint RewardGold; public int RewardExp; public int ClearCount; }
+
+	public AccountData Account = new AccountData();
+	public WorldData World = new WorldData();
+	public PlayerData Player = new PlayerData();
+	public List<HeroData> Heroes = new List<HeroData>();
+	public StageData Stage = new StageData();
+	public List<int> CompletedTutorials = new List<int>();
+
+	static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true, ReadCommentHandling = JsonCommentHandling.Skip };
+
+	string _path;
+
+	/// <summary>
+	/// Reads the live copy under data_dir, creating it from the seed on first run.
+	/// </summary>
+	public static PlayerState Load(string data_dir, string seed_path)
+	{
+		Directory.CreateDirectory(data_dir);
+		string path = Path.Combine(data_dir, "state.json");
+		if (!File.Exists(path))
+		{
+			File.Copy(seed_path, path);
+		}
+		PlayerState state = JsonSerializer.Deserialize<PlayerState>(File.ReadAllText(path), Options);
+		state._path = path;
+		return state;
+	}
+
+	public void Save()
+	{
+		File.WriteAllText(_path, JsonSerializer.Serialize(this, Options));
+	}
+
+	[JsonIgnore]
+	public string p_path { get { return _path; } }
+}

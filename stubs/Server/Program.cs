@@ -1,0 +1,173 @@
+// Stand-in for the CDN and the web API (HTTP on 127.0.0.1), and the entry point that starts the TCP servers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+public static class Program
+{
+	public static PlayerState s_state;
+	public static int s_http_port = 18080;
+	public static int s_lb_port = 18090;
+	public static int s_game_port = 18091;
+	public static int s_community_port = 18092;
+	static string s_assets;
+
+	public static void Log(string line)
+	{
+		Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + line);
+	}
+
+	public static int Main(string[] args)
+	{
+		Dictionary<string, string> opt = new Dictionary<string, string>();
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			opt[args[i].TrimStart('-')] = args[i + 1];
+		}
+		string value;
+		if (opt.TryGetValue("http", out value)) s_http_port = int.Parse(value);
+		if (opt.TryGetValue("lb", out value)) s_lb_port = int.Parse(value);
+		if (opt.TryGetValue("game", out value)) s_game_port = int.Parse(value);
+		if (opt.TryGetValue("community", out value)) s_community_port = int.Parse(value);
+		s_assets = opt.TryGetValue("assets", out value) ? Path.GetFullPath(value) : FindAssets();
+		string data_dir = opt.TryGetValue("data", out value) ? value : Path.Combine(Path.GetTempPath(), "game-server-standin");
+		s_state = PlayerState.Load(data_dir, Path.Combine(AppContext.BaseDirectory, "state.json"));
+
+		Log("state " + s_state.p_path);
+		Log("assets " + (s_assets ?? "(not found)"));
+
+		GameServer.Listen(s_lb_port, "lb");
+		GameServer.Listen(s_game_port, "game");
+		GameServer.Listen(s_community_port, "community");
+
+		HttpListener listener = new HttpListener();
+		listener.Prefixes.Add("http://127.0.0.1:" + s_http_port + "/");
+		listener.Start();
+		Log("http 127.0.0.1:" + s_http_port + " (cdn + web api), tcp lb " + s_lb_port + ", game " + s_game_port + ", community " + s_community_port);
+		while (true)
+		{
+			HttpListenerContext ctx = listener.GetContext();
+			ThreadPool.QueueUserWorkItem(_ => Serve(ctx));
+		}
+	}
+
+	static string FindAssets()
+	{
+		foreach (string start in new string[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+		{
+			for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+			{
+				string candidate = Path.Combine(dir.FullName, "Assets");
+				if (Directory.Exists(candidate))
+				{
+					return candidate;
+				}
+			}
+		}
+		return null;
+	}
+
+	static void Serve(HttpListenerContext ctx)
+	{
+		HttpListenerRequest req = ctx.Request;
+		string path = Uri.UnescapeDataString(req.Url.AbsolutePath).TrimStart('/');
+		int status = 200;
+		byte[] body;
+		try
+		{
+			string request_body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
+			JsonNode json = Api(req.HttpMethod, path, request_body);
+			if (json != null)
+			{
+				body = Encoding.UTF8.GetBytes(json.ToJsonString());
+				ctx.Response.ContentType = "application/json";
+			}
+			else
+			{
+				body = ReadAsset(path);
+				if (body == null)
+				{
+					status = 404;
+					body = Encoding.UTF8.GetBytes("not found");
+				}
+			}
+		}
+		catch (Exception e)
+		{
+			status = 500;
+			body = Encoding.UTF8.GetBytes(e.Message);
+		}
+		Log("http " + req.HttpMethod + " /" + path + req.Url.Query + " -> " + status + " (" + body.Length + " bytes)");
+		ctx.Response.StatusCode = status;
+		ctx.Response.ContentLength64 = body.Length;
+		ctx.Response.OutputStream.Write(body, 0, body.Length);
+		ctx.Response.Close();
+	}
+
+	static byte[] ReadAsset(string path)
+	{
+		if (s_assets == null)
+		{
+			return null;
+		}
+		string full = Path.GetFullPath(Path.Combine(s_assets, path));
+		if (!full.StartsWith(s_assets + Path.DirectorySeparatorChar) || !File.Exists(full))
+		{
+			return null;
+		}
+		return File.ReadAllBytes(full);
+	}
+
+	static JsonObject WorldJson(PlayerState.WorldData world)
+	{
+		return new JsonObject { ["No"] = world.No, ["Address"] = "127.0.0.1", ["Port"] = s_lb_port, ["Status"] = world.Status, ["Congestion"] = world.Congestion };
+	}
+
+	/// <summary>
+	/// The web API routes, matched on the end of the path so that any base path in ver.txt works;
+	/// null for anything else (served as a file).
+	/// </summary>
+	static JsonNode Api(string method, string path, string request_body)
+	{
+		PlayerState state = s_state;
+		Match m;
+		lock (state)
+		{
+			if (method == "GET" && Regex.IsMatch(path, @"(^|/)maintenance/current$", RegexOptions.IgnoreCase))
+			{
+				return new JsonObject { ["Status"] = 0 };
+			}
+			if (method == "GET" && Regex.IsMatch(path, @"(^|/)world/current$", RegexOptions.IgnoreCase))
+			{
+				return new JsonArray(WorldJson(state.World));
+			}
+			if (method == "GET" && (m = Regex.Match(path, @"(^|/)World/(\d+)$", RegexOptions.IgnoreCase)).Success)
+			{
+				return int.Parse(m.Groups[2].Value) == state.World.No ? WorldJson(state.World) : null;
+			}
+			if (method == "POST" && (m = Regex.Match(path, @"(^|/)Account/(\w+)/login$", RegexOptions.IgnoreCase)).Success)
+			{
+				JsonNode body = null;
+				try { body = JsonNode.Parse(request_body); } catch (JsonException) { }
+				string user = (string)(body?["Username"] ?? body?["UDID"] ?? body?["id_token"] ?? body?["InputToken"] ?? body?["playerId"]) ?? "";
+				// Result 2 is neither Success nor Block: the client shows its own "try again" message.
+				if (user.Trim().Length == 0)
+				{
+					return new JsonObject { ["Result"] = 2, ["Reason"] = 1, ["AccountNo"] = 0, ["Token"] = "", ["LastLoginWorldNo"] = 0 };
+				}
+				state.Account.Username = m.Groups[2].Value + ":" + user;
+				state.Account.Token = Guid.NewGuid().ToString("N");
+				state.Account.LastLoginWorldNo = state.World.No;
+				state.Save();
+				return new JsonObject { ["Result"] = 0, ["Reason"] = 0, ["AccountNo"] = state.Account.AccountNo, ["Token"] = state.Account.Token, ["LastLoginWorldNo"] = state.Account.LastLoginWorldNo };
+			}
+		}
+		return null;
+	}
+}
