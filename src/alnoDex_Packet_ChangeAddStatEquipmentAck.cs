@@ -40,7 +40,7 @@ public class alnoDex_Packet_ChangeAddStatEquipmentAck : fcGameMessage
 
         fcSyncSendInfoExtend.Notify((new fcSyncSendInfo_Basic(fcE_SyncSpecific.Equipment_Refresh)));
       
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_OptionChange, (int)fcUI_OptionChange.CMD.CHANGE_RESULT, _ack.is_change);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_OptionChange, (int)fcUI_EquipmentOptionChangePopup.fcE_Sub_Type.Change_Confirm, _ack.is_change);
         }
 
         return false;

@@ -72,7 +72,7 @@ public class alnoDex_Packet_EnhanceEquipmentAck : fcGameMessage
 
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
         {
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_Upgrade, (int)fcUI_Upgrade.CMD.ENHANCE_RESULT);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_Upgrade, (int)fcUI_EquipmentUpgradePopup.fcE_Sub_Type.Advancement);
             fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.Refresh);
             fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.Refresh, true);
 
@@ -81,7 +81,7 @@ public class alnoDex_Packet_EnhanceEquipmentAck : fcGameMessage
                 fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_PreviewHero_CMD.UPDATE_STATUS, this._equipment_info.hero_no, 1, true);
             }
 
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroListSlide.CMD.REFRESH_HEROLIST);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.Refresh);
         }
 
         return false;

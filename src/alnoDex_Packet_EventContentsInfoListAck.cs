@@ -55,7 +55,7 @@ public class alnoDex_Packet_EventContentsInfoListAck : fcGameMessage
 		{
 			fcUIBase popup_ui = fcSingleton<fcUIManager>.Instance.GetUI<fcUIBase>(fcE_UI_Type.Popup_ContentsEventList);
 			if (popup_ui != null && popup_ui.IsActiveSelf)
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_CommonDataDefine.ContentsEvent.Branch_ContetnsEvnet_List, 0, true);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.fcE_Sub_Type.Refresh, 0, true);
 			else
 				fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_ContentsEventList, 0);
 		}

@@ -70,9 +70,9 @@ public class alnoDex_Packet_EventDungeonInfoListAck : fcGameMessage
 			{
 				fcUIBase popup_ui = fcSingleton<fcUIManager>.Instance.GetUI<fcUIBase>(fcE_UI_Type.Popup_ContentsEventList);
 				if (popup_ui != null && popup_ui.IsActiveSelf)
-					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_CommonDataDefine.ContentsEvent.Branch_ContentEventDungeon_List, true);
+					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.fcE_Sub_Type.EventDungeon_Refresh, true);
 				else
-					fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_CommonDataDefine.ContentsEvent.Branch_ContentEventDungeon_List);
+					fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.TabType.EventDungeon);
 			}
 		}
 

@@ -32,7 +32,7 @@ public class alnoDex_Packet_GuildBattleMatchStateAck : fcGameMessage
 															 fcSingleton<fcGameText>.Instance.GetText("UI_GuildBattle_Battle_Progress", true ), AUTH_LEVEL.Admin );
 			// The chat popup is told to add the message after it has been queued; reversing the
 			// two calls would refresh the popup before the line exists.
-			fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Common_Chatting, ( uint )fcUI_Common_Chatting_Popup.ReqMsg_Type.AddChatMsg, 0 );
+			fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Common_Chatting, (int)fcUI_ChatWindow.fcE_Sub_Type.Refresh_Chat, 0 );
 			fcSingleton<fcUIManager>.Instance.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText( "UI_GuildBattle_Battle_Progress", true ), fcE_MESSAGEBOX_TYPE.OK);
         }
 

@@ -35,7 +35,7 @@ public class alnoDex_Packet_NotifyEventContentsInfoListAck : fcGameMessage
         // The list popup is refreshed only when it exists and is visible; otherwise it picks up
         // the new values when opened.
         if (uiInstance != null && uiInstance.IsActiveSelf)
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentsEventList.CmdType.RefreshList);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.fcE_Sub_Type.EventDungeon_Refresh);
 
 		return false;
 	}

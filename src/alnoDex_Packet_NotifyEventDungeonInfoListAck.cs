@@ -37,7 +37,7 @@ public class alnoDex_Packet_NotifyEventDungeonInfoListAck : fcGameMessage
 		// is not rebuilt.
 		fcUI_PopupBase popup_ui = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_PopupBase> (fcE_UI_Type.Popup_ContentsEventList);
 		if (popup_ui != null && popup_ui.IsActiveSelf)
-			fcUIManager.SendUIMessage (fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_CommonDataDefine.ContentsEvent.FreshContentsEvent_Tag);
+			fcUIManager.SendUIMessage (fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.fcE_Sub_Type.RefreshByServerReq);
 
 		return false;
 	}

@@ -55,8 +55,8 @@ public class alnoDex_Packet_ReceiveEventDungeonRewardAck : fcGameMessage
 				}
 			}
 			
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonStagePopup, (int)fcUI_CommonDataDefine.EventDungeon.UpdateHero_EventDungeon_StageList, fcSingleton<fcPlayerInfo>.Instance.p_currentEventDungeonInfo);
-			fcUIManager.SendUIMessage (fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_CommonDataDefine.ContentsEvent.UpdateBadgeSeal_Event);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonStagePopup, (int)fcUI_EventDungeonStagePopup.fcE_Sub_Type.Refresh, fcSingleton<fcPlayerInfo>.Instance.p_currentEventDungeonInfo);
+			fcUIManager.SendUIMessage (fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.fcE_Sub_Type.RefreshByServerReq);
 		}
 		else
 		{

@@ -25,7 +25,7 @@ public class alnoDex_Packet_SetChangeAddStatEquipmentAck : fcGameMessage
 
 		if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_OptionChange, (int)fcUI_OptionChange.CMD.UPDATE_INFO, _ack.equipmentChange_info);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_OptionChange, (int)fcUI_EquipmentOptionChangePopup.fcE_Sub_Type.ChangeReq_Result, _ack.equipmentChange_info);
         }
 
         return false;

@@ -35,8 +35,8 @@ public class alnoDex_Packet_SetEventDungeonDeckInfoAck : fcGameMessage
 
 			// The deck settings popup closes first, then the stage popup redraws its hero slots
 			// from the current dungeon.
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_CommonDataDefine.EventDungeon.Close_EventDungeon_DeckSetting);
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonStagePopup, (int)fcUI_CommonDataDefine.EventDungeon.UpdateHero_EventDungeon_StageList, fcSingleton<fcPlayerInfo>.Instance.p_currentEventDungeonInfo);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_EventDungeonDeckSettingPopup.fcE_Sub_Type.CloseWindow);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonStagePopup, (int)fcUI_EventDungeonStagePopup.fcE_Sub_Type.Refresh, fcSingleton<fcPlayerInfo>.Instance.p_currentEventDungeonInfo);
 		}
 		else
 		{

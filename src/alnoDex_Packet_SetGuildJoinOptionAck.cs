@@ -23,7 +23,7 @@ public class alnoDex_Packet_SetGuildJoinOptionAck : fcGameMessage
 		// The player's guild is used without a null check, so this reply must only come while the
 		// player is in a guild.
 		fcSingleton<fcGuildManager>.Instance.p_Player_guild.Update((GUILD_JOIN_OPTION)_ack.guild_join_option);
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Guild_Option, (int)Popup_Hero_Lobby_Guild_Option.SubMenuType.Join);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Guild_Option, (int)fcUI_GuildOptionPopup.fcE_Sub_Type.GuildJoinOption);
         
 		return false;
 	}

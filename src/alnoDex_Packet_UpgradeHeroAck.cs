@@ -48,8 +48,8 @@ public class alnoDex_Packet_UpgradeHeroAck : fcGameMessage
             fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold((int)fcSingleton<fcPlayerInfo>.Instance.CurrentGold - beforeGold);
 
             fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroList_Preview.ReqMsg_Type.Require_HeroInfo, _hero_info.hero_no );
-            fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_List_Preview_Advancement, ( uint )fcUI_HeroList_Advancement.ReqMsg_Type.UpdateInfo, _hero_info );
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Panel, (uint)fcUI_NpcPanel.ReqMsg_Type.Update);
+            fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_List_Preview_Advancement, (int)fcUI_HeroInfo_AdvancementPopup.fcE_Sub_Type.PlayAnimationAdvancemen, _hero_info );
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Panel, (int)fcUI_CompanyPanel.fcE_Sub_Type.Refresh);
             fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.Refresh);
             fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroList_Preview.ReqMsg_Type.Update_CardCount_InfoBar , false, 0, true);
 		}

@@ -113,7 +113,7 @@ public class alnoDex_Packet_UpgradePlayerTalentInfoAck : fcGameMessage
 			//UI 갱신.
 			fcSingleton<fcUIManager>.Instance.CloseWindow( fcE_UI_Type.Popup_ChangeNickName );
 			fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Talent, (int)fcE_UIP_Talent.MSG.Refesh );
-			fcSingleton<fcUIManager>.Instance.UpdateNewTag( fcE_UI_Type.Slide_Hero_Lobby, (int)fcSlideHeroLobbyUI.fcE_NEW_TAG_TYPE.Talent );
+			fcSingleton<fcUIManager>.Instance.UpdateNewTag( fcE_UI_Type.Slide_Hero_Lobby, (int)fcE_SlideHeroLobbyMessage.NewTag );
 			// 사운드 효과.
 			fcSingleton<fcSoundManager>.Instance.PlaySound( fcE_SOUND_TYPE.PLAYER_TALENT_LEVELUP, true );
 		}

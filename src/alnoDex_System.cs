@@ -140,7 +140,7 @@ public class alnoDex_Packet_ActivateWaveAck : fcGameMessage
 		// The stage manager takes the wave first so the UI and event lookup below see the new
 		// wave.
 		fcSingleton<fcStageManager>.Instance.SetWave( _wave_index );
-		fcUIManager.SendUIMessage( fcE_UI_Type.Panel_Battle_UI, (int)fcUI_Panel_Battle_UI.fcE_UI_MSG_TYPE.UPDATE_WAVE, _wave_index );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Panel_Battle_UI, (int)fcBattleUIManager.fcE_Sub_Type.UpdateWaveCount, _wave_index );
 		
 		fcStageEventGroup curWaveEvent = fcSingleton<fcStageManager>.Instance.sector.GetEventGroup( _wave_index );
 		// A wave with linked groups moves the party on; otherwise the battle is forced back to

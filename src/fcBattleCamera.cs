@@ -665,7 +665,7 @@ public class fcBattleCamera : MonoBehaviour
                         this._resultCharacterFocusTime = 0f;
                     }
                     int num = 0;
-                    using (Dictionary<int, fcCharacter>.ValueCollection.Enumerator enumerator = fcSingleton<fcBattleManager>.Instance.p_character_list.Values.GetEnumerator())
+                    using (var enumerator = fcSingleton<fcBattleManager>.Instance.p_character_list.Values.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
@@ -754,7 +754,7 @@ public class fcBattleCamera : MonoBehaviour
         this._enemiesDirectionAverage = Vector3.zero;
         int num = 0;
         int num2 = 0;
-        using (Dictionary<int, fcCharacter>.ValueCollection.Enumerator enumerator = fcSingleton<fcBattleManager>.Instance.p_character_list.Values.GetEnumerator())
+        using (var enumerator = fcSingleton<fcBattleManager>.Instance.p_character_list.Values.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {

@@ -59,7 +59,7 @@ public class fcBattleLinkProcessor
 				Vector2[] move_path = new Vector2[2];
 				move_path[0].x = info0._position.x;		move_path[0].y = info0._position.z;
 				move_path[1].x = info1._position.x;		move_path[1].y = info1._position.z;
-				character.SetMovePath( move_path );				
+				character.SetMovePath( move_path, true, 0, 0f );				
 				character.SetState( fcE_Character_State.WaitingMove );
 				break;
 			case fcStageLink.Type.Jump:

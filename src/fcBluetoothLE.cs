@@ -49,7 +49,7 @@ public class fcBluetoothLE
 
 			BluetoothLEHardwareInterface.Initialize(true, false, () =>
 			{
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_FigurePopup,1.0f,true);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_FigurePopup, (int)fcUI_FigurePopup.fcE_Sub_Type.InitBuluetooth);
 			},
 			(error) =>
 			{

@@ -116,7 +116,7 @@ public class fcBulletManager : fcSingleton<fcBulletManager>
 			
 			if(bullet.p_bullet_info._shake_camera != null)
 			{
-				bullet.p_bullet_info._shake_camera.Execute(bullet.p_attack_info.attacker.characterObject);
+				bullet.p_bullet_info._shake_camera.Execute(bullet.p_attack_info.attacker.characterObject, 0f, true);
 			}
 
 			_DestroyBullet(bullet);

@@ -34,7 +34,7 @@ public class fcCharacterInfo
     public UInt32                        p_Team_id { get { return _team_id; } }
     public fcDataInfoCharacterBase       p_Data_character { get { return _data_character; } }
     public float                        p_Hp { get { return _hp; } }
-    public float                        p_Max_hp { get { return _stat[(int)HERO_STAT_TYPE.CountHp]; } }
+    public float                        p_Max_hp { get { return _stat[(int)HERO_STAT_TYPE.MaxHp]; } }
     public int                          p_Level { get { return _level; } }
     public string                       p_Name { get { return _name; } }
     public float[]                      p_Stat { get { return _stat; } }
@@ -94,7 +94,7 @@ public class fcCharacterInfo
             // Stage one max HP is the base. Each later stage i adds i * stepUp * constant to the
             // previous stage's HP, and partTotalMax sums every stage. With base 100 and
             // stepUp*constant 10, step 3 gives stages 100, 110, 130 and a total of 340.
-            float firstPartMaxIndex = monster.GetStatValue(HERO_STAT_TYPE.CountHp, 1);            
+            float firstPartMaxIndex = monster.GetStatValue(HERO_STAT_TYPE.MaxHp, 1);            
 
             float partStepUpIndex = firstPartMaxIndex;
             float partTotalMax = firstPartMaxIndex;
@@ -116,11 +116,11 @@ public class fcCharacterInfo
             {
                 // Mathf.Max keeps the subtracted amount from going negative, so hp never exceeds
                 // max HP while the score is still below partTotalMax.
-                val = info.hero_stat[(int)HERO_STAT_TYPE.CountHp] - Mathf.Max(0, fcBattleManager.Instance.worldBossScore_Total - partTotalMax);
+                val = info.hero_stat[(int)HERO_STAT_TYPE.MaxHp] - Mathf.Max(0, fcBattleManager.Instance.worldBossScore_Total - partTotalMax);
             }
             else
             {
-                val = info.hero_stat[(int)HERO_STAT_TYPE.CountHp] - fcBattleManager.Instance.worldBossScore_Total;
+                val = info.hero_stat[(int)HERO_STAT_TYPE.MaxHp] - fcBattleManager.Instance.worldBossScore_Total;
             }
 
             _hp = val;
@@ -146,7 +146,7 @@ public class fcCharacterInfo
     /// </summary>
     public void SetHp(float hp)
     {
-        _hp = Math.Min(_stat[(int)HERO_STAT_TYPE.CountHp], hp);
+        _hp = Math.Min(_stat[(int)HERO_STAT_TYPE.MaxHp], hp);
     }
     
     /// <summary>

@@ -296,7 +296,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
             if (this._current_to_whisper_name == string.Empty)
             {
                 string message1 = fcSingleton<fcGameText>.Instance.GetText("UI_Chat_Whisper_Error1", true);
-                fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox(message1, fcE_MESSAGEBOX_TYPE.OK, (Action)null, 0.0f);
+                fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox(message1, fcE_MESSAGEBOX_TYPE.OK, null, 0.0f);
                 return;
             }
             request._chat_base_info._recv_player_no = this._current_to_whisper_PlayerNo;

@@ -247,7 +247,7 @@ public class fcEffectObject : fcMono
 		}
 
 	}
-	public void Play(bool isReplay)
+	public void Play(bool isReplay = false)
 	{
 		if (_arrayParticleSystem == null) return;
 
@@ -263,7 +263,7 @@ public class fcEffectObject : fcMono
 	}
 
 	//-------------------------------------------------------------------------------------------------
-	public void SetDestroyLoop(float fLifeTime)
+	public void SetDestroyLoop(float fLifeTime = 0f)
 	{
 		_isDestoryLoop = true;
 		_updateLifeTime = 0.0f;		

@@ -322,7 +322,7 @@ public class alnoDex_Packet_CreateShopHeroListAck : fcGameMessage
         fcPacket_CreateShopHeroListAck temp = new fcPacket_CreateShopHeroListAck();
         temp.ByteToPacket(pData);
 
-        _reward_no = temp.reward_no;
+        _reward_no = (int)temp.reward_no;
         _contents_reward_type = (ContentsRewardType)temp.contents_reward_type;
         _reward_reason = (REWARD_REASON)temp.reward_reason;
 

@@ -182,7 +182,7 @@ public class alnoDex_Packet_StartAdventureAck : fcGameMessage
 
 			// 일일 던전의 경우 StartRepeat에서 시작 패킷을 보내기 때문에, 입장 실패하면 도전을 취소한다.
 			if (fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info != null &&
-				fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info._repeat_battle_type != REPEATE_BATTLE_TYPE.None)
+				fcSingleton<fcPlayerInfo>.Instance._repeat_battle_info._repeat_battle_type != (byte)REPEATE_BATTLE_TYPE.None)
 			{
 				// The cancel uses the stage key kept by the battle manager, because _stage_key in
 				// a failed reply is not used.
@@ -561,7 +561,7 @@ public class alnoDex_Packet_GetArenaAttackEnemyInfoAck : fcGameMessage
 				// player number is set on the copy and not on the message's own deck.
 				fcSingleton<fcPlayerInfo>.Instance.arenaBattleInfo._arenaEnemyDetails[deckIndex] = (ArenaEnemyDeck)arena_enemy_deck.Clone();
 				fcSingleton<fcPlayerInfo>.Instance.arenaBattleInfo._arenaEnemyDetails[deckIndex]._enemy_player_no = enemy_player_no;
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (int)fcUI_Battle_ArenaPopup.fcE_Sub_Type.UpdateBattleScrollItem, enemy_player_no, deckIndex);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Mission_Arena_List, (int)fcUI_Battle_ArenaPopup.fcE_Sub_Type.UpdateBattleScrollItem, (object)enemy_player_no, deckIndex);
 			}
 		}
 		else

@@ -543,7 +543,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		this.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText(text_key, true), messageType, callBack, closeMessageBoxTime, openSound);
 	}
 
-	public void ShowSystemMessageBosFromGameText(string text_key, fcE_MESSAGEBOX_TYPE messageType, Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> callBack = null, float closeMessageBoxTime = 0f)
+	public void ShowSystemMessageBosFromGameText(string text_key, fcE_MESSAGEBOX_TYPE messageType = fcE_MESSAGEBOX_TYPE.OK, Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> callBack = null, float closeMessageBoxTime = 0f)
 	{
 		this.ShowSystemMessageBox(fcSingleton<fcGameText>.Instance.GetText(text_key, true), messageType, callBack, closeMessageBoxTime);
 	}

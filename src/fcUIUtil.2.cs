@@ -6,7 +6,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
-public partial class fcUIUtil
+public static partial class fcUIUtil
 {
 	/// <summary>
 	/// Autos the set UI comp.

@@ -10,7 +10,7 @@ using DG.Tweening.Plugins;
 using DG.Tweening.Plugins.Options;
 using System.Linq;
 
-public partial class fcUIUtil
+public static partial class fcUIUtil
 {
     /// <summary>
     /// Base for sources that are stages: it fills the normal list with normal-stage missions and

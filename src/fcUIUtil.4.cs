@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public partial class fcUIUtil
+public static partial class fcUIUtil
 {
 	public static System.Random p_Random { get { return _random; } }
 
@@ -47,7 +47,7 @@ public partial class fcUIUtil
 		}
 	}
 
-	public static T FindComponent<T>(GameObject gameobject, string p_name) where T : Component
+	public static T FindComponent<T>(this GameObject gameobject, string p_name) where T : Component
 	{
 		GameObject child = FindChild(gameobject, p_name);
 		return child != null ? child.GetComponent<T>() : null;
@@ -74,7 +74,7 @@ public partial class fcUIUtil
 		return null;
 	}
 
-	public static T CreateComponent<T>(GameObject go) where T : Component
+	public static T CreateComponent<T>(this GameObject go) where T : Component
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null)
@@ -337,6 +337,14 @@ public partial class fcUIUtil
 	public static string ConvertNumberToString<T>(T value)
 	{
 		return string.Format(CultureInfo.InvariantCulture, "{0:#,0.##}", value);
+	}
+
+	public static string ConvertNumberToString(this string value)
+	{
+		double number;
+		if (double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out number))
+			return ConvertNumberToString(number);
+		return value;
 	}
 
 	public static string FloatToString(float value)

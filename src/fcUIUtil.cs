@@ -6,7 +6,7 @@ using fcUI_Define;
 using DG.Tweening;
 
 
-public partial class fcUIUtil
+public static partial class fcUIUtil
 {
     /// <summary> 해당 UI타입의 슬라이드 패널 만드는 법 </summary>
     public static fcE_UI_Type GetUIAttrSlideType(fcE_UI_Type e)

@@ -314,7 +314,7 @@ public class fcUI_AdventureStageInfoPopup : fcUI_StageInfoPopupBase
     void _OnHandle_OpenDeckSettingContent( )
     {
         fcSingleton<fcPlayerInfo>.Instance.SetContentUseHeroDeckIndex(_stageData._stageType, _heroDeckIndex);
-		fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_MissionSlidePanel.fcE_Sub_Type.ShowDeckSetting );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_BattlePanel.fcE_Sub_Type.AdventureDeckSetting );
     }
 
     private void _OnHandleClickedRewardInfo()
@@ -342,7 +342,7 @@ public class fcUI_AdventureStageInfoPopup : fcUI_StageInfoPopupBase
             return;
         }
 
-		fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Mission_Adventure, (int)fcUI_MissionSlidePanel_Adventure.fcE_Sub_Type.Battle_Info );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Mission_Adventure, (int)fcUI_Battle_Adventure.fcE_Sub_Type.SaveCurRegion );
         fcSingleton<fcBattleManager>.Instance.SetSelectStageKey(_stageData._key);
         fcSingleton<fcPlayerInfo>.Instance.SetContentUseHeroDeckIndex(_stageData._stageType, _heroDeckIndex);
 

@@ -281,7 +281,7 @@ public class fcUI_AttendancePopup : fcUI_Lobby_PopupBase
 		if(!showmsg)
 			showmsg = showAttendance;
 
-		_attandanceType = fcSingleton<fcPlayerInfo>.Instance.p_attendanceInfo._type;
+		_attandanceType = (ATTEND_TYPE)fcSingleton<fcPlayerInfo>.Instance.p_attendanceInfo._type;
 
 		List<fcDataInfoAttendance> data_list = fcSingleton<fcDataManager>.Instance.GetAttendance( _attandanceType );
 

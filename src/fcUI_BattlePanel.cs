@@ -394,15 +394,15 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
         switch (p_current_tab)
         {
             case fcE_UI_Type.Slide_Mission_Arena:
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Arena, (int)fcUI_ArenaPanel.fcE_Sub_Type.RefreshUI1);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Arena, (int)fcE_ArenaPanelMsg.Update);
                 break;
 
             case fcE_UI_Type.Slide_Mission_WorldBoss:
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_WorldBoss, (int)fcUI_WorldBossPanel.fcE_Sub_Type.RefreshUI);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_WorldBoss, (int)fcUI_Battle_WorldBoss.fcE_Sub_Type.Refresh);
                 break;
 
             case fcE_UI_Type.Slide_Mission_Outpost:
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Outpost, (int)fcUI_OutpostBossPanel.fcE_Sub_Type.Refresh);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Outpost, (int)fcUI_Battle_Outpost.fcE_Sub_Type.UpdateOutpostInfo);
                 break;
         }
     }
@@ -540,7 +540,7 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
                     // continent and _data_int2 the difficulty.
                     fcBattleManager.Instance.p_select_continent = ui_info._data_int1;
                     fcBattleManager.Instance.selectMissionDifficulty = ui_info._data_int2;
-                    fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_BattleMinimapPanel.fcE_Sub_Type.RefreshDifficulty);
+                    fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.UpdateStageInfo);
                     fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Mission_Minimap, false);
                     break;
                 }

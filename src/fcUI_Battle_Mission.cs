@@ -273,12 +273,12 @@ public class fcUI_Battle_Mission : fcUIBase
 		base.Inner_Bind();
 
 		// 스테이지 선택.
-		Bind(fcE_SyncSpecific.Battle_Mission_SelectStage, _SelectStage);
-		Bind(fcE_SyncSpecific.Battle_Mission_AddPlayerBuffInfo, _AddPlayerBuffInfoAck);
-		Bind(fcE_SyncSpecific.Battle_Mission_Remove_Player_Buff, _RemovePlayerBuffIcon);
-		Bind(fcE_SyncSpecific.Battle_Mission_MinimapEvent_Update, _UpdateMinimapEvent);
+		Bind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_SelectStage, _SelectStage);
+		Bind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_AddPlayerBuffInfo, _AddPlayerBuffInfoAck);
+		Bind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_Remove_Player_Buff, _RemovePlayerBuffIcon);
+		Bind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_MinimapEvent_Update, _UpdateMinimapEvent);
 
-		Bind(fcE_SyncSpecific.Battle_Mission_Minimap_RewardEffect, _RewardEffect);
+		Bind<fcSyncSendInfo_MinimapRewardEffect>(fcE_SyncSpecific.Battle_Mission_Minimap_RewardEffect, _RewardEffect);
 	}
 
 	protected override void Inner_UnBind()
@@ -286,12 +286,12 @@ public class fcUI_Battle_Mission : fcUIBase
 		base.Inner_UnBind();
 
 		// 스테이지 선택.
-		UnBind(fcE_SyncSpecific.Battle_Mission_SelectStage, _SelectStage);
-		UnBind(fcE_SyncSpecific.Battle_Mission_AddPlayerBuffInfo, _AddPlayerBuffInfoAck);
-		UnBind(fcE_SyncSpecific.Battle_Mission_Remove_Player_Buff, _RemovePlayerBuffIcon);
-		UnBind(fcE_SyncSpecific.Battle_Mission_MinimapEvent_Update, _UpdateMinimapEvent);
+		UnBind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_SelectStage, _SelectStage);
+		UnBind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_AddPlayerBuffInfo, _AddPlayerBuffInfoAck);
+		UnBind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_Remove_Player_Buff, _RemovePlayerBuffIcon);
+		UnBind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Battle_Mission_MinimapEvent_Update, _UpdateMinimapEvent);
 
-		UnBind(fcE_SyncSpecific.Battle_Mission_Minimap_RewardEffect, _RewardEffect);
+		UnBind<fcSyncSendInfo_MinimapRewardEffect>(fcE_SyncSpecific.Battle_Mission_Minimap_RewardEffect, _RewardEffect);
 	}
 
 	private void Start()

@@ -652,7 +652,7 @@ public class fcUI_CardPluckManager : fcUI_PopupBase
 				}
 				else
 				{
-					fcSingleton<fcNetManager>.Instance.m_packetHandler_Purchase.PurchaseShopReq(_shopDataCardPluck._key, cost_value);
+					fcSingleton<fcNetManager>.Instance.m_packetHandler_Purchase.PurchaseShopReq(_shopDataCardPluck._key, cost_value, 1);
 				}
 			}
 		}

@@ -77,14 +77,14 @@ public class fcUI_ChatWindow : fcUI_PopupBase
   {
     base._Inner_Bind();
 
-    Bind(fcE_SyncSpecific.Guild_Info_Update, _OnNotify_GuildInfoUpdate);
+    Bind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Guild_Info_Update, _OnNotify_GuildInfoUpdate);
   }
 
   protected override void _Inner_UnBind()
   {
     base._Inner_UnBind();
 
-    UnBind(fcE_SyncSpecific.Guild_Info_Update, _OnNotify_GuildInfoUpdate);
+    UnBind<fcSyncSendInfo_Basic>(fcE_SyncSpecific.Guild_Info_Update, _OnNotify_GuildInfoUpdate);
   }
 
   protected override void OnAwake()

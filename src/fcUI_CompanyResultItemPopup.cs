@@ -374,9 +374,9 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 				{
 					ownCount				= itemInfo._value;
 					string currentAmount	= fcSingleton<fcGameText>.Instance.GetText("UI_TimeLeap_MyTimeLeapAmountDesc");
-					string info				= fcSingleton<fcGameText>.Instance.GetText("UI_CraftItemAmount");
-					info					= info.Replace( "{value}", fcUIUtil.ConvertNumberToString( (uint)ownCount ) );
-					_ItemInfoAmount.text	= currentAmount + " " + info;
+					string amountText		= fcSingleton<fcGameText>.Instance.GetText("UI_CraftItemAmount");
+					amountText				= amountText.Replace( "{value}", fcUIUtil.ConvertNumberToString( (uint)ownCount ) );
+					_ItemInfoAmount.text	= currentAmount + " " + amountText;
 				}
 			}
 			

@@ -400,7 +400,7 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
 
         _lastSelectedEquipment = dragItemInfo_reference;
         // Uses GroupItemInfo without a null check, so callers must pass a non-null entry.
-        _lastSelectedEquipment.SetData_Equipment(GroupItemInfo.p_Equipmentinfo);
+        _lastSelectedEquipment.SetData_Equipment(GroupItemInfo.p_Equipmentinfo, false);
         _lastSelectedEquipment.SetEffect();
 
         List<fcUI_ItemBase> equipList = _equipmentScrollRect.GetGroupEquipmentDragItemList();
@@ -491,7 +491,7 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
         _lastSelectedEquipment = dragItemInfo_reference;
         // Equipment data is looked up again by serial number rather than taken from the clicked
         // item.
-        _lastSelectedEquipment.SetData_Equipment(fcSingleton<fcPlayerInfo>.Instance.GetEquipmentInfo(dragInfo.serial_no));
+        _lastSelectedEquipment.SetData_Equipment(fcSingleton<fcPlayerInfo>.Instance.GetEquipmentInfo(dragInfo.serial_no), false);
         _lastSelectedEquipment.SetEffect();
 
         dragInfo.UpdateSelectStatus( true );

@@ -67,7 +67,7 @@ public class fcUI_Company_BreakJewelItem : fcUI_ItemBase
         base.SetData( jewelinfo.p_Jewel_serial_no, fcE_DATAINFO_TYPE.Jewel );
 
         // 등급 표시 이미지 변경.
-        _imgGrade.sprite = fcResourceManager.Load<Sprite>( fcUIUtil.GetItemGradeSpriteName( jewelinfo.p_Grade ), false );
+        _imgGrade.sprite = fcResourceManager.Load<Sprite>( fcUIUtil.GetItemGradeSpriteName( jewelinfo.p_Grade ), fcE_Preload_Type.None, false );
         _slotType.sprite = jewelinfo.p_JewelSlotIcon;
 
         // The hero name plate is shown only for jewels with a non-zero hero key; if the hero data

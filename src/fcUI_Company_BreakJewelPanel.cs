@@ -377,7 +377,7 @@ public class fcUI_Company_BreakJewelPanel : fcUIBase, fcUI_ISubPanel
             _lastSelectedJewel.UpdateSelectStatus(false);
         }
         _lastSelectedJewel = finditems;
-        _lastSelectedJewel.SetData_Jewel(fcSingleton<fcPlayerInfo>.Instance.GetJewelInfo(dragInfo.serial_no));
+        _lastSelectedJewel.SetData_Jewel(fcSingleton<fcPlayerInfo>.Instance.GetJewelInfo(dragInfo.serial_no), false);
         _lastSelectedJewel.SetEffect();
 
         dragInfo.UpdateSelectStatus(true);

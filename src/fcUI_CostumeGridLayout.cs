@@ -9,7 +9,6 @@ public class fcUI_CostumeGridLayout : fcUI_GridLayoutGroup
 	fcE_CostumeViewPart _showPart = fcE_CostumeViewPart.Count;
 
 	public List<fcUI_CostumeDragInfo> p_LstCostumeDragInfo { get { return _lstCostumeDragInfo; } }
-	public Vector2 minimumSize { get { return _minimumSize; } set { _minimumSize = value; } }
 
 	public override void AddScrollItem(GameObject goChild)
 	{

@@ -280,7 +280,7 @@ public class fcUI_EquipmentOptionChangePopup : fcUI_PopupBase
 		fcDataInfoEquipment equipdata = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEquipment>(_equipmentInfo.key , fcE_DATAINFO_TYPE.Equipment);
 		_itemName.text = equipdata._name;
 		 
-		_itemUI.SetData_Equipment( _equipmentInfo );
+		_itemUI.SetData_Equipment( _equipmentInfo, false );
 		_itemUI.SetEffect();
 		for(int i =0 ; i<(int)EquipmentOptionSlot.Max ; i++)
 		{

@@ -141,7 +141,7 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
                 return 0;
 
             List<fcDataInfoEquipmentStat> itors = null;
-            if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipdata._statGroupKey, out itors) == true)
+            if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipdata._statGroupKey, ref itors) == true)
             {
                 foreach (fcDataInfoEquipmentStat i in itors)
                 {
@@ -689,7 +689,7 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
             {
 
                 List<fcDataInfoEquipmentStat> equipmentstats = null;
-                if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipmentData._statGroupKey, out equipmentstats) == true)
+                if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipmentData._statGroupKey, ref equipmentstats) == true)
                 {
                     foreach (fcDataInfoEquipmentStat i in equipmentstats)
                     {

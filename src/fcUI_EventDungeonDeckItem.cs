@@ -217,7 +217,7 @@ public class fcUI_EventDungeonDeckItem : fcUI_HeroItemBase, IDragItemHandler
             if(this._isJoinPartyHero == true)
             {
                 // The HeroJoin message is sent only for heroes already in the party.
-                fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_HeroDragInfoMenu_old.fcE_UIFUNCTION.HeroJoin, this, this._isJoinPartyHero);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_EventDungeonDeckSettingPopup.fcE_Sub_Type.OpenMenu_Hero, this, this._isJoinPartyHero);
             }
 
             this._isOpenMenu = true;
@@ -246,7 +246,7 @@ public class fcUI_EventDungeonDeckItem : fcUI_HeroItemBase, IDragItemHandler
             return;
         }
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_HeroDragInfoMenu_old.fcE_UIFUNCTION.Select, this, this._isJoinPartyHero);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_EventDungeonDeckSettingPopup.fcE_Sub_Type.Click_Hero, this, this._isJoinPartyHero);
 
         if(this._isAutoUpdateInfo_SelectEvent == true)
         {
@@ -256,7 +256,7 @@ public class fcUI_EventDungeonDeckItem : fcUI_HeroItemBase, IDragItemHandler
     }
     public void OnHandle_PartySelect()
     {
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_HeroDragInfoMenu_old.fcE_UIFUNCTION.HeroJoin, this, this._isJoinPartyHero);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_EventDungeonDeckSettingPopup.fcE_Sub_Type.Click_Hero, this, this._isJoinPartyHero);
     }
     public override void Notify_Active(bool active)
     {
@@ -275,7 +275,7 @@ public class fcUI_EventDungeonDeckItem : fcUI_HeroItemBase, IDragItemHandler
         {
             // The close message is sent only when this item had the menu open, so closing idle
             // items does not close a menu that another item owns.
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_HeroDragInfoMenu_old.fcE_UIFUNCTION.Close, false);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_EventDungeonDeckSettingPopup.fcE_Sub_Type.CloseMenu_Hero, false);
         }
 
         for(int i = 0; i < this._lstIsOpenMenu.Length; i++)

@@ -75,7 +75,7 @@ public class fcUI_EventDungeonDeckMenu : fcMono
     {
         if(this._selectOnlyHeroKey == 0)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_HeroDragInfoMenu_old.fcE_UIFUNCTION.Info, this._heroSettingItem, strMenu);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_EventDungeonDeckSettingPopup, (int)fcUI_EventDungeonDeckSettingPopup.fcE_Sub_Type.Click_Menu, this._heroSettingItem, strMenu);
         }
     }
     public void SetData_HeroKey(int HeroKey)

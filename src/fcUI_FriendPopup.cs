@@ -440,7 +440,7 @@ public class fcUI_FriendPopup : fcUI_Lobby_PopupBase
                     if (_herocardControl.Count > count)
                     {
                         fcSpamInviteInfo inviteinfo = new fcSpamInviteInfo();
-                        inviteinfo.SetData(data._key);
+                        inviteinfo.SetData(data._key, 0, true);
                         _herocardControl[count].SetDataIndex(data._key);
                         _herocardControl[count].SetData(inviteinfo);
                         _herocardControl[count]._obj.SetActive(true);
@@ -455,7 +455,7 @@ public class fcUI_FriendPopup : fcUI_Lobby_PopupBase
                     if (_lstKaKaoAcceptFriendInfoStep.Count > count)
                     {
                         fcKaKaoInviteAcceptInfo acceptInfo = new fcKaKaoInviteAcceptInfo();
-                        acceptInfo.SetData(value._stepindex);
+                        acceptInfo.SetData(value._stepindex, true);
                         _lstKaKaoAcceptFriendInfoStep[count].SetData(acceptInfo);
                     }
                     count++;
@@ -643,7 +643,7 @@ public class fcUI_FriendPopup : fcUI_Lobby_PopupBase
         }
 
         // 결과 나와야 갱신될 수 있도록
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (uint)fcE_Sub_Type.SetSearchMode);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcE_Sub_Type.SetSearchMode);
 
         // 친구 검색
         fcSingleton<fcPlayerInfo>.Instance.p_community_info.Clear(fcE_Buddy_Type.Search);

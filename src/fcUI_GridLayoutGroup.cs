@@ -38,8 +38,15 @@ public class fcUI_GridLayoutGroup : fcMono
 	public RectTransform contentTransform { get { return _contentTransform; } }
 	public List<RectTransform> lstChildren { get { return _lstChildren; } }
 	public GameObject goTitleBar { get { return _imgTitleBar != null ? _imgTitleBar.gameObject : null; } }
+	public RectOffset rectOffset { get { return _rectOffset; } }
+	public string TitleLabel
+	{
+		get { return _txtTitleLabel != null ? _txtTitleLabel.text : string.Empty; }
+		set { if (_txtTitleLabel != null) _txtTitleLabel.text = value; }
+	}
 	public int constrainCount { get { return _constrainCount; } set { _constrainCount = value; } }
 	public int childrenCount { get { return _lstChildren.Count; } }
+	public Vector2 minimumSize { get { return _minimumSize; } set { _minimumSize = value; } }
 	public float preferredWidth { get { return _preferredWidth; } }
 	public float preferredHeight { get { return _preferredHeight; } }
 	public bool isUpdateChildPositionDone { get { return _isUpdateChildPositionDone; } }

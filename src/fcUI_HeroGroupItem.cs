@@ -286,7 +286,7 @@ public class fcUI_HeroGroupItem : fcUI_ReuseGridLayoutGroup
         if (!gameObject.activeInHierarchy)
             return;
 
-        Refresh_Co = StartCoroutine(RefreshHeroInfoNotOwned_Co(lstCharacter, filter_rarity,isUpdateChildPosition, scroll_rect , isPreload));
+        Refresh_Co = StartCoroutine(RefreshHeroInfoNotOwned_Co(lstCharacter, filter_rarity,isUpdatePosition, scroll_rect , isPreload));
     }
 
     IEnumerator RefreshHeroInfoNotOwned_Co(List<fcDataInfoCharacterBase> lstCharacter, int[] filter_rarity, bool isUpdatePosition, fcUI_ScrollRect scroll_rect ,bool isPreload)

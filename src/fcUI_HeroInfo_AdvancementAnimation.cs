@@ -1102,7 +1102,7 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
 
         // The hero list is told to refresh before the base close. The advancement popup then gets
         // its exp result after this window closes.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, fcEventManager.E_PARAM.CAMP_CHARMANAGE_REFRESH_ANIMATION);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.Refresh);
         base._CloseWindow();
 
         fcUI_HeroInfo_AdvancementPopup ui = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_HeroInfo_AdvancementPopup>(fcE_UI_Type.Popup_Hero_List_Preview_Advancement);

@@ -327,7 +327,7 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
 
     public void SetAddExp()
     {
-        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (uint)fcUI_PlayerInfoManager.fcE_Sub_Type.RefreshHeroUI, _btnUpgradeStart.transform.position);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.SetAnimationExpData, _btnUpgradeStart.transform.position);
     }
 
     public void UpgradeResultAddExp()
@@ -339,7 +339,7 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
             _CloseWindow();
         }
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (uint)fcUI_PlayerInfoManager.fcE_Sub_Type.PlayerAddExp, 
+        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.PlayAnimationToNormalExp, 
             fcSingleton<fcDataManager>.Instance._other_data.GetPlayerExpByHeroUpgrade(_heroData._heroRarity, _heroInfo.grade));
     }
 

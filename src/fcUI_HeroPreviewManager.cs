@@ -92,14 +92,14 @@ public class fcUI_HeroPreviewManager : fcUI_PopupBase, fcUI_IHeroInfo
 		// flag is then cleared for the next opening.
 		if (_isUpdateInfo)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroGridPopup.fcE_Sub_Type.Refresh);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.Refresh);
 		}
 
 		_isUpdateInfo = false;
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroGridPopup.fcE_Sub_Type.SetActiveAnchor, true);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetActive, true);
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_TopPlayerInfo.fcE_Sub_Type.OpenUI);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.Refresh);
 
 		// Resets the tab so the next opening does not inherit the last tab.
 		if(_heroInfoPopup)
@@ -116,9 +116,9 @@ public class fcUI_HeroPreviewManager : fcUI_PopupBase, fcUI_IHeroInfo
 		if (_heroInfoPopup)
             _heroInfoPopup.Show(_hero_info, _hero_data, isInitialized,isUpdateExp);
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroGridPopup.fcE_Sub_Type.UnlockShapeShift);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.CloseHeroSelectMenu);
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroGridPopup.fcE_Sub_Type.SetActiveAnchor, false);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetActive, false);
     }
 	private void _RefreshByHeroInfo(ulong hero_no, int tabIndex)
 	{

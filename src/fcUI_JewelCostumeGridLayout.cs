@@ -10,7 +10,6 @@ public class fcUI_JewelCostumeGridLayout : fcUI_GridLayoutGroup
 	int _costumeKey = 0;
 
 	public List<fcUI_JewelItem_Costume> p_LstCostumeJewelDragInfo { get { return _lstCostumeJewelDragInfo; } }
-	public Vector2 minimumSize { get { return _minimumSize; } set { _minimumSize = value; } }
 
 	public override void AddScrollItem(GameObject goChild)
 	{

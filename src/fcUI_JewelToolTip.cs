@@ -53,10 +53,10 @@ public class fcUI_JewelToolTip : fcUI_ToolTipBase
 
         _jewelName.text = _jewelinfo.p_JewelName;
         _costumeSlotIcon.sprite = _jewelinfo.p_JewelSlotIcon;
-        _jewelStatIcon.sprite = _jewelinfo.GetJewelStatIcon();
+        _jewelStatIcon.sprite = _jewelinfo.GetJewelStatIcon(0);
         List<fcDataInfoSkill> skillDataList = BelongHeroData != null ? BelongHeroData.GetSkillDataList() : null;
 
-        _leftSideText.text = fcSingleton<fcGameText>.Instance.GetText("UI_Jewel_EquipSlot") + "\n" + _jewelinfo.GetJewelStatString();
+        _leftSideText.text = fcSingleton<fcGameText>.Instance.GetText("UI_Jewel_EquipSlot") + "\n" + _jewelinfo.GetJewelStatString(0);
         // Only the first stat entry is shown, so p_Statinfo must hold at least one entry.
         _rigthSideText.text = fcUIUtil.GetCostumeTypeName(_jewelinfo.JewelData._slot_type) + "\n" + _jewelinfo.p_Statinfo[0]._value;
 

@@ -272,7 +272,7 @@ public class fcUI_LobbyActivityList : fcMono
         }
 
         // background newtag
-        fcSingleton<fcUIManager>.Instance.UpdateNewTag(fcE_UI_Type.None);
+        fcSingleton<fcUIManager>.Instance.UpdateNewTag(fcE_UI_Type.None, 0);
     }
 
     /// <summary>

@@ -143,7 +143,7 @@ public class fcUI_MainQuestPopup : fcUI_PopupBase
             fcUI_Define.UI_MainQuestState.StateType currentState = GetMainQuestState();
             SetChracterImg(currentState);
             fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom
-                    , (int)fcUI_PanelMainBottom.fcE_SubType.Button_Visible_AllButton
+                    , (int)fcUI_Global_Bottom.fcE_Sub_Type.UpdateMainQuest
                     , (int)currentState, _questKey == 0);
         }
 
@@ -322,7 +322,7 @@ public class fcUI_MainQuestPopup : fcUI_PopupBase
         }
 
         fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom
-                , (int)fcUI_PanelMainBottom.fcE_SubType.Button_Visible_AllButton
+                , (int)fcUI_Global_Bottom.fcE_Sub_Type.UpdateMainQuest
                 , (int)fcUI_Define.UI_MainQuestState.StateType.Normal, false);
     }
 
@@ -421,7 +421,7 @@ public class fcUI_MainQuestPopup : fcUI_PopupBase
         base._CloseWindow();
 
         fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom
-            , (int)fcUI_PanelMainBottom.fcE_SubType.Button_Visible_AllButton
+            , (int)fcUI_Global_Bottom.fcE_Sub_Type.UpdateMainQuest
             , (int)GetMainQuestState(), _questKey == 0);
     }
 

@@ -65,7 +65,7 @@ public class fcUI_PlayerBuffIcon : fcMono
 	}
 
 	//-------------------------------------------------------------------------------------------------------
-	public void SetTooltipTarget(GameObject target, GameObject parent)
+	public void SetTooltipTarget(GameObject target, GameObject parent = null)
 	{
 		_tooltipTarget = target;
 		_tooltipParent = parent;

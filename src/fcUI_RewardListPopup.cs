@@ -191,7 +191,7 @@ public class fcUI_RewardListPopup : fcUI_PopupBase
 		}
 		else if(_currentViewReward == ContentsRewardType.Present)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Present, (int)fcUI_GNB_Popup.MessageType.ReloadPresentState);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Present, (int)fcUI_PresentPopup.fcE_Sub_Type.RefreshAll);
 			if (_isRewardReasonLimitedDataType)
 			{
 				fcSingleton<fcUIManager>.Instance.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("UI_PresentPopup_Receive_Full"), fcE_MESSAGEBOX_TYPE.OK);

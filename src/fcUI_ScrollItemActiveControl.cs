@@ -239,9 +239,9 @@ public class fcUI_ScrollItemActiveControl
 		_content_count = content_count;
 
 
-		Vector2 scroll_rect = new Vector2( 0f, -_scroll_rect.rectTransformBase.sizeDelta.y );
-		_vertical_half = (scroll_rect.x - scroll_rect.y) / 2f;
-		_vertical_center = _scroll_rect.content.anchoredPosition3D.y + _group_transform.anchoredPosition3D.y + scroll_rect.y + _vertical_half;
+		Vector2 scroll_range = new Vector2( 0f, -_scroll_rect.rectTransformBase.sizeDelta.y );
+		_vertical_half = (scroll_range.x - scroll_range.y) / 2f;
+		_vertical_center = _scroll_rect.content.anchoredPosition3D.y + _group_transform.anchoredPosition3D.y + scroll_range.y + _vertical_half;
 
 
 		Clear();

@@ -29,7 +29,7 @@ public class fcUI_StageBossButton : MonoBehaviour {
 
   private void _Click()
   {
-    fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_StageBoss, (int)fcUI_PopupStageBoss.fcE_SubType.RefreshList, _continent, _region);
+    fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_StageBoss, (int)fcUI_StageBossLobbyPopup.fcE_Sub_Type.Refresh, _continent, _region);
   }
 
   /// <summary>

@@ -201,6 +201,7 @@ public class GameServer
 					r.ReadByte();
 					r.ReadByte();
 					byte speed = r.ReadByte();
+					_battle_no++;
 					Send(fcPacketType.Packet_StartBattleAck, w =>
 					{
 						w.Write((byte)(stage_key == state.Stage.Key ? 0 : 1));

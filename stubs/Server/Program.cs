@@ -48,6 +48,7 @@ public static class Program
 
 		HttpListener listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + s_http_port + "/");
+		listener.Prefixes.Add("http://localhost:" + s_http_port + "/");
 		listener.Start();
 		Log("http 127.0.0.1:" + s_http_port + " (cdn + web api), tcp lb " + s_lb_port + ", game " + s_game_port + ", community " + s_community_port);
 		while (true)
