@@ -193,11 +193,11 @@ public class fcUI_ActivityComplete : fcUI_PopupBase
 
 			if (msgActivityComplete.activityType == fcUIMessage_ActivityComplete.ActivityType.Achievement)
 			{
-				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.ACTIVITY_COMPLETE);
+				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.ACTIVITY_COMPLETE, true);
 			}
 			else
 			{
-				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_QUEST_COMPLETE_1);
+				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_QUEST_COMPLETE_1, true);
 			}
 			// Waits one frame, with the content set and hidden, before showing it and restarting
 			// the animator.

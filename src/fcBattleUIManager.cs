@@ -1359,6 +1359,18 @@ public class fcBattleUIManager : fcUIBase
         }
     }
 
+    fcEffectObject _worldBossFeverEffect;
+    public void ShowWorldBossFever(bool show)
+    {
+        if (_worldBossFeverEffect != null)
+        {
+            fcSingleton<fcEffectManager>.Instance.DestroyEffect(_worldBossFeverEffect);
+            _worldBossFeverEffect = null;
+        }
+        if (show && _worldBossUi != null)
+            _worldBossFeverEffect = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.WorldBoss_FeverBG, _worldBossUi.gameObject);
+    }
+
     public void ResetWorldBossUi()
     {
         if (null != _worldBossUi)

@@ -50,7 +50,7 @@ public class fcBattleUI_OutpostStep : fcMono
 
         if (stepActive)
         {
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.BATTLE_STAGE_NOTICE_1);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.BATTLE_STAGE_NOTICE_1, true);
 
             _step = step;
             string txtSTep = fcSingleton<fcGameText>.Instance.GetText("UI_Outpost_Step");

@@ -85,7 +85,7 @@ public class fcStartSceneObject : MonoBehaviour {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 
-        fcDownloadManager.Init("http://cdn.game-studio.example/EpicBattle/GLOBAL/");
+        fcDownloadManager.Init(Environment.GetEnvironmentVariable("GAME_CDN_URL") ?? "http://127.0.0.1:18080/");
 
         fcVersionInfo.s_web_api_url = "https://beta-api.game-studio.example/";
         fcVersionInfo.s_web_auth_url = "https://beta-api.game-studio.example/";

@@ -872,7 +872,7 @@ public class fcTutorialClickButton
     private void _BackgroundCallcabkFunc()
     {
         if(_func_type != fcE_TutorialFunc_Type.None)
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_QUESTTALK_1);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_QUESTTALK_1, true);
 
         _CallbackFunc();
     }

@@ -356,7 +356,7 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
             }
         }
 
-        fcSoundManager.Instance.PlaySound(fcE_SOUND_TYPE.UNCHAIN_CONTENTS_OPEN);
+        fcSoundManager.Instance.PlaySound(fcE_SOUND_TYPE.UNCHAIN_CONTENTS_OPEN, true);
         yield return new WaitForSeconds(wait_time);
 
         // Only content types whose Lock child was found in _OnAwake (Outpost, Arena, WorldBoss)

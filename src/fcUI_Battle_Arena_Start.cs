@@ -155,7 +155,7 @@ public class fcUI_Battle_Arena_Start : fcMono
 		fcBattleUIManager.instance.SetActiveBattleUI(false, true);
 
 		if (_state == State.Wait)
-			fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.BATTLE_BATTLE_GROUND_MATCH_1);
+			fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.BATTLE_BATTLE_GROUND_MATCH_1, true);
 	}
 
 	private fcUI_HeroInfo_Arena AddItem(GameObject prefab, Transform parent)

@@ -144,7 +144,7 @@ public class fcUI_CardPluck_JackPotAnimation : fcMono
 	{
 		base.transform.SetAsLastSibling();
 		JackpotAnimationFirstEffect();
-		fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_4_1);
+		fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_4_1, true);
 		yield return new WaitForSeconds(2f);
 		if (!_cardPluckJoker.IsActiveSelf)
 		{
@@ -158,7 +158,7 @@ public class fcUI_CardPluck_JackPotAnimation : fcMono
 		{
 			_jackPotEffect3.gameObject.SetActive(value: false);
 		}
-		fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_4_2);
+		fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_4_2, true);
 		// Wave interval starts at 0.7 s and shrinks each wave: with 4 targets it drops by 0.06 s,
 		// so 0.7, 0.64, 0.58, and it never goes below 0.07 s.
 		float startplayTime = 0.7f;

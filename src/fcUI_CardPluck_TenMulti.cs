@@ -262,11 +262,11 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 			}
 			if (isJackPot)
 			{
-				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_11_2);
+				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_11_2, true);
 			}
 			else
 			{
-				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_11_1);
+				fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.SHOP_HEROPLUCK_CARDEFFECT_11_1, true);
 			}
 		}
 	}

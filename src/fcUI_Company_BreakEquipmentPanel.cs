@@ -794,7 +794,7 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
             // Each slot takes about 0.2 seconds, with the sound played shortly after the effect
             // starts; ten items take about two seconds.
             yield return new WaitForSeconds(0.17f);
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_EQUIPMENT_DISASSEMBLE_1);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_EQUIPMENT_DISASSEMBLE_1, true);
             yield return new WaitForSeconds(0.03f);
             _equipment.SetEnable(false);
 

@@ -474,7 +474,7 @@ public class fcUI_Company_BreakHeroPanel : fcUIBase, fcUI_ISubPanel
             // Each chosen slot gets 0.12 s before the sound and 0.08 s before it is hidden, so
             // five heroes take about one second.
             yield return new WaitForSeconds( 0.12f );
-            fcSingleton<fcSoundManager>.Instance.PlaySound( fcE_SOUND_TYPE.CRAFT_HEROCARD_DISASSEMBLE_1 );
+            fcSingleton<fcSoundManager>.Instance.PlaySound( fcE_SOUND_TYPE.CRAFT_HEROCARD_DISASSEMBLE_1, true );
             yield return new WaitForSeconds( 0.08f );
             _lstSelectHero[i].SetActiveAlpha( false );
             _lstSelectHero[i].DestroyEffect();

@@ -316,7 +316,7 @@ public class fcUI_Company_BreakJewelPanel : fcUIBase, fcUI_ISubPanel
             _lastSelectedJewel.UpdateSelectStatus(false);
         }
         _lastSelectedJewel = finditems;
-        _lastSelectedJewel.SetData_Jewel(JewelItemInfo.p_Jewelinfo);
+        _lastSelectedJewel.SetData_Jewel(JewelItemInfo.p_Jewelinfo, false);
         _lastSelectedJewel.SetEffect();
 
         // 스크롤 뷰 아이템 처리 
@@ -645,7 +645,7 @@ public class fcUI_Company_BreakJewelPanel : fcUIBase, fcUI_ISubPanel
             // rewards begins.
             yield return new WaitForSeconds(0.17f);
 
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_EQUIPMENT_DISASSEMBLE_1);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_EQUIPMENT_DISASSEMBLE_1, true);
             yield return new WaitForSeconds(0.03f);
 
             each.SetEnable(false);

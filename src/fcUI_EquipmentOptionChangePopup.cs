@@ -381,7 +381,7 @@ public class fcUI_EquipmentOptionChangePopup : fcUI_PopupBase
 			// follows the gold just spent.
 			_SetCost();
 
-			fcSingleton<fcSoundManager>.Instance.PlaySound( fcE_SOUND_TYPE.EQUIPMENT_OPTION_CHANGE );
+			fcSingleton<fcSoundManager>.Instance.PlaySound( fcE_SOUND_TYPE.EQUIPMENT_OPTION_CHANGE, true );
 
 			StartCoroutine( _cinematic( result ) );
 			break;

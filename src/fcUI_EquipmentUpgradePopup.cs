@@ -396,7 +396,7 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
             _resultEffect.transform.localScale = Vector3.one;
             if (soundName != string.Empty)
             {
-                fcSingleton<fcSoundManager>.Instance.PlaySound(soundName);
+                fcSingleton<fcSoundManager>.Instance.PlaySound(soundName, true, fcE_SOUND_MIXER_GROUP.UI);
             }
         }
 
@@ -568,7 +568,7 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
         }
         if(soundName != string.Empty)
         {
-            fcSingleton<fcSoundManager>.Instance.PlaySound(soundName);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(soundName, true, fcE_SOUND_MIXER_GROUP.UI);
         }
     }
     /// <summary>

@@ -755,10 +755,10 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
         }
 
         if (remove)
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYRELEASE_1);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYRELEASE_1, true);
 
         if(set)
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1, true);
     }
 
     /// <summary>
@@ -773,7 +773,7 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
             _hero_no[destIndex] = tHeroNo;
         }
 
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1, true);
     }
     #endregion
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using KakaoGame;
-using KakaoGame.SDK.Kakao;
 using System.Collections.Generic;
 
 /// <summary>

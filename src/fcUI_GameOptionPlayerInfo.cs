@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Kakaogame.SDK;
-using Kakaogame.SDK.Schemes;
 using static WebApiPacket_WorldList;
 
 /// <summary>

@@ -1041,7 +1041,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
                 // (레벨업했으면) 캐릭터 레벨 좌표를 전송해서 파츠를 그림
                 fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, 2, _goCharacterLevel.transform.position);
             }
-            fcSingleton<fcSoundManager>.Instance.PlaySound(_soundNameUseExpPotion);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(_soundNameUseExpPotion, true, fcE_SOUND_MIXER_GROUP.UI);
 
             // 캐릭터 경험치 이펙트.
             // 캐릭터 경험치 이펙트 1개만 생성
@@ -1101,7 +1101,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
                 return;
 
             // 캐릭터 경험치 이펙트
-            fcSingleton<fcSoundManager>.Instance.PlaySound(_soundNameUseExpPotion);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(_soundNameUseExpPotion, true, fcE_SOUND_MIXER_GROUP.UI);
             // 캐릭터 경험치 이펙트 1개만 생성
             if (_heroCardExpUpEffect == null)
             {

@@ -682,7 +682,7 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
         ShowUpgradeEffect(AdvancementAnimationType.Upgrade4);
         ShowUpgradeEffect(AdvancementAnimationType.Upgrade5, false);
 
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_3);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_3, true);
         
         // Stars drop one by one for grades 1 through _oldGrade + 1, so the count ends one above
         // the old grade.
@@ -714,7 +714,7 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
         if (_txtHeroName)
             _txtHeroName.text = _heroData._name;
         ShowUpgradeEffect(AdvancementAnimationType.Upgrade6, false);
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_4);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_4, true);
 
         float delay = _gradeAnimator.GetCurrentAnimatorStateInfo(0).length;
         if (delay > 0)
@@ -841,7 +841,7 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
         yield return new WaitForSeconds(1.1f);
         if (_isAnimationSkip) yield break;
 
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_1);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_1, true);
 
         while (_gradeAnimatorCanvasGroup.alpha > 0f)
         {
@@ -857,7 +857,7 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
         yield return new WaitForSeconds(1f);
         if (_isAnimationSkip) yield break;
 
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_2);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_UPGRADE_1_2, true);
         // SetStar(0) hides every star before the fade resets for the count-up.
         SetStar(0);
         _canvasFade.DOComplete();

@@ -892,14 +892,14 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
         // Stats are rebuilt after the count changes, because the joker column reads
         // _jokerCardAmount.
         _SetStatus();
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JOKER_GUAGE);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JOKER_GUAGE, true);
     }
 
     private void OnHandle_Joker(bool isCountUp)
     {
         _SetJokerCount(isCountUp);
         _SetStatus();
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JOKER_GUAGE);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JOKER_GUAGE, true);
     }
 
     private void _OnHandler_UseJoker()
@@ -1143,12 +1143,12 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
                         {
                             _heroRenderView.SetUseJokerEffect();
                         }
-                        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.USE_JOKER);
+                        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.USE_JOKER, true);
                     }
                     else
                     {
                         // 승급 가능 상태이면 승급 상태로 복귀한다.
-                        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_EQUIPMENTPROMOTION_1);
+                        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.CRAFT_EQUIPMENTPROMOTION_1, true);
                         _initAdvancementInfo(false, info);
                     }  
                 }

@@ -993,11 +993,11 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
  
 		if (offEffect)
 		{
-			fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYRELEASE_1);
+			fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYRELEASE_1, true);
 		}
 		if (onEffect)
 		{
-			fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1);
+			fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1, true);
 		}
 	}
 
@@ -1011,7 +1011,7 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 	{
 		SaveHeroDeck(deckIndex);
 		fcSingleton<fcPlayerInfo>.Instance.SwapHeroDeck(deckIndex, srcIndex, destIndex);
-		fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1);
+		fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.HERO_HERO_PARTYJOIN_1, true);
 	}
 
 	/// <summary>

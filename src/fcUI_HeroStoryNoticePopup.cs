@@ -331,7 +331,7 @@ public class fcUI_HeroStoryNoticePopup : fcUI_PopupBase
         var effectObj = fcEffectManager.Instance.CreateUIEffect(fcE_EFFECT_TYPE.AddReward, goTarget, 2);
         effectObj.SetUIParticleSystemControl();
         effectObj.SetParticleScaleRate(effectObj.transform.localScale.x);
-        fcSoundManager.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EFF_1);
+        fcSoundManager.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EFF_1, true);
 
         if (!_isEnableSkip)
         {
@@ -357,7 +357,7 @@ public class fcUI_HeroStoryNoticePopup : fcUI_PopupBase
         var effectObj = fcEffectManager.Instance.CreateUIEffect(fcE_EFFECT_TYPE.AddReward, goTarget, 2);
         effectObj.SetUIParticleSystemControl();
         effectObj.SetParticleScaleRate(effectObj.transform.localScale.x);
-        fcSoundManager.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EFF_1);
+        fcSoundManager.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EFF_1, true);
 
         if (isRewardUnique)
         {

@@ -400,7 +400,7 @@ public class fcUI_JewelryUpgradePopup : fcUI_PopupBase
         _btn_Upgrade.gameObject.SetActive(false);
         // Effects go into _tempEffectObject so _CloseWindow can destroy any that are still alive.
         _tempEffectObject.Add(fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.JewelUpGradeStart, _iconPositon));
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JEWEL_UPGRADE_1);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JEWEL_UPGRADE_1, true);
 
         // Grade parity picks the branch: even grades show the start effect, wait, then one fixed
         // finishing effect; odd grades choose a finishing effect by which skill slot rose.
@@ -430,7 +430,7 @@ public class fcUI_JewelryUpgradePopup : fcUI_PopupBase
                 effectIndex++;
             }
             _tempEffectObject.Add(fcSingleton<fcEffectManager>.Instance.CreateUIEffect(effectIndex, _iconPositon));
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JEWEL_UPGRADE_2);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.JEWEL_UPGRADE_2, true);
             yield return new WaitForSeconds(_effectDuration1);
         }
         // This wait applies on both branches, so the total hold is _effectDuration1 +

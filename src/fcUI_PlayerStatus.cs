@@ -976,7 +976,7 @@ public class fcUI_PlayerStatus : fcMono
                 }
             }
 
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.ABILITY_PLUS);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.ABILITY_PLUS, true);
 
             // key is always a valid index, since GetAddcardStatusReadyAnimationKey creates a group
             // when none is free.
@@ -1010,18 +1010,18 @@ public class fcUI_PlayerStatus : fcMono
         switch (type)
         {
             case WealthType.Gold:
-                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_GOLD_1);
+                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_GOLD_1, true);
                 break;
             case WealthType.Carat:
-                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_CARAT_1);
+                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_CARAT_1, true);
                 break;
             case WealthType.Stamina:
             case WealthType.Mileage:
-                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_STAMINA_1);
+                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_STAMINA_1, true);
                 break;
             case WealthType.Exp:
             case WealthType.CostumeExp:
-                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EXP_1);
+                fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EXP_1, true);
                 break;
         }
     }
@@ -1048,7 +1048,7 @@ public class fcUI_PlayerStatus : fcMono
         }
 
         if (soundType != fcE_SOUND_TYPE.Count)
-            fcSingleton<fcSoundManager>.Instance.PlaySound(soundType);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(soundType, true);
     }
 
     public void UpdateExp(int value)

@@ -1,4 +1,3 @@
-using KakaoGame;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -461,7 +461,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
 
         // 게이지 올라가는 플레이가 있을 때만 플레이 사운드
         if (!_isRewardGuageMax) {
-            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.RESULT_TIMELEAP_GUAGEUP);
+            fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.RESULT_TIMELEAP_GUAGEUP, true);
         }
 
         float goal_point = fcUIUtil.GetRegionRewardGoalPoint(fcSingleton<fcBattleManager>.Instance.selectStageData._continentGroupKey, region_reward_info._complete_cnt);
@@ -571,7 +571,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
                     fcUIUtil.SetActive(_lstHeroData[i]._goLevelUpEffect2, true);
 
                     if (!isPlayLevelUpSound) {
-                        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.RESULT_TIMELEAP_LEVELUP);
+                        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.RESULT_TIMELEAP_LEVELUP, true);
                     }
                     isPlayLevelUpSound = true;
 
@@ -584,7 +584,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
                 int cardCount = _lstHeroData[i]._heroInfo.heroInfo.card_level - fcSingleton<fcBattleManager>.Instance.battleResultInfo.battleStartHeroCardLevel[i];
                 fcUIUtil.SetActive(_lstHeroData[i]._goCardCount, (cardCount > 0));
                 if (cardCount > 0) {
-                    fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.TimeLeap_CardLevelUp);
+                    fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.TimeLeap_CardLevelUp, true);
                     if (_lstHeroData[i]._goCardLevelUpEffect == null) {
                         _lstHeroData[i]._goCardLevelUpEffect = CreateCardLevelUpEffect(_lstHeroData[i]._goCardCount);
                     }
@@ -1127,7 +1127,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
             rewardData._rewardEffect = CreateRewardEffect(fcE_EFFECT_TYPE.AddReward, rewardData._rewardCommonInfo.gameObject, 2);
         }
         fcUIUtil.SetActive(rewardData._rewardEffect, true);
-        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EFF_1);
+        fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.COMMON_REWARD_EFF_1, true);
         if (!_isEnableSkip) {
             yield return new WaitForSeconds(0.5f);
         }

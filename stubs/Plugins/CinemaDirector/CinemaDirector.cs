@@ -53,6 +53,15 @@ namespace CinemaDirector
 	{
 	}
 
+	public class CinemaShot : TimelineAction
+	{
+		public static Camera _last_shot_camera;
+		public Camera shotCamera;
+
+		public override void Trigger() { _last_shot_camera = shotCamera; }
+		public override void End() { }
+	}
+
 	public abstract class CinemaGlobalEvent : TimelineItem
 	{
 		public abstract void Trigger();

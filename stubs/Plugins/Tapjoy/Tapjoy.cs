@@ -7,6 +7,8 @@ namespace TapjoyUnity
 	{
 		public static bool IsConnected { get { return false; } }
 		public static void TrackEvent(string category, string name, string parameter1) { }
+		public static void TrackEvent(string category, string name, string parameter1, string parameter2, long value) { }
+		public static void TrackEvent(string category, string name, string parameter1, string parameter2, string value1Name, long value1, string value2Name, long value2, string value3Name, long value3) { }
 		public static void TrackPurchase(string productId, string currencyCode, double productPrice, string campaignId = null) { }
 	}
 
