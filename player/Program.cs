@@ -23,6 +23,8 @@ public static class Program
 	static readonly ConcurrentQueue<string> s_input = new ConcurrentQueue<string>();
 	static readonly Dictionary<Component, string> s_screens = new Dictionary<Component, string>();
 	static float s_wait;
+	static string s_last;
+	static int s_repeats;
 	static bool s_quit;
 
 	public static int Main(string[] args)
@@ -84,7 +86,14 @@ public static class Program
 
 	static void Print(string line)
 	{
-		Console.WriteLine(Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture) + " " + line);
+		lock (s_input)
+		{
+			if (line == s_last) { s_repeats++; return; }
+			if (s_repeats > 0) Console.WriteLine("     (repeated " + s_repeats + " more times)");
+			s_last = line;
+			s_repeats = 0;
+			Console.WriteLine(Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture) + " " + line);
+		}
 	}
 
 	static void _OnLog(string text, string stack, LogType type)

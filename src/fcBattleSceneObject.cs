@@ -13,11 +13,13 @@ public class fcBattleSceneObject : fcMonoSync {
 		PrefareLoad,
 		Loading,
 		LoadingWait,
+		LoadingEnd,
 		End
 	}
 
 	Step	_step;
 	float	_change_scene_progress	= 0.2f;
+	float	_loading_end_time		= 1.0f;
 
 	protected override void _OnAwake()
 	{
@@ -47,7 +49,7 @@ public class fcBattleSceneObject : fcMonoSync {
 		switch(_step)
 		{
 		case Step.PrefareLoad:
-			fcUI_LoadingSceneManager.instance.CurrentProgress = (_change_scene_progress + fcResourceManager._progress * 0.4f) * 0.75f;
+			fcUI_LoadingSceneManager.instance.CurrentProgress = (_change_scene_progress + fcResourceManager._progress * 0.4f) * fcUI_LoadingSceneManager._show_progress;
 			if(fcResourceManager.IsPreloadComplete() == false)
 				break;
 
@@ -65,18 +67,27 @@ public class fcBattleSceneObject : fcMonoSync {
 			break;
 
 		case Step.LoadingWait:
-			fcUI_LoadingSceneManager.instance.CurrentProgress = (_change_scene_progress + 0.4f + fcUI_LoadingSceneManager.instance.p_Battle_stageLoadProgress * 0.4f) * 0.75f;
+			fcUI_LoadingSceneManager.instance.CurrentProgress = (_change_scene_progress + 0.4f + fcUI_LoadingSceneManager.instance.p_Battle_stageLoadProgress * 0.4f) * fcUI_LoadingSceneManager._show_progress;
 			if(fcUI_LoadingSceneManager.instance.p_state == fcUI_LoadingSceneManager.State.AdditiveSceneLoading)
 				break;
 
-			_step	= Step.End;
-			fcUI_LoadingSceneManager.instance.CurrentProgress = 1.0f;
-			fcSingleton<fcUIManager>.Instance.LoadSceneUI();
-			fcSingleton<fcUIManager>.Instance.StartSceneUI();
-			fcSingleton<fcStageManager>.Instance.InitializeBattleCameraObject();
-			fcSingleton<fcGameMessageManager>.Instance.p_is_battle_loading = false;
-			fcSingleton<fcGameMessageManager>.Instance.AddLoadingMessage();
-			fcUI_LoadingSceneManager.instance.CloseLoadingScene(1.0f);
+			_step				= Step.LoadingEnd;
+			_loading_end_time	= 1.0f;
+			break;
+
+		case Step.LoadingEnd:
+			_loading_end_time -= Time.deltaTime;
+			fcUI_LoadingSceneManager.instance.CurrentProgress	= Mathf.Lerp(1.0f, fcUI_LoadingSceneManager.instance.CurrentProgress, _loading_end_time);
+			if(fcUI_LoadingSceneManager.instance.CurrentProgress >= 1.0f)
+			{
+				_step	= Step.End;
+				fcSingleton<fcUIManager>.Instance.LoadSceneUI();
+				fcSingleton<fcUIManager>.Instance.StartSceneUI();
+				fcSingleton<fcStageManager>.Instance.InitializeBattleCameraObject();
+				fcSingleton<fcGameMessageManager>.Instance.p_is_battle_loading = false;
+				fcSingleton<fcGameMessageManager>.Instance.AddLoadingMessage();
+				fcUI_LoadingSceneManager.instance.CloseLoadingScene(1.0f);
+			}
 			break;
 		}
 	}

@@ -10,6 +10,7 @@ public class fcSceneObject : fcMono {
 	{
 		Start,
 		PrefareLoad,
+		LoadingEnd,
 		End
 	}
 
@@ -17,6 +18,7 @@ public class fcSceneObject : fcMono {
 
 	Step	_step;
 	float	_change_scene_progress	= 0.2f;
+	float	_loading_end_time		= 1.0f;
 
 	protected void Awake ()
 	{
@@ -37,15 +39,24 @@ public class fcSceneObject : fcMono {
 			break;
 
 		case Step.PrefareLoad:
-			fcUI_LoadingSceneManager.instance.CurrentProgress = _change_scene_progress + fcResourceManager._progress * (1.0f - _change_scene_progress);
-			if(fcResourceManager.IsPreloadComplete() == false)
-				break;
+			fcUI_LoadingSceneManager.instance.CurrentProgress = (_change_scene_progress + fcResourceManager._progress * (1.0f - _change_scene_progress)) * fcUI_LoadingSceneManager._show_progress;
+			if(fcResourceManager.IsPreloadComplete() == true)
+			{
+				_step				= Step.LoadingEnd;
+				_loading_end_time	= 1.0f;
+			}
+			break;
 
-			_step	= Step.End;
-			fcUI_LoadingSceneManager.instance.CurrentProgress = 1.0f;
-			fcSingleton<fcUIManager>.Instance.LoadSceneUI();
-			fcSingleton<fcUIManager>.Instance.StartSceneUI();
-			fcUI_LoadingSceneManager.instance.CloseLoadingScene(1.0f);
+		case Step.LoadingEnd:
+			_loading_end_time -= Time.deltaTime;
+			fcUI_LoadingSceneManager.instance.CurrentProgress	= Mathf.Lerp(1.0f, fcUI_LoadingSceneManager.instance.CurrentProgress, _loading_end_time);
+			if(fcUI_LoadingSceneManager.instance.CurrentProgress >= 1.0f)
+			{
+				_step	= Step.End;
+				fcSingleton<fcUIManager>.Instance.LoadSceneUI();
+				fcSingleton<fcUIManager>.Instance.StartSceneUI();
+				fcUI_LoadingSceneManager.instance.CloseLoadingScene(1.0f);
+			}
 			break;
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's device and settings statics (Screen, Resolution, QualitySettings, RenderSettings, SystemInfo, Caching, LightmapSettings): stored values, a fixed 1280x720 screen by default.
+// Stand-in for the Unity engine's device and settings statics (Screen, Resolution, QualitySettings, RenderSettings, SystemInfo, Caching, LightmapSettings): stored values, a 1280x720 screen by default.
 using System;
 
 namespace UnityEngine

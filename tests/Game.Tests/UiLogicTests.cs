@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class UiLogicTests
+{
+	[Fact]
+	public void NumbersGetThousandsSeparatorsAndRounding()
+	{
+		Assert.Equal("1,234,567", fcUIUtil.ConvertNumberToString(1234567));
+		Assert.Equal("1,234.57", fcUIUtil.ConvertNumberToString(1234.567f));
+		Assert.Equal("98,765", fcUIUtil.ConvertNumberToString("98765"));
+		Assert.Equal("n/a", fcUIUtil.ConvertNumberToString("n/a"));
+		Assert.Equal(0.13f, fcUIUtil.RoundValue(0.125f, 2));
+	}
+
+	[Fact]
+	public void LargeAmountsSwitchToUnitsAtEachTypesThreshold()
+	{
+		Assert.Equal("9,999", fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Small, 9999));
+		Assert.Equal("10K", fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Small, 10000));
+		Assert.Equal("1.9M", fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Medium, 1999999));
+		Assert.Equal("999,999,999", fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Big, 999999999));
+		Assert.Equal("1.5B", fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Big, 1500000000));
+	}
+
+	[Fact]
+	public void StatAndTimeTextsKeepTheirUnits()
+	{
+		Assert.Equal("12.5%<color=#24FBFFFF> (+1.5%)</color>", fcUIUtil.ConvertHeroStatValueToString(HERO_STAT_TYPE.Critical, 12.5f, 1.5f));
+		Assert.Equal("1,234", fcUIUtil.ConvertHeroStatValueToString(HERO_STAT_TYPE.Attack, 1234f));
+		Assert.Equal("-20", fcUIUtil.ConvertHeroStatValueToString(HERO_STAT_TYPE.Attack, 0f, -20f, true));
+		Assert.Equal("59:59", fcUIUtil.GetTimeSpanText(new TimeSpan(0, 59, 59)));
+		Assert.Equal("25:00:05", fcUIUtil.GetTimeSpanText(new TimeSpan(25, 0, 5)));
+		Assert.Equal("00:00", fcUIUtil.GetTimeSpanText(TimeSpan.FromSeconds(-3)));
+	}
+
+	[Fact]
+	public void ItemRewardPlacesListTheStagesThatDropIt()
+	{
+		fcDataManager data = fcSingleton<fcDataManager>.Instance;
+		Dictionary<int, fcDataInfoBase> stages = data._data_list[(int)fcE_DATAINFO_TYPE.Stage];
+		fcDataInfoStage normal = new fcDataInfoStage { _key = 990001, _stageType = StageType.Normal, _rewardGroupKey = 990001 };
+		fcDataInfoStage adventure = new fcDataInfoStage { _key = 990002, _stageType = StageType.Adventure, _rewardGroupKey = 990001, _regionGroupKey = 7 };
+		fcDataInfoStage[] skipped =
+		{
+			new fcDataInfoStage { _key = 990003, _stageType = StageType.Adventure, _rewardGroupKey = 990001, _regionGroupKey = 7 },
+			new fcDataInfoStage { _key = 990004, _stageType = StageType.RegionBoss, _rewardGroupKey = 990001 },
+			new fcDataInfoStage { _key = 990005, _stageType = StageType.Normal, _rewardGroupKey = 990002 },
+		};
+		try
+		{
+			foreach (fcDataInfoStage stage in new[] { normal, adventure, skipped[0], skipped[1], skipped[2] })
+				stages.Add(stage._key, stage);
+			new fcDataInfoReward { _rewardGroupKey = 990001, _rewardType = fcE_REWARD_TYPE.Item_Key, _rewardKey = 990001 }.DoAfterLoad();
+			new fcDataInfoReward { _rewardGroupKey = 990002, _rewardType = fcE_REWARD_TYPE.Item_Key, _rewardKey = 990009 }.DoAfterLoad();
+			fcDataInfoItem item = new fcDataInfoItem { _key = 990001, _isShortcut_Stage = true };
+
+			Assert.True(item.DoSubAfterLoad());
+
+			Assert.Equal(2, item.rewardPlaceInfoCount);
+			fcUI_RewardPlaceInfo mission = Assert.Single(item.dicRewardPlaceInfo[fcUI_Define.UI_RewardPlace.RewardPlaceGroupType.NormalStage]);
+			fcUI_RewardPlaceInfo explore = Assert.Single(item.dicRewardPlaceInfo[fcUI_Define.UI_RewardPlace.RewardPlaceGroupType.SpecialMenu]);
+			Assert.Equal((fcUI_Define.UI_RewardPlace.RewardPlaceType.Mission, (object)normal), (mission.rewardPlaceType, mission.rewardPlaceValue));
+			Assert.Equal((fcUI_Define.UI_RewardPlace.RewardPlaceType.Adventure, (object)adventure), (explore.rewardPlaceType, explore.rewardPlaceValue));
+		}
+		finally
+		{
+			for (int key = 990001; key <= 990005; key++)
+				stages.Remove(key);
+			data._dataRewardGroup.Remove(990001);
+			data._dataRewardGroup.Remove(990002);
+		}
+	}
+
+	[Fact]
+	public void RewardRulesMatchByKeyRarityAndKind()
+	{
+		fcDataInfoHero hero = new fcDataInfoHero { _key = 3, _heroRarity = HERO_RARITY_TYPE.Rare, _regionGroupKey = 2 };
+		fcDataInfoJewel ruby = new fcDataInfoJewel { _key = 4, _jewel_type = JewelType.Ruby, _rarity = ITEM_RARITY_TYPE.Magic };
+		fcDataInfoEquipment armor = new fcDataInfoEquipment { _key = 5, _equipmentType = EQUIPMENT_TYPE.Equipment_Armor, _itemRarity = ITEM_RARITY_TYPE.Unique };
+
+		Assert.True(fcUIUtil.IsEnableRewardDataByHero(Reward(fcE_REWARD_TYPE.Hero_Key, 3), hero));
+		Assert.True(fcUIUtil.IsEnableRewardDataByHero(Reward(fcE_REWARD_TYPE.Hero_Region, 2, HERO_RARITY_TYPE.Rare), hero));
+		Assert.False(fcUIUtil.IsEnableRewardDataByHero(Reward(fcE_REWARD_TYPE.Hero_Region, 9, HERO_RARITY_TYPE.Rare), hero));
+		Assert.False(fcUIUtil.IsEnableRewardDataByHero(Reward(fcE_REWARD_TYPE.Item_Key, 3), hero));
+		Assert.True(fcUIUtil.IsEnableRewardDataByJewel(Reward(fcE_REWARD_TYPE.Jewel_Ruby_All, 0, itemRarity: ITEM_RARITY_TYPE.Magic), ruby));
+		Assert.False(fcUIUtil.IsEnableRewardDataByJewel(Reward(fcE_REWARD_TYPE.Jewel_Topaz_All, 0, itemRarity: ITEM_RARITY_TYPE.Magic), ruby));
+		Assert.False(fcUIUtil.IsEnableRewardDataByJewel(Reward(fcE_REWARD_TYPE.Jewel_All, 0, itemRarity: ITEM_RARITY_TYPE.Rare), ruby));
+		Assert.True(fcUIUtil.IsEnableRewardDataByEquipment(Reward(fcE_REWARD_TYPE.Equipment_Armor_All, 0, itemRarity: ITEM_RARITY_TYPE.Unique), armor));
+		Assert.False(fcUIUtil.IsEnableRewardDataByEquipment(Reward(fcE_REWARD_TYPE.Equipment_Weapon_All, 0, itemRarity: ITEM_RARITY_TYPE.Unique), armor));
+	}
+
+	static fcDataInfoReward Reward(fcE_REWARD_TYPE type, int key, HERO_RARITY_TYPE heroRarity = HERO_RARITY_TYPE.None, ITEM_RARITY_TYPE itemRarity = ITEM_RARITY_TYPE.None)
+	{
+		return new fcDataInfoReward { _rewardType = type, _rewardKey = key, _heroOutputRarity = heroRarity, _itemOutputRarity = itemRarity };
+	}
+
+	[Fact]
+	public void DamageSyncReachesTheBoundTrainingScreenUntilItIsRemoved()
+	{
+		GameObject root = new GameObject("TrainningStageInGame");
+		try
+		{
+			Child(root, "Content/Character1");
+			Child(root, "Content/BG", typeof(RectTransform));
+			Child(root, "Content/BottomBG", typeof(RectTransform));
+			Child(root, "MaxDamage/DamageText", typeof(Text));
+			Text damage = Child(root, "MaxDamage/DamageValue", typeof(Text)).GetComponent<Text>();
+			Child(root, "DPSInfo/DPSText", typeof(Text));
+			Child(root, "DPSInfo/Btn_SelectSlot", typeof(fcUIButton));
+			fcBattleUI_TrainningStageInGame screen = root.AddComponent<fcBattleUI_TrainningStageInGame>();
+
+			SendDamage(12345.9f);
+			Assert.Equal("12,345", damage.text);
+
+			UnityEngine.Object.DestroyImmediate(screen);
+			SendDamage(5f);
+			Assert.Equal("12,345", damage.text);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(root);
+		}
+	}
+
+	static void SendDamage(float damage)
+	{
+		new fcSyncSendInfo_Basic(fcE_SyncSpecific.Battle_UI_DpsUpdate) { _data_object = new AttackInfo { damage = damage } }.Notify();
+	}
+
+	static GameObject Child(GameObject root, string path, params Type[] components)
+	{
+		GameObject parent = root;
+		foreach (string name in path.Split('/'))
+		{
+			Transform found = parent.transform.Find(name);
+			GameObject go = found != null ? found.gameObject : new GameObject(name);
+			go.transform.SetParent(parent.transform, false);
+			parent = go;
+		}
+		foreach (Type type in components)
+			parent.AddComponent(type);
+		return parent;
+	}
+
+	[Fact]
+	public void UiMessageClosesOnlyBoundPopupsOfItsType()
+	{
+		fcUI_FigureConnectPopup popup = new GameObject("FigureConnectPopup").AddComponent<fcUI_FigureConnectPopup>();
+		fcUI_FigureConnectPopup removed = new GameObject("FigureConnectPopupRemoved").AddComponent<fcUI_FigureConnectPopup>();
+		GameObject removedObject = removed.gameObject;
+		try
+		{
+			UnityEngine.Object.DestroyImmediate(removed);
+			popup.gameObject.SetActive(true);
+			removedObject.SetActive(true);
+
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Login_ServerList, (int)fcUI_FigureConnectPopup.fcE_Sub_Type.Complete);
+			Assert.True(popup.gameObject.activeSelf);
+
+			fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_FigureConnectPopup, (int)fcUI_FigureConnectPopup.fcE_Sub_Type.Complete);
+			Assert.False(popup.gameObject.activeSelf);
+			Assert.True(removedObject.activeSelf);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(popup.gameObject);
+			UnityEngine.Object.DestroyImmediate(removedObject);
+		}
+	}
+}
