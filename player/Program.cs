@@ -108,7 +108,7 @@ public static class Program
 		foreach (fcPacketType type in Enum.GetValues(typeof(fcPacketType)))
 		{
 			fcPacketType t = type;
-			binder.Bind(t, () => Print("packet " + t));
+			binder.Bind(t, () => Print("recv " + t));
 		}
 	}
 

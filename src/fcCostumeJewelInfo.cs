@@ -174,21 +174,21 @@ public class fcCostumeJewelInfo
 	#region Public Methods
 
 	//@ 생성자
-	public	fcCostumeJewelInfo( CostumeInfo info )
+	public	fcCostumeJewelInfo( CostumeInfo info, int level, int jewel_level_group_key )
 	{
-		Update( info );
+		Update( info, level, jewel_level_group_key );
 	}
 
 	/// <summary>
 	/// Copies the key fields from info, then looks up every table row for them; the constructor
 	/// calls this too, so an instance is only ever filled from here.
 	/// </summary>
-	public void	Update( CostumeInfo info )
+	public void	Update( CostumeInfo info, int level, int jewel_level_group_key )
 	{
 		_hero_key				= info._hero_key;
 		_currentCostumeKey		= info._costume_key;
-		_currentLevel			= info._costume_level;
-		_jewel_level_group_key = info._jewel_level_group_key;
+		_currentLevel			= level;
+		_jewel_level_group_key = jewel_level_group_key;
 		_slot_no				= info._slot_no;
 
 		List<fcDataInfoCostumeJewelLevel> datalist = null;

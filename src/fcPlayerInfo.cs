@@ -267,6 +267,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 	// 스타게이트
 	private Dictionary<ulong, fcJewelInfo> _dicJewelInfo = new Dictionary<ulong, fcJewelInfo>();
     private List<CostumeInfo> _lstCostumeInfos = new List<CostumeInfo>();
+    private List<fcCostumeJewelInfo> _lstCostumeJewelInfo = new List<fcCostumeJewelInfo>();
 
     public List<AdventureInfo> _adventure_info_list = new List<AdventureInfo>();
 
@@ -423,6 +424,23 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 	public CostumeInfo GetHeroOwnCostumeInfo(int hero_key, int costume_key)
 	{
 		return _lstCostumeInfos.Find(x => x._hero_key == hero_key && x._costume_key == costume_key);
+	}
+
+	public bool TryGetCostumeJewelInfo(int hero_key, int costume_key, out fcCostumeJewelInfo info)
+	{
+		info = _lstCostumeJewelInfo.Find(x => x.p_Hero_key == hero_key && x.p_CurrentCostumeKey == costume_key);
+		return info != null;
+	}
+
+	public void AddCostumeJewelInfo(fcCostumeJewelInfo info)
+	{
+		RemoveCostumeJewelInfo(info.p_Hero_key, info.p_CurrentCostumeKey);
+		_lstCostumeJewelInfo.Add(info);
+	}
+
+	public void RemoveCostumeJewelInfo(int hero_key, int costume_key)
+	{
+		_lstCostumeJewelInfo.RemoveAll(x => x.p_Hero_key == hero_key && x.p_CurrentCostumeKey == costume_key);
 	}
 
 	public List<CostumeInfo> GetHeroOwnCostumeInfos(int heroKey)
@@ -773,6 +791,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 
         _dicHeroSkillInfo.Clear();
         _lstCostumeInfos.Clear();
+        _lstCostumeJewelInfo.Clear();
 
         _lstActiveQuestInfo.Clear();
         _dicRegionQuestInfo.Clear();

@@ -163,7 +163,8 @@ public static partial class fcUIUtil
 	public static bool IsSceneLoaded(fcE_GAME_SCENE_TYPE sceneType)
 	{
 		Scene scene = SceneManager.GetActiveScene();
-		return scene.buildIndex == (int)sceneType && scene.isLoaded;
+		return fcUI_LoadingSceneManager.instance.isDoneChangeScene && scene.isLoaded &&
+			(scene.buildIndex == (int)sceneType || (sceneType == fcE_GAME_SCENE_TYPE.BattleScene && (int)sceneType <= scene.buildIndex));
 	}
 	#endregion
 

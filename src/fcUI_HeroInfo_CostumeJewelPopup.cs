@@ -142,10 +142,8 @@ public class fcUI_HeroInfo_CostumeJewelPopup : fcUI_PopupBase
         {
             // A newly equipped jewel starts at level 1 with the group key sent in the request; the
             // key is then cleared so a stray ack cannot reuse it.
-            costuminfo._costume_level = 1;
-            costuminfo._jewel_level_group_key = _sendjewelGroupKey;
+            fcSingleton<fcPlayerInfo>.Instance.AddCostumeJewelInfo(new fcCostumeJewelInfo(costuminfo, 1, _sendjewelGroupKey));
             _sendjewelGroupKey = 0;
-            fcSingleton<fcPlayerInfo>.Instance.AddCostumeJewelInfo(new fcCostumeJewelInfo(costuminfo));
             fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.HeroPanel_UpdateAbilityInfo));
             _CloseWindow();
 
@@ -163,7 +161,7 @@ public class fcUI_HeroInfo_CostumeJewelPopup : fcUI_PopupBase
         // RemoveJewelInfo.
         int costumekey = _costumejewelinfo.p_CurrentCostumeKey;
 
-        fcSingleton<fcPlayerInfo>.Instance.RemoveJewelInfo(_costumejewelinfo.p_Hero_key, _costumejewelinfo.p_CurrentCostumeKey);
+        fcSingleton<fcPlayerInfo>.Instance.RemoveCostumeJewelInfo(_costumejewelinfo.p_Hero_key, _costumejewelinfo.p_CurrentCostumeKey);
 
         // Rechecked after removal so the tutorial sees that the jewel is gone.
         fcSingleton<fcTutorialManager>.Instance.CheckConditionType(fcE_Tutorial_Condition_Type.HasJewel);

@@ -211,9 +211,14 @@ public class GameServer
 						w.Write((byte)0);
 						w.Write(speed);
 					});
+					if (stage_key == state.Stage.Key)
+					{
+						SetUpRoom(state);
+					}
 					break;
 				}
 			case fcPacketType.Packet_LoadCompleteBattleRoomReq:
+				Send(fcPacketType.Packet_LoadCompleteBattleRoomAck, w => w.Write((byte)0));
 				StartFight(state);
 				break;
 			case fcPacketType.Packet_ExitBattleReq:
@@ -374,14 +379,13 @@ public class GameServer
 	/// a short fight out on a timer: the heroes hit the monster until its hp is gone, the monster hits
 	/// back, and FinishBattleAck reports the win.
 	/// </summary>
-	void StartFight(PlayerState state)
+	void SetUpRoom(PlayerState state)
 	{
 		PlayerState.StageData stage = state.Stage;
 		List<PlayerState.HeroData> heroes = state.Heroes.GetRange(0, Math.Min(4, state.Heroes.Count));
 		ushort monster_id = (ushort)(heroes.Count + 1);
 		uint my_team = TeamId(0, 1);
 
-		Send(fcPacketType.Packet_LoadCompleteBattleRoomAck, w => w.Write((byte)0));
 		Send(fcPacketType.Packet_BattleRoomAddPlayerAck, w => { w.Write(state.Player.PlayerNo); w.Write(my_team); });
 		Send(fcPacketType.Packet_BattleRoomHeroListAck, w =>
 		{
@@ -396,7 +400,13 @@ public class GameServer
 			w.Write((byte)1);
 		});
 		Send(fcPacketType.Packet_BattleInfoAck, w => { w.Write(0f); w.Write(false); w.Write(0f); });
+	}
 
+	void StartFight(PlayerState state)
+	{
+		PlayerState.StageData stage = state.Stage;
+		List<PlayerState.HeroData> heroes = state.Heroes.GetRange(0, Math.Min(4, state.Heroes.Count));
+		ushort monster_id = (ushort)(heroes.Count + 1);
 		int battle_no = ++_battle_no;
 		new Thread(() =>
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Application: real folders for the data paths, platform/language/reachability of this machine, log callbacks, Quit (EngineHost.QuitRequested).
+// Stand-in for the Unity engine's UnityEngine.Application as the Android player the game is built for: real folders for the data paths, language/reachability of this machine, log callbacks, Quit (EngineHost.QuitRequested).
 using System;
 using System.Globalization;
 using System.IO;
@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static string streamingAssetsPath { get { return Path.Combine(EngineHost.AssetsPath, "StreamingAssets").Replace('\\', '/'); } }
 		public static string dataPath { get { return EngineHost.AssetsPath.Replace('\\', '/'); } }
 
-		public static RuntimePlatform platform { get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isMobilePlatform { get { return false; } }
 		public static bool isPlaying { get { return true; } }

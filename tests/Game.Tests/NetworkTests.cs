@@ -139,7 +139,7 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void AuthLoginPostsJsonAndParsesTheReply()
+	public async Task AuthLoginPostsJsonAndParsesTheReply()
 	{
 		string url;
 		Task<string> served = Serve(200, "{\"Result\":0,\"Reason\":0,\"AccountNo\":123456789012,\"Token\":\"tok\",\"LastLoginWorldNo\":3}", out url);
@@ -149,14 +149,15 @@ public class NetworkTests
 		req.Responded += ok => success = ok;
 		Request(req, () => success != null);
 
-		Assert.StartsWith("POST /Account/Valrelio/login application/json {", served.Result);
-		Assert.Equal("tester", SimpleJSON.JSON.Parse(served.Result.Substring(served.Result.IndexOf('{')))["Username"].Value);
+		string received = await served;
+		Assert.StartsWith("POST /Account/Valrelio/login application/json {", received);
+		Assert.Equal("tester", SimpleJSON.JSON.Parse(received.Substring(received.IndexOf('{')))["Username"].Value);
 		Assert.True(success);
 		Assert.Equal((0, 123456789012L, "tok", 3), (req.result, req.accountNo, req.accessKey, req.lastLoginWorldNo));
 	}
 
 	[Fact]
-	public void HttpErrorReportsAnExceptionAndParsesNothing()
+	public async Task HttpErrorReportsAnExceptionAndParsesNothing()
 	{
 		string url;
 		Task<string> served = Serve(503, "[{\"No\":1,\"Address\":\"127.0.0.1\",\"Port\":9000}]", out url);
@@ -168,7 +169,7 @@ public class NetworkTests
 		req.ExceptionOccurred += msg => error = msg;
 		Request(req, () => error != null || responded);
 
-		Assert.StartsWith("GET /world/current?SecretCode=key", served.Result);
+		Assert.StartsWith("GET /world/current?SecretCode=key", await served);
 		Assert.NotNull(error);
 		Assert.False(responded);
 		Assert.Empty(req._world_list);
