@@ -350,6 +350,7 @@ public class fcNetManager : fcSingleton<fcNetManager>
 			}
 			break;
 		}
+		Debug.Log("send " + req.type);
 
 
 		if (indicator == true)

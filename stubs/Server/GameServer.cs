@@ -92,6 +92,11 @@ public class GameServer
 		return true;
 	}
 
+	static long SecondsToMidnight()
+	{
+		return (long)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+	}
+
 	void Send(fcPacketType type, Action<BinaryWriter> write)
 	{
 		MemoryStream body = new MemoryStream();
@@ -254,6 +259,12 @@ public class GameServer
 					});
 					break;
 				}
+			case fcPacketType.Packet_AttendInfoReq:
+				Send(fcPacketType.Packet_AttendInfoAck, w => { w.Write(new byte[] { 0, 0, 0, 1 }); w.Write(SecondsToMidnight()); });
+				break;
+			case fcPacketType.Packet_InGameTimeRewardInfoReq:
+				Send(fcPacketType.Packet_InGameTimeRewardInfoAck, w => { w.Write((byte)0); w.Write(0L); w.Write(SecondsToMidnight()); w.Write(0); w.Write(new byte[4]); });
+				break;
 			default:
 				{
 					// Any other request gets its own ack with an all-zero body: result 0 and empty lists.
