@@ -13,6 +13,7 @@ public class PlayerState
 	public class HeroData { public ulong HeroNo; public ushort HeroKey; public byte Grade; public ushort Level; public float Attack; public float Defense; public float MaxHp; public int AttackSkillKey; public int AttackAbnormalKey; }
 	public class StageData { public ushort Key; public int MonsterKey; public ushort MonsterLevel; public float MonsterHp; public float MonsterAttack; public int MonsterAttackSkillKey; public int MonsterAttackAbnormalKey; public uint RewardGold; public int RewardExp; public int ClearCount; }
 
+	public int MaintenanceStatus;
 	public AccountData Account = new AccountData();
 	public WorldData World = new WorldData();
 	public PlayerData Player = new PlayerData();

@@ -142,7 +142,7 @@ public static class Program
 		{
 			if (method == "GET" && Regex.IsMatch(path, @"(^|/)maintenance/current$", RegexOptions.IgnoreCase))
 			{
-				return new JsonObject { ["Status"] = 0 };
+				return new JsonObject { ["Status"] = state.MaintenanceStatus };
 			}
 			if (method == "GET" && Regex.IsMatch(path, @"(^|/)world/current$", RegexOptions.IgnoreCase))
 			{
