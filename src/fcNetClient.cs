@@ -25,6 +25,7 @@ public class fcNetClient
 	private int						_port;			
 	private TcpClient				_clientSocket;	
 	private NetworkStream			_networkStream; 
+	private byte[]					_readBuffer;
 	private fcE_NetCloseReason      _netCloseReason;
 	private static readonly int		BUFFER_SIZE = 8192;   
 	private static readonly int		HEADER_SIZE = 5; 
@@ -244,7 +245,7 @@ public class fcNetClient
 		_clientSocket.ReceiveBufferSize = BUFFER_SIZE;
 		_networkStream = _clientSocket.GetStream();
 		
-		byte[] buffer = new byte[_clientSocket.ReceiveBufferSize];
+		byte[] buffer = _readBuffer = new byte[_clientSocket.ReceiveBufferSize];
         _networkStream.BeginRead(buffer, 0, buffer.Length, new AsyncCallback(ReadCallback), buffer);
 		_isConnected = true;
 		
@@ -264,7 +265,8 @@ public class fcNetClient
 		int bytes = 0;
 		try
 		{
-			if(_networkStream == null)
+			// A read started on a connection that has since been replaced is not this stream's.
+			if(_networkStream == null || result.AsyncState != _readBuffer)
 			{
 				return;
 			}
