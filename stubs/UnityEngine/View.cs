@@ -2,7 +2,7 @@
 // One line per object; leading tabs = depth; "Name [inactive] : CompType, CompType2 {field=value; other=@Child/Path; third=@Child/Path:CompType}".
 // Component types are found by simple name (Assembly-CSharp first). An object gets a RectTransform if any of its components is a UI type (or its parent has one).
 // Fields/properties (public or non-public, inherited) take string/int/float/bool/enum literals, "(x, y[, z[, w]])" vectors/colors, "#RRGGBB[AA]" colors,
-// "[a, b]" arrays/lists, "@path" (relative to the root, "@." = root; ":CompType" picks a component) and asset names (loaded through Resources).
+// "[a, b]" arrays/lists, "@path" (relative to the root, "@." = root; ":CompType" picks a component), "@path:CompType.Method" for a UnityEvent's persistent call, and asset names (loaded through Resources).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -137,6 +137,13 @@ namespace UnityEngine
 				Array a = Array.CreateInstance(et, list.Count);
 				list.CopyTo(a, 0);
 				return a;
+			}
+			if (typeof(Events.UnityEventBase).IsAssignableFrom(type) && v.StartsWith("@"))
+			{
+				int dot = v.LastIndexOf('.');
+				Events.UnityEventBase e = (Events.UnityEventBase)Activator.CreateInstance(type);
+				e.AddPersistentCall((Object)Parse(typeof(Object), v.Substring(0, dot), root), v.Substring(dot + 1));
+				return e;
 			}
 			if (v.StartsWith("@"))
 			{

@@ -59,4 +59,13 @@ public class FlowTests
 		Assert.Contains("scene 2 MainScene", output);
 		Assert.Matches("screen opened MainUISlide_Canvas/UX_MainSlidePanel .*Tester", output);
 	}
+
+	[Fact]
+	public void EmptyIdLoginShowsTheGamesOwnMessage()
+	{
+		string output = Play("wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_TestLogin; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/IdLogin/Btn_Login; wait 2", 8, 2);
+
+		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Enter an ID. | OK\"", output);
+		Assert.DoesNotContain("send Packet_LoginReq", output);
+	}
 }
