@@ -22,9 +22,9 @@ SRC = os.path.join(HERE, 'Source')
 CDN = os.path.join(HERE, 'real')
 STREAMING = os.path.join(HERE, 'StreamingAssets')
 LANG = 'ENG'
-DATA_VERSION = 1
-TEXT_VERSION = 1
-START_TEXT_VERSION = 1
+DATA_VERSION = 2
+TEXT_VERSION = 2
+START_TEXT_VERSION = 2
 TYPES = {'int': 1, 'string': 2, 'float': 3, 'bool': 4, 'stringTrans': 5}
 
 
