@@ -262,6 +262,9 @@ public class GameServer
 			case fcPacketType.Packet_AttendInfoReq:
 				Send(fcPacketType.Packet_AttendInfoAck, w => { w.Write(new byte[] { 0, 0, 0, 1 }); w.Write(SecondsToMidnight()); });
 				break;
+			case fcPacketType.Packet_GetRegionRewardInfoListReq:
+				Send(fcPacketType.Packet_GetRegionRewardInfoListAck, w => { w.Write(SecondsToMidnight()); w.Write(new byte[28 * 7]); });
+				break;
 			case fcPacketType.Packet_InGameTimeRewardInfoReq:
 				Send(fcPacketType.Packet_InGameTimeRewardInfoAck, w => { w.Write((byte)0); w.Write(0L); w.Write(SecondsToMidnight()); w.Write(0); w.Write(new byte[4]); });
 				break;
@@ -347,6 +350,19 @@ public class GameServer
 				w.Write(i < 5 && i < state.Heroes.Count ? state.Heroes[i].HeroNo : 0UL);
 			}
 		});
+		Send(fcPacketType.Packet_GetStaminaListAck, w =>
+		{
+			for (byte t = 0; t < 6; t++)
+			{
+				w.Write(t);
+				w.Write((uint)p.Stamina);
+				w.Write(0L);
+			}
+		});
+		foreach (PlayerState.RecordData rec in state.StageRecords)
+		{
+			Send(fcPacketType.Packet_StageRecordAck, w => { w.Write(rec.Continent); w.Write(rec.Difficulty); w.Write(rec.Region); w.Write(rec.Stage); w.Write(rec.Clear); w.Write((byte)0); });
+		}
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
 	}
 

@@ -11,6 +11,7 @@ public class PlayerState
 	public class WorldData { public int No; public int Status; public int Congestion; }
 	public class PlayerData { public ulong PlayerNo; public string Nickname = ""; public byte Level; public int Exp; public uint Gold; public uint PurchaseCarat; public uint RewardCarat; public ushort Honor; public ushort Stamina; public ushort Energy; public uint Mileage; }
 	public class HeroData { public ulong HeroNo; public ushort HeroKey; public byte Grade; public ushort Level; public float Attack; public float Defense; public float MaxHp; public int AttackSkillKey; public int AttackAbnormalKey; }
+	public class RecordData { public byte Continent; public byte Difficulty; public byte Region; public byte Stage; public bool Clear; }
 	public class StageData { public ushort Key; public int MonsterKey; public ushort MonsterLevel; public float MonsterHp; public float MonsterAttack; public int MonsterAttackSkillKey; public int MonsterAttackAbnormalKey; public uint RewardGold; public int RewardExp; public int ClearCount; }
 
 	public int MaintenanceStatus;
@@ -19,6 +20,7 @@ public class PlayerState
 	public PlayerData Player = new PlayerData();
 	public List<HeroData> Heroes = new List<HeroData>();
 	public StageData Stage = new StageData();
+	public List<RecordData> StageRecords = new List<RecordData>();
 	public List<int> CompletedTutorials = new List<int>();
 
 	static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true, ReadCommentHandling = JsonCommentHandling.Skip };

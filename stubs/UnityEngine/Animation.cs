@@ -1,7 +1,10 @@
-// Stand-in for the Unity engine's animation (Animator, AnimatorStateInfo, clips, legacy Animation): states and parameters are what the code set; nothing is played.
+// Stand-in for the Unity engine's animation (Animator, AnimatorStateInfo, clips, legacy Animation): states and parameters are what the code set; nothing is played, only state time runs.
+// A ".controller" asset is text, one entry a line: "state <Name> <Clip> <seconds> [loop]" (the first state is the layer's default) and
+// "behaviour <TypeName>" (a StateMachineBehaviour on the base layer's state machine, called for every state).
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace UnityEngine
@@ -23,7 +26,33 @@ namespace UnityEngine
 	public class RuntimeAnimatorController : Object
 	{
 		public AnimationClip[] animationClips { get; internal set; } = new AnimationClip[0];
-		internal Type[] _behaviourTypes = new Type[0];
+		internal readonly List<(string name, AnimationClip clip)> _states = new List<(string, AnimationClip)>();
+		internal readonly List<Type> _behaviourTypes = new List<Type>();
+
+		internal static RuntimeAnimatorController Read(string name, string text)
+		{
+			RuntimeAnimatorController c = new RuntimeAnimatorController { name = name };
+			List<AnimationClip> clips = new List<AnimationClip>();
+			foreach (string line in text.Split('\n'))
+			{
+				string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (w.Length == 0 || w[0].StartsWith("#")) continue;
+				if (w[0] == "state" && w.Length >= 4)
+				{
+					AnimationClip clip = clips.Find(k => k.name == w[2]);
+					if (clip == null)
+					{
+						clip = new AnimationClip { name = w[2], length = float.Parse(w[3], CultureInfo.InvariantCulture), wrapMode = Array.IndexOf(w, "loop") > 3 ? WrapMode.Loop : WrapMode.Once };
+						clips.Add(clip);
+					}
+					c._states.Add((w[1], clip));
+				}
+				else if (w[0] == "behaviour" && w.Length == 2 && ViewReader.FindType(w[1]) is Type t && typeof(StateMachineBehaviour).IsAssignableFrom(t)) c._behaviourTypes.Add(t);
+				else Application.Log("Controller " + name + ": can't read " + line.Trim(), "", LogType.Warning);
+			}
+			c.animationClips = clips.ToArray();
+			return c;
+		}
 	}
 
 	public abstract class StateMachineBehaviour : ScriptableObject
@@ -70,12 +99,21 @@ namespace UnityEngine
 	{
 		readonly Dictionary<int, object> _params = new Dictionary<int, object>();
 		readonly Dictionary<int, float> _layerWeights = new Dictionary<int, float>();
-		readonly Dictionary<int, (string name, float time)> _states = new Dictionary<int, (string, float)>();
-		List<StateMachineBehaviour> _behaviours;
+		readonly Dictionary<int, (string name, float time, float at)> _states = new Dictionary<int, (string, float, float)>();
+		[NonSerialized] List<StateMachineBehaviour> _behaviours;
 		RuntimeAnimatorController _controller;
+		float _speed = 1f;
 
-		public RuntimeAnimatorController runtimeAnimatorController { get { return _controller; } set { _controller = value; _behaviours = null; } }
-		public float speed { get; set; } = 1f;
+		public RuntimeAnimatorController runtimeAnimatorController { get { return _controller; } set { _controller = value; _behaviours = null; _states.Clear(); } }
+		public float speed
+		{
+			get { return _speed; }
+			set
+			{
+				foreach (int layer in new List<int>(_states.Keys)) _states[layer] = (_states[layer].name, TimeOf(_states[layer]), Time.time);
+				_speed = value;
+			}
+		}
 		public bool applyRootMotion { get; set; }
 		public AnimatorCullingMode cullingMode { get; set; }
 		public bool keepAnimatorControllerStateOnDisable { get; set; }
@@ -109,19 +147,37 @@ namespace UnityEngine
 		{
 			if (_controller == null || stateName == null) return null;
 			string shortName = stateName.Substring(stateName.LastIndexOf('.') + 1);
+			foreach ((string name, AnimationClip clip) s in _controller._states)
+				if (s.name == shortName) return s.clip;
 			foreach (AnimationClip c in _controller.animationClips)
 				if (c != null && c.name == shortName) return c;
 			return null;
 		}
 
-		AnimatorStateInfo Info(int layer, (string name, float time) s)
+		float TimeOf((string name, float time, float at) s)
+		{
+			AnimationClip c = ClipOf(s.name);
+			return c != null && c.length > 0f ? s.time + (Time.time - s.at) * _speed / c.length : s.time;
+		}
+
+		bool Current(int layer, out (string name, float time, float at) s)
+		{
+			if (!_states.TryGetValue(layer, out s) && layer == 0 && _controller != null && _controller._states.Count > 0)
+			{
+				s = _states[0] = (_controller._states[0].name, 0f, Time.time);
+				foreach (StateMachineBehaviour b in Behaviours().ToArray()) b.OnStateEnter(this, Info(0, s), 0);
+			}
+			return s.name != null;
+		}
+
+		AnimatorStateInfo Info(int layer, (string name, float time, float at) s)
 		{
 			AnimatorStateInfo i = new AnimatorStateInfo();
 			if (s.name == null) return i;
 			bool full = s.name.IndexOf('.') >= 0;
 			i._fullPath = StringToHash(full ? s.name : "Base Layer." + s.name);
 			i._shortName = StringToHash(s.name.Substring(s.name.LastIndexOf('.') + 1));
-			i._normalizedTime = s.time;
+			i._normalizedTime = TimeOf(s);
 			AnimationClip c = ClipOf(s.name);
 			i._length = c != null ? c.length : 0f;
 			i._loop = c != null && c.isLooping;
@@ -141,50 +197,54 @@ namespace UnityEngine
 			return _behaviours;
 		}
 
-		void Enter(string stateName, int layer, float normalizedTime)
+		void Enter(string stateName, int layer, float normalizedTime, bool transition)
 		{
 			if (layer < 0) layer = 0;
-			(string name, float time) old;
-			bool had = _states.TryGetValue(layer, out old);
-			if (float.IsNegativeInfinity(normalizedTime) || float.IsNaN(normalizedTime)) normalizedTime = had && old.name == stateName ? old.time : 0f;
-			_states[layer] = (stateName, normalizedTime);
-			if (had && old.name != stateName)
+			(string name, float time, float at) old = default;
+			bool had = Current(layer, out old);
+			if (float.IsNegativeInfinity(normalizedTime) || float.IsNaN(normalizedTime)) normalizedTime = had && old.name == stateName ? TimeOf(old) : 0f;
+			_states[layer] = (stateName, normalizedTime, Time.time);
+			if (had && old.name == stateName && !transition) return;
+			foreach (StateMachineBehaviour b in Behaviours().ToArray()) b.OnStateEnter(this, Info(layer, _states[layer]), layer);
+			if (had)
 				foreach (StateMachineBehaviour b in Behaviours().ToArray()) b.OnStateExit(this, Info(layer, old), layer);
-			if (!had || old.name != stateName)
-				foreach (StateMachineBehaviour b in Behaviours().ToArray()) b.OnStateEnter(this, Info(layer, _states[layer]), layer);
 		}
 
-		public void Play(string stateName) { Enter(stateName, 0, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Enter(stateName, layer, float.NegativeInfinity); }
-		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, layer, normalizedTime); }
+		public void Play(string stateName) { Enter(stateName, 0, float.NegativeInfinity, false); }
+		public void Play(string stateName, int layer) { Enter(stateName, layer, float.NegativeInfinity, false); }
+		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, layer, normalizedTime, false); }
 		public void Play(int stateNameHash) { Play(stateNameHash, 0, float.NegativeInfinity); }
 		public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
-		public void Play(int stateNameHash, int layer, float normalizedTime) { Enter(NameOf(stateNameHash), layer, normalizedTime); }
-		public void PlayInFixedTime(string stateName, int layer = 0, float fixedTime = float.NegativeInfinity) { Enter(stateName, layer, fixedTime); }
-		public void CrossFade(string stateName, float normalizedTransitionDuration) { Enter(stateName, 0, float.NegativeInfinity); }
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Enter(stateName, layer, float.NegativeInfinity); }
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset) { Enter(stateName, layer, normalizedTimeOffset); }
-		public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) { Enter(NameOf(stateHashName), layer, normalizedTimeOffset); }
-		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) { Enter(stateName, layer, fixedTimeOffset); }
+		public void Play(int stateNameHash, int layer, float normalizedTime) { Enter(NameOf(stateNameHash), layer, normalizedTime, false); }
+		public void PlayInFixedTime(string stateName, int layer = 0, float fixedTime = float.NegativeInfinity) { Enter(stateName, layer, fixedTime, false); }
+		public void CrossFade(string stateName, float normalizedTransitionDuration) { Enter(stateName, 0, float.NegativeInfinity, true); }
+		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { Enter(stateName, layer, float.NegativeInfinity, true); }
+		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset) { Enter(stateName, layer, normalizedTimeOffset, true); }
+		public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) { Enter(NameOf(stateHashName), layer, normalizedTimeOffset, true); }
+		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) { Enter(stateName, layer, fixedTimeOffset, true); }
 
 		string NameOf(int hash)
 		{
 			if (_controller != null)
+			{
+				foreach ((string name, AnimationClip clip) s in _controller._states)
+					if (StringToHash(s.name) == hash || StringToHash("Base Layer." + s.name) == hash) return s.name;
 				foreach (AnimationClip c in _controller.animationClips)
 					if (c != null && (StringToHash(c.name) == hash || StringToHash("Base Layer." + c.name) == hash)) return c.name;
+			}
 			return "#" + hash;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			(string name, float time) s;
-			return _states.TryGetValue(layerIndex, out s) ? Info(layerIndex, s) : new AnimatorStateInfo();
+			(string name, float time, float at) s;
+			return Current(layerIndex, out s) ? Info(layerIndex, s) : new AnimatorStateInfo();
 		}
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
 		{
-			(string name, float time) s;
-			AnimationClip c = _states.TryGetValue(layerIndex, out s) ? ClipOf(s.name) : null;
+			(string name, float time, float at) s;
+			AnimationClip c = Current(layerIndex, out s) ? ClipOf(s.name) : null;
 			if (c == null) return new AnimatorClipInfo[0];
 			AnimatorClipInfo i = new AnimatorClipInfo();
 			i._clip = c;

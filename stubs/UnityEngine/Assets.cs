@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's asset loading: Resources (reads Assets/**/Resources/), AssetBundle (a plain zip archive of asset files), TextAsset, ScriptableObject and the async requests.
 // An asset is found by file name without extension (case-insensitive, with or without folder path): ".prefab.txt" -> GameObject view (see View.cs),
-// .txt/.bytes/.json/.xml/.csv -> TextAsset, other files (art, audio, materials) -> a blank placeholder of the asked type. Missing -> null.
+// .txt/.bytes/.json/.xml/.csv -> TextAsset, .controller -> RuntimeAnimatorController (see Animation.cs), other files (art, audio, materials) -> a blank placeholder of the asked type. Missing -> null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,6 +86,7 @@ namespace UnityEngine
 				if (Fits(want, typeof(GameObject))) return view;
 				return typeof(Component).IsAssignableFrom(want) ? view.GetComponent(want) : null;
 			}
+			if (lower.EndsWith(".controller") && Fits(want, typeof(RuntimeAnimatorController))) return RuntimeAnimatorController.Read(name, Encoding.UTF8.GetString(read()));
 			if (TextExt.Contains(Path.GetExtension(lower)) && Fits(want, typeof(TextAsset))) return new TextAsset(name, read());
 			Type t = want;
 			if (t == null || t == typeof(Object) || t.IsAbstract)

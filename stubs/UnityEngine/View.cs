@@ -2,7 +2,7 @@
 // One line per object; leading tabs = depth; "Name [inactive] : CompType, CompType2 {field=value; other=@Child/Path; third=@Child/Path:CompType}".
 // Component types are found by simple name (Assembly-CSharp first). An object gets a RectTransform if any of its components is a UI type (or its parent has one).
 // Fields/properties (public or non-public, inherited) take string/int/float/bool/enum literals, "(x, y[, z[, w]])" vectors/colors, "#RRGGBB[AA]" colors,
-// "[a, b]" arrays/lists, "@path" (relative to the root, "@." = root; ":CompType" picks a component), "@path:CompType.Method" for a UnityEvent's persistent call, and asset names (loaded through Resources).
+// "[a, b]" arrays/lists, "{a=v; b=w}" a new [Serializable] object (a field's or list/array element's type) with its fields set by these same rules, "@path" (relative to the root, "@." = root; ":CompType" picks a component), "@path:CompType.Method" for a UnityEvent's persistent call, and asset names (loaded through Resources).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,16 +96,20 @@ namespace UnityEngine
 					if (fields != null) pending.Add((c, fields));
 				}
 			}
-			foreach ((Component c, string fields) in pending)
-				foreach (string assign in Split(fields, ';'))
-				{
-					int eq = assign.IndexOf('=');
-					if (eq > 0) Set(c, assign.Substring(0, eq).Trim(), assign.Substring(eq + 1).Trim(), root, viewName);
-				}
+			foreach ((Component c, string fields) in pending) Fill(c, fields, root, viewName);
 			return root;
 		}
 
-		static void Set(Component c, string member, string value, GameObject root, string viewName)
+		static void Fill(object target, string fields, GameObject root, string viewName)
+		{
+			foreach (string assign in Split(fields, ';'))
+			{
+				int eq = assign.IndexOf('=');
+				if (eq > 0) Set(target, assign.Substring(0, eq).Trim(), assign.Substring(eq + 1).Trim(), root, viewName);
+			}
+		}
+
+		static void Set(object c, string member, string value, GameObject root, string viewName)
 		{
 			for (Type t = c.GetType(); t != null; t = t.BaseType)
 			{
@@ -114,8 +118,8 @@ namespace UnityEngine
 				if (f == null && (p == null || !p.CanWrite)) continue;
 				try
 				{
-					if (f != null) f.SetValue(c, Parse(f.FieldType, value, root));
-					else p.SetValue(c, Parse(p.PropertyType, value, root));
+					if (f != null) f.SetValue(c, Parse(f.FieldType, value, root, viewName));
+					else p.SetValue(c, Parse(p.PropertyType, value, root, viewName));
 				}
 				catch (Exception e) { Application.Log("View " + viewName + ": " + member + "=" + value + ": " + e.Message, "", LogType.Warning); }
 				return;
@@ -125,14 +129,14 @@ namespace UnityEngine
 
 		static float F(string s) { return float.Parse(s.Trim().TrimEnd('f'), CultureInfo.InvariantCulture); }
 
-		static object Parse(Type type, string v, GameObject root)
+		static object Parse(Type type, string v, GameObject root, string viewName)
 		{
 			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				Type et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				List<string> items = v.StartsWith("[") ? Split(v.Substring(1, v.Length - 2), ',') : new List<string> { v };
 				IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
-				foreach (string item in items) list.Add(Parse(et, item, root));
+				foreach (string item in items) list.Add(Parse(et, item, root, viewName));
 				if (!type.IsArray) return list;
 				Array a = Array.CreateInstance(et, list.Count);
 				list.CopyTo(a, 0);
@@ -142,8 +146,14 @@ namespace UnityEngine
 			{
 				int dot = v.LastIndexOf('.');
 				Events.UnityEventBase e = (Events.UnityEventBase)Activator.CreateInstance(type);
-				e.AddPersistentCall((Object)Parse(typeof(Object), v.Substring(0, dot), root), v.Substring(dot + 1));
+				e.AddPersistentCall((Object)Parse(typeof(Object), v.Substring(0, dot), root, viewName), v.Substring(dot + 1));
 				return e;
+			}
+			if (v.StartsWith("{") && v.EndsWith("}") && !typeof(Object).IsAssignableFrom(type))
+			{
+				object o = Activator.CreateInstance(type, true);
+				Fill(o, v.Substring(1, v.Length - 2), root, viewName);
+				return o;
 			}
 			if (v.StartsWith("@"))
 			{

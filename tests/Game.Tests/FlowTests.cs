@@ -7,6 +7,7 @@ using Xunit;
 public class FlowTests
 {
 	static readonly string Bin = AppContext.BaseDirectory;
+	const string Login = "wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what both printed.
@@ -51,7 +52,7 @@ public class FlowTests
 	[Fact]
 	public void StartLoadsDataAndGuestLoginReachesTheLobby()
 	{
-		string output = Play("wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5", 12);
+		string output = Play(Login, 12);
 
 		Assert.Contains("scene 1 LoginScene", output);
 		Assert.Contains("screen opened UI_Canvas_Base/UIL_Login_Platform", output);
@@ -67,5 +68,26 @@ public class FlowTests
 
 		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Enter an ID. | OK\"", output);
 		Assert.DoesNotContain("send Packet_LoginReq", output);
+	}
+
+	[Fact]
+	public void StageBattleIsDrivenByTheServerToItsResultAndExitReturnsToTheLobby()
+	{
+		string output = Play(Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
+			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 15; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5", 40);
+
+		Assert.Matches("(?s)recv Packet_StartBattleAck.*scene 3 BattleScene.*recv Packet_AttackInfoAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult.*recv Packet_ExitBattleAck.*scene 2 MainScene", output);
+	}
+
+	[Fact]
+	public void StoryPlaysFromTheLobbyAndReturns()
+	{
+		string hero_lobby = "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
+		string output = Play(Login + "; " + hero_lobby + "Btn_Activity; wait 1; " + hero_lobby + "MenuList/Btn_Story; wait 1; "
+			+ "click MainPopUp_Canvas/UI_MainStoryPopup/Scroll/Viewport/Content/UI_MainStoryGroupItem/UI_MainStoryItem(Clone)/Content/UI_MainStoryBoxItem(Clone)/Btn_Replay; wait 1; "
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes; wait 10", 27);
+
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_MainStoryPopup.*scene 4 StoryScene.*scene 2 MainScene.*screen opened MainUISlide_Canvas/UX_MainSlidePanel", output);
 	}
 }
