@@ -52,13 +52,15 @@ public class FlowTests
 	[Fact]
 	public void StartLoadsDataAndGuestLoginReachesTheLobby()
 	{
-		string output = Play(Login, 12);
+		string output = Play(Login + "; show UI_LobbyHeroPosition", 12);
 
 		Assert.Contains("scene 1 LoginScene", output);
 		Assert.Contains("screen opened UI_Canvas_Base/UIL_Login_Platform", output);
 		Assert.Contains("recv Packet_GetLoginPlayerInfoAck", output);
 		Assert.Contains("scene 2 MainScene", output);
 		Assert.Matches("screen opened MainUISlide_Canvas/UX_MainSlidePanel .*Tester", output);
+		Assert.Contains("UI_LobbyHeroPosition/Position1/Hero_Swordman", output);
+		Assert.Contains("UI_LobbyHeroPosition/Position2/Hero_Archer", output);
 	}
 
 	[Fact]
