@@ -158,7 +158,7 @@ public class fcUI_HeroInfo_CostumeJewelPopup : fcUI_PopupBase
     void _OnNotify_UnEnequipCosltumeJewelAck(fcSyncSendInfo_Basic info)
     {
         // Keys are read before the info is nulled, since closing clears the reference used by
-        // RemoveJewelInfo.
+        // RemoveCostumeJewelInfo.
         int costumekey = _costumejewelinfo.p_CurrentCostumeKey;
 
         fcSingleton<fcPlayerInfo>.Instance.RemoveCostumeJewelInfo(_costumejewelinfo.p_Hero_key, _costumejewelinfo.p_CurrentCostumeKey);
