@@ -10,7 +10,7 @@ using System.Threading;
 /// One client connection. Frame: ushort total length (header included), ushort packet type, byte XOR
 /// key of the body, then the body; every value little-endian, char as one UTF-16 unit.
 /// </summary>
-public class GameServer
+public partial class GameServer
 {
 	const int HEADER_SIZE = 5;
 	const int BATTLE_HERO_SIZE = 42 + 22 * 4 + 10 * 4 + 10 + 8 * 4 + 1 + 4 + 1 + 1;
@@ -20,6 +20,8 @@ public class GameServer
 	readonly string _name;
 	readonly object _send_lock = new object();
 	int _battle_no;
+	PlayerState.AccountData _account;
+	PlayerState.PlayerData _player;
 
 	GameServer(TcpClient client, string name)
 	{
@@ -150,7 +152,9 @@ public class GameServer
 					long account_no = r.ReadInt64();
 					string token = ReadChars(r, 1025);
 					uint session_id = r.ReadUInt32();
-					bool ok = account_no == state.Account.AccountNo && token.Length > 0 && token == state.Account.Token;
+					_account = state.FindAccount(account_no);
+					bool ok = _account != null && token.Length > 0 && token == _account.Token;
+					PlayerState.PlayerData player = ok ? state.FindPlayer(_account.PlayerNo) : null;
 					Send(fcPacketType.Packet_LoginAck, w =>
 					{
 						w.Write((byte)(ok ? 0 : 1));
@@ -158,9 +162,9 @@ public class GameServer
 						w.Write(session_id);
 						for (int i = 0; i < 5; i++)
 						{
-							w.Write(ok && i == 0 ? state.Player.PlayerNo : 0UL);
-							w.Write(ok && i == 0 ? state.Player.Level : (byte)0);
-							WriteChars(w, ok && i == 0 ? state.Player.Nickname : "", 21);
+							w.Write(player != null && i == 0 ? player.PlayerNo : 0UL);
+							w.Write(player != null && i == 0 ? player.Level : (byte)0);
+							WriteChars(w, player != null && i == 0 ? player.Nickname : "", 21);
 						}
 					});
 					break;
@@ -171,7 +175,7 @@ public class GameServer
 					ushort gameplay_no = r.ReadUInt16();
 					Send(fcPacketType.Packet_GetGameplayAck, w =>
 					{
-						w.Write((byte)(player_no == state.Player.PlayerNo ? 0 : 6));
+						w.Write((byte)(_account != null && player_no == _account.PlayerNo ? 0 : 6));
 						WriteChars(w, "127.0.0.1", 66);
 						w.Write(BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0));
 						w.Write((ushort)Program.s_game_port);
@@ -187,7 +191,9 @@ public class GameServer
 					string token = ReadChars(r, 1025);
 					r.ReadUInt32();
 					ulong player_no = r.ReadUInt64();
-					bool ok = account_no == state.Account.AccountNo && token == state.Account.Token && player_no == state.Player.PlayerNo;
+					_account = state.FindAccount(account_no);
+					_player = state.FindPlayer(player_no);
+					bool ok = _account != null && token == _account.Token && _player != null && player_no == _account.PlayerNo;
 					Send(fcPacketType.Packet_CheckLoginAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(false); });
 					if (ok)
 					{
@@ -243,14 +249,14 @@ public class GameServer
 					ulong recv_player_no = r.ReadUInt64();
 					r.ReadBytes(42 + 8 + 1 + 1);
 					string text = ReadChars(r, length);
-					Program.Log("chat [" + chat_type + "] " + state.Player.Nickname + ": " + text);
+					Program.Log("chat [" + chat_type + "] " + _player.Nickname + ": " + text);
 					Send(type + 1, w =>
 					{
 						w.Write((byte)0);
 						w.Write(chat_type);
 						w.Write(recv_player_no);
-						w.Write(state.Player.PlayerNo);
-						WriteChars(w, state.Player.Nickname, 21);
+						w.Write(_player.PlayerNo);
+						WriteChars(w, _player.Nickname, 21);
 						for (int i = 0; i < length; i++)
 						{
 							w.Write((ushort)(i < text.Length ? text[i] : '\0'));
@@ -270,6 +276,10 @@ public class GameServer
 				break;
 			default:
 				{
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
+					{
+						break;
+					}
 					// Any other request gets its own ack with an all-zero body: result 0 and empty lists.
 					string name = type.ToString();
 					fcPacketType ack;
@@ -288,20 +298,20 @@ public class GameServer
 	/// </summary>
 	void SendLoginPushes(PlayerState state)
 	{
-		PlayerState.PlayerData p = state.Player;
+		PlayerState.PlayerData p = _player;
 		Send(fcPacketType.Packet_TutorialInfoAck, w =>
 		{
 			for (int i = 0; i < 20; i++)
 			{
-				w.Write(i < state.CompletedTutorials.Count ? state.CompletedTutorials[i] : 0);
+				w.Write(i < p.CompletedTutorials.Count ? p.CompletedTutorials[i] : 0);
 			}
-			w.Write((byte)Math.Min(20, state.CompletedTutorials.Count));
+			w.Write((byte)Math.Min(20, p.CompletedTutorials.Count));
 			w.Write((byte)1);
 		});
 		Send(fcPacketType.Packet_GetPlayerInfoAck, w =>
 		{
 			w.Write((byte)0);
-			w.Write((ulong)state.Account.AccountNo);
+			w.Write((ulong)_account.AccountNo);
 			w.Write(p.PlayerNo);
 			w.Write(p.Level);
 			w.Write(p.Exp);
@@ -329,7 +339,7 @@ public class GameServer
 		{
 			for (int i = 0; i < 20; i++)
 			{
-				PlayerState.HeroData h = i < state.Heroes.Count ? state.Heroes[i] : new PlayerState.HeroData();
+				PlayerState.HeroData h = i < p.Heroes.Count ? p.Heroes[i] : new PlayerState.HeroData();
 				w.Write(h.HeroNo);
 				w.Write(h.HeroKey);
 				w.Write(h.Grade);
@@ -340,14 +350,14 @@ public class GameServer
 				w.Write((ushort)0);
 				w.Write((byte)0);
 			}
-			w.Write((byte)Math.Min(20, state.Heroes.Count));
+			w.Write((byte)Math.Min(20, p.Heroes.Count));
 			w.Write((byte)1);
 		});
 		Send(fcPacketType.Packet_GetHeroDeckListAck, w =>
 		{
 			for (int i = 0; i < 5 * 5; i++)
 			{
-				w.Write(i < 5 && i < state.Heroes.Count ? state.Heroes[i].HeroNo : 0UL);
+				w.Write(i < 5 && i < p.Heroes.Count ? p.Heroes[i].HeroNo : 0UL);
 			}
 		});
 		Send(fcPacketType.Packet_GetStaminaListAck, w =>
@@ -359,10 +369,16 @@ public class GameServer
 				w.Write(0L);
 			}
 		});
-		foreach (PlayerState.RecordData rec in state.StageRecords)
+		foreach (PlayerState.RecordData rec in p.StageRecords)
 		{
 			Send(fcPacketType.Packet_StageRecordAck, w => { w.Write(rec.Continent); w.Write(rec.Difficulty); w.Write(rec.Region); w.Write(rec.Stage); w.Write(rec.Clear); w.Write((byte)0); });
 		}
+		PushShared(state);
+		PushHeroes(state);
+		PushShop(state);
+		PushModes(state);
+		PushSocial(state);
+		PushAccount(state);
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
 	}
 
@@ -409,11 +425,11 @@ public class GameServer
 	void SetUpRoom(PlayerState state)
 	{
 		PlayerState.StageData stage = state.Stage;
-		List<PlayerState.HeroData> heroes = state.Heroes.GetRange(0, Math.Min(4, state.Heroes.Count));
+		List<PlayerState.HeroData> heroes = _player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count));
 		ushort monster_id = (ushort)(heroes.Count + 1);
 		uint my_team = TeamId(0, 1);
 
-		Send(fcPacketType.Packet_BattleRoomAddPlayerAck, w => { w.Write(state.Player.PlayerNo); w.Write(my_team); });
+		Send(fcPacketType.Packet_BattleRoomAddPlayerAck, w => { w.Write(_player.PlayerNo); w.Write(my_team); });
 		Send(fcPacketType.Packet_BattleRoomHeroListAck, w =>
 		{
 			for (int i = 0; i < heroes.Count; i++)
@@ -432,7 +448,7 @@ public class GameServer
 	void StartFight(PlayerState state)
 	{
 		PlayerState.StageData stage = state.Stage;
-		List<PlayerState.HeroData> heroes = state.Heroes.GetRange(0, Math.Min(4, state.Heroes.Count));
+		List<PlayerState.HeroData> heroes = _player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count));
 		ushort monster_id = (ushort)(heroes.Count + 1);
 		int battle_no = ++_battle_no;
 		new Thread(() =>
@@ -470,8 +486,8 @@ public class GameServer
 				lock (state)
 				{
 					stage.ClearCount++;
-					state.Player.Gold += stage.RewardGold;
-					state.Player.Exp += stage.RewardExp;
+					_player.Gold += stage.RewardGold;
+					_player.Exp += stage.RewardExp;
 					state.Save();
 				}
 				Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));

@@ -162,11 +162,11 @@ public static class Program
 				{
 					return new JsonObject { ["Result"] = 2, ["Reason"] = 1, ["AccountNo"] = 0, ["Token"] = "", ["LastLoginWorldNo"] = 0 };
 				}
-				state.Account.Username = m.Groups[2].Value + ":" + user;
-				state.Account.Token = Guid.NewGuid().ToString("N");
-				state.Account.LastLoginWorldNo = state.World.No;
+				PlayerState.AccountData account = state.LoginAccount(m.Groups[2].Value + ":" + user);
+				account.Token = Guid.NewGuid().ToString("N");
+				account.LastLoginWorldNo = state.World.No;
 				state.Save();
-				return new JsonObject { ["Result"] = 0, ["Reason"] = 0, ["AccountNo"] = state.Account.AccountNo, ["Token"] = state.Account.Token, ["LastLoginWorldNo"] = state.Account.LastLoginWorldNo };
+				return new JsonObject { ["Result"] = 0, ["Reason"] = 0, ["AccountNo"] = account.AccountNo, ["Token"] = account.Token, ["LastLoginWorldNo"] = account.LastLoginWorldNo };
 			}
 		}
 		return null;

@@ -80,7 +80,7 @@ namespace UnityEngine
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
 		public static int graphicsMemorySize { get { return 0; } }
 		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
+		public static string deviceUniqueIdentifier { get { return Environment.GetEnvironmentVariable("GAME_DEVICE_ID") is string id && id.Length > 0 ? id : Environment.MachineName; } }
 		public static string deviceModel { get { return Environment.OSVersion.Platform.ToString(); } }
 		public static string deviceName { get { return Environment.MachineName; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }

@@ -4,14 +4,15 @@ using System.IO;
 using System.Threading;
 using Xunit;
 
+[Collection("Flow")]
 public class FlowTests
 {
 	static readonly string Bin = AppContext.BaseDirectory;
-	const string Login = "wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
+	internal const string Login = "wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
-	// lines, and returns what both printed.
-	static string Play(string script, int seconds, int maintenance_status = 0)
+	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
+	internal static string Play(string script, int seconds, int maintenance_status = 0)
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "server"));
@@ -46,6 +47,7 @@ public class FlowTests
 		info.RedirectStandardInput = true;
 		info.UseShellExecute = false;
 		info.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(folder, "persistent");
+		info.Environment["GAME_DEVICE_ID"] = "test-device";
 		return Process.Start(info);
 	}
 
