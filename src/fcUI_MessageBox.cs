@@ -191,6 +191,7 @@ public class fcUI_MessageBox : fcUI_PopupBase
         if (this._handler != null)
         {
             Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL);
+            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(this._handler.ToString(), this._handler);
         }
     }
 
@@ -204,6 +205,7 @@ public class fcUI_MessageBox : fcUI_PopupBase
         if (this._handler != null)
         {
             Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
+            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(this._handler.ToString(), this._handler);
         }
     }
 
@@ -218,6 +220,7 @@ public class fcUI_MessageBox : fcUI_PopupBase
             if ( this._messageBoxType == fcE_MESSAGEBOX_TYPE.CANCEL || this._messageBoxType == fcE_MESSAGEBOX_TYPE.OKCANCEL ) type = fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL;
 
             Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), type);
+            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(this._handler.ToString(), this._handler);
         }
 
         gameObject.SetActive( false );

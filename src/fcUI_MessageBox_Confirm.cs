@@ -74,6 +74,7 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 
 		if ( _handler != null ) {
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL );
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
 		}
 		gameObject.SetActive( false );
 	}
@@ -93,6 +94,7 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 
 		if ( _handler != null ) {
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK );
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
 		}
 		gameObject.SetActive( false );
 	}
@@ -104,6 +106,7 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 
 		if ( _handler != null ) {
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL );
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
 		}
 		gameObject.SetActive( false );
 	}

@@ -177,6 +177,7 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 		if ( _handler != null )
 		{
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL );
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
 		}
 
 		gameObject.SetActive( false );
@@ -192,6 +193,7 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 		if ( _handler != null )
 		{
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK );
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
 		}
 
 		gameObject.SetActive( false );
@@ -216,6 +218,7 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 			}
 
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), type );
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
 		}
 
 		gameObject.SetActive( false );

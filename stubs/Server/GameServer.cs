@@ -327,13 +327,13 @@ public partial class GameServer
 			w.Write(p.Stamina);
 			w.Write(p.Energy);
 			w.Write(p.Mileage);
-			w.Write(0L);
-			w.Write((byte)0);
-			w.Write(0);
+			w.Write((long)p.GuildNo);
+			w.Write(p.GuildGrade);
+			w.Write(p.GuildPoint);
 			w.Write(false);
 			w.Write(0L);
 			w.Write((byte)0);
-			w.Write((byte)0);
+			w.Write(p.AuthLevel);
 		});
 		Send(fcPacketType.Packet_GetHeroListAck, w =>
 		{
