@@ -339,16 +339,7 @@ public partial class GameServer
 		{
 			for (int i = 0; i < 20; i++)
 			{
-				PlayerState.HeroData h = i < p.Heroes.Count ? p.Heroes[i] : new PlayerState.HeroData();
-				w.Write(h.HeroNo);
-				w.Write(h.HeroKey);
-				w.Write(h.Grade);
-				w.Write(h.Level);
-				w.Write(0);
-				w.Write((ushort)0);
-				w.Write(0);
-				w.Write((ushort)0);
-				w.Write((byte)0);
+				WriteHero(w, i < p.Heroes.Count ? p.Heroes[i] : new PlayerState.HeroData());
 			}
 			w.Write((byte)Math.Min(20, p.Heroes.Count));
 			w.Write((byte)1);
@@ -486,8 +477,7 @@ public partial class GameServer
 				lock (state)
 				{
 					stage.ClearCount++;
-					_player.Gold += stage.RewardGold;
-					_player.Exp += stage.RewardExp;
+					WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 					state.Save();
 				}
 				Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));

@@ -16,7 +16,7 @@ public static class Program
 	public static int s_lb_port = 18090;
 	public static int s_game_port = 18091;
 	public static int s_community_port = 18092;
-	static string s_assets;
+	public static string s_assets;
 
 	public static void Log(string line)
 	{

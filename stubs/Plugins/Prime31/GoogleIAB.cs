@@ -66,7 +66,11 @@ namespace Prime31
 		// For tests only: when a test sets this, purchaseProduct(sku, payload) answers with the purchase it returns (null still fails).
 		public static Func<string, string, GooglePurchase> testPurchaseAnswer;
 
-		public static void init(string publicKey) { PluginCallbacks.Post(() => GoogleIABManager.BillingNotSupported(Unavailable)); }
+		public static void init(string publicKey)
+		{
+			Debug.Log("GoogleIAB: " + Unavailable);
+			PluginCallbacks.Post(() => GoogleIABManager.BillingNotSupported(Unavailable));
+		}
 		public static void queryInventory(string[] skus) { PluginCallbacks.Post(() => GoogleIABManager.QueryInventoryFailed(Unavailable)); }
 		public static void consumeProduct(string sku) { PluginCallbacks.Post(() => GoogleIABManager.ConsumeFailed(Unavailable)); }
 		public static void consumeProducts(string[] skus) { foreach (string sku in skus) consumeProduct(sku); }
