@@ -21,8 +21,52 @@ public partial class GameServer
 		SendList(fcPacketType.Packet_GetCostumeListAck, p.Costumes, 5, WriteCostume);
 	}
 
+	/// <summary>
+	/// The battle's own requests (speed, auto play, targets, skills, retreat) are answered with the
+	/// request's numbers, which the client then applies.
+	/// </summary>
 	bool HandleShared(fcPacketType type, BinaryReader r, PlayerState state)
 	{
+		switch (type)
+		{
+			case fcPacketType.Packet_SetBattleSpeedReq:
+				{
+					byte speed = r.ReadByte();
+					Send(fcPacketType.Packet_SetBattleSpeedAck, w => w.Write(speed));
+					return true;
+				}
+			case fcPacketType.Packet_UseAutoPlayReq:
+				{
+					byte auto_play = r.ReadByte();
+					Send(fcPacketType.Packet_UseAutoPlayAck, w => w.Write(auto_play));
+					return true;
+				}
+			case fcPacketType.Packet_SelectTargetReq:
+				{
+					ushort attacker = r.ReadUInt16();
+					ushort target = r.ReadUInt16();
+					Send(fcPacketType.Packet_SelectTargetAck, w => { w.Write(attacker); w.Write(target); });
+					return true;
+				}
+			case fcPacketType.Packet_SelectAllTargetReq:
+				{
+					ushort target = r.ReadUInt16();
+					Send(fcPacketType.Packet_SelectAllTargetAck, w => w.Write(target));
+					return true;
+				}
+			case fcPacketType.Packet_UseSkillReq:
+				{
+					ushort battle_id = r.ReadUInt16();
+					Send(fcPacketType.Packet_UseSkillAck, w => { w.Write(battle_id); w.Write(false); });
+					return true;
+				}
+			case fcPacketType.Packet_RetreatHeroReq:
+				{
+					ushort battle_id = r.ReadUInt16();
+					Send(fcPacketType.Packet_RetreatHeroAck, w => { w.Write((byte)0); w.Write(battle_id); });
+					return true;
+				}
+		}
 		return false;
 	}
 
