@@ -163,14 +163,14 @@ public partial class GameServer
 				}
 			case fcPacketType.Packet_CreateGuildReq:
 				{
-					r.ReadUInt64();
-					uint gold = r.ReadUInt32();
-					r.ReadUInt32();
+					r.ReadBytes(8 + 4 + 4);
+					Dictionary<string, string> condition = SheetRows("OtherDataList").Find(row => row["Type"] == "GuildCondition" && row["Param1"] == "CreateCondition");
+					uint gold = (uint)CellInt(condition, "Param3");
 					ReadChars(r, 21);
 					string name = ReadChars(r, 25).Trim();
 					string intro = ReadChars(r, 76);
-					// 1 the name is taken, 2 not enough gold, 3 already in a guild.
-					byte result = me.GuildNo != 0 ? (byte)3 : name.Length == 0 || state.Guilds.Exists(g => g.Name == name) ? (byte)1 : me.Gold < gold ? (byte)2 : (byte)0;
+					// 1 the name is taken, 2 not enough gold, 3 already in a guild or below the founding level.
+					byte result = me.GuildNo != 0 || me.Level < CellInt(condition, "Param2") ? (byte)3 : name.Length == 0 || state.Guilds.Exists(g => g.Name == name) ? (byte)1 : me.Gold < gold ? (byte)2 : (byte)0;
 					PlayerState.GuildData guild = null;
 					if (result == 0)
 					{
@@ -410,6 +410,78 @@ public partial class GameServer
 					Send(type + 1, w => { w.Write(me.PlayerNo); w.Write((byte)(ok ? 0 : 1)); });
 					return true;
 				}
+			case fcPacketType.Packet_GetPresentListReq:
+				Send(type + 1, w =>
+				{
+					w.Write((byte)0);
+					for (byte t = 0; t < 4; t++)
+					{
+						List<PlayerState.PresentData> list = PresentsOf(t, 0);
+						for (int i = 0; i < 10; i++)
+						{
+							WritePresent(w, i < list.Count ? list[i] : null);
+						}
+					}
+					for (byte t = 0; t < 4; t++)
+					{
+						w.Write((byte)(PresentsOf(t, 0).Count > 10 ? 1 : 0));
+					}
+				});
+				return true;
+			case fcPacketType.Packet_GetPresentListByTypeReq:
+				{
+					byte call_type = r.ReadByte();
+					ulong last_no = r.ReadUInt64();
+					List<PlayerState.PresentData> list = PresentsOf(call_type, last_no);
+					Send(type + 1, w =>
+					{
+						w.Write((byte)0);
+						w.Write(call_type);
+						for (int i = 0; i < 10; i++)
+						{
+							WritePresent(w, i < list.Count ? list[i] : null);
+						}
+						w.Write((byte)(list.Count > 10 ? 1 : 0));
+						w.Write((byte)(last_no != 0 ? 1 : 0));
+					});
+					return true;
+				}
+			case fcPacketType.Packet_IsExistPresentReq:
+				Send(type + 1, w => { w.Write((byte)0); w.Write((byte)(me.Presents.Count > 0 ? 1 : 0)); });
+				return true;
+			case fcPacketType.Packet_OpenPresentReq:
+				{
+					byte call_type = r.ReadByte();
+					ulong no = r.ReadUInt64();
+					PlayerState.PresentData present = me.Presents.Find(p => p.PresentNo == no && p.CallType == call_type);
+					// 1: no such present (already taken).
+					Send(type + 1, w => { w.Write((byte)(present == null ? 1 : 0)); w.Write(call_type); w.Write(no); });
+					if (present != null)
+					{
+						OpenPresents(state, new List<PlayerState.PresentData> { present });
+					}
+					return true;
+				}
+			case fcPacketType.Packet_OpenPresentGroupReq:
+				{
+					byte call_type = r.ReadByte();
+					List<PlayerState.PresentData> list = PresentsOf(call_type, 0);
+					list = list.GetRange(0, Math.Min(10, list.Count));
+					Send(type + 1, w =>
+					{
+						w.Write((byte)(list.Count == 0 ? 1 : 0));
+						w.Write(call_type);
+						for (int i = 0; i < 10; i++)
+						{
+							w.Write(i < list.Count ? list[i].PresentNo : 0UL);
+						}
+					});
+					if (list.Count > 0)
+					{
+						OpenPresents(state, list);
+					}
+					return true;
+				}
 			case fcPacketType.Packet_GetPlayerDetailInfoReq:
 				{
 					ulong no = r.ReadUInt64();
@@ -630,6 +702,65 @@ public partial class GameServer
 				}
 			});
 		}
+	}
+
+	/// <summary>
+	/// The player's presents of a tab after last_no (0: from the newest), newest first.
+	/// </summary>
+	List<PlayerState.PresentData> PresentsOf(byte call_type, ulong last_no)
+	{
+		List<PlayerState.PresentData> list = _player.Presents.FindAll(p => p.CallType == call_type && (last_no == 0 || p.PresentNo < last_no));
+		list.Sort((a, b) => b.PresentNo.CompareTo(a.PresentNo));
+		return list;
+	}
+
+	static void WritePresent(BinaryWriter w, PlayerState.PresentData p)
+	{
+		w.Write(p?.PresentNo ?? 0UL);
+		WriteChars(w, p?.Sender ?? "", 21);
+		w.Write(p?.MessageKey ?? 0u);
+		WriteChars(w, "", 65);
+		w.Write(p?.CallType ?? (byte)0);
+		w.Write(p?.Type ?? (byte)0);
+		w.Write(p?.Key ?? 0u);
+		w.Write(p?.Rarity ?? (byte)0);
+		w.Write(p?.Value ?? 0u);
+		w.Write(p?.Etc ?? 0u);
+		w.Write(p?.Reason ?? (ushort)0);
+		w.Write(p == null ? 0L : 7L * 24 * 3600);
+	}
+
+	/// <summary>
+	/// Takes the presents out of the mailbox, grants each through the shared helpers under one reward
+	/// number and sends the RewardAck that shows them.
+	/// </summary>
+	void OpenPresents(PlayerState state, List<PlayerState.PresentData> presents)
+	{
+		uint reward_no = NewRewardNo();
+		foreach (PlayerState.PresentData p in presents)
+		{
+			_player.Presents.Remove(p);
+			REWARD_REASON reason = (REWARD_REASON)p.Reason;
+			switch ((PRESENT_TYPE)p.Type)
+			{
+				case PRESENT_TYPE.Gold: AddGold(reward_no, ContentsRewardType.Present, reason, p.Value); break;
+				case PRESENT_TYPE.Carat: AddCarat(reward_no, ContentsRewardType.Present, reason, p.Value); break;
+				case PRESENT_TYPE.Honor: AddHonor(reward_no, reason, (ushort)p.Value); break;
+				case PRESENT_TYPE.Item_Key: AddItem(reward_no, ContentsRewardType.Present, reason, p.Key, p.Value); break;
+				case PRESENT_TYPE.Hero_Key: AddHero(reward_no, ContentsRewardType.Present, reason, (ushort)p.Key, (ushort)Math.Max(1u, p.Value)); break;
+				case PRESENT_TYPE.Equipment_Key: AddEquipment(reward_no, ContentsRewardType.Present, reason, (int)p.Key, p.Rarity); break;
+				case PRESENT_TYPE.Costume_Key: AddCostume(reward_no, ContentsRewardType.Present, reason, (int)p.Key, (ushort)p.Etc); break;
+				default: Program.Log("present type " + p.Type + " is not granted by the stand-in"); break;
+			}
+		}
+		state.Save();
+		SendReward(reward_no, ContentsRewardType.Present);
+	}
+
+	void AddHonor(uint reward_no, REWARD_REASON reason, ushort honor)
+	{
+		_player.Honor += honor;
+		Send(fcPacketType.Packet_AddHonorAck, w => { WriteRewardHead(w, reward_no, ContentsRewardType.Present, reason); w.Write((byte)0); w.Write(honor); w.Write(_player.Honor); });
 	}
 
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json;
 using System.Threading;
 using Xunit;
 
@@ -51,6 +52,14 @@ public sealed class SocialServer : IDisposable
 		return Process.Start(info);
 	}
 
+	/// <summary>
+	/// The server's kept state file as it is now.
+	/// </summary>
+	public string State()
+	{
+		return File.ReadAllText(Path.Combine(_folder, "server", "state.json"));
+	}
+
 	public void Dispose()
 	{
 		_server.Kill();
@@ -69,10 +78,15 @@ public sealed class SocialRun : IDisposable
 	const string Friend = "MainPopUp_Canvas/UI_FriendPopup/";
 	const string Row = Friend + "Scroll/Viewport/Content/UI_FriendListItem/";
 	const string Yes = "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes; wait 1; ";
+	const string Mailbox = "MainPopUp_Canvas/UI_PresentPopup/";
+	const string Gift = Mailbox + "Scroll/Viewport/Content/UI_PresentGroupItem/UI_PresentItem/";
+	const string Guild = "MainPopUp_Canvas/";
+	const string GuildRow = Guild + "UI_GuildListPopup/Recommend/Scroll/Viewport/Content/UI_GuildListItem";
 
 	readonly SocialServer _server = new SocialServer();
 	public readonly string Output;
 	public readonly string Relogin;
+	public readonly string State;
 
 	public SocialRun()
 	{
@@ -91,10 +105,26 @@ public sealed class SocialRun : IDisposable
 			+ "click " + Friend + "Tabs/Toggle_FriendInvite; wait 1; click " + Friend + "Btn_Recommend; wait 1; "
 			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Tester; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Bruno; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; "
-			+ "click " + Friend + "Btn_Close; wait 1", 60);
+			+ "click " + Friend + "Btn_Close; wait 1; "
+			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; "
+			+ "click " + Gift + "Main/Btn_Reward; click " + Gift + "Main/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+			+ "click " + Mailbox + "Btn_ReceiveAll; wait 2; show " + Mailbox + "EmptyText; click MainPopUp_Canvas/UIG_RewardListPopup/Btn_OK; click " + Mailbox + "Btn_Close; wait 1; "
+			+ "click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Guild + "UI_GuildStartPopup/Btn_Make; wait 1; click " + Guild + "UI_GuildMakePopup/Btn_Make; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+			+ "type " + Guild + "UI_GuildMakePopup/Input Dragons; click " + Guild + "UI_GuildMakePopup/Btn_Make; wait 1; " + Yes + "wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 2; "
+			+ "show UI_Canvas_Base/UX_Global_Top; click " + Guild + "UI_GuildMainPopup/Btn_Option; wait 1; type " + Guild + "UI_GuildOptionPopup/Notice/Text Raid tonight; "
+			+ "click " + Guild + "UI_GuildOptionPopup/Join/Toggle_Approve; type " + Guild + "UI_GuildOptionPopup/Condition/Input 3; wait 1; click " + Guild + "UI_GuildOptionPopup/Btn_OK; wait 1; show " + Guild + "UI_GuildMainPopup/Notice; "
+			+ "click " + Guild + "UI_GuildMainPopup/Btn_Member; wait 1; click " + Guild + "UI_GuildMemberListPopup/Btn_Secession; wait 1; " + Yes + "wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
+			+ "click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Guild + "UI_GuildStartPopup/Btn_Join; wait 1; show " + Guild + "UI_GuildListPopup/Recommend/Scroll; "
+			+ "click " + Guild + "UI_GuildListPopup/Recommend/Btn_Search; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+			+ "click " + GuildRow + "[2]/Btn_JoinRequest; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; click " + GuildRow + "[2]/Btn_JoinRequest; wait 1; "
+			+ "click " + GuildRow + "/Btn_AutoJoin; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
+			+ "click " + Lobby + "MenuList/Btn_Guild; wait 2; click " + Guild + "UI_GuildMainPopup/Btn_Member; wait 2; show " + Guild + "UI_GuildMemberListPopup; "
+			+ "click " + Guild + "UI_GuildMemberListPopup/Btn_Close; click " + Guild + "UI_GuildMainPopup/Btn_Close; wait 1", 110);
 		Relogin = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 2; "
 			+ "click " + Friend + "Btn_GiftAll; wait 1; click " + Row + "FriendList/Btn_Gift; wait 1; "
-			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll", 25);
+			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll; click " + Friend + "Btn_Close; wait 1; "
+			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; click " + Mailbox + "Btn_Close; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2", 35);
+		State = _server.State();
 	}
 
 	public void Dispose()
@@ -111,6 +141,19 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	public SocialFlowTests(SocialRun run)
 	{
 		_run = run;
+	}
+
+	static JsonElement Player(string state, ulong player_no)
+	{
+		JsonDocument doc = JsonDocument.Parse(state, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
+		foreach (JsonElement p in doc.RootElement.GetProperty("Players").EnumerateArray())
+		{
+			if (p.GetProperty("PlayerNo").GetUInt64() == player_no)
+			{
+				return p;
+			}
+		}
+		throw new Exception("no player " + player_no);
 	}
 
 	static string After(string output, string line)
@@ -185,5 +228,52 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_RecommendFriendInputPopup \"Enter the nickname of the player who recommended the game to you. | Recommender's nickname | 100 | OK\"", _run.Output);
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"You cannot name yourself. | OK\"", _run.Output);
 		Assert.Matches("(?s)send Packet_RecommendPlayerReq.*recv Packet_RecommendPlayerAck.*screen closed MainPopUp_Canvas/UI_RecommendFriendInputPopup", _run.Output);
+	}
+
+	[Fact]
+	public void GuildStartOffersJoiningOrFounding()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_GuildStartPopup \"Guild | Join a guild | Found a guild\"", _run.Output);
+	}
+
+	[Fact]
+	public void FoundedGuildExistsAndCostsItsPrice()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_GuildMakePopup \"Found a guild | Name your guild | Guild name | Founding a guild takes player level 5. | Found | 3000\"", _run.Output);
+		string made = After(_run.Output, "screen opened MainPopUp_Canvas/UI_Messagebox \"Enter a guild name. | OK\"");
+		Assert.Matches("(?s)send Packet_CreateGuildReq.*recv Packet_CreateGuildAck.*\"Your guild is founded. \\| OK\".*screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Dragons \\| Guild level \\| 1 \\| 0.00% \\| 1/10", made);
+		JsonElement tester = Player(_run.State, 5001);
+		Assert.Equal(10000 + 1000 - 3000, tester.GetProperty("Gold").GetInt32());
+	}
+
+	[Fact]
+	public void GuildListJoinsAndAsksAndAnEmptySearchShowsTheGamesMessage()
+	{
+		string list = After(_run.Output, "click MainPopUp_Canvas/UI_GuildStartPopup/Btn_Join");
+		Assert.Matches("UI_GuildListItem/GuildName \"Knights\"[\\s\\S]*UI_GuildListItem\\[2\\]/GuildName \"Wolves\"", list);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"Enter a guild name. | OK\"", list);
+		Assert.Matches("(?s)recv Packet_JoinGuildAck.*\"Your request was sent to the guild master. \\| OK\".*recv Packet_CancelGuildAck.*recv Packet_JoinGuildAck.*\"You joined Knights. \\| OK\"", list);
+	}
+
+	[Fact]
+	public void GuildMainShowsTheGuildAgainAfterANewLogin()
+	{
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| Guild level \\| 2 \\| 16.67% \\| 3/15 \\| Notice \\| Boss at nine \\| Guild news \\| Tester joined the guild.", _run.Output);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| .*3/15", _run.Relogin);
+	}
+
+	[Fact]
+	public void GuildMembersListTheGuildAndLeavingTakesThePlayerOut()
+	{
+		Assert.Matches("(?s)send Packet_LeaveGuildReq.*recv Packet_LeaveGuildAck.*\"You left the guild. \\| OK\"", _run.Output);
+		string members = After(_run.Output, "> show MainPopUp_Canvas/UI_GuildMemberListPopup");
+		Assert.Matches("(?s)MemberCount \"3/15\".*MasterTag/Text \"Master\".*UserName \"Alice\".*UserName \"Tester\".*UserName \"Bruno\"", members);
+	}
+
+	[Fact]
+	public void GuildOptionsChangeTheNoticeAndJoining()
+	{
+		Assert.Matches("(?s)send Packet_SetGuildNoticeReq.*send Packet_SetGuildJoinOptionReq.*send Packet_SetGuildJoinLimitLevelReq.*recv Packet_SetGuildJoinLimitLevelAck", _run.Output);
+		Assert.Contains("UI_GuildMainPopup/Notice/Text \"Raid tonight\"", _run.Output);
 	}
 }
