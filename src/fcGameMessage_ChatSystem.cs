@@ -172,7 +172,7 @@ public class alnoDex_Packet_ChatBaseAck : fcGameMessage
             fcUI_ChatWindow_Notice noticeUI = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_ChatWindow_Notice>(fcE_UI_Type.Panel_ChatNotice);
             if (noticeUI == null)
             {
-                fcSingleton<fcUIManager>.Instance.LoadUI<fcUI_ChatWindow_Notice>(fcE_UI_Type.Panel_ChatNotice, fcE_Canvas_SortOrder.Notice);
+                fcSingleton<fcUIManager>.Instance.LoadUI<fcUI_ChatWindow_Notice>(fcE_UI_Type.Panel_ChatNotice, fcE_Canvas_SortOrder.Notice, true);
             }
             fcUIManager.SendUIMessage(fcE_UI_Type.Panel_ChatNotice, 0, (int)_ack._type);   //. 공지 타입일 경우 
         }

@@ -86,7 +86,7 @@ public class fcUISceneMain : fcUIScene
 	public override void LoadSceneUI()
 	{
 		fcResourceManager.LoadPrefabAndInstantiate("UI_LobbyHeroPosition");
-		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Top", fcE_Canvas_SortOrder.TopUI );
+		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Top", fcE_Canvas_SortOrder.TopUI, true );
 		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Tooltip", fcE_Canvas_SortOrder.TopUI );
 		fcSingleton<fcUIManager>.Instance.LoadUI( fcE_UI_Type.Panel_Main_Bottom, fcE_Canvas_SortOrder.BaseUI, true, false);
 

@@ -7,7 +7,19 @@ public partial class GameServer
 {
 	const uint FRIEND_POINT_GIFT = 10;
 
+	const byte CHAT_SUCCESS = 0;
+	const byte CHAT_NOT_FOUND_PLAYER = 6;
+	const byte CHAT_BLOCKED_PLAYER = 8;
+	const byte CHAT_BLOCKED_ME = 9;
+	const byte CHAT_BAN = 10;
+	const byte CHAT_TYPE_CHANNEL = 0;
+	const byte CHAT_TYPE_WHISPER = 1;
+	const byte CHAT_TYPE_NOTICE = 2;
+	const byte CHAT_TYPE_GUILD = 3;
+	const byte AUTH_LEVEL_ADMIN = 7;
+
 	static readonly List<GameServer> s_live = new List<GameServer>();
+	ulong _chat_room;
 
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
@@ -21,6 +33,16 @@ public partial class GameServer
 		}
 		_player.LastLoginTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		int today = (int)(DateTime.Today - DateTime.UnixEpoch).TotalDays;
+		Send(fcPacketType.Packet_GetChatBlockPlayerListAck, w =>
+		{
+			for (int i = 0; i < 50; i++)
+			{
+				PlayerState.PlayerData p = i < _player.ChatBlocks.Count ? state.FindPlayer(_player.ChatBlocks[i]) : null;
+				w.Write(p?.PlayerNo ?? 0UL);
+				WriteChars(w, p?.Nickname ?? "", 21);
+			}
+			w.Write((byte)Math.Min(50, _player.ChatBlocks.Count));
+		});
 		if (_player.PresentSentDay != today)
 		{
 			_player.PresentSentDay = today;
@@ -482,6 +504,114 @@ public partial class GameServer
 					}
 					return true;
 				}
+			case fcPacketType.Packet_JoinChatRoomReq:
+				{
+					ulong no = r.ReadUInt64();
+					ReadChars(r, 21);
+					uint country = r.ReadUInt32();
+					_chat_room = (ulong)country << 32 | 1;
+					Send(type + 1, w => { w.Write((byte)0); w.Write(no); w.Write(_chat_room); });
+					return true;
+				}
+			case fcPacketType.Packet_MoveChatRoomReq:
+				{
+					ulong no = r.ReadUInt64();
+					ReadChars(r, 21);
+					r.ReadUInt64();
+					_chat_room = r.ReadUInt64();
+					Send(type + 1, w => { w.Write((byte)0); w.Write(no); w.Write(_chat_room); });
+					return true;
+				}
+			case fcPacketType.Packet_Chat16Req:
+			case fcPacketType.Packet_Chat32Req:
+			case fcPacketType.Packet_Chat64Req:
+				{
+					int length = type == fcPacketType.Packet_Chat16Req ? 16 : type == fcPacketType.Packet_Chat32Req ? 32 : 64;
+					byte chat_type = r.ReadByte();
+					_chat_room = r.ReadUInt64();
+					r.ReadInt64();
+					ReadChars(r, 21);
+					ulong recv_no = r.ReadUInt64();
+					r.ReadBytes(42 + 8 + 1 + 1);
+					string text = ReadChars(r, length);
+					Program.Log("chat [" + chat_type + "] " + me.Nickname + ": " + text);
+					RelayChat(state, type + 1, length, chat_type, recv_no, text);
+					return true;
+				}
+			case fcPacketType.Packet_GetChatPlayerInfoReq:
+				{
+					r.ReadUInt64();
+					string name = ReadChars(r, 21);
+					PlayerState.PlayerData found = state.Players.Find(p => p.Nickname == name);
+					bool ok = found != null && IsOnline(found);
+					Send(type + 1, w => { w.Write((byte)(ok ? CHAT_SUCCESS : CHAT_NOT_FOUND_PLAYER)); w.Write(me.PlayerNo); w.Write(ok ? found.PlayerNo : 0UL); WriteChars(w, ok ? found.Nickname : name, 21); });
+					return true;
+				}
+			case fcPacketType.Packet_SetChatBlockPlayerReq:
+				{
+					byte mode = r.ReadByte();
+					ulong no = r.ReadUInt64();
+					string name = ReadChars(r, 21);
+					// 101 already blocked; mode 0 adds, 1 removes.
+					byte result = mode == 0 && me.ChatBlocks.Contains(no) ? (byte)101 : (byte)0;
+					if (result == 0 && mode == 0)
+					{
+						me.ChatBlocks.Add(no);
+					}
+					else if (result == 0)
+					{
+						me.ChatBlocks.Remove(no);
+					}
+					state.Save();
+					string blocked = state.FindPlayer(no)?.Nickname ?? name;
+					Send(type + 1, w => { w.Write(result); w.Write(mode); w.Write(no); WriteChars(w, blocked, 21); });
+					return true;
+				}
+			case fcPacketType.Packet_GetChatPlayerRankingInfoReq:
+				{
+					ulong no = r.ReadUInt64();
+					PlayerState.PlayerData p = state.FindPlayer(no);
+					Send(type + 1, w => { w.Write((byte)(p == null ? 1 : 0)); w.Write(no); w.Write(p == null ? 0 : LevelRanking(state).IndexOf(p) + 1); w.Write(0); w.Write(0); w.Write(0); });
+					return true;
+				}
+			case fcPacketType.Packet_SetChatBanReq:
+			case fcPacketType.Packet_SetServerBanReq:
+				{
+					r.ReadUInt64();
+					ulong no = r.ReadUInt64();
+					int seconds = r.ReadInt32();
+					PlayerState.PlayerData target = state.FindPlayer(no);
+					bool ok = me.AuthLevel == AUTH_LEVEL_ADMIN && target != null;
+					if (ok && type == fcPacketType.Packet_SetChatBanReq)
+					{
+						target.ChatBanUntil = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + seconds;
+						state.Save();
+					}
+					Send(type + 1, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						w.Write(me.PlayerNo);
+						if (type == fcPacketType.Packet_SetChatBanReq)
+						{
+							w.Write(0L);
+						}
+					});
+					return true;
+				}
+			case fcPacketType.Packet_AdminCommandReq:
+				{
+					string command = ReadChars(r, 257);
+					bool notice = me.AuthLevel == AUTH_LEVEL_ADMIN && command.StartsWith("notice ");
+					if (notice)
+					{
+						foreach (GameServer c in Live())
+						{
+							c.SendChat(fcPacketType.Packet_Chat64Ack, 64, CHAT_TYPE_NOTICE, 0, me, command.Substring(7));
+						}
+					}
+					Send(type + 1, w => { w.Write((byte)255); w.Write((byte)(notice ? 0 : 1)); w.Write(0); });
+					return true;
+				}
 			case fcPacketType.Packet_GetPlayerDetailInfoReq:
 				{
 					ulong no = r.ReadUInt64();
@@ -761,6 +891,76 @@ public partial class GameServer
 	{
 		_player.Honor += honor;
 		Send(fcPacketType.Packet_AddHonorAck, w => { WriteRewardHead(w, reward_no, ContentsRewardType.Present, reason); w.Write((byte)0); w.Write(honor); w.Write(_player.Honor); });
+	}
+
+
+	/// <summary>
+	/// A chat line to the players it is for: the channel room, the guild, or the whisper target and
+	/// the sender; a player who blocked the sender gets nothing, a banned sender gets the ban.
+	/// </summary>
+	void RelayChat(PlayerState state, fcPacketType ack, int length, byte chat_type, ulong recv_no, string text)
+	{
+		long ban = _player.ChatBanUntil - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		if (ban > 0)
+		{
+			Send(fcPacketType.Packet_SetChatBanAck, w => { w.Write(CHAT_BAN); w.Write(_player.PlayerNo); w.Write(ban); });
+			return;
+		}
+		List<GameServer> to = Live().FindAll(c => c._player != null && !c._player.ChatBlocks.Contains(_player.PlayerNo));
+		byte result = CHAT_SUCCESS;
+		switch (chat_type)
+		{
+			case CHAT_TYPE_CHANNEL:
+				to = to.FindAll(c => c._chat_room == _chat_room);
+				break;
+			case CHAT_TYPE_GUILD:
+				to = to.FindAll(c => _player.GuildNo != 0 && c._player.GuildNo == _player.GuildNo);
+				break;
+			case CHAT_TYPE_WHISPER:
+				PlayerState.PlayerData target = state.FindPlayer(recv_no);
+				result = target == null || !IsOnline(target) ? CHAT_NOT_FOUND_PLAYER : _player.ChatBlocks.Contains(recv_no) ? CHAT_BLOCKED_PLAYER : target.ChatBlocks.Contains(_player.PlayerNo) ? CHAT_BLOCKED_ME : CHAT_SUCCESS;
+				to = to.FindAll(c => c._player == target || c == this);
+				break;
+			default:
+				result = 1;
+				break;
+		}
+		if (result != CHAT_SUCCESS)
+		{
+			Send(ack, w => { w.Write(result); w.Write(chat_type); w.Write(recv_no); w.Write(_player.PlayerNo); WriteChars(w, _player.Nickname, 21); w.Write(new byte[length * 2]); w.Write(_player.AuthLevel); });
+			return;
+		}
+		foreach (GameServer c in to)
+		{
+			c.SendChat(ack, length, chat_type, recv_no, _player, text);
+		}
+	}
+
+	void SendChat(fcPacketType ack, int length, byte chat_type, ulong recv_no, PlayerState.PlayerData sender, string text)
+	{
+		Send(ack, w =>
+		{
+			w.Write(CHAT_SUCCESS);
+			w.Write(chat_type);
+			w.Write(recv_no);
+			w.Write(sender.PlayerNo);
+			WriteChars(w, sender.Nickname, 21);
+			for (int i = 0; i < length; i++)
+			{
+				w.Write((ushort)(i < text.Length ? text[i] : '\0'));
+			}
+			w.Write(sender.AuthLevel);
+		});
+	}
+
+	/// <summary>
+	/// The players by level and exp, highest first.
+	/// </summary>
+	static List<PlayerState.PlayerData> LevelRanking(PlayerState state)
+	{
+		List<PlayerState.PlayerData> list = new List<PlayerState.PlayerData>(state.Players);
+		list.Sort((a, b) => a.Level != b.Level ? b.Level.CompareTo(a.Level) : b.Exp.CompareTo(a.Exp));
+		return list;
 	}
 
 }

@@ -236,35 +236,6 @@ public partial class GameServer
 				_battle_no++;
 				Send(fcPacketType.Packet_ExitBattleAck, w => w.Write((byte)0));
 				break;
-			case fcPacketType.Packet_JoinChatRoomReq:
-				Send(fcPacketType.Packet_JoinChatRoomAck, w => { w.Write((byte)0); w.Write(r.ReadUInt64()); w.Write(1UL); });
-				break;
-			case fcPacketType.Packet_Chat16Req:
-			case fcPacketType.Packet_Chat32Req:
-			case fcPacketType.Packet_Chat64Req:
-				{
-					int length = type == fcPacketType.Packet_Chat16Req ? 16 : type == fcPacketType.Packet_Chat32Req ? 32 : 64;
-					byte chat_type = r.ReadByte();
-					r.ReadBytes(8 + 8 + 42);
-					ulong recv_player_no = r.ReadUInt64();
-					r.ReadBytes(42 + 8 + 1 + 1);
-					string text = ReadChars(r, length);
-					Program.Log("chat [" + chat_type + "] " + _player.Nickname + ": " + text);
-					Send(type + 1, w =>
-					{
-						w.Write((byte)0);
-						w.Write(chat_type);
-						w.Write(recv_player_no);
-						w.Write(_player.PlayerNo);
-						WriteChars(w, _player.Nickname, 21);
-						for (int i = 0; i < length; i++)
-						{
-							w.Write((ushort)(i < text.Length ? text[i] : '\0'));
-						}
-						w.Write((byte)0);
-					});
-					break;
-				}
 			case fcPacketType.Packet_AttendInfoReq:
 				Send(fcPacketType.Packet_AttendInfoAck, w => { w.Write(new byte[] { 0, 0, 0, 1 }); w.Write(SecondsToMidnight()); });
 				break;
