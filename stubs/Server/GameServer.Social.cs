@@ -612,6 +612,33 @@ public partial class GameServer
 					Send(type + 1, w => { w.Write((byte)255); w.Write((byte)(notice ? 0 : 1)); w.Write(0); });
 					return true;
 				}
+			case fcPacketType.Packet_GetPlayerLevelRankingBoardInfoReq:
+			case fcPacketType.Packet_GetBuddyPlayerLevelRankingBoardInfoReq:
+				{
+					bool buddy = type == fcPacketType.Packet_GetBuddyPlayerLevelRankingBoardInfoReq;
+					List<PlayerState.PlayerData> ranking = LevelRanking(state);
+					List<PlayerState.PlayerData> shown = buddy ? ranking.FindAll(p => p == me || me.Friends.Contains(p.PlayerNo)) : ranking;
+					Send(type + 1, w =>
+					{
+						w.Write((byte)0);
+						for (int i = 0; i < (buddy ? 50 : 100); i++)
+						{
+							PlayerState.PlayerData p = i < shown.Count ? shown[i] : null;
+							PlayerState.GuildData guild = p == null ? null : state.Guilds.Find(g => g.GuildNo == p.GuildNo);
+							w.Write(p == null ? 0 : ranking.IndexOf(p) + 1);
+							w.Write(p?.Exp ?? 0);
+							w.Write(p?.PlayerNo ?? 0UL);
+							w.Write(p?.Level ?? (byte)0);
+							WriteChars(w, p?.Nickname ?? "", 21);
+							WriteChars(w, guild?.Name ?? "", 25);
+						}
+						if (!buddy)
+						{
+							w.Write(ranking.IndexOf(me) + 1);
+						}
+					});
+					return true;
+				}
 			case fcPacketType.Packet_GetPlayerDetailInfoReq:
 				{
 					ulong no = r.ReadUInt64();

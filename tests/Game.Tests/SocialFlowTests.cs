@@ -81,6 +81,7 @@ public sealed class SocialRun : IDisposable
 	const string Mailbox = "MainPopUp_Canvas/UI_PresentPopup/";
 	const string Gift = Mailbox + "Scroll/Viewport/Content/UI_PresentGroupItem/UI_PresentItem/";
 	const string Guild = "MainPopUp_Canvas/";
+	const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
 	const string GuildRow = Guild + "UI_GuildListPopup/Recommend/Scroll/Viewport/Content/UI_GuildListItem";
 
 	readonly SocialServer _server = new SocialServer();
@@ -119,7 +120,8 @@ public sealed class SocialRun : IDisposable
 			+ "click " + GuildRow + "[2]/Btn_JoinRequest; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; click " + GuildRow + "[2]/Btn_JoinRequest; wait 1; "
 			+ "click " + GuildRow + "/Btn_AutoJoin; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Guild; wait 2; click " + Guild + "UI_GuildMainPopup/Btn_Member; wait 2; show " + Guild + "UI_GuildMemberListPopup; "
-			+ "click " + Guild + "UI_GuildMemberListPopup/Btn_Close; click " + Guild + "UI_GuildMainPopup/Btn_Close; wait 1", 110);
+			+ "click " + Guild + "UI_GuildMemberListPopup/Btn_Close; click " + Guild + "UI_GuildMainPopup/Btn_Close; wait 1; "
+			+ "click " + Lobby + "MenuList/Btn_Ranking; wait 2; click " + Ranking + "Btn_FriendRank; wait 2; show " + Ranking + "Scroll; click " + Ranking + "Btn_Close; wait 1", 117);
 		Relogin = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 2; "
 			+ "click " + Friend + "Btn_GiftAll; wait 1; click " + Row + "FriendList/Btn_Gift; wait 1; "
 			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll; click " + Friend + "Btn_Close; wait 1; "
@@ -275,5 +277,14 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	{
 		Assert.Matches("(?s)send Packet_SetGuildNoticeReq.*send Packet_SetGuildJoinOptionReq.*send Packet_SetGuildJoinLimitLevelReq.*recv Packet_SetGuildJoinLimitLevelAck", _run.Output);
 		Assert.Contains("UI_GuildMainPopup/Notice/Text \"Raid tonight\"", _run.Output);
+	}
+
+	[Fact]
+	public void RankingListsThePlayersByLevelAndTheFriendsBoardOnlyFriends()
+	{
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_HeroRankingPopup \"Ranking \\| Level \\| Outpost \\| Arena \\| World boss \\| Guild \\| Rank 1 \\| 8 \\| Erin \\| No guild .*Rank 4 \\| 5 \\| Tester \\| Knights .*My rank \\| Rank 4", _run.Output);
+		string friends = After(_run.Output, "send Packet_GetBuddyPlayerLevelRankingBoardInfoReq");
+		Assert.Matches("(?s)recv Packet_GetBuddyPlayerLevelRankingBoardInfoAck.*Name \"Bruno\".*Name \"Tester\".*Name \"Chloe\"", friends);
+		Assert.DoesNotContain("Name \"Erin\"", friends);
 	}
 }
