@@ -189,7 +189,7 @@ public class fcUI_RewardPlaceGroupItem : fcUI_GridLayoutGroup
             fcDataInfoStageRegion _select_stageRegion = null;
             // Only the first entry is read; every entry in a NormalStage group is expected to
             // belong to the same region.
-            if(_targetList[0].rewardPlaceType == fcUI_Define.UI_RewardPlace.RewardPlaceType.StageDrop)
+            if(_targetList[0].rewardPlaceType == fcUI_Define.UI_RewardPlace.RewardPlaceType.Mission)
             {
                 fcDataInfoStage _select_stage = _targetList[0].rewardPlaceValue as fcDataInfoStage;
                 _select_stageRegion = fcDataManager.Instance.GetStageRegionData(_select_stage._continentGroupKey, _select_stage._regionGroupKey);
@@ -269,7 +269,7 @@ public class fcUI_RewardPlaceGroupItem : fcUI_GridLayoutGroup
 
                 if (_groupType == fcUI_Define.UI_RewardPlace.RewardPlaceGroupType.NormalStage)
                 {
-                    if (rewardPlaceInfo.rewardPlaceType == fcUI_Define.UI_RewardPlace.RewardPlaceType.StageDrop)
+                    if (rewardPlaceInfo.rewardPlaceType == fcUI_Define.UI_RewardPlace.RewardPlaceType.Mission)
                     {
                         var stageInfo = rewardPlaceInfo.rewardPlaceValue as fcDataInfoStage;
 

@@ -77,7 +77,7 @@ public class fcUI_RewardPlaceScrollRect : fcUI_ScrollRect
                 int continent = 0;
                 int regionGroupKey = 0;
 
-                if (rewardPlaceInfo.rewardPlaceType == fcUI_Define.UI_RewardPlace.RewardPlaceType.StageDrop)
+                if (rewardPlaceInfo.rewardPlaceType == fcUI_Define.UI_RewardPlace.RewardPlaceType.Mission)
                 {
                     var stageInfo = rewardPlaceInfo.rewardPlaceValue as fcDataInfoStage;
 
