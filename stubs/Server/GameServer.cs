@@ -353,13 +353,6 @@ public partial class GameServer
 			w.Write((byte)Math.Min(20, p.Heroes.Count));
 			w.Write((byte)1);
 		});
-		Send(fcPacketType.Packet_GetHeroDeckListAck, w =>
-		{
-			for (int i = 0; i < 5 * 5; i++)
-			{
-				w.Write(i < 5 && i < p.Heroes.Count ? p.Heroes[i].HeroNo : 0UL);
-			}
-		});
 		Send(fcPacketType.Packet_GetStaminaListAck, w =>
 		{
 			for (byte t = 0; t < 6; t++)

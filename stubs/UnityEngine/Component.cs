@@ -66,6 +66,6 @@ namespace UnityEngine
 				if (this is MonoBehaviour mb) mb.Refresh();
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject != null && gameObject.activeInHierarchy; } }
+		public bool isActiveAndEnabled { get { return this is MonoBehaviour mb ? mb._live : _enabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 }

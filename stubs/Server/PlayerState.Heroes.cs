@@ -1,0 +1,10 @@
+// Stand-in for the game's player database: the player's hero decks, skills, talents and hero stories.
+using System.Collections.Generic;
+
+public partial class PlayerState
+{
+	public partial class PlayerData
+	{
+		public List<ulong[]> HeroDecks = new List<ulong[]>();
+	}
+}
