@@ -66,6 +66,7 @@ namespace UnityEngine
 				if (this is MonoBehaviour mb) mb.Refresh();
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject != null && gameObject.activeInHierarchy; } }
+		// As in Unity, a script counts as active and enabled only once its OnEnable is due (not yet in the Awake of the objects instantiated with it).
+		public bool isActiveAndEnabled { get { return this is MonoBehaviour mb ? mb._live : _enabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 }
