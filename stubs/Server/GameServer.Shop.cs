@@ -1,17 +1,213 @@
-// Stand-in for the game server: the shop and town requests, answered from the player state.
+// Stand-in for the game server: the shop and town requests, answered from the player state and the game's data sheets.
+using System;
+using System.Collections.Generic;
 using System.IO;
 
 public partial class GameServer
 {
+	static long Now()
+	{
+		return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
+	static long Left(long at)
+	{
+		return Math.Max(0, at - Now());
+	}
+
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
 	/// </summary>
 	void PushShop(PlayerState state)
 	{
+		RefreshShopFree();
+		SendList(fcPacketType.Packet_GetShopFreeProductInfoListAck, _player.ShopFree, 5, WriteShopFree);
+		_player.ShopTerms.RemoveAll(t => t.ResetAt <= Now());
+		SendList(fcPacketType.Packet_GetShopTermInfoListAck, _player.ShopTerms, 5, WriteShopTerm);
 	}
 
 	bool HandleShop(fcPacketType type, BinaryReader r, PlayerState state)
 	{
+		switch (type)
+		{
+			case fcPacketType.Packet_PurchaseShopReq:
+				PurchaseShop(r.ReadInt32(), r.ReadInt32(), Math.Max(1, r.ReadInt32()), r.ReadUInt64());
+				break;
+			default:
+				return false;
+		}
+		state.Save();
+		return true;
+	}
+
+	/// <summary>
+	/// Every free product has a record: its free buys left, and once a period has started (the first
+	/// free buy) the time it refills.
+	/// </summary>
+	void RefreshShopFree()
+	{
+		foreach (Dictionary<string, string> row in SheetRows("Shop"))
+		{
+			if (row["FreeProduct"].ToLowerInvariant() != "true" || CellInt(row, "FreeCount") <= 0)
+			{
+				continue;
+			}
+			PlayerState.ShopFreeData free = _player.ShopFree.Find(f => f.ProductKey == CellInt(row, "Key"));
+			if (free == null)
+			{
+				free = new PlayerState.ShopFreeData { ProductKey = CellInt(row, "Key") };
+				_player.ShopFree.Add(free);
+			}
+			if (free.ResetAt <= Now())
+			{
+				free.RemainCount = (byte)CellInt(row, "FreeCount");
+				free.CoolUntil = 0;
+				free.ResetAt = 0;
+			}
+		}
+	}
+
+	static void WriteShopFree(BinaryWriter w, PlayerState.ShopFreeData f)
+	{
+		w.Write(f.ProductKey);
+		w.Write(f.RemainCount);
+		w.Write(Left(f.CoolUntil));
+		w.Write(Left(f.ResetAt));
+	}
+
+	static void WriteShopTerm(BinaryWriter w, PlayerState.ShopTermData t)
+	{
+		w.Write(t.ProductKey);
+		w.Write(t.BuyCount);
+		w.Write(Left(t.ResetAt));
+	}
+
+	/// <summary>
+	/// Takes cost of a currency (CostType name) from the player and sends its new balance; false when
+	/// the player has too little.
+	/// </summary>
+	bool Pay(string cost_type, int cost)
+	{
+		PlayerState.PlayerData p = _player;
+		uint value = (uint)Math.Max(0, cost);
+		switch (cost_type)
+		{
+			case "Gold":
+				if (p.Gold < value) return false;
+				p.Gold -= value;
+				Send(fcPacketType.Packet_GetGoldAck, w => w.Write(p.Gold));
+				return true;
+			case "Carat":
+				if (p.RewardCarat + p.PurchaseCarat < value) return false;
+				uint from_reward = Math.Min(value, p.RewardCarat);
+				p.RewardCarat -= from_reward;
+				p.PurchaseCarat -= value - from_reward;
+				Send(fcPacketType.Packet_GetCaratAck, w => { w.Write(p.PurchaseCarat); w.Write(p.RewardCarat); });
+				return true;
+			case "Honor":
+				if (p.Honor < value) return false;
+				p.Honor -= (ushort)value;
+				Send(fcPacketType.Packet_GetHonorAck, w => w.Write(p.Honor));
+				return true;
+			case "Mileage":
+				if (p.Mileage < value) return false;
+				p.Mileage -= value;
+				Send(fcPacketType.Packet_GetMileageAck, w => w.Write(p.Mileage));
+				return true;
+		}
 		return false;
+	}
+
+	/// <summary>
+	/// Takes count of an item stack and sends SetItemAck with what is left (0 removes it).
+	/// </summary>
+	void UseItem(PlayerState.ItemData item, uint count, ContentsRewardType type)
+	{
+		item.Count -= Math.Min(item.Count, count);
+		if (item.Count == 0)
+		{
+			_player.Items.Remove(item);
+		}
+		Send(fcPacketType.Packet_SetItemAck, w => { w.Write((int)type); WriteItem(w, item); });
+	}
+
+	/// <summary>
+	/// A shop purchase: free (a free buy left), by ticket (the product's ticket item), or paid with the
+	/// request's cost in the product's currency; then the product's rewards, count times, closed by a
+	/// RewardAck of Shop.
+	/// </summary>
+	void PurchaseShop(int key, int cost, int count, ulong item_no)
+	{
+		Dictionary<string, string> row = SheetRow("Shop", key);
+		string product_type = row != null ? row["ProductType"] : "";
+		bool priced_by_server = product_type == "Jewel" || product_type == "FixedHero";
+		PlayerState.ShopFreeData free = _player.ShopFree.Find(f => f.ProductKey == key);
+		PlayerState.ItemData ticket = item_no != 0 ? _player.Items.Find(i => i.SerialNo == item_no && i.Key == CellInt(row, "TicketItem_Key") && i.Count > 0) : null;
+		bool use_free = item_no == 0 && cost == 0 && free != null && free.RemainCount > 0 && free.CoolUntil <= Now();
+		PlayerState.ShopTermData term = _player.ShopTerms.Find(t => t.ProductKey == key);
+		int limit = CellInt(row, "DailyCount_Number");
+		PurchaseResult result = PurchaseResult.success;
+		if (row == null)
+			result = PurchaseResult.failed_NotExistProduct;
+		else if (_player.Level < CellInt(row, "UnlockLevel"))
+			result = PurchaseResult.failed_requireUserLevel;
+		else if (limit > 0 && (term != null ? term.BuyCount : 0) + count > limit)
+			result = PurchaseResult.failed_exceedLimitCount;
+		else if (item_no != 0 && ticket == null)
+			result = PurchaseResult.failed_lackOfcost;
+		else if (!use_free && ticket == null && (cost <= 0 || (!priced_by_server && cost < CellInt(row, "CostValue") * count) || !Pay(row["CostType"], cost)))
+			result = PurchaseResult.failed_lackOfcost;
+		Send(fcPacketType.Packet_PurchaseShopAck, w => { w.Write((byte)result); w.Write(key); });
+		if (result != PurchaseResult.success)
+		{
+			return;
+		}
+
+		REWARD_REASON reason = REWARD_REASON.Shop_ConsumeCarat;
+		if (use_free)
+		{
+			reason = REWARD_REASON.Shop_Free;
+			if (free.ResetAt == 0)
+			{
+				free.ResetAt = Now() + CellInt(row, "FreeCountResetTime");
+			}
+			free.RemainCount--;
+			free.CoolUntil = free.RemainCount == 0 ? free.ResetAt : 0;
+			Send(fcPacketType.Packet_GetShopFreeProductInfoAck, w => WriteShopFree(w, free));
+		}
+		else if (ticket != null)
+		{
+			reason = REWARD_REASON.Shop_UseTicket;
+			UseItem(ticket, 1, ContentsRewardType.Shop);
+		}
+		else
+		{
+			Enum.TryParse("Shop_Consume" + row["CostType"], out reason);
+		}
+		if (limit > 0)
+		{
+			if (term == null)
+			{
+				term = new PlayerState.ShopTermData { ProductKey = key, ResetAt = Now() + SecondsToMidnight() };
+				_player.ShopTerms.Add(term);
+			}
+			term.BuyCount += (ushort)count;
+			Send(fcPacketType.Packet_PurchaseShopTermInfoAck, w => { w.Write((byte)0); WriteShopTerm(w, term); });
+		}
+
+		uint reward_no = NewRewardNo();
+		for (int i = 0; i < count; i++)
+		{
+			GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.Shop, reason);
+		}
+		SendReward(reward_no, ContentsRewardType.Shop);
+	}
+
+	// PurchaseShopAck's result codes, as fcPacket_PurchaseShopAck.result_type numbers them.
+	enum PurchaseResult : byte
+	{
+		success = 0, failed_openDate, failed_lackOfcost, failed_exceedLimitCountHero, failed_exceedLimitCount, failed_requireUserLevel,
+		failed_MaxEquipmentInventory, failed_MaxHeroInventory, failed_MaxFriendshipCost, failed_AleadyPresentedHero, failed_SelectHeroPresentedNotExist,
+		failed_RequireSomeHeroGrade, failed_NotExistProduct,
 	}
 }

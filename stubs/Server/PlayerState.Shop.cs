@@ -1,0 +1,13 @@
+// Stand-in for the game's player database: the player's shop, cash-shop, jewel-shop and workshop records (times in Unix seconds).
+using System.Collections.Generic;
+
+public partial class PlayerState
+{
+	public partial class PlayerData
+	{
+		public List<ShopFreeData> ShopFree = new List<ShopFreeData>();
+		public List<ShopTermData> ShopTerms = new List<ShopTermData>();
+	}
+	public class ShopFreeData { public int ProductKey; public byte RemainCount; public long CoolUntil; public long ResetAt; }
+	public class ShopTermData { public int ProductKey; public ushort BuyCount; public long ResetAt; }
+}
