@@ -224,13 +224,20 @@ public partial class GameServer
 					});
 					if (stage_key == state.Stage.Key)
 					{
-						SetUpRoom(state);
+						PlayerState.StageData stage = state.Stage;
+						SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
+						{
+							stage.ClearCount++;
+							_player.Gold += stage.RewardGold;
+							_player.Exp += stage.RewardExp;
+							Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+						}));
 					}
 					break;
 				}
 			case fcPacketType.Packet_LoadCompleteBattleRoomReq:
 				Send(fcPacketType.Packet_LoadCompleteBattleRoomAck, w => w.Write((byte)0));
-				StartFight(state);
+				StartFight(state, _battle);
 				break;
 			case fcPacketType.Packet_ExitBattleReq:
 				_battle_no++;
@@ -418,64 +425,112 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Sets up the room (our heroes on team A, the stage's monster on the monster team) and then plays
-	/// a short fight out on a timer: the heroes hit the monster until its hp is gone, the monster hits
-	/// back, and FinishBattleAck reports the win.
+	/// One fighter of a battle: a player's hero or the stage's monster.
 	/// </summary>
-	void SetUpRoom(PlayerState state)
-	{
-		PlayerState.StageData stage = state.Stage;
-		List<PlayerState.HeroData> heroes = _player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count));
-		ushort monster_id = (ushort)(heroes.Count + 1);
-		uint my_team = TeamId(0, 1);
+	class Fighter { public bool Monster; public int Key; public ulong No; public ushort Level; public float Hp; public float Attack; public float Defense; public int SkillKey; public int AbnormalKey; }
 
+	/// <summary>
+	/// The battle the connection plays: our heroes (team A) against the stage's monster or another
+	/// player's heroes (team B), and what a win sends (the mode's finish and result pushes).
+	/// </summary>
+	class Battle { public List<Fighter> Heroes; public List<Fighter> Enemies; public PlayerState.PlayerData Enemy; public Action Win; }
+
+	Battle _battle;
+
+	static List<Fighter> Fighters(List<PlayerState.HeroData> heroes)
+	{
+		return heroes.ConvertAll(h => new Fighter { Key = h.HeroKey, No = h.HeroNo, Level = h.Level, Hp = h.MaxHp, Attack = h.Attack, Defense = h.Defense, SkillKey = h.AttackSkillKey, AbnormalKey = h.AttackAbnormalKey });
+	}
+
+	static Battle MonsterBattle(PlayerState.StageData stage, List<Fighter> heroes, Action win)
+	{
+		Fighter monster = new Fighter { Monster = true, Key = stage.MonsterKey, Level = stage.MonsterLevel, Hp = stage.MonsterHp, Attack = stage.MonsterAttack, SkillKey = stage.MonsterAttackSkillKey, AbnormalKey = stage.MonsterAttackAbnormalKey };
+		return new Battle { Heroes = heroes, Enemies = new List<Fighter> { monster }, Win = win };
+	}
+
+	/// <summary>
+	/// Sets up the room: our heroes on team A, the stage's monster on the monster team or the enemy
+	/// player's heroes on team B, five to a hero list packet.
+	/// </summary>
+	void SetUpRoom(Battle battle)
+	{
+		_battle = battle;
+		uint my_team = TeamId(0, 1);
+		uint enemy_team = battle.Enemy != null ? TeamId(1, 1) : TeamId(2, 1);
 		Send(fcPacketType.Packet_BattleRoomAddPlayerAck, w => { w.Write(_player.PlayerNo); w.Write(my_team); });
-		Send(fcPacketType.Packet_BattleRoomHeroListAck, w =>
+		if (battle.Enemy != null)
 		{
-			for (int i = 0; i < heroes.Count; i++)
+			Send(fcPacketType.Packet_BattleRoomAddPlayerAck, w => { w.Write(battle.Enemy.PlayerNo); w.Write(enemy_team); });
+		}
+		List<(Fighter f, ushort id, uint team)> all = new List<(Fighter, ushort, uint)>();
+		battle.Heroes.ForEach(f => all.Add((f, (ushort)(all.Count + 1), my_team)));
+		battle.Enemies.ForEach(f => all.Add((f, (ushort)(all.Count + 1), enemy_team)));
+		for (int start = 0; start < all.Count; start += 5)
+		{
+			int first = start;
+			int count = Math.Min(5, all.Count - start);
+			Send(fcPacketType.Packet_BattleRoomHeroListAck, w =>
 			{
-				PlayerState.HeroData h = heroes[i];
-				WriteBattleHero(w, false, h.HeroKey, h.HeroNo, (ushort)(i + 1), h.Level, h.MaxHp, h.Attack, h.Defense, h.AttackSkillKey, my_team, -4f, 1f);
-			}
-			WriteBattleHero(w, true, stage.MonsterKey, 0, monster_id, stage.MonsterLevel, stage.MonsterHp, stage.MonsterAttack, 0f, stage.MonsterAttackSkillKey, TeamId(2, 1), 4f, -1f);
-			w.Write(new byte[(5 - heroes.Count - 1) * BATTLE_HERO_SIZE]);
-			w.Write((byte)(heroes.Count + 1));
-			w.Write((byte)1);
-		});
+				for (int i = first; i < first + count; i++)
+				{
+					Fighter f = all[i].f;
+					bool mine = all[i].team == my_team;
+					WriteBattleHero(w, f.Monster, f.Key, f.No, all[i].id, f.Level, f.Hp, f.Attack, f.Defense, f.SkillKey, all[i].team, mine ? -4f : 4f, mine ? 1f : -1f);
+				}
+				w.Write(new byte[(5 - count) * BATTLE_HERO_SIZE]);
+				w.Write((byte)count);
+				w.Write((byte)(first + count >= all.Count ? 1 : 0));
+			});
+		}
 		Send(fcPacketType.Packet_BattleInfoAck, w => { w.Write(0f); w.Write(false); w.Write(0f); });
 	}
 
-	void StartFight(PlayerState state)
+	/// <summary>
+	/// Plays the fight out on a timer: each of our heroes hits the first enemy standing until none
+	/// is left, the enemies hit back (never to death), and then the battle's win is sent.
+	/// </summary>
+	void StartFight(PlayerState state, Battle battle)
 	{
-		PlayerState.StageData stage = state.Stage;
-		List<PlayerState.HeroData> heroes = _player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count));
-		ushort monster_id = (ushort)(heroes.Count + 1);
+		if (battle == null)
+		{
+			return;
+		}
 		int battle_no = ++_battle_no;
+		int enemy_id = battle.Heroes.Count + 1;
 		new Thread(() =>
 		{
-			float monster_hp = stage.MonsterHp;
-			float[] hero_hp = heroes.ConvertAll(h => h.MaxHp).ToArray();
+			float[] enemy_hp = battle.Enemies.ConvertAll(f => f.Hp).ToArray();
+			float[] hero_hp = battle.Heroes.ConvertAll(f => f.Hp).ToArray();
 			try
 			{
-				for (int turn = 0; monster_hp > 0f; turn++)
+				for (int turn = 0; Array.Exists(enemy_hp, hp => hp > 0f); turn++)
 				{
 					Thread.Sleep(1000);
 					if (battle_no != _battle_no)
 					{
 						return;
 					}
-					for (int i = 0; i < heroes.Count && monster_hp > 0f; i++)
+					for (int i = 0; i < battle.Heroes.Count; i++)
 					{
-						float damage = Math.Min(monster_hp, Math.Max(1f, heroes[i].Attack));
-						monster_hp -= damage;
-						SendAttack((ushort)(i + 1), monster_id, heroes[i].AttackAbnormalKey, damage);
+						int target = Array.FindIndex(enemy_hp, hp => hp > 0f);
+						if (target < 0)
+						{
+							break;
+						}
+						float damage = Math.Min(enemy_hp[target], Math.Max(1f, battle.Heroes[i].Attack - battle.Enemies[target].Defense));
+						enemy_hp[target] -= damage;
+						SendAttack((ushort)(i + 1), (ushort)(enemy_id + target), battle.Heroes[i].AbnormalKey, damage);
 					}
-					if (monster_hp > 0f && heroes.Count > 0)
+					for (int e = 0; e < battle.Enemies.Count && battle.Heroes.Count > 0; e++)
 					{
-						int target = turn % heroes.Count;
-						float damage = Math.Min(hero_hp[target] - 1f, Math.Max(0f, stage.MonsterAttack - heroes[target].Defense));
+						if (enemy_hp[e] <= 0f)
+						{
+							continue;
+						}
+						int target = (turn + e) % battle.Heroes.Count;
+						float damage = Math.Min(hero_hp[target] - 1f, Math.Max(0f, battle.Enemies[e].Attack - battle.Heroes[target].Defense));
 						hero_hp[target] -= damage;
-						SendAttack(monster_id, (ushort)(target + 1), stage.MonsterAttackAbnormalKey, damage);
+						SendAttack((ushort)(enemy_id + e), (ushort)(target + 1), battle.Enemies[e].AbnormalKey, damage);
 					}
 				}
 				Thread.Sleep(500);
@@ -485,12 +540,9 @@ public partial class GameServer
 				}
 				lock (state)
 				{
-					stage.ClearCount++;
-					_player.Gold += stage.RewardGold;
-					_player.Exp += stage.RewardExp;
+					battle.Win();
 					state.Save();
 				}
-				Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 			}
 			catch (Exception e)
 			{

@@ -1,0 +1,20 @@
+// Stand-in for the game's player database: the player's battle-mode records (adventure steps, mode decks), and the monsters of the mode stages.
+using System.Collections.Generic;
+
+public partial class PlayerState
+{
+	public partial class PlayerData
+	{
+		public List<AdventureData> Adventures = new List<AdventureData>();
+		public List<ulong> AdventureDeck = new List<ulong>();
+	}
+	public class AdventureData { public byte Region; public byte Level; }
+	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; }
+
+	public List<StageData> ModeStages = new List<StageData>();
+
+	public StageData FindModeStage(int key)
+	{
+		return ModeStages.Find(s => s.Key == key);
+	}
+}
