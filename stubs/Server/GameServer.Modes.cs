@@ -20,6 +20,7 @@ public partial class GameServer
 			}
 		});
 		Send(fcPacketType.Packet_GetAdventureDeckInfoAck, w => WriteDeck(w, p.AdventureDeck, 10));
+		SendStamina(STAMINA_OUTPOST, p.Outpost.Tickets);
 	}
 
 	bool HandleModes(fcPacketType type, BinaryReader r, PlayerState state)
@@ -28,6 +29,12 @@ public partial class GameServer
 		{
 			case fcPacketType.Packet_StartAdventureReq:
 				StartAdventure(r, state);
+				return true;
+			case fcPacketType.Packet_GetOutpostInfoReq:
+				Send(fcPacketType.Packet_GetOutpostInfoAck, w => WriteOutpostInfo(w, state));
+				return true;
+			case fcPacketType.Packet_StartOutpostReq:
+				StartOutpost(r, state);
 				return true;
 		}
 		return false;
@@ -104,5 +111,84 @@ public partial class GameServer
 			Send(fcPacketType.Packet_SetAdventureInfoAck, w => { w.Write((byte)0); w.Write(record.Region); w.Write(record.Level); });
 			Send(fcPacketType.Packet_FinishAdventureAck, w => w.Write((byte)0));
 		}));
+	}
+
+	static byte Today()
+	{
+		return (byte)DateTime.Now.DayOfWeek;
+	}
+
+	/// <summary>
+	/// The heroes of a party deck (GetHeroDeckListAck sends the player's first five as deck 1).
+	/// </summary>
+	List<Fighter> PartyFighters()
+	{
+		return Fighters(_player.Heroes.GetRange(0, Math.Min(5, _player.Heroes.Count)));
+	}
+
+	/// <summary>
+	/// OutpostInfo: best step, best score, rank among the players of the state by best score, best
+	/// clear time, today's weekday.
+	/// </summary>
+	void WriteOutpostInfo(BinaryWriter w, PlayerState state)
+	{
+		PlayerState.OutpostData o = _player.Outpost;
+		w.Write(o.ClearStep);
+		w.Write(o.Point);
+		w.Write(o.Point == 0 ? 0 : 1 + state.Players.FindAll(p => p != _player && p.Outpost.Point > o.Point).Count);
+		w.Write(o.ClearTimeSec);
+		w.Write(Today());
+	}
+
+	/// <summary>
+	/// StartOutpostReq: costs one outpost ticket; a continued run starts at the step reached before,
+	/// otherwise at step 1. The fight clears that step (ClearOutpostStepAck); FinishOutpostAck carries
+	/// the step and time points and the best record kept.
+	/// </summary>
+	void StartOutpost(BinaryReader r, PlayerState state)
+	{
+		ushort stage_key = r.ReadUInt16();
+		bool is_restart = r.ReadBoolean();
+		r.ReadBoolean();
+		r.ReadByte();
+		bool is_continue = r.ReadBoolean();
+		r.ReadByte();
+		byte speed = r.ReadByte();
+		PlayerState.StageData stage = state.FindModeStage(stage_key);
+		PlayerState.OutpostData o = _player.Outpost;
+		byte result = stage == null || stage.Type != "Outpost" || o.Tickets < 1 ? (byte)1 : (byte)0;
+		_battle_no++;
+		Send(fcPacketType.Packet_StartOutpostAck, w => { w.Write(result); w.Write(stage_key); w.Write(is_restart); w.Write(Today()); w.Write(speed); });
+		if (result != 0)
+		{
+			return;
+		}
+		o.Tickets--;
+		state.Save();
+		SendStamina(STAMINA_OUTPOST, o.Tickets);
+		int step = is_continue && o.ClearStep > 0 ? o.ClearStep : 1;
+		DateTime start = DateTime.Now;
+		SetUpRoom(MonsterBattle(stage, PartyFighters(), () =>
+		{
+			int battle_time = (int)(DateTime.Now - start).TotalSeconds;
+			int step_point = stage.Point * step;
+			int time_point = Math.Max(0, stage.TimeLimit - battle_time) * 2;
+			stage.ClearCount++;
+			if (step_point + time_point > o.Point)
+			{
+				o.Point = step_point + time_point;
+				o.ClearTimeSec = battle_time;
+			}
+			o.ClearStep = (byte)Math.Max(o.ClearStep, step);
+			Send(fcPacketType.Packet_FinishOutpostAck, w =>
+			{
+				w.Write((byte)0);
+				WriteOutpostInfo(w, state);
+				w.Write(step_point);
+				w.Write(time_point);
+				w.Write(battle_time);
+			});
+		}));
+		Send(fcPacketType.Packet_ClearOutpostStepAck, w => { w.Write(step - 1); w.Write(stage.Point * (step - 1)); });
 	}
 }

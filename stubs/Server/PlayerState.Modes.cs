@@ -7,9 +7,11 @@ public partial class PlayerState
 	{
 		public List<AdventureData> Adventures = new List<AdventureData>();
 		public List<ulong> AdventureDeck = new List<ulong>();
+		public OutpostData Outpost = new OutpostData();
 	}
 	public class AdventureData { public byte Region; public byte Level; }
-	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; }
+	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; }
+	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; public int Point; public int TimeLimit; }
 
 	public List<StageData> ModeStages = new List<StageData>();
 
