@@ -31,6 +31,15 @@ public class fcUI_Battle_ArenaBattleGroupItem : fcUI_GridLayoutGroup
 				item = go.GetComponent<fcUI_Battle_ArenaPlayerItem>();
 				_lstArenaPlayer.Add(item);
 				AddScrollItem(go);
+				fcUI_Battle_ArenaPlayerItem added = item;
+				if (added.btnOpenDetailInfo)
+				{
+					added.btnOpenDetailInfo.onClick.AddListener(added.OnHandle_DetailEnemyInfo);
+				}
+				if (added.btnBattleStart)
+				{
+					added.btnBattleStart.onClick.AddListener(() => _OnHandleClickBattleStart(added));
+				}
 			}
 
 			item.arenaInfoIndex = i;
@@ -54,8 +63,21 @@ public class fcUI_Battle_ArenaBattleGroupItem : fcUI_GridLayoutGroup
 			return null;
 
 		item.UpdateBaseInfo();
-		if (item.isShowDetailInfo)
-			item.UpdateDetailInfo();
+		item.ShowDetail(true);
 		return item;
+	}
+
+	/// <summary>
+	/// Picks the row's opponent and opens the arena stage's info popup, whose start button sends
+	/// StartArenaReq.
+	/// </summary>
+	void _OnHandleClickBattleStart(fcUI_Battle_ArenaPlayerItem item)
+	{
+		fcSingleton<fcPlayerInfo>.Instance.arenaBattleInfo._selectedArrayIndex = item.arenaInfoIndex;
+		fcSingleton<fcBattleManager>.Instance.SetArenaEnemyRankInfo(fcSingleton<fcPlayerInfo>.Instance.GetArenaEnemies()[item.arenaInfoIndex]);
+		if (fcSingleton<fcDataManager>.Instance._dataArenaStage.Count > 0)
+		{
+			fcSingleton<fcUIManager>.Instance.OpenStageInfoUI(fcSingleton<fcDataManager>.Instance._dataArenaStage[0]);
+		}
 	}
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 public partial class GameServer
 {
@@ -21,6 +22,10 @@ public partial class GameServer
 		});
 		Send(fcPacketType.Packet_GetAdventureDeckInfoAck, w => WriteDeck(w, p.AdventureDeck, 10));
 		SendStamina(STAMINA_OUTPOST, p.Outpost.Tickets);
+		Send(fcPacketType.Packet_GetArenaDeckInfoAck, w => WriteDeck(w, p.ArenaDeck, 10));
+		SendStamina(STAMINA_ARENA, p.Arena.Tickets);
+		SendArenaInfo();
+		Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(p.Arena.RewardPoint));
 	}
 
 	bool HandleModes(fcPacketType type, BinaryReader r, PlayerState state)
@@ -36,6 +41,59 @@ public partial class GameServer
 			case fcPacketType.Packet_StartOutpostReq:
 				StartOutpost(r, state);
 				return true;
+			case fcPacketType.Packet_GetArenaInfoReq:
+				SendArenaInfo();
+				return true;
+			case fcPacketType.Packet_GetArenaAttackEnemyListReq:
+				Send(fcPacketType.Packet_GetArenaAttackEnemyListAck, w =>
+				{
+					List<PlayerState.PlayerData> enemies = ArenaEnemies(state);
+					for (int i = 0; i < 5; i++)
+					{
+						WriteArenaRankInfo(w, i < enemies.Count ? enemies[i] : null, false);
+					}
+				});
+				return true;
+			case fcPacketType.Packet_GetArenaAttackEnemyInfoReq:
+				{
+					byte index = r.ReadByte();
+					List<PlayerState.PlayerData> enemies = ArenaEnemies(state);
+					PlayerState.PlayerData enemy = index < enemies.Count ? enemies[index] : null;
+					Send(fcPacketType.Packet_GetArenaAttackEnemyInfoAck, w =>
+					{
+						w.Write((byte)(enemy == null ? 2 : 0));
+						w.Write(enemy == null ? 0UL : enemy.PlayerNo);
+						w.Write(index);
+						w.Write(enemy == null ? 0u : (uint)DeckHeroes(enemy, enemy.ArenaDeck).ConvertAll(h => h.Attack + h.Defense + h.MaxHp / 10f).Sum());
+						w.Write((byte)0);
+						WriteArenaDeck(w, enemy);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_StartArenaReq:
+				StartArena(r, state);
+				return true;
+			case fcPacketType.Packet_GetArenaHistoryReq:
+				Send(fcPacketType.Packet_GetArenaHistoryAck, w =>
+				{
+					List<PlayerState.ArenaFightData> history = _player.Arena.History;
+					for (int i = 0; i < 5; i++)
+					{
+						PlayerState.ArenaFightData fight = i < history.Count ? history[history.Count - 1 - i] : null;
+						WriteArenaRankInfo(w, fight == null ? null : state.FindPlayer(fight.PlayerNo), fight != null && fight.Win);
+					}
+				});
+				return true;
+			case fcPacketType.Packet_ReceiveArenaRewardReq:
+				{
+					PlayerState.ArenaData a = _player.Arena;
+					byte result = (byte)(a.RewardCarat > 0 ? 0 : 1);
+					_player.RewardCarat += a.RewardCarat;
+					a.RewardCarat = 0;
+					state.Save();
+					Send(fcPacketType.Packet_ReceiveArenaRewardAck, w => { w.Write(result); w.Write(_player.RewardCarat); });
+					return true;
+				}
 		}
 		return false;
 	}
@@ -190,5 +248,122 @@ public partial class GameServer
 			});
 		}));
 		Send(fcPacketType.Packet_ClearOutpostStepAck, w => { w.Write(step - 1); w.Write(stage.Point * (step - 1)); });
+	}
+
+	/// <summary>
+	/// The heroes of a player's deck, in deck order.
+	/// </summary>
+	static List<PlayerState.HeroData> DeckHeroes(PlayerState.PlayerData player, List<ulong> deck)
+	{
+		List<PlayerState.HeroData> heroes = new List<PlayerState.HeroData>();
+		foreach (ulong no in deck)
+		{
+			PlayerState.HeroData hero = player.Heroes.Find(h => h.HeroNo == no && no != 0);
+			if (hero != null)
+			{
+				heroes.Add(hero);
+			}
+		}
+		return heroes;
+	}
+
+	/// <summary>
+	/// The arena opponents: the other players of the state that hold an arena rank, best first.
+	/// </summary>
+	List<PlayerState.PlayerData> ArenaEnemies(PlayerState state)
+	{
+		List<PlayerState.PlayerData> enemies = state.Players.FindAll(p => p != _player && p.Arena.Rank > 0 && p.ArenaDeck.Count > 0);
+		enemies.Sort((a, b) => a.Arena.Rank.CompareTo(b.Arena.Rank));
+		return enemies;
+	}
+
+	/// <summary>
+	/// GetArenaRewardInfoAck (the reply to GetArenaInfoReq): the carat the rank has earned and the rank.
+	/// </summary>
+	void SendArenaInfo()
+	{
+		Send(fcPacketType.Packet_GetArenaRewardInfoAck, w => { w.Write(_player.Arena.RewardCarat); w.Write((uint)_player.Arena.Rank); w.Write((byte)0); });
+	}
+
+	static void WriteArenaRankInfo(BinaryWriter w, PlayerState.PlayerData player, bool win)
+	{
+		w.Write(player == null ? 0UL : player.PlayerNo);
+		WriteChars(w, player == null ? "" : player.Nickname, 21);
+		WriteChars(w, "", 25);
+		w.Write(player == null ? 0u : (uint)player.Arena.Rank);
+		w.Write((byte)(win ? 1 : 0));
+		w.Write((byte)0);
+	}
+
+	static void WriteHeroInfo(BinaryWriter w, PlayerState.HeroData h)
+	{
+		w.Write(h.HeroNo);
+		w.Write(h.HeroKey);
+		w.Write(h.Grade);
+		w.Write(h.Level);
+		w.Write(0);
+		w.Write((ushort)0);
+		w.Write(0);
+		w.Write((ushort)0);
+		w.Write((byte)0);
+	}
+
+	/// <summary>
+	/// ArenaEnemyDeck: the player's rank and the ten heroes of its arena deck.
+	/// </summary>
+	static void WriteArenaDeck(BinaryWriter w, PlayerState.PlayerData player)
+	{
+		List<PlayerState.HeroData> heroes = player == null ? new List<PlayerState.HeroData>() : DeckHeroes(player, player.ArenaDeck);
+		w.Write(player == null ? 0u : (uint)player.Arena.Rank);
+		for (int i = 0; i < 10; i++)
+		{
+			WriteHeroInfo(w, i < heroes.Count ? heroes[i] : new PlayerState.HeroData());
+		}
+	}
+
+	/// <summary>
+	/// StartArenaReq: costs an arena ticket; the chosen opponent's arena deck is team B. A win takes
+	/// the opponent's rank when it is better (ArenaRankSwapAck), adds the play points and the fight to
+	/// both players' history.
+	/// </summary>
+	void StartArena(BinaryReader r, PlayerState state)
+	{
+		r.ReadBoolean();
+		byte index = r.ReadByte();
+		byte speed = r.ReadByte();
+		List<PlayerState.PlayerData> enemies = ArenaEnemies(state);
+		PlayerState.PlayerData enemy = index < enemies.Count ? enemies[index] : null;
+		PlayerState.StageData stage = state.ModeStages.Find(s => s.Type == "Arena");
+		PlayerState.ArenaData a = _player.Arena;
+		byte result = enemy == null ? (byte)2 : a.Tickets < 1 ? (byte)100 : stage == null ? (byte)101 : (byte)0;
+		_battle_no++;
+		Send(fcPacketType.Packet_StartArenaAck, w => { w.Write(result); w.Write(stage == null ? (ushort)0 : stage.Key); w.Write(1f); w.Write(1f); w.Write(speed); });
+		if (result != 0)
+		{
+			return;
+		}
+		a.Tickets--;
+		state.Save();
+		SendStamina(STAMINA_ARENA, a.Tickets);
+		Battle battle = new Battle { Heroes = DeckFighters(_player.ArenaDeck), Enemies = Fighters(DeckHeroes(enemy, enemy.ArenaDeck)), Enemy = enemy };
+		battle.Win = () =>
+		{
+			int before = a.Rank;
+			if (enemy.Arena.Rank < a.Rank || a.Rank == 0)
+			{
+				int taken = enemy.Arena.Rank;
+				enemy.Arena.Rank = a.Rank;
+				a.Rank = taken;
+			}
+			a.RewardPoint += (short)stage.Point;
+			a.History.Add(new PlayerState.ArenaFightData { PlayerNo = enemy.PlayerNo, Win = true });
+			enemy.Arena.History.Add(new PlayerState.ArenaFightData { PlayerNo = _player.PlayerNo, Win = false });
+			stage.ClearCount++;
+			Send(fcPacketType.Packet_ArenaRankSwapAck, w => { w.Write(before); w.Write(a.Rank); });
+			SendArenaInfo();
+			Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(a.RewardPoint));
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		};
+		SetUpRoom(battle);
 	}
 }

@@ -8,8 +8,12 @@ public partial class PlayerState
 		public List<AdventureData> Adventures = new List<AdventureData>();
 		public List<ulong> AdventureDeck = new List<ulong>();
 		public OutpostData Outpost = new OutpostData();
+		public List<ulong> ArenaDeck = new List<ulong>();
+		public ArenaData Arena = new ArenaData();
 	}
 	public class AdventureData { public byte Region; public byte Level; }
+	public class ArenaData { public int Rank; public uint RewardCarat; public short RewardPoint; public uint Tickets; public List<ArenaFightData> History = new List<ArenaFightData>(); }
+	public class ArenaFightData { public ulong PlayerNo; public bool Win; }
 	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; }
 	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; public int Point; public int TimeLimit; }
 
