@@ -127,13 +127,14 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The stage scene loaded additively under the battle or story scene holds the battle camera.
+	/// The stage scene loaded additively under the battle or story scene holds the battle camera and
+	/// the stage's lighting (fcIBL).
 	/// </summary>
 	static void _RegisterStageScene()
 	{
 		fcDataInfoStage stage = fcSingleton<fcStageManager>.Instance.stageData;
 		if (stage != null && !string.IsNullOrEmpty(stage._stageSceneName))
-			EngineHost.RegisterScene(STAGE_SCENE_INDEX, stage._stageSceneName, () => new GameObject("BattleCamera").AddComponent<Camera>());
+			EngineHost.RegisterScene(STAGE_SCENE_INDEX, stage._stageSceneName, () => { new GameObject("BattleCamera").AddComponent<Camera>(); new GameObject("StageLight").AddComponent<fcIBL>(); });
 	}
 
 	static GameObject UI(Transform parent, string path, params Type[] comps)

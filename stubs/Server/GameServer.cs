@@ -147,60 +147,6 @@ public partial class GameServer
 		PlayerState state = Program.s_state;
 		switch (type)
 		{
-			case fcPacketType.Packet_LoginReq:
-				{
-					long account_no = r.ReadInt64();
-					string token = ReadChars(r, 1025);
-					uint session_id = r.ReadUInt32();
-					_account = state.FindAccount(account_no);
-					bool ok = _account != null && token.Length > 0 && token == _account.Token;
-					PlayerState.PlayerData player = ok ? state.FindPlayer(_account.PlayerNo) : null;
-					Send(fcPacketType.Packet_LoginAck, w =>
-					{
-						w.Write((byte)(ok ? 0 : 1));
-						w.Write((ulong)account_no);
-						w.Write(session_id);
-						for (int i = 0; i < 5; i++)
-						{
-							w.Write(player != null && i == 0 ? player.PlayerNo : 0UL);
-							w.Write(player != null && i == 0 ? player.Level : (byte)0);
-							WriteChars(w, player != null && i == 0 ? player.Nickname : "", 21);
-						}
-					});
-					break;
-				}
-			case fcPacketType.Packet_GetGameplayReq:
-				{
-					ulong player_no = r.ReadUInt64();
-					ushort gameplay_no = r.ReadUInt16();
-					Send(fcPacketType.Packet_GetGameplayAck, w =>
-					{
-						w.Write((byte)(_account != null && player_no == _account.PlayerNo ? 0 : 6));
-						WriteChars(w, "127.0.0.1", 66);
-						w.Write(BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0));
-						w.Write((ushort)Program.s_game_port);
-						w.Write(gameplay_no == 0 ? (ushort)1 : gameplay_no);
-					});
-					break;
-				}
-			case fcPacketType.Packet_CheckLoginReq:
-				{
-					long account_no = r.ReadInt64();
-					r.ReadInt32();
-					r.ReadInt32();
-					string token = ReadChars(r, 1025);
-					r.ReadUInt32();
-					ulong player_no = r.ReadUInt64();
-					_account = state.FindAccount(account_no);
-					_player = state.FindPlayer(player_no);
-					bool ok = _account != null && token == _account.Token && _player != null && player_no == _account.PlayerNo;
-					Send(fcPacketType.Packet_CheckLoginAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(false); });
-					if (ok)
-					{
-						SendLoginPushes(state);
-					}
-					break;
-				}
 			case fcPacketType.Packet_KeepAliveReq:
 				Send(fcPacketType.Packet_KeepAliveAck, null);
 				break;
@@ -460,6 +406,10 @@ public partial class GameServer
 				for (int turn = 0; monster_hp > 0f; turn++)
 				{
 					Thread.Sleep(1000);
+					while (_paused && battle_no == _battle_no)
+					{
+						Thread.Sleep(100);
+					}
 					if (battle_no != _battle_no)
 					{
 						return;

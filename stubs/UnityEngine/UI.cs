@@ -49,7 +49,8 @@ namespace UnityEngine.UI
 		protected string m_Text = string.Empty;
 
 		public virtual string text { get { return m_Text; } set { value = value ?? string.Empty; if (m_Text == value) return; m_Text = value; SetLayoutDirty(); } }
-		public Font font { get; set; }
+		static readonly Font s_builtin_font = new Font("Arial");
+		public Font font { get; set; } = s_builtin_font;
 		public int fontSize { get; set; } = 14;
 		public FontStyle fontStyle { get; set; }
 		public bool supportRichText { get; set; } = true;

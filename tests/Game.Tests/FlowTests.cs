@@ -12,7 +12,7 @@ public class FlowTests
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
-	internal static string Play(string script, int seconds, int maintenance_status = 0)
+	internal static string Play(string script, int seconds, int maintenance_status = 0, string device = "test-device")
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "server"));
@@ -20,14 +20,14 @@ public class FlowTests
 			File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status));
 		File.WriteAllText(Path.Combine(folder, "script.txt"), script.Replace("; ", "\n"));
 
-		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder);
+		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder, device);
 		try
 		{
 			ManualResetEventSlim ready = new ManualResetEventSlim();
 			server.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("http 127.0.0.1")) ready.Set(); };
 			server.BeginOutputReadLine();
 			Assert.True(ready.Wait(30000), "the server stand-in did not start");
-			Process player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder);
+			Process player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder, device);
 			string output = player.StandardOutput.ReadToEnd();
 			player.WaitForExit();
 			return output;
@@ -40,14 +40,14 @@ public class FlowTests
 		}
 	}
 
-	static Process Start(string dll, string arguments, string folder)
+	static Process Start(string dll, string arguments, string folder, string device)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin, dll) + "\" " + arguments);
 		info.RedirectStandardOutput = true;
 		info.RedirectStandardInput = true;
 		info.UseShellExecute = false;
 		info.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(folder, "persistent");
-		info.Environment["GAME_DEVICE_ID"] = "test-device";
+		info.Environment["GAME_DEVICE_ID"] = device;
 		return Process.Start(info);
 	}
 

@@ -1,0 +1,30 @@
+// Stand-in for the game's account and player database: the account, quest and lobby part of the player state.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+public partial class PlayerState
+{
+	public partial class PlayerData
+	{
+	}
+
+	/// <summary>
+	/// What a new player starts with; the server copies it when an account logs in with no player.
+	/// </summary>
+	public PlayerData NewPlayer = new PlayerData();
+
+	public PlayerData CreatePlayer(AccountData account)
+	{
+		PlayerData player = JsonSerializer.Deserialize<PlayerData>(JsonSerializer.Serialize(NewPlayer, Options), Options);
+		player.PlayerNo = 5001;
+		foreach (PlayerData p in Players)
+		{
+			player.PlayerNo = Math.Max(player.PlayerNo, p.PlayerNo + 1);
+		}
+		player.Nickname = "";
+		Players.Add(player);
+		account.PlayerNo = player.PlayerNo;
+		return player;
+	}
+}
