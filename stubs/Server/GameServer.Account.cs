@@ -1,17 +1,145 @@
 // Stand-in for the game server: the account, quest and lobby requests, answered from the player state.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 
 public partial class GameServer
 {
 	bool _paused;
+	bool _quests_sent;
 
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
 	/// </summary>
 	void PushAccount(PlayerState state)
 	{
+		RefreshQuests();
+		state.Save();
+		List<PlayerState.QuestData> quests = _player.Quests;
+		for (int start = 0; start == 0 || start < quests.Count; start += 10)
+		{
+			int first = start;
+			Send(fcPacketType.Packet_GetActiveQuestInfoListAck, w =>
+			{
+				for (int i = 0; i < 10; i++)
+				{
+					WriteQuest(w, first + i < quests.Count ? quests[first + i] : new PlayerState.QuestData());
+				}
+				w.Write((byte)Math.Min(10, quests.Count - first));
+				w.Write((byte)((first == 0 ? 1 : 0) | (first + 10 >= quests.Count ? 2 : 0)));
+			});
+		}
+		_quests_sent = true;
+	}
+
+	/// <summary>
+	/// Called after every request: quests whose progress changed since (a won battle, a level, a
+	/// reward) are pushed one by one.
+	/// </summary>
+	void PushAccountProgress(PlayerState state)
+	{
+		if (_player == null || !_quests_sent)
+		{
+			return;
+		}
+		List<PlayerState.QuestData> changed = RefreshQuests();
+		foreach (PlayerState.QuestData quest in changed)
+		{
+			Send(fcPacketType.Packet_GetActiveQuestInfoAck, w => WriteQuest(w, quest));
+		}
+		if (changed.Count > 0)
+		{
+			state.Save();
+		}
+	}
+
+	static void WriteQuest(BinaryWriter w, PlayerState.QuestData q)
+	{
+		w.Write(q.Key);
+		w.Write(q.Value);
+		w.Write(q.Completed);
+		w.Write(q.Rewarded);
+	}
+
+	/// <summary>
+	/// Each quest group of the Quest sheet (the main quests, each achievement group) has one active
+	/// step: the first one not rewarded. Its value is read off the player's state; the entries that
+	/// changed are returned.
+	/// </summary>
+	List<PlayerState.QuestData> RefreshQuests()
+	{
+		List<PlayerState.QuestData> changed = new List<PlayerState.QuestData>();
+		List<Dictionary<string, string>> rows = SheetRows("Quest").FindAll(row => row["QuestType"] == "NormalQuest" || row["QuestType"] == "Achievement");
+		foreach (IGrouping<string, Dictionary<string, string>> group in rows.GroupBy(row => row["QuestType"] + ":" + row["QuestGroupNum"]))
+		{
+			foreach (Dictionary<string, string> row in group.OrderBy(row => CellInt(row, "QuestGroupStep")))
+			{
+				int key = CellInt(row, "Key");
+				PlayerState.QuestData quest = _player.Quests.Find(q => q.Key == key);
+				if (quest != null && quest.Rewarded)
+				{
+					continue;
+				}
+				if (quest == null)
+				{
+					quest = new PlayerState.QuestData { Key = key };
+					_player.Quests.Add(quest);
+					changed.Add(quest);
+				}
+				int value = QuestValue(row, quest.Value);
+				bool completed = value >= CellInt(row, "QuestCondition_Value");
+				if (value != quest.Value || completed != quest.Completed)
+				{
+					quest.Value = value;
+					quest.Completed = completed;
+					if (!changed.Contains(quest))
+					{
+						changed.Add(quest);
+					}
+				}
+				break;
+			}
+		}
+		return changed;
+	}
+
+	/// <summary>
+	/// A quest's progress as the player's state shows it; conditions the state does not keep stay
+	/// as they were.
+	/// </summary>
+	int QuestValue(Dictionary<string, string> row, int value)
+	{
+		switch (row["QuestCondition"])
+		{
+			case "PlayerLevelup":
+				return _player.Level;
+			case "PlayStage_Clear":
+				return StageCleared(SheetRow("Stage", CellInt(row, "QuestCondition_Key"))) ? 1 : 0;
+			case "Quest_Normal_Clear":
+				return SheetRows("Quest").Count(q => q["QuestType"] == "NormalQuest" && _player.Quests.Exists(p => p.Key == CellInt(q, "Key") && p.Rewarded));
+		}
+		return value;
+	}
+
+	bool StageCleared(Dictionary<string, string> stage)
+	{
+		PlayerState.RecordData record = stage == null ? null : _player.StageRecords.Find(rec => rec.Continent == CellInt(stage, "ContinentGroupKey"));
+		if (record == null)
+		{
+			return false;
+		}
+		int[] at = { record.Difficulty, record.Region, record.Stage };
+		int[] target = { CellInt(stage, "Difficulty"), CellInt(stage, "RegionGroupKey"), CellInt(stage, "SectorIndex") };
+		for (int i = 0; i < 3; i++)
+		{
+			if (at[i] != target[i])
+			{
+				return at[i] > target[i];
+			}
+		}
+		return record.Clear;
 	}
 
 	bool HandleAccount(fcPacketType type, BinaryReader r, PlayerState state)
@@ -119,6 +247,25 @@ public partial class GameServer
 						state.Save();
 					}
 					Send(fcPacketType.Packet_CompleteTutorialAck, w => { w.Write((byte)0); w.Write(key); });
+					return true;
+				}
+			case fcPacketType.Packet_GetQuestRewardReq:
+				{
+					int key = r.ReadInt32();
+					PlayerState.QuestData quest = _player.Quests.Find(q => q.Key == key);
+					Dictionary<string, string> row = SheetRow("Quest", key);
+					// 100: not completed, 101: already rewarded, 103: no active quest.
+					byte result = (byte)(quest == null || row == null ? 103 : quest.Rewarded ? 101 : !quest.Completed ? 100 : 0);
+					Send(fcPacketType.Packet_GetQuestRewardAck, w => { w.Write(result); w.Write(key); });
+					if (result == 0)
+					{
+						quest.Rewarded = true;
+						Send(fcPacketType.Packet_GetActiveQuestInfoAck, w => WriteQuest(w, quest));
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.Quest, REWARD_REASON.Quest);
+						SendReward(reward_no, ContentsRewardType.Quest);
+						state.Save();
+					}
 					return true;
 				}
 		}

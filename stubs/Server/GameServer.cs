@@ -236,6 +236,7 @@ public partial class GameServer
 					break;
 				}
 		}
+		PushAccountProgress(state);
 	}
 
 	/// <summary>

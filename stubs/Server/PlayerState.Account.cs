@@ -7,7 +7,9 @@ public partial class PlayerState
 {
 	public partial class PlayerData
 	{
+		public List<QuestData> Quests = new List<QuestData>();
 	}
+	public class QuestData { public int Key; public int Value; public bool Completed; public bool Rewarded; }
 
 	/// <summary>
 	/// What a new player starts with; the server copies it when an account logs in with no player.
