@@ -4,7 +4,8 @@
 Source/GameData/sheets.txt   sheet names in fcE_DATAINFO_TYPE order; Source/GameData/<Sheet>.tsv holds a sheet's
                              rows (line 1 column names, line 2 types int/string/float/bool/stringTrans, then rows).
                              A sheet with no .tsv is written empty.
-Source/Text/<Name>.tsv       text tables: key<TAB>value per line.
+Source/Text/<Name>.tsv       text tables: key<TAB>value per line, GameText_<LANG>.tsv and GameStartText_<LANG>.tsv per
+                             language (the CDN's Korean game text has no language suffix).
 Source/Bundles/<bundle>/     the files of one asset bundle (a zip): *.tsv sheets become the game's ".txt" sheet
                              format (cells joined by TAB + ','), *.prefab.txt views and other files go in as they are.
 Outputs: real/ (CDN: version files, *.compress, expansion file), real/Android/BundleInfoList.compress,
@@ -21,7 +22,7 @@ HERE = os.path.dirname(os.path.abspath(__file__))
 SRC = os.path.join(HERE, 'Source')
 CDN = os.path.join(HERE, 'real')
 STREAMING = os.path.join(HERE, 'StreamingAssets')
-LANG = 'ENG'
+LANGS = sorted(f[len('GameText_'):-4] for f in os.listdir(os.path.join(SRC, 'Text')) if f.startswith('GameText_'))
 DATA_VERSION = 2
 TEXT_VERSION = 2
 START_TEXT_VERSION = 2
@@ -112,10 +113,12 @@ def main():
     for name, version in versions.items():
         write(os.path.join(CDN, name + '.txt'), str(version))
     write(os.path.join(CDN, 'GameData_Client.compress'), compress(game_data() + struct.pack('<i', DATA_VERSION)))
-    write(os.path.join(CDN, 'GameText_%s.compress' % LANG), compress(text_table('GameText_' + LANG) + struct.pack('<i', TEXT_VERSION)))
-    start_text = text_table('GameStartText_' + LANG) + struct.pack('<i', START_TEXT_VERSION)
-    write(os.path.join(CDN, 'GameStartText_%s.compress' % LANG), compress(start_text))
-    write(os.path.join(HERE, 'Resources', 'Global', 'GameStartText', 'GameStartText_%s.bytes' % LANG), start_text)
+    for lang in LANGS:
+        text_name = 'GameText' if lang == 'KOR' else 'GameText_' + lang
+        write(os.path.join(CDN, text_name + '.compress'), compress(text_table('GameText_' + lang) + struct.pack('<i', TEXT_VERSION)))
+        start_text = text_table('GameStartText_' + lang) + struct.pack('<i', START_TEXT_VERSION)
+        write(os.path.join(CDN, 'GameStartText_%s.compress' % lang), compress(start_text))
+        write(os.path.join(HERE, 'Resources', 'Global', 'GameStartText', 'GameStartText_%s.bytes' % lang), start_text)
     write(os.path.join(CDN, 'expansion_1.bytes'), 'expansion file placeholder\n')
 
     entries = []

@@ -270,6 +270,8 @@ public static class Program
 					Text text = g.GetComponent<Text>();
 					InputField input = g.GetComponent<InputField>();
 					string what = g.GetComponent<Selectable>() != null || g.GetComponent<IPointerClickHandler>() != null ? " [click]" : "";
+					Toggle toggle = g.GetComponent<Toggle>();
+					if (toggle != null) what += toggle.isOn ? " [on]" : " [off]";
 					if (input != null) what += " [type] \"" + input.text + "\"";
 					else if (text != null && text.text.Length > 0) what += " \"" + text.text.Replace("\n", " ") + "\"";
 					Console.WriteLine("  " + _Path(g.transform) + what);

@@ -520,6 +520,8 @@ public sealed class fcResourceManager : fcSingleton< fcResourceManager >
     //---------------------------------------------------------------------------------------------[[
     public static void Clear()
     {
+        _progress = 0.0f;
+
         // Preload list clear
         _dic_preload_list.Clear();
 

@@ -132,6 +132,10 @@ public class fcUI_MessageBox : fcUI_PopupBase
         this._message = info._message;
         this._messageBoxType = info._message_type;
 
+        if( this._handler != null )
+        {
+            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener( this._handler.ToString(), this._handler );
+        }
         this._handler = info._call_back;
         if( this._handler != null )
         {
@@ -190,7 +194,7 @@ public class fcUI_MessageBox : fcUI_PopupBase
 
         if (this._handler != null)
         {
-            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL);
+            _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL);
         }
     }
 
@@ -203,7 +207,7 @@ public class fcUI_MessageBox : fcUI_PopupBase
 
         if (this._handler != null)
         {
-            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
+            _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
         }
     }
 
@@ -217,10 +221,22 @@ public class fcUI_MessageBox : fcUI_PopupBase
             // Timeout counts as cancel when a cancel choice exists, otherwise as OK.
             if ( this._messageBoxType == fcE_MESSAGEBOX_TYPE.CANCEL || this._messageBoxType == fcE_MESSAGEBOX_TYPE.OKCANCEL ) type = fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL;
 
-            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), type);
+            _Answer(type);
         }
 
         gameObject.SetActive( false );
+    }
+
+    /// <summary>
+    /// Every handler is registered under the same name (its type's), so the answer goes to this
+    /// opening's handler alone, which then leaves the messenger.
+    /// </summary>
+    private void _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE type)
+    {
+        Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> handler = this._handler;
+        this._handler = null;
+        Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(handler.ToString(), handler);
+        handler(type);
     }
 
     private void _InitializedButtonText()

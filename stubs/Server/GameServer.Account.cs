@@ -268,7 +268,67 @@ public partial class GameServer
 					}
 					return true;
 				}
+			case fcPacketType.Packet_ChangeNickNameReq:
+				{
+					r.ReadByte();
+					string name = ReadChars(r, 21).Trim();
+					byte result = NameResult(state, name);
+					if (result == 0)
+					{
+						_player.Nickname = name;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_ChangeNickNameAck, w => { w.Write(result); WriteChars(w, name, 21); });
+					return true;
+				}
+			case fcPacketType.Packet_UseChangeNickNameItemReq:
+				{
+					r.ReadByte();
+					string name = ReadChars(r, 21).Trim();
+					ulong item_no = r.ReadUInt64();
+					int item_key = CellInt(SheetRows("OtherData").Find(row => row["Name"] == "UserName_ChangeItem"), "Int1");
+					PlayerState.ItemData item = _player.Items.Find(i => i.SerialNo == item_no && i.Key == item_key && i.Count > 0);
+					// CHANGE_NICK_NAME_ACK_TYPE: 2 cost not sufficient.
+					byte result = item == null ? (byte)2 : NameResult(state, name);
+					if (result == 0)
+					{
+						item.Count--;
+						_player.Nickname = name;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_UseChangeNickNameItemAck, w => { w.Write(result); WriteChars(w, name, 21); w.Write(item_no); w.Write(item != null ? item.Count : 0u); });
+					return true;
+				}
+			case fcPacketType.Packet_UseCouponReq:
+				{
+					string code = ReadChars(r, 17).Trim();
+					PlayerState.CouponData coupon = state.Coupons.Find(c => string.Equals(c.Code, code, StringComparison.OrdinalIgnoreCase));
+					// UI_Coupon_Fail1: no such code, UI_Coupon_Fail2: already used.
+					byte result = (byte)(coupon == null ? 1 : coupon.UsedBy.Contains(_player.PlayerNo) ? 2 : 0);
+					Send(fcPacketType.Packet_UseCouponAck, w => w.Write(result));
+					if (result == 0)
+					{
+						coupon.UsedBy.Add(_player.PlayerNo);
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(coupon.RewardGroupKey, reward_no, ContentsRewardType.Coupon, REWARD_REASON.UseCoupon);
+						SendReward(reward_no, ContentsRewardType.Coupon);
+						state.Save();
+					}
+					return true;
+				}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// A new name's result (CHANGE_NICK_NAME_ACK_TYPE): 0 success, 1 taken by another player, 3 unusable.
+	/// </summary>
+	byte NameResult(PlayerState state, string name)
+	{
+		if (name.Length == 0 || name.StartsWith("#"))
+		{
+			return 3;
+		}
+		return (byte)(state.Players.Exists(p => p != _player && p.Nickname == name) ? 1 : 0);
 	}
 }

@@ -10,6 +10,22 @@ public partial class PlayerState
 		public List<QuestData> Quests = new List<QuestData>();
 	}
 	public class QuestData { public int Key; public int Value; public bool Completed; public bool Rewarded; }
+	public class CouponData { public string Code = ""; public int RewardGroupKey; public List<ulong> UsedBy = new List<ulong>(); }
+
+	/// <summary>
+	/// The coupon codes the server accepts; each player can use a code once.
+	/// </summary>
+	public List<CouponData> Coupons = new List<CouponData>();
+
+	/// <summary>
+	/// Worlds offered besides World; with any, the client shows its world select.
+	/// </summary>
+	public List<WorldData> OtherWorlds = new List<WorldData>();
+
+	public WorldData FindWorld(int no)
+	{
+		return World.No == no ? World : OtherWorlds.Find(w => w.No == no);
+	}
 
 	/// <summary>
 	/// What a new player starts with; the server copies it when an account logs in with no player.

@@ -146,11 +146,14 @@ public static class Program
 			}
 			if (method == "GET" && Regex.IsMatch(path, @"(^|/)world/current$", RegexOptions.IgnoreCase))
 			{
-				return new JsonArray(WorldJson(state.World));
+				JsonArray worlds = new JsonArray(WorldJson(state.World));
+				state.OtherWorlds.ForEach(world => worlds.Add(WorldJson(world)));
+				return worlds;
 			}
 			if (method == "GET" && (m = Regex.Match(path, @"(^|/)World/(\d+)$", RegexOptions.IgnoreCase)).Success)
 			{
-				return int.Parse(m.Groups[2].Value) == state.World.No ? WorldJson(state.World) : null;
+				PlayerState.WorldData world = state.FindWorld(int.Parse(m.Groups[2].Value));
+				return world != null ? WorldJson(world) : null;
 			}
 			if (method == "POST" && (m = Regex.Match(path, @"(^|/)Account/(\w+)/login$", RegexOptions.IgnoreCase)).Success)
 			{
