@@ -12,7 +12,7 @@ public class FirstPlayRun
 		+ "; type " + Name + "Input_NickName Rookie; click " + Name + "Btn_Confirm; wait 14"
 		+ "; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 6; show " + Tutorial
 		+ "; click " + Tutorial + "Tutorial_Background; wait 1; show " + Tutorial
-		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show " + Tutorial, 50, 0, "new-device");
+		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show " + Tutorial, 50, device: "new-device");
 }
 
 [Collection("Flow")]
