@@ -228,7 +228,13 @@ public partial class GameServer
 					_battle_no++;
 					_paused = false;
 					Send(fcPacketType.Packet_StartTutorialAck, w => { w.Write((byte)0); w.Write(stage_key); });
-					SetUpRoom(state);
+					PlayerState.StageData stage = state.Stage;
+					SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
+					{
+						stage.ClearCount++;
+						WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+						Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+					}));
 					return true;
 				}
 			case fcPacketType.Packet_BattlePauseReq:
