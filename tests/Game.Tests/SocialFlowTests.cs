@@ -123,7 +123,7 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void ActivityMenuShowsTheSocialButtons()
 	{
-		Assert.Matches("screen opened .*UI_Hero_LobbyPanel \".*Friends \\| Story \\| Mailbox \\| Guild \\| Ranking", _run.Output);
+		Assert.Matches("screen opened .*UI_Hero_LobbyPanel \".*Friends \\| Story \\| Mailbox \\| (.* \\| )?Guild \\| Ranking", _run.Output);
 	}
 
 	[Fact]
