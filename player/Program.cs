@@ -127,13 +127,14 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The stage scene loaded additively under the battle or story scene holds the battle camera.
+	/// The stage scene loaded additively under the battle or story scene holds the battle camera and
+	/// the stage's lighting (fcIBL).
 	/// </summary>
 	static void _RegisterStageScene()
 	{
 		fcDataInfoStage stage = fcSingleton<fcStageManager>.Instance.stageData;
 		if (stage != null && !string.IsNullOrEmpty(stage._stageSceneName))
-			EngineHost.RegisterScene(STAGE_SCENE_INDEX, stage._stageSceneName, () => new GameObject("BattleCamera").AddComponent<Camera>());
+			EngineHost.RegisterScene(STAGE_SCENE_INDEX, stage._stageSceneName, () => { new GameObject("BattleCamera").AddComponent<Camera>(); new GameObject("StageLight").AddComponent<fcIBL>(); });
 	}
 
 	static GameObject UI(Transform parent, string path, params Type[] comps)
@@ -269,6 +270,8 @@ public static class Program
 					Text text = g.GetComponent<Text>();
 					InputField input = g.GetComponent<InputField>();
 					string what = g.GetComponent<Selectable>() != null || g.GetComponent<IPointerClickHandler>() != null ? " [click]" : "";
+					Toggle toggle = g.GetComponent<Toggle>();
+					if (toggle != null) what += toggle.isOn ? " [on]" : " [off]";
 					if (input != null) what += " [type] \"" + input.text + "\"";
 					else if (text != null && text.text.Length > 0) what += " \"" + text.text.Replace("\n", " ") + "\"";
 					Console.WriteLine("  " + _Path(g.transform) + what);
