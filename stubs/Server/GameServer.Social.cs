@@ -571,7 +571,7 @@ public partial class GameServer
 				{
 					ulong no = r.ReadUInt64();
 					PlayerState.PlayerData p = state.FindPlayer(no);
-					Send(type + 1, w => { w.Write((byte)(p == null ? 1 : 0)); w.Write(no); w.Write(p == null ? 0 : LevelRanking(state).IndexOf(p) + 1); w.Write(0); w.Write(0); w.Write(0); });
+					Send(type + 1, w => { w.Write((byte)(p == null ? 1 : 0)); w.Write(no); w.Write(p == null ? 0 : LevelRanking(state).IndexOf(p) + 1); w.Write(p?.Arena.Rank ?? 0); w.Write(0); w.Write(0); });
 					return true;
 				}
 			case fcPacketType.Packet_SetChatBanReq:
@@ -651,7 +651,7 @@ public partial class GameServer
 						w.Write(no);
 						WriteChars(w, p?.Nickname ?? "", 21);
 						WriteChars(w, guild?.Name ?? "", 25);
-						w.Write(0);
+						w.Write(p?.Arena.Rank ?? 0);
 						w.Write(0);
 						w.Write(0);
 						w.Write(deck);

@@ -105,7 +105,7 @@ public sealed class SocialRun : IDisposable
 			+ "click " + Row + "RecommendFriend/Btn_Add; wait 1; " + Yes
 			+ "click " + Friend + "Tabs/Toggle_FriendInvite; wait 1; click " + Friend + "Btn_Recommend; wait 1; "
 			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Tester; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
-			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Bruno; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; "
+			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Champion; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; "
 			+ "click " + Friend + "Btn_Close; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; "
 			+ "click " + Gift + "Main/Btn_Reward; click " + Gift + "Main/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
@@ -174,14 +174,14 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void FriendListComesFromTheServersState()
 	{
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \"Friends \\| .*Alice \\| Knights .*Bruno \\| Knights .*2/50", _run.Output);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \"Friends \\| .*Rival \\| Knights .*Champion \\| Knights .*2/50", _run.Output);
 	}
 
 	[Fact]
 	public void AcceptedAndCancelledRequestsStayAfterANewLogin()
 	{
 		Assert.Matches("(?s)show MainPopUp_Canvas/UI_FriendPopup/Scroll.*\"Chloe\".*\"Dmitri\".*recv Packet_AcceptBuddyAck.*recv Packet_DoRequestCancelBuddyAck", _run.Output);
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \".*Bruno .*Chloe \\| Wolves .*2/50", _run.Relogin);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \".*Champion .*Chloe \\| Wolves .*2/50", _run.Relogin);
 		string requests = After(_run.Relogin, "> show MainPopUp_Canvas/UI_FriendPopup/Scroll");
 		Assert.Contains("\"Felix\"", requests);
 		Assert.DoesNotContain("\"Dmitri\"", requests);
@@ -200,7 +200,7 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	public void DeletedFriendIsGoneAfterANewLogin()
 	{
 		Assert.Contains("recv Packet_DeleteBuddyAck", _run.Output);
-		Assert.DoesNotContain("Alice", After(_run.Relogin, "screen opened MainPopUp_Canvas/UI_FriendPopup"));
+		Assert.DoesNotContain("Rival", After(_run.Relogin, "screen opened MainPopUp_Canvas/UI_FriendPopup"));
 	}
 
 	[Fact]
@@ -214,20 +214,20 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void FriendBattleIsLockedBelowItsLevel()
 	{
-		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"Unlocks at player level 10. | OK\"", _run.Output);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"Opens at player level 10. | OK\"", _run.Output);
 		Assert.DoesNotContain("send Packet_StartBattleBuddyReq", _run.Output);
 	}
 
 	[Fact]
 	public void VisitShowsTheFriendsInfo()
 	{
-		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Alice \\| Knights", _run.Output);
+		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Rival \\| Knights", _run.Output);
 	}
 
 	[Fact]
 	public void RecommenderIsTakenOnceAndNotOneself()
 	{
-		Assert.Contains("screen opened MainPopUp_Canvas/UI_RecommendFriendInputPopup \"Enter the nickname of the player who recommended the game to you. | Recommender's nickname | 100 | OK\"", _run.Output);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_RecommendFriendInputPopup \"Enter the nickname of the player who recommended the game to you. | Recommender's nickname | 100 | Confirm\"", _run.Output);
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"You cannot name yourself. | OK\"", _run.Output);
 		Assert.Matches("(?s)send Packet_RecommendPlayerReq.*recv Packet_RecommendPlayerAck.*screen closed MainPopUp_Canvas/UI_RecommendFriendInputPopup", _run.Output);
 	}
@@ -269,7 +269,7 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	{
 		Assert.Matches("(?s)send Packet_LeaveGuildReq.*recv Packet_LeaveGuildAck.*\"You left the guild. \\| OK\"", _run.Output);
 		string members = After(_run.Output, "> show MainPopUp_Canvas/UI_GuildMemberListPopup");
-		Assert.Matches("(?s)MemberCount \"3/15\".*MasterTag/Text \"Master\".*UserName \"Alice\".*UserName \"Tester\".*UserName \"Bruno\"", members);
+		Assert.Matches("(?s)MemberCount \"3/15\".*MasterTag/Text \"Master\".*UserName \"Rival\".*UserName \"Tester\".*UserName \"Champion\"", members);
 	}
 
 	[Fact]
@@ -282,9 +282,9 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void RankingListsThePlayersByLevelAndTheFriendsBoardOnlyFriends()
 	{
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_HeroRankingPopup \"Ranking \\| Level \\| Outpost \\| Arena \\| World boss \\| Guild \\| Rank 1 \\| 8 \\| Erin \\| No guild .*Rank 4 \\| 5 \\| Tester \\| Knights .*My rank \\| Rank 4", _run.Output);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_HeroRankingPopup \"Ranking \\| Level \\| Outpost \\| Arena \\| World boss \\| Guild \\| Rank 1 \\| 9 \\| Champion \\| Knights .*Rank 4 \\| 5 \\| Tester \\| Knights .*My rank \\| Rank 4", _run.Output);
 		string friends = After(_run.Output, "send Packet_GetBuddyPlayerLevelRankingBoardInfoReq");
-		Assert.Matches("(?s)recv Packet_GetBuddyPlayerLevelRankingBoardInfoAck.*Name \"Bruno\".*Name \"Tester\".*Name \"Chloe\"", friends);
+		Assert.Matches("(?s)recv Packet_GetBuddyPlayerLevelRankingBoardInfoAck.*Name \"Champion\".*Name \"Tester\".*Name \"Chloe\"", friends);
 		Assert.DoesNotContain("Name \"Erin\"", friends);
 	}
 }
