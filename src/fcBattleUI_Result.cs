@@ -399,6 +399,7 @@ public class fcBattleUI_Result : fcUIBase
 						_step = ResultActionStep.ShowReward;
 						// The reward animation starts only after the background fade ends.
 						// ShowReward then waits on isAnimationDone.
+						fcUIManager.OpenUI( _resultPanel );
 						_resultPanel.StartResult( fcSingleton< fcBattleManager >.Instance.battleResultInfo, _battleResult );
 					}
 				}
