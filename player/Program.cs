@@ -209,9 +209,17 @@ public static class Program
 		return EngineHost.Roots().Where(r => r.activeSelf).SelectMany(r => r.GetComponentsInChildren<Transform>().Select(t => t.gameObject));
 	}
 
+	// An object's path; the n-th (n >= 2) of several active same-named siblings is written Name[n].
 	static string _Path(Transform t)
 	{
-		return t.parent == null ? t.name : _Path(t.parent) + "/" + t.name;
+		if (t.parent == null) return t.name;
+		int n = 1;
+		for (int i = 0; i < t.GetSiblingIndex(); i++)
+		{
+			Transform s = t.parent.GetChild(i);
+			if (s.name == t.name && s.gameObject.activeSelf) n++;
+		}
+		return _Path(t.parent) + "/" + t.name + (n > 1 ? "[" + n + "]" : "");
 	}
 
 	static string _Texts(GameObject go)
@@ -237,7 +245,8 @@ public static class Program
 
 	static GameObject _Find(string path)
 	{
-		return GameObject.Find(path) ?? _Active().FirstOrDefault(g => _Path(g.transform).EndsWith("/" + path));
+		path = path.Replace("[1]", "");
+		return _Active().FirstOrDefault(g => _Path(g.transform) == path) ?? _Active().FirstOrDefault(g => _Path(g.transform).EndsWith("/" + path));
 	}
 
 	static void _Command(string line)

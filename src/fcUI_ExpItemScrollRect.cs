@@ -84,9 +84,9 @@ public class fcUI_ExpItemScrollRect : fcUI_ScrollRect
 	public void Close()
 	{
 		this.gameObject.SetActive(false);
-		// Sub type 6 is sent with true on close and with false on open, so the preview popup is
-		// told both states.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, 6, true);
+		// Sub type 6 reads the render view flag from the object and the card frame flag from the
+		// bool: true and false on close, false and true on open.
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, 6, (object)true, false);
 	}
 
 	//==========================================================================================

@@ -7,4 +7,5 @@ public partial class PlayerState
 	{
 		public List<ulong[]> HeroDecks = new List<ulong[]>();
 	}
+	public partial class HeroData { public int Exp; public ushort CardLevel = 1; public int CardExp; }
 }

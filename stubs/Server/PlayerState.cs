@@ -16,7 +16,7 @@ public partial class PlayerState
 		public List<RecordData> StageRecords = new List<RecordData>();
 		public List<int> CompletedTutorials = new List<int>();
 	}
-	public class HeroData { public ulong HeroNo; public ushort HeroKey; public byte Grade; public ushort Level; public float Attack; public float Defense; public float MaxHp; public int AttackSkillKey; public int AttackAbnormalKey; }
+	public partial class HeroData { public ulong HeroNo; public ushort HeroKey; public byte Grade; public ushort Level; public float Attack; public float Defense; public float MaxHp; public int AttackSkillKey; public int AttackAbnormalKey; }
 	public class RecordData { public byte Continent; public byte Difficulty; public byte Region; public byte Stage; public bool Clear; }
 	public class StageData { public ushort Key; public int MonsterKey; public ushort MonsterLevel; public float MonsterHp; public float MonsterAttack; public int MonsterAttackSkillKey; public int MonsterAttackAbnormalKey; public uint RewardGold; public int RewardExp; public int ClearCount; }
 

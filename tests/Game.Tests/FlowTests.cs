@@ -12,13 +12,13 @@ public class FlowTests
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
-	internal static string Play(string script, int seconds, int maintenance_status = 0)
+	// A second script (again) plays after the first on the same server state, as a new login would.
+	internal static string Play(string script, int seconds, int maintenance_status = 0, string again = null)
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "server"));
 		File.WriteAllText(Path.Combine(folder, "server", "state.json"),
 			File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status));
-		File.WriteAllText(Path.Combine(folder, "script.txt"), script.Replace("; ", "\n"));
 
 		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder);
 		try
@@ -27,9 +27,14 @@ public class FlowTests
 			server.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("http 127.0.0.1")) ready.Set(); };
 			server.BeginOutputReadLine();
 			Assert.True(ready.Wait(30000), "the server stand-in did not start");
-			Process player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder);
-			string output = player.StandardOutput.ReadToEnd();
-			player.WaitForExit();
+			string output = "";
+			foreach (string lines in again == null ? new[] { script } : new[] { script, again })
+			{
+				File.WriteAllText(Path.Combine(folder, "script.txt"), lines.Replace("; ", "\n"));
+				Process player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder);
+				output += player.StandardOutput.ReadToEnd();
+				player.WaitForExit();
+			}
 			return output;
 		}
 		finally
