@@ -12,27 +12,30 @@ public class FlowTests
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
-	// A second script (again) plays after the first on the same server state, as a new login would.
-	internal static string Play(string script, int seconds, int maintenance_status = 0, string again = null)
+	// A second script (then) runs in a new player against the same server, its output after the line "restart".
+	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device")
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "server"));
 		File.WriteAllText(Path.Combine(folder, "server", "state.json"),
 			File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status));
+		File.WriteAllText(Path.Combine(folder, "script.txt"), script.Replace("; ", "\n"));
 
-		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder);
+		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder, device);
 		try
 		{
 			ManualResetEventSlim ready = new ManualResetEventSlim();
 			server.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("http 127.0.0.1")) ready.Set(); };
 			server.BeginOutputReadLine();
 			Assert.True(ready.Wait(30000), "the server stand-in did not start");
-			string output = "";
-			foreach (string lines in again == null ? new[] { script } : new[] { script, again })
+			Process player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder, device);
+			string output = player.StandardOutput.ReadToEnd();
+			player.WaitForExit();
+			if (then != null)
 			{
-				File.WriteAllText(Path.Combine(folder, "script.txt"), lines.Replace("; ", "\n"));
-				Process player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder);
-				output += player.StandardOutput.ReadToEnd();
+				File.WriteAllText(Path.Combine(folder, "script.txt"), then.Replace("; ", "\n"));
+				player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder, device);
+				output += "restart\n" + player.StandardOutput.ReadToEnd();
 				player.WaitForExit();
 			}
 			return output;
@@ -45,14 +48,14 @@ public class FlowTests
 		}
 	}
 
-	static Process Start(string dll, string arguments, string folder)
+	static Process Start(string dll, string arguments, string folder, string device)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin, dll) + "\" " + arguments);
 		info.RedirectStandardOutput = true;
 		info.RedirectStandardInput = true;
 		info.UseShellExecute = false;
 		info.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(folder, "persistent");
-		info.Environment["GAME_DEVICE_ID"] = "test-device";
+		info.Environment["GAME_DEVICE_ID"] = device;
 		return Process.Start(info);
 	}
 
@@ -83,7 +86,7 @@ public class FlowTests
 	public void StageBattleIsDrivenByTheServerToItsResultAndExitReturnsToTheLobby()
 	{
 		string output = Play(Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
-			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; "
+			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_NowStage; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 15; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5", 40);
 
 		Assert.Matches("(?s)recv Packet_StartBattleAck.*scene 3 BattleScene.*recv Packet_AttackInfoAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult.*recv Packet_ExitBattleAck.*scene 2 MainScene", output);
