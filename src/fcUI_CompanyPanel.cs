@@ -26,10 +26,12 @@ public class fcUI_CompanyPanel : fcUI_MainPanelBase
 		fcUIUtil.SetGameTextToChild(fcUIUtil.FindChild(gameObject, "Btn_NPC"), "Text", "UI_CompanyPanel_Toggle_Making");
 		fcUIUtil.SetGameTextToChild(fcUIUtil.FindChild(gameObject, "Btn_DiscompositionJewel"), "Text", "UI_CompanyPanel_Toggle_BreakJewel");
 		fcUIUtil.SetGameTextToChild(fcUIUtil.FindChild(gameObject, "Btn_DiscompositionEquipment"), "Text", "UI_CompanyPanel_Toggle_BreakEquipment");
+		fcUIUtil.SetGameTextToChild(fcUIUtil.FindChild(gameObject, "Btn_DiscompositionHero"), "Text", "UI_CompanyPanel_Toggle_BreakHero");
 
 		_AddTabInfo(fcE_UI_Type.Slide_Npc_Making, "Btn_NPC", _attach_object);
 		_AddTabInfo(fcE_UI_Type.Slide_Npc_BreakJewel, "Btn_DiscompositionJewel", _attach_object);
 		_AddTabInfo(fcE_UI_Type.Slide_Npc_BreakEquipment, "Btn_DiscompositionEquipment", _attach_object);
+		_AddTabInfo(fcE_UI_Type.Slide_Npc_BreakHero, "Btn_DiscompositionHero", _attach_object);
 		_ChangeTab(fcE_UI_Type.Slide_Npc_Making);
 	}
 
@@ -66,8 +68,6 @@ public class fcUI_CompanyPanel : fcUI_MainPanelBase
 							}
 						}
 						break;
-					// No BreakHero tab is registered in _OnAwake, so this case only runs if
-					// another caller adds one.
 					case fcE_UI_Type.Slide_Npc_BreakHero:
 						{
 							var target = fcUIManager.Instance.GetUI<fcUI_Company_BreakHeroPanel>(p_current_tab);

@@ -188,10 +188,7 @@ public class fcUI_MessageBox : fcUI_PopupBase
 		if (!IsEnableInput) return;
         gameObject.SetActive(false);
 
-        if (this._handler != null)
-        {
-            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL);
-        }
+        _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL);
     }
 
     public void ClickAction_OK()
@@ -201,10 +198,7 @@ public class fcUI_MessageBox : fcUI_PopupBase
         // one.
         gameObject.SetActive(false);
 
-        if (this._handler != null)
-        {
-            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
-        }
+        _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
     }
 
     public void ClickAction_Close()
@@ -217,10 +211,24 @@ public class fcUI_MessageBox : fcUI_PopupBase
             // Timeout counts as cancel when a cancel choice exists, otherwise as OK.
             if ( this._messageBoxType == fcE_MESSAGEBOX_TYPE.CANCEL || this._messageBoxType == fcE_MESSAGEBOX_TYPE.OKCANCEL ) type = fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL;
 
-            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(this._handler.ToString(), type);
+            _Answer(type);
         }
 
         gameObject.SetActive( false );
+    }
+
+    // Every handler is listed under the same name (its delegate type), so an answered box takes its
+    // handler off again; otherwise each later answer would also call every earlier box's handler.
+    private void _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE type)
+    {
+        Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> handler = this._handler;
+        if (handler == null)
+        {
+            return;
+        }
+        this._handler = null;
+        Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(handler.ToString(), type);
+        Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(handler.ToString(), handler);
     }
 
     private void _InitializedButtonText()

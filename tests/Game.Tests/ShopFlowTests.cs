@@ -6,6 +6,8 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 {
 	const string Shop = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Shop/UX_Shop";
 	const string List = Shop + "/Attach/UI_Shop_ListPanel/Scroll/Viewport/Content";
+	const string Npc = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Npc/UX_Npc";
+	const string Box = "MainPopUp_Canvas/UI_Messagebox";
 
 	public class Run
 	{
@@ -16,7 +18,14 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 			Output = FlowTests.Play(FlowTests.Login
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; show " + List
 				+ "; click " + Shop + "/Tabs/Tab_Shop5; wait 1; show " + Shop + "/Attach"
-				+ "; click " + Shop + "/Tabs/Tab_Shop; wait 1", 40);
+				+ "; click " + Shop + "/Tabs/Tab_Shop; wait 1"
+				// S2: buy one Experience Shard for 500 gold, see the gold left in the amount popup; Stamina Refill costs honor the player lacks
+				+ "; click " + List + "/Etc/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Amount/Btn_OK; wait 2; click " + Box + "/Btn_OK"
+				+ "; click " + List + "/Etc/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Amount/Btn_Cancel"
+				+ "; click " + List + "/Etc/ItemList/Item1; wait 1; click " + Box + "/Btn_OK"
+				// N1: the town's workshops
+				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC; wait 1; show " + Npc + "/Attach"
+				+ "; wait 1", 50);
 		}
 	}
 
@@ -49,5 +58,30 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 		Assert.Matches("screen closed .*UI_Shop_ListPanel", cash);
 		Assert.Matches("screen opened .*UI_Shop_ListPanel \".*Gems \\| Handful of Gems \\| 100 gems \\| Chest of Gems .*Packages \\| Weekly Package", cash);
 		Assert.DoesNotContain("Hero Cards", cash);
+	}
+
+	[Fact]
+	public void S2_BuyingForGoldGrantsTheItemAndTakesTheGoldAndTooLittleHonorIsRefused()
+	{
+		string buy = Part("> click " + List + "/Etc/ItemList/Item0", "> click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC");
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Amount \"Experience Shard | Choose how many to buy. | 1/20 | 500 | Buy", buy);
+		Assert.Matches("send Packet_PurchaseShopReq[\\s\\S]*recv Packet_GetGoldAck[\\s\\S]*recv Packet_PurchaseShopAck[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_RewardAck", buy);
+		Assert.Contains("screen opened " + Box + " \"Purchase complete. | OK\"", buy);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Amount \"Experience Shard | Choose how many to buy. | 1/19 | 500 | Buy", buy);
+		Assert.Contains("screen opened " + Box + " \"Not enough honor. (0/50) | OK\"", buy);
+		Assert.DoesNotContain("send Packet_LoginReq", buy);
+	}
+
+	[Fact]
+	public void N1_TownTabListsTheWorkshopsWithEachSlotsState()
+	{
+		string town = Part("> show " + Npc + "/Attach", null);
+		string slots = Npc + "/Attach/UI_Npc_MakingPanel/Scroll/Viewport/Content/Company2001/Slots/UX_NPCResultItem(Clone)";
+		Assert.Contains("Company2001/TitleBar/Text \"Blacksmith\"", town);
+		Assert.Contains("Company2001/NpcMent/Name \"Smith Bram\"", town);
+		Assert.Contains(slots + "/MakeMenu/Text \"Craft\"", town);
+		Assert.Contains(slots + "[2]/DisableMenu/Text \"Not enough material\"", town);
+		Assert.Contains(slots + "[3]/LockMenu/Text \"Opens at level 10\"", town);
+		Assert.Contains("Company2002/TitleBar/Text \"Adventurers' Guild\"", town);
 	}
 }
