@@ -242,7 +242,7 @@ public class fcUI_CardPluckManager : fcUI_PopupBase
 		_isAnimationSkip = false;
 		if((bool)_jokerAnimation)_jokerAnimation.Clear();
 
-		_cardPluckViewSolo.cardPluck.SetAnimationStepLimit(_curCardPluckType == CardPluckState.Solo_Play ? fcUI_CardPluck.CardPluckAnimationStep.ShowResult : fcUI_CardPluck.CardPluckAnimationStep.JackPot);
+		_cardPluckViewSolo.cardPluck.SetAnimationStepLimit(_curCardPluckType == CardPluckState.Solo_Play ? fcUI_CardPluck.CardPluckAnimationStep.ShowResult : fcUI_CardPluck.CardPluckAnimationStep.ShowHero);
 		// 상점 아이템 정보
 		if(isPurchase && isPurchase && item_key != 0)
 		{
