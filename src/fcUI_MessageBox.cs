@@ -132,6 +132,10 @@ public class fcUI_MessageBox : fcUI_PopupBase
         this._message = info._message;
         this._messageBoxType = info._message_type;
 
+        if( this._handler != null )
+        {
+            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener( this._handler.ToString(), this._handler );
+        }
         this._handler = info._call_back;
         if( this._handler != null )
         {
@@ -188,7 +192,10 @@ public class fcUI_MessageBox : fcUI_PopupBase
 		if (!IsEnableInput) return;
         gameObject.SetActive(false);
 
-        _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL);
+        if (this._handler != null)
+        {
+            _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL);
+        }
     }
 
     public void ClickAction_OK()
@@ -198,7 +205,10 @@ public class fcUI_MessageBox : fcUI_PopupBase
         // one.
         gameObject.SetActive(false);
 
-        _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
+        if (this._handler != null)
+        {
+            _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
+        }
     }
 
     public void ClickAction_Close()
@@ -217,18 +227,16 @@ public class fcUI_MessageBox : fcUI_PopupBase
         gameObject.SetActive( false );
     }
 
-    // Every handler is listed under the same name (its delegate type), so an answered box takes its
-    // handler off again; otherwise each later answer would also call every earlier box's handler.
+    /// <summary>
+    /// Every handler is registered under the same name (its type's), so the answer goes to this
+    /// opening's handler alone, which then leaves the messenger.
+    /// </summary>
     private void _Answer(fcE_MESSAGEBOX_CONFIRM_TYPE type)
     {
         Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> handler = this._handler;
-        if (handler == null)
-        {
-            return;
-        }
         this._handler = null;
-        Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(handler.ToString(), type);
         Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(handler.ToString(), handler);
+        handler(type);
     }
 
     private void _InitializedButtonText()
