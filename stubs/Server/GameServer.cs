@@ -228,8 +228,7 @@ public partial class GameServer
 						SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
 						{
 							stage.ClearCount++;
-							_player.Gold += stage.RewardGold;
-							_player.Exp += stage.RewardExp;
+							WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 							Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 						}));
 					}
@@ -346,16 +345,7 @@ public partial class GameServer
 		{
 			for (int i = 0; i < 20; i++)
 			{
-				PlayerState.HeroData h = i < p.Heroes.Count ? p.Heroes[i] : new PlayerState.HeroData();
-				w.Write(h.HeroNo);
-				w.Write(h.HeroKey);
-				w.Write(h.Grade);
-				w.Write(h.Level);
-				w.Write(0);
-				w.Write((ushort)0);
-				w.Write(0);
-				w.Write((ushort)0);
-				w.Write((byte)0);
+				WriteHero(w, i < p.Heroes.Count ? p.Heroes[i] : new PlayerState.HeroData());
 			}
 			w.Write((byte)Math.Min(20, p.Heroes.Count));
 			w.Write((byte)1);

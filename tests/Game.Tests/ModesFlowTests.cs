@@ -15,7 +15,7 @@ public class ModesFlow
 
 	public ModesFlow()
 	{
-		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Battle + "; "
+		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Battle.TrimEnd('/') + "; "
 			// J1 adventure: the step after the cleared one, its battle, back on the slide one step on; region 2 costs more stamina than there is
 			+ "click " + Battle + "Btn_AdventureMission; wait 1; click " + Adventure + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AdventureStageInfoPopup/Btn_BattleStart; wait 11; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Adventure + "BestStep; "
