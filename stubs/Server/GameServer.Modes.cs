@@ -73,6 +73,21 @@ public partial class GameServer
 			case fcPacketType.Packet_StartArenaReq:
 				StartArena(r, state);
 				return true;
+			case fcPacketType.Packet_GetArenaPointRewardReq:
+				{
+					PlayerState.ArenaData a = _player.Arena;
+					Dictionary<string, string> play_reward = ArenaPlayReward();
+					if (a.RewardPoint >= CellInt(play_reward, "Param1"))
+					{
+						a.RewardPoint -= (short)CellInt(play_reward, "Param1");
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(play_reward, "Param4"), reward_no, ContentsRewardType.Arena, REWARD_REASON.Arena_Point);
+						SendReward(reward_no, ContentsRewardType.Arena);
+						state.Save();
+					}
+					Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(a.RewardPoint));
+					return true;
+				}
 			case fcPacketType.Packet_GetArenaHistoryReq:
 				Send(fcPacketType.Packet_GetArenaHistoryAck, w =>
 				{
@@ -167,6 +182,7 @@ public partial class GameServer
 			}
 			record.Level = Math.Max(record.Level, stage.Step);
 			Send(fcPacketType.Packet_SetAdventureInfoAck, w => { w.Write((byte)0); w.Write(record.Region); w.Write(record.Level); });
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 			Send(fcPacketType.Packet_FinishAdventureAck, w => w.Write((byte)0));
 		}));
 	}
@@ -225,12 +241,14 @@ public partial class GameServer
 		state.Save();
 		SendStamina(STAMINA_OUTPOST, o.Tickets);
 		int step = is_continue && o.ClearStep > 0 ? o.ClearStep : 1;
+		byte wday = Today();
+		Dictionary<string, string> data = SheetRows("OutpostData").Find(row => CellInt(row, "Week") == wday && CellInt(row, "Step") == step);
 		DateTime start = DateTime.Now;
 		SetUpRoom(MonsterBattle(stage, PartyFighters(), () =>
 		{
 			int battle_time = (int)(DateTime.Now - start).TotalSeconds;
-			int step_point = stage.Point * step;
-			int time_point = Math.Max(0, stage.TimeLimit - battle_time) * 2;
+			int step_point = CellInt(data, "StagePoint");
+			int time_point = (int)(Math.Max(0, CellInt(data, "StageTimeLimit") - battle_time) * CellFloat(data, "StageTimePoint"));
 			stage.ClearCount++;
 			if (step_point + time_point > o.Point)
 			{
@@ -238,6 +256,11 @@ public partial class GameServer
 				o.ClearTimeSec = battle_time;
 			}
 			o.ClearStep = (byte)Math.Max(o.ClearStep, step);
+			Dictionary<string, string> reward = SheetRow("OutpostReward", step);
+			uint reward_no = NewRewardNo();
+			GrantRewardGroup(CellInt(reward, "Reward" + wday), reward_no, ContentsRewardType.Outpost, REWARD_REASON.Outpost_Play);
+			AddExp(CellInt(reward, "RewardExp"));
+			SendReward(reward_no, ContentsRewardType.Outpost);
 			Send(fcPacketType.Packet_FinishOutpostAck, w =>
 			{
 				w.Write((byte)0);
@@ -247,7 +270,7 @@ public partial class GameServer
 				w.Write(battle_time);
 			});
 		}));
-		Send(fcPacketType.Packet_ClearOutpostStepAck, w => { w.Write(step - 1); w.Write(stage.Point * (step - 1)); });
+		Send(fcPacketType.Packet_ClearOutpostStepAck, w => { w.Write(step - 1); w.Write(0); });
 	}
 
 	/// <summary>
@@ -275,6 +298,15 @@ public partial class GameServer
 		List<PlayerState.PlayerData> enemies = state.Players.FindAll(p => p != _player && p.Arena.Rank > 0 && p.ArenaDeck.Count > 0);
 		enemies.Sort((a, b) => a.Arena.Rank.CompareTo(b.Arena.Rank));
 		return enemies;
+	}
+
+	/// <summary>
+	/// The OtherDataList row Arena_PlayReward: Param1 the points a reward needs, Param2 the points of a
+	/// win, Param3 of a loss, Param4 the reward group.
+	/// </summary>
+	static Dictionary<string, string> ArenaPlayReward()
+	{
+		return SheetRows("OtherDataList").Find(row => row["Type"] == "Arena_PlayReward");
 	}
 
 	/// <summary>
@@ -355,13 +387,14 @@ public partial class GameServer
 				enemy.Arena.Rank = a.Rank;
 				a.Rank = taken;
 			}
-			a.RewardPoint += (short)stage.Point;
+			a.RewardPoint += (short)CellInt(ArenaPlayReward(), "Param2");
 			a.History.Add(new PlayerState.ArenaFightData { PlayerNo = enemy.PlayerNo, Win = true });
 			enemy.Arena.History.Add(new PlayerState.ArenaFightData { PlayerNo = _player.PlayerNo, Win = false });
 			stage.ClearCount++;
 			Send(fcPacketType.Packet_ArenaRankSwapAck, w => { w.Write(before); w.Write(a.Rank); });
 			SendArenaInfo();
 			Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(a.RewardPoint));
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		};
 		SetUpRoom(battle);

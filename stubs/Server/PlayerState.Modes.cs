@@ -15,7 +15,7 @@ public partial class PlayerState
 	public class ArenaData { public int Rank; public uint RewardCarat; public short RewardPoint; public uint Tickets; public List<ArenaFightData> History = new List<ArenaFightData>(); }
 	public class ArenaFightData { public ulong PlayerNo; public bool Win; }
 	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; }
-	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; public int Point; public int TimeLimit; }
+	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; }
 
 	public List<StageData> ModeStages = new List<StageData>();
 

@@ -10,6 +10,10 @@ public class ModesFlow
 	internal const string Adventure = Battle + "Attach/UI_Mission_AdventurePanel/";
 	internal const string Outpost = Battle + "Attach/UI_Mission_OutpostPanel/";
 	internal const string OutpostResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Outpost/";
+	internal const string Arena = Battle + "Attach/UI_Mission_ArenaPanel/";
+	internal const string ArenaList = "MainPopUp_Canvas/UX_ArenaBattlePopup/Panel/";
+	internal const string Rival = ArenaList + "BattleScroll/Viewport/Content/UX_ArenaPlayerItem[2]/";
+	internal const string ArenaResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Arena/";
 
 	public readonly string Output;
 
@@ -25,7 +29,13 @@ public class ModesFlow
 			+ "click " + Battle + "Btn_Outpost; wait 1; click " + Outpost + "Main/Btn_RewardList; wait 1; click MainPopUp_Canvas/UI_OutpostRewardPopup/Btn_Close; "
 			+ "click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Continue; wait 13; "
 			+ "show " + OutpostResult + "ScorePanel; click " + OutpostResult + "Btn_GetReward; wait 1; click " + OutpostResult + "Menu/Btn_TryAgain; wait 1; "
-			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + OutpostResult + "Menu/Btn_Return; wait 4; show " + Outpost + "Main", 80);
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + OutpostResult + "Menu/Btn_Return; wait 4; show " + Outpost + "Main; "
+			// J3 arena: fight the second opponent, claim the play-point reward on the result, the rank taken shows on the tab; its carat received; no ticket left
+			+ "click " + Battle + "Btn_Arena; wait 1; click " + Arena + "Btn_BattleList; wait 1; click " + Rival + "Base/Btn_Detail; wait 1; click " + Rival + "Detail/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 15; show " + ArenaResult + "Main; click " + ArenaResult + "Main/PointGauge/Btn_Reward; wait 1; "
+			+ "click " + ArenaResult + "Btn_WorldMap; wait 4; click " + Arena + "Btn_History; wait 1; show " + ArenaList + "HistoryScroll; click " + ArenaList + "Btn_Close; "
+			+ "click " + Arena + "Reward/Btn_Receive; wait 1; show " + Arena.TrimEnd('/') + "; click " + Arena + "Btn_BattleList; wait 1; click " + Rival + "Base/Btn_Detail; wait 1; click " + Rival + "Detail/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_Close; click " + ArenaList + "Btn_Close", 130);
 	}
 }
 
@@ -65,5 +75,15 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_AskContinueOutpostPopup \"Continue .*send Packet_StartOutpostReq.*recv Packet_StartOutpostAck.*scene 3 BattleScene.*recv Packet_ClearOutpostStepAck"
 			+ ".*recv Packet_FinishOutpostAck.*" + ModesFlow.OutpostResult + "ScorePanel/BG/LastStep/Value \"Step 2\"", _output);
 		Assert.Matches("(?s)Btn_TryAgain.*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough outpost tickets.*scene 2 MainScene.*" + ModesFlow.Outpost + "Main/BestScore \"3\\d\\d\".*" + ModesFlow.Outpost + "Main/Ticket \"<color=#FF0000FF>0</color>", _output);
+	}
+
+	[Fact]
+	public void ArenaFightAgainstAnotherPlayersDeckTakesItsRankAndPaysItsPoints()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UX_ArenaBattlePopup \"Opponents .*recv Packet_GetArenaAttackEnemyListAck.*send Packet_GetArenaAttackEnemyInfoReq.*recv Packet_GetArenaAttackEnemyInfoAck.*screen opened MainPopUp_Canvas/UI_StageInfoPopup2 \"Arena ", _output);
+		Assert.Matches("(?s)send Packet_StartArenaReq.*recv Packet_StartArenaAck.*scene 3 BattleScene.*recv Packet_BattleRoomAddPlayerAck.*recv Packet_ArenaRankSwapAck.*recv Packet_FinishBattleAck"
+			+ ".*" + ModesFlow.ArenaResult + "Main/Result/EnemyName \"Rival\".*send Packet_GetArenaPointRewardReq.*recv Packet_RewardAck.*recv Packet_SetArenaPointAck.*scene 2 MainScene", _output);
+		Assert.Matches("(?s)" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Rival\".*recv Packet_ReceiveArenaRewardAck.*" + ModesFlow.Arena + "Ranking \"#2\".*"
+			+ ModesFlow.Arena + "Reward/Carat \"0\".*" + ModesFlow.Arena + "RewardPoint/Value \"0 / 30\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough arena tickets.", _output);
 	}
 }
