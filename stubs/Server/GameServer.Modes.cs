@@ -26,6 +26,8 @@ public partial class GameServer
 		SendStamina(STAMINA_ARENA, p.Arena.Tickets);
 		SendArenaInfo();
 		Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(p.Arena.RewardPoint));
+		Send(fcPacketType.Packet_GetWorldBossDeckInfoAck, w => WriteDeck(w, p.WorldBossDeck, 10));
+		SendStamina(STAMINA_WORLD_BOSS, p.WorldBoss.Tickets);
 	}
 
 	bool HandleModes(fcPacketType type, BinaryReader r, PlayerState state)
@@ -73,6 +75,46 @@ public partial class GameServer
 			case fcPacketType.Packet_StartArenaReq:
 				StartArena(r, state);
 				return true;
+			case fcPacketType.Packet_GetWorldBossInfoReq:
+				SendWorldBossInfo(state);
+				return true;
+			case fcPacketType.Packet_GetWorldBossRankReq:
+				Send(fcPacketType.Packet_GetWorldBossRankAck, w =>
+				{
+					List<PlayerState.PlayerData> ranked = WorldBossRanking(state);
+					w.Write((byte)0);
+					w.Write(state.WorldBoss.BossKey);
+					for (int i = 0; i < 100; i++)
+					{
+						PlayerState.PlayerData p = i < ranked.Count ? ranked[i] : null;
+						w.Write(p == null ? 0 : i + 1);
+						w.Write(p == null ? 0 : p.WorldBoss.MaxDamage);
+						WriteChars(w, p == null ? "" : p.Nickname, 21);
+						WriteChars(w, "", 25);
+					}
+				});
+				return true;
+			case fcPacketType.Packet_StartWorldBossReq:
+				StartWorldBoss(r, state);
+				return true;
+			case fcPacketType.Packet_GetWorldBossRewardReq:
+				{
+					PlayerState.WorldBossRecord record = _player.WorldBoss;
+					int rank = WorldBossRanking(state).IndexOf(_player) + 1;
+					Dictionary<string, string> reward = SheetRows("WorldBossReward").Find(row => row["RankType"] == "Ranking" && CellInt(row, "MinRank") <= rank && rank <= CellInt(row, "MaxRank"));
+					bool ok = state.WorldBoss.State == 2 && rank > 0 && !record.RewardGot && reward != null;
+					uint carat = ok ? (uint)CellInt(reward, "Reward0") : 0;
+					uint gold = ok ? (uint)CellInt(reward, "Reward1") : 0;
+					if (ok)
+					{
+						record.RewardGot = true;
+						_player.RewardCarat += carat;
+						_player.Gold += gold;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_GetWorldBossRewardAck, w => { w.Write(ok ? 0 : 1); w.Write(carat); w.Write(_player.RewardCarat); w.Write(gold); w.Write(_player.Gold); });
+					return true;
+				}
 			case fcPacketType.Packet_GetArenaPointRewardReq:
 				{
 					PlayerState.ArenaData a = _player.Arena;
@@ -398,5 +440,72 @@ public partial class GameServer
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		};
 		SetUpRoom(battle);
+	}
+
+	/// <summary>
+	/// The players that have hit the world boss, most damage first.
+	/// </summary>
+	static List<PlayerState.PlayerData> WorldBossRanking(PlayerState state)
+	{
+		List<PlayerState.PlayerData> ranked = state.Players.FindAll(p => p.WorldBoss.MaxDamage > 0);
+		ranked.Sort((a, b) => b.WorldBoss.MaxDamage.CompareTo(a.WorldBoss.MaxDamage));
+		return ranked;
+	}
+
+	/// <summary>
+	/// GetWorldBossInfoAck: the boss of the state (its state and times from now), the player's best
+	/// damage and rank, whether its reward was taken, and how many players are ranked.
+	/// </summary>
+	void SendWorldBossInfo(PlayerState state)
+	{
+		PlayerState.WorldBossData boss = state.WorldBoss;
+		List<PlayerState.PlayerData> ranked = WorldBossRanking(state);
+		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+		Send(fcPacketType.Packet_GetWorldBossInfoAck, w =>
+		{
+			w.Write(boss.BossNo);
+			w.Write(boss.BossKey);
+			w.Write(boss.State);
+			w.Write(Math.Max(0, boss.StartTime - now));
+			w.Write(Math.Max(0, boss.EndTime - now));
+			w.Write(60L);
+			w.Write(_player.WorldBoss.MaxDamage);
+			w.Write(ranked.IndexOf(_player) + 1);
+			w.Write(_player.WorldBoss.RewardGot);
+			w.Write(ranked.Count);
+		});
+	}
+
+	/// <summary>
+	/// StartWorldBossReq: the boss must be here (state 1) and a world boss ticket left; the fight's
+	/// damage becomes the player's best when it beats it.
+	/// </summary>
+	void StartWorldBoss(BinaryReader r, PlayerState state)
+	{
+		r.ReadBoolean();
+		r.ReadByte();
+		r.ReadByte();
+		byte speed = r.ReadByte();
+		PlayerState.WorldBossData boss = state.WorldBoss;
+		PlayerState.StageData stage = state.FindModeStage(boss.StageKey);
+		PlayerState.WorldBossRecord record = _player.WorldBoss;
+		List<PlayerState.HeroData> deck = DeckHeroes(_player, _player.WorldBossDeck);
+		byte result = boss.State != 1 || stage == null ? (byte)1 : deck.Count == 0 ? (byte)2 : record.Tickets < 1 ? (byte)4 : (byte)0;
+		_battle_no++;
+		Send(fcPacketType.Packet_StartWorldBossAck, w => { w.Write(result); w.Write(boss.StageKey); w.Write(speed); w.Write(0); w.Write(0f); });
+		if (result != 0)
+		{
+			return;
+		}
+		record.Tickets--;
+		state.Save();
+		SendStamina(STAMINA_WORLD_BOSS, record.Tickets);
+		SetUpRoom(MonsterBattle(stage, Fighters(deck), () =>
+		{
+			stage.ClearCount++;
+			record.MaxDamage = Math.Max(record.MaxDamage, (int)stage.MonsterHp);
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		}));
 	}
 }

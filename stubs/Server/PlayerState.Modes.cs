@@ -10,14 +10,19 @@ public partial class PlayerState
 		public OutpostData Outpost = new OutpostData();
 		public List<ulong> ArenaDeck = new List<ulong>();
 		public ArenaData Arena = new ArenaData();
+		public List<ulong> WorldBossDeck = new List<ulong>();
+		public WorldBossRecord WorldBoss = new WorldBossRecord();
 	}
 	public class AdventureData { public byte Region; public byte Level; }
 	public class ArenaData { public int Rank; public uint RewardCarat; public short RewardPoint; public uint Tickets; public List<ArenaFightData> History = new List<ArenaFightData>(); }
 	public class ArenaFightData { public ulong PlayerNo; public bool Win; }
+	public class WorldBossRecord { public int MaxDamage; public bool RewardGot; public uint Tickets; }
+	public class WorldBossData { public int BossNo; public ushort BossKey; public ushort StageKey; public byte State; public long StartTime; public long EndTime; }
 	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; }
 	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; }
 
 	public List<StageData> ModeStages = new List<StageData>();
+	public WorldBossData WorldBoss = new WorldBossData();
 
 	public StageData FindModeStage(int key)
 	{

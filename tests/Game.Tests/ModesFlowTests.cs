@@ -14,6 +14,7 @@ public class ModesFlow
 	internal const string ArenaList = "MainPopUp_Canvas/UX_ArenaBattlePopup/Panel/";
 	internal const string Rival = ArenaList + "BattleScroll/Viewport/Content/UX_ArenaPlayerItem[2]/";
 	internal const string ArenaResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Arena/";
+	internal const string WorldBoss = Battle + "Attach/UI_Mission_WorldBossPanel/";
 
 	public readonly string Output;
 
@@ -35,7 +36,12 @@ public class ModesFlow
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 15; show " + ArenaResult + "Main; click " + ArenaResult + "Main/PointGauge/Btn_Reward; wait 1; "
 			+ "click " + ArenaResult + "Btn_WorldMap; wait 4; click " + Arena + "Btn_History; wait 1; show " + ArenaList + "HistoryScroll; click " + ArenaList + "Btn_Close; "
 			+ "click " + Arena + "Reward/Btn_Receive; wait 1; show " + Arena.TrimEnd('/') + "; click " + Arena + "Btn_BattleList; wait 1; click " + Rival + "Base/Btn_Detail; wait 1; click " + Rival + "Detail/Btn_BattleStart; wait 1; "
-			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_Close; click " + ArenaList + "Btn_Close", 130);
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_Close; click " + ArenaList + "Btn_Close; "
+			// J4 world boss: the boss that is here, its fight, the damage and rank after, the rank list; no ticket left
+			+ "click " + Battle + "Btn_WorldBoss; wait 1; show " + WorldBoss + "Top_WorldbossBattle; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
+			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
+			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160);
 	}
 }
 
@@ -85,5 +91,13 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 			+ ".*" + ModesFlow.ArenaResult + "Main/Result/EnemyName \"Rival\".*send Packet_GetArenaPointRewardReq.*recv Packet_RewardAck.*recv Packet_SetArenaPointAck.*scene 2 MainScene", _output);
 		Assert.Matches("(?s)" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Rival\".*recv Packet_ReceiveArenaRewardAck.*" + ModesFlow.Arena + "Ranking \"#2\".*"
 			+ ModesFlow.Arena + "Reward/Carat \"0\".*" + ModesFlow.Arena + "RewardPoint/Value \"0 / 30\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough arena tickets.", _output);
+	}
+
+	[Fact]
+	public void WorldBossFightSetsTheBestDamageAndTheRankAmongThePlayers()
+	{
+		Assert.Matches("(?s)" + ModesFlow.WorldBoss + "Top_WorldbossBattle/WBText \"The boss is here!\".*send Packet_StartWorldBossReq.*recv Packet_StartWorldBossAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck"
+			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_WorldBoss.*scene 2 MainScene.*" + ModesFlow.WorldBoss + "Top_WorldbossBattle/NowRanking/RankingText \"#2\".*BestScore/BestStepText \"400\"", _output);
+		Assert.Matches("(?s)recv Packet_GetWorldBossRankAck.*UIB_WorldbossRankingItem/UserName \"Champion\".*UIB_WorldbossRankingItem\\[2\\]/UserName \"Tester\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough world boss tickets.", _output);
 	}
 }
