@@ -88,8 +88,8 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 	{
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UX_ArenaBattlePopup \"Opponents .*recv Packet_GetArenaAttackEnemyListAck.*send Packet_GetArenaAttackEnemyInfoReq.*recv Packet_GetArenaAttackEnemyInfoAck.*screen opened MainPopUp_Canvas/UI_StageInfoPopup2 \"Arena ", _output);
 		Assert.Matches("(?s)send Packet_StartArenaReq.*recv Packet_StartArenaAck.*scene 3 BattleScene.*recv Packet_BattleRoomAddPlayerAck.*recv Packet_ArenaRankSwapAck.*recv Packet_FinishBattleAck"
-			+ ".*" + ModesFlow.ArenaResult + "Main/Result/EnemyName \"Rival\".*send Packet_GetArenaPointRewardReq.*recv Packet_RewardAck.*recv Packet_SetArenaPointAck.*scene 2 MainScene", _output);
-		Assert.Matches("(?s)" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Rival\".*recv Packet_ReceiveArenaRewardAck.*" + ModesFlow.Arena + "Ranking \"#2\".*"
+			+ ".*" + ModesFlow.ArenaResult + "Main/Result/EnemyName \"Alice\".*send Packet_GetArenaPointRewardReq.*recv Packet_RewardAck.*recv Packet_SetArenaPointAck.*scene 2 MainScene", _output);
+		Assert.Matches("(?s)" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Alice\".*recv Packet_ReceiveArenaRewardAck.*" + ModesFlow.Arena + "Ranking \"#2\".*"
 			+ ModesFlow.Arena + "Reward/Carat \"0\".*" + ModesFlow.Arena + "RewardPoint/Value \"0 / 30\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough arena tickets.", _output);
 	}
 
@@ -97,7 +97,7 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 	public void WorldBossFightSetsTheBestDamageAndTheRankAmongThePlayers()
 	{
 		Assert.Matches("(?s)" + ModesFlow.WorldBoss + "Top_WorldbossBattle/WBText \"The boss is here!\".*send Packet_StartWorldBossReq.*recv Packet_StartWorldBossAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck"
-			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_WorldBoss.*scene 2 MainScene.*" + ModesFlow.WorldBoss + "Top_WorldbossBattle/NowRanking/RankingText \"#2\".*BestScore/BestStepText \"400\"", _output);
-		Assert.Matches("(?s)recv Packet_GetWorldBossRankAck.*UIB_WorldbossRankingItem/UserName \"Champion\".*UIB_WorldbossRankingItem\\[2\\]/UserName \"Tester\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough world boss tickets.", _output);
+			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_WorldBoss.*scene 2 MainScene.*" + ModesFlow.WorldBoss + "Top_WorldbossBattle/NowRanking/RankingText \"Rank 2\".*BestScore/BestStepText \"400\"", _output);
+		Assert.Matches("(?s)recv Packet_GetWorldBossRankAck.*UIB_WorldbossRankingItem/UserName \"Bruno\".*UIB_WorldbossRankingItem\\[2\\]/UserName \"Tester\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough world boss tickets.", _output);
 	}
 }
