@@ -268,6 +268,57 @@ public partial class GameServer
 					}
 					return true;
 				}
+			case fcPacketType.Packet_AttendInfoReq:
+				{
+					PlayerState.AttendanceData attend = _player.Attendance;
+					string today = DateTime.Today.ToString("yyyy-MM-dd");
+					List<Dictionary<string, string>> days = SheetRows("Attendance").FindAll(row => CellInt(row, "AttendanceType") == attend.Type);
+					// The day's first login attends the next day of the type's rows (flag 1) and brings its reward.
+					byte flag = (byte)(days.Count > 0 && attend.LastDate != today ? 1 : 0);
+					if (flag == 1)
+					{
+						attend.Day = (byte)(attend.Day % days.Count + 1);
+						attend.LastDate = today;
+					}
+					Send(fcPacketType.Packet_AttendInfoAck, w => { w.Write((byte)0); w.Write(attend.Type); w.Write(flag); w.Write(attend.Day); w.Write(SecondsToMidnight()); });
+					if (flag == 1)
+					{
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(days.Find(row => CellInt(row, "Day") == attend.Day), "RewardGroupKey"), reward_no, ContentsRewardType.Attend, REWARD_REASON.Attend_Reward);
+						SendReward(reward_no, ContentsRewardType.Attend);
+						state.Save();
+					}
+					return true;
+				}
+			case fcPacketType.Packet_GetRegionRewardInfoListReq:
+				Send(fcPacketType.Packet_GetRegionRewardInfoListAck, w => { w.Write(SecondsToMidnight()); w.Write(new byte[28 * 7]); });
+				return true;
+			case fcPacketType.Packet_InGameTimeRewardInfoReq:
+				SendPlayTime(fcPacketType.Packet_InGameTimeRewardInfoAck, 0);
+				state.Save();
+				return true;
+			case fcPacketType.Packet_ReceiveInGameTimeRewardReq:
+				{
+					int index = r.ReadInt32();
+					PlayerState.PlayTimeData play = PlayTimeToday();
+					double played = (DateTime.Now - play.Start).TotalSeconds;
+					// Index 0 receives every reward whose time has come; 1..4 that one alone.
+					List<Dictionary<string, string>> due = SheetRows("InGameTimeReward").FindAll(row =>
+						(index == 0 || CellInt(row, "Index") == index) && CellInt(row, "Index") >= 1 && CellInt(row, "Index") <= 4
+						&& !play.Taken[CellInt(row, "Index") - 1] && CellInt(row, "Time") <= played);
+					SendPlayTime(fcPacketType.Packet_ReceiveInGameTimeRewardAck, (byte)(due.Count > 0 ? 0 : 1), due.ConvertAll(row => CellInt(row, "Index")));
+					if (due.Count > 0)
+					{
+						uint reward_no = NewRewardNo();
+						foreach (Dictionary<string, string> row in due)
+						{
+							GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.InGameTimeReward, REWARD_REASON.InGameTimeReward);
+						}
+						SendReward(reward_no, ContentsRewardType.InGameTimeReward);
+						state.Save();
+					}
+					return true;
+				}
 			case fcPacketType.Packet_ChangeNickNameReq:
 				{
 					r.ReadByte();
@@ -318,6 +369,43 @@ public partial class GameServer
 				}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// Today's play time: a new day starts it again with no rewards taken.
+	/// </summary>
+	PlayerState.PlayTimeData PlayTimeToday()
+	{
+		PlayerState.PlayTimeData play = _player.PlayTime;
+		string today = DateTime.Today.ToString("yyyy-MM-dd");
+		if (play.Date != today)
+		{
+			play.Date = today;
+			play.Start = DateTime.Now;
+			play.Taken = new List<bool> { false, false, false, false };
+		}
+		return play;
+	}
+
+	/// <summary>
+	/// An InGameTimeRewardInfo ack: the seconds played today (counted from now on by the client),
+	/// the day's end and the taken flags, with the indexes just received marked taken.
+	/// </summary>
+	void SendPlayTime(fcPacketType type, byte result, List<int> receive = null)
+	{
+		PlayerState.PlayTimeData play = PlayTimeToday();
+		if (receive != null)
+		{
+			receive.ForEach(i => play.Taken[i - 1] = true);
+		}
+		Send(type, w =>
+		{
+			w.Write(result);
+			w.Write(0L);
+			w.Write(SecondsToMidnight());
+			w.Write((int)(DateTime.Now - play.Start).TotalSeconds);
+			play.Taken.ForEach(taken => w.Write(taken));
+		});
 	}
 
 	/// <summary>

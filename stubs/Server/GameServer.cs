@@ -211,15 +211,6 @@ public partial class GameServer
 					});
 					break;
 				}
-			case fcPacketType.Packet_AttendInfoReq:
-				Send(fcPacketType.Packet_AttendInfoAck, w => { w.Write(new byte[] { 0, 0, 0, 1 }); w.Write(SecondsToMidnight()); });
-				break;
-			case fcPacketType.Packet_GetRegionRewardInfoListReq:
-				Send(fcPacketType.Packet_GetRegionRewardInfoListAck, w => { w.Write(SecondsToMidnight()); w.Write(new byte[28 * 7]); });
-				break;
-			case fcPacketType.Packet_InGameTimeRewardInfoReq:
-				Send(fcPacketType.Packet_InGameTimeRewardInfoAck, w => { w.Write((byte)0); w.Write(0L); w.Write(SecondsToMidnight()); w.Write(0); w.Write(new byte[4]); });
-				break;
 			default:
 				{
 					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))

@@ -8,7 +8,18 @@ public partial class PlayerState
 	public partial class PlayerData
 	{
 		public List<QuestData> Quests = new List<QuestData>();
+		public AttendanceData Attendance = new AttendanceData();
+		public PlayTimeData PlayTime = new PlayTimeData();
 	}
+	/// <summary>
+	/// Type is the ATTEND_TYPE whose Attendance rows the player goes through (0: none); Day the last
+	/// day attended, on LastDate.
+	/// </summary>
+	public class AttendanceData { public byte Type; public byte Day; public string LastDate = ""; }
+	/// <summary>
+	/// Today's play time counts from Start; Taken marks the InGameTimeReward indexes 1..4 received.
+	/// </summary>
+	public class PlayTimeData { public string Date = ""; public DateTime Start; public List<bool> Taken = new List<bool>(); }
 	public class QuestData { public int Key; public int Value; public bool Completed; public bool Rewarded; }
 	public class CouponData { public string Code = ""; public int RewardGroupKey; public List<ulong> UsedBy = new List<ulong>(); }
 

@@ -1,18 +1,60 @@
 using Xunit;
 
-// A brand-new guest's first play, played once through the server stand-in and the player.
+// A brand-new guest's first play, played once through the server stand-in and the player, then a new
+// login of the same device.
 public class FirstPlayRun
 {
-	internal const string NewGuest = "wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6";
 	const string Name = "UI_ScenarioCanvas/UII_InputWindow/";
 	const string Tutorial = "UI_TutorialCanvas/";
 
-	public readonly string Output = FlowTests.Play(NewGuest
+	public readonly string Output = FlowTests.Play(FlowTests.Login
 		+ "; click " + Name + "Btn_Confirm; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK"
 		+ "; type " + Name + "Input_NickName Rookie; click " + Name + "Btn_Confirm; wait 14"
 		+ "; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 6; show " + Tutorial
 		+ "; click " + Tutorial + "Tutorial_Background; wait 1; show " + Tutorial
-		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show " + Tutorial, 50, device: "new-device");
+		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show " + Tutorial, 50,
+		then: "wait 4; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6; show UI_Hero_LobbyPanel/Info; show " + Tutorial, device: "new-device");
+}
+
+// The seed's player in the lobby: two worlds, options, coupons, a name change, logout and a new login, a
+// language change; then a new start of the game against the same server.
+public class LobbyRun
+{
+	static readonly string[] Script =
+	{
+		"wait 4", "click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2",
+		"click UI_Server/Server/Btn_Select", "wait 1", "click UI_ServerSelect/Scroll/Content/UI_ServerItem[2]/Toggle", "click UI_ServerSelect/Btn_OK", "wait 1",
+		"show UI_Canvas_Base/UI_Server", "click UI_Server/Btn_Start", "wait 4",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1",
+		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
+		"click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
+		"type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"click UIG_GameOptionPlayerInfo/Btn_NameChange", "wait 1", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"type UII_ChangeNameWindow/Input_Name Captain", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 1",
+		"click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "show UI_Hero_LobbyPanel/Info",
+		"click UIG_GameOptionPlayerInfo/Btn_Logout", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 3",
+		"click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2",
+		"click UI_Server/Btn_Start", "wait 4", "show UI_Hero_LobbyPanel/Info",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1",
+		"click UIG_GameOptionLanguage/Btn_Select", "wait 1", "click UIG_GameOptionLanguageItem[2]", "click UIG_GameOptionLanguagePopup/Btn_Close", "wait 1",
+		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4",
+	};
+	static readonly string[] Then =
+	{
+		"wait 4", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2", "click UI_Server/Btn_Start", "wait 4",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1",
+		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"click UIG_GameOptionVoice/Btn_Select", "wait 1", "click UIG_GameOptionVoiceItem[2]", "click UIG_GameOptionVoicePopup/Btn_Close", "wait 1",
+		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice",
+	};
+
+	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 56, then: string.Join("; ", Then),
+		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]"));
+
+	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
+	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
 }
 
 [Collection("Flow")]
@@ -26,19 +68,88 @@ public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 	}
 
 	[Fact]
-	public void NewGuestCreatesTheNicknameInTheTutorialStageAndReachesTheLobbyWithIt()
+	public void NewGuestCreatesTheNicknameInTheTutorialStageAndKeepsIt()
 	{
-		Assert.Matches("(?s)send Packet_StartTutorialReq.*scene 3 BattleScene.*screen opened UI_ScenarioCanvas/UII_InputWindow \"Choose your name", _output);
-		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Enter a nickname. | OK\"", _output);
-		Assert.Matches("(?s)send Packet_CreateNickNameReq.*recv Packet_CreateNickNameAck.*screen closed UI_ScenarioCanvas/UII_InputWindow.*recv Packet_FinishBattleAck", _output);
-		Assert.Matches("(?s)scene 2 MainScene.*screen opened MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel \"Rookie", _output);
+		string first = _output.Substring(0, _output.IndexOf("\nrestart\n"));
+		string second = _output.Substring(_output.IndexOf("\nrestart\n"));
+		Assert.Matches("(?s)send Packet_StartTutorialReq.*scene 3 BattleScene.*screen opened UI_ScenarioCanvas/UII_InputWindow \"Choose your name", first);
+		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Enter a nickname. | OK\"", first);
+		Assert.Matches("(?s)send Packet_CreateNickNameReq.*recv Packet_CreateNickNameAck.*screen closed UI_ScenarioCanvas/UII_InputWindow.*recv Packet_FinishBattleAck", first);
+		Assert.Matches("(?s)scene 2 MainScene.*screen opened MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel \"Rookie", first);
+		Assert.Contains("Info/UserName \"Rookie\"", second);
+		Assert.DoesNotContain("StartTutorialReq", second);
 	}
 
 	[Fact]
-	public void LobbyTutorialRunsOnTheTutorialCanvasStepByStepAndCompletes()
+	public void LobbyTutorialRunsOnTheTutorialCanvasStepByStepAndStaysDone()
 	{
-		Assert.Matches("(?s)Speech_Canvas/UI_TutorialSpeechBox/Message \"Welcome to the lobby.*> click UI_TutorialCanvas/Tutorial_Background.*Cursor_Canvas/MainQuest\\(Clone\\).*Message \"Your main quest shows the way", _output);
-		Assert.Matches("(?s)> click UI_TutorialCanvas/Cursor_Canvas/Tutorial_Cursor.*send Packet_CompleteTutorialReq.*recv Packet_CompleteTutorialAck", _output);
-		Assert.DoesNotContain("UI_TutorialSpeechBox/Message", _output.Substring(_output.LastIndexOf("> show UI_TutorialCanvas")));
+		string first = _output.Substring(0, _output.IndexOf("\nrestart\n"));
+		Assert.Matches("(?s)Speech_Canvas/UI_TutorialSpeechBox/Message \"Welcome to the lobby.*> click UI_TutorialCanvas/Tutorial_Background.*Cursor_Canvas/MainQuest\\(Clone\\).*Message \"Your main quest shows the way", first);
+		Assert.Matches("(?s)> click UI_TutorialCanvas/Cursor_Canvas/Tutorial_Cursor.*send Packet_CompleteTutorialReq.*recv Packet_CompleteTutorialAck", first);
+		Assert.DoesNotContain("UI_TutorialSpeechBox/Message", first.Substring(first.LastIndexOf("> show UI_TutorialCanvas")));
+		Assert.DoesNotContain("UI_TutorialSpeechBox/Message", _output.Substring(_output.IndexOf("\nrestart\n")));
+	}
+}
+
+[Collection("Flow")]
+public class AccountLobbyTests : IClassFixture<LobbyRun>
+{
+	readonly LobbyRun _run;
+
+	public AccountLobbyTests(LobbyRun run)
+	{
+		_run = run;
+	}
+
+	[Fact]
+	public void WorldSelectShowsBothWorldsOfTheStateAndStartsInTheChosenOne()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_ServerSelect \"Worlds | Aurora | Quiet | Borealis | Good | OK\"", _run.First);
+		Assert.Matches("(?s)UI_Server/Server/Text \"Borealis\".*> click UI_Server/Btn_Start.*send Packet_LoginReq.*scene 2 MainScene", _run.First);
+		Assert.Matches("UIG_GameOptionDebug \"[^\"]*Change server", _run.First);
+	}
+
+	[Fact]
+	public void OptionsShowTheirSectionsAndKeepWhatWasSwitched()
+	{
+		Assert.Matches("screen opened MainPopUp_Canvas/UIG_GameOptionDebug \"Account \\| Name \\| Tester \\|.*Graphics.*Sound.*Camera shake.*Coupon.*Language.*Voice.*Notifications.*Reset options\"", _run.First);
+		Assert.Contains("UIG_GameOptionList/Sound/BGMMute [click] [on]", _run.First);
+		Assert.Contains("UIG_GameOptionList/Shake/Off [click] [on]", _run.First);
+		Assert.Contains("UIG_GameOptionList/Shake/On [click] [off]", _run.First);
+	}
+
+	[Fact]
+	public void CouponIsCheckedByTheServerAndGrantsItsRewardOnce()
+	{
+		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"The coupon could not be redeemed. There is no such coupon code. | OK\"", _run.First);
+		Assert.Matches("(?s)recv Packet_UseCouponAck.*recv Packet_AddCaratAck.*recv Packet_AddGoldAck", _run.First);
+		Assert.Contains("The coupon was redeemed.", _run.First);
+		Assert.Contains("UI_Messagebox \"쿠폰을 사용하지 못했습니다. 이미 사용한 쿠폰입니다. | 확인\"", _run.Second);
+	}
+
+	[Fact]
+	public void NameChangeSpendsTheTicketAndTheServerKeepsTheName()
+	{
+		Assert.Contains("screen opened MainUITop_Canvas/UII_ChangeNameWindow \"Change your name", _run.First);
+		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Enter a nickname. | OK\"", _run.First);
+		Assert.Matches("(?s)\"Change your name to Captain\\? \\| Yes \\| No\".*send Packet_UseChangeNickNameItemReq.*\"Your name was changed. \\| OK\".*Info/UserName \"Captain\"", _run.First);
+		Assert.Contains("UI_Hero_LobbyPanel \"Captain", _run.Second);
+	}
+
+	[Fact]
+	public void LogoutReturnsToTheLoginScreenAndANewLoginComesBackToTheSamePlayer()
+	{
+		string after = _run.First.Substring(_run.First.IndexOf("> click UIG_GameOptionPlayerInfo/Btn_Logout"));
+		Assert.Matches("(?s)\"Log out and return to the login screen\\? \\| Yes \\| No\".*scene 1 LoginScene.*screen opened UI_Canvas_Base/UIL_Login_Platform.*send Packet_LoginReq.*scene 2 MainScene", after);
+		Assert.Matches("(?s)^.*?scene 2 MainScene.*?Info/UserName \"Captain\"", after);
+	}
+
+	[Fact]
+	public void LanguageAndVoiceChangesRestartTheGameInTheChosenOnes()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UIG_GameOptionLanguagePopup \"ENG | KOR\"", _run.First);
+		Assert.Matches("(?s)\"The game restarts in the new language. Continue\\? \\| Yes \\| No\".*scene 0 StartScene.*scene 2 MainScene.*UI_Hero_LobbyPanel \"Captain \\| 길드 없음", _run.First);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIG_GameOptionVoicePopup \"음성 없음 | 한국어 | 영어\"", _run.Second);
+		Assert.Matches("(?s)scene 0 StartScene.*UIG_GameOptionVoice/Current \"한국어\"", _run.Second);
 	}
 }

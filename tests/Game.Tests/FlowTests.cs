@@ -13,12 +13,13 @@ public class FlowTests
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
 	// A second script (then) runs in a new player against the same server, its output after the line "restart".
-	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device")
+	// device names the player's device (its guest account); seed changes the server's seed state first.
+	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device", Func<string, string> seed = null)
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "server"));
-		File.WriteAllText(Path.Combine(folder, "server", "state.json"),
-			File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status));
+		string state = File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status);
+		File.WriteAllText(Path.Combine(folder, "server", "state.json"), seed != null ? seed(state) : state);
 		File.WriteAllText(Path.Combine(folder, "script.txt"), script.Replace("; ", "\n"));
 
 		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder, device);
