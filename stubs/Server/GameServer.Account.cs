@@ -231,8 +231,7 @@ public partial class GameServer
 					PlayerState.StageData stage = state.Stage;
 					SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
 					{
-						stage.ClearCount++;
-						WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+						WinStage(stage_key, stage.RewardGold, stage.RewardExp);
 						Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 					}));
 					return true;
