@@ -122,6 +122,11 @@ public static class Program
 		{
 			return null;
 		}
+		// ver.txt names this machine's servers at the default port: it is served naming the port this server listens on.
+		if (Path.GetFileName(full) == "ver.txt")
+		{
+			return Encoding.UTF8.GetBytes(File.ReadAllText(full).Replace("127.0.0.1:18080", "127.0.0.1:" + s_http_port));
+		}
 		return File.ReadAllBytes(full);
 	}
 

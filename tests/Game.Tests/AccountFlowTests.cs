@@ -57,7 +57,6 @@ public class LobbyRun
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
 }
 
-[Collection("Flow")]
 public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 {
 	readonly string _output;
@@ -91,7 +90,6 @@ public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 	}
 }
 
-[Collection("Flow")]
 public class AccountLobbyTests : IClassFixture<LobbyRun>
 {
 	readonly LobbyRun _run;

@@ -15,7 +15,7 @@ public sealed class ChatRun : IDisposable
 	const string Open = FlowTests.Login + "; click " + Top + "; wait 1; show " + Chat + "UII_ChannelTypePopup; "
 		+ "click " + Chat + "UII_ChannelTypePopup/Scroll/Viewport/Content/UII_ChannelTypeItem/Toggle; click " + Chat + "UII_ChannelTypePopup/Btn_Close; wait 1; click " + Top + "; wait 1; ";
 
-	readonly SocialServer _server = new SocialServer();
+	readonly FlowServer _server = new FlowServer();
 	public readonly string Tester;
 	public readonly string Alice;
 
@@ -48,7 +48,6 @@ public sealed class ChatRun : IDisposable
 	}
 }
 
-[Collection("Flow")]
 public class ChatFlowTests : IClassFixture<ChatRun>
 {
 	readonly ChatRun _run;

@@ -6,6 +6,7 @@ using SharpCompress.Compressors.LZMA;
 using UnityEngine;
 using Xunit;
 
+[Collection("InProcess")]
 public class DataPathTests
 {
 	static byte[] Sheet(int trailingVersion)

@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+[Collection("InProcess")]
 public class EffectListTests
 {
 	const string Effects = "Key\t,Name\t,FileName\t,LoadScene\t,Width\t,Height\t,LifeTime\nint\t,string\t,string\t,string\t,float\t,float\t,float\n1\t,AbnormalProvoke\t,FX_Provoke\t,BattleScene\t,2\t,3\t,1.5\n";

@@ -4,60 +4,21 @@ using System.IO;
 using System.Threading;
 using Xunit;
 
-[Collection("Flow")]
 public class FlowTests
 {
-	static readonly string Bin = AppContext.BaseDirectory;
 	internal const string Login = "wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
-	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
-	// A second script (then) runs in a new player against the same server, its output after the line "restart".
-	// device names the player's device (its guest account); seed changes the server's seed state first.
+	// lines, and returns what the player printed. A second script (then) runs in a new player against the
+	// same server, its output after the line "restart". device names the player's device (its guest account);
+	// seed changes the server's seed state first.
 	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device", Func<string, string> seed = null)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(folder, "server"));
-		string state = File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status);
-		File.WriteAllText(Path.Combine(folder, "server", "state.json"), seed != null ? seed(state) : state);
-		File.WriteAllText(Path.Combine(folder, "script.txt"), script.Replace("; ", "\n"));
-
-		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder, device);
-		try
+		using (FlowServer server = new FlowServer(maintenance_status, seed))
 		{
-			ManualResetEventSlim ready = new ManualResetEventSlim();
-			server.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("http 127.0.0.1")) ready.Set(); };
-			server.BeginOutputReadLine();
-			Assert.True(ready.Wait(30000), "the server stand-in did not start");
-			Process player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder, device);
-			string output = player.StandardOutput.ReadToEnd();
-			player.WaitForExit();
-			if (then != null)
-			{
-				File.WriteAllText(Path.Combine(folder, "script.txt"), then.Replace("; ", "\n"));
-				player = Start("Player.dll", "--script " + Path.Combine(folder, "script.txt") + " --seconds " + seconds, folder, device);
-				output += "restart\n" + player.StandardOutput.ReadToEnd();
-				player.WaitForExit();
-			}
-			return output;
+			string output = server.Play(script, seconds, device);
+			return then == null ? output : output + "restart\n" + server.Play(then, seconds, device);
 		}
-		finally
-		{
-			server.Kill();
-			server.WaitForExit();
-			Directory.Delete(folder, true);
-		}
-	}
-
-	static Process Start(string dll, string arguments, string folder, string device)
-	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin, dll) + "\" " + arguments);
-		info.RedirectStandardOutput = true;
-		info.RedirectStandardInput = true;
-		info.UseShellExecute = false;
-		info.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(folder, "persistent");
-		info.Environment["GAME_DEVICE_ID"] = device;
-		return Process.Start(info);
 	}
 
 	[Fact]

@@ -25,7 +25,6 @@ public class GroundworkRun
 	}
 }
 
-[Collection("Flow")]
 public class GroundworkTests : IClassFixture<GroundworkRun>
 {
 	readonly GroundworkRun _run;

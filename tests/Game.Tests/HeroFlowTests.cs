@@ -51,7 +51,6 @@ public class HeroFlow
 	}
 }
 
-[Collection("Flow")]
 public class HeroFlowTests : IClassFixture<HeroFlow>
 {
 	const string Hero = HeroFlow.Hero;

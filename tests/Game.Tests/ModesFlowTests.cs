@@ -45,7 +45,6 @@ public class ModesFlow
 	}
 }
 
-[Collection("Flow")]
 public class ModesFlowTests : IClassFixture<ModesFlow>
 {
 	readonly string _output;

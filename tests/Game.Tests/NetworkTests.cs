@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
+[Collection("InProcess")]
 public class NetworkTests
 {
 	static TcpClient ConnectGameServer(TcpListener listener)

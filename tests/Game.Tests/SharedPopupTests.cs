@@ -16,7 +16,6 @@ public class SharedPopupRun
 	}
 }
 
-[Collection("Flow")]
 public class SharedPopupTests : IClassFixture<SharedPopupRun>
 {
 	readonly string _output;

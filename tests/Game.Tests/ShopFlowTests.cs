@@ -1,7 +1,6 @@
 using Xunit;
 
 // The shop and town jobs, walked in one player run (ShopFlowTests.Run) from the lobby; each job asserts on its part of the output.
-[Collection("Flow")]
 public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 {
 	const string Shop = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Shop/UX_Shop";

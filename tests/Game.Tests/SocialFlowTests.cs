@@ -6,69 +6,6 @@ using System.Threading;
 using Xunit;
 
 /// <summary>
-/// The server stand-in kept running across several player runs, so that what one run changed shows
-/// in the next login; players may run side by side (each its own device and save folder).
-/// </summary>
-public sealed class SocialServer : IDisposable
-{
-	static readonly string Bin = AppContext.BaseDirectory;
-	readonly string _folder = Path.Combine(Path.GetTempPath(), "game-social-" + Guid.NewGuid().ToString("N"));
-	readonly Process _server;
-
-	public SocialServer()
-	{
-		Directory.CreateDirectory(Path.Combine(_folder, "server"));
-		File.Copy(Path.Combine(Bin, "state.json"), Path.Combine(_folder, "server", "state.json"));
-		_server = Start("Server.dll", "--data " + Path.Combine(_folder, "server"), "server");
-		ManualResetEventSlim ready = new ManualResetEventSlim();
-		_server.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("http 127.0.0.1")) ready.Set(); };
-		_server.BeginOutputReadLine();
-		Assert.True(ready.Wait(30000), "the server stand-in did not start");
-	}
-
-	public Process StartPlayer(string script, int seconds, string device = "test-device")
-	{
-		string path = Path.Combine(_folder, device + "-" + Guid.NewGuid().ToString("N") + ".txt");
-		File.WriteAllText(path, script.Replace("; ", "\n"));
-		return Start("Player.dll", "--script " + path + " --seconds " + seconds, device);
-	}
-
-	public string Play(string script, int seconds, string device = "test-device")
-	{
-		Process player = StartPlayer(script, seconds, device);
-		string output = player.StandardOutput.ReadToEnd();
-		player.WaitForExit();
-		return output;
-	}
-
-	Process Start(string dll, string arguments, string device)
-	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin, dll) + "\" " + arguments);
-		info.RedirectStandardOutput = true;
-		info.RedirectStandardInput = true;
-		info.UseShellExecute = false;
-		info.Environment["GAME_PERSISTENT_PATH"] = Path.Combine(_folder, "persistent-" + device);
-		info.Environment["GAME_DEVICE_ID"] = device;
-		return Process.Start(info);
-	}
-
-	/// <summary>
-	/// The server's kept state file as it is now.
-	/// </summary>
-	public string State()
-	{
-		return File.ReadAllText(Path.Combine(_folder, "server", "state.json"));
-	}
-
-	public void Dispose()
-	{
-		_server.Kill();
-		_server.WaitForExit();
-		Directory.Delete(_folder, true);
-	}
-}
-
-/// <summary>
 /// One played script through the social jobs (friends, mailbox, guild, ranking) and a second login
 /// that shows what the first kept.
 /// </summary>
@@ -84,7 +21,7 @@ public sealed class SocialRun : IDisposable
 	const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
 	const string GuildRow = Guild + "UI_GuildListPopup/Recommend/Scroll/Viewport/Content/UI_GuildListItem";
 
-	readonly SocialServer _server = new SocialServer();
+	readonly FlowServer _server = new FlowServer();
 	public readonly string Output;
 	public readonly string Relogin;
 	public readonly string State;
@@ -135,7 +72,6 @@ public sealed class SocialRun : IDisposable
 	}
 }
 
-[Collection("Flow")]
 public class SocialFlowTests : IClassFixture<SocialRun>
 {
 	readonly SocialRun _run;

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+[Collection("InProcess")]
 public class UiLogicTests
 {
 	[Fact]

@@ -1,5 +1,6 @@
 using Xunit;
 
+[Collection("InProcess")]
 public class fcCircularBufferTests
 {
 	[Fact]
