@@ -246,7 +246,7 @@ public static class Program
 
 	static GameObject _Find(string path)
 	{
-		path = path.Replace("[1]", "");
+		path = path.Trim('/').Replace("[1]", "");
 		return _Active().FirstOrDefault(g => _Path(g.transform) == path) ?? _Active().FirstOrDefault(g => _Path(g.transform).EndsWith("/" + path));
 	}
 
