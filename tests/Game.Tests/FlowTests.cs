@@ -13,12 +13,13 @@ public class FlowTests
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
 	// A second script (then) runs in a new player against the same server, its output after the line "restart".
-	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device")
+	// seed, when given, edits the seed state's text before the server reads it.
+	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device", Func<string, string> seed = null)
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "server"));
-		File.WriteAllText(Path.Combine(folder, "server", "state.json"),
-			File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status));
+		string state = File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status);
+		File.WriteAllText(Path.Combine(folder, "server", "state.json"), seed != null ? seed(state) : state);
 		File.WriteAllText(Path.Combine(folder, "script.txt"), script.Replace("; ", "\n"));
 
 		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder, device);
@@ -86,7 +87,7 @@ public class FlowTests
 	public void StageBattleIsDrivenByTheServerToItsResultAndExitReturnsToTheLobby()
 	{
 		string output = Play(Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
-			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_NowStage; wait 1; "
+			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 15; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5", 40);
 
 		Assert.Matches("(?s)recv Packet_StartBattleAck.*scene 3 BattleScene.*recv Packet_AttackInfoAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult.*recv Packet_ExitBattleAck.*scene 2 MainScene", output);

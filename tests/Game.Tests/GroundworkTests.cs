@@ -10,6 +10,12 @@ public class GroundworkRun
 	public readonly string Output;
 	public readonly string Relogin;
 
+	// The seed's Tester has reached stage 2; here Tester starts with stage 1 the current one.
+	static string Stage1Current(string state)
+	{
+		return state.Replace("\"Region\": 1, \"Stage\": 2, \"Clear\": false", "\"Region\": 1, \"Stage\": 0, \"Clear\": false");
+	}
+
 	public GroundworkRun()
 	{
 		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
@@ -18,7 +24,7 @@ public class GroundworkRun
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Map + "Stage_1_1/UX_StageIcon_1_1/Btn_NowStage; wait 1", 45,
 			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Map.TrimEnd('/') + "; "
 			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Btn_Hero; wait 1; click " + Heroes + "UX_HeroGroupItem(Clone)[2]/Content/UI_HeroSettingItem(Clone)[2]/Btn_Main; wait 1; "
-			+ "show " + Heroes + "UX_HeroGroupItem(Clone)[2]; quit");
+			+ "show " + Heroes + "UX_HeroGroupItem(Clone)[2]; quit", seed: Stage1Current);
 		int cut = output.IndexOf("\nrestart\n");
 		Output = output.Substring(0, cut);
 		Relogin = output.Substring(cut);
