@@ -1,7 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Threading;
 using Xunit;
 
 public class FlowTests
@@ -9,28 +6,12 @@ public class FlowTests
 	internal const string Login = "wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
-<<<<<<< HEAD
 	// lines, and returns what the player printed. A second script (then) runs in a new player against the
 	// same server, its output after the line "restart". device names the player's device (its guest account);
 	// seed changes the server's seed state first.
 	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device", Func<string, string> seed = null)
 	{
 		using (FlowServer server = new FlowServer(maintenance_status, seed))
-=======
-	// lines, and returns what the player printed. Flow test classes share the collection "Flow": the ports are fixed.
-	// A second script (then) runs in a new player against the same server, its output after the line "restart".
-	// seed, when given, edits the seed state's text before the server reads it.
-	internal static string Play(string script, int seconds, int maintenance_status = 0, string then = null, string device = "test-device", Func<string, string> seed = null)
-	{
-		string folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(folder, "server"));
-		string state = File.ReadAllText(Path.Combine(Bin, "state.json")).Replace("\"MaintenanceStatus\": 0", "\"MaintenanceStatus\": " + maintenance_status);
-		File.WriteAllText(Path.Combine(folder, "server", "state.json"), seed != null ? seed(state) : state);
-		File.WriteAllText(Path.Combine(folder, "script.txt"), script.Replace("; ", "\n"));
-
-		Process server = Start("Server.dll", "--data " + Path.Combine(folder, "server"), folder, device);
-		try
->>>>>>> gsrv
 		{
 			string output = server.Play(script, seconds, device);
 			return then == null ? output : output + "restart\n" + server.Play(then, seconds, device);
