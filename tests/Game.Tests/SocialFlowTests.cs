@@ -42,10 +42,10 @@ public sealed class SocialRun : IDisposable
 			+ "click " + Row + "RecommendFriend/Btn_Add; wait 1; " + Yes
 			+ "click " + Friend + "Tabs/Toggle_FriendInvite; wait 1; click " + Friend + "Btn_Recommend; wait 1; "
 			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Tester; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
-			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Champion; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; "
+			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Bruno; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; "
 			+ "click " + Friend + "Btn_Close; wait 1; "
-			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; "
-			+ "click " + Gift + "Main/Btn_Reward; click " + Gift + "Main/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; click " + Mailbox + "Tabs/Toggle_Item; wait 1; show " + Mailbox + "Scroll; click " + Mailbox + "Tabs/Toggle_Goods; wait 1; "
+			+ "click " + Gift + "Main/Btn_Reward; click " + Gift + "Main/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 8; click " + Mailbox + "Tabs/Toggle_Equipment; wait 1; show " + Mailbox + "EmptyText; click " + Mailbox + "Tabs/Toggle_Goods; wait 1; "
 			+ "click " + Mailbox + "Btn_ReceiveAll; wait 2; show " + Mailbox + "EmptyText; click MainPopUp_Canvas/UIG_RewardListPopup/Btn_OK; click " + Mailbox + "Btn_Close; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Guild + "UI_GuildStartPopup/Btn_Make; wait 1; click " + Guild + "UI_GuildMakePopup/Btn_Make; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "type " + Guild + "UI_GuildMakePopup/Input Dragons; click " + Guild + "UI_GuildMakePopup/Btn_Make; wait 1; " + Yes + "wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 2; "
@@ -58,7 +58,7 @@ public sealed class SocialRun : IDisposable
 			+ "click " + GuildRow + "/Btn_AutoJoin; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Guild; wait 2; click " + Guild + "UI_GuildMainPopup/Btn_Member; wait 2; show " + Guild + "UI_GuildMemberListPopup; "
 			+ "click " + Guild + "UI_GuildMemberListPopup/Btn_Close; click " + Guild + "UI_GuildMainPopup/Btn_Close; wait 1; "
-			+ "click " + Lobby + "MenuList/Btn_Ranking; wait 2; click " + Ranking + "Btn_FriendRank; wait 2; show " + Ranking + "Scroll; click " + Ranking + "Btn_Close; wait 1", 117);
+			+ "click " + Lobby + "MenuList/Btn_Ranking; wait 2; click " + Ranking + "Btn_FriendRank; wait 2; show " + Ranking + "Scroll; click " + Ranking + "Btn_Close; wait 1", 128);
 		Relogin = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 2; "
 			+ "click " + Friend + "Btn_GiftAll; wait 1; click " + Row + "FriendList/Btn_Gift; wait 1; "
 			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll; click " + Friend + "Btn_Close; wait 1; "
@@ -104,20 +104,20 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void ActivityMenuShowsTheSocialButtons()
 	{
-		Assert.Matches("screen opened .*UI_Hero_LobbyPanel \".*Friends \\| Story \\| Mailbox \\| (.* \\| )?Guild \\| Ranking", _run.Output);
+		Assert.Matches("screen opened .*UI_Hero_LobbyPanel \".*Friends \\| (.* \\| )?Story \\| Mailbox \\| (.* \\| )?Guild \\| Ranking", _run.Output);
 	}
 
 	[Fact]
 	public void FriendListComesFromTheServersState()
 	{
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \"Friends \\| .*Rival \\| Knights .*Champion \\| Knights .*2/50", _run.Output);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \"Friends \\| .*Alice \\| Knights .*Bruno \\| Knights .*2/50", _run.Output);
 	}
 
 	[Fact]
 	public void AcceptedAndCancelledRequestsStayAfterANewLogin()
 	{
 		Assert.Matches("(?s)show MainPopUp_Canvas/UI_FriendPopup/Scroll.*\"Chloe\".*\"Dmitri\".*recv Packet_AcceptBuddyAck.*recv Packet_DoRequestCancelBuddyAck", _run.Output);
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \".*Champion .*Chloe \\| Wolves .*2/50", _run.Relogin);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \".*Bruno .*Chloe \\| Wolves .*2/50", _run.Relogin);
 		string requests = After(_run.Relogin, "> show MainPopUp_Canvas/UI_FriendPopup/Scroll");
 		Assert.Contains("\"Felix\"", requests);
 		Assert.DoesNotContain("\"Dmitri\"", requests);
@@ -136,7 +136,7 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	public void DeletedFriendIsGoneAfterANewLogin()
 	{
 		Assert.Contains("recv Packet_DeleteBuddyAck", _run.Output);
-		Assert.DoesNotContain("Rival", After(_run.Relogin, "screen opened MainPopUp_Canvas/UI_FriendPopup"));
+		Assert.DoesNotContain("Alice", After(_run.Relogin, "screen opened MainPopUp_Canvas/UI_FriendPopup"));
 	}
 
 	[Fact]
@@ -157,7 +157,7 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void VisitShowsTheFriendsInfo()
 	{
-		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Rival \\| Knights", _run.Output);
+		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Alice \\| Knights", _run.Output);
 	}
 
 	[Fact]
@@ -205,7 +205,7 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	{
 		Assert.Matches("(?s)send Packet_LeaveGuildReq.*recv Packet_LeaveGuildAck.*\"You left the guild. \\| OK\"", _run.Output);
 		string members = After(_run.Output, "> show MainPopUp_Canvas/UI_GuildMemberListPopup");
-		Assert.Matches("(?s)MemberCount \"3/15\".*MasterTag/Text \"Master\".*UserName \"Rival\".*UserName \"Tester\".*UserName \"Champion\"", members);
+		Assert.Matches("(?s)MemberCount \"3/15\".*MasterTag/Text \"Master\".*UserName \"Alice\".*UserName \"Tester\".*UserName \"Bruno\"", members);
 	}
 
 	[Fact]
@@ -218,9 +218,34 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void RankingListsThePlayersByLevelAndTheFriendsBoardOnlyFriends()
 	{
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_HeroRankingPopup \"Ranking \\| Level \\| Outpost \\| Arena \\| World boss \\| Guild \\| Rank 1 \\| 9 \\| Champion \\| Knights .*Rank 4 \\| 5 \\| Tester \\| Knights .*My rank \\| Rank 4", _run.Output);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_HeroRankingPopup \"Ranking \\| Level \\| Outpost \\| Arena \\| World boss \\| Guild \\| Rank 1 \\| 8 \\| Erin \\| No guild .*Rank 4 \\| 5 \\| Tester \\| Knights .*My rank \\| Rank 4", _run.Output);
 		string friends = After(_run.Output, "send Packet_GetBuddyPlayerLevelRankingBoardInfoReq");
-		Assert.Matches("(?s)recv Packet_GetBuddyPlayerLevelRankingBoardInfoAck.*Name \"Champion\".*Name \"Tester\".*Name \"Chloe\"", friends);
+		Assert.Matches("(?s)recv Packet_GetBuddyPlayerLevelRankingBoardInfoAck.*Name \"Bruno\".*Name \"Tester\".*Name \"Chloe\"", friends);
 		Assert.DoesNotContain("Name \"Erin\"", friends);
+	}
+
+	[Fact]
+	public void MailboxListsThePresentsOfEachTab()
+	{
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_PresentPopup \"Mailbox \\| .*Alice sent you friendship points\\. .*A present from GM\\. .*A present from GM\\. .*Take all\"", _run.Output);
+		string items = After(_run.Output, "> show MainPopUp_Canvas/UI_PresentPopup/Scroll");
+		Assert.Matches("UI_PresentItem/Main/Message \"A present from GM.\"[^>]*UI_PresentItem\\[2\\]/Main/Message \"A present from GM.\"", items);
+		Assert.Matches("(?s)send Packet_GetPresentListByTypeReq.*recv Packet_GetPresentListByTypeAck.*EmptyText \"No presents.\"", After(_run.Output, "click MainPopUp_Canvas/UI_PresentPopup/Tabs/Toggle_Equipment"));
+	}
+
+	[Fact]
+	public void TakingPresentsGrantsThemOnceAndEmptiesTheMailbox()
+	{
+		string taken = After(_run.Output, "click MainPopUp_Canvas/UI_PresentPopup/Scroll/Viewport/Content/UI_PresentGroupItem/UI_PresentItem/Main/Btn_Reward");
+		Assert.Matches("(?s)recv Packet_OpenPresentAck.*recv Packet_AddHonorAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UI_Messagebox \"This present is no longer in your mailbox. \\| OK\"", taken);
+		Assert.Matches("(?s)send Packet_OpenPresentGroupReq.*recv Packet_AddCaratAck.*recv Packet_AddGoldAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup", taken);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_PresentPopup \"Mailbox \\| Presents not taken are removed after 7 days. \\| 0 \\| Goods \\| Items \\| 2 \\|", _run.Relogin);
+	}
+
+	[Fact]
+	public void FriendshipPointsReachTheFriendsMailbox()
+	{
+		JsonElement alice = Player(_run.State, 5002);
+		Assert.Contains(alice.GetProperty("Presents").EnumerateArray(), p => p.GetProperty("Sender").GetString() == "Tester" && p.GetProperty("Type").GetInt32() == 2);
 	}
 }
