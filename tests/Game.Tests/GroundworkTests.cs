@@ -11,7 +11,7 @@ public class GroundworkRun
 	public readonly string Relogin;
 
 	// The seed's Tester has reached stage 2; here Tester starts with stage 1 the current one.
-	static string Stage1Current(string state)
+	internal static string Stage1Current(string state)
 	{
 		return state.Replace("\"Region\": 1, \"Stage\": 2, \"Clear\": false", "\"Region\": 1, \"Stage\": 0, \"Clear\": false");
 	}
@@ -72,10 +72,11 @@ public class GroundworkTests : IClassFixture<GroundworkRun>
 		Assert.Contains("log GoogleIAB: Billing is not available", login);
 	}
 
-	// The owned heroes list the Guardian first and the Archer second.
+	// Only the selected hero's item shows its name: the click on the second item selects a hero other than the first item's.
 	[Fact]
 	public void ClickReachesTheSecondOfSameNamedObjects()
 	{
-		Assert.Contains("HeroName/Text \"Archer\"", _run.Relogin);
+		Assert.Matches("UI_HeroSettingItem\\(Clone\\)\\[\\d+\\]/HeroName/Text \"", _run.Relogin);
+		Assert.DoesNotContain("UI_HeroSettingItem(Clone)/HeroName/Text", _run.Relogin);
 	}
 }

@@ -12,7 +12,7 @@ public class SharedPopupRun
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_RewardInfo; wait 1; show MainPopUp_Canvas/UI_RewardInfoPopup; click MainPopUp_Canvas/UI_RewardInfoPopup/CoverBackground; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 17; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; "
 			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; "
-			+ "click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 1; quit", 45);
+			+ "click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 1; quit", 45, seed: GroundworkRun.Stage1Current);
 	}
 }
 
