@@ -1,5 +1,6 @@
 // Stand-in for the game server: the hero requests, answered from the player state.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 public partial class GameServer
@@ -22,6 +23,29 @@ public partial class GameServer
 				}
 			}
 		});
+		SendPages(fcPacketType.Packet_GetHeroSkillListAck, _player.HeroSkills, 30, 8 + 4 + 1, (w, s) => { w.Write(s.HeroNo); w.Write(s.SkillKey); w.Write(s.Level); }, w => w.Write(true));
+	}
+
+	/// <summary>
+	/// A list in pages of a fixed number of slots (unused slots zero), each page followed by its
+	/// count and then the page's last fields.
+	/// </summary>
+	void SendPages<T>(fcPacketType type, List<T> list, int slots, int slot_size, Action<BinaryWriter, T> write, Action<BinaryWriter> tail)
+	{
+		for (int start = 0; start == 0 || start < list.Count; start += slots)
+		{
+			int count = Math.Min(slots, list.Count - start);
+			Send(type, w =>
+			{
+				for (int i = 0; i < count; i++)
+				{
+					write(w, list[start + i]);
+				}
+				w.Write(new byte[(slots - count) * slot_size]);
+				w.Write((byte)count);
+				tail(w);
+			});
+		}
 	}
 
 	/// <summary>
@@ -61,6 +85,28 @@ public partial class GameServer
 						state.Save();
 					}
 					Send(fcPacketType.Packet_SetHeroDeckAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(deck_type); });
+					return true;
+				}
+			case fcPacketType.Packet_LevelUpSkillReq:
+				{
+					ulong hero_no = r.ReadUInt64();
+					int cost_gold = r.ReadInt32();
+					int skill_key = r.ReadInt32();
+					byte level = r.ReadByte();
+					PlayerState.HeroSkillData skill = _player.HeroSkills.Find(s => s.HeroNo == hero_no && s.SkillKey == skill_key);
+					bool ok = _player.Heroes.Exists(h => h.HeroNo == hero_no) && cost_gold >= 0 && _player.Gold >= cost_gold && (skill == null ? 1 : skill.Level) == level;
+					if (ok)
+					{
+						if (skill == null)
+						{
+							skill = new PlayerState.HeroSkillData { HeroNo = hero_no, SkillKey = skill_key, Level = 1 };
+							_player.HeroSkills.Add(skill);
+						}
+						skill.Level++;
+						_player.Gold -= (uint)cost_gold;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_LevelUpSkillAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(hero_no); w.Write(skill_key); w.Write(ok ? skill.Level : level); w.Write(_player.Gold); });
 					return true;
 				}
 		}

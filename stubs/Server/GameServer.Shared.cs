@@ -148,9 +148,9 @@ public partial class GameServer
 		w.Write(h.HeroKey);
 		w.Write(h.Grade);
 		w.Write(h.Level);
-		w.Write(0);
-		w.Write((ushort)0);
-		w.Write(0);
+		w.Write(h.Exp);
+		w.Write(h.CardLevel);
+		w.Write(h.CardExp);
 		w.Write(h.CardCount);
 		w.Write((byte)0);
 	}

@@ -13,6 +13,8 @@ public class HeroFlow
 	internal const string Owned = List + "UX_HeroGroupItem(Clone)[2]/";
 	internal const string NotOwned = List + "UX_HeroGroupItem(Clone)/";
 	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
+	internal const string Ability = Preview + "InfoPanel/UI_HeroPreview_Ability/Scroll/Content/";
+	internal const string Skill = "MainPopUp_Canvas/UIH_SkillPopup";
 
 	public readonly string Output;
 
@@ -31,12 +33,16 @@ public class HeroFlow
 			"show " + Preview + "InfoPanel/UI_HeroPreview_Ability/NoHero", "click " + Preview + "Btn_X", "wait 1",
 			// J0 back to the lobby saves the deck
 			"click " + Hero + "Btn_Lobby", "wait 2",
-			// J3 hero info of the next owned hero
-			"click " + Hero + "Btn_Hero", "wait 1", "click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main", "wait 1",
-			"click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information", "wait 2", "show " + Preview.TrimEnd('/'), "click " + Preview + "Btn_X", "wait 1",
+			// J3 hero info of the hero in deck slot 1
+			"click " + Hero + "Btn_Hero", "wait 1", "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main", "wait 1",
+			"click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information", "wait 2", "show " + Preview.TrimEnd('/'),
+			// J5 its first active skill up one level
+			"click " + Ability + "Skill/Active1", "wait 1", "show " + Skill, "click " + Skill + "/Btn_LevelUp", "wait 2", "show " + Skill,
+			"click " + Skill + "/Btn_Close", "click " + Preview + "Btn_X", "wait 1",
 		};
-		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3";
-		Output = FlowTests.Play(string.Join("; ", steps), 50, 0, again);
+		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
+			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1";
+		Output = FlowTests.Play(string.Join("; ", steps), 60, 0, again);
 	}
 
 	/// <summary>
@@ -96,9 +102,21 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	public void HeroInfoShowsLevelStatsSkillsAndPower()
 	{
 		string preview = _flow.Part("> show " + HeroFlow.Preview.TrimEnd('/') + "\n", "> click");
-		Assert.Contains("Popup/HeroName \"Lv.3 Guardian\"", preview);
+		Assert.Contains("Popup/HeroName \"Lv.5 Swordman\"", preview);
 		Assert.Contains("UI_HeroPreview_Ability/Scroll/Content/Stats/HP \"HP\"", preview);
-		Assert.Contains("UI_HeroPreview_Ability/Scroll/Content/Skill/Active1/Level \"Lv.1\"", preview);
+		Assert.Contains("UI_HeroPreview_Ability/Scroll/Content/Skill/Active1/Level \"Lv.2\"", preview);
 		Assert.Matches("HeroPoint/Value \"[1-9][0-9]*\"", preview);
+	}
+
+	[Fact]
+	public void SkillLevelUpTakesGoldRaisesTheLevelAndIsKept()
+	{
+		Assert.Contains("screen opened " + HeroFlow.Skill + " \"Whirlwind | Lv.2 | Cool time 10s | Range 5 | Spins and hits every enemy nearby. | Level up | 400\"", _flow.Output);
+		string up = _flow.Part("> click " + HeroFlow.Skill + "/Btn_LevelUp", "> click");
+		Assert.Matches("(?s)send Packet_LevelUpSkillReq.*recv Packet_LevelUpSkillAck", up);
+		Assert.Contains(HeroFlow.Skill + "/Level \"Lv.3\"", up);
+		Assert.Contains(HeroFlow.Skill + "/LevelUpDescription \"Level up the hero to raise this skill.\"", up);
+		Assert.DoesNotContain(HeroFlow.Skill + "/Btn_LevelUp [click]", up);
+		Assert.Contains("Skill/Active1/Level \"Lv.3\"", _flow.Part("restart", null));
 	}
 }
