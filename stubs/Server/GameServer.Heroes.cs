@@ -66,6 +66,15 @@ public partial class GameServer
 		return p.HeroDecks[index];
 	}
 
+	/// <summary>
+	/// The highest hero level of a grade (OtherDataList HeroLevelLimit).
+	/// </summary>
+	static int LevelLimit(byte grade)
+	{
+		Dictionary<string, string> row = SheetRows("OtherDataList").Find(l => l["Type"] == "HeroLevelLimit" && l["Param1"] == grade.ToString());
+		return row == null ? int.MaxValue : int.Parse(row["Param2"]);
+	}
+
 	bool HandleHeroes(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
@@ -85,6 +94,54 @@ public partial class GameServer
 						state.Save();
 					}
 					Send(fcPacketType.Packet_SetHeroDeckAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(deck_type); });
+					return true;
+				}
+			case fcPacketType.Packet_UseExpPotionItemReq:
+			case fcPacketType.Packet_UseCardExpPotionItemReq:
+				{
+					ulong item_no = r.ReadUInt64();
+					ulong hero_no = r.ReadUInt64();
+					bool card = type == fcPacketType.Packet_UseCardExpPotionItemReq;
+					PlayerState.ItemData item = _player.Items.Find(i => i.SerialNo == item_no);
+					PlayerState.HeroData hero = _player.Heroes.Find(h => h.HeroNo == hero_no);
+					Dictionary<string, string> item_row = item == null ? null : SheetRow("Item", (int)item.Key);
+					bool ok = hero != null && item != null && item.Count > 0 && item_row != null && item_row["ItemType"] == (card ? "CardExpPotion" : "ExpPotion");
+					if (ok)
+					{
+						string rarity = SheetRow("Hero", hero.HeroKey)["HeroRarity"];
+						int exp = (card ? hero.CardExp : hero.Exp) + int.Parse(item_row["ExpValue"]);
+						int limit = card ? int.MaxValue : LevelLimit(hero.Grade);
+						ushort level = 1;
+						foreach (Dictionary<string, string> row in SheetRows(card ? "CardLevelUp" : "HeroLevelUp"))
+						{
+							int row_level = int.Parse(row[card ? "CardLevel" : "HeroLevel"]);
+							if (row["HeroRarity"] == rarity && row_level < limit && exp >= int.Parse(row[card ? "CardAccExp" : "AccExp"]))
+							{
+								level = (ushort)Math.Max(level, row_level + 1);
+							}
+						}
+						item.Count--;
+						if (card)
+						{
+							hero.CardExp = exp;
+							hero.CardLevel = level;
+						}
+						else
+						{
+							hero.Exp = exp;
+							hero.Level = level;
+						}
+						state.Save();
+					}
+					Send(type + 1, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						w.Write(item_no);
+						w.Write(item == null ? 0u : item.Count);
+						w.Write(hero_no);
+						w.Write(hero == null ? (ushort)0 : card ? hero.CardLevel : hero.Level);
+						w.Write(hero == null ? 0 : card ? hero.CardExp : hero.Exp);
+					});
 					return true;
 				}
 			case fcPacketType.Packet_LevelUpSkillReq:

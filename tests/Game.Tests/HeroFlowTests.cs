@@ -15,6 +15,8 @@ public class HeroFlow
 	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
 	internal const string Ability = Preview + "InfoPanel/UI_HeroPreview_Ability/Scroll/Content/";
 	internal const string Skill = "MainPopUp_Canvas/UIH_SkillPopup";
+	internal const string Potion = Preview + "ExpItemList/Viewport/Content/UX_ExpItemSlotGroupItem(Clone)/Content/UIH_ExpItem(Clone)/";
+	internal const string Level = Preview + "InfoPanel/UI_HeroPreview_Ability/Level";
 
 	public readonly string Output;
 
@@ -38,11 +40,16 @@ public class HeroFlow
 			"click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information", "wait 2", "show " + Preview.TrimEnd('/'),
 			// J5 its first active skill up one level
 			"click " + Ability + "Skill/Active1", "wait 1", "show " + Skill, "click " + Skill + "/Btn_LevelUp", "wait 2", "show " + Skill,
-			"click " + Skill + "/Btn_Close", "click " + Preview + "Btn_X", "wait 1",
+			"click " + Skill + "/Btn_Close",
+			// J4 an exp potion to the grade's level limit, then a card shard
+			"click " + Level + "/Btn_UseExp", "wait 1", "show " + Preview + "ExpItemList", "click " + Potion + "Btn_Use", "wait 2", "show " + Level,
+			"click " + Potion + "Btn_Use", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Preview + "ExpItemList/Btn",
+			"click " + Level.Replace("Level", "CardLevel") + "/Btn_UseCardExp", "wait 1", "click " + Potion + "Btn_Use", "click " + Potion + "Btn_Use", "wait 2", "show " + Level.Replace("Level", "CardLevel"),
+			"click " + Preview + "Btn_X", "wait 1",
 		};
 		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
-			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1";
-		Output = FlowTests.Play(string.Join("; ", steps), 60, 0, again);
+			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel");
+		Output = FlowTests.Play(string.Join("; ", steps), 70, 0, again);
 	}
 
 	/// <summary>
@@ -118,5 +125,20 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 		Assert.Contains(HeroFlow.Skill + "/LevelUpDescription \"Level up the hero to raise this skill.\"", up);
 		Assert.DoesNotContain(HeroFlow.Skill + "/Btn_LevelUp [click]", up);
 		Assert.Contains("Skill/Active1/Level \"Lv.3\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void ExpPotionsLevelTheHeroAndItsCardUpToTheGradesLimit()
+	{
+		string list = _flow.Part("> show " + HeroFlow.Preview + "ExpItemList", "> click");
+		Assert.Contains("UIH_ExpItem(Clone)/EXPItemName \"Large exp potion\"", list);
+		Assert.Contains("UIH_ExpItem(Clone)[2]/EXPItemName \"Exp Potion\"", list);
+		string used = _flow.Part("> click " + HeroFlow.Potion + "Btn_Use", "> click");
+		Assert.Matches("(?s)send Packet_UseExpPotionItemReq.*recv Packet_UseExpPotionItemAck.*Level/Value \"6\"", used);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"The hero is at the highest level for its grade. Advance the hero first. | OK\"", _flow.Output);
+		Assert.Matches("(?s)send Packet_UseCardExpPotionItemReq.*recv Packet_UseCardExpPotionItemAck.*CardLevel/Value \"2\"", _flow.Output);
+		string again = _flow.Part("restart", null);
+		Assert.Contains("Level/Value \"6\"", again);
+		Assert.Contains("CardLevel/Value \"2\"", again);
 	}
 }
