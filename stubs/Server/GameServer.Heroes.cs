@@ -144,6 +144,52 @@ public partial class GameServer
 					});
 					return true;
 				}
+			case fcPacketType.Packet_UseJokerItemReq:
+				{
+					ulong hero_no = r.ReadUInt64();
+					ulong item_no = r.ReadUInt64();
+					uint count = r.ReadUInt32();
+					PlayerState.ItemData item = _player.Items.Find(i => i.SerialNo == item_no);
+					PlayerState.HeroData hero = _player.Heroes.Find(h => h.HeroNo == hero_no);
+					bool ok = hero != null && item != null && count > 0 && item.Count >= count;
+					if (ok)
+					{
+						item.Count -= count;
+						hero.CardCount += (ushort)count;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_UseJokerItemAck, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						w.Write(item_no);
+						w.Write(item == null ? 0u : item.Count);
+						w.Write(hero_no);
+						w.Write(hero == null ? (ushort)0 : hero.CardCount);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_UpgradeHeroReq:
+				{
+					ulong hero_no = r.ReadUInt64();
+					int cost_gold = r.ReadInt32();
+					ushort card_count = r.ReadUInt16();
+					PlayerState.HeroData hero = _player.Heroes.Find(h => h.HeroNo == hero_no);
+					bool ok = hero != null && cost_gold >= 0 && _player.Gold >= cost_gold && hero.CardCount >= card_count;
+					if (ok)
+					{
+						_player.Gold -= (uint)cost_gold;
+						hero.CardCount -= card_count;
+						hero.Grade++;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_UpgradeHeroAck, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						w.Write(_player.Gold);
+						WriteHero(w, hero ?? new PlayerState.HeroData());
+					});
+					return true;
+				}
 			case fcPacketType.Packet_LevelUpSkillReq:
 				{
 					ulong hero_no = r.ReadUInt64();

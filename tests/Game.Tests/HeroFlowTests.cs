@@ -17,6 +17,7 @@ public class HeroFlow
 	internal const string Skill = "MainPopUp_Canvas/UIH_SkillPopup";
 	internal const string Potion = Preview + "ExpItemList/Viewport/Content/UX_ExpItemSlotGroupItem(Clone)/Content/UIH_ExpItem(Clone)/";
 	internal const string Level = Preview + "InfoPanel/UI_HeroPreview_Ability/Level";
+	internal const string Advance = "MainPopUp_Canvas/UIH_AdvancementPopup/Panel/";
 
 	public readonly string Output;
 
@@ -45,11 +46,16 @@ public class HeroFlow
 			"click " + Level + "/Btn_UseExp", "wait 1", "show " + Preview + "ExpItemList", "click " + Potion + "Btn_Use", "wait 2", "show " + Level,
 			"click " + Potion + "Btn_Use", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Preview + "ExpItemList/Btn",
 			"click " + Level.Replace("Level", "CardLevel") + "/Btn_UseCardExp", "wait 1", "click " + Potion + "Btn_Use", "click " + Potion + "Btn_Use", "wait 2", "show " + Level.Replace("Level", "CardLevel"),
-			"click " + Preview + "Btn_X", "wait 1",
+			// J6 advancement: too few cards, then joker cards, then the advancement and its animation
+			"click " + Preview + "RenderView/Btn_Upgrade", "wait 1", "click " + Advance + "Btn_UpgradeStart", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Advance + "Btn_Close", "wait 1",
+			"click " + Preview + "RenderView/Btn_Joker", "wait 1", "click " + Advance + "Joker/Btn_Max", "click " + Advance + "Btn_UseJoker", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 2",
+			"show " + Advance + "RenderView/CardNumber", "click " + Advance + "Btn_UpgradeStart", "wait 1", "click MainPopUp_Canvas/UIA_Advancement/Btn_Skip", "wait 6",
+			"show MainPopUp_Canvas/UIA_Advancement", "click MainPopUp_Canvas/UIA_Advancement/Btn_Confirm", "wait 1", "show " + Advance + "Current/Ability5", "click " + Advance + "Btn_Close", "wait 1",
+			"show " + Level + "/MaxLevelText", "click " + Preview + "Btn_X", "wait 1",
 		};
 		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
 			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel");
-		Output = FlowTests.Play(string.Join("; ", steps), 70, 0, again);
+		Output = FlowTests.Play(string.Join("; ", steps), 90, 0, again);
 	}
 
 	/// <summary>
@@ -140,5 +146,15 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 		string again = _flow.Part("restart", null);
 		Assert.Contains("Level/Value \"6\"", again);
 		Assert.Contains("CardLevel/Value \"2\"", again);
+	}
+
+	[Fact]
+	public void AdvancementNeedsCardsTakesJokersAndRaisesTheGrade()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"Advancing needs <color=#FFFFFFFF>15</color> hero cards. | OK\"", _flow.Output);
+		Assert.Matches("(?s)send Packet_UseJokerItemReq.*recv Packet_UseJokerItemAck.*RenderView/CardNumber/Text \"15/15\"", _flow.Output);
+		Assert.Matches("(?s)send Packet_UpgradeHeroReq.*recv Packet_UpgradeHeroAck.*screen opened MainPopUp_Canvas/UIA_Advancement.*Btn_Confirm/Text \"OK\"", _flow.Output);
+		Assert.Contains("Current/Ability5/Value \"10\"", _flow.Output);
+		Assert.Contains("MaxLevelText \"Max Lv.10\"", _flow.Part("restart", null));
 	}
 }
