@@ -13,6 +13,11 @@ public class HeroFlow
 	internal const string Owned = List + "UX_HeroGroupItem(Clone)[2]/";
 	internal const string NotOwned = List + "UX_HeroGroupItem(Clone)/";
 	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
+	internal const string Ability = Preview + "InfoPanel/UI_HeroPreview_Ability/Scroll/Content/";
+	internal const string Skill = "MainPopUp_Canvas/UIH_SkillPopup";
+	internal const string Potion = Preview + "ExpItemList/Viewport/Content/UX_ExpItemSlotGroupItem(Clone)/Content/UIH_ExpItem(Clone)/";
+	internal const string Level = Preview + "InfoPanel/UI_HeroPreview_Ability/Level";
+	internal const string Advance = "MainPopUp_Canvas/UIH_AdvancementPopup/Panel/";
 
 	public readonly string Output;
 
@@ -31,12 +36,26 @@ public class HeroFlow
 			"show " + Preview + "InfoPanel/UI_HeroPreview_Ability/NoHero", "click " + Preview + "Btn_X", "wait 1",
 			// J0 back to the lobby saves the deck
 			"click " + Hero + "Btn_Lobby", "wait 2",
-			// J3 hero info of the next owned hero
-			"click " + Hero + "Btn_Hero", "wait 1", "click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main", "wait 1",
-			"click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information", "wait 2", "show " + Preview.TrimEnd('/'), "click " + Preview + "Btn_X", "wait 1",
+			// J3 hero info of the hero in deck slot 1
+			"click " + Hero + "Btn_Hero", "wait 1", "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main", "wait 1",
+			"click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information", "wait 2", "show " + Preview.TrimEnd('/'),
+			// J5 its first active skill up one level
+			"click " + Ability + "Skill/Active1", "wait 1", "show " + Skill, "click " + Skill + "/Btn_LevelUp", "wait 2", "show " + Skill,
+			"click " + Skill + "/Btn_Close",
+			// J4 an exp potion to the grade's level limit, then a card shard
+			"click " + Level + "/Btn_UseExp", "wait 1", "show " + Preview + "ExpItemList", "click " + Potion + "Btn_Use", "wait 2", "show " + Level,
+			"click " + Potion + "Btn_Use", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Preview + "ExpItemList/Btn",
+			"click " + Level.Replace("Level", "CardLevel") + "/Btn_UseCardExp", "wait 1", "click " + Potion + "Btn_Use", "click " + Potion + "Btn_Use", "wait 2", "show " + Level.Replace("Level", "CardLevel"),
+			// J6 advancement: too few cards, then joker cards, then the advancement and its animation
+			"click " + Preview + "RenderView/Btn_Upgrade", "wait 1", "click " + Advance + "Btn_UpgradeStart", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Advance + "Btn_Close", "wait 1",
+			"click " + Preview + "RenderView/Btn_Joker", "wait 1", "click " + Advance + "Joker/Btn_Max", "click " + Advance + "Btn_UseJoker", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 2",
+			"show " + Advance + "RenderView/CardNumber", "click " + Advance + "Btn_UpgradeStart", "wait 1", "click MainPopUp_Canvas/UIA_Advancement/Btn_Skip", "wait 6",
+			"show MainPopUp_Canvas/UIA_Advancement", "click MainPopUp_Canvas/UIA_Advancement/Btn_Confirm", "wait 1", "show " + Advance + "Current/Ability5", "click " + Advance + "Btn_Close", "wait 1",
+			"show " + Level + "/MaxLevelText", "click " + Preview + "Btn_X", "wait 1",
 		};
-		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3";
-		Output = FlowTests.Play(string.Join("; ", steps), 50, 0, again);
+		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
+			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel");
+		Output = FlowTests.Play(string.Join("; ", steps), 90, 0, again);
 	}
 
 	/// <summary>
@@ -95,9 +114,46 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	public void HeroInfoShowsLevelStatsSkillsAndPower()
 	{
 		string preview = _flow.Part("> show " + HeroFlow.Preview.TrimEnd('/') + "\n", "> click");
-		Assert.Contains("Popup/HeroName \"Lv.3 Guardian\"", preview);
+		Assert.Contains("Popup/HeroName \"Lv.5 Swordman\"", preview);
 		Assert.Contains("UI_HeroPreview_Ability/Scroll/Content/Stats/HP \"HP\"", preview);
-		Assert.Contains("UI_HeroPreview_Ability/Scroll/Content/Skill/Active1/Level \"Lv.1\"", preview);
+		Assert.Contains("UI_HeroPreview_Ability/Scroll/Content/Skill/Active1/Level \"Lv.2\"", preview);
 		Assert.Matches("HeroPoint/Value \"[1-9][0-9]*\"", preview);
+	}
+
+	[Fact]
+	public void SkillLevelUpTakesGoldRaisesTheLevelAndIsKept()
+	{
+		Assert.Contains("screen opened " + HeroFlow.Skill + " \"Whirlwind | Lv.2 | Cool time 10s | Range 5 | Spins and hits every enemy nearby. | Level up | 400\"", _flow.Output);
+		string up = _flow.Part("> click " + HeroFlow.Skill + "/Btn_LevelUp", "> click");
+		Assert.Matches("(?s)send Packet_LevelUpSkillReq.*recv Packet_LevelUpSkillAck", up);
+		Assert.Contains(HeroFlow.Skill + "/Level \"Lv.3\"", up);
+		Assert.Contains(HeroFlow.Skill + "/LevelUpDescription \"Level up the hero to raise this skill.\"", up);
+		Assert.DoesNotContain(HeroFlow.Skill + "/Btn_LevelUp [click]", up);
+		Assert.Contains("Skill/Active1/Level \"Lv.3\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void ExpPotionsLevelTheHeroAndItsCardUpToTheGradesLimit()
+	{
+		string list = _flow.Part("> show " + HeroFlow.Preview + "ExpItemList", "> click");
+		Assert.Contains("UIH_ExpItem(Clone)/EXPItemName \"Large exp potion\"", list);
+		Assert.Contains("UIH_ExpItem(Clone)[2]/EXPItemName \"Exp Potion\"", list);
+		string used = _flow.Part("> click " + HeroFlow.Potion + "Btn_Use", "> click");
+		Assert.Matches("(?s)send Packet_UseExpPotionItemReq.*recv Packet_UseExpPotionItemAck.*Level/Value \"6\"", used);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"The hero is at the highest level for its grade. Advance the hero first. | OK\"", _flow.Output);
+		Assert.Matches("(?s)send Packet_UseCardExpPotionItemReq.*recv Packet_UseCardExpPotionItemAck.*CardLevel/Value \"2\"", _flow.Output);
+		string again = _flow.Part("restart", null);
+		Assert.Contains("Level/Value \"6\"", again);
+		Assert.Contains("CardLevel/Value \"2\"", again);
+	}
+
+	[Fact]
+	public void AdvancementNeedsCardsTakesJokersAndRaisesTheGrade()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"Advancing needs <color=#FFFFFFFF>15</color> hero cards. | OK\"", _flow.Output);
+		Assert.Matches("(?s)send Packet_UseJokerItemReq.*recv Packet_UseJokerItemAck.*RenderView/CardNumber/Text \"15/15\"", _flow.Output);
+		Assert.Matches("(?s)send Packet_UpgradeHeroReq.*recv Packet_UpgradeHeroAck.*screen opened MainPopUp_Canvas/UIA_Advancement.*Btn_Confirm/Text \"OK\"", _flow.Output);
+		Assert.Contains("Current/Ability5/Value \"10\"", _flow.Output);
+		Assert.Contains("MaxLevelText \"Max Lv.10\"", _flow.Part("restart", null));
 	}
 }
