@@ -47,9 +47,8 @@ public class fcGameMessageManager : fcSingleton<fcGameMessageManager>
                     {
                         is_carry_on = gm.Update();                        
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
-                        UnityEngine.Debug.Log("DBG " + gm.GetType().Name + " " + e);
                         // An exception ends the message as if it had failed, so it is still passed
                         // to SendToBinder.
                         is_carry_on = false;
@@ -124,9 +123,8 @@ public class fcGameMessageManager : fcSingleton<fcGameMessageManager>
                     return;
                 }
             }
-            catch( Exception e )
+            catch( Exception )
             {
-                UnityEngine.Debug.Log("DBG " + gm.GetType().Name + " " + e);
                 // A message that throws here is dropped without any notice to the binder, unlike a
                 // throw inside Update, which still notifies it.
                 return;

@@ -330,10 +330,10 @@ public abstract class fcUI_Shop_BuyPopupBase : fcUI_PopupBase
     /// <returns></returns>
     protected virtual bool _IsCanBuyPackage()
     {
-        // Packages are only cash-shop entries; anything else is reported as not purchasable.
+        // Limits apply to cash-shop packages only; a shop package (PackageBox, RandomBox) has none.
         fcDataInfoCashShop __itemDataBase = _itemDataBase as fcDataInfoCashShop;
         if (__itemDataBase == null)
-            return false;
+            return true;
 
         switch (__itemDataBase._cashProductType)
         {

@@ -24,6 +24,8 @@ public partial class GameServer
 		SendList(fcPacketType.Packet_GetShopFreeProductInfoListAck, _player.ShopFree, 5, WriteShopFree);
 		_player.ShopTerms.RemoveAll(t => t.ResetAt <= Now());
 		SendList(fcPacketType.Packet_GetShopTermInfoListAck, _player.ShopTerms, 5, WriteShopTerm);
+		SendFixedHeroes();
+		SendJewelShop(0);
 	}
 
 	bool HandleShop(fcPacketType type, BinaryReader r, PlayerState state)
@@ -33,6 +35,23 @@ public partial class GameServer
 			case fcPacketType.Packet_PurchaseShopReq:
 				PurchaseShop(r.ReadInt32(), r.ReadInt32(), Math.Max(1, r.ReadInt32()), r.ReadUInt64());
 				break;
+			case fcPacketType.Packet_GetShopFixedHeroProductTotalInfoReq:
+				SendFixedHeroes();
+				break;
+			case fcPacketType.Packet_GetShopJewelTotalInfoReq:
+				SendJewelShop(0);
+				break;
+			case fcPacketType.Packet_ResetShopJewelTotalInfoReq:
+				{
+					int cost = (int)r.ReadUInt32();
+					bool paid = cost >= CellInt(SheetRows("OtherDataList").Find(row => row["Type"] == "JewelShop" && row["Param1"] == "RefreshJewelCarat"), "Param2") && Pay("Carat", cost);
+					if (paid)
+					{
+						_player.JewelShopResetAt = 0;
+					}
+					SendJewelShop((byte)(paid ? 0 : 1));
+					break;
+				}
 			default:
 				return false;
 		}
@@ -65,6 +84,86 @@ public partial class GameServer
 				free.ResetAt = 0;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Today's heroes: each fixed-hero product offers a hero of its rarity (FixedHeroRarity), with as many
+	/// cards as that rarity's FixedHero rows sell (FixedHeroNum); the lineup changes at midnight.
+	/// </summary>
+	void SendFixedHeroes()
+	{
+		PlayerState.PlayerData p = _player;
+		if (p.FixedHeroResetAt <= Now())
+		{
+			p.FixedHeroSeq++;
+			p.FixedHeroResetAt = Now() + SecondsToMidnight();
+			p.FixedHeroes.Clear();
+			foreach (Dictionary<string, string> row in SheetRows("Shop").FindAll(row => row["ProductType"] == "FixedHero"))
+			{
+				List<Dictionary<string, string>> heroes = SheetRows("Hero").FindAll(hero => hero["HeroRarity"] == row["FixedHeroRarity"]);
+				int cards = 0;
+				SheetRows("FixedHero").FindAll(f => f["FixedHeroRarity"] == row["FixedHeroRarity"]).ForEach(f => cards += CellInt(f, "FixedHeroNum"));
+				if (heroes.Count > 0 && cards > 0)
+				{
+					p.FixedHeroes.Add(new PlayerState.FixedHeroData { ProductKey = CellInt(row, "Key"), HeroKey = (ushort)CellInt(heroes[s_random.Next(heroes.Count)], "Key"), RemainCount = (ushort)cards });
+				}
+			}
+			Program.s_state.Save();
+		}
+		Send(fcPacketType.Packet_GetShopFixedHeroProductMainInfoAck, w => { w.Write(p.FixedHeroSeq); w.Write(Left(p.FixedHeroResetAt)); });
+		SendList(fcPacketType.Packet_GetShopFixedHeroProductInfoListAck, p.FixedHeroes, 10, WriteFixedHero);
+	}
+
+	void WriteFixedHero(BinaryWriter w, PlayerState.FixedHeroData f)
+	{
+		w.Write(f.ProductKey == 0 ? 0UL : _player.FixedHeroSeq);
+		w.Write(f.ProductKey);
+		w.Write(f.HeroKey);
+		w.Write(f.RemainCount);
+	}
+
+	/// <summary>
+	/// The jewel shop's lineup: each jewel product offers one Jewel row (its type and rarity); a new lineup
+	/// comes after AutoRefreshTime or a paid refresh.
+	/// </summary>
+	void SendJewelShop(byte result)
+	{
+		PlayerState.PlayerData p = _player;
+		if (p.JewelShopResetAt <= Now())
+		{
+			p.JewelShopSeq++;
+			p.JewelShopResetAt = Now() + Math.Max(60, CellInt(SheetRows("OtherDataList").Find(row => row["Type"] == "JewelShop" && row["Param1"] == "AutoRefreshTime"), "Param2"));
+			p.JewelProducts.Clear();
+			List<Dictionary<string, string>> jewels = SheetRows("Jewel");
+			foreach (Dictionary<string, string> row in SheetRows("Shop").FindAll(row => row["ProductType"] == "Jewel"))
+			{
+				if (jewels.Count > 0)
+				{
+					p.JewelProducts.Add(new PlayerState.JewelProductData { ProductKey = CellInt(row, "Key"), JewelKey = CellInt(jewels[s_random.Next(jewels.Count)], "Key") });
+				}
+			}
+			Program.s_state.Save();
+		}
+		Send(fcPacketType.Packet_GetShopJewelTotalInfoAck, w =>
+		{
+			w.Write(result);
+			w.Write(p.JewelShopSeq);
+			w.Write(Left(p.JewelShopResetAt));
+			for (int i = 0; i < 12; i++)
+			{
+				WriteJewelProduct(w, i < p.JewelProducts.Count ? p.JewelProducts[i] : new PlayerState.JewelProductData());
+			}
+		});
+	}
+
+	void WriteJewelProduct(BinaryWriter w, PlayerState.JewelProductData j)
+	{
+		Dictionary<string, string> jewel = SheetRow("Jewel", j.JewelKey);
+		w.Write(j.ProductKey == 0 ? 0UL : _player.JewelShopSeq);
+		w.Write(j.ProductKey);
+		w.Write((byte)Math.Max(0, Array.IndexOf(JewelTypes, jewel != null ? jewel["JewelType"] : "") - 1));
+		w.Write((byte)Math.Max(0, Array.IndexOf(Rarities, jewel != null ? jewel["Rarity"] : "")));
+		w.Write(j.SoldOut);
 	}
 
 	static void WriteShopFree(BinaryWriter w, PlayerState.ShopFreeData f)
@@ -145,6 +244,8 @@ public partial class GameServer
 		PlayerState.ItemData ticket = item_no != 0 ? _player.Items.Find(i => i.SerialNo == item_no && i.Key == CellInt(row, "TicketItem_Key") && i.Count > 0) : null;
 		bool use_free = item_no == 0 && cost == 0 && free != null && free.RemainCount > 0 && free.CoolUntil <= Now();
 		PlayerState.ShopTermData term = _player.ShopTerms.Find(t => t.ProductKey == key);
+		PlayerState.FixedHeroData fixed_hero = _player.FixedHeroes.Find(f => f.ProductKey == key && product_type == "FixedHero");
+		PlayerState.JewelProductData jewel = _player.JewelProducts.Find(j => j.ProductKey == key && product_type == "Jewel");
 		int limit = CellInt(row, "DailyCount_Number");
 		PurchaseResult result = PurchaseResult.success;
 		if (row == null)
@@ -153,6 +254,8 @@ public partial class GameServer
 			result = PurchaseResult.failed_requireUserLevel;
 		else if (limit > 0 && (term != null ? term.BuyCount : 0) + count > limit)
 			result = PurchaseResult.failed_exceedLimitCount;
+		else if ((product_type == "FixedHero" && (fixed_hero == null || fixed_hero.RemainCount < count)) || (product_type == "Jewel" && (jewel == null || jewel.SoldOut)))
+			result = PurchaseResult.failed_Aready_Expired_Product;
 		else if (item_no != 0 && ticket == null)
 			result = PurchaseResult.failed_lackOfcost;
 		else if (!use_free && ticket == null && (cost <= 0 || (!priced_by_server && cost < CellInt(row, "CostValue") * count) || !Pay(row["CostType"], cost)))
@@ -196,6 +299,18 @@ public partial class GameServer
 		}
 
 		uint reward_no = NewRewardNo();
+		if (fixed_hero != null)
+		{
+			fixed_hero.RemainCount -= (ushort)count;
+			AddHero(reward_no, ContentsRewardType.Shop, reason, fixed_hero.HeroKey, (ushort)count);
+			Send(fcPacketType.Packet_GetShopFixedHeroProductInfoAck, w => WriteFixedHero(w, fixed_hero));
+		}
+		else if (jewel != null)
+		{
+			jewel.SoldOut = true;
+			AddJewel(reward_no, ContentsRewardType.Shop, reason, jewel.JewelKey, 1);
+			Send(fcPacketType.Packet_GetShopJewelProductInfoAck, w => WriteJewelProduct(w, jewel));
+		}
 		for (int i = 0; i < count; i++)
 		{
 			GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.Shop, reason);
@@ -203,11 +318,15 @@ public partial class GameServer
 		SendReward(reward_no, ContentsRewardType.Shop);
 	}
 
+	// JewelType and ITEM_RARITY_TYPE in the order of their numbers (the shop product sends the type less one).
+	static readonly string[] JewelTypes = { "None", "Emerald", "Topaz", "Ruby", "Sapphire" };
+	static readonly string[] Rarities = { "None", "Common", "Magic", "Rare", "Unique" };
+
 	// PurchaseShopAck's result codes, as fcPacket_PurchaseShopAck.result_type numbers them.
 	enum PurchaseResult : byte
 	{
 		success = 0, failed_openDate, failed_lackOfcost, failed_exceedLimitCountHero, failed_exceedLimitCount, failed_requireUserLevel,
 		failed_MaxEquipmentInventory, failed_MaxHeroInventory, failed_MaxFriendshipCost, failed_AleadyPresentedHero, failed_SelectHeroPresentedNotExist,
-		failed_RequireSomeHeroGrade, failed_NotExistProduct,
+		failed_RequireSomeHeroGrade, failed_NotExistProduct, failed_NotBuySomeHeroGrade, failed_LackSpecialFriendshipPoint, failed_Aready_Expired_Product,
 	}
 }

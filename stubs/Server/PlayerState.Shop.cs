@@ -7,7 +7,13 @@ public partial class PlayerState
 	{
 		public List<ShopFreeData> ShopFree = new List<ShopFreeData>();
 		public List<ShopTermData> ShopTerms = new List<ShopTermData>();
+		public ulong FixedHeroSeq; public long FixedHeroResetAt;
+		public List<FixedHeroData> FixedHeroes = new List<FixedHeroData>();
+		public ulong JewelShopSeq; public long JewelShopResetAt;
+		public List<JewelProductData> JewelProducts = new List<JewelProductData>();
 	}
 	public class ShopFreeData { public int ProductKey; public byte RemainCount; public long CoolUntil; public long ResetAt; }
 	public class ShopTermData { public int ProductKey; public ushort BuyCount; public long ResetAt; }
+	public class FixedHeroData { public int ProductKey; public ushort HeroKey; public ushort RemainCount; }
+	public class JewelProductData { public int ProductKey; public int JewelKey; public bool SoldOut; }
 }

@@ -9,6 +9,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	const string Npc = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Npc/UX_Npc";
 	const string Box = "MainPopUp_Canvas/UI_Messagebox";
 	const string Pluck = "MainPopUp_Canvas/UX_CardPluck";
+	const string Fixed = "MainPopUp_Canvas/UIS_Popup_FixedHero";
 	const string Card = Pluck + "/SoloPosition/UIA_HeroCard2/CardPosition/UIA_HeroCard/ClickBackground";
 
 	public class Run
@@ -25,15 +26,25 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 				+ "; click " + List + "/Etc/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Amount/Btn_OK; wait 2; click " + Box + "/Btn_OK"
 				+ "; click " + List + "/Etc/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Amount/Btn_Cancel"
 				+ "; click " + List + "/Etc/ItemList/Item1; wait 1; click " + Box + "/Btn_OK"
+				// S3: a package for gold, its rewards listed in its popup
+				+ "; click " + List + "/Etc/ItemList/Item2; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
+				// S5: a card of today's hero for gems, then its popup again with one card fewer
+				+ "; click " + List + "/FixedHero/ItemList/Item0; wait 1; click " + Fixed + "/Btn_OK; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm"
+				+ "; click " + List + "/FixedHero/ItemList/Item0; wait 1; click " + Fixed + "/Btn_Close"
 				// S7: the free hero card, then ten cards for gems, drawn again from the card screen until the gems run out
 				+ "; click " + List + "/Hero/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2; click " + Card + "; wait 9"
-				+ "; show " + List + "/Hero/ItemList/Item0/NormalBuy"
+				+ "; show " + List + "/Hero/ItemList/Item0/FreeBuy"
 				+ "; click " + List + "/Hero/ItemList/Item1; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2; click " + Card + "; wait 9"
 				+ "; show " + Pluck + "/TenMulti/Scroll/Viewport/Content; click " + Pluck + "/Btn_Repurchase; wait 2; click " + Card + "; wait 9"
 				+ "; click " + Pluck + "/Btn_Confirm; wait 1; click " + List + "/Hero/ItemList/Item1; wait 1; click " + Box + "/Btn_No"
+				// S8: a jewel for gold, sold out afterwards; new jewels for gems
+				+ "; click " + List + "/Jewel/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2; click MainPopUp_Canvas/UIS_Popup_JewelryDrawing/Btn_OK"
+				+ "; show " + List + "/Jewel/ItemList/Item0/SoldOut; click " + List + "/Jewel/Btn_Refresh; wait 1; click " + Box + "/Btn_Yes; wait 2; show " + List + "/Jewel/ItemList"
+				// S5: too few gems left for another card
+				+ "; click " + List + "/FixedHero/ItemList/Item0; wait 1; click " + Fixed + "/Btn_OK; wait 1; click " + Box + "/Btn_No; click " + Fixed + "/Btn_Close"
 				// N1: the town's workshops
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC; wait 1; show " + Npc + "/Attach"
-				+ "; wait 1", 90);
+				+ "; wait 1", 110);
 		}
 	}
 
@@ -71,7 +82,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	[Fact]
 	public void S2_BuyingForGoldGrantsTheItemAndTakesTheGoldAndTooLittleHonorIsRefused()
 	{
-		string buy = Part("> click " + List + "/Etc/ItemList/Item0", "> click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC");
+		string buy = Part("> click " + List + "/Etc/ItemList/Item0", "> click " + List + "/Etc/ItemList/Item2");
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Amount \"Experience Shard | Choose how many to buy. | 1/20 | 500 | Buy", buy);
 		Assert.Matches("send Packet_PurchaseShopReq[\\s\\S]*recv Packet_GetGoldAck[\\s\\S]*recv Packet_PurchaseShopAck[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_RewardAck", buy);
 		Assert.Contains("screen opened " + Box + " \"Purchase complete. | OK\"", buy);
@@ -96,14 +107,51 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	[Fact]
 	public void S7_HeroCardsAreDrawnFreeAndForGemsAndDrawnAgainUntilTheGemsRunOut()
 	{
-		string draw = Part("> click " + List + "/Hero/ItemList/Item0", "> click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC");
+		string draw = Part("> click " + List + "/Hero/ItemList/Item0", "> click " + List + "/Jewel/ItemList/Item0");
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Hero Card | One random hero card | Free 1/1 | Buy\"", draw);
 		Assert.Matches("recv Packet_PurchaseShopAck[\\s\\S]*recv Packet_GetShopFreeProductInfoAck[\\s\\S]*recv Packet_AddHeroAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened " + Pluck, draw);
-		Assert.Contains("Hero/ItemList/Item0/NormalBuy/Amount \"100\"", draw);
+		// the free draw is used up; the hero ticket from the package (S3) pays the next one
+		Assert.Contains("Hero/ItemList/Item0/FreeBuy/Text \"Ticket x1\"", draw);
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"10 Hero Cards | Ten random hero cards | 150 | Buy\"", draw);
 		Assert.Contains("/Content/UI_CardPluck_TenMultiItem[10]/Count \"x1\"", draw);
 		Assert.Matches("> click " + Pluck + "/Btn_Repurchase\\s+[^>]*send Packet_PurchaseShopReq", draw);
 		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(draw, "recv Packet_PurchaseShopAck").Count);
-		Assert.Contains("screen opened " + Box + " \"Not enough gems. (0/150) Get more gems? | Yes | No\"", draw);
+		Assert.Contains("screen opened " + Box + " \"Not enough gems. (100/150) Get more gems? | Yes | No\"", draw);
+	}
+
+	[Fact]
+	public void S3_APackageForGoldListsItsRewardsAndGrantsThem()
+	{
+		string package = Part("> click " + List + "/Etc/ItemList/Item2", "> click " + List + "/FixedHero/ItemList/Item0");
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Package \"Starter Box | Gems, shards and a hero ticket | Gems, shards and a hero ticket | 200 | 5 | 1 | 2,000 | Buy\"", package);
+		Assert.Matches("send Packet_PurchaseShopReq[\\s\\S]*recv Packet_GetGoldAck[\\s\\S]*recv Packet_AddCaratAck[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_RewardAck", package);
+		Assert.Contains("screen opened " + Box + " \"Purchase complete. | OK\"", package);
+	}
+
+	[Fact]
+	public void S5_CardsOfTodaysHeroAreBoughtUntilTheGemsRunShort()
+	{
+		string fixedHero = Part("> click " + List + "/FixedHero/ItemList/Item0", "> click " + List + "/Hero/ItemList/Item0");
+		Assert.Contains("screen opened " + Fixed + " \"Guardian | Choose how many to buy. | 1/6 cards | 100 | Buy", fixedHero);
+		Assert.Matches("recv Packet_GetCaratAck[\\s\\S]*recv Packet_PurchaseShopAck[\\s\\S]*recv Packet_AddHeroAck[\\s\\S]*recv Packet_GetShopFixedHeroProductInfoAck[\\s\\S]*recv Packet_RewardAck", fixedHero);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Purchased | Guardian", fixedHero);
+		Assert.Contains("screen opened " + Fixed + " \"Guardian | Choose how many to buy. | 1/5 cards | 100 | Buy", fixedHero);
+
+		string tooFew = Part("> click " + List + "/FixedHero/ItemList/Item0", "> click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC");
+		tooFew = tooFew.Substring(tooFew.LastIndexOf("> click " + List + "/FixedHero/ItemList/Item0"));
+		Assert.Contains("screen opened " + Box + " \"Not enough gems. (80/100) Get more gems? | Yes | No\"", tooFew);
+		Assert.DoesNotContain("send Packet_PurchaseShopReq", tooFew);
+	}
+
+	[Fact]
+	public void S8_AJewelIsBoughtOnceAndNewJewelsComeForGems()
+	{
+		string jewel = Part("> click " + List + "/Jewel/ItemList/Item0", "> click " + List + "/FixedHero/ItemList/Item0");
+		Assert.Matches("screen opened MainPopUp_Canvas/UIS_Popup \"(Emerald|Topaz|Ruby|Sapphire) \\| (800|1,500) \\| Buy\"", jewel);
+		Assert.Matches("recv Packet_AddJewelAck[\\s\\S]*recv Packet_GetShopJewelProductInfoAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened MainPopUp_Canvas/UIS_Popup_JewelryDrawing \"(Emerald|Topaz|Ruby|Sapphire) ", jewel);
+		Assert.Contains("Jewel/ItemList/Item0/SoldOut/Text \"Sold out\"", jewel);
+		Assert.Contains("screen opened " + Box + " \"New jewels for 20 gems? | Yes | No\"", jewel);
+		Assert.Matches("send Packet_ResetShopJewelTotalInfoReq[\\s\\S]*recv Packet_GetCaratAck[\\s\\S]*recv Packet_GetShopJewelTotalInfoAck", jewel);
+		Assert.DoesNotContain("SoldOut", jewel.Substring(jewel.IndexOf("recv Packet_GetShopJewelTotalInfoAck")));
 	}
 }
