@@ -26,6 +26,8 @@ public partial class GameServer
 		SendStamina(STAMINA_ARENA, p.Arena.Tickets);
 		SendArenaInfo();
 		Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(p.Arena.RewardPoint));
+		Send(fcPacketType.Packet_GetWorldBossDeckInfoAck, w => WriteDeck(w, p.WorldBossDeck, 10));
+		SendStamina(STAMINA_WORLD_BOSS, p.WorldBoss.Tickets);
 	}
 
 	bool HandleModes(fcPacketType type, BinaryReader r, PlayerState state)
@@ -73,6 +75,61 @@ public partial class GameServer
 			case fcPacketType.Packet_StartArenaReq:
 				StartArena(r, state);
 				return true;
+			case fcPacketType.Packet_GetWorldBossInfoReq:
+				SendWorldBossInfo(state);
+				return true;
+			case fcPacketType.Packet_GetWorldBossRankReq:
+				Send(fcPacketType.Packet_GetWorldBossRankAck, w =>
+				{
+					List<PlayerState.PlayerData> ranked = WorldBossRanking(state);
+					w.Write((byte)0);
+					w.Write(state.WorldBoss.BossKey);
+					for (int i = 0; i < 100; i++)
+					{
+						PlayerState.PlayerData p = i < ranked.Count ? ranked[i] : null;
+						w.Write(p == null ? 0 : i + 1);
+						w.Write(p == null ? 0 : p.WorldBoss.MaxDamage);
+						WriteChars(w, p == null ? "" : p.Nickname, 21);
+						WriteChars(w, "", 25);
+					}
+				});
+				return true;
+			case fcPacketType.Packet_StartWorldBossReq:
+				StartWorldBoss(r, state);
+				return true;
+			case fcPacketType.Packet_GetWorldBossRewardReq:
+				{
+					PlayerState.WorldBossRecord record = _player.WorldBoss;
+					int rank = WorldBossRanking(state).IndexOf(_player) + 1;
+					Dictionary<string, string> reward = SheetRows("WorldBossReward").Find(row => row["RankType"] == "Ranking" && CellInt(row, "MinRank") <= rank && rank <= CellInt(row, "MaxRank"));
+					bool ok = state.WorldBoss.State == 2 && rank > 0 && !record.RewardGot && reward != null;
+					uint carat = ok ? (uint)CellInt(reward, "Reward0") : 0;
+					uint gold = ok ? (uint)CellInt(reward, "Reward1") : 0;
+					if (ok)
+					{
+						record.RewardGot = true;
+						_player.RewardCarat += carat;
+						_player.Gold += gold;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_GetWorldBossRewardAck, w => { w.Write(ok ? 0 : 1); w.Write(carat); w.Write(_player.RewardCarat); w.Write(gold); w.Write(_player.Gold); });
+					return true;
+				}
+			case fcPacketType.Packet_GetArenaPointRewardReq:
+				{
+					PlayerState.ArenaData a = _player.Arena;
+					Dictionary<string, string> play_reward = ArenaPlayReward();
+					if (a.RewardPoint >= CellInt(play_reward, "Param1"))
+					{
+						a.RewardPoint -= (short)CellInt(play_reward, "Param1");
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(play_reward, "Param4"), reward_no, ContentsRewardType.Arena, REWARD_REASON.Arena_Point);
+						SendReward(reward_no, ContentsRewardType.Arena);
+						state.Save();
+					}
+					Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(a.RewardPoint));
+					return true;
+				}
 			case fcPacketType.Packet_GetArenaHistoryReq:
 				Send(fcPacketType.Packet_GetArenaHistoryAck, w =>
 				{
@@ -167,6 +224,7 @@ public partial class GameServer
 			}
 			record.Level = Math.Max(record.Level, stage.Step);
 			Send(fcPacketType.Packet_SetAdventureInfoAck, w => { w.Write((byte)0); w.Write(record.Region); w.Write(record.Level); });
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 			Send(fcPacketType.Packet_FinishAdventureAck, w => w.Write((byte)0));
 		}));
 	}
@@ -225,12 +283,14 @@ public partial class GameServer
 		state.Save();
 		SendStamina(STAMINA_OUTPOST, o.Tickets);
 		int step = is_continue && o.ClearStep > 0 ? o.ClearStep : 1;
+		byte wday = Today();
+		Dictionary<string, string> data = SheetRows("OutpostData").Find(row => CellInt(row, "Week") == wday && CellInt(row, "Step") == step);
 		DateTime start = DateTime.Now;
 		SetUpRoom(MonsterBattle(stage, PartyFighters(), () =>
 		{
 			int battle_time = (int)(DateTime.Now - start).TotalSeconds;
-			int step_point = stage.Point * step;
-			int time_point = Math.Max(0, stage.TimeLimit - battle_time) * 2;
+			int step_point = CellInt(data, "StagePoint");
+			int time_point = (int)(Math.Max(0, CellInt(data, "StageTimeLimit") - battle_time) * CellFloat(data, "StageTimePoint"));
 			stage.ClearCount++;
 			if (step_point + time_point > o.Point)
 			{
@@ -238,6 +298,11 @@ public partial class GameServer
 				o.ClearTimeSec = battle_time;
 			}
 			o.ClearStep = (byte)Math.Max(o.ClearStep, step);
+			Dictionary<string, string> reward = SheetRow("OutpostReward", step);
+			uint reward_no = NewRewardNo();
+			GrantRewardGroup(CellInt(reward, "Reward" + wday), reward_no, ContentsRewardType.Outpost, REWARD_REASON.Outpost_Play);
+			AddExp(CellInt(reward, "RewardExp"));
+			SendReward(reward_no, ContentsRewardType.Outpost);
 			Send(fcPacketType.Packet_FinishOutpostAck, w =>
 			{
 				w.Write((byte)0);
@@ -247,7 +312,7 @@ public partial class GameServer
 				w.Write(battle_time);
 			});
 		}));
-		Send(fcPacketType.Packet_ClearOutpostStepAck, w => { w.Write(step - 1); w.Write(stage.Point * (step - 1)); });
+		Send(fcPacketType.Packet_ClearOutpostStepAck, w => { w.Write(step - 1); w.Write(0); });
 	}
 
 	/// <summary>
@@ -275,6 +340,15 @@ public partial class GameServer
 		List<PlayerState.PlayerData> enemies = state.Players.FindAll(p => p != _player && p.Arena.Rank > 0 && p.ArenaDeck.Count > 0);
 		enemies.Sort((a, b) => a.Arena.Rank.CompareTo(b.Arena.Rank));
 		return enemies;
+	}
+
+	/// <summary>
+	/// The OtherDataList row Arena_PlayReward: Param1 the points a reward needs, Param2 the points of a
+	/// win, Param3 of a loss, Param4 the reward group.
+	/// </summary>
+	static Dictionary<string, string> ArenaPlayReward()
+	{
+		return SheetRows("OtherDataList").Find(row => row["Type"] == "Arena_PlayReward");
 	}
 
 	/// <summary>
@@ -355,15 +429,83 @@ public partial class GameServer
 				enemy.Arena.Rank = a.Rank;
 				a.Rank = taken;
 			}
-			a.RewardPoint += (short)stage.Point;
+			a.RewardPoint += (short)CellInt(ArenaPlayReward(), "Param2");
 			a.History.Add(new PlayerState.ArenaFightData { PlayerNo = enemy.PlayerNo, Win = true });
 			enemy.Arena.History.Add(new PlayerState.ArenaFightData { PlayerNo = _player.PlayerNo, Win = false });
 			stage.ClearCount++;
 			Send(fcPacketType.Packet_ArenaRankSwapAck, w => { w.Write(before); w.Write(a.Rank); });
 			SendArenaInfo();
 			Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(a.RewardPoint));
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		};
 		SetUpRoom(battle);
+	}
+
+	/// <summary>
+	/// The players that have hit the world boss, most damage first.
+	/// </summary>
+	static List<PlayerState.PlayerData> WorldBossRanking(PlayerState state)
+	{
+		List<PlayerState.PlayerData> ranked = state.Players.FindAll(p => p.WorldBoss.MaxDamage > 0);
+		ranked.Sort((a, b) => b.WorldBoss.MaxDamage.CompareTo(a.WorldBoss.MaxDamage));
+		return ranked;
+	}
+
+	/// <summary>
+	/// GetWorldBossInfoAck: the boss of the state (its state and times from now), the player's best
+	/// damage and rank, whether its reward was taken, and how many players are ranked.
+	/// </summary>
+	void SendWorldBossInfo(PlayerState state)
+	{
+		PlayerState.WorldBossData boss = state.WorldBoss;
+		List<PlayerState.PlayerData> ranked = WorldBossRanking(state);
+		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+		Send(fcPacketType.Packet_GetWorldBossInfoAck, w =>
+		{
+			w.Write(boss.BossNo);
+			w.Write(boss.BossKey);
+			w.Write(boss.State);
+			w.Write(Math.Max(0, boss.StartTime - now));
+			w.Write(Math.Max(0, boss.EndTime - now));
+			w.Write(60L);
+			w.Write(_player.WorldBoss.MaxDamage);
+			w.Write(ranked.IndexOf(_player) + 1);
+			w.Write(_player.WorldBoss.RewardGot);
+			w.Write(ranked.Count);
+		});
+	}
+
+	/// <summary>
+	/// StartWorldBossReq: the boss must be here (state 1) and a world boss ticket left; the fight's
+	/// damage becomes the player's best when it beats it.
+	/// </summary>
+	void StartWorldBoss(BinaryReader r, PlayerState state)
+	{
+		r.ReadBoolean();
+		r.ReadByte();
+		r.ReadByte();
+		byte speed = r.ReadByte();
+		PlayerState.WorldBossData boss = state.WorldBoss;
+		PlayerState.StageData stage = state.FindModeStage(boss.StageKey);
+		PlayerState.WorldBossRecord record = _player.WorldBoss;
+		List<PlayerState.HeroData> deck = DeckHeroes(_player, _player.WorldBossDeck);
+		byte result = boss.State != 1 || stage == null ? (byte)1 : deck.Count == 0 ? (byte)2 : record.Tickets < 1 ? (byte)4 : (byte)0;
+		_battle_no++;
+		Send(fcPacketType.Packet_StartWorldBossAck, w => { w.Write(result); w.Write(boss.StageKey); w.Write(speed); w.Write(0); w.Write(0f); });
+		if (result != 0)
+		{
+			return;
+		}
+		record.Tickets--;
+		state.Save();
+		SendStamina(STAMINA_WORLD_BOSS, record.Tickets);
+		SetUpRoom(MonsterBattle(stage, Fighters(deck), () =>
+		{
+			stage.ClearCount++;
+			record.MaxDamage = Math.Max(record.MaxDamage, (int)stage.MonsterHp);
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		}));
 	}
 }

@@ -10,12 +10,17 @@ public class ModesFlow
 	internal const string Adventure = Battle + "Attach/UI_Mission_AdventurePanel/";
 	internal const string Outpost = Battle + "Attach/UI_Mission_OutpostPanel/";
 	internal const string OutpostResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Outpost/";
+	internal const string Arena = Battle + "Attach/UI_Mission_ArenaPanel/";
+	internal const string ArenaList = "MainPopUp_Canvas/UX_ArenaBattlePopup/Panel/";
+	internal const string Rival = ArenaList + "BattleScroll/Viewport/Content/UX_ArenaPlayerItem[2]/";
+	internal const string ArenaResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Arena/";
+	internal const string WorldBoss = Battle + "Attach/UI_Mission_WorldBossPanel/";
 
 	public readonly string Output;
 
 	public ModesFlow()
 	{
-		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Battle + "; "
+		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Battle.TrimEnd('/') + "; "
 			// J1 adventure: the step after the cleared one, its battle, back on the slide one step on; region 2 costs more stamina than there is
 			+ "click " + Battle + "Btn_AdventureMission; wait 1; click " + Adventure + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AdventureStageInfoPopup/Btn_BattleStart; wait 11; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Adventure + "BestStep; "
@@ -25,7 +30,18 @@ public class ModesFlow
 			+ "click " + Battle + "Btn_Outpost; wait 1; click " + Outpost + "Main/Btn_RewardList; wait 1; click MainPopUp_Canvas/UI_OutpostRewardPopup/Btn_Close; "
 			+ "click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Continue; wait 13; "
 			+ "show " + OutpostResult + "ScorePanel; click " + OutpostResult + "Btn_GetReward; wait 1; click " + OutpostResult + "Menu/Btn_TryAgain; wait 1; "
-			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + OutpostResult + "Menu/Btn_Return; wait 4; show " + Outpost + "Main", 80);
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + OutpostResult + "Menu/Btn_Return; wait 4; show " + Outpost + "Main; "
+			// J3 arena: fight the second opponent, claim the play-point reward on the result, the rank taken shows on the tab; its carat received; no ticket left
+			+ "click " + Battle + "Btn_Arena; wait 1; click " + Arena + "Btn_BattleList; wait 1; click " + Rival + "Base/Btn_Detail; wait 1; click " + Rival + "Detail/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 15; show " + ArenaResult + "Main; click " + ArenaResult + "Main/PointGauge/Btn_Reward; wait 1; "
+			+ "click " + ArenaResult + "Btn_WorldMap; wait 4; click " + Arena + "Btn_History; wait 1; show " + ArenaList + "HistoryScroll; click " + ArenaList + "Btn_Close; "
+			+ "click " + Arena + "Reward/Btn_Receive; wait 1; show " + Arena.TrimEnd('/') + "; click " + Arena + "Btn_BattleList; wait 1; click " + Rival + "Base/Btn_Detail; wait 1; click " + Rival + "Detail/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_Close; click " + ArenaList + "Btn_Close; "
+			// J4 world boss: the boss that is here, its fight, the damage and rank after, the rank list; no ticket left
+			+ "click " + Battle + "Btn_WorldBoss; wait 1; show " + WorldBoss + "Top_WorldbossBattle; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
+			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
+			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160);
 	}
 }
 
@@ -65,5 +81,23 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_AskContinueOutpostPopup \"Continue .*send Packet_StartOutpostReq.*recv Packet_StartOutpostAck.*scene 3 BattleScene.*recv Packet_ClearOutpostStepAck"
 			+ ".*recv Packet_FinishOutpostAck.*" + ModesFlow.OutpostResult + "ScorePanel/BG/LastStep/Value \"Step 2\"", _output);
 		Assert.Matches("(?s)Btn_TryAgain.*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough outpost tickets.*scene 2 MainScene.*" + ModesFlow.Outpost + "Main/BestScore \"3\\d\\d\".*" + ModesFlow.Outpost + "Main/Ticket \"<color=#FF0000FF>0</color>", _output);
+	}
+
+	[Fact]
+	public void ArenaFightAgainstAnotherPlayersDeckTakesItsRankAndPaysItsPoints()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UX_ArenaBattlePopup \"Opponents .*recv Packet_GetArenaAttackEnemyListAck.*send Packet_GetArenaAttackEnemyInfoReq.*recv Packet_GetArenaAttackEnemyInfoAck.*screen opened MainPopUp_Canvas/UI_StageInfoPopup2 \"Arena ", _output);
+		Assert.Matches("(?s)send Packet_StartArenaReq.*recv Packet_StartArenaAck.*scene 3 BattleScene.*recv Packet_BattleRoomAddPlayerAck.*recv Packet_ArenaRankSwapAck.*recv Packet_FinishBattleAck"
+			+ ".*" + ModesFlow.ArenaResult + "Main/Result/EnemyName \"Alice\".*send Packet_GetArenaPointRewardReq.*recv Packet_RewardAck.*recv Packet_SetArenaPointAck.*scene 2 MainScene", _output);
+		Assert.Matches("(?s)" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Alice\".*recv Packet_ReceiveArenaRewardAck.*" + ModesFlow.Arena + "Ranking \"#2\".*"
+			+ ModesFlow.Arena + "Reward/Carat \"0\".*" + ModesFlow.Arena + "RewardPoint/Value \"0 / 30\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough arena tickets.", _output);
+	}
+
+	[Fact]
+	public void WorldBossFightSetsTheBestDamageAndTheRankAmongThePlayers()
+	{
+		Assert.Matches("(?s)" + ModesFlow.WorldBoss + "Top_WorldbossBattle/WBText \"The boss is here!\".*send Packet_StartWorldBossReq.*recv Packet_StartWorldBossAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck"
+			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_WorldBoss.*scene 2 MainScene.*" + ModesFlow.WorldBoss + "Top_WorldbossBattle/NowRanking/RankingText \"Rank 2\".*BestScore/BestStepText \"400\"", _output);
+		Assert.Matches("(?s)recv Packet_GetWorldBossRankAck.*UIB_WorldbossRankingItem/UserName \"Bruno\".*UIB_WorldbossRankingItem\\[2\\]/UserName \"Tester\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough world boss tickets.", _output);
 	}
 }
