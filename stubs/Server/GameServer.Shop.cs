@@ -26,6 +26,14 @@ public partial class GameServer
 		SendList(fcPacketType.Packet_GetShopTermInfoListAck, _player.ShopTerms, 5, WriteShopTerm);
 		SendFixedHeroes();
 		SendJewelShop(0);
+		Send(fcPacketType.Packet_GetCompanyProductListAck, w =>
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				WriteCompanyJob(w, i < _player.CompanyJobs.Count ? _player.CompanyJobs[i] : new PlayerState.CompanyJobData());
+			}
+			w.Write(true);
+		});
 	}
 
 	bool HandleShop(fcPacketType type, BinaryReader r, PlayerState state)
@@ -52,11 +60,139 @@ public partial class GameServer
 					SendJewelShop((byte)(paid ? 0 : 1));
 					break;
 				}
+			case fcPacketType.Packet_MakeCompanyProductReq:
+				MakeCompanyProduct(r);
+				break;
+			case fcPacketType.Packet_GetCompletedCompanyProductReq:
+				{
+					int key = r.ReadInt32();
+					PlayerState.CompanyJobData job = _player.CompanyJobs.Find(j => j.ProductKey == key && j.EndAt <= Now());
+					Send(fcPacketType.Packet_GetCompletedCompanyProductAck, w => { w.Write((byte)(job != null ? 0 : 1)); w.Write(key); });
+					if (job != null)
+					{
+						FinishCompanyJob(job, REWARD_REASON.CompanyProduct);
+					}
+					break;
+				}
+			case fcPacketType.Packet_ImmediatelyCompleteCompanyProductReq:
+				{
+					int key = r.ReadInt32();
+					int carat = (int)r.ReadUInt32();
+					PlayerState.CompanyJobData job = _player.CompanyJobs.Find(j => j.ProductKey == key);
+					byte result = job == null ? (byte)1 : job.EndAt <= Now() ? (byte)2 : carat < InstantCarat(job) || !Pay("Carat", carat, false) ? (byte)3 : (byte)0;
+					Send(fcPacketType.Packet_ImmediatelyCompleteCompanyProductAck, w => { w.Write(result); w.Write(key); w.Write(_player.PurchaseCarat); w.Write(_player.RewardCarat); w.Write(_player.Mileage); });
+					if (result == 0)
+					{
+						FinishCompanyJob(job, REWARD_REASON.CompanyProduct_ImmediatelyComplete);
+					}
+					break;
+				}
 			default:
 				return false;
 		}
 		state.Save();
 		return true;
+	}
+
+	static void WriteCompanyJob(BinaryWriter w, PlayerState.CompanyJobData j)
+	{
+		w.Write(j.ProductKey);
+		w.Write(j.Count);
+		w.Write(j.ProductKey == 0 ? 0L : Left(j.EndAt));
+	}
+
+	static int OtherDataInt(string name)
+	{
+		return CellInt(SheetRows("OtherData").Find(row => row["Name"] == name), "Int1");
+	}
+
+	/// <summary>
+	/// The gems that finish a craft now: Company_InstantCompleteCarat for every started
+	/// Company_InstantCompleteCaratTime seconds left.
+	/// </summary>
+	static int InstantCarat(PlayerState.CompanyJobData job)
+	{
+		return (int)Math.Ceiling(Left(job.EndAt) / (double)Math.Max(1, OtherDataInt("Company_InstantCompleteCaratTime"))) * OtherDataInt("Company_InstantCompleteCarat");
+	}
+
+	/// <summary>
+	/// Starts a craft in a workshop slot: the slot's product, count times, paid with the product's gold
+	/// and its source items, done after its CostTime per piece.
+	/// </summary>
+	void MakeCompanyProduct(BinaryReader r)
+	{
+		int company_key = r.ReadInt32();
+		int slot_no = r.ReadInt32();
+		r.ReadUInt32();
+		int count = r.ReadInt32();
+		Dictionary<string, string> company = SheetRow("Company", company_key);
+		Dictionary<string, string> product = SheetRow("CompanyProduct", CellInt(company, "SlotProductKey_" + slot_no));
+		int key = CellInt(product, "Key");
+		int gold = CellInt(product, "CostGold") * count;
+		List<PlayerState.ItemData> sources = new List<PlayerState.ItemData>();
+		List<uint> uses = new List<uint>();
+		bool enough = product != null && _player.Gold >= gold;
+		for (int i = 0; i < 4 && enough; i++)
+		{
+			if (CellInt(product, "SourceItemKey_" + i) == 0)
+			{
+				continue;
+			}
+			uint need = (uint)(CellInt(product, "SourceItemNum_" + i) * count);
+			PlayerState.ItemData item = _player.Items.Find(it => it.Key == CellInt(product, "SourceItemKey_" + i));
+			enough = item != null && item.Count >= need;
+			sources.Add(item);
+			uses.Add(need);
+		}
+		bool ok = enough && count > 0 && count <= Math.Max(1, OtherDataInt("Company_MaxCraftNumber")) && _player.Level >= CellInt(company, "SlotOpenRepuLv_" + slot_no)
+			&& !_player.CompanyJobs.Exists(j => j.ProductKey == key);
+		PlayerState.CompanyJobData job = new PlayerState.CompanyJobData();
+		if (ok)
+		{
+			_player.Gold -= (uint)gold;
+			for (int i = 0; i < sources.Count; i++)
+			{
+				sources[i].Count -= uses[i];
+			}
+			_player.Items.RemoveAll(it => it.Count == 0);
+			job = new PlayerState.CompanyJobData { ProductKey = key, Count = count, EndAt = company[$"SlotType_{slot_no}"] == "InstantlyExcute" ? Now() : Now() + CellInt(product, "CostTime") * count };
+			_player.CompanyJobs.Add(job);
+		}
+		Send(fcPacketType.Packet_MakeCompanyProductAck, w =>
+		{
+			w.Write((byte)(ok ? 0 : 1));
+			WriteCompanyJob(w, job);
+			w.Write(_player.Gold);
+			for (int i = 0; i < 4; i++)
+			{
+				w.Write((byte)fcE_REWARD_TYPE.Item_Key);
+				w.Write(ok && i < sources.Count ? sources[i].SerialNo : 0UL);
+				w.Write(ok && i < sources.Count ? uses[i] : 0u);
+			}
+		});
+	}
+
+	/// <summary>
+	/// A finished (or paid-off) craft: its product count times (an item product's CompleteProductKey is a
+	/// Reward group, a hero product's the hero), closed by a RewardAck of CompanyProduct.
+	/// </summary>
+	void FinishCompanyJob(PlayerState.CompanyJobData job, REWARD_REASON reason)
+	{
+		_player.CompanyJobs.Remove(job);
+		Dictionary<string, string> product = SheetRow("CompanyProduct", job.ProductKey);
+		uint reward_no = NewRewardNo();
+		for (int i = 0; i < job.Count; i++)
+		{
+			if (product["CompleteProductType"] == "Hero_Key")
+			{
+				AddHero(reward_no, ContentsRewardType.CompanyProduct, reason, (ushort)CellInt(product, "CompleteProductKey"), (ushort)Math.Max(1, CellInt(product, "CompleteProductValue")));
+			}
+			else
+			{
+				GrantRewardGroup(CellInt(product, "CompleteProductKey"), reward_no, ContentsRewardType.CompanyProduct, reason);
+			}
+		}
+		SendReward(reward_no, ContentsRewardType.CompanyProduct);
 	}
 
 	/// <summary>
@@ -182,10 +318,10 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Takes cost of a currency (CostType name) from the player and sends its new balance; false when
-	/// the player has too little.
+	/// Takes cost of a currency (CostType name) from the player and sends its new balance (gems: unless the
+	/// answer carries it); false when the player has too little.
 	/// </summary>
-	bool Pay(string cost_type, int cost)
+	bool Pay(string cost_type, int cost, bool send = true)
 	{
 		PlayerState.PlayerData p = _player;
 		uint value = (uint)Math.Max(0, cost);
@@ -201,7 +337,10 @@ public partial class GameServer
 				uint from_reward = Math.Min(value, p.RewardCarat);
 				p.RewardCarat -= from_reward;
 				p.PurchaseCarat -= value - from_reward;
-				Send(fcPacketType.Packet_GetCaratAck, w => { w.Write(p.PurchaseCarat); w.Write(p.RewardCarat); });
+				if (send)
+				{
+					Send(fcPacketType.Packet_GetCaratAck, w => { w.Write(p.PurchaseCarat); w.Write(p.RewardCarat); });
+				}
 				return true;
 			case "Honor":
 				if (p.Honor < value) return false;

@@ -11,9 +11,11 @@ public partial class PlayerState
 		public List<FixedHeroData> FixedHeroes = new List<FixedHeroData>();
 		public ulong JewelShopSeq; public long JewelShopResetAt;
 		public List<JewelProductData> JewelProducts = new List<JewelProductData>();
+		public List<CompanyJobData> CompanyJobs = new List<CompanyJobData>();
 	}
 	public class ShopFreeData { public int ProductKey; public byte RemainCount; public long CoolUntil; public long ResetAt; }
 	public class ShopTermData { public int ProductKey; public ushort BuyCount; public long ResetAt; }
 	public class FixedHeroData { public int ProductKey; public ushort HeroKey; public ushort RemainCount; }
 	public class JewelProductData { public int ProductKey; public int JewelKey; public bool SoldOut; }
+	public class CompanyJobData { public int ProductKey; public int Count; public long EndAt; }
 }

@@ -64,7 +64,7 @@ public class GroundworkTests : IClassFixture<GroundworkRun>
 		Assert.Matches("(?s)recv Packet_GetItemListAck.*recv Packet_GetEquipmentListAck.*recv Packet_GetJewelListAck.*recv Packet_GetCostumeListAck", login);
 		Assert.DoesNotContain("exception", login);
 		Assert.Contains("UIB_BattleResult_Mission/Reward/Scroll/Viewport/Content/UI_RewardCommonItem[2]/Main/Amount \"x2\"", _run.Output);
-		Assert.Contains("log GoogleIAB: Billing is not available", login);
+		Assert.Contains("log GoogleIAB: Nothing is paid here", login);
 	}
 
 	// The owned heroes list the Guardian first and the Archer second.

@@ -10,6 +10,10 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	const string Box = "MainPopUp_Canvas/UI_Messagebox";
 	const string Pluck = "MainPopUp_Canvas/UX_CardPluck";
 	const string Fixed = "MainPopUp_Canvas/UIS_Popup_FixedHero";
+	const string Workshops = Npc + "/Attach/UI_Npc_MakingPanel/Scroll/Viewport/Content/";
+	const string Slot = Workshops + "Company2001/Slots/UX_NPCResultItem(Clone)";
+	const string Guild = Workshops + "Company2002/Slots/UX_NPCResultItem(Clone)";
+	const string Craft = "MainPopUp_Canvas/UIN_ResultItemInfoPopup";
 	const string Card = Pluck + "/SoloPosition/UIA_HeroCard2/CardPosition/UIA_HeroCard/ClickBackground";
 
 	public class Run
@@ -21,6 +25,9 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 			Output = FlowTests.Play(FlowTests.Login
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; show " + List
 				+ "; click " + Shop + "/Tabs/Tab_Shop5; wait 1; show " + Shop + "/Attach"
+				// S9 (and S3's cash package): real money goes to the store stand-in, which a guest may not use
+				+ "; click " + List + "/Cash/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 1; click " + Box + "/Btn_OK"
+				+ "; click " + List + "/Package/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 1; click " + Box + "/Btn_OK"
 				+ "; click " + Shop + "/Tabs/Tab_Shop; wait 1"
 				// S2: buy one Experience Shard for 500 gold, see the gold left in the amount popup; Stamina Refill costs honor the player lacks
 				+ "; click " + List + "/Etc/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Amount/Btn_OK; wait 2; click " + Box + "/Btn_OK"
@@ -44,7 +51,14 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 				+ "; click " + List + "/FixedHero/ItemList/Item0; wait 1; click " + Fixed + "/Btn_OK; wait 1; click " + Box + "/Btn_No; click " + Fixed + "/Btn_Close"
 				// N1: the town's workshops
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC; wait 1; show " + Npc + "/Attach"
-				+ "; wait 1", 110);
+				// N2 and N4: craft two Experience Shards, then finish them at once for gems
+				+ "; click " + Slot + "; wait 1; click " + Craft + "/Btn_Confirm; wait 2; show " + Slot + "/WorkingMenu"
+				+ "; click " + Slot + "; wait 1; click " + Box + "/Btn_Yes; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm"
+				// N3: the guild's instant slot, collected at once into a hero card
+				+ "; click " + Guild + "; wait 1; click " + Craft + "/Btn_Confirm; wait 2; click " + Guild + "; wait 6"
+				// N2: a slot without its materials
+				+ "; click " + Slot + "[2]; wait 1; click " + Craft + "/Btn_Confirm; wait 1; click " + Box + "/Btn_OK; click " + Craft + "/Btn_Cancel"
+				+ "; wait 1", 130);
 		}
 	}
 
@@ -73,7 +87,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 		Assert.Contains(List + "/Hero/ItemList/Item1/NormalBuy/Amount \"150\"", shop);
 		Assert.Contains(List + "/Etc/ItemList/Item3/Name \"Gold Pouch\"", shop);
 
-		string cash = Part("> click " + Shop + "/Tabs/Tab_Shop5", "> click " + Shop + "/Tabs/Tab_Shop\n");
+		string cash = Part("> click " + Shop + "/Tabs/Tab_Shop5", "> click " + List + "/Cash/ItemList/Item0");
 		Assert.Matches("screen closed .*UI_Shop_ListPanel", cash);
 		Assert.Matches("screen opened .*UI_Shop_ListPanel \".*Gems \\| Handful of Gems \\| 100 gems \\| Chest of Gems .*Packages \\| Weekly Package", cash);
 		Assert.DoesNotContain("Hero Cards", cash);
@@ -94,7 +108,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	[Fact]
 	public void N1_TownTabListsTheWorkshopsWithEachSlotsState()
 	{
-		string town = Part("> show " + Npc + "/Attach", null);
+		string town = Part("> show " + Npc + "/Attach", "> click " + Slot);
 		string slots = Npc + "/Attach/UI_Npc_MakingPanel/Scroll/Viewport/Content/Company2001/Slots/UX_NPCResultItem(Clone)";
 		Assert.Contains("Company2001/TitleBar/Text \"Blacksmith\"", town);
 		Assert.Contains("Company2001/NpcMent/Name \"Smith Bram\"", town);
@@ -153,5 +167,41 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 		Assert.Contains("screen opened " + Box + " \"New jewels for 20 gems? | Yes | No\"", jewel);
 		Assert.Matches("send Packet_ResetShopJewelTotalInfoReq[\\s\\S]*recv Packet_GetCaratAck[\\s\\S]*recv Packet_GetShopJewelTotalInfoAck", jewel);
 		Assert.DoesNotContain("SoldOut", jewel.Substring(jewel.IndexOf("recv Packet_GetShopJewelTotalInfoAck")));
+	}
+
+	[Fact]
+	public void N2_N4_ACraftTakesGoldAndMaterialsRunsOnItsTimerAndFinishesNowForGems()
+	{
+		string craft = Part("> click " + Slot + "\n", "> click " + Guild + "\n");
+		Assert.Matches("screen opened " + Craft + " \"Experience Shards \\| Two shards of experience from rough stone\\. \\|.* Takes \\| 100 \\| Materials \\| 5/1 \\| x1 \\| How many \\| Craft\"", craft);
+		Assert.Matches("send Packet_MakeCompanyProductReq\\s[\\s\\S]*recv Packet_MakeCompanyProductAck[\\s\\S]*screen closed " + Craft, craft);
+		Assert.Contains(Slot + "/WorkingMenu/PriceValue \"5\"", craft);
+		Assert.Matches(System.Text.RegularExpressions.Regex.Escape(Slot) + "/WorkingMenu/RemainTime \"00:00:[23]\\d\"", craft);
+		Assert.Contains("screen opened " + Box + " \"Finish now for 5 gems? | Yes | No\"", craft);
+		Assert.Matches("send Packet_ImmediatelyCompleteCompanyProductReq[\\s\\S]*recv Packet_ImmediatelyCompleteCompanyProductAck[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Experience Shard x2", craft);
+
+		string lacking = Part("> click " + Slot + "[2]", null);
+		Assert.Matches("screen opened " + Craft + " \"Hero Ticket \\| A ticket for one free hero card\\. \\|.* Takes \\| 500 \\| Materials \\| 0/3", lacking);
+		Assert.Contains("screen opened " + Box + " \"Not enough materials. | OK\"", lacking);
+		Assert.DoesNotContain("send Packet_MakeCompanyProductReq", lacking);
+	}
+
+	[Fact]
+	public void N3_AFinishedCraftIsCollectedIntoItsReward()
+	{
+		string collect = Part("> click " + Guild + "\n", "> click " + Slot + "[2]");
+		Assert.Contains("screen opened " + Craft + " \"Archer Card | Recruits an archer. | Finish now | 1,000", collect);
+		Assert.Matches("send Packet_GetCompletedCompanyProductReq[\\s\\S]*recv Packet_GetCompletedCompanyProductAck[\\s\\S]*recv Packet_AddHeroAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened " + Pluck + " \"Archer\"", collect);
+	}
+
+	[Fact]
+	public void S9_RealMoneyReachesTheStoreStandInAndAGuestIsRefused()
+	{
+		string cash = Part("> click " + List + "/Cash/ItemList/Item0", "> click " + Shop + "/Tabs/Tab_Shop\n");
+		Assert.Contains("log GoogleIAB: Nothing is paid here", _output);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Handful of Gems | 100 gems | Buy\"", cash);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Package \"Weekly Package | 300 gems and 3 hero tickets | Up to 3 times a week | 300 | 3 | Buy\"", cash);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(cash, "screen opened " + Box + " \"Guest accounts can't buy with real money. Link an account first. \\| OK\"").Count);
+		Assert.DoesNotContain("send Packet_PurchaseCashShopReq", cash);
 	}
 }

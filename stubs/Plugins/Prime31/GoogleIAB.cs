@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Google In-App Billing plugin (GoogleIAB, GoogleIABManager): there is no store here, so billing is unavailable and every purchase fails; only a test's own call to GoogleIAB.testPurchaseAnswer can make one succeed.
+// Stand-in for Prime31's Google In-App Billing plugin (GoogleIAB, GoogleIABManager): a store where nothing is paid. Billing starts and the inventory lists the products asked for, with no price and no purchase; every purchase fails unpaid, and only a test's own call to GoogleIAB.testPurchaseAnswer can make one succeed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,8 +51,8 @@ namespace Prime31
 		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 		public static event Action<string> consumePurchaseFailedEvent;
 
-		internal static void BillingNotSupported(string error) { billingNotSupportedEvent?.Invoke(error); }
-		internal static void QueryInventoryFailed(string error) { queryInventoryFailedEvent?.Invoke(error); }
+		internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
+		internal static void QueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
 		internal static void PurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
 		internal static void PurchaseFailed(string error, int response) { purchaseFailedEvent?.Invoke(error, response); }
 		internal static void ConsumeFailed(string error) { consumePurchaseFailedEvent?.Invoke(error); }
@@ -60,19 +60,23 @@ namespace Prime31
 
 	public static class GoogleIAB
 	{
-		const string Unavailable = "Billing is not available";
-		const int BillingUnavailable = 3;
+		const string Unpaid = "Nothing is paid here";
+		const int UserCanceled = 1;
 
 		// For tests only: when a test sets this, purchaseProduct(sku, payload) answers with the purchase it returns (null still fails).
 		public static Func<string, string, GooglePurchase> testPurchaseAnswer;
 
 		public static void init(string publicKey)
 		{
-			Debug.Log("GoogleIAB: " + Unavailable);
-			PluginCallbacks.Post(() => GoogleIABManager.BillingNotSupported(Unavailable));
+			Debug.Log("GoogleIAB: " + Unpaid);
+			PluginCallbacks.Post(GoogleIABManager.BillingSupported);
 		}
-		public static void queryInventory(string[] skus) { PluginCallbacks.Post(() => GoogleIABManager.QueryInventoryFailed(Unavailable)); }
-		public static void consumeProduct(string sku) { PluginCallbacks.Post(() => GoogleIABManager.ConsumeFailed(Unavailable)); }
+		public static void queryInventory(string[] skus)
+		{
+			List<GoogleSkuInfo> infos = skus.Where(s => s.Length > 0).Select(s => new GoogleSkuInfo { productId = s, title = s, type = "inapp", description = string.Empty, price = string.Empty, priceCurrencyCode = string.Empty }).ToList();
+			PluginCallbacks.Post(() => GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(), infos));
+		}
+		public static void consumeProduct(string sku) { PluginCallbacks.Post(() => GoogleIABManager.ConsumeFailed(Unpaid)); }
 		public static void consumeProducts(string[] skus) { foreach (string sku in skus) consumeProduct(sku); }
 
 		public static void purchaseProduct(string sku) { purchaseProduct(sku, string.Empty); }
@@ -81,7 +85,7 @@ namespace Prime31
 			Func<string, string, GooglePurchase> answer = testPurchaseAnswer;
 			GooglePurchase purchase = answer != null ? answer(sku, developerPayload) : null;
 			if (purchase != null) PluginCallbacks.Post(() => GoogleIABManager.PurchaseSucceeded(purchase));
-			else PluginCallbacks.Post(() => GoogleIABManager.PurchaseFailed(Unavailable, BillingUnavailable));
+			else PluginCallbacks.Post(() => GoogleIABManager.PurchaseFailed(Unpaid, UserCanceled));
 		}
 	}
 
