@@ -34,6 +34,12 @@ public partial class GameServer
 	{
 		switch (type)
 		{
+			case fcPacketType.Packet_GetStaminaByTypeReq:
+				{
+					byte stamina_type = r.ReadByte();
+					SendStamina(stamina_type, Stamina(stamina_type));
+					return true;
+				}
 			case fcPacketType.Packet_StartAdventureReq:
 				StartAdventure(r, state);
 				return true;
@@ -183,11 +189,27 @@ public partial class GameServer
 	const byte STAMINA_ARENA = 0, STAMINA_OUTPOST = 1, STAMINA_NORMAL = 3, STAMINA_WORLD_BOSS = 5;
 
 	/// <summary>
-	/// GetStaminaByTypeAck: the stamina of one type (the STAMINA_TYPE numbers above) after a change.
+	/// GetStaminaByTypeAck: the stamina of one type (the STAMINA_TYPE numbers above); the next
+	/// recovery is ten minutes away (the stand-in does not recover stamina over time).
 	/// </summary>
 	void SendStamina(byte type, uint stamina)
 	{
-		Send(fcPacketType.Packet_GetStaminaByTypeAck, w => { w.Write((byte)0); w.Write(type); w.Write(stamina); w.Write(0L); });
+		Send(fcPacketType.Packet_GetStaminaByTypeAck, w => { w.Write((byte)0); w.Write(type); w.Write(stamina); w.Write(600L); });
+	}
+
+	/// <summary>
+	/// The player's stamina of a type: the mode tickets for outpost, arena and world boss, the
+	/// player's stamina for the others.
+	/// </summary>
+	uint Stamina(byte type)
+	{
+		switch (type)
+		{
+			case STAMINA_ARENA: return _player.Arena.Tickets;
+			case STAMINA_OUTPOST: return _player.Outpost.Tickets;
+			case STAMINA_WORLD_BOSS: return _player.WorldBoss.Tickets;
+			default: return _player.Stamina;
+		}
 	}
 
 	/// <summary>

@@ -42,6 +42,7 @@ public class ModesFlow
 			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
 			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
 			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160);
+		if (System.Environment.GetEnvironmentVariable("MODES_FLOW_DUMP") != null) System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("MODES_FLOW_DUMP"), Output);
 	}
 }
 
@@ -89,7 +90,7 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UX_ArenaBattlePopup \"Opponents .*recv Packet_GetArenaAttackEnemyListAck.*send Packet_GetArenaAttackEnemyInfoReq.*recv Packet_GetArenaAttackEnemyInfoAck.*screen opened MainPopUp_Canvas/UI_StageInfoPopup2 \"Arena ", _output);
 		Assert.Matches("(?s)send Packet_StartArenaReq.*recv Packet_StartArenaAck.*scene 3 BattleScene.*recv Packet_BattleRoomAddPlayerAck.*recv Packet_ArenaRankSwapAck.*recv Packet_FinishBattleAck"
 			+ ".*" + ModesFlow.ArenaResult + "Main/Result/EnemyName \"Alice\".*send Packet_GetArenaPointRewardReq.*recv Packet_RewardAck.*recv Packet_SetArenaPointAck.*scene 2 MainScene", _output);
-		Assert.Matches("(?s)" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Alice\".*recv Packet_ReceiveArenaRewardAck.*" + ModesFlow.Arena + "Ranking \"#2\".*"
+		Assert.Matches("(?s)" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Alice\".*recv Packet_ReceiveArenaRewardAck.*" + ModesFlow.Arena + "Ranking \"Rank 2\".*"
 			+ ModesFlow.Arena + "Reward/Carat \"0\".*" + ModesFlow.Arena + "RewardPoint/Value \"0 / 30\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough arena tickets.", _output);
 	}
 
