@@ -28,6 +28,12 @@ public partial class GameServer
 		Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(p.Arena.RewardPoint));
 		Send(fcPacketType.Packet_GetWorldBossDeckInfoAck, w => WriteDeck(w, p.WorldBossDeck, 10));
 		SendStamina(STAMINA_WORLD_BOSS, p.WorldBoss.Tickets);
+		foreach (PlayerState.RegionBossData boss in p.RegionBosses.FindAll(b => b.EndTime == 0))
+		{
+			boss.EndTime = DateTimeOffset.Now.ToUnixTimeSeconds() + 86400;
+			state.Save();
+		}
+		SendRegionBossList();
 	}
 
 	bool HandleModes(fcPacketType type, BinaryReader r, PlayerState state)
@@ -119,6 +125,53 @@ public partial class GameServer
 						state.Save();
 					}
 					Send(fcPacketType.Packet_GetWorldBossRewardAck, w => { w.Write(ok ? 0 : 1); w.Write(carat); w.Write(_player.RewardCarat); w.Write(gold); w.Write(_player.Gold); });
+					return true;
+				}
+			case fcPacketType.Packet_GetRegionBossInfoReq:
+				{
+					long no = r.ReadInt64();
+					PlayerState.RegionBossData boss = _player.RegionBosses.Find(b => b.No == no);
+					if (boss == null)
+					{
+						Send(fcPacketType.Packet_GetRegionBossInfoAck, w => { w.Write(no); w.Write(0); w.Write(0L); });
+						return true;
+					}
+					List<PlayerState.DamageData> ranks = new List<PlayerState.DamageData>(boss.Damages);
+					ranks.Sort((a, b) => b.Damage.CompareTo(a.Damage));
+					Send(fcPacketType.Packet_GetRegionBossInfoAck, w => { w.Write(no); w.Write(boss.Hp); w.Write(0L); });
+					Send(fcPacketType.Packet_GetRegionBossRankAck, w =>
+					{
+						w.Write(no);
+						for (int i = 0; i < 10; i++)
+						{
+							WriteChars(w, i < ranks.Count ? ranks[i].Name : "", 21);
+							w.Write(i < ranks.Count ? ranks[i].Damage : 0);
+						}
+						w.Write((byte)Math.Min(10, ranks.Count));
+						w.Write((byte)3);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_StartRegionBossReq:
+				StartRegionBoss(r, state);
+				return true;
+			case fcPacketType.Packet_GetRegionBossRewardReq:
+				{
+					long no = r.ReadInt64();
+					PlayerState.RegionBossData boss = _player.RegionBosses.Find(b => b.No == no);
+					int rank = boss == null ? 0 : boss.Damages.FindAll(d => d.Damage > DamageOf(boss, _player.Nickname)).Count + 1;
+					bool ok = boss != null && boss.Hp <= 0 && !boss.Rewarded && DamageOf(boss, _player.Nickname) > 0;
+					Send(fcPacketType.Packet_GetRegionBossRewardAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(no); });
+					if (ok)
+					{
+						boss.Rewarded = true;
+						int group = CellInt(SheetRow("RegionBossGroup", CellInt(SheetRow("RegionBossData", boss.DataKey), "GroupKey")), "RankingGroupKey");
+						Dictionary<string, string> reward = SheetRows("RankingRewardGroup").Find(row => CellInt(row, "RankingGroupKey") == group && CellInt(row, "Ranking_Min") <= rank && rank <= CellInt(row, "Ranking_Max"));
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(reward, "RewardGroupKey"), reward_no, ContentsRewardType.RegionBoss, REWARD_REASON.RegionBoss);
+						SendReward(reward_no, ContentsRewardType.RegionBoss);
+						state.Save();
+					}
 					return true;
 				}
 			case fcPacketType.Packet_GetArenaPointRewardReq:
@@ -527,6 +580,86 @@ public partial class GameServer
 			stage.ClearCount++;
 			record.MaxDamage = Math.Max(record.MaxDamage, (int)stage.MonsterHp);
 			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		}));
+	}
+
+	static int DamageOf(PlayerState.RegionBossData boss, string name)
+	{
+		PlayerState.DamageData damage = boss.Damages.Find(d => d.Name == name);
+		return damage == null ? 0 : damage.Damage;
+	}
+
+	/// <summary>
+	/// GetRegionBossInfoListAck: the region bosses found in the player's regions, ten to a packet
+	/// (relay start and end flags).
+	/// </summary>
+	void SendRegionBossList()
+	{
+		List<PlayerState.RegionBossData> bosses = _player.RegionBosses.FindAll(b => !b.Rewarded);
+		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+		Send(fcPacketType.Packet_GetRegionBossInfoListAck, w =>
+		{
+			for (int i = 0; i < 10; i++)
+			{
+				PlayerState.RegionBossData b = i < bosses.Count ? bosses[i] : null;
+				w.Write(b == null ? 0L : b.No);
+				w.Write(b == null ? (short)0 : b.Level);
+				w.Write(b == null ? 0 : b.DataKey);
+				w.Write(b == null ? 0L : Math.Max(0, b.EndTime - now));
+				WriteChars(w, b == null ? "" : b.Finder, 21);
+				w.Write(b == null ? 0 : DamageOf(b, _player.Nickname));
+				w.Write(b == null ? (byte)0 : b.PlayCount);
+				w.Write(b != null && b.Hp <= 0 && DamageOf(b, _player.Nickname) > 0);
+			}
+			w.Write((byte)Math.Min(10, bosses.Count));
+			w.Write((byte)3);
+		});
+	}
+
+	/// <summary>
+	/// StartRegionBossReq: a boss still alive with tries left; the fight takes the rest of its hp.
+	/// UpdateRegionBossPointAck tells the damage, the refreshed boss list its end.
+	/// </summary>
+	void StartRegionBoss(BinaryReader r, PlayerState state)
+	{
+		bool is_restart = r.ReadBoolean();
+		r.ReadBoolean();
+		r.ReadByte();
+		long no = r.ReadInt64();
+		r.ReadByte();
+		byte speed = r.ReadByte();
+		PlayerState.RegionBossData boss = _player.RegionBosses.Find(b => b.No == no);
+		ushort stage_key = boss == null ? (ushort)0 : (ushort)CellInt(SheetRow("RegionBossData", boss.DataKey), "StageKey");
+		PlayerState.StageData stage = state.FindModeStage(stage_key);
+		byte result = boss == null || stage == null || boss.Hp <= 0 || boss.PlayCount >= 3 ? (byte)100 : (byte)0;
+		if (result == 0)
+		{
+			boss.PlayCount++;
+			state.Save();
+		}
+		_battle_no++;
+		Send(fcPacketType.Packet_StartRegionBossAck, w => { w.Write(result); w.Write(stage_key); w.Write(is_restart); w.Write(no); w.Write(boss == null ? (byte)0 : boss.PlayCount); w.Write(speed); });
+		if (result != 0)
+		{
+			return;
+		}
+		PlayerState.StageData fight = new PlayerState.StageData { Key = stage.Key, MonsterKey = stage.MonsterKey, MonsterLevel = (ushort)boss.Level, MonsterHp = boss.Hp, MonsterAttack = stage.MonsterAttack, MonsterAttackSkillKey = stage.MonsterAttackSkillKey, MonsterAttackAbnormalKey = stage.MonsterAttackAbnormalKey };
+		SetUpRoom(MonsterBattle(fight, PartyFighters(), () =>
+		{
+			int damage = boss.Hp;
+			boss.Hp = 0;
+			PlayerState.DamageData mine = boss.Damages.Find(d => d.Name == _player.Nickname);
+			if (mine == null)
+			{
+				mine = new PlayerState.DamageData { Name = _player.Nickname };
+				boss.Damages.Add(mine);
+			}
+			mine.Damage += damage;
+			stage.ClearCount++;
+			Send(fcPacketType.Packet_UpdateRegionBossPointAck, w => { w.Write(no); w.Write(damage); w.Write(mine.Damage); });
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+			SendRegionBossList();
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		}));
 	}

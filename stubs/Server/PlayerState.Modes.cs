@@ -12,10 +12,13 @@ public partial class PlayerState
 		public ArenaData Arena = new ArenaData();
 		public List<ulong> WorldBossDeck = new List<ulong>();
 		public WorldBossRecord WorldBoss = new WorldBossRecord();
+		public List<RegionBossData> RegionBosses = new List<RegionBossData>();
 	}
 	public class AdventureData { public byte Region; public byte Level; }
 	public class ArenaData { public int Rank; public uint RewardCarat; public short RewardPoint; public uint Tickets; public List<ArenaFightData> History = new List<ArenaFightData>(); }
 	public class ArenaFightData { public ulong PlayerNo; public bool Win; }
+	public class RegionBossData { public long No; public int DataKey; public short Level; public long EndTime; public string Finder = ""; public int Hp; public byte PlayCount; public bool Rewarded; public List<DamageData> Damages = new List<DamageData>(); }
+	public class DamageData { public string Name = ""; public int Damage; }
 	public class WorldBossRecord { public int MaxDamage; public bool RewardGot; public uint Tickets; }
 	public class WorldBossData { public int BossNo; public ushort BossKey; public ushort StageKey; public byte State; public long StartTime; public long EndTime; }
 	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; }

@@ -102,3 +102,46 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 		Assert.Matches("(?s)recv Packet_GetWorldBossRankAck.*UIB_WorldbossRankingItem/UserName \"Bruno\".*UIB_WorldbossRankingItem\\[2\\]/UserName \"Tester\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough world boss tickets.", _output);
 	}
 }
+
+/// <summary>
+/// The second played run: the battle modes reached from the minimap and the lobby.
+/// </summary>
+public class ModesFlow2
+{
+	internal const string Minimap = ModesFlow.Battle + "Attach/UI_Mission_MinimapPanel/";
+	internal const string BossList = "MainPopUp_Canvas/UI_StageBossLobbyPopup/Scroll/Viewport/Content/";
+	internal const string BossStart = "MainPopUp_Canvas/UI_StageBossStartPopup/";
+
+	public readonly string Output;
+
+	public ModesFlow2()
+	{
+		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
+			// J5 region boss: the bosses of the region, the fight that ends the first, its reward by damage rank; the second has no try left
+			+ "click " + Minimap + "Btn_RegionBoss; wait 1; show " + BossList.TrimEnd('/') + "; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 12; "
+			+ "click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
+			+ "click " + BossStart + "Btn_Reward; wait 1; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close", 60);
+		if (System.Environment.GetEnvironmentVariable("MODES_FLOW2_DUMP") != null) System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("MODES_FLOW2_DUMP"), Output);
+	}
+}
+
+[Collection("Flow")]
+public class ModesFlow2Tests : IClassFixture<ModesFlow2>
+{
+	readonly string _output;
+
+	public ModesFlow2Tests(ModesFlow2 flow)
+	{
+		_output = flow.Output;
+	}
+
+	[Fact]
+	public void RegionBossFightEndsTheBossAndItsRewardGoesByDamageRank()
+	{
+		Assert.Matches("(?s)" + ModesFlow2.BossList + "UI_StageBossLobbyItem/Finder/Name \"Alice\".*UI_StageBossLobbyItem\\[2\\]/Finder/Name \"Tester\".*send Packet_GetRegionBossInfoReq.*recv Packet_GetRegionBossRankAck"
+			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup.*send Packet_StartRegionBossReq.*scene 3 BattleScene.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_StageBoss.*scene 2 MainScene", _output);
+		Assert.Matches("(?s)TotalRanking/Scroll/Viewport/Content/UI_StageBossRankingItem/Name \"Tester\".*send Packet_GetRegionBossRewardReq.*recv Packet_GetRegionBossRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup"
+			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this boss.", _output);
+	}
+}
