@@ -34,6 +34,7 @@ public partial class GameServer
 			state.Save();
 		}
 		SendRegionBossList();
+		SendStamina(STAMINA_STAR_GATE, StarGateRecord().Stamina);
 	}
 
 	bool HandleModes(fcPacketType type, BinaryReader r, PlayerState state)
@@ -174,6 +175,30 @@ public partial class GameServer
 					}
 					return true;
 				}
+			case fcPacketType.Packet_GetStarGateInfoReq:
+				SendStarGateInfo(state);
+				return true;
+			case fcPacketType.Packet_GetStarGateHeroListReq:
+				{
+					List<ushort> used = StarGateRecord().UsedHeroKeys;
+					for (int i = 0; i == 0 || i < used.Count; i += 10)
+					{
+						int start = i;
+						Send(fcPacketType.Packet_GetStarGateHeroListAck, w =>
+						{
+							for (int j = 0; j < 10; j++)
+							{
+								w.Write(start + j < used.Count ? used[start + j] : (ushort)0);
+							}
+							w.Write((byte)Math.Min(10, used.Count - start));
+							w.Write(start + 10 >= used.Count);
+						});
+					}
+					return true;
+				}
+			case fcPacketType.Packet_ReceiveStarGateRewardReq:
+				ReceiveStarGateReward(r, state);
+				return true;
 			case fcPacketType.Packet_GetArenaPointRewardReq:
 				{
 					PlayerState.ArenaData a = _player.Arena;
@@ -239,7 +264,7 @@ public partial class GameServer
 		return Fighters(heroes);
 	}
 
-	const byte STAMINA_ARENA = 0, STAMINA_OUTPOST = 1, STAMINA_NORMAL = 3, STAMINA_WORLD_BOSS = 5;
+	const byte STAMINA_ARENA = 0, STAMINA_OUTPOST = 1, STAMINA_NORMAL = 3, STAMINA_WORLD_BOSS = 5, STAMINA_STAR_GATE = 7;
 
 	/// <summary>
 	/// GetStaminaByTypeAck: the stamina of one type (the STAMINA_TYPE numbers above); the next
@@ -261,6 +286,7 @@ public partial class GameServer
 			case STAMINA_ARENA: return _player.Arena.Tickets;
 			case STAMINA_OUTPOST: return _player.Outpost.Tickets;
 			case STAMINA_WORLD_BOSS: return _player.WorldBoss.Tickets;
+			case STAMINA_STAR_GATE: return StarGateRecord().Stamina;
 			default: return _player.Stamina;
 		}
 	}
@@ -662,5 +688,111 @@ public partial class GameServer
 			SendRegionBossList();
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		}));
+	}
+
+	/// <summary>
+	/// The player's hot-time record; the heroes sent are forgotten each new day.
+	/// </summary>
+	PlayerState.StarGateRecord StarGateRecord()
+	{
+		PlayerState.StarGateRecord record = _player.StarGate;
+		int day = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
+		if (record.Day != day)
+		{
+			record.Day = day;
+			record.UsedHeroKeys.Clear();
+		}
+		return record;
+	}
+
+	/// <summary>
+	/// GetStarGateInfoAck: the hot-time dungeon of the state runs daily from its open hour to its
+	/// close hour; the seconds from now to its start (zero or less once started) and to its end.
+	/// </summary>
+	void SendStarGateInfo(PlayerState state)
+	{
+		PlayerState.StarGateData gate = state.StarGate;
+		DateTime now = DateTime.Now;
+		DateTime open = now.Date.AddHours(gate.OpenHour);
+		DateTime close = now.Date.AddHours(gate.CloseHour);
+		if (now >= close)
+		{
+			open = open.AddDays(1);
+			close = close.AddDays(1);
+		}
+		Send(fcPacketType.Packet_GetStarGateInfoAck, w =>
+		{
+			w.Write(gate.Sequence);
+			w.Write((open - now).TotalSeconds);
+			w.Write((close - now).TotalSeconds);
+		});
+	}
+
+	/// <summary>
+	/// The OtherDataList StarGate row of a kind (HeroPerStamina, SendPerCharacter, Grade, Rarity),
+	/// the Grade and Rarity rows matched on Param2.
+	/// </summary>
+	static int StarGateValue(string kind, string of = null)
+	{
+		Dictionary<string, string> row = SheetRows("OtherDataList").Find(x => x["Type"] == "StarGate" && x["Param1"] == kind && (of == null || x["Param2"] == of));
+		return row == null ? 0 : CellInt(row, of == null ? "Param2" : "Param3");
+	}
+
+	/// <summary>
+	/// ReceiveStarGateRewardReq: heroes the player has (a key sent twice is two heroes of that key), not sent today, cost HeroPerStamina hot-time
+	/// stamina each. Their score (SendPerCharacter, plus the grade's and the rarity's) picks the
+	/// gate's StarGate row, whose reward group is granted (RewardAck StarGate).
+	/// </summary>
+	void ReceiveStarGateReward(BinaryReader r, PlayerState state)
+	{
+		int group = r.ReadInt32();
+		List<ushort> keys = new List<ushort>();
+		for (int i = 0; i < 10; i++)
+		{
+			ushort key = r.ReadUInt16();
+			if (key != 0)
+			{
+				keys.Add(key);
+			}
+		}
+		PlayerState.StarGateRecord record = StarGateRecord();
+		List<PlayerState.HeroData> heroes = new List<PlayerState.HeroData>();
+		foreach (ushort key in keys)
+		{
+			List<PlayerState.HeroData> of_key = _player.Heroes.FindAll(h => h.HeroKey == key && !heroes.Contains(h));
+			of_key.Sort((a, b) => b.Grade.CompareTo(a.Grade));
+			heroes.Add(of_key.Count > 0 ? of_key[0] : null);
+		}
+		int score = 0;
+		foreach (PlayerState.HeroData h in heroes.FindAll(h => h != null))
+		{
+			Dictionary<string, string> data = SheetRow("Hero", h.HeroKey);
+			score += StarGateValue("SendPerCharacter") + StarGateValue("Grade", h.Grade.ToString()) + StarGateValue("Rarity", data == null ? "" : data["HeroRarity"]);
+		}
+		uint cost = (uint)(keys.Count * StarGateValue("HeroPerStamina"));
+		Dictionary<string, string> gate = SheetRows("StarGate").Find(row => CellInt(row, "SequenceNum") == state.StarGate.Sequence && CellInt(row, "GroupKey") == group && CellInt(row, "ScoreMin") <= score && score <= CellInt(row, "ScoreMax"));
+		byte result = keys.Count == 0 || heroes.Contains(null) || keys.Exists(k => record.UsedHeroKeys.Contains(k)) ? (byte)1 : record.Stamina < cost ? (byte)2 : gate == null ? (byte)3 : (byte)0;
+		if (result == 0)
+		{
+			record.Stamina -= cost;
+			record.UsedHeroKeys.AddRange(keys.Distinct());
+		}
+		Send(fcPacketType.Packet_ReceiveStarGateRewardAck, w =>
+		{
+			w.Write(result);
+			for (int i = 0; i < 10; i++)
+			{
+				w.Write(result == 0 && i < keys.Count ? keys[i] : (ushort)0);
+			}
+		});
+		if (result != 0)
+		{
+			return;
+		}
+		SendStamina(STAMINA_STAR_GATE, record.Stamina);
+		uint reward_no = NewRewardNo();
+		GrantRewardGroup(CellInt(gate, "RewardGroupKey"), reward_no, ContentsRewardType.StarGate, REWARD_REASON.StarGate);
+		SendReward(reward_no, ContentsRewardType.StarGate);
+		state.Save();
 	}
 }
