@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 // A brand-new guest's first play, played once through the server stand-in and the player, then a new
@@ -10,10 +11,11 @@ public class FirstPlayRun
 	public readonly string Output = FlowTests.Play(FlowTests.Login
 		+ "; click " + Name + "Btn_Confirm; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK"
 		+ "; type " + Name + "Input_NickName Rookie; click " + Name + "Btn_Confirm; wait 14"
-		+ "; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 6; show " + Tutorial
-		+ "; click " + Tutorial + "Tutorial_Background; wait 1; show " + Tutorial
-		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show " + Tutorial, 50,
-		then: "wait 4; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6; show UI_Hero_LobbyPanel/Info; show " + Tutorial, device: "new-device");
+		+ "; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 6; show UI_TutorialCanvas"
+		+ "; click UI_HeroAttendancePopup/Main/ReceiveTodayCover; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK; wait 1; click UI_HeroAttendancePopup/Main/Btn_Close; wait 1; show UI_TutorialCanvas"
+		+ "; click " + Tutorial + "Tutorial_Background; wait 1; show UI_TutorialCanvas"
+		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show UI_TutorialCanvas", 55,
+		then: "wait 4; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6; show UI_Hero_LobbyPanel/Info; show UI_TutorialCanvas; quit", device: "new-device");
 }
 
 // The seed's player in the lobby: two worlds, options, coupons, a name change, logout and a new login, a
@@ -25,7 +27,15 @@ public class LobbyRun
 		"wait 4", "click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2",
 		"click UI_Server/Server/Btn_Select", "wait 1", "click UI_ServerSelect/Scroll/Content/UI_ServerItem[2]/Toggle", "click UI_ServerSelect/Btn_OK", "wait 1",
 		"show UI_Canvas_Base/UI_Server", "click UI_Server/Btn_Start", "wait 4",
-		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1",
+		"click UI_HeroAttendancePopup/Main/ReceiveTodayCover", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
+		"click UI_Canvas_Base/UX_Global_Bottom/MainQuest", "wait 1", "show UI_Canvas_Base/UX_Global_Bottom/MainQuest", "click UI_Canvas_Base/UX_Global_Bottom/MainQuest", "wait 2",
+		"click UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show UI_Canvas_Base/UX_Global_Bottom/MainQuest",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Achievement", "wait 1", "click UI_QuestItem/Btn_Reward", "wait 2",
+		"click UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show UI_QuestPopup/Scroll", "click UI_QuestPopup/Btn_Close", "wait 1",
+		"click MenuList/Btn_Guide", "wait 1", "show UIB_GrowthGuide", "click UIB_GrowthGuide/Btn_Right", "wait 1", "show UIB_GrowthGuide/Bottom", "click UIB_GrowthGuide/Cover", "wait 1",
+		"click MenuList/Btn_Attendance", "wait 1", "click UI_HeroAttendancePopup/Main/PlayTime/Reward1", "wait 2", "show UI_HeroAttendancePopup/Main/PlayTime/Reward1",
+		"click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
+		"click MenuList/Btn_Option", "wait 1",
 		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
 		"click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
 		"type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
@@ -38,7 +48,7 @@ public class LobbyRun
 		"click UI_Server/Btn_Start", "wait 4", "show UI_Hero_LobbyPanel/Info",
 		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1",
 		"click UIG_GameOptionLanguage/Btn_Select", "wait 1", "click UIG_GameOptionLanguageItem[2]", "click UIG_GameOptionLanguagePopup/Btn_Close", "wait 1",
-		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4",
+		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4", "quit",
 	};
 	static readonly string[] Then =
 	{
@@ -47,11 +57,11 @@ public class LobbyRun
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionVoice/Btn_Select", "wait 1", "click UIG_GameOptionVoiceItem[2]", "click UIG_GameOptionVoicePopup/Btn_Close", "wait 1",
 		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4",
-		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "quit",
 	};
 
-	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 56, then: string.Join("; ", Then),
-		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]"));
+	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 85, then: string.Join("; ", Then),
+		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
@@ -81,11 +91,20 @@ public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 	}
 
 	[Fact]
+	public void NewPlayersFirstLobbyGivesTheWelcomeAttendanceOnce()
+	{
+		string first = _output.Substring(0, _output.IndexOf("\nrestart\n"));
+		Assert.Matches("(?s)recv Packet_AttendInfoAck.*recv Packet_AddGoldAck.*screen opened MainPopUp_Canvas/UI_HeroAttendancePopup \"Welcome attendance \\| Log in every day for a reward. \\| Day 1 \\| 1,000 \\| Day 2", first);
+		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Day 1: your attendance reward has arrived. | OK\"", first);
+		Assert.DoesNotContain("UI_HeroAttendancePopup", _output.Substring(_output.IndexOf("\nrestart\n")));
+	}
+
+	[Fact]
 	public void LobbyTutorialRunsOnTheTutorialCanvasStepByStepAndStaysDone()
 	{
 		string first = _output.Substring(0, _output.IndexOf("\nrestart\n"));
 		Assert.Matches("(?s)Speech_Canvas/UI_TutorialSpeechBox/Message \"Welcome to the lobby.*> click UI_TutorialCanvas/Tutorial_Background.*Cursor_Canvas/MainQuest\\(Clone\\).*Message \"Your main quest shows the way", first);
-		Assert.Matches("(?s)> click UI_TutorialCanvas/Cursor_Canvas/Tutorial_Cursor.*send Packet_CompleteTutorialReq.*recv Packet_CompleteTutorialAck", first);
+		Assert.Matches("(?s)> click UI_TutorialCanvas/Cursor_Canvas/Tutorial_Cursor.*send Packet_CompleteTutorialReq.*screen opened MainPopUp_Canvas/UI_MainQuestPopup \"A new commander \\| Reach player level 3. \\| Step 0001 \\| Progress \\| 2/3 \\| x500\".*recv Packet_CompleteTutorialAck", first);
 		Assert.DoesNotContain("UI_TutorialSpeechBox/Message", first.Substring(first.LastIndexOf("> show UI_TutorialCanvas")));
 		Assert.DoesNotContain("UI_TutorialSpeechBox/Message", _output.Substring(_output.IndexOf("\nrestart\n")));
 	}
@@ -99,6 +118,44 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 	public AccountLobbyTests(LobbyRun run)
 	{
 		_run = run;
+	}
+
+	[Fact]
+	public void MainQuestShowsItsProgressAndRewardAndTheClaimMovesOnToTheNextQuest()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_MainQuestPopup \"A new commander | Reach player level 3. | Step 0001 | Progress | 3/3 | x500\"", _run.First);
+		Assert.Contains("UX_Global_Bottom/MainQuest/Text \"Claim\"", _run.First);
+		Assert.Matches("(?s)send Packet_GetQuestRewardReq.*recv Packet_GetQuestRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Quest rewards \\| x500 \\| x20 \\| OK\"", _run.First);
+		Assert.Contains("screen closed MainPopUp_Canvas/UI_MainQuestPopup", _run.First);
+		Assert.Contains("UX_Global_Bottom/MainQuest/Text \"Quest 0/1\"", _run.First);
+	}
+
+	[Fact]
+	public void AchievementsListOneStepPerGroupAndAClaimShowsTheNextStep()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UIA_ActivityComplete \"Achievement complete | Storyteller I\"", _run.First);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_QuestPopup \"Achievements | Rising commander I | Reach player level 3. | 3/3 | 300 | 10 | Claim | Storyteller I | Complete 1 main quest. | 1/1 | 30 | Claim | Pathfinder I | Clear stage 1-1. | 0/1 | 500 | Go\"", _run.First);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Achievement rewards | x300 | x10 | OK\"", _run.First);
+		Assert.Matches("(?s)UI_QuestItem\\[2\\]/Name \"Rising commander II\".*UI_QuestItem\\[2\\]/Gauge/Text \"5/10\"", _run.First);
+	}
+
+	[Fact]
+	public void AttendanceOfTheDayAndAPlayTimeRewardAreReceived()
+	{
+		Assert.Matches("(?s)recv Packet_AttendInfoAck.*recv Packet_AddGoldAck.*screen opened MainPopUp_Canvas/UI_HeroAttendancePopup \"Daily attendance \\| Log in every day for a reward. \\| Day 1 \\| 500 \\|.*Day 7 \\| 50 \\| Play-time rewards \\| 00:10", _run.First);
+		Assert.Contains("\"Day 1: your attendance reward has arrived. | OK\"", _run.First);
+		Assert.Matches("(?s)send Packet_ReceiveInGameTimeRewardReq.*recv Packet_ReceiveInGameTimeRewardAck.*recv Packet_AddGoldAck.*PlayTime/Reward1/Complete", _run.First);
+		Assert.DoesNotContain("UI_HeroAttendancePopup \"", _run.Second);
+	}
+
+	[Fact]
+	public void GrowthGuideShowsATipForEachGuideAndTheArrowsMoveBetweenThem()
+	{
+		Assert.Matches("screen opened MainPopUp_Canvas/UIB_GrowthGuide \"Growth guide \\| Stronger heroes win harder stages. \\| Heroes \\| Equipment \\| Skills \\| ", _run.First);
+		Assert.Matches("UIB_GrowthGuide/TipAttach/UIB_GrowthGuideTip_(Hero|Equipment|Skill)", _run.First);
+		string before = Regex.Match(_run.First, "UIB_GrowthGuide/Bottom \"([^\"]*)\"").Groups[1].Value;
+		string after = Regex.Matches(_run.First, "UIB_GrowthGuide/Bottom \"([^\"]*)\"")[1].Groups[1].Value;
+		Assert.NotEqual(before, after);
 	}
 
 	[Fact]
