@@ -190,7 +190,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
 					{
 						break;
 					}
@@ -274,6 +274,7 @@ public partial class GameServer
 		}
 		PushShared(state);
 		PushHeroes(state);
+		PushHeroes2(state);
 		PushShop(state);
 		PushModes(state);
 		PushSocial(state);

@@ -1,0 +1,96 @@
+// Stand-in for the game server: the hero requests of the talent, hero story, ranking, preference, inventory, jewel and equipment screens, answered from the player state.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+public partial class GameServer
+{
+	const int FAVORITE_SIZE = 10;
+
+	/// <summary>
+	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
+	/// </summary>
+	void PushHeroes2(PlayerState state)
+	{
+	}
+
+	bool HandleHeroes2(fcPacketType type, BinaryReader r, PlayerState state)
+	{
+		switch (type)
+		{
+			case fcPacketType.Packet_GetFavoriteHeroRankArenaReq:
+				{
+					List<KeyValuePair<int, long>> rank = FavoriteHeroes(state.Players.FindAll(p => p.Arena.Rank > 0).ConvertAll(p => DeckHeroes(p, p.ArenaDeck)));
+					Send(fcPacketType.Packet_GetFavoriteHeroRankArenaAck, w => WriteFavorites(w, new[] { rank }));
+					return true;
+				}
+			case fcPacketType.Packet_GetFavoriteHeroRankWorldBossReq:
+				{
+					List<KeyValuePair<int, long>> rank = FavoriteHeroes(state.Players.ConvertAll(p => DeckHeroes(p, p.WorldBossDeck)));
+					Send(fcPacketType.Packet_GetFavoriteHeroRankWorldBossAck, w => { w.Write((int)state.WorldBoss.BossKey); WriteFavorites(w, new[] { rank }); w.Write(true); });
+					return true;
+				}
+			case fcPacketType.Packet_GetFavoriteHeroRankOutpostReq:
+				{
+					List<KeyValuePair<int, long>>[] days = new List<KeyValuePair<int, long>>[7];
+					for (int d = 0; d < days.Length; d++)
+					{
+						days[d] = d != Today() ? new List<KeyValuePair<int, long>>() : FavoriteHeroes(state.Players.FindAll(p => p.Outpost.Point > 0).ConvertAll(p => p.Heroes.GetRange(0, Math.Min(5, p.Heroes.Count))));
+					}
+					Send(fcPacketType.Packet_GetFavoriteHeroRankOutpostAck, w => WriteFavorites(w, days));
+					return true;
+				}
+			case fcPacketType.Packet_GetFavoriteHeroRankAdventureReq:
+				{
+					List<KeyValuePair<int, long>>[] regions = new List<KeyValuePair<int, long>>[8];
+					for (int i = 0; i < regions.Length; i++)
+					{
+						byte region = (byte)i;
+						regions[i] = FavoriteHeroes(state.Players.FindAll(p => p.Adventures.Exists(a => a.Region == region && a.Level > 0)).ConvertAll(p => DeckHeroes(p, p.AdventureDeck)));
+					}
+					Send(fcPacketType.Packet_GetFavoriteHeroRankAdventureAck, w => WriteFavorites(w, regions));
+					return true;
+				}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The heroes most used in a mode: each hero key with the number of its heroes in the players'
+	/// decks of that mode, most used first, at most ten.
+	/// </summary>
+	static List<KeyValuePair<int, long>> FavoriteHeroes(List<List<PlayerState.HeroData>> decks)
+	{
+		Dictionary<int, long> uses = new Dictionary<int, long>();
+		foreach (List<PlayerState.HeroData> deck in decks)
+		{
+			foreach (PlayerState.HeroData hero in deck)
+			{
+				uses[hero.HeroKey] = (uses.TryGetValue(hero.HeroKey, out long n) ? n : 0) + 1;
+			}
+		}
+		return uses.OrderByDescending(u => u.Value).ThenBy(u => u.Key).Take(FAVORITE_SIZE).ToList();
+	}
+
+	/// <summary>
+	/// Groups of ten hero keys, then the same groups' ten use counts.
+	/// </summary>
+	static void WriteFavorites(BinaryWriter w, List<KeyValuePair<int, long>>[] groups)
+	{
+		foreach (List<KeyValuePair<int, long>> g in groups)
+		{
+			for (int i = 0; i < FAVORITE_SIZE; i++)
+			{
+				w.Write(i < g.Count ? g[i].Key : 0);
+			}
+		}
+		foreach (List<KeyValuePair<int, long>> g in groups)
+		{
+			for (int i = 0; i < FAVORITE_SIZE; i++)
+			{
+				w.Write(i < g.Count ? g[i].Value : 0L);
+			}
+		}
+	}
+}
