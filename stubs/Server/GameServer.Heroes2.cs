@@ -13,12 +13,50 @@ public partial class GameServer
 	/// </summary>
 	void PushHeroes2(PlayerState state)
 	{
+		Send(fcPacketType.Packet_NotifyRankingBoardBaseInfoAck, w => { w.Write(Today()); w.Write(state.WorldBoss.BossKey); });
 	}
 
 	bool HandleHeroes2(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
 		{
+			case fcPacketType.Packet_GetOutpostRankingBoardInfoReq:
+			case fcPacketType.Packet_GetBuddyOutpostRankingBoardInfoReq:
+				{
+					byte wday = r.ReadByte();
+					List<PlayerState.PlayerData> ranking = wday != Today() ? new List<PlayerState.PlayerData>() : state.Players.FindAll(p => p.Outpost.Point > 0).OrderByDescending(p => p.Outpost.Point).ToList();
+					Send(type + 1, w =>
+					{
+						w.Write((byte)0);
+						w.Write(wday);
+						WriteRanking(w, state, ranking, type == fcPacketType.Packet_GetBuddyOutpostRankingBoardInfoReq, p => w.Write((float)p.Outpost.Point));
+					});
+					return true;
+				}
+			case fcPacketType.Packet_GetArenaRankingBoardInfoReq:
+			case fcPacketType.Packet_GetBuddyArenaRankingBoardInfoReq:
+				{
+					List<PlayerState.PlayerData> ranking = state.Players.FindAll(p => p.Arena.Rank > 0).OrderBy(p => p.Arena.Rank).ToList();
+					Send(type + 1, w =>
+					{
+						w.Write((byte)0);
+						WriteRanking(w, state, ranking, type == fcPacketType.Packet_GetBuddyArenaRankingBoardInfoReq, null);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_GetWorldBossRankingBoardInfoReq:
+			case fcPacketType.Packet_GetBuddyWorldBossRankingBoardInfoReq:
+				{
+					ushort boss_key = r.ReadUInt16();
+					List<PlayerState.PlayerData> ranking = boss_key != state.WorldBoss.BossKey ? new List<PlayerState.PlayerData>() : WorldBossRanking(state);
+					Send(type + 1, w =>
+					{
+						w.Write((byte)0);
+						w.Write(boss_key);
+						WriteRanking(w, state, ranking, type == fcPacketType.Packet_GetBuddyWorldBossRankingBoardInfoReq, p => w.Write(p.WorldBoss.MaxDamage));
+					});
+					return true;
+				}
 			case fcPacketType.Packet_GetFavoriteHeroRankArenaReq:
 				{
 					List<KeyValuePair<int, long>> rank = FavoriteHeroes(state.Players.FindAll(p => p.Arena.Rank > 0).ConvertAll(p => DeckHeroes(p, p.ArenaDeck)));
@@ -54,6 +92,42 @@ public partial class GameServer
 				}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// A ranking board: a hundred rows of everyone ranked (fifty of the player and its friends for
+	/// the friends' board), each its rank, the board's score, the player and its guild; the player's
+	/// own rank ends the everyone board. The arena rank is the player's own arena rank.
+	/// </summary>
+	void WriteRanking(BinaryWriter w, PlayerState state, List<PlayerState.PlayerData> ranking, bool buddy, Action<PlayerState.PlayerData> score)
+	{
+		PlayerState.PlayerData me = _player;
+		List<PlayerState.PlayerData> shown = buddy ? ranking.FindAll(p => p == me || me.Friends.Contains(p.PlayerNo)) : ranking;
+		for (int i = 0; i < (buddy ? 50 : 100); i++)
+		{
+			PlayerState.PlayerData p = i < shown.Count ? shown[i] : null;
+			PlayerState.GuildData guild = p == null ? null : state.Guilds.Find(g => g.GuildNo == p.GuildNo);
+			w.Write(p == null ? 0 : score == null ? p.Arena.Rank : ranking.IndexOf(p) + 1);
+			if (score != null)
+			{
+				if (p == null)
+				{
+					w.Write(0);
+				}
+				else
+				{
+					score(p);
+				}
+			}
+			w.Write(p?.PlayerNo ?? 0UL);
+			w.Write(p?.Level ?? (byte)0);
+			WriteChars(w, p?.Nickname ?? "", 21);
+			WriteChars(w, guild?.Name ?? "", 25);
+		}
+		if (!buddy)
+		{
+			w.Write(score == null ? me.Arena.Rank : ranking.IndexOf(me) + 1);
+		}
 	}
 
 	/// <summary>
