@@ -214,7 +214,7 @@ public class fcUI_EquipmentSlotGroupItem : fcUI_ReuseGridLayoutGroup
                 if (slotInfo.IsActiveSelf)
                 {
                     slotInfo.equipmentType = equipment_type;
-                    slotInfo.SetData(lstSortEquipInfos[iStartIndex]);
+                    slotInfo.SetData(lstSortEquipInfos[iStartIndex], false);
                     slotInfo.UpdateCanvasRenderAlpha();
                 }
 

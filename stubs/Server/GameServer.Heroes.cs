@@ -75,6 +75,12 @@ public partial class GameServer
 		return row == null ? int.MaxValue : int.Parse(row["Param2"]);
 	}
 
+	static string EquipmentType(int key)
+	{
+		Dictionary<string, string> row = SheetRow("Equipment", key);
+		return row == null ? "" : row["EquipmentType"];
+	}
+
 	bool HandleHeroes(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
@@ -187,6 +193,82 @@ public partial class GameServer
 						w.Write((byte)(ok ? 0 : 1));
 						w.Write(_player.Gold);
 						WriteHero(w, hero ?? new PlayerState.HeroData());
+					});
+					return true;
+				}
+			case fcPacketType.Packet_AttachEquipmentReq:
+			case fcPacketType.Packet_AttachEquipmentListReq:
+				{
+					bool list = type == fcPacketType.Packet_AttachEquipmentListReq;
+					int count = list ? 4 : 1;
+					ulong[] attach = new ulong[count], heroes = new ulong[count], detach = new ulong[count];
+					bool ok = true;
+					for (int i = 0; i < count; i++)
+					{
+						attach[i] = r.ReadUInt64();
+						heroes[i] = r.ReadUInt64();
+						if (attach[i] == 0)
+						{
+							continue;
+						}
+						PlayerState.EquipmentData e = _player.Equipments.Find(x => x.SerialNo == attach[i]);
+						if (e == null || !_player.Heroes.Exists(h => h.HeroNo == heroes[i]))
+						{
+							ok = false;
+							continue;
+						}
+						string kind = EquipmentType(e.Key);
+						PlayerState.EquipmentData worn = _player.Equipments.Find(x => x.HeroNo == heroes[i] && x != e && EquipmentType(x.Key) == kind);
+						if (worn != null)
+						{
+							worn.HeroNo = 0;
+							detach[i] = worn.SerialNo;
+						}
+						e.HeroNo = heroes[i];
+					}
+					state.Save();
+					Send(type + 1, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						for (int i = 0; i < count; i++)
+						{
+							w.Write(attach[i]);
+							w.Write(heroes[i]);
+						}
+						foreach (ulong no in detach)
+						{
+							w.Write(no);
+						}
+					});
+					return true;
+				}
+			case fcPacketType.Packet_DetachEquipmentReq:
+			case fcPacketType.Packet_DetachEquipmentListReq:
+				{
+					int count = type == fcPacketType.Packet_DetachEquipmentListReq ? 4 : 1;
+					ulong[] detach = new ulong[count];
+					bool ok = true;
+					for (int i = 0; i < count; i++)
+					{
+						detach[i] = r.ReadUInt64();
+						PlayerState.EquipmentData e = _player.Equipments.Find(x => x.SerialNo == detach[i]);
+						if (e != null)
+						{
+							e.HeroNo = 0;
+						}
+						else if (detach[i] != 0)
+						{
+							ok = false;
+						}
+					}
+					state.Save();
+					Send(type + 1, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						foreach (ulong no in detach)
+						{
+							w.Write(no);
+						}
 					});
 					return true;
 				}

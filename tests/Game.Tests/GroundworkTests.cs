@@ -67,10 +67,10 @@ public class GroundworkTests : IClassFixture<GroundworkRun>
 		Assert.Contains("log GoogleIAB: Billing is not available", login);
 	}
 
-	// The owned heroes list the Guardian first and the Archer second.
+	// The owned heroes list the Lancer (level 6) first and the Ranger (rare) second.
 	[Fact]
 	public void ClickReachesTheSecondOfSameNamedObjects()
 	{
-		Assert.Contains("HeroName/Text \"Archer\"", _run.Relogin);
+		Assert.Contains("HeroName/Text \"Ranger\"", _run.Relogin);
 	}
 }

@@ -18,6 +18,9 @@ public class HeroFlow
 	internal const string Potion = Preview + "ExpItemList/Viewport/Content/UX_ExpItemSlotGroupItem(Clone)/Content/UIH_ExpItem(Clone)/";
 	internal const string Level = Preview + "InfoPanel/UI_HeroPreview_Ability/Level";
 	internal const string Advance = "MainPopUp_Canvas/UIH_AdvancementPopup/Panel/";
+	internal const string Gear = Preview + "InfoPanel/UI_HeroPreview_Equipment/";
+	internal const string Slots = Gear + "Scroll/Viewport/Content";
+	internal const string EquipList = Preview + "EquipmentList/Viewport/Content/UX_EquipmentSlotGroupItem_NoTitleBar(Clone)/Content/";
 
 	public readonly string Output;
 
@@ -51,11 +54,16 @@ public class HeroFlow
 			"click " + Preview + "RenderView/Btn_Joker", "wait 1", "click " + Advance + "Joker/Btn_Max", "click " + Advance + "Btn_UseJoker", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 2",
 			"show " + Advance + "RenderView/CardNumber", "click " + Advance + "Btn_UpgradeStart", "wait 1", "click MainPopUp_Canvas/UIA_Advancement/Btn_Skip", "wait 6",
 			"show MainPopUp_Canvas/UIA_Advancement", "click MainPopUp_Canvas/UIA_Advancement/Btn_Confirm", "wait 1", "show " + Advance + "Current/Ability5", "click " + Advance + "Btn_Close", "wait 1",
-			"show " + Level + "/MaxLevelText", "click " + Preview + "Btn_X", "wait 1",
+			"show " + Level + "/MaxLevelText",
+			// J9 gear: an armor from the slot's list, off again by its menu, auto equip, unequip all, auto equip
+			"click " + Preview + "Tabs/Tab_Equipment", "wait 1", "show " + Slots, "click " + Slots + "/UIH_EquipmentItem[2]", "wait 1", "show " + Preview + "EquipmentList",
+			"click " + EquipList + "UIH_EquipmentItem(Clone)", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]/ItemPosition/UI_Hero_EquipmentSlotItem/Menu/Btn_UnEquip", "wait 1",
+			"click " + Gear + "Btn_AutoEquip", "wait 1", "click " + Gear + "Btn_AutoUnequip", "wait 1", "click " + Gear + "Btn_AutoEquip", "wait 1", "show " + Slots,
+			"click " + Preview + "Btn_X", "wait 1",
 		};
 		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
-			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel");
-		Output = FlowTests.Play(string.Join("; ", steps), 90, 0, again);
+			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel") + "; click " + Preview + "Tabs/Tab_Equipment; wait 1; show " + Slots;
+		Output = FlowTests.Play(string.Join("; ", steps), 100, 0, again);
 	}
 
 	/// <summary>
@@ -156,5 +164,20 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 		Assert.Matches("(?s)send Packet_UpgradeHeroReq.*recv Packet_UpgradeHeroAck.*screen opened MainPopUp_Canvas/UIA_Advancement.*Btn_Confirm/Text \"OK\"", _flow.Output);
 		Assert.Contains("Current/Ability5/Value \"10\"", _flow.Output);
 		Assert.Contains("MaxLevelText \"Max Lv.10\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void GearIsEquippedFromItsListUnequippedAndAutoEquipped()
+	{
+		string list = _flow.Part("> show " + HeroFlow.Preview + "EquipmentList", "> click");
+		Assert.Contains("UIH_EquipmentItem(Clone)/ItemName \"Leather armor\"", list);
+		Assert.Contains("UIH_EquipmentItem(Clone)[2]/ItemName \"Training Armor\"", list);
+		Assert.Matches("(?s)send Packet_AttachEquipmentReq.*recv Packet_AttachEquipmentAck.*send Packet_DetachEquipmentReq.*recv Packet_DetachEquipmentAck"
+			+ ".*send Packet_AttachEquipmentListReq.*recv Packet_AttachEquipmentListAck.*send Packet_DetachEquipmentListReq.*recv Packet_DetachEquipmentListAck.*send Packet_AttachEquipmentListReq", _flow.Output);
+		string again = _flow.Part("restart", null);
+		foreach (string name in new[] { "Iron sword", "Leather armor", "Silver ring" })
+		{
+			Assert.Contains("/ItemName \"" + name + "\"", again);
+		}
 	}
 }
