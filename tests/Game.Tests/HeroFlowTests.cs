@@ -78,7 +78,6 @@ public class HeroFlow
 	}
 }
 
-[Collection("Flow")]
 public class HeroFlowTests : IClassFixture<HeroFlow>
 {
 	const string Hero = HeroFlow.Hero;
