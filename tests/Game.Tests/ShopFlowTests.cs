@@ -145,10 +145,13 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	public void S5_CardsOfTodaysHeroAreBoughtUntilTheGemsRunShort()
 	{
 		string fixedHero = Part("> click " + List + "/FixedHero/ItemList/Item0", "> click " + List + "/Hero/ItemList/Item0");
-		Assert.Contains("screen opened " + Fixed + " \"Guardian | Choose how many to buy. | 1/6 cards | 100 | Buy", fixedHero);
+		// today's hero is drawn among the heroes of the product's rarity (Magic)
+		System.Text.RegularExpressions.Match first = System.Text.RegularExpressions.Regex.Match(fixedHero, "screen opened " + Fixed + " \"([^|]+) \\| Choose how many to buy. \\| 1/6 cards \\| 100 \\| Buy");
+		Assert.True(first.Success, "no fixed hero popup with 6 cards for 100 gems");
+		string hero = first.Groups[1].Value;
 		Assert.Matches("recv Packet_GetCaratAck[\\s\\S]*recv Packet_PurchaseShopAck[\\s\\S]*recv Packet_AddHeroAck[\\s\\S]*recv Packet_GetShopFixedHeroProductInfoAck[\\s\\S]*recv Packet_RewardAck", fixedHero);
-		Assert.Contains("screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Purchased | Guardian", fixedHero);
-		Assert.Contains("screen opened " + Fixed + " \"Guardian | Choose how many to buy. | 1/5 cards | 100 | Buy", fixedHero);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Purchased | " + hero, fixedHero);
+		Assert.Contains("screen opened " + Fixed + " \"" + hero + " | Choose how many to buy. | 1/5 cards | 100 | Buy", fixedHero);
 
 		string tooFew = Part("> click " + List + "/FixedHero/ItemList/Item0", "> click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC");
 		tooFew = tooFew.Substring(tooFew.LastIndexOf("> click " + List + "/FixedHero/ItemList/Item0"));
