@@ -34,6 +34,7 @@ public partial class GameServer
 			}
 			w.Write(true);
 		});
+		PushCashShop();
 	}
 
 	bool HandleShop(fcPacketType type, BinaryReader r, PlayerState state)
@@ -87,6 +88,32 @@ public partial class GameServer
 					}
 					break;
 				}
+			case fcPacketType.Packet_PurchaseCashShopReq:
+				r.ReadUInt64();
+				r.ReadByte();
+				PurchaseCashShop(r.ReadInt16());
+				break;
+			case fcPacketType.Packet_ConsumeGooglePlayCashShopReq:
+				{
+					r.ReadUInt64();
+					short key = r.ReadInt16();
+					int payload = r.ReadInt32();
+					string token = ReadChars(r, 1025);
+					ConsumeCashShop(key, payload, token);
+					break;
+				}
+			case fcPacketType.Packet_UseTicketCashShopReq:
+				UseTicketCashShop(r.ReadInt16(), r.ReadUInt64());
+				break;
+			case fcPacketType.Packet_GetCashShopAccountGrowthRewardReq:
+				GrowthReward(r.ReadInt16(), r.ReadByte());
+				break;
+			case fcPacketType.Packet_GetCashShopAccountPensionRewardReq:
+				PensionReward(r.ReadInt16(), false);
+				break;
+			case fcPacketType.Packet_GetCashShopTermPensionRewardReq:
+				PensionReward(r.ReadInt16(), true);
+				break;
 			default:
 				return false;
 		}
@@ -455,6 +482,245 @@ public partial class GameServer
 			GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.Shop, reason);
 		}
 		SendReward(reward_no, ContentsRewardType.Shop);
+	}
+
+	/// <summary>
+	/// The cash-shop records pushed at login: the growth package, account and term pensions, limited
+	/// (term) products, and whether the player has paid before.
+	/// </summary>
+	void PushCashShop()
+	{
+		PlayerState.PlayerData p = _player;
+		p.CashTermPensions.RemoveAll(t => t.EndAt <= Now());
+		p.CashTerms.RemoveAll(t => t.ResetAt <= Now());
+		SendList(fcPacketType.Packet_GetCashShopAccountGrowthInfoListAck, p.CashGrowth, 5, WriteCashGrowth);
+		SendList(fcPacketType.Packet_GetCashShopAccountPensionInfoListAck, p.CashAccountPensions, 5, WriteAccountPension);
+		SendList(fcPacketType.Packet_GetCashShopTermPensionInfoListAck, p.CashTermPensions, 5, WriteTermPension);
+		SendList(fcPacketType.Packet_GetCashShopTermInfoListAck, p.CashTerms, 5, WriteShopTerm);
+		if (p.FirstCashBuy)
+		{
+			Send(fcPacketType.Packet_GetIsFirstBuyAck, w => w.Write(true));
+		}
+	}
+
+	static void WriteCashGrowth(BinaryWriter w, PlayerState.CashGrowthData g)
+	{
+		w.Write((short)g.ProductKey);
+		for (int i = 0; i < 10; i++)
+		{
+			w.Write(i < g.Rewarded.Count && g.Rewarded[i]);
+		}
+	}
+
+	static void WriteAccountPension(BinaryWriter w, PlayerState.CashPensionData c)
+	{
+		w.Write((short)c.ProductKey);
+		w.Write(c.RewardCount);
+		w.Write(c.ProductKey == 0 ? 0L : Left(c.NextRewardAt));
+	}
+
+	static void WriteTermPension(BinaryWriter w, PlayerState.CashPensionData c)
+	{
+		WriteAccountPension(w, c);
+		w.Write(c.ProductKey == 0 ? 0L : Left(c.EndAt));
+	}
+
+	/// <summary>
+	/// Whether a cash product may be bought now: on sale, unlocked by level, and not held already (a growth
+	/// package once per account, a pension while it runs, a term product up to BuyCount per term).
+	/// </summary>
+	bool CanBuyCash(Dictionary<string, string> row)
+	{
+		if (row == null || row["Active"].ToLowerInvariant() != "true" || _player.Level < CellInt(row, "UnlockLevel"))
+		{
+			return false;
+		}
+		int key = CellInt(row, "Key");
+		switch (row["CashProductType"])
+		{
+			case "Account_Growth":
+				return _player.CashGrowth.Count == 0;
+			case "Account_Pension":
+				return !_player.CashAccountPensions.Exists(c => c.ProductKey == key);
+			case "Term_Pension":
+				return !_player.CashTermPensions.Exists(c => c.ProductKey == key && c.EndAt > Now());
+			case "Term":
+				PlayerState.ShopTermData term = _player.CashTerms.Find(t => t.ProductKey == key && t.ResetAt > Now());
+				return term == null || term.BuyCount < Math.Max(1, CellInt(row, "BuyCount"));
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Real money, step one: the store may be asked for the product; the answer carries the payload the
+	/// consume request must bring back.
+	/// </summary>
+	void PurchaseCashShop(short key)
+	{
+		Dictionary<string, string> row = SheetRow("CashShop", key);
+		bool ok = CanBuyCash(row);
+		int payload = 0;
+		if (ok)
+		{
+			payload = ++_player.CashPayloadSeq;
+			_player.CashPending.Add(new PlayerState.CashPendingData { Payload = payload, ProductKey = key });
+		}
+		Send(fcPacketType.Packet_PurchaseCashShopAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(_player.PlayerNo); w.Write(key); w.Write(payload); });
+	}
+
+	/// <summary>
+	/// Real money, step two: the store's purchase of a pending payload is delivered (the first one also
+	/// brings the first-buy present) and answered with ConsumeCashShopAck.
+	/// </summary>
+	void ConsumeCashShop(short key, int payload, string token)
+	{
+		PlayerState.CashPendingData pending = _player.CashPending.Find(c => c.Payload == payload);
+		byte result = pending == null ? (byte)4 : pending.ProductKey != key ? (byte)6 : token.Length == 0 ? (byte)2 : (byte)0;
+		if (result == 0)
+		{
+			_player.CashPending.Remove(pending);
+			DeliverCash(SheetRow("CashShop", key), true);
+			if (!_player.FirstCashBuy)
+			{
+				_player.FirstCashBuy = true;
+				int present = OtherDataInt("Shop_FirstBuyPresent");
+				if (present != 0)
+				{
+					uint reward_no = NewRewardNo();
+					AddItem(reward_no, ContentsRewardType.CashShop, REWARD_REASON.Shop_FirstBuy, (uint)present, 1);
+					SendReward(reward_no, ContentsRewardType.CashShop);
+				}
+				Send(fcPacketType.Packet_GetIsFirstBuyAck, w => w.Write(true));
+			}
+		}
+		Send(fcPacketType.Packet_ConsumeCashShopAck, w => { w.Write(result); w.Write(_player.PlayerNo); w.Write((short)0); w.Write((byte)1); w.Write(key); w.Write(payload); });
+	}
+
+	/// <summary>
+	/// A cash product for its ticket item (TicketItem_Key) instead of money.
+	/// </summary>
+	void UseTicketCashShop(short key, ulong item_no)
+	{
+		Dictionary<string, string> row = SheetRow("CashShop", key);
+		PlayerState.ItemData ticket = row == null ? null : _player.Items.Find(i => i.SerialNo == item_no && i.Key == CellInt(row, "TicketItem_Key") && i.Count > 0);
+		byte result = row == null ? (byte)1 : ticket == null ? (byte)2 : !CanBuyCash(row) ? (byte)3 : (byte)0;
+		if (result == 0)
+		{
+			UseItem(ticket, 1, ContentsRewardType.CashShop);
+			DeliverCash(row, false);
+		}
+		Send(fcPacketType.Packet_UseTicketCashShopAck, w => { w.Write(result); w.Write(key); });
+	}
+
+	/// <summary>
+	/// A bought cash product: its reward group (gems bought with money count as purchase gems), and the
+	/// record its type keeps (growth steps, pension days, term count), each sent as its purchase answer.
+	/// </summary>
+	void DeliverCash(Dictionary<string, string> row, bool paid)
+	{
+		PlayerState.PlayerData p = _player;
+		int key = CellInt(row, "Key");
+		REWARD_REASON reason = paid ? REWARD_REASON.Shop_ConsumeCash : REWARD_REASON.Shop_UseTicket;
+		uint reward_no = NewRewardNo();
+		foreach (Dictionary<string, string> reward in SheetRows("Reward").FindAll(x => CellInt(x, "RewardGroupKey") == CellInt(row, "RewardGroupKey") && CellInt(row, "RewardGroupKey") != 0))
+		{
+			if (paid && reward["RewardType"] == "Carat")
+			{
+				uint carat = (uint)CellInt(reward, "RewardValue");
+				p.PurchaseCarat += carat;
+				Send(fcPacketType.Packet_AddCaratAck, w => { WriteRewardHead(w, reward_no, ContentsRewardType.CashShop, reason); w.Write((byte)0); w.Write(carat); w.Write(0u); w.Write(p.PurchaseCarat); w.Write(p.RewardCarat); });
+			}
+			else
+			{
+				Grant(reward, reward_no, ContentsRewardType.CashShop, reason);
+			}
+		}
+		switch (row["CashProductType"])
+		{
+			case "Account_Growth":
+				{
+					PlayerState.CashGrowthData growth = new PlayerState.CashGrowthData { ProductKey = key };
+					for (int i = 0; i < 10; i++) growth.Rewarded.Add(false);
+					p.CashGrowth.Add(growth);
+					Send(fcPacketType.Packet_PurchaseCashShopAccountGrowthInfoAck, w => { w.Write((byte)0); WriteCashGrowth(w, growth); });
+					break;
+				}
+			case "Account_Pension":
+				{
+					PlayerState.CashPensionData pension = new PlayerState.CashPensionData { ProductKey = key, NextRewardAt = Now() };
+					p.CashAccountPensions.Add(pension);
+					Send(fcPacketType.Packet_PurchaseCashShopAccountPensionInfoAck, w => { w.Write((byte)0); WriteAccountPension(w, pension); });
+					break;
+				}
+			case "Term_Pension":
+				{
+					p.CashTermPensions.RemoveAll(c => c.ProductKey == key);
+					PlayerState.CashPensionData pension = new PlayerState.CashPensionData { ProductKey = key, NextRewardAt = Now(), EndAt = Now() + CellInt(row, "BuyTerm") * 86400L };
+					p.CashTermPensions.Add(pension);
+					Send(fcPacketType.Packet_PurchaseCashShopTermPensionInfoAck, w => { w.Write((byte)0); WriteTermPension(w, pension); });
+					break;
+				}
+			case "Term":
+				{
+					PlayerState.ShopTermData term = p.CashTerms.Find(t => t.ProductKey == key && t.ResetAt > Now());
+					if (term == null)
+					{
+						term = new PlayerState.ShopTermData { ProductKey = key, ResetAt = Now() + Math.Max(1, CellInt(row, "BuyTerm")) * 86400L };
+						p.CashTerms.RemoveAll(t => t.ProductKey == key);
+						p.CashTerms.Add(term);
+					}
+					term.BuyCount++;
+					Send(fcPacketType.Packet_PurchaseCashShopTermInfoAck, w => { w.Write((byte)0); WriteShopTerm(w, term); });
+					break;
+				}
+		}
+		SendReward(reward_no, ContentsRewardType.CashShop);
+	}
+
+	/// <summary>
+	/// A growth package step (Shop_GrowthPackage row of that index): its reward group once the player has
+	/// its level; 100 when already claimed, 101 when not reached or not bought.
+	/// </summary>
+	void GrowthReward(short key, byte step)
+	{
+		PlayerState.CashGrowthData growth = _player.CashGrowth.Find(g => g.ProductKey == key);
+		List<Dictionary<string, string>> steps = SheetRows("OtherDataList").FindAll(row => row["Type"] == "Shop_GrowthPackage");
+		Dictionary<string, string> row = step < steps.Count ? steps[step] : null;
+		byte result = growth == null || row == null || step >= 10 ? (byte)101 : growth.Rewarded[step] ? (byte)100 : _player.Level < CellInt(row, "Param2") ? (byte)101 : (byte)0;
+		if (result == 0)
+		{
+			growth.Rewarded[step] = true;
+			uint reward_no = NewRewardNo();
+			GrantRewardGroup(CellInt(row, "Param3"), reward_no, ContentsRewardType.CashShop, REWARD_REASON.AddReward_CashShopAccountGrowth);
+			SendReward(reward_no, ContentsRewardType.CashShop);
+		}
+		Send(fcPacketType.Packet_GetCashShopAccountGrowthRewardAck, w => { w.Write(result); WriteCashGrowth(w, growth ?? new PlayerState.CashGrowthData { ProductKey = key }); });
+	}
+
+	/// <summary>
+	/// A pension's reward of the day (DailyRewardGroupKey), once a day until DailyRewardCount days are
+	/// claimed (a term pension also not past its term); the next one comes at midnight.
+	/// </summary>
+	void PensionReward(short key, bool term)
+	{
+		List<PlayerState.CashPensionData> list = term ? _player.CashTermPensions : _player.CashAccountPensions;
+		PlayerState.CashPensionData pension = list.Find(c => c.ProductKey == key);
+		Dictionary<string, string> row = SheetRow("CashShop", key);
+		bool ok = pension != null && row != null && pension.NextRewardAt <= Now() && pension.RewardCount < CellInt(row, "DailyRewardCount") && (!term || pension.EndAt > Now());
+		if (ok)
+		{
+			pension.RewardCount++;
+			pension.NextRewardAt = Now() + SecondsToMidnight();
+			uint reward_no = NewRewardNo();
+			GrantRewardGroup(CellInt(row, "DailyRewardGroupKey"), reward_no, ContentsRewardType.CashShop, term ? REWARD_REASON.AddReward_CashShopTermPension : REWARD_REASON.AddReward_CashShopAccountPension);
+			SendReward(reward_no, ContentsRewardType.CashShop);
+		}
+		PlayerState.CashPensionData info = pension ?? new PlayerState.CashPensionData { ProductKey = key };
+		Send(term ? fcPacketType.Packet_GetCashShopTermPensionRewardAck : fcPacketType.Packet_GetCashShopAccountPensionRewardAck, w =>
+		{
+			w.Write((byte)(ok ? 0 : 1));
+			if (term) WriteTermPension(w, info); else WriteAccountPension(w, info);
+		});
 	}
 
 	// JewelType and ITEM_RARITY_TYPE in the order of their numbers (the shop product sends the type less one).

@@ -207,3 +207,114 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 		Assert.DoesNotContain("send Packet_PurchaseCashShopReq", cash);
 	}
 }
+
+// The packages bought with package vouchers (tickets instead of money) and their lobby buttons, walked in one player run and a
+// second login against the same server (CashShopFlowTests.Run); each job asserts on its part.
+public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
+{
+	const string Shop = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Shop/UX_Shop";
+	const string List = Shop + "/Attach/UI_Shop_ListPanel/Scroll/Viewport/Content";
+	const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/PaymentEvent";
+	const string Box = "MainPopUp_Canvas/UI_Messagebox";
+	const string Growth = "MainPopUp_Canvas/UI_GrowthPackageRewardPopup";
+	const string Special = "MainPopUp_Canvas/UIH_Popup_KRWPackage";
+	const string Mine = "MainPopUp_Canvas/UI_MyPackageListPopup";
+	const string Refusal = "screen opened " + Box + " \"Guest accounts can't buy with real money. Link an account first. | OK\"";
+
+	public class Run
+	{
+		public readonly string Output;
+		public readonly string Relogin;
+
+		public Run()
+		{
+			string output = FlowTests.Play(FlowTests.Login
+				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; click " + Shop + "/Tabs/Tab_Shop5; wait 1"
+				// S4: the growth package for money is refused to a guest; a voucher box for gold, then the package for a voucher
+				+ "; click " + List + "/Package/ItemList/Item3; wait 1; click MainPopUp_Canvas/UIS_Popup_GrowthPackage/Btn_OK; wait 1; click " + Box + "/Btn_OK"
+				+ "; click " + Shop + "/Tabs/Tab_Shop; wait 1; click " + List + "/Etc/ItemList/Item4; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
+				+ "; click " + Shop + "/Tabs/Tab_Shop5; wait 1; click " + List + "/Package/ItemList/Item3; wait 1; click MainPopUp_Canvas/UIS_Popup_GrowthPackage/Btn_OK; wait 2; click " + Box + "/Btn_OK"
+				// S11: a monthly pension for a voucher
+				+ "; click " + List + "/Package/ItemList/Item1; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
+				// S4: the lobby's growth button; the three steps up to level 5 claimed
+				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero; wait 2; show " + Lobby + "; click " + Lobby + "/Btn_GrowthPackage; wait 1"
+				+ "; click " + Growth + "/Scroll/Viewport/Content/Step/Btn_GetReward; wait 1; click " + Box + "/Btn_OK"
+				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[2]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK"
+				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[3]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK"
+				+ "; click " + Growth + "/Btn_Close; wait 1; show " + Lobby + "/Btn_GrowthPackage"
+				// S10: the special package (money refused, the premium one for a voucher) and the first purchase offer
+				+ "; click " + Lobby + "/Btn_SpecialPackage; wait 1; click " + Special + "/Normal/Btn_Buy; wait 1; click " + Box + "/Btn_OK"
+				+ "; click " + Special + "/Premium/Btn_Buy; wait 2; click " + Box + "/Btn_OK"
+				+ "; click " + Lobby + "/Btn_FirstPayment; wait 1; click MainPopUp_Canvas/UIH_Popup_FirstPayment/Btn_Buy; wait 2"
+				// S11: my packages and one in detail
+				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero; wait 2; click " + Lobby + "/Btn_MyPackage; wait 1"
+				+ "; click " + Mine + "/Scroll/Viewport/Content/UI_MyPackageListItem/Btn_Detail; wait 1; click MainPopUp_Canvas/UI_MyPackageDetailInfoPopup/Btn_OK"
+				+ "; click " + Mine + "/Btn_Close; wait 1; quit", 60,
+				then: FlowTests.Login + "; wait 1; show " + Lobby + "; click " + Lobby + "/Btn_MyPackage; wait 1; click " + Mine + "/Btn_Close"
+				+ "; click " + Lobby + "/Btn_SpecialPackage; wait 1; quit");
+			int cut = output.IndexOf("\nrestart\n");
+			Output = output.Substring(0, cut);
+			Relogin = output.Substring(cut);
+		}
+	}
+
+	readonly Run _run;
+
+	public CashShopFlowTests(Run run)
+	{
+		_run = run;
+	}
+
+	string Part(string from, string to)
+	{
+		int start = _run.Output.IndexOf(from);
+		Assert.True(start >= 0, "not in the output: " + from);
+		int end = _run.Output.IndexOf(to, start + from.Length);
+		return end < 0 ? _run.Output.Substring(start) : _run.Output.Substring(start, end - start);
+	}
+
+	[Fact]
+	public void S4_TheGrowthPackageForAVoucherGivesGemsAtEachReachedLevel()
+	{
+		string buy = Part("> click " + List + "/Package/ItemList/Item3", "> click " + List + "/Package/ItemList/Item1");
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_GrowthPackage \"Growth Package | Gems at every level step | Claim gems each time you reach a step's level; ten steps up to level 25. | ① | Level 1 | 50 | ② | Level 3 | 50 | ③ | Level 5 | 100 |", buy);
+		Assert.Contains(Refusal, buy);
+		Assert.Matches("send Packet_UseTicketCashShopReq[\\s\\S]*recv Packet_SetItemAck[\\s\\S]*recv Packet_PurchaseCashShopAccountGrowthInfoAck[\\s\\S]*recv Packet_UseTicketCashShopAck[\\s\\S]*screen opened " + Box + " \"Growth package bought. Claim its gems from the lobby. \\| OK\"", buy);
+
+		string claim = Part("> click " + Lobby + "/Btn_GrowthPackage", "> click " + Lobby + "/Btn_SpecialPackage");
+		Assert.Contains("screen opened " + Growth + " \"Growth Package | 1 | Step 1: reach level 1 | x50 | 3 | Step 2: reach level 3 | x50 | 5 | Step 3: reach level 5 | x100 | 8 | Step 4: reach level 8 | x100", claim);
+		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(claim, "recv Packet_AddCaratAck\\s+[^>]*recv Packet_GetCashShopAccountGrowthRewardAck\\s+[^>]*screen opened " + Box + " \"Reward received. \\| OK\"").Count);
+		Assert.Contains(Lobby + "/Btn_GrowthPackage/Text \"Growth Package\"", _run.Output);
+		Assert.DoesNotContain(Lobby + "/Btn_GrowthPackage/NewTag\n", claim);
+		Assert.Contains(Lobby + "/Btn_GrowthPackage/NewTag\n", _run.Output);
+		Assert.DoesNotContain(Lobby + "/Btn_GrowthPackage/NewTag\n", _run.Relogin);
+	}
+
+	[Fact]
+	public void S10_TheLobbyOffersTheSpecialPackageAndTheFirstPurchasePresent()
+	{
+		string special = Part("> click " + Lobby + "/Btn_SpecialPackage", "> click " + Lobby + "/Btn_FirstPayment");
+		Assert.Contains("screen opened " + Special + " \"Special Package | Special offer | From level 1 | Daily rewards for 30 days | Once per account | Adventurer's Pack | Caratx300 | Experience Shardx10 | Every day for 30 days | x20 | x600 | Special price | Buy | Hero's Pack | Caratx600 | Experience Shardx20 | Hero Ticketx2 | Every day for 30 days | x50 | x1,500 | Special price | Ticket x1\"", special);
+		Assert.Contains(Refusal, special);
+		Assert.Matches("send Packet_UseTicketCashShopReq[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_PurchaseCashShopAccountPensionInfoAck[\\s\\S]*recv Packet_UseTicketCashShopAck[\\s\\S]*screen closed " + Special + "\n[\\s\\S]*screen opened " + Box + " \"Purchase complete. \\| OK\"", special);
+
+		string first = Part("> click " + Lobby + "/Btn_FirstPayment", "> click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero");
+		Assert.Contains("screen opened MainPopUp_Canvas/UIH_Popup_FirstPayment \"First Purchase | Your first purchase comes with a present | Buy anything with real money and get a Hero Ticket | Hero Ticket | Worth 12,000 | To the shop | The Hero Ticket arrives with your first purchase. | Once per account\"", first);
+		Assert.Matches("screen opened " + Shop + "/Attach/UI_Shop_ListPanel \"Merchant Rita \\| [^\"]*\\| Hero Cards \\|", first);
+
+		Assert.Contains("screen opened " + Special + " \"Special Package | Special offer | From level 1 | Daily rewards for 30 days | Once per account | Adventurer's Pack | Caratx300 | Experience Shardx10 | Every day for 30 days | x20 | x600 | Special price | Buy | Hero's Pack | Caratx600 | Experience Shardx20 | Hero Ticketx2 | Every day for 30 days | x50 | x1,500 | Special price | Purchased\"", _run.Relogin);
+	}
+
+	[Fact]
+	public void S11_MyPackagesListTheBoughtPensionsAndTheirDaysLeft()
+	{
+		string mine = Part("> click " + Lobby + "/Btn_MyPackage", "> click " + Mine + "/Btn_Close");
+		Assert.Contains("screen opened " + Mine + " \"My Packages | Special Package+ | Days left | 30/30 | Details | Monthly Gems | Days left | 30/30 | Details\"", mine);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_MyPackageDetailInfoPopup \"Special Package+ | Hero's Pack | Days left | 30/30 | 600 | 20 | 2 | 50 | Daily | Confirm\"", mine);
+
+		// the next login claims each pension's gems of the day
+		Assert.Matches("send Packet_GetCashShopAccountPensionRewardReq[\\s\\S]*recv Packet_GetCashShopAccountPensionRewardAck", _run.Relogin);
+		Assert.Matches("send Packet_GetCashShopTermPensionRewardReq[\\s\\S]*recv Packet_GetCashShopTermPensionRewardAck", _run.Relogin);
+		Assert.Contains("screen opened " + Mine + " \"My Packages | Special Package+ | Days left | 29/30 | Details | Monthly Gems | Days left | 29/30 | Details\"", _run.Relogin);
+	}
+}
