@@ -214,7 +214,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 {
 	const string Shop = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Shop/UX_Shop";
 	const string List = Shop + "/Attach/UI_Shop_ListPanel/Scroll/Viewport/Content";
-	const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/PaymentEvent";
+	const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/EventIcons";
 	const string Box = "MainPopUp_Canvas/UI_Messagebox";
 	const string Growth = "MainPopUp_Canvas/UI_GrowthPackageRewardPopup";
 	const string Special = "MainPopUp_Canvas/UIH_Popup_KRWPackage";
