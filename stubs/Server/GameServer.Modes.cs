@@ -175,6 +175,9 @@ public partial class GameServer
 					}
 					return true;
 				}
+			case fcPacketType.Packet_StartNotoriousBossReq:
+				StartNotoriousBoss(r, state);
+				return true;
 			case fcPacketType.Packet_GetStarGateInfoReq:
 				SendStarGateInfo(state);
 				return true;
@@ -264,7 +267,7 @@ public partial class GameServer
 		return Fighters(heroes);
 	}
 
-	const byte STAMINA_ARENA = 0, STAMINA_OUTPOST = 1, STAMINA_NORMAL = 3, STAMINA_WORLD_BOSS = 5, STAMINA_STAR_GATE = 7;
+	const byte STAMINA_ARENA = 0, STAMINA_OUTPOST = 1, STAMINA_NORMAL = 3, STAMINA_NOTORIOUS = 4, STAMINA_WORLD_BOSS = 5, STAMINA_STAR_GATE = 7;
 
 	/// <summary>
 	/// GetStaminaByTypeAck: the stamina of one type (the STAMINA_TYPE numbers above); the next
@@ -276,7 +279,7 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// The player's stamina of a type: the mode tickets for outpost, arena and world boss, the
+	/// The player's stamina of a type: the mode tickets for outpost, arena, world boss, guild boss and hot time, the
 	/// player's stamina for the others.
 	/// </summary>
 	uint Stamina(byte type)
@@ -287,6 +290,7 @@ public partial class GameServer
 			case STAMINA_OUTPOST: return _player.Outpost.Tickets;
 			case STAMINA_WORLD_BOSS: return _player.WorldBoss.Tickets;
 			case STAMINA_STAR_GATE: return StarGateRecord().Stamina;
+			case STAMINA_NOTORIOUS: return _player.NotoriousTickets;
 			default: return _player.Stamina;
 		}
 	}
@@ -794,5 +798,80 @@ public partial class GameServer
 		GrantRewardGroup(CellInt(gate, "RewardGroupKey"), reward_no, ContentsRewardType.StarGate, REWARD_REASON.StarGate);
 		SendReward(reward_no, ContentsRewardType.StarGate);
 		state.Save();
+	}
+
+	static void WriteNotoriousBoss(BinaryWriter w, PlayerState.NotoriousBossData boss)
+	{
+		w.Write(boss == null ? 0 : boss.DataKey);
+		w.Write(boss == null ? 0 : boss.Level);
+		w.Write(boss == null ? 0L : boss.Hp);
+		w.Write(boss == null ? 0L : boss.MaxHp);
+	}
+
+	/// <summary>
+	/// StartNotoriousBossReq: the boss of the player's guild, alive, and a guild boss ticket left. The
+	/// fight takes the boss's remaining hp; the win grants the NotoriousBossData gold and carat with the
+	/// stage's reward (RewardAck NotoriousBoss), and SetNotoriousBossInfoAck tells the guild's damage.
+	/// </summary>
+	void StartNotoriousBoss(BinaryReader r, PlayerState state)
+	{
+		r.ReadUInt64();
+		r.ReadInt64();
+		bool auto = r.ReadBoolean();
+		byte deck = r.ReadByte();
+		byte preset = r.ReadByte();
+		byte speed = r.ReadByte();
+		PlayerState.NotoriousBossData boss = state.NotoriousBosses.Find(b => b.GuildNo == _player.GuildNo && _player.GuildNo != 0);
+		Dictionary<string, string> data = boss == null ? null : SheetRow("NotoriousBossData", boss.DataKey);
+		PlayerState.StageData stage = data == null ? null : state.FindModeStage(CellInt(data, "StageKey"));
+		byte result = boss == null || stage == null || boss.Hp <= 0 ? (byte)1 : _player.NotoriousTickets < 1 ? (byte)102 : (byte)0;
+		_battle_no++;
+		Send(fcPacketType.Packet_StartNotoriousBossAck, w =>
+		{
+			w.Write(_player.PlayerNo);
+			w.Write(result);
+			w.Write(auto);
+			w.Write(deck);
+			w.Write(preset);
+			w.Write(speed);
+			WriteNotoriousBoss(w, boss);
+		});
+		if (result != 0)
+		{
+			return;
+		}
+		_player.NotoriousTickets--;
+		state.Save();
+		SendStamina(STAMINA_NOTORIOUS, _player.NotoriousTickets);
+		PlayerState.StageData fight = new PlayerState.StageData { Key = stage.Key, MonsterKey = stage.MonsterKey, MonsterLevel = (ushort)boss.Level, MonsterHp = boss.Hp, MonsterAttack = stage.MonsterAttack, MonsterAttackSkillKey = stage.MonsterAttackSkillKey, MonsterAttackAbnormalKey = stage.MonsterAttackAbnormalKey };
+		SetUpRoom(MonsterBattle(fight, PartyFighters(), () =>
+		{
+			long damage = boss.Hp;
+			boss.Hp = 0;
+			PlayerState.DamageData mine = boss.Damages.Find(d => d.Name == _player.Nickname);
+			if (mine == null)
+			{
+				mine = new PlayerState.DamageData { Name = _player.Nickname };
+				boss.Damages.Add(mine);
+			}
+			mine.Damage += (int)damage;
+			stage.ClearCount++;
+			Send(fcPacketType.Packet_SetNotoriousBossInfoAck, w =>
+			{
+				w.Write((long)boss.GuildNo);
+				w.Write((long)_player.PlayerNo);
+				w.Write((long)boss.Damages.Sum(d => d.Damage));
+				w.Write((long)CellInt(data, "Reward_Gold"));
+				WriteNotoriousBoss(w, boss);
+			});
+			uint reward_no = NewRewardNo();
+			AddGold(reward_no, ContentsRewardType.NotoriousBoss, REWARD_REASON.Notorious_Play, stage.RewardGold + (uint)CellInt(data, "Reward_Gold"));
+			AddCarat(reward_no, ContentsRewardType.NotoriousBoss, REWARD_REASON.Notorious_Play, (uint)CellInt(data, "Reward_Carat"));
+			GrantRewardGroup(CellInt(SheetRow("Stage", stage.Key), "RewardGroupKey"), reward_no, ContentsRewardType.NotoriousBoss, REWARD_REASON.Notorious_Play);
+			AddExp(stage.RewardExp);
+			SendReward(reward_no, ContentsRewardType.NotoriousBoss);
+			Send(fcPacketType.Packet_FinishNotoriousBossAck, w => { });
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		}));
 	}
 }

@@ -394,6 +394,8 @@ public partial class GameServer
 		{
 			float[] enemy_hp = battle.Enemies.ConvertAll(f => f.Hp).ToArray();
 			float[] hero_hp = battle.Heroes.ConvertAll(f => f.Hp).ToArray();
+			float[] dealt = new float[battle.Heroes.Count];
+			float[] taken = new float[battle.Heroes.Count];
 			try
 			{
 				for (int turn = 0; Array.Exists(enemy_hp, hp => hp > 0f); turn++)
@@ -416,6 +418,7 @@ public partial class GameServer
 						}
 						float damage = Math.Min(enemy_hp[target], Math.Max(1f, battle.Heroes[i].Attack - battle.Enemies[target].Defense));
 						enemy_hp[target] -= damage;
+						dealt[i] += damage;
 						SendAttack((ushort)(i + 1), (ushort)(enemy_id + target), battle.Heroes[i].AbnormalKey, damage);
 					}
 					for (int e = 0; e < battle.Enemies.Count && battle.Heroes.Count > 0; e++)
@@ -427,6 +430,7 @@ public partial class GameServer
 						int target = (turn + e) % battle.Heroes.Count;
 						float damage = Math.Min(hero_hp[target] - 1f, Math.Max(0f, battle.Enemies[e].Attack - battle.Heroes[target].Defense));
 						hero_hp[target] -= damage;
+						taken[target] += damage;
 						SendAttack((ushort)(enemy_id + e), (ushort)(target + 1), battle.Enemies[e].AbnormalKey, damage);
 					}
 				}
@@ -435,6 +439,7 @@ public partial class GameServer
 				{
 					return;
 				}
+				SendBattleLog(dealt, taken);
 				lock (state)
 				{
 					battle.Win();
@@ -446,6 +451,30 @@ public partial class GameServer
 				Program.Log("tcp " + _name + " battle stopped: " + e.Message);
 			}
 		}) { IsBackground = true }.Start();
+	}
+
+	/// <summary>
+	/// BattleResultLogAck: each hero's damage dealt and taken (by battle id), five to a packet; the
+	/// result panels' statistics and score read it.
+	/// </summary>
+	void SendBattleLog(float[] dealt, float[] taken)
+	{
+		for (int first = 0; first == 0 || first < dealt.Length; first += 5)
+		{
+			int start = first;
+			Send(fcPacketType.Packet_BattleResultLogAck, w =>
+			{
+				for (int i = start; i < start + 5; i++)
+				{
+					w.Write((ushort)(i < dealt.Length ? i + 1 : 0));
+					w.Write(i < dealt.Length ? dealt[i] : 0f);
+					w.Write(i < dealt.Length ? taken[i] : 0f);
+					w.Write(0f);
+				}
+				w.Write((byte)Math.Max(0, Math.Min(5, dealt.Length - start)));
+				w.Write((byte)((start == 0 ? 1 : 0) | (start + 5 >= dealt.Length ? 2 : 0)));
+			});
+		}
 	}
 
 	void SendAttack(ushort attacker, ushort target, int abnormal_key, float damage)

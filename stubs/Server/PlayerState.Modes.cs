@@ -14,6 +14,7 @@ public partial class PlayerState
 		public WorldBossRecord WorldBoss = new WorldBossRecord();
 		public List<RegionBossData> RegionBosses = new List<RegionBossData>();
 		public StarGateRecord StarGate = new StarGateRecord();
+		public uint NotoriousTickets;
 	}
 	public class AdventureData { public byte Region; public byte Level; }
 	public class ArenaData { public int Rank; public uint RewardCarat; public short RewardPoint; public uint Tickets; public List<ArenaFightData> History = new List<ArenaFightData>(); }
@@ -22,6 +23,7 @@ public partial class PlayerState
 	public class DamageData { public string Name = ""; public int Damage; }
 	public class WorldBossRecord { public int MaxDamage; public bool RewardGot; public uint Tickets; }
 	public class WorldBossData { public int BossNo; public ushort BossKey; public ushort StageKey; public byte State; public long StartTime; public long EndTime; }
+	public class NotoriousBossData { public ulong GuildNo; public int DataKey; public int Level; public long Hp; public long MaxHp; public List<DamageData> Damages = new List<DamageData>(); }
 	public class StarGateRecord { public int Day; public uint Stamina; public List<ushort> UsedHeroKeys = new List<ushort>(); }
 	public class StarGateData { public int Sequence; public int OpenHour; public int CloseHour; }
 	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; }
@@ -30,6 +32,7 @@ public partial class PlayerState
 	public List<StageData> ModeStages = new List<StageData>();
 	public WorldBossData WorldBoss = new WorldBossData();
 	public StarGateData StarGate = new StarGateData();
+	public List<NotoriousBossData> NotoriousBosses = new List<NotoriousBossData>();
 
 	public StageData FindModeStage(int key)
 	{
