@@ -43,7 +43,6 @@ public class ModesFlow
 			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
 			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
 			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160);
-		if (System.Environment.GetEnvironmentVariable("MODES_FLOW_DUMP") != null) System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("MODES_FLOW_DUMP"), Output);
 	}
 }
 
@@ -132,7 +131,6 @@ public class ModesFlow2
 			+ "click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
 			+ "click " + BossStart + "Btn_Reward; wait 1; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close", 75);
-		if (System.Environment.GetEnvironmentVariable("MODES_FLOW2_DUMP") != null) System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("MODES_FLOW2_DUMP"), Output);
 	}
 }
 
