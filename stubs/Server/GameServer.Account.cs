@@ -32,6 +32,26 @@ public partial class GameServer
 			});
 		}
 		_quests_sent = true;
+		List<PlayerState.EventData> running = RunningEvents(state.ContentsEvents);
+		Send(fcPacketType.Packet_NotifyEventContentsInfoListAck, w => { w.Write((byte)running.Count); w.Write(running.Count > 0 ? running.Max(e => e.End) : 0L); });
+	}
+
+	static List<PlayerState.EventData> RunningEvents(List<PlayerState.EventData> events)
+	{
+		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+		return events.FindAll(e => e.Start <= now && now < e.End);
+	}
+
+	/// <summary>
+	/// An event as the client reads it: its times in seconds from now.
+	/// </summary>
+	static void WriteEvent(BinaryWriter w, PlayerState.EventData e)
+	{
+		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+		w.Write(e.No);
+		w.Write(e.Key);
+		w.Write(e.Start - now);
+		w.Write(e.End - now);
 	}
 
 	/// <summary>
@@ -322,6 +342,32 @@ public partial class GameServer
 						SendReward(reward_no, ContentsRewardType.InGameTimeReward);
 						state.Save();
 					}
+					return true;
+				}
+			case fcPacketType.Packet_EventContentsInfoListReq:
+				{
+					List<PlayerState.EventData> running = RunningEvents(state.ContentsEvents);
+					Send(fcPacketType.Packet_EventContentsInfoListAck, w =>
+					{
+						for (int i = 0; i < 15; i++)
+						{
+							WriteEvent(w, i < running.Count ? running[i] : new PlayerState.EventData());
+						}
+					});
+					return true;
+				}
+			case fcPacketType.Packet_EventDungeonInfoListReq:
+				{
+					List<PlayerState.EventData> running = RunningEvents(state.EventDungeons);
+					Send(fcPacketType.Packet_EventDungeonInfoListAck, w =>
+					{
+						for (int i = 0; i < 15; i++)
+						{
+							WriteEvent(w, i < running.Count ? running[i] : new PlayerState.EventData());
+						}
+						w.Write((byte)Math.Min(15, running.Count));
+						w.Write((byte)3);
+					});
 					return true;
 				}
 			case fcPacketType.Packet_ChangeNickNameReq:

@@ -24,6 +24,14 @@ public partial class PlayerState
 	public class CouponData { public string Code = ""; public int RewardGroupKey; public List<ulong> UsedBy = new List<ulong>(); }
 
 	/// <summary>
+	/// A running event (a ContentsEvent or EventDungeon row, Key) from Start to End, unix seconds.
+	/// </summary>
+	public class EventData { public ulong No; public int Key; public long Start; public long End; }
+
+	public List<EventData> ContentsEvents = new List<EventData>();
+	public List<EventData> EventDungeons = new List<EventData>();
+
+	/// <summary>
 	/// The coupon codes the server accepts; each player can use a code once.
 	/// </summary>
 	public List<CouponData> Coupons = new List<CouponData>();

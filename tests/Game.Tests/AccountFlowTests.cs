@@ -35,9 +35,13 @@ public class LobbyRun
 		"click MenuList/Btn_Guide", "wait 1", "show UIB_GrowthGuide", "click UIB_GrowthGuide/Btn_Right", "wait 1", "show UIB_GrowthGuide/Bottom", "click UIB_GrowthGuide/Cover", "wait 1",
 		"click MenuList/Btn_Attendance", "wait 1", "click UI_HeroAttendancePopup/Main/PlayTime/Reward1", "wait 2", "show UI_HeroAttendancePopup/Main/PlayTime/Reward1",
 		"click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
-		"click MenuList/Btn_Option", "wait 1",
+		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop", "wait 2", "click UX_Shop/Tabs/Tab_Shop5", "wait 2", "click UX_Shop/Tabs/Tab_Shop", "wait 2",
+		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero", "wait 2", "click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", "wait 2",
+		"show UI_ContentsEventListPopup/EventScroll", "click UI_ContentsEventListPopup/Btn_Close", "wait 1",
+		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1",
+		"click UIG_GameOptionPlayerInfo/Btn_LoginGoogle", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
-		"click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
+		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
 		"type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionPlayerInfo/Btn_NameChange", "wait 1", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
@@ -60,7 +64,7 @@ public class LobbyRun
 		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "quit",
 	};
 
-	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 85, then: string.Join("; ", Then),
+	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 100, then: string.Join("; ", Then),
 		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
@@ -156,6 +160,21 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		string before = Regex.Match(_run.First, "UIB_GrowthGuide/Bottom \"([^\"]*)\"").Groups[1].Value;
 		string after = Regex.Matches(_run.First, "UIB_GrowthGuide/Bottom \"([^\"]*)\"")[1].Groups[1].Value;
 		Assert.NotEqual(before, after);
+	}
+
+	[Fact]
+	public void EventButtonListsTheRunningContentsEventsOfTheState()
+	{
+		Assert.Matches("(?s)recv Packet_NotifyEventContentsInfoListAck.*> click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", _run.First);
+		Assert.Matches("(?s)send Packet_EventContentsInfoListReq.*recv Packet_EventContentsInfoListAck.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| Double gold week \\| Missions give twice the gold. \\| [0-9:]+ \\| Adventure festival", _run.First);
+		Assert.Contains("UX_ContentEventItem[2]/EventName \"Adventure festival\"", _run.First);
+	}
+
+	[Fact]
+	public void TopBarOptionButtonOpensTheOptionsAndALinkWithTheSignedOutSdkFails()
+	{
+		Assert.Matches("(?s)> click MainUITop_Canvas/UX_Global_Top/Btn_Option.*?screen opened MainPopUp_Canvas/UIG_GameOptionDebug", _run.First);
+		Assert.Matches("(?s)> click UIG_GameOptionPlayerInfo/Btn_LoginGoogle.*?screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Login failed. \\| OK\"", _run.First);
 	}
 
 	[Fact]
