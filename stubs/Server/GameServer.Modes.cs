@@ -28,12 +28,25 @@ public partial class GameServer
 		Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(p.Arena.RewardPoint));
 		Send(fcPacketType.Packet_GetWorldBossDeckInfoAck, w => WriteDeck(w, p.WorldBossDeck, 10));
 		SendStamina(STAMINA_WORLD_BOSS, p.WorldBoss.Tickets);
+		foreach (PlayerState.RegionBossData boss in p.RegionBosses.FindAll(b => b.EndTime == 0))
+		{
+			boss.EndTime = DateTimeOffset.Now.ToUnixTimeSeconds() + 86400;
+			state.Save();
+		}
+		SendRegionBossList();
+		SendStamina(STAMINA_STAR_GATE, StarGateRecord().Stamina);
 	}
 
 	bool HandleModes(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
 		{
+			case fcPacketType.Packet_GetStaminaByTypeReq:
+				{
+					byte stamina_type = r.ReadByte();
+					SendStamina(stamina_type, Stamina(stamina_type));
+					return true;
+				}
 			case fcPacketType.Packet_StartAdventureReq:
 				StartAdventure(r, state);
 				return true;
@@ -115,6 +128,77 @@ public partial class GameServer
 					Send(fcPacketType.Packet_GetWorldBossRewardAck, w => { w.Write(ok ? 0 : 1); w.Write(carat); w.Write(_player.RewardCarat); w.Write(gold); w.Write(_player.Gold); });
 					return true;
 				}
+			case fcPacketType.Packet_GetRegionBossInfoReq:
+				{
+					long no = r.ReadInt64();
+					PlayerState.RegionBossData boss = _player.RegionBosses.Find(b => b.No == no);
+					if (boss == null)
+					{
+						Send(fcPacketType.Packet_GetRegionBossInfoAck, w => { w.Write(no); w.Write(0); w.Write(0L); });
+						return true;
+					}
+					List<PlayerState.DamageData> ranks = new List<PlayerState.DamageData>(boss.Damages);
+					ranks.Sort((a, b) => b.Damage.CompareTo(a.Damage));
+					Send(fcPacketType.Packet_GetRegionBossInfoAck, w => { w.Write(no); w.Write(boss.Hp); w.Write(0L); });
+					Send(fcPacketType.Packet_GetRegionBossRankAck, w =>
+					{
+						w.Write(no);
+						for (int i = 0; i < 10; i++)
+						{
+							WriteChars(w, i < ranks.Count ? ranks[i].Name : "", 21);
+							w.Write(i < ranks.Count ? ranks[i].Damage : 0);
+						}
+						w.Write((byte)Math.Min(10, ranks.Count));
+						w.Write((byte)3);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_StartRegionBossReq:
+				StartRegionBoss(r, state);
+				return true;
+			case fcPacketType.Packet_GetRegionBossRewardReq:
+				{
+					long no = r.ReadInt64();
+					PlayerState.RegionBossData boss = _player.RegionBosses.Find(b => b.No == no);
+					int rank = boss == null ? 0 : boss.Damages.FindAll(d => d.Damage > DamageOf(boss, _player.Nickname)).Count + 1;
+					bool ok = boss != null && boss.Hp <= 0 && !boss.Rewarded && DamageOf(boss, _player.Nickname) > 0;
+					Send(fcPacketType.Packet_GetRegionBossRewardAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(no); });
+					if (ok)
+					{
+						boss.Rewarded = true;
+						int group = CellInt(SheetRow("RegionBossGroup", CellInt(SheetRow("RegionBossData", boss.DataKey), "GroupKey")), "RankingGroupKey");
+						Dictionary<string, string> reward = SheetRows("RankingRewardGroup").Find(row => CellInt(row, "RankingGroupKey") == group && CellInt(row, "Ranking_Min") <= rank && rank <= CellInt(row, "Ranking_Max"));
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(reward, "RewardGroupKey"), reward_no, ContentsRewardType.RegionBoss, REWARD_REASON.RegionBoss);
+						SendReward(reward_no, ContentsRewardType.RegionBoss);
+						state.Save();
+					}
+					return true;
+				}
+			case fcPacketType.Packet_GetStarGateInfoReq:
+				SendStarGateInfo(state);
+				return true;
+			case fcPacketType.Packet_GetStarGateHeroListReq:
+				{
+					List<ushort> used = StarGateRecord().UsedHeroKeys;
+					for (int i = 0; i == 0 || i < used.Count; i += 10)
+					{
+						int start = i;
+						Send(fcPacketType.Packet_GetStarGateHeroListAck, w =>
+						{
+							for (int j = 0; j < 10; j++)
+							{
+								w.Write(start + j < used.Count ? used[start + j] : (ushort)0);
+							}
+							w.Write((byte)Math.Min(10, used.Count - start));
+							w.Write(start + 10 >= used.Count);
+						});
+					}
+					return true;
+				}
+			case fcPacketType.Packet_ReceiveStarGateRewardReq:
+				ReceiveStarGateReward(r, state);
+				return true;
 			case fcPacketType.Packet_GetArenaPointRewardReq:
 				{
 					PlayerState.ArenaData a = _player.Arena;
@@ -180,14 +264,31 @@ public partial class GameServer
 		return Fighters(heroes);
 	}
 
-	const byte STAMINA_ARENA = 0, STAMINA_OUTPOST = 1, STAMINA_NORMAL = 3, STAMINA_WORLD_BOSS = 5;
+	const byte STAMINA_ARENA = 0, STAMINA_OUTPOST = 1, STAMINA_NORMAL = 3, STAMINA_WORLD_BOSS = 5, STAMINA_STAR_GATE = 7;
 
 	/// <summary>
-	/// GetStaminaByTypeAck: the stamina of one type (the STAMINA_TYPE numbers above) after a change.
+	/// GetStaminaByTypeAck: the stamina of one type (the STAMINA_TYPE numbers above); the next
+	/// recovery is ten minutes away (the stand-in does not recover stamina over time).
 	/// </summary>
 	void SendStamina(byte type, uint stamina)
 	{
-		Send(fcPacketType.Packet_GetStaminaByTypeAck, w => { w.Write((byte)0); w.Write(type); w.Write(stamina); w.Write(0L); });
+		Send(fcPacketType.Packet_GetStaminaByTypeAck, w => { w.Write((byte)0); w.Write(type); w.Write(stamina); w.Write(600L); });
+	}
+
+	/// <summary>
+	/// The player's stamina of a type: the mode tickets for outpost, arena and world boss, the
+	/// player's stamina for the others.
+	/// </summary>
+	uint Stamina(byte type)
+	{
+		switch (type)
+		{
+			case STAMINA_ARENA: return _player.Arena.Tickets;
+			case STAMINA_OUTPOST: return _player.Outpost.Tickets;
+			case STAMINA_WORLD_BOSS: return _player.WorldBoss.Tickets;
+			case STAMINA_STAR_GATE: return StarGateRecord().Stamina;
+			default: return _player.Stamina;
+		}
 	}
 
 	/// <summary>
@@ -507,5 +608,191 @@ public partial class GameServer
 			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		}));
+	}
+
+	static int DamageOf(PlayerState.RegionBossData boss, string name)
+	{
+		PlayerState.DamageData damage = boss.Damages.Find(d => d.Name == name);
+		return damage == null ? 0 : damage.Damage;
+	}
+
+	/// <summary>
+	/// GetRegionBossInfoListAck: the region bosses found in the player's regions, ten to a packet
+	/// (relay start and end flags).
+	/// </summary>
+	void SendRegionBossList()
+	{
+		List<PlayerState.RegionBossData> bosses = _player.RegionBosses.FindAll(b => !b.Rewarded);
+		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+		Send(fcPacketType.Packet_GetRegionBossInfoListAck, w =>
+		{
+			for (int i = 0; i < 10; i++)
+			{
+				PlayerState.RegionBossData b = i < bosses.Count ? bosses[i] : null;
+				w.Write(b == null ? 0L : b.No);
+				w.Write(b == null ? (short)0 : b.Level);
+				w.Write(b == null ? 0 : b.DataKey);
+				w.Write(b == null ? 0L : Math.Max(0, b.EndTime - now));
+				WriteChars(w, b == null ? "" : b.Finder, 21);
+				w.Write(b == null ? 0 : DamageOf(b, _player.Nickname));
+				w.Write(b == null ? (byte)0 : b.PlayCount);
+				w.Write(b != null && b.Hp <= 0 && DamageOf(b, _player.Nickname) > 0);
+			}
+			w.Write((byte)Math.Min(10, bosses.Count));
+			w.Write((byte)3);
+		});
+	}
+
+	/// <summary>
+	/// StartRegionBossReq: a boss still alive with tries left; the fight takes the rest of its hp.
+	/// UpdateRegionBossPointAck tells the damage, the refreshed boss list its end.
+	/// </summary>
+	void StartRegionBoss(BinaryReader r, PlayerState state)
+	{
+		bool is_restart = r.ReadBoolean();
+		r.ReadBoolean();
+		r.ReadByte();
+		long no = r.ReadInt64();
+		r.ReadByte();
+		byte speed = r.ReadByte();
+		PlayerState.RegionBossData boss = _player.RegionBosses.Find(b => b.No == no);
+		ushort stage_key = boss == null ? (ushort)0 : (ushort)CellInt(SheetRow("RegionBossData", boss.DataKey), "StageKey");
+		PlayerState.StageData stage = state.FindModeStage(stage_key);
+		byte result = boss == null || stage == null || boss.Hp <= 0 || boss.PlayCount >= 3 ? (byte)100 : (byte)0;
+		if (result == 0)
+		{
+			boss.PlayCount++;
+			state.Save();
+		}
+		_battle_no++;
+		Send(fcPacketType.Packet_StartRegionBossAck, w => { w.Write(result); w.Write(stage_key); w.Write(is_restart); w.Write(no); w.Write(boss == null ? (byte)0 : boss.PlayCount); w.Write(speed); });
+		if (result != 0)
+		{
+			return;
+		}
+		PlayerState.StageData fight = new PlayerState.StageData { Key = stage.Key, MonsterKey = stage.MonsterKey, MonsterLevel = (ushort)boss.Level, MonsterHp = boss.Hp, MonsterAttack = stage.MonsterAttack, MonsterAttackSkillKey = stage.MonsterAttackSkillKey, MonsterAttackAbnormalKey = stage.MonsterAttackAbnormalKey };
+		SetUpRoom(MonsterBattle(fight, PartyFighters(), () =>
+		{
+			int damage = boss.Hp;
+			boss.Hp = 0;
+			PlayerState.DamageData mine = boss.Damages.Find(d => d.Name == _player.Nickname);
+			if (mine == null)
+			{
+				mine = new PlayerState.DamageData { Name = _player.Nickname };
+				boss.Damages.Add(mine);
+			}
+			mine.Damage += damage;
+			stage.ClearCount++;
+			Send(fcPacketType.Packet_UpdateRegionBossPointAck, w => { w.Write(no); w.Write(damage); w.Write(mine.Damage); });
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+			SendRegionBossList();
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		}));
+	}
+
+	/// <summary>
+	/// The player's hot-time record; the heroes sent are forgotten each new day.
+	/// </summary>
+	PlayerState.StarGateRecord StarGateRecord()
+	{
+		PlayerState.StarGateRecord record = _player.StarGate;
+		int day = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
+		if (record.Day != day)
+		{
+			record.Day = day;
+			record.UsedHeroKeys.Clear();
+		}
+		return record;
+	}
+
+	/// <summary>
+	/// GetStarGateInfoAck: the hot-time dungeon of the state runs daily from its open hour to its
+	/// close hour; the seconds from now to its start (zero or less once started) and to its end.
+	/// </summary>
+	void SendStarGateInfo(PlayerState state)
+	{
+		PlayerState.StarGateData gate = state.StarGate;
+		DateTime now = DateTime.Now;
+		DateTime open = now.Date.AddHours(gate.OpenHour);
+		DateTime close = now.Date.AddHours(gate.CloseHour);
+		if (now >= close)
+		{
+			open = open.AddDays(1);
+			close = close.AddDays(1);
+		}
+		Send(fcPacketType.Packet_GetStarGateInfoAck, w =>
+		{
+			w.Write(gate.Sequence);
+			w.Write((open - now).TotalSeconds);
+			w.Write((close - now).TotalSeconds);
+		});
+	}
+
+	/// <summary>
+	/// The OtherDataList StarGate row of a kind (HeroPerStamina, SendPerCharacter, Grade, Rarity),
+	/// the Grade and Rarity rows matched on Param2.
+	/// </summary>
+	static int StarGateValue(string kind, string of = null)
+	{
+		Dictionary<string, string> row = SheetRows("OtherDataList").Find(x => x["Type"] == "StarGate" && x["Param1"] == kind && (of == null || x["Param2"] == of));
+		return row == null ? 0 : CellInt(row, of == null ? "Param2" : "Param3");
+	}
+
+	/// <summary>
+	/// ReceiveStarGateRewardReq: heroes the player has (a key sent twice is two heroes of that key), not sent today, cost HeroPerStamina hot-time
+	/// stamina each. Their score (SendPerCharacter, plus the grade's and the rarity's) picks the
+	/// gate's StarGate row, whose reward group is granted (RewardAck StarGate).
+	/// </summary>
+	void ReceiveStarGateReward(BinaryReader r, PlayerState state)
+	{
+		int group = r.ReadInt32();
+		List<ushort> keys = new List<ushort>();
+		for (int i = 0; i < 10; i++)
+		{
+			ushort key = r.ReadUInt16();
+			if (key != 0)
+			{
+				keys.Add(key);
+			}
+		}
+		PlayerState.StarGateRecord record = StarGateRecord();
+		List<PlayerState.HeroData> heroes = new List<PlayerState.HeroData>();
+		foreach (ushort key in keys)
+		{
+			List<PlayerState.HeroData> of_key = _player.Heroes.FindAll(h => h.HeroKey == key && !heroes.Contains(h));
+			of_key.Sort((a, b) => b.Grade.CompareTo(a.Grade));
+			heroes.Add(of_key.Count > 0 ? of_key[0] : null);
+		}
+		int score = 0;
+		foreach (PlayerState.HeroData h in heroes.FindAll(h => h != null))
+		{
+			Dictionary<string, string> data = SheetRow("Hero", h.HeroKey);
+			score += StarGateValue("SendPerCharacter") + StarGateValue("Grade", h.Grade.ToString()) + StarGateValue("Rarity", data == null ? "" : data["HeroRarity"]);
+		}
+		uint cost = (uint)(keys.Count * StarGateValue("HeroPerStamina"));
+		Dictionary<string, string> gate = SheetRows("StarGate").Find(row => CellInt(row, "SequenceNum") == state.StarGate.Sequence && CellInt(row, "GroupKey") == group && CellInt(row, "ScoreMin") <= score && score <= CellInt(row, "ScoreMax"));
+		byte result = keys.Count == 0 || heroes.Contains(null) || keys.Exists(k => record.UsedHeroKeys.Contains(k)) ? (byte)1 : record.Stamina < cost ? (byte)2 : gate == null ? (byte)3 : (byte)0;
+		if (result == 0)
+		{
+			record.Stamina -= cost;
+			record.UsedHeroKeys.AddRange(keys.Distinct());
+		}
+		Send(fcPacketType.Packet_ReceiveStarGateRewardAck, w =>
+		{
+			w.Write(result);
+			for (int i = 0; i < 10; i++)
+			{
+				w.Write(result == 0 && i < keys.Count ? keys[i] : (ushort)0);
+			}
+		});
+		if (result != 0)
+		{
+			return;
+		}
+		SendStamina(STAMINA_STAR_GATE, record.Stamina);
+		uint reward_no = NewRewardNo();
+		GrantRewardGroup(CellInt(gate, "RewardGroupKey"), reward_no, ContentsRewardType.StarGate, REWARD_REASON.StarGate);
+		SendReward(reward_no, ContentsRewardType.StarGate);
+		state.Save();
 	}
 }
