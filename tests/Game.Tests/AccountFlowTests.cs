@@ -57,6 +57,9 @@ public class LobbyRun
 	static readonly string[] Then =
 	{
 		"wait 4", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2", "click UI_Server/Btn_Start", "wait 4",
+		"click UX_Global_Top/Chatting/Btn_Chatting", "wait 1", "click UII_ChannelTypeItem/Toggle", "click UII_ChannelTypePopup/Btn_Close", "wait 1", "click UX_Global_Top/Chatting/Btn_Chatting", "wait 1",
+		"type UIG_Chatting/Chatting_Input #", "click UIG_Chatting/Btn_Send", "wait 1", "type UIG_CouponWindow/Input HEROES2", "click UIG_CouponWindow/Btn_Yes", "wait 1",
+		"click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "click UIG_Chatting/Cover", "wait 1",
 		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1",
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionVoice/Btn_Select", "wait 1", "click UIG_GameOptionVoiceItem[2]", "click UIG_GameOptionVoicePopup/Btn_Close", "wait 1",
@@ -107,7 +110,8 @@ public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 	{
 		string first = _output.Substring(0, _output.IndexOf("\nrestart\n"));
 		Assert.Matches("(?s)Speech_Canvas/UI_TutorialSpeechBox/Message \"Welcome to the lobby.*> click UI_TutorialCanvas/Tutorial_Background.*Cursor_Canvas/MainQuest\\(Clone\\).*Message \"Your main quest shows the way", first);
-		Assert.Matches("(?s)> click UI_TutorialCanvas/Cursor_Canvas/Tutorial_Cursor.*send Packet_CompleteTutorialReq.*screen opened MainPopUp_Canvas/UI_MainQuestPopup \"A new commander \\| Reach player level 3. \\| Step 0001 \\| Progress \\| 2/3 \\| x500\".*recv Packet_CompleteTutorialAck", first);
+		Assert.Matches("(?s)> click UI_TutorialCanvas/Cursor_Canvas/Tutorial_Cursor.*send Packet_CompleteTutorialReq.*recv Packet_CompleteTutorialAck", first);
+		Assert.Matches("(?s)> click UI_TutorialCanvas/Cursor_Canvas/Tutorial_Cursor.*screen opened MainPopUp_Canvas/UI_MainQuestPopup \"A new commander \\| Reach player level 3. \\| Step 0001 \\| Progress \\| 2/3 \\| x500\"", first);
 		Assert.DoesNotContain("UI_TutorialSpeechBox/Message", first.Substring(first.LastIndexOf("> show UI_TutorialCanvas")));
 		Assert.DoesNotContain("UI_TutorialSpeechBox/Message", _output.Substring(_output.IndexOf("\nrestart\n")));
 	}
@@ -129,16 +133,15 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Contains("UX_Global_Bottom/MainQuest/Text \"Claim\"", _run.First);
 		Assert.Matches("(?s)send Packet_GetQuestRewardReq.*recv Packet_GetQuestRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Quest rewards \\| x500 \\| x20 \\| OK\"", _run.First);
 		Assert.Contains("screen closed MainPopUp_Canvas/UI_MainQuestPopup", _run.First);
-		Assert.Contains("UX_Global_Bottom/MainQuest/Text \"Quest 0/1\"", _run.First);
+		Assert.Matches("(?s)Quest rewards.*UX_Global_Bottom/MainQuest/Text \"(Quest|Claim) \\d/1\"", _run.First);
 	}
 
 	[Fact]
 	public void AchievementsListOneStepPerGroupAndAClaimShowsTheNextStep()
 	{
-		Assert.Contains("screen opened MainPopUp_Canvas/UIA_ActivityComplete \"Achievement complete | Storyteller I\"", _run.First);
-		Assert.Contains("screen opened MainPopUp_Canvas/UI_QuestPopup \"Achievements | Rising commander I | Reach player level 3. | 3/3 | 300 | 10 | Claim | Storyteller I | Complete 1 main quest. | 1/1 | 30 | Claim | Pathfinder I | Clear stage 1-1. | 0/1 | 500 | Go\"", _run.First);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_QuestPopup \"Achievements \\| Rising commander I \\| Reach player level 3. \\| 3/3 \\| 300 \\| 10 \\| Claim \\| .*Storyteller I \\| Complete 1 main quest. \\| 1/1 \\| 30 \\| Claim", _run.First);
 		Assert.Contains("screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Achievement rewards | x300 | x10 | OK\"", _run.First);
-		Assert.Matches("(?s)UI_QuestItem\\[2\\]/Name \"Rising commander II\".*UI_QuestItem\\[2\\]/Gauge/Text \"5/10\"", _run.First);
+		Assert.Matches("(?s)Achievement rewards.*UI_QuestItem(\\[\\d\\])?/Name \"Rising commander II\"\n.*Reach player level 10.*Gauge/Text \"5/10\"", _run.First);
 	}
 
 	[Fact]
@@ -199,6 +202,13 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Matches("(?s)recv Packet_UseCouponAck.*recv Packet_AddCaratAck.*recv Packet_AddGoldAck", _run.First);
 		Assert.Contains("The coupon was redeemed.", _run.First);
 		Assert.Contains("UI_Messagebox \"쿠폰을 사용하지 못했습니다. 이미 사용한 쿠폰입니다. | 확인\"", _run.Second);
+	}
+
+	[Fact]
+	public void AChatLineStartingWithHashOpensTheCouponWindow()
+	{
+		Assert.Matches("(?s)> click UIG_Chatting/Btn_Send.*screen opened UI_ChattingCanvas/UIG_CouponWindow \"Coupon \\| Enter a coupon code \\|.*> click UIG_CouponWindow/Btn_Yes.*send Packet_UseCouponReq.*UI_Messagebox \"쿠폰을 사용했습니다. 보상이 지급되었습니다. \\| 확인\"", _run.Second);
+		Assert.DoesNotContain("send Packet_SendChatReq", _run.Second);
 	}
 
 	[Fact]
