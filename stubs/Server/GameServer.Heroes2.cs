@@ -7,6 +7,9 @@ using System.Linq;
 public partial class GameServer
 {
 	const int FAVORITE_SIZE = 10;
+	const int TALENT_PRESETS = 6, TALENT_CLASSES = 6, TALENT_STATS = 12;
+	static readonly string[] s_talent_classes = { "Defender", "MeleeAttacker", "RangeAttacker", "Supporter", "MeleeHybrider", "RangeHybrider" };
+	static readonly string[] s_talent_stats = { "Attack", "MagicAttack", "Defense", "ResMagic", "HP", "Critical", "Dodge", "Block", "CoolDownSpeed", "ResCC", "ResDebuff", "Recovery" };
 
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
@@ -14,12 +17,40 @@ public partial class GameServer
 	void PushHeroes2(PlayerState state)
 	{
 		Send(fcPacketType.Packet_NotifyRankingBoardBaseInfoAck, w => { w.Write(Today()); w.Write(state.WorldBoss.BossKey); });
+		Send(fcPacketType.Packet_GetPlayerTalentInfoListAck, w =>
+		{
+			for (int i = 0; i < TALENT_PRESETS; i++)
+			{
+				WriteTalentPreset(w, TalentPreset(i));
+			}
+		});
 	}
 
 	bool HandleHeroes2(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
 		{
+			case fcPacketType.Packet_UpgradePlayerTalentInfoReq:
+				{
+					byte index = r.ReadByte();
+					PlayerState.TalentPresetData preset = new PlayerState.TalentPresetData { Name = ReadChars(r, 21) };
+					r.ReadInt32();
+					for (int c = 0; c < TALENT_CLASSES; c++)
+					{
+						preset.Levels.Add(Array.ConvertAll(r.ReadBytes(TALENT_STATS), b => (int)b));
+					}
+					int cost = TalentCost(preset);
+					byte result = index >= TALENT_PRESETS ? (byte)110 : cost < 0 || cost > _player.TalentPoint ? (byte)1 : (byte)0;
+					if (result == 0)
+					{
+						TalentPreset(index);
+						_player.TalentPresets[index] = preset;
+						_player.TalentPreset = index;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_UpgradePlayerTalentInfoAck, w => { w.Write(result); w.Write(index); WriteTalentPreset(w, result == 0 ? preset : TalentPreset(0)); });
+					return true;
+				}
 			case fcPacketType.Packet_GetOutpostRankingBoardInfoReq:
 			case fcPacketType.Packet_GetBuddyOutpostRankingBoardInfoReq:
 				{
@@ -92,6 +123,62 @@ public partial class GameServer
 				}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// A talent preset as saved; one never saved has every level at 0.
+	/// </summary>
+	PlayerState.TalentPresetData TalentPreset(int index)
+	{
+		while (_player.TalentPresets.Count < TALENT_PRESETS)
+		{
+			PlayerState.TalentPresetData preset = new PlayerState.TalentPresetData();
+			for (int c = 0; c < TALENT_CLASSES; c++)
+			{
+				preset.Levels.Add(new int[TALENT_STATS]);
+			}
+			_player.TalentPresets.Add(preset);
+		}
+		return _player.TalentPresets[index];
+	}
+
+	/// <summary>
+	/// The talent points a preset's levels cost (the PlayerTalent rows of each class, stat and level
+	/// up to the one set); -1 when a level has no row or needs a higher player level.
+	/// </summary>
+	int TalentCost(PlayerState.TalentPresetData preset)
+	{
+		List<Dictionary<string, string>> rows = SheetRows("PlayerTalent");
+		int cost = 0;
+		for (int c = 0; c < TALENT_CLASSES; c++)
+		{
+			for (int s = 0; s < TALENT_STATS; s++)
+			{
+				for (int level = 1; level <= preset.Levels[c][s]; level++)
+				{
+					Dictionary<string, string> row = rows.Find(t => t["Class"] == s_talent_classes[c] && t["StatType"] == s_talent_stats[s] && CellInt(t, "TalentLevel") == level);
+					if (row == null || CellInt(row, "PlayerLevel") > _player.Level)
+					{
+						return -1;
+					}
+					cost += CellInt(row, "TalentCost");
+				}
+			}
+		}
+		return cost;
+	}
+
+	/// <summary>
+	/// TalentInfoPreset: name, the points left after its levels, each class's stat levels.
+	/// </summary>
+	void WriteTalentPreset(BinaryWriter w, PlayerState.TalentPresetData preset)
+	{
+		WriteChars(w, preset.Name, 21);
+		w.Write(_player.TalentPoint - Math.Max(0, TalentCost(preset)));
+		foreach (int[] levels in preset.Levels)
+		{
+			w.Write(Array.ConvertAll(levels, l => (byte)l));
+		}
 	}
 
 	/// <summary>

@@ -230,8 +230,8 @@ public partial class GameServer
 			w.Write(p.PlayerNo);
 			w.Write(p.Level);
 			w.Write(p.Exp);
-			w.Write(0);
-			w.Write((byte)0);
+			w.Write(p.TalentPoint);
+			w.Write(p.TalentPreset);
 			w.Write((short)0);
 			w.Write(0);
 			WriteChars(w, p.Nickname, 21);

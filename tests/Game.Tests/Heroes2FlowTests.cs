@@ -12,6 +12,8 @@ public class Heroes2Flow
 	internal const string Preference = "MainPopUp_Canvas/UX_HeroPreferencePopup/";
 	internal const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
 	internal const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
+	internal const string Talent = "MainPopUp_Canvas/UI_TalentPointPopup/";
+	internal const string Talents = Talent + "Scroll/Viewport/Content/";
 
 	public readonly string Output;
 
@@ -20,6 +22,11 @@ public class Heroes2Flow
 		string[] steps =
 		{
 			FlowTests.Login,
+			// J16 one more Defense and one HP level, kept on closing; the top bar's button opens the talents again
+			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Talent", "wait 1", "show " + Talent + "TalentPoint",
+			"click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talent + "Btn_Close", "wait 1",
+			"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1", "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent", "wait 1", "click " + Talent + "Btn_Close",
+			"click " + Lobby + "Btn_Activity", "wait 1",
 			// J17 the outpost ranking
 			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Ranking", "wait 1", "click " + Ranking + "Tabs/Viewport/Grid/Btn_Filter[2]", "wait 1",
 			"show " + Ranking + "Scroll", "show " + Ranking + "MyRank", "click " + Ranking + "Btn_Close",
@@ -27,7 +34,8 @@ public class Heroes2Flow
 			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Battle + "Btn_Arena", "wait 1",
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
 		};
-		Output = FlowTests.Play(string.Join("; ", steps), 30);
+		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1";
+		Output = FlowTests.Play(string.Join("; ", steps), 40, 0, again);
 	}
 
 	/// <summary>
@@ -49,6 +57,15 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public Heroes2FlowTests(Heroes2Flow flow)
 	{
 		_flow = flow;
+	}
+
+	[Fact]
+	public void TalentLevelsSpendTheirPointsAndAreKeptAfterANewLogin()
+	{
+		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + Heroes2Flow.Talent + "TalentPoint", "> click"));
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"Save the talent points you spent\\? \\| Yes \\| No\".*send Packet_UpgradePlayerTalentInfoReq.*recv Packet_UpgradePlayerTalentInfoAck"
+			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 9 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
+		Assert.Matches("screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 9 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
 	}
 
 	[Fact]
