@@ -203,9 +203,9 @@ public class fcUI_HeroInfo_HeroStory : fcUI_HeroInfo_Base
 
 		var char_story_infos = fcSingleton<fcDataManager>.Instance.GetHeroStoryByGroupKey(_heroInfo.hero_key);
 		bool is_char_story = char_story_infos != null && char_story_infos.Count > 0;
-		// The story is shown only when the hero's group key matches the first story entry's group
-		// key. With no entries the key is compared against 0.
-		_isShowHeroStory = _heroBaseInfo._heroStoryGroupKey == (is_char_story ? char_story_infos[0]._groupKey : 0);
+		// The story is shown only when the hero has story entries and its group key matches the
+		// first entry's group key.
+		_isShowHeroStory = is_char_story && _heroBaseInfo._heroStoryGroupKey == char_story_infos[0]._groupKey;
 		
 		if(is_char_story && _isShowHeroStory)
 		{
@@ -232,7 +232,7 @@ public class fcUI_HeroInfo_HeroStory : fcUI_HeroInfo_Base
 		}
 		
 		//보상 인덱스(4단계로 나누어지는 전체 단계)와 그 단계 중에서의 현재 단계 보상을 위한 계산
-		_curRewardIndexMaxStep = Mathf.Max(1, char_story_infos.Count / 4);     //총 스토리 개수 / 4
+		_curRewardIndexMaxStep = Mathf.Max(1, is_char_story ? char_story_infos.Count / 4 : 1);     //총 스토리 개수 / 4
 		_curRewardIndexStep = (_curStoryStep % _curRewardIndexMaxStep);   //보상 단계 안에서의 현재 단계
 		// Keep the old chest index so a refresh without a scroll reset still rebuilds the speech
 		// when the chest changes.

@@ -17,6 +17,7 @@ public partial class GameServer
 	void PushHeroes2(PlayerState state)
 	{
 		Send(fcPacketType.Packet_NotifyRankingBoardBaseInfoAck, w => { w.Write(Today()); w.Write(state.WorldBoss.BossKey); });
+		SendList(fcPacketType.Packet_GetHeroStoryAck, _player.HeroStoryKeys, 10, (w, k) => w.Write(k));
 		Send(fcPacketType.Packet_GetPlayerTalentInfoListAck, w =>
 		{
 			for (int i = 0; i < TALENT_PRESETS; i++)
@@ -30,6 +31,34 @@ public partial class GameServer
 	{
 		switch (type)
 		{
+			case fcPacketType.Packet_ReceiveHeroStoryRewardReq:
+				{
+					Dictionary<string, string> row = SheetRow("HeroStory", r.ReadInt32());
+					int group = CellInt(row, "GroupKey");
+					int current = _player.HeroStoryKeys.Find(k => CellInt(SheetRow("HeroStory", k), "GroupKey") == group);
+					bool ok = row != null && CellInt(row, "StageStep") == (current == 0 ? 0 : CellInt(SheetRow("HeroStory", current), "StageStep")) + 1;
+					for (int i = 0; ok && i < 5; i++)
+					{
+						int hero_key = CellInt(row, "HeroKey_" + i);
+						ok = hero_key == 0 || _player.Heroes.Exists(h => h.HeroKey == hero_key && h.Level >= CellInt(row, "HeroLevel_" + i));
+					}
+					if (!ok)
+					{
+						if (current != 0)
+						{
+							Send(fcPacketType.Packet_UpdateHeroStoryAck, w => w.Write(current));
+						}
+						return true;
+					}
+					_player.HeroStoryKeys.Remove(current);
+					_player.HeroStoryKeys.Add(CellInt(row, "Key"));
+					uint reward_no = NewRewardNo();
+					GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.HeroStory, REWARD_REASON.HeroStory);
+					state.Save();
+					Send(fcPacketType.Packet_UpdateHeroStoryAck, w => w.Write(CellInt(row, "Key")));
+					SendReward(reward_no, ContentsRewardType.HeroStory);
+					return true;
+				}
 			case fcPacketType.Packet_UpgradePlayerTalentInfoReq:
 				{
 					byte index = r.ReadByte();

@@ -1,4 +1,4 @@
-// Stand-in for the game's player database: the player's talent points and talent presets.
+// Stand-in for the game's player database: the player's talent points and presets, and how far its hero stories have gone.
 using System.Collections.Generic;
 
 public partial class PlayerState
@@ -8,6 +8,10 @@ public partial class PlayerState
 		public int TalentPoint;
 		public byte TalentPreset;
 		public List<TalentPresetData> TalentPresets = new List<TalentPresetData>();
+		/// <summary>
+		/// The HeroStory row last rewarded of each story group the player has begun.
+		/// </summary>
+		public List<int> HeroStoryKeys = new List<int>();
 	}
 	/// <summary>
 	/// One talent preset: its name and, per hero class (Defender..RangeHybrider), the level of each talent stat.

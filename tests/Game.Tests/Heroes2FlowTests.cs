@@ -9,6 +9,12 @@ using Xunit;
 public class Heroes2Flow
 {
 	internal const string Battle = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/";
+	internal const string Hero = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/";
+	internal const string Owned = Hero + "Attach/UI_Hero_ListPanel/Scroll/Viewport/Content/UX_HeroGroupItem(Clone)[2]/";
+	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
+	internal const string Story = Preview + "InfoPanel/UI_HeroPreview_HeroStory/";
+	internal const string OpenStory = "click " + Hero + "Btn_Hero; wait 1; click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; "
+		+ "click " + Preview + "Tabs/Tab_HeroStory; wait 2";
 	internal const string Preference = "MainPopUp_Canvas/UX_HeroPreferencePopup/";
 	internal const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
 	internal const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
@@ -22,6 +28,10 @@ public class Heroes2Flow
 		string[] steps =
 		{
 			FlowTests.Login,
+			// J15 the Lancer's story: the first chest's rewards bring the Mage and its new story book; the next hero has no story
+			OpenStory, "show " + Story + "Scroll", "click " + Story + "Chests/Chest1", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 3",
+			"click MainPopUp_Canvas/UI_HeroStoryNoticePopup/Btn_Confirm", "wait 1", "show " + Story + "Chests/Chest1/Step", "click " + Preview + "Btn_Next", "wait 2",
+			"show " + Story + "Lock", "click " + Preview + "Btn_X", "wait 1", "click " + Hero + "Btn_Lobby", "wait 2",
 			// J16 one more Defense and one HP level, kept on closing; the top bar's button opens the talents again
 			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Talent", "wait 1", "show " + Talent + "TalentPoint",
 			"click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talent + "Btn_Close", "wait 1",
@@ -34,8 +44,8 @@ public class Heroes2Flow
 			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Battle + "Btn_Arena", "wait 1",
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
 		};
-		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1";
-		Output = FlowTests.Play(string.Join("; ", steps), 40, 0, again);
+		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Btn_Close; " + OpenStory + "; show " + Story + "Chests/Chest1/Step";
+		Output = FlowTests.Play(string.Join("; ", steps), 60, 0, again);
 	}
 
 	/// <summary>
@@ -57,6 +67,19 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public Heroes2FlowTests(Heroes2Flow flow)
 	{
 		_flow = flow;
+	}
+
+	[Fact]
+	public void StoryChestGivesItsRewardsMovesTheStoryOnAndIsKeptAfterANewLogin()
+	{
+		string story = _flow.Part("> show " + Heroes2Flow.Story + "Scroll", "> click");
+		Assert.Contains("UI_HeroStorySpeechBox(Clone)/Left/Speech \"My spear was forged for one promise.\"", story);
+		Assert.Contains("UI_HeroStorySpeechBox(Clone)[2]/Right/Name \"Swordman\"", story);
+		Assert.Matches("(?s)send Packet_ReceiveHeroStoryRewardReq.*recv Packet_AddHeroAck.*recv Packet_UpdateHeroStoryAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Hero story rewards \\| x300 \\| Lv.1"
+			+ ".*screen opened MainPopUp_Canvas/UI_HeroStoryNoticePopup \"A new story book opened! \\| Ashes of the Mage", _flow.Output);
+		Assert.Contains("Chest1/Step \"(1/2)\"", _flow.Part("> show " + Heroes2Flow.Story + "Chests/Chest1/Step", "> click"));
+		Assert.Contains("Lock/Text \"This hero has no story yet.\"", _flow.Part("> show " + Heroes2Flow.Story + "Lock", "> click"));
+		Assert.Contains("Chest1/Step \"(1/2)\"", _flow.Part("restart", null));
 	}
 
 	[Fact]
