@@ -295,9 +295,6 @@ public partial class GameServer
 					}
 					return true;
 				}
-			case fcPacketType.Packet_GetRegionRewardInfoListReq:
-				Send(fcPacketType.Packet_GetRegionRewardInfoListAck, w => { w.Write(SecondsToMidnight()); w.Write(new byte[28 * 7]); });
-				return true;
 			case fcPacketType.Packet_InGameTimeRewardInfoReq:
 				SendPlayTime(fcPacketType.Packet_InGameTimeRewardInfoAck, 0);
 				state.Save();

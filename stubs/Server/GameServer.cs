@@ -190,7 +190,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
 					{
 						break;
 					}
@@ -276,6 +276,7 @@ public partial class GameServer
 		PushHeroes(state);
 		PushShop(state);
 		PushModes(state);
+		PushModes2(state);
 		PushSocial(state);
 		PushAccount(state);
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });

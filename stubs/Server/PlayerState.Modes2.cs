@@ -1,0 +1,11 @@
+// Stand-in for the game's player database: the player's region rewards (points and rewards taken per region of a continent).
+using System.Collections.Generic;
+
+public partial class PlayerState
+{
+	public partial class PlayerData
+	{
+		public List<RegionRewardData> RegionRewards = new List<RegionRewardData>();
+	}
+	public class RegionRewardData { public byte Continent; public byte Region; public int Point; public byte CompleteCount; }
+}
