@@ -211,6 +211,7 @@ public partial class GameServer
 		{
 			return;
 		}
+		CountRepeatBattle(stage_key);
 		_player.Stamina -= stage.Stamina;
 		state.Save();
 		SendStamina(STAMINA_NORMAL, _player.Stamina);

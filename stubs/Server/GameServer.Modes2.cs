@@ -29,6 +29,16 @@ public partial class GameServer
 			case fcPacketType.Packet_GetRegionRewardReq:
 				GetRegionReward(r.ReadByte(), r.ReadByte(), state);
 				return true;
+			case fcPacketType.Packet_RepeatBattleReq:
+				{
+					PlayerState.RepeatBattleData repeat = _player.RepeatBattle;
+					repeat.Type = r.ReadByte();
+					repeat.Count = r.ReadUInt16();
+					repeat.StageKey = r.ReadUInt16();
+					state.Save();
+					SendRepeatBattle();
+					return true;
+				}
 		}
 		return false;
 	}
@@ -86,5 +96,24 @@ public partial class GameServer
 		GrantRewardGroup(CellInt(row, "RegionRewardGroupKey_" + (level - 1)), reward_no, ContentsRewardType.RegionReward, REWARD_REASON.RegionReward);
 		SendReward(reward_no, ContentsRewardType.RegionReward);
 		state.Save();
+	}
+
+	void SendRepeatBattle()
+	{
+		PlayerState.RepeatBattleData repeat = _player.RepeatBattle;
+		Send(fcPacketType.Packet_RepeatBattleAck, w => { w.Write((byte)0); w.Write(repeat.Type); w.Write(repeat.Count); w.Write(repeat.StageKey); });
+	}
+
+	/// <summary>
+	/// A battle of the stage being repeated starts: a repeat of a number of runs counts one down.
+	/// </summary>
+	void CountRepeatBattle(ushort stage_key)
+	{
+		PlayerState.RepeatBattleData repeat = _player.RepeatBattle;
+		if (repeat.Type == (byte)REPEATE_BATTLE_TYPE.CustomCount && repeat.StageKey == stage_key && repeat.Count > 0)
+		{
+			repeat.Count--;
+			SendRepeatBattle();
+		}
 	}
 }

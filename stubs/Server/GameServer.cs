@@ -171,6 +171,7 @@ public partial class GameServer
 					if (stage_key == state.Stage.Key)
 					{
 						PlayerState.StageData stage = state.Stage;
+						CountRepeatBattle(stage_key);
 						SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
 						{
 							stage.ClearCount++;

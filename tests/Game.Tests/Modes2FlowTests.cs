@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -7,6 +8,7 @@ using Xunit;
 public class Modes2Flow
 {
 	internal const string Minimap = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/";
+	internal const string Replay = "MainPopUp_Canvas/UI_AutoReplaySettingPopup/Main/";
 
 	public readonly string Output;
 
@@ -16,7 +18,13 @@ public class Modes2Flow
 			// J15 region reward: the full gauge's reward taken, then the next level's rewards listed
 			+ "show " + Minimap + "RegionReward; click " + Minimap + "RegionReward/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_MissionRewardPopup/Frame/Btn_Skip; wait 1; "
 			+ "show MainPopUp_Canvas/UI_MissionRewardPopup/Frame; click MainPopUp_Canvas/UI_MissionRewardPopup/Frame/Btn_Confirm; "
-			+ "click " + Minimap + "RegionReward/Btn_Reward; wait 1; click MainPopUp_Canvas/UI_MissionRewardInfoPopup/Main/Btn_Close", 40,
+			+ "click " + Minimap + "RegionReward/Btn_Reward; wait 1; click MainPopUp_Canvas/UI_MissionRewardInfoPopup/Main/Btn_Close; "
+			// J14 repeat battle: two runs of stage 1 (a single run is refused), the second started by the result's repeat notice
+			+ "click " + Minimap + "Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; wait 1; "
+			+ "click " + Replay + "Options/CustomCount; type " + Replay + "Custom/Input 1; click " + Replay + "Btn_OK; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+			+ "type " + Replay + "Custom/Input 2; click " + Replay + "Btn_OK; wait 1; show MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 14; "
+			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 15; "
+			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4", 90,
 			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Minimap + "RegionReward");
 	}
 }
@@ -38,5 +46,13 @@ public class Modes2FlowTests : IClassFixture<Modes2Flow>
 			+ ".*screen opened MainPopUp_Canvas/UI_MissionRewardInfoPopup \"Region rewards.*restart", _output);
 		Assert.Matches("(?s)restart.*" + Modes2Flow.Minimap + "RegionReward/Point \"13.33%\"", _output);
 		Assert.DoesNotMatch("(?s)restart.*NoticeText", _output);
+	}
+
+	[Fact]
+	public void RepeatBattleRunsTheStageTheChosenNumberOfTimes()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_AutoReplaySettingPopup \"Auto replay .*screen opened MainPopUp_Canvas/UI_Messagebox \"Enter a number from 2 to 100. .*UI_StageInfoPopup/Toggle_Replay \\[click\\] \\[on\\]"
+			+ ".*send Packet_RepeatBattleReq.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened MainPopUp_Canvas/UIB_AutoReplayNotice.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*scene 2 MainScene", _output);
+		Assert.Single(Regex.Matches(_output, "screen opened MainPopUp_Canvas/UIB_AutoReplayNotice"));
 	}
 }
