@@ -316,6 +316,7 @@ public partial class GameServer
 		{
 			return;
 		}
+		CountRepeatBattle(stage_key);
 		_player.Stamina -= stage.Stamina;
 		state.Save();
 		SendStamina(STAMINA_NORMAL, _player.Stamina);

@@ -171,6 +171,7 @@ public partial class GameServer
 					if (stage_key == state.Stage.Key)
 					{
 						PlayerState.StageData stage = state.Stage;
+						CountRepeatBattle(stage_key);
 						SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
 						{
 							stage.ClearCount++;
@@ -190,7 +191,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
 					{
 						break;
 					}
@@ -277,6 +278,7 @@ public partial class GameServer
 		PushHeroes2(state);
 		PushShop(state);
 		PushModes(state);
+		PushModes2(state);
 		PushSocial(state);
 		PushAccount(state);
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
