@@ -795,8 +795,7 @@ public partial class GameServer
 		WriteChars(w, g?.Notice ?? "", 129);
 		w.Write(g?.JoinOption ?? (byte)0);
 		w.Write((byte)(g == null ? 0 : GuildMembers(state, g).Count));
-		w.Write(0L);
-		w.Write(0L);
+		WriteGuildBossSums(w, state, g);
 	}
 
 	void WriteRecommendGuild(BinaryWriter w, PlayerState state, PlayerState.GuildData g)
@@ -828,8 +827,7 @@ public partial class GameServer
 			{
 				w.Write(_player.PlayerNo);
 				w.Write((byte)(guild == null ? 1 : 0));
-				w.Write(-3600.0);
-				w.Write(-60.0);
+				WriteGuildBossTimes(w, state, guild);
 				for (int i = 0; i < 10; i++)
 				{
 					PlayerState.PlayerData p = first + i < members.Count ? members[first + i] : null;
@@ -839,7 +837,7 @@ public partial class GameServer
 					w.Write(p == null || IsOnline(p) ? 0L : Math.Max(1L, now - p.LastLoginTime));
 					w.Write(p?.GuildGrade ?? (byte)0);
 					w.Write(p?.GuildPoint ?? 0);
-					w.Write(0L);
+					w.Write(GuildBossDamage(state, p));
 					w.Write(0L);
 				}
 				w.Write((byte)Math.Min(10, members.Count - first));
