@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>
@@ -31,6 +32,7 @@ public sealed class ChatRun : IDisposable
 			+ "type " + Window + "Chatting_Input Are you there; click " + Window + "Btn_Send; wait 10; "
 			+ "type " + Window + "Chatting_Input Still here; click " + Window + "Btn_Send; wait 10; "
 			+ "type " + Window + "Chatting_Input Muted now; click " + Window + "Btn_Send; wait 1; show " + Window + "Scroll_Chatting; wait 3; show UI_Canvas_Notice", 66);
+		Task<string> tester_output = tester.StandardOutput.ReadToEndAsync();
 		Alice = _server.Play(Open + "wait 12; show " + Window + "Scroll_Chatting; "
 			+ "click " + Window + "Tabs/Toggle_Whisper; wait 1; show " + Window + "Scroll_Chatting; click " + Window + "Tabs/Toggle_Channel; wait 1; "
 			+ "click " + Window + "Scroll_Chatting/Viewport/Content/message0; wait 1; click UIG_ChattingUserQuickSlot/Btn_ShowRank; wait 1; click " + Chat + "UIG_ChattingUserRankInfo/Btn_OK; "
@@ -39,7 +41,7 @@ public sealed class ChatRun : IDisposable
 			+ "click " + Window + "Scroll_BlackList/Viewport/Content/black_0/Btn_Unblock; wait 1; click " + Box + "Btn_Yes; wait 1; click " + Box + "Btn_OK; click " + Window + "Tabs/Toggle_Channel; wait 7; "
 			+ "click " + Window + "Scroll_Chatting/Viewport/Content/message0; wait 1; click UIG_ChattingUserQuickSlot/Btn_BanUser; wait 1; click " + Box + "Btn_Yes; wait 1; show " + Window + "Scroll_Chatting; click " + Box + "Btn_OK; wait 2; "
 			+ "type " + Window + "Chatting_Input /notice Server restarts soon; click " + Window + "Btn_Send; wait 2; show UI_Canvas_Notice", 66, "test-device-2");
-		Tester = tester.StandardOutput.ReadToEnd();
+		Tester = tester_output.Result;
 		tester.WaitForExit();
 	}
 
