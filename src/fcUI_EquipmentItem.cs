@@ -214,7 +214,7 @@ public class fcUI_EquipmentItem : fcUI_ItemBase
             _SetMenuOpen(fcE_MenuType.DropInfo,        _rewardPlaceInfoCount > 0 && ((serial_no == 0ul) || (serial_no > 0ul && _hero_no == 0ul)));
             _SetMenuOpen(fcE_MenuType.StatChange,      _grade >= 3);
 
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, 1, this);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, 1, (object)this);
 
             _isOpenMenu = true;
         }

@@ -127,7 +127,7 @@ public class fcUI_EquipmentMenu : fcMono {
 
 		// Always sent after any branch, including an unknown key, so the inventory slide is told
 		// the menu was used with the item that was clicked.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.CloseItemSelectMenu, _equipmentItem);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.CloseItemSelectMenu, (object)_equipmentItem);
 	}
  
 	#endregion

@@ -7,6 +7,9 @@ public partial class GameServer
 {
 	const int DECK_COUNT = 5;
 	const int DECK_SLOTS = 5;
+	// EquipmentStatType's names in its order (the wire's stat type byte).
+	static readonly string[] EQUIPMENT_STATS = { "Attack", "MagicAttack", "Defense", "ResMagic", "Hp", "AttackSpeed", "MoveSpeed", "CriticalRate", "DodgeRate",
+		"BlockRate", "CoolDownSpeed", "ResCCRate", "ResDebuffRate", "ResPoison", "ResFire", "ResIce", "ResLightning", "RecoveryRate" };
 
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
@@ -294,7 +297,216 @@ public partial class GameServer
 					Send(fcPacketType.Packet_LevelUpSkillAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(hero_no); w.Write(skill_key); w.Write(ok ? skill.Level : level); w.Write(_player.Gold); });
 					return true;
 				}
+			case fcPacketType.Packet_LevelUpEquipmentReq:
+			case fcPacketType.Packet_EnhanceEquipmentReq:
+				{
+					bool level_up = type == fcPacketType.Packet_LevelUpEquipmentReq;
+					ulong equipment_no = r.ReadUInt64();
+					uint cost_gold = r.ReadUInt32();
+					var sources = new List<(ulong serial_no, uint value)>();
+					for (int i = 0; i < 4; i++)
+					{
+						ulong serial_no = r.ReadUInt64();
+						uint value = r.ReadUInt32();
+						if (serial_no != 0)
+						{
+							sources.Add((serial_no, value));
+						}
+					}
+					PlayerState.EquipmentData e = _player.Equipments.Find(x => x.SerialNo == equipment_no);
+					Dictionary<string, string> row = e == null ? null : EquipmentCostRow(e, level_up);
+					bool ok = row != null && _player.Gold >= int.Parse(row["CostGold"]) && SourcesMatch(row, sources);
+					if (ok)
+					{
+						_player.Gold -= uint.Parse(row["CostGold"]);
+						foreach ((ulong serial_no, uint value) in sources)
+						{
+							_player.Items.Find(i => i.SerialNo == serial_no).Count -= value;
+						}
+						if (level_up)
+						{
+							e.Level++;
+						}
+						else
+						{
+							e.Grade++;
+							e.Level = 1;
+							AddEquipmentOption(e);
+						}
+						state.Save();
+					}
+					Send(type + 1, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						if (level_up)
+						{
+							w.Write(equipment_no);
+							w.Write(e == null ? (byte)0 : e.Level);
+							w.Write(_player.Gold);
+						}
+						else
+						{
+							w.Write(_player.Gold);
+							WriteEquipment(w, e ?? new PlayerState.EquipmentData());
+						}
+						// Each source item with the count it has left.
+						for (int i = 0; i < 4; i++)
+						{
+							w.Write(ok && i < sources.Count ? sources[i].serial_no : 0ul);
+							w.Write(ok && i < sources.Count ? _player.Items.Find(x => x.SerialNo == sources[i].serial_no).Count : 0u);
+						}
+					});
+					return true;
+				}
+			case fcPacketType.Packet_SetChangeAddStatEquipmentReq:
+				{
+					ulong equipment_no = r.ReadUInt64();
+					uint cost_gold = r.ReadUInt32();
+					PlayerState.EquipmentData e = _player.Equipments.Find(x => x.SerialNo == equipment_no);
+					int cost = e == null ? -1 : OptionChangeCost(e);
+					bool ok = cost >= 0 && cost == cost_gold && _player.Gold >= cost && e.AddStats.Count > 0;
+					List<PlayerState.StatData> roll = new List<PlayerState.StatData>();
+					if (ok)
+					{
+						_player.Gold -= (uint)cost;
+						roll = RollOptions(e);
+						_pendingOptions[equipment_no] = roll;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_SetChangeAddStatEquipmentAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(_player.Gold); WriteStats(w, roll, 3); });
+					return true;
+				}
+			case fcPacketType.Packet_ChangeAddStatEquipmentReq:
+				{
+					ulong equipment_no = r.ReadUInt64();
+					bool is_change = r.ReadBoolean();
+					PlayerState.EquipmentData e = _player.Equipments.Find(x => x.SerialNo == equipment_no);
+					bool ok = e != null && (!is_change || _pendingOptions.ContainsKey(equipment_no));
+					if (ok && is_change)
+					{
+						e.AddStats = _pendingOptions[equipment_no];
+						state.Save();
+					}
+					_pendingOptions.Remove(equipment_no);
+					Send(fcPacketType.Packet_ChangeAddStatEquipmentAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(ok && is_change); WriteEquipment(w, e ?? new PlayerState.EquipmentData()); });
+					return true;
+				}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// The EquipmentLevelUp row for the piece's kind, rarity, grade and level, or the EquipmentEnhance
+	/// row for its kind, rarity and grade; none at the top level (OtherData Equipment_Max_Level) or grade
+	/// (Hero_MaxEquipmentUpgrade), or when a level up is asked at the top level or an upgrade below it.
+	/// </summary>
+	static Dictionary<string, string> EquipmentCostRow(PlayerState.EquipmentData e, bool level_up)
+	{
+		Dictionary<string, string> equipment = SheetRow("Equipment", e.Key);
+		int max_level = OtherInt("Equipment_Max_Level", 10), max_grade = OtherInt("Hero_MaxEquipmentUpgrade", 6);
+		if (equipment == null || e.Grade >= max_grade || (level_up ? e.Level >= max_level : e.Level != max_level))
+		{
+			return null;
+		}
+		return SheetRows(level_up ? "EquipmentLevelUp" : "EquipmentEnhance").Find(l => l["EquipmentType"] == equipment["EquipmentType"]
+			&& l["EquipmentRarity"] == equipment["ItemRarity"] && l[level_up ? "EquipmentGrade" : "UseEquipmentGrade"] == e.Grade.ToString()
+			&& (!level_up || l["UseEquipmentLevel"] == e.Level.ToString()));
+	}
+
+	/// <summary>
+	/// The request names, by serial, the row's source items (SourceItemKey_n / SourceItemValue_n) and
+	/// the player holds them.
+	/// </summary>
+	bool SourcesMatch(Dictionary<string, string> row, List<(ulong serial_no, uint value)> sources)
+	{
+		int count = 0;
+		for (int n = 0; n < int.Parse(row["SourceItemNum"]); n++)
+		{
+			int key = int.Parse(row["SourceItemKey_" + n]), value = int.Parse(row["SourceItemValue_" + n]);
+			if (key <= 0 || value <= 0)
+			{
+				break;
+			}
+			count++;
+			PlayerState.ItemData item = _player.Items.Find(i => i.Key == key && sources.Exists(s => s.serial_no == i.SerialNo && s.value == value));
+			if (item == null || item.Count < value)
+			{
+				return false;
+			}
+		}
+		return count > 0 && count == sources.Count;
+	}
+
+	/// <summary>
+	/// A grade with an EquipmentAddStat row for the piece's kind and rarity opens one more extra option:
+	/// the first GroupNum 2 stat of its EquipmentStat group that it lacks, at the stat's lowest value.
+	/// </summary>
+	static void AddEquipmentOption(PlayerState.EquipmentData e)
+	{
+		Dictionary<string, string> equipment = SheetRow("Equipment", e.Key);
+		bool opens = SheetRows("EquipmentAddStat").Exists(l => l["EquipmentType"] == equipment["EquipmentType"] && l["EquipmentRarity"] == equipment["ItemRarity"] && l["EquipmentGrade"] == e.Grade.ToString());
+		if (!opens || e.AddStats.Count >= 3)
+		{
+			return;
+		}
+		foreach (Dictionary<string, string> stat in SheetRows("EquipmentStat").FindAll(l => l["StatGroupKey"] == equipment["StatGroupKey"] && l["GroupNum"] == "2"))
+		{
+			byte stat_type = (byte)Array.IndexOf(EQUIPMENT_STATS, stat["EquipmentStatType"]);
+			if (!e.AddStats.Exists(a => a.Type == stat_type) && !e.Stats.Exists(a => a.Type == stat_type))
+			{
+				e.AddStats.Add(new PlayerState.StatData { Type = stat_type, Value = float.Parse(stat["StatMinValue"], System.Globalization.CultureInfo.InvariantCulture) });
+				return;
+			}
+		}
+	}
+
+	static int OtherInt(string name, int fallback)
+	{
+		Dictionary<string, string> row = SheetRows("OtherData").Find(l => l["Name"] == name);
+		return row == null ? fallback : int.Parse(row["Int1"]);
+	}
+
+	// Extra options rolled by SetChangeAddStatEquipmentReq, kept or dropped by ChangeAddStatEquipmentReq.
+	readonly Dictionary<ulong, List<PlayerState.StatData>> _pendingOptions = new Dictionary<ulong, List<PlayerState.StatData>>();
+
+	/// <summary>
+	/// The gold an option change costs (OtherDataList Equipment_StatChange: rarity, lowest grade, cost; the
+	/// row of the highest grade the piece reached), or -1.
+	/// </summary>
+	static int OptionChangeCost(PlayerState.EquipmentData e)
+	{
+		Dictionary<string, string> equipment = SheetRow("Equipment", e.Key);
+		int cost = -1, grade = 0;
+		foreach (Dictionary<string, string> row in SheetRows("OtherDataList").FindAll(l => l["Type"] == "Equipment_StatChange" && equipment != null && l["Param1"] == equipment["ItemRarity"]))
+		{
+			int row_grade = int.Parse(row["Param2"]);
+			if (row_grade <= e.Grade && row_grade > grade)
+			{
+				grade = row_grade;
+				cost = int.Parse(row["Param3"]);
+			}
+		}
+		return cost;
+	}
+
+	/// <summary>
+	/// As many new extra options as the piece has: the GroupNum 2 stats of its EquipmentStat group that
+	/// are not its main stats, taken in turn after the first option's stat, each at a value between the
+	/// stat's lowest and highest.
+	/// </summary>
+	List<PlayerState.StatData> RollOptions(PlayerState.EquipmentData e)
+	{
+		Dictionary<string, string> equipment = SheetRow("Equipment", e.Key);
+		List<Dictionary<string, string>> stats = SheetRows("EquipmentStat").FindAll(l => l["StatGroupKey"] == equipment["StatGroupKey"] && l["GroupNum"] == "2"
+			&& !e.Stats.Exists(m => m.Type == Array.IndexOf(EQUIPMENT_STATS, l["EquipmentStatType"])));
+		List<PlayerState.StatData> roll = new List<PlayerState.StatData>();
+		int start = stats.FindIndex(l => Array.IndexOf(EQUIPMENT_STATS, l["EquipmentStatType"]) == e.AddStats[0].Type) + 1;
+		for (int i = 0; i < e.AddStats.Count && stats.Count > 0; i++)
+		{
+			Dictionary<string, string> stat = stats[(start + i) % stats.Count];
+			float min = float.Parse(stat["StatMinValue"], System.Globalization.CultureInfo.InvariantCulture), max = float.Parse(stat["StatMaxValue"], System.Globalization.CultureInfo.InvariantCulture);
+			roll.Add(new PlayerState.StatData { Type = (byte)Array.IndexOf(EQUIPMENT_STATS, stat["EquipmentStatType"]), Value = (float)Math.Round(min + s_random.NextDouble() * (max - min)) });
+		}
+		return roll;
 	}
 }

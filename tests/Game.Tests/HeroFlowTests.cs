@@ -21,6 +21,12 @@ public class HeroFlow
 	internal const string Gear = Preview + "InfoPanel/UI_HeroPreview_Equipment/";
 	internal const string Slots = Gear + "Scroll/Viewport/Content";
 	internal const string EquipList = Preview + "EquipmentList/Viewport/Content/UX_EquipmentSlotGroupItem_NoTitleBar(Clone)/Content/";
+	internal const string Inventory = Hero + "Attach/UI_Hero_EquipmentPanel/";
+	internal const string Pieces = Inventory + "Scroll/Viewport/Content/UX_EquipmentGroupItem_NoTitleBar(Clone)/";
+	internal const string Piece = Pieces + "Content/UI_EquipmentItem(Clone)";
+	internal const string PieceMenu = Pieces + "Menu/UI_EquipmentMenu/";
+	internal const string Upgrade = "MainPopUp_Canvas/UX_ItemUpgradePopup";
+	internal const string Options = "MainPopUp_Canvas/UX_ItemOptionChangePopup";
 
 	public readonly string Output;
 
@@ -29,6 +35,18 @@ public class HeroFlow
 		string[] steps =
 		{
 			FlowTests.Login, "show " + Hero + "Btn_Jewel",
+			// J10 the equipment inventory, the armor filter; J11 an armor level up without enough stones
+			"click " + Hero + "Btn_Equipment", "wait 2", "show " + Inventory.TrimEnd('/'), "click " + Inventory + "Toggle_Filter/Filter_Armor", "wait 1", "show " + Pieces + "Content",
+			"click " + Piece, "wait 1", "click " + PieceMenu + "Btn_LevelUp", "wait 1", "click " + Upgrade + "/Btn_Upgrade", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Upgrade + "/Btn_Close", "wait 1",
+			// J10 a weapon's menu; J11 its upgrade, then the other weapon's level up
+			"click " + Inventory + "Toggle_Filter/Filter_Weapon", "wait 1", "click " + Piece, "wait 1", "show " + Pieces + "Menu", "click " + PieceMenu + "Btn_Upgrade", "wait 1", "show " + Upgrade,
+			"click " + Upgrade + "/Btn_Upgrade", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 5", "show " + Upgrade, "click " + Upgrade + "/Btn_Close", "wait 1",
+			"click " + Piece, "wait 1", "click " + PieceMenu + "Btn_LevelUp", "wait 1", "click " + Upgrade + "/Btn_Upgrade", "wait 4", "show " + Upgrade, "click " + Upgrade + "/Btn_Close", "wait 1",
+			// J12 the upgraded weapon's options changed and kept; a ring's change costs more gold than the player has
+			"click " + Piece, "wait 1", "click " + PieceMenu + "Btn_StatChange", "wait 1", "show " + Options, "click " + Options + "/Btn_Change", "wait 6", "show " + Options,
+			"click " + Options + "/Btn_Confirm", "wait 1", "click " + Options + "/Btn_Close", "wait 1", "show " + Inventory + "Info",
+			"click " + Inventory + "Toggle_Filter/Filter_Accessory", "wait 1", "click " + Piece, "wait 1", "click " + PieceMenu + "Btn_StatChange", "wait 1", "click " + Options + "/Btn_Change", "wait 1",
+			"click MainPopUp_Canvas/UI_Messagebox/Btn_No", "click " + Options + "/Btn_Close", "wait 1",
 			"click " + Hero + "Btn_Hero", "wait 1", "show " + List.TrimEnd('/'),
 			// J2 the first owned hero into deck slot 3; the guild battle deck without a guild
 			"click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main", "wait 1", "click " + Deck + "PartySelect/Slots/Slot3", "wait 1",
@@ -59,11 +77,12 @@ public class HeroFlow
 			"click " + Preview + "Tabs/Tab_Equipment", "wait 1", "show " + Slots, "click " + Slots + "/UIH_EquipmentItem[2]", "wait 1", "show " + Preview + "EquipmentList",
 			"click " + EquipList + "UIH_EquipmentItem(Clone)", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]/ItemPosition/UI_Hero_EquipmentSlotItem/Menu/Btn_UnEquip", "wait 1",
 			"click " + Gear + "Btn_AutoEquip", "wait 1", "click " + Gear + "Btn_AutoUnequip", "wait 1", "click " + Gear + "Btn_AutoEquip", "wait 1", "show " + Slots,
-			"click " + Preview + "Btn_X", "wait 1",
+			"click " + Preview + "Btn_X", "wait 1", "quit",
 		};
 		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
-			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel") + "; click " + Preview + "Tabs/Tab_Equipment; wait 1; show " + Slots;
-		Output = FlowTests.Play(string.Join("; ", steps), 100, 0, again);
+			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel") + "; click " + Preview + "Tabs/Tab_Equipment; wait 1; show " + Slots
+			+ "; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Equipment; wait 2; show " + Inventory + "Info; quit";
+		Output = FlowTests.Play(string.Join("; ", steps), 200, 0, again);
 	}
 
 	/// <summary>
@@ -178,5 +197,55 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 		{
 			Assert.Contains("/ItemName \"" + name + "\"", again);
 		}
+	}
+
+	[Fact]
+	public void EquipmentInventoryListsUnwornGearByKindWithTheSelectedPiecesStats()
+	{
+		string open = _flow.Part("> show " + HeroFlow.Inventory.TrimEnd('/'), "> click");
+		Assert.Contains("Filter_Weapon/Text \"Weapon (2/50)\"", open);
+		Assert.Contains("Filter_Accessory/Text \"Accessory (2/50)\"", open);
+		Assert.Contains("Content/UI_EquipmentItem(Clone)[2] [click]", open);
+		Assert.Contains("Info/ItemName \"Iron sword\"", open);
+		Assert.Contains("Info/Status_01/Text \"20\"", open);
+		Assert.Contains("UI_EquipmentItem(Clone)[2] [click]", _flow.Part("> show " + HeroFlow.Pieces + "Content", "> click"));
+		string menu = _flow.Part("> show " + HeroFlow.Pieces + "Menu", "> click");
+		Assert.Contains("Btn_Upgrade/Text \"Upgrade\"", menu);
+		Assert.Contains("Btn_Decomposition/Text \"Break down\"", menu);
+		Assert.Contains("Btn_StatChange/Text \"Change options\"", menu);
+	}
+
+	[Fact]
+	public void EquipmentLevelUpAndUpgradeTakeGoldAndStonesAndAreKept()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"You need 10 more Enhance stone. | OK\"", _flow.Output);
+		Assert.Contains("screen opened " + HeroFlow.Upgrade + " \"Oak bow | Attack | 40 | 24 | Defense | 6 | 0 | Dodge | 3% | 0% | The next grade opens one more option. | Materials | 30/5 | 3/1 | Upgrade | 3,000\"", _flow.Output);
+		string upgraded = _flow.Part("> click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "> click");
+		Assert.Matches("(?s)send Packet_EnhanceEquipmentReq.*recv Packet_EnhanceEquipmentAck", upgraded);
+		Assert.Contains("UX_ItemUpgradeStatusItem[4]/Name \"Critical\"", upgraded);
+		Assert.Contains("Btn_Upgrade/Text \"Level up\"", upgraded);
+		Assert.Contains("Amount \"25/3\"", upgraded);
+		Assert.Matches("(?s)screen opened " + HeroFlow.Upgrade + " \"Iron sword \\| Attack \\| 20 \\| 24 .*?send Packet_LevelUpEquipmentReq.*?recv Packet_LevelUpEquipmentAck"
+			+ ".*?UX_ItemUpgradeStatusItem/Current \"24\".*?UX_ItemUpgradeStatusItem/Result \"28\".*?Amount \"22/3\".*?Btn_Upgrade/Cost \"600\"", _flow.Output);
+		string again = _flow.Part("restart", null);
+		Assert.Contains("Info/ItemName \"Oak bow\"", again);
+		Assert.Contains("Info/Status_01/Text \"24\"", again);
+	}
+
+	[Fact]
+	public void OptionChangeRollsNewOptionsThatAreKeptAndChecksTheGold()
+	{
+		Assert.Contains("screen opened " + HeroFlow.Options + " \"Oak bow | Defense | 6 | Dodge | 3% | Critical | 1% | Change options | 1,500\"", _flow.Output);
+		string rolled = _flow.Part("> click " + HeroFlow.Options + "/Btn_Change", "> click");
+		Assert.Matches("(?s)send Packet_SetChangeAddStatEquipmentReq.*recv Packet_SetChangeAddStatEquipmentAck", rolled);
+		Assert.Contains("Slot1/OptionPosition/UX_ItemOptionStatusItem/Name \"Dodge\"", rolled);
+		Assert.Contains("Slot2/OptionPosition/UX_ItemOptionStatusItem/Name \"Block\"", rolled);
+		Assert.Contains("Btn_Confirm/Text \"Keep\"", rolled);
+		Assert.Matches("(?s)send Packet_ChangeAddStatEquipmentReq.*recv Packet_ChangeAddStatEquipmentAck", _flow.Part("> click " + HeroFlow.Options + "/Btn_Confirm", "> click"));
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough gold. (5,200/50,000) Get more gold? | Yes | No\"", _flow.Output);
+		string again = _flow.Part("restart", null);
+		Assert.Contains("Info/Status_02/Desc \"Dodge\"", again);
+		Assert.Contains("Info/Status_03/Desc \"Block\"", again);
+		Assert.Contains("Info/Status_04/Desc \"Critical\"", again);
 	}
 }
