@@ -238,9 +238,9 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 				+ "; click " + List + "/Package/ItemList/Item1; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
 				// S4: the lobby's growth button; the three steps up to level 5 claimed
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero; wait 2; show " + Lobby + "; click " + Lobby + "/Btn_GrowthPackage; wait 1"
-				+ "; click " + Growth + "/Scroll/Viewport/Content/Step/Btn_GetReward; wait 1; click " + Box + "/Btn_OK"
-				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[2]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK"
-				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[3]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK"
+				+ "; click " + Growth + "/Scroll/Viewport/Content/Step/Btn_GetReward; wait 1; click " + Box + "/Btn_OK; wait 1"
+				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[2]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK; wait 1"
+				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[3]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK; wait 1"
 				+ "; click " + Growth + "/Btn_Close; wait 1; show " + Lobby + "/Btn_GrowthPackage"
 				// S10: the special package (money refused, the premium one for a voucher) and the first purchase offer
 				+ "; click " + Lobby + "/Btn_SpecialPackage; wait 1; click " + Special + "/Normal/Btn_Buy; wait 1; click " + Box + "/Btn_OK"
