@@ -171,6 +171,7 @@ public partial class GameServer
 					if (stage_key == state.Stage.Key)
 					{
 						PlayerState.StageData stage = state.Stage;
+						CountRepeatBattle(stage_key);
 						SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
 						{
 							stage.ClearCount++;
@@ -190,7 +191,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state))
 					{
 						break;
 					}
@@ -230,8 +231,8 @@ public partial class GameServer
 			w.Write(p.PlayerNo);
 			w.Write(p.Level);
 			w.Write(p.Exp);
-			w.Write(0);
-			w.Write((byte)0);
+			w.Write(p.TalentPoint);
+			w.Write(p.TalentPreset);
 			w.Write((short)0);
 			w.Write(0);
 			WriteChars(w, p.Nickname, 21);
@@ -277,6 +278,7 @@ public partial class GameServer
 		PushHeroes2(state);
 		PushShop(state);
 		PushModes(state);
+		PushModes2(state);
 		PushSocial(state);
 		PushAccount(state);
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
@@ -394,6 +396,8 @@ public partial class GameServer
 		{
 			float[] enemy_hp = battle.Enemies.ConvertAll(f => f.Hp).ToArray();
 			float[] hero_hp = battle.Heroes.ConvertAll(f => f.Hp).ToArray();
+			float[] dealt = new float[battle.Heroes.Count];
+			float[] taken = new float[battle.Heroes.Count];
 			try
 			{
 				for (int turn = 0; Array.Exists(enemy_hp, hp => hp > 0f); turn++)
@@ -416,6 +420,7 @@ public partial class GameServer
 						}
 						float damage = Math.Min(enemy_hp[target], Math.Max(1f, battle.Heroes[i].Attack - battle.Enemies[target].Defense));
 						enemy_hp[target] -= damage;
+						dealt[i] += damage;
 						SendAttack((ushort)(i + 1), (ushort)(enemy_id + target), battle.Heroes[i].AbnormalKey, damage);
 					}
 					for (int e = 0; e < battle.Enemies.Count && battle.Heroes.Count > 0; e++)
@@ -427,6 +432,7 @@ public partial class GameServer
 						int target = (turn + e) % battle.Heroes.Count;
 						float damage = Math.Min(hero_hp[target] - 1f, Math.Max(0f, battle.Enemies[e].Attack - battle.Heroes[target].Defense));
 						hero_hp[target] -= damage;
+						taken[target] += damage;
 						SendAttack((ushort)(enemy_id + e), (ushort)(target + 1), battle.Enemies[e].AbnormalKey, damage);
 					}
 				}
@@ -435,6 +441,7 @@ public partial class GameServer
 				{
 					return;
 				}
+				SendBattleLog(dealt, taken);
 				lock (state)
 				{
 					battle.Win();
@@ -446,6 +453,30 @@ public partial class GameServer
 				Program.Log("tcp " + _name + " battle stopped: " + e.Message);
 			}
 		}) { IsBackground = true }.Start();
+	}
+
+	/// <summary>
+	/// BattleResultLogAck: each hero's damage dealt and taken (by battle id), five to a packet; the
+	/// result panels' statistics and score read it.
+	/// </summary>
+	void SendBattleLog(float[] dealt, float[] taken)
+	{
+		for (int first = 0; first == 0 || first < dealt.Length; first += 5)
+		{
+			int start = first;
+			Send(fcPacketType.Packet_BattleResultLogAck, w =>
+			{
+				for (int i = start; i < start + 5; i++)
+				{
+					w.Write((ushort)(i < dealt.Length ? i + 1 : 0));
+					w.Write(i < dealt.Length ? dealt[i] : 0f);
+					w.Write(i < dealt.Length ? taken[i] : 0f);
+					w.Write(0f);
+				}
+				w.Write((byte)Math.Max(0, Math.Min(5, dealt.Length - start)));
+				w.Write((byte)((start == 0 ? 1 : 0) | (start + 5 >= dealt.Length ? 2 : 0)));
+			});
+		}
 	}
 
 	void SendAttack(ushort attacker, ushort target, int abnormal_key, float damage)
