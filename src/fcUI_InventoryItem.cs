@@ -189,7 +189,7 @@ public class fcUI_InventoryItem : fcUI_ItemBase
             // true anyway, so the next toggle closes.
             if (_IsOpenMenuButton())
             {
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.OpenItemSelectMenu, this);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.OpenItemSelectMenu, (object)this);
             }
 
             _isOpenMenu = true;

@@ -177,6 +177,6 @@ public class fcUI_ItemMenu : fcMono
 		
 		// Sent for every action, and also when nothing matched, so the menu always closes after a
 		// click.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.CloseItemSelectMenu, _item);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.CloseItemSelectMenu, (object)_item);
 	}
 } // class fcUI_ItemMenu : fcMono

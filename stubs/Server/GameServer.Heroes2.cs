@@ -31,6 +31,33 @@ public partial class GameServer
 	{
 		switch (type)
 		{
+			case fcPacketType.Packet_OpenRandomBoxItemReq:
+				{
+					ulong item_no = r.ReadUInt64();
+					bool is_group = r.ReadBoolean();
+					PlayerState.ItemData item = _player.Items.Find(i => i.SerialNo == item_no);
+					Dictionary<string, string> row = item == null ? null : SheetRow("Item", (int)item.Key);
+					if (row == null || row["ItemType"] != "RandomBox" || CellInt(row, "RewardGroupKey") == 0)
+					{
+						Send(fcPacketType.Packet_OpenRandomBoxItemAck, w => { w.Write((byte)1); w.Write(item_no); w.Write(item == null ? 0u : item.Count); });
+						return true;
+					}
+					uint count = is_group ? Math.Min(10u, item.Count) : 1u;
+					uint reward_no = NewRewardNo();
+					for (uint i = 0; i < count; i++)
+					{
+						GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.OpenRandomBox, REWARD_REASON.OpenRandomBox);
+					}
+					item.Count -= count;
+					if (item.Count == 0)
+					{
+						_player.Items.Remove(item);
+					}
+					state.Save();
+					Send(fcPacketType.Packet_OpenRandomBoxItemAck, w => { w.Write((byte)0); w.Write(item_no); w.Write(item.Count); });
+					SendReward(reward_no, ContentsRewardType.OpenRandomBox);
+					return true;
+				}
 			case fcPacketType.Packet_ReceiveHeroStoryRewardReq:
 				{
 					Dictionary<string, string> row = SheetRow("HeroStory", r.ReadInt32());

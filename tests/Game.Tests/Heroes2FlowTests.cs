@@ -13,6 +13,9 @@ public class Heroes2Flow
 	internal const string Owned = Hero + "Attach/UI_Hero_ListPanel/Scroll/Viewport/Content/UX_HeroGroupItem(Clone)[2]/";
 	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
 	internal const string Story = Preview + "InfoPanel/UI_HeroPreview_HeroStory/";
+	internal const string Items = Hero + "Attach/UI_Hero_MaterialPanel/";
+	internal const string Box = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[7]/";
+	internal const string ItemMenu = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Menu/UI_ItemMenu/";
 	internal const string OpenStory = "click " + Hero + "Btn_Hero; wait 1; click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; "
 		+ "click " + Preview + "Tabs/Tab_HeroStory; wait 2";
 	internal const string Preference = "MainPopUp_Canvas/UX_HeroPreferencePopup/";
@@ -28,6 +31,9 @@ public class Heroes2Flow
 		string[] steps =
 		{
 			FlowTests.Login,
+			// J14 the items, then one supply box opened from its menu
+			"click " + Hero + "Btn_Inventory", "wait 2", "show " + Items + "Info", "click " + Box.TrimEnd('/'), "wait 1", "show " + ItemMenu.TrimEnd('/'),
+			"click " + ItemMenu + "Btn_Open", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show " + Box + "Amount",
 			// J15 the Lancer's story: the first chest's rewards bring the Mage and its new story book; the next hero has no story
 			OpenStory, "show " + Story + "Scroll", "click " + Story + "Chests/Chest1", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 3",
 			"click MainPopUp_Canvas/UI_HeroStoryNoticePopup/Btn_Confirm", "wait 1", "show " + Story + "Chests/Chest1/Step", "click " + Preview + "Btn_Next", "wait 2",
@@ -44,8 +50,8 @@ public class Heroes2Flow
 			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Battle + "Btn_Arena", "wait 1",
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
 		};
-		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Btn_Close; " + OpenStory + "; show " + Story + "Chests/Chest1/Step";
-		Output = FlowTests.Play(string.Join("; ", steps), 60, 0, again);
+		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Btn_Close; " + OpenStory + "; show " + Story + "Chests/Chest1/Step; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Inventory; wait 2; show " + Box + "Amount";
+		Output = FlowTests.Play(string.Join("; ", steps), 70, 0, again);
 	}
 
 	/// <summary>
@@ -67,6 +73,19 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public Heroes2FlowTests(Heroes2Flow flow)
 	{
 		_flow = flow;
+	}
+
+	[Fact]
+	public void ItemsTabListsTheItemsAndABoxOpensIntoItsRewardsAndIsKeptOneLess()
+	{
+		Assert.Contains("Info/ItemName \"Iron Ore\"", _flow.Part("> show " + Heroes2Flow.Items + "Info", "> click"));
+		string menu = _flow.Part("> show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "> click");
+		Assert.Contains("Btn_Open/Text \"Open\"", menu);
+		Assert.Contains("Btn_GroupOpen/Text \"Open 3\"", menu);
+		Assert.Matches("(?s)send Packet_OpenRandomBoxItemReq.*recv Packet_AddGoldAck.*recv Packet_AddItemAck.*recv Packet_OpenRandomBoxItemAck.*recv Packet_RewardAck"
+			+ ".*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Opened from the box \\| x500 \\| x2 \\| OK\"", _flow.Output);
+		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("> show " + Heroes2Flow.Box + "Amount", "> click"));
+		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("restart", null));
 	}
 
 	[Fact]
