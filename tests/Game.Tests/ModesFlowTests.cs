@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -42,7 +43,6 @@ public class ModesFlow
 			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
 			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
 			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160);
-		if (System.Environment.GetEnvironmentVariable("MODES_FLOW_DUMP") != null) System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("MODES_FLOW_DUMP"), Output);
 	}
 }
 
@@ -103,29 +103,37 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 }
 
 /// <summary>
-/// The second played run: the battle modes reached from the minimap and the lobby.
+/// The second played run: the battle modes reached from the lobby and the minimap.
 /// </summary>
 public class ModesFlow2
 {
 	internal const string Minimap = ModesFlow.Battle + "Attach/UI_Mission_MinimapPanel/";
 	internal const string BossList = "MainPopUp_Canvas/UI_StageBossLobbyPopup/Scroll/Viewport/Content/";
 	internal const string BossStart = "MainPopUp_Canvas/UI_StageBossStartPopup/";
+	internal const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/";
+	internal const string Gates = "MainPopUp_Canvas/UI_HotTimeDungeonPopup/Scroll/Viewport/Content/";
+	internal const string Send = "MainPopUp_Canvas/UI_HotTimeDungeonDeckSettingPopup/";
+	internal const string Trip = "MainPopUp_Canvas/UI_HotTimeDungeonResultPopup/";
 
 	public readonly string Output;
 
 	public ModesFlow2()
 	{
-		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
+		Output = FlowTests.Play(FlowTests.Login + "; "
+			// J7 hot time: the lobby's hot-time button, a gate, ten heroes cost more stamina than there is, five are sent; their trip (skipped to its end) and rewards
+			+ "click " + Lobby + "HotTime; wait 1; click " + Gates + "UI_HotTimeDungeonItem(Clone)/Btn_Start; wait 1; click " + Send + "Btn_AutoSet; click " + Send + "Btn_Send; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+			+ "click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[6]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[7]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[8]; "
+			+ "click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[9]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[10]; wait 1; show " + Send + "Btn_Send; click " + Send + "Btn_Send; wait 2; "
+			+ "click " + Trip + "Btn_Confirm; wait 1; show " + Trip.TrimEnd('/') + "; click " + Trip + "Btn_Confirm; click MainPopUp_Canvas/UI_HotTimeDungeonPopup/Btn_Close; "
+			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
 			// J5 region boss: the bosses of the region, the fight that ends the first, its reward by damage rank; the second has no try left
 			+ "click " + Minimap + "Btn_RegionBoss; wait 1; show " + BossList.TrimEnd('/') + "; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 12; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
 			+ "click " + BossStart + "Btn_Reward; wait 1; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 1; "
-			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close", 60);
-		if (System.Environment.GetEnvironmentVariable("MODES_FLOW2_DUMP") != null) System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("MODES_FLOW2_DUMP"), Output);
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close", 75);
 	}
 }
 
-[Collection("Flow")]
 public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 {
 	readonly string _output;
@@ -142,5 +150,44 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup.*send Packet_StartRegionBossReq.*scene 3 BattleScene.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_StageBoss.*scene 2 MainScene", _output);
 		Assert.Matches("(?s)TotalRanking/Scroll/Viewport/Content/UI_StageBossRankingItem/Name \"Tester\".*send Packet_GetRegionBossRewardReq.*recv Packet_GetRegionBossRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup"
 			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this boss.", _output);
+	}
+
+	[Fact]
+	public void HotTimeSendsTheHeroesTheStaminaAllowsAndTheirScorePicksTheReward()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_HotTimeDungeonPopup \"Hot-time dungeon .*Gate of Dawn .*Gate of Dusk.*screen opened MainPopUp_Canvas/UI_HotTimeDungeonDeckSettingPopup \"Gate of Dawn"
+			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough stamina for that many heroes.*" + ModesFlow2.Send + "Btn_Send/Stamina \"5/5\"", _output);
+		Assert.Matches("(?s)send Packet_ReceiveStarGateRewardReq.*recv Packet_ReceiveStarGateRewardAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UI_HotTimeDungeonResultPopup \"Trip record \\| Gate of Dawn: the trip record"
+			+ ".*UI_HotTimeRecodeItem\\(Clone\\) \"\\w+ [a-z ]+ and got \\d+ Gold\\.\".*Rewards/Viewport/Content/UI_RewardCommonItem/Main/Amount \"x800\".*UI_RewardCommonItem\\[2\\]/Main/Amount \"x10\".*screen closed " + ModesFlow2.Trip.TrimEnd('/'), _output);
+	}
+}
+
+public class PlanetFlowTests
+{
+	const string Planets = "MainPopUp_Canvas/UI_PlanetSelectPopup/Scroll/Viewport/Content/UI_PlanetIconParent/";
+	const string Enter = "MainPopUp_Canvas/UI_PlanetEnterPopup/";
+
+	/// <summary>
+	/// Tester with the main quests rewarded and the first planet cleared: the bottom bar's main-quest
+	/// button opens the planets.
+	/// </summary>
+	static string QuestsDone(string state)
+	{
+		string rewarded = string.Join(", ", new[] { 5001, 5002, 5003 }.Select(k => "{ \"Key\": " + k + ", \"Value\": 1, \"Completed\": true, \"Rewarded\": true }"));
+		int at = state.IndexOf("\"Adventures\": [");
+		state = state.Substring(0, at) + "\"Quests\": [ " + rewarded + " ], " + state.Substring(at);
+		at = state.IndexOf("\"Stage\": 2, \"Clear\": false");
+		return state.Substring(0, at) + "\"Stage\": 2, \"Clear\": true" + state.Substring(at + "\"Stage\": 2, \"Clear\": false".Length);
+	}
+
+	[Fact]
+	public void MainQuestsDoneOpenThePlanetsAndEnteringOneGoesToItsMissionMap()
+	{
+		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/MainQuest; wait 2; show " + Planets.TrimEnd('/') + "; "
+			+ "click " + Planets + "Planet2/Btn_Planet; wait 1; show " + Enter + "Icons; click " + Enter + "Btn_Close; wait 1; click " + Planets + "Planet1/Btn_Planet; wait 1; "
+			+ "click " + Enter + "Btn_Enter; wait 1; click " + Enter + "Btn_Close; click MainPopUp_Canvas/UI_PlanetSelectPopup/Btn_Close; wait 1; show UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", 20, seed: QuestsDone);
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_PlanetSelectPopup \"Terra \\| Glacia\".*" + Planets + "Planet1/Arrow\n.*" + Planets + "Planet2/Title/Text \"Glacia\"", output);
+		Assert.Matches("(?s)screen opened " + Enter.TrimEnd('/') + " \"Glacia \\| About this planet \\| A frozen planet .*\\| Features \\| Enter\".*" + Enter + "Icons/Viewport/Content/UI_PlanetEnterIcon\\[2\\]/Btn_ToolTip", output);
+		Assert.Matches("(?s)screen opened " + Enter.TrimEnd('/') + " \"Terra .*> click " + Enter + "Btn_Enter.*screen closed MainPopUp_Canvas/UI_PlanetSelectPopup.*UX_Global_Bottom/Tab_Battle/Select\n", output);
 	}
 }
