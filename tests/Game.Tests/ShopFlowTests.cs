@@ -219,6 +219,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 	const string Growth = "MainPopUp_Canvas/UI_GrowthPackageRewardPopup";
 	const string Special = "MainPopUp_Canvas/UIH_Popup_KRWPackage";
 	const string Mine = "MainPopUp_Canvas/UI_MyPackageListPopup";
+	const string Costume = "MainPopUp_Canvas/UI_EventCostumePurchasePopup";
 	const string Refusal = "screen opened " + Box + " \"Guest accounts can't buy with real money. Link an account first. | OK\"";
 
 	public class Run
@@ -229,7 +230,11 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 		public Run()
 		{
 			string output = FlowTests.Play(FlowTests.Login
+				// S6: the events button lists the running event dungeon, whose costumes the shop then sells
+				+ "; click " + Lobby + "/Btn_ContentsEvent; wait 2; click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; wait 1"
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; click " + Shop + "/Tabs/Tab_Shop5; wait 1"
+				+ "; click " + List + "/Costume/ItemList/Item0; wait 1; click " + Costume + "/Btn_BuyCash; wait 1"
+				+ "; click MainPopUp_Canvas/UIS_Popup_CostumeShop/Btn_OK; wait 1; click " + Box + "/Btn_OK; wait 1; click " + Costume + "/Btn_Close; wait 1"
 				// S4: the growth package for money is refused to a guest; a voucher box for gold, then the package for a voucher
 				+ "; click " + List + "/Package/ItemList/Item3; wait 1; click MainPopUp_Canvas/UIS_Popup_GrowthPackage/Btn_OK; wait 1; click " + Box + "/Btn_OK"
 				+ "; click " + Shop + "/Tabs/Tab_Shop; wait 1; click " + List + "/Etc/ItemList/Item4; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
@@ -251,7 +256,9 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 				+ "; click " + Mine + "/Scroll/Viewport/Content/UI_MyPackageListItem/Btn_Detail; wait 1; click MainPopUp_Canvas/UI_MyPackageDetailInfoPopup/Btn_OK"
 				+ "; click " + Mine + "/Btn_Close; wait 1; quit", 60,
 				then: FlowTests.Login + "; wait 1; show " + Lobby + "; click " + Lobby + "/Btn_MyPackage; wait 1; click " + Mine + "/Btn_Close"
-				+ "; click " + Lobby + "/Btn_SpecialPackage; wait 1; quit");
+				+ "; click " + Lobby + "/Btn_SpecialPackage; wait 1; quit",
+				// the event dungeon whose costume shop the data holds (CostumeShop rows of EventDungeonKey 2001), running for ten days
+				seed: state => state.Replace("\"EventDungeons\": []", "\"EventDungeons\": [ { \"No\": 21, \"Key\": 2001, \"Start\": 1700000000, \"End\": " + System.DateTimeOffset.UtcNow.AddDays(10).ToUnixTimeSeconds() + " } ]"));
 			int cut = output.IndexOf("\nrestart\n");
 			Output = output.Substring(0, cut);
 			Relogin = output.Substring(cut);
@@ -271,6 +278,18 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 		Assert.True(start >= 0, "not in the output: " + from);
 		int end = _run.Output.IndexOf(to, start + from.Length);
 		return end < 0 ? _run.Output.Substring(start) : _run.Output.Substring(start, end - start);
+	}
+
+	[Fact]
+	public void S6_AnEventDungeonsCostumeIsOfferedInTheShopAndAGuestMayNotPayForIt()
+	{
+		string costume = Part("> click " + Lobby + "/Btn_ContentsEvent", "> click " + List + "/Package/ItemList/Item3");
+		Assert.Matches("send Packet_EventDungeonInfoListReq[\\s\\S]*recv Packet_EventDungeonInfoListAck", costume);
+		Assert.Matches("screen opened " + Shop + "/Attach/UI_Shop_ListPanel \"[^\"]*\\| Event Costumes \\| Festival Armor \\| [^|]* \\| Festival Hood \\|", costume);
+		Assert.Contains("screen opened " + Costume + " \"Event Costume | Festival Armor | For Swordman | Plate armor polished for the harvest festival.\"", costume);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_CostumeShop \"Festival Armor | Buy", costume);
+		Assert.Contains(Refusal, costume);
+		Assert.DoesNotContain("send Packet_PurchaseCashShopReq", costume);
 	}
 
 	[Fact]
