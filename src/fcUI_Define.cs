@@ -155,7 +155,8 @@ namespace fcUI_Define
 
 	public static class UI_JewelUpgradeMessageType
 	{
-		public const int SetJewelryList = (int)fcUI_JewelryUpgradePopup.fcE_Sub_Type.Count;
+		// The enhance answer's message to the upgrade popup: the popup plays its result for UpGradeSuccess only.
+		public const int SetJewelryList = (int)fcUI_JewelryUpgradePopup.fcE_Sub_Type.UpGradeSuccess;
 	}
 
 	public enum ContentsLockType

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 public partial class GameServer
 {
@@ -391,6 +392,48 @@ public partial class GameServer
 					Send(fcPacketType.Packet_ChangeAddStatEquipmentAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(ok && is_change); WriteEquipment(w, e ?? new PlayerState.EquipmentData()); });
 					return true;
 				}
+			case fcPacketType.Packet_EnhanceJewelReq:
+				{
+					ulong jewel_no = r.ReadUInt64();
+					uint cost_gold = r.ReadUInt32();
+					var sources = new List<(ulong serial_no, uint value)>();
+					for (int i = 0; i < 2; i++)
+					{
+						ulong serial_no = r.ReadUInt64();
+						uint value = r.ReadUInt32();
+						if (serial_no != 0)
+						{
+							sources.Add((serial_no, value));
+						}
+					}
+					PlayerState.JewelData jewel = _player.Jewels.Find(j => j.JewelNo == jewel_no);
+					Dictionary<string, string> jewel_row = jewel == null ? null : SheetRow("Jewel", jewel.Key);
+					Dictionary<string, string> row = jewel_row == null ? null : SheetRows("JewelEnhanceCondition").Find(l => l["GroupKey"] == jewel_row["EnhanceConditionGroupKey"] && l["UseGrade"] == jewel.Grade.ToString());
+					bool ok = row != null && _player.Gold >= int.Parse(row["CostGold"]) && JewelSourcesMatch(row, sources);
+					if (ok)
+					{
+						_player.Gold -= uint.Parse(row["CostGold"]);
+						foreach ((ulong serial_no, uint value) in sources)
+						{
+							_player.Items.Find(i => i.SerialNo == serial_no).Count -= value;
+						}
+						EnhanceJewel(jewel, jewel_row);
+						state.Save();
+					}
+					Send(fcPacketType.Packet_EnhanceJewelAck, w =>
+					{
+						w.Write((byte)(ok ? 0 : 1));
+						w.Write(_player.Gold);
+						WriteJewel(w, jewel ?? new PlayerState.JewelData());
+						// Each source item with the count it has left.
+						for (int i = 0; i < 2; i++)
+						{
+							w.Write(ok && i < sources.Count ? sources[i].serial_no : 0ul);
+							w.Write(ok && i < sources.Count ? _player.Items.Find(x => x.SerialNo == sources[i].serial_no).Count : 0u);
+						}
+					});
+					return true;
+				}
 		}
 		return false;
 	}
@@ -508,5 +551,60 @@ public partial class GameServer
 			roll.Add(new PlayerState.StatData { Type = (byte)Array.IndexOf(EQUIPMENT_STATS, stat["EquipmentStatType"]), Value = (float)Math.Round(min + s_random.NextDouble() * (max - min)) });
 		}
 		return roll;
+	}
+
+	/// <summary>
+	/// The request names, by serial, the JewelEnhanceCondition row's source items (SourceItem_Key_n /
+	/// SourceItem_Value_n) and the player holds them.
+	/// </summary>
+	bool JewelSourcesMatch(Dictionary<string, string> row, List<(ulong serial_no, uint value)> sources)
+	{
+		int count = 0;
+		for (int n = 0; n < 2; n++)
+		{
+			int key = int.Parse(row["SourceItem_Key_" + n]), value = int.Parse(row["SourceItem_Value_" + n]);
+			if (key == 0)
+			{
+				continue;
+			}
+			count++;
+			PlayerState.ItemData item = _player.Items.Find(i => i.Key == key && sources.Exists(s => s.serial_no == i.SerialNo && s.value == value));
+			if (item == null || item.Count < value)
+			{
+				return false;
+			}
+		}
+		return count == sources.Count;
+	}
+
+	/// <summary>
+	/// One grade up; the JewelEnhance rows of the jewel's group for the grade it had: at an even grade a
+	/// skill (Skill_1..Skill_4, chosen by Rate) gains SkillValue levels, at an odd grade the first stat
+	/// gains StatValue.
+	/// </summary>
+	static void EnhanceJewel(PlayerState.JewelData jewel, Dictionary<string, string> jewel_row)
+	{
+		List<Dictionary<string, string>> rows = SheetRows("JewelEnhance").FindAll(l => l["GroupKey"] == jewel_row["EnhanceGroupKey"] && l["UseGrade"] == jewel.Grade.ToString());
+		List<Dictionary<string, string>> skills = rows.FindAll(l => l["GroupNum"] == "1");
+		Dictionary<string, string> stat = rows.Find(l => l["GroupNum"] == "2");
+		while (jewel.SkillLevels.Count < 4)
+		{
+			jewel.SkillLevels.Add(0);
+		}
+		if (jewel.Grade % 2 == 0 && skills.Count > 0)
+		{
+			double roll = s_random.NextDouble() * skills.Sum(l => CellFloat(l, "Rate"));
+			Dictionary<string, string> skill = skills.Find(l => (roll -= CellFloat(l, "Rate")) < 0) ?? skills[skills.Count - 1];
+			int slot = "1234".IndexOf(skill["SkillStatType"][skill["SkillStatType"].Length - 1]);
+			if (slot >= 0)
+			{
+				jewel.SkillLevels[slot] += byte.Parse(skill["SkillValue"]);
+			}
+		}
+		else if (jewel.Grade % 2 == 1 && stat != null && jewel.Stats.Count > 0)
+		{
+			jewel.Stats[0].Value += CellFloat(stat, "StatValue");
+		}
+		jewel.Grade++;
 	}
 }

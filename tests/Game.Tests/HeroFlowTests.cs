@@ -27,6 +27,9 @@ public class HeroFlow
 	internal const string PieceMenu = Pieces + "Menu/UI_EquipmentMenu/";
 	internal const string Upgrade = "MainPopUp_Canvas/UX_ItemUpgradePopup";
 	internal const string Options = "MainPopUp_Canvas/UX_ItemOptionChangePopup";
+	internal const string Jewels = Hero + "Attach/UI_Hero_JewelPanel/";
+	internal const string JewelGrid = Jewels + "Scroll/Viewport/Content/UX_JewelGroupItem_NoTitleBar(Clone)/";
+	internal const string JewelUpgrade = "MainPopUp_Canvas/UX_JewelryUpgradePopup";
 
 	public readonly string Output;
 
@@ -47,6 +50,11 @@ public class HeroFlow
 			"click " + Options + "/Btn_Confirm", "wait 1", "click " + Options + "/Btn_Close", "wait 1", "show " + Inventory + "Info",
 			"click " + Inventory + "Toggle_Filter/Filter_Accessory", "wait 1", "click " + Piece, "wait 1", "click " + PieceMenu + "Btn_StatChange", "wait 1", "click " + Options + "/Btn_Change", "wait 1",
 			"click MainPopUp_Canvas/UI_Messagebox/Btn_No", "click " + Options + "/Btn_Close", "wait 1",
+			// J13 the jewel inventory; the best emerald's upgrade raises a skill, the next needs more dust than is left
+			"click " + Hero + "Btn_Jewel", "wait 2", "show " + Jewels.TrimEnd('/'), "click " + JewelGrid + "Content/UI_JewelItem(Clone)", "wait 1", "show " + JewelGrid + "Menu",
+			"click " + JewelGrid + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1", "show " + JewelUpgrade, "click " + JewelUpgrade + "/Btn_Upgrade", "wait 4", "show " + JewelUpgrade,
+			"click " + JewelUpgrade + "/Btn_Confirm", "wait 1", "show " + JewelUpgrade, "click " + JewelUpgrade + "/Btn_Upgrade", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK",
+			"click " + JewelUpgrade + "/Btn_Close", "wait 1",
 			"click " + Hero + "Btn_Hero", "wait 1", "show " + List.TrimEnd('/'),
 			// J2 the first owned hero into deck slot 3; the guild battle deck without a guild
 			"click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main", "wait 1", "click " + Deck + "PartySelect/Slots/Slot3", "wait 1",
@@ -81,7 +89,7 @@ public class HeroFlow
 		};
 		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
 			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel") + "; click " + Preview + "Tabs/Tab_Equipment; wait 1; show " + Slots
-			+ "; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Equipment; wait 2; show " + Inventory + "Info; quit";
+			+ "; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Equipment; wait 2; show " + Inventory + "Info; click " + Hero + "Btn_Jewel; wait 2; show " + Jewels + "Info; quit";
 		Output = FlowTests.Play(string.Join("; ", steps), 200, 0, again);
 	}
 
@@ -247,5 +255,26 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 		Assert.Contains("Info/Status_02/Desc \"Dodge\"", again);
 		Assert.Contains("Info/Status_03/Desc \"Block\"", again);
 		Assert.Contains("Info/Status_04/Desc \"Critical\"", again);
+	}
+
+	[Fact]
+	public void JewelUpgradeTakesGoldAndDustRaisesASkillThenTheStatAndIsKept()
+	{
+		string open = _flow.Part("> show " + HeroFlow.Jewels.TrimEnd('/'), "> click");
+		Assert.Contains("Filter_Emerald/Text \"Emerald (3/100)\"", open);
+		Assert.Contains("UI_JewelItem(Clone)[3] [click]", open);
+		Assert.Contains("Info/Slot/Name \"Head\"", open);
+		Assert.Contains("Info/Stat/Value \"13\"", open);
+		Assert.Contains("Btn_Upgrade/Text \"Upgrade\"", _flow.Part("> show " + HeroFlow.JewelGrid + "Menu", "> click"));
+		Assert.Contains("screen opened " + HeroFlow.JewelUpgrade + " \"Emerald | +1 | Materials | 4/2 | Upgrade | 800\"", _flow.Output);
+		string upgraded = _flow.Part("> click " + HeroFlow.JewelUpgrade + "/Btn_Upgrade", "> click");
+		Assert.Matches("(?s)send Packet_EnhanceJewelReq.*recv Packet_EnhanceJewelAck.*Skills/Skill2/PrevLevel/Level/LevelText \"\\+1\".*Btn_Confirm/Text \"OK\"", upgraded);
+		string next = _flow.Part("> click " + HeroFlow.JewelUpgrade + "/Btn_Confirm", "> click");
+		Assert.Contains("Stat/PrevNumber \"13\"", next);
+		Assert.Contains("Stat/NextNumber \"18\"", next);
+		Assert.Contains("Amount \"2/3\"", next);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"You need 1 more Jewel dust. | OK\"", _flow.Output);
+		string again = _flow.Part("> show " + HeroFlow.Jewels + "Info", null);
+		Assert.Contains("Info/Skills/Skill2/Level/LevelText \"+1\"", again);
 	}
 }
