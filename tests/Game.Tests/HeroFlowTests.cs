@@ -227,13 +227,13 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	public void EquipmentLevelUpAndUpgradeTakeGoldAndStonesAndAreKept()
 	{
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"You need 10 more Enhance stone. | OK\"", _flow.Output);
-		Assert.Contains("screen opened " + HeroFlow.Upgrade + " \"Oak bow | Attack | 40 | 24 | Defense | 6 | 0 | Dodge | 3% | 0% | The next grade opens one more option. | Materials | 30/5 | 3/1 | Upgrade | 3,000\"", _flow.Output);
+		Assert.Contains("screen opened " + HeroFlow.Upgrade + " \"+5 | Oak bow | Attack | 40 | 24 | Defense | 6 | 0 | Dodge | 3% | 0% | The next grade opens one more option. | Materials | 30/5 | 3/1 | Upgrade | 3,000\"", _flow.Output);
 		string upgraded = _flow.Part("> click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "> click");
 		Assert.Matches("(?s)send Packet_EnhanceEquipmentReq.*recv Packet_EnhanceEquipmentAck", upgraded);
 		Assert.Contains("UX_ItemUpgradeStatusItem[4]/Name \"Critical\"", upgraded);
 		Assert.Contains("Btn_Upgrade/Text \"Level up\"", upgraded);
 		Assert.Contains("Amount \"25/3\"", upgraded);
-		Assert.Matches("(?s)screen opened " + HeroFlow.Upgrade + " \"Iron sword \\| Attack \\| 20 \\| 24 .*?send Packet_LevelUpEquipmentReq.*?recv Packet_LevelUpEquipmentAck"
+		Assert.Matches("(?s)screen opened " + HeroFlow.Upgrade + " \"\\+1 \\| Iron sword \\| Attack \\| 20 \\| 24 .*?send Packet_LevelUpEquipmentReq.*?recv Packet_LevelUpEquipmentAck"
 			+ ".*?UX_ItemUpgradeStatusItem/Current \"24\".*?UX_ItemUpgradeStatusItem/Result \"28\".*?Amount \"22/3\".*?Btn_Upgrade/Cost \"600\"", _flow.Output);
 		string again = _flow.Part("restart", null);
 		Assert.Contains("Info/ItemName \"Oak bow\"", again);
@@ -243,7 +243,7 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	[Fact]
 	public void OptionChangeRollsNewOptionsThatAreKeptAndChecksTheGold()
 	{
-		Assert.Contains("screen opened " + HeroFlow.Options + " \"Oak bow | Defense | 6 | Dodge | 3% | Critical | 1% | Change options | 1,500\"", _flow.Output);
+		Assert.Contains("screen opened " + HeroFlow.Options + " \"+1 | Oak bow | Defense | 6 | Dodge | 3% | Critical | 1% | Change options | 1,500\"", _flow.Output);
 		string rolled = _flow.Part("> click " + HeroFlow.Options + "/Btn_Change", "> click");
 		Assert.Matches("(?s)send Packet_SetChangeAddStatEquipmentReq.*recv Packet_SetChangeAddStatEquipmentAck", rolled);
 		Assert.Contains("Slot1/OptionPosition/UX_ItemOptionStatusItem/Name \"Dodge\"", rolled);
