@@ -208,6 +208,25 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	}
 
 	[Fact]
+	public void UnequipIsRefusedWhenTheBagHoldsFiftyPiecesOfThatKind()
+	{
+		string pieces = "";
+		for (int i = 0; i < 48; i++)
+		{
+			pieces += "{ \"SerialNo\": " + (1100 + i) + ", \"Key\": 1001, \"HeroNo\": 0, \"Grade\": 1, \"Level\": 1, \"Stats\": [ { \"Type\": 0, \"Value\": 20 } ], \"AddStats\": [] }, ";
+		}
+		string slot = HeroFlow.Slots + "/UIH_EquipmentItem";
+		string output = FlowTests.Play(FlowTests.Login + "; click " + Hero + "Btn_Hero; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; "
+			+ "click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; click " + HeroFlow.Preview + "Tabs/Tab_Equipment; wait 1; "
+			+ "click " + slot + "/ItemPosition/UI_Hero_EquipmentSlotItem; wait 1; click " + slot + "[3]/ItemPosition/UI_Hero_EquipmentSlotItem/Menu/Btn_UnEquip; wait 1; show " + slot + "[3]/ItemName; quit", 30,
+			seed: state => state.Replace("\"Equipments\": [", "\"Equipments\": [ " + pieces));
+
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"The bag has no room for another piece of this kind. Weapon | OK\"", output);
+		Assert.DoesNotContain("send Packet_DetachEquipmentReq", output);
+		Assert.Contains(slot + "[3]/ItemName \"Training Sword\"", output);
+	}
+
+	[Fact]
 	public void EquipmentInventoryListsUnwornGearByKindWithTheSelectedPiecesStats()
 	{
 		string open = _flow.Part("> show " + HeroFlow.Inventory.TrimEnd('/'), "> click");
