@@ -10,6 +10,7 @@ public partial class GameServer
 	/// </summary>
 	void PushModes2(PlayerState state)
 	{
+		Send(fcPacketType.Packet_GetGuildBattleDeckInfoAck, w => WriteDeck(w, GuildBattleDeck(_player), 10));
 	}
 
 	bool HandleModes2(fcPacketType type, BinaryReader r, PlayerState state)
@@ -28,6 +29,61 @@ public partial class GameServer
 				return true;
 			case fcPacketType.Packet_GetRegionRewardReq:
 				GetRegionReward(r.ReadByte(), r.ReadByte(), state);
+				return true;
+			case fcPacketType.Packet_GuildBattleSeasonStateReq:
+				Send(fcPacketType.Packet_GuildBattleSeasonStateAck, w =>
+				{
+					WriteGuildBattleHead(w);
+					w.Write(SEASON_START);
+					w.Write(0L);
+					w.Write(Math.Max(0, state.GuildBattleSeasonEnd - DateTimeOffset.Now.ToUnixTimeSeconds()));
+				});
+				return true;
+			case fcPacketType.Packet_GuildBattleMatchStateReq:
+				{
+					PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo);
+					Send(fcPacketType.Packet_GuildBattleMatchStateAck, w => { WriteGuildBattleHead(w); w.Write(battle == null ? MATCH_ABLE : battle.State); });
+					return true;
+				}
+			case fcPacketType.Packet_GetGuildBattleGuildInfoReq:
+				{
+					PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo) ?? new PlayerState.GuildBattleData();
+					Send(fcPacketType.Packet_GetGuildBattleGuildInfoAck, w => { WriteGuildBattleHead(w); w.Write(battle.Point); w.Write(battle.Win); w.Write(battle.Lose); });
+					return true;
+				}
+			case fcPacketType.Packet_GetGuildBattleEnemyListReq:
+				SendGuildBattleEnemyList(state);
+				return true;
+			case fcPacketType.Packet_GetGuildBattleEnemyInfoReq:
+				{
+					r.ReadBytes(8 + 8 + 2 + 2);
+					PlayerState.PlayerData enemy = GuildBattleEnemy(state, r.ReadUInt64());
+					Send(fcPacketType.Packet_GetGuildBattleEnemyInfoAck, w =>
+					{
+						WriteGuildBattleHead(w);
+						w.Write((short)state.World.No);
+						w.Write((byte)(enemy == null ? 1 : 0));
+						w.Write(enemy == null ? 0UL : enemy.PlayerNo);
+						w.Write(false);
+						WriteGuildBattleDeck(w, state, enemy);
+						w.Write(new byte[6 * 81]);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_SetGuildBattleDeckInfoReq:
+				_player.GuildBattleDeck = new List<ulong>();
+				for (int i = 0; i < 10; i++)
+				{
+					_player.GuildBattleDeck.Add(r.ReadUInt64());
+				}
+				state.Save();
+				Send(fcPacketType.Packet_SetGuildBattleDeckInfoAck, w => w.Write((byte)0));
+				return true;
+			case fcPacketType.Packet_GetGuildBattleDeckInfoReq:
+				Send(fcPacketType.Packet_GetGuildBattleDeckInfoAck, w => WriteDeck(w, GuildBattleDeck(_player), 10));
+				return true;
+			case fcPacketType.Packet_StartGuildBattleReq:
+				StartGuildBattle(r, state);
 				return true;
 			case fcPacketType.Packet_RepeatBattleReq:
 				{
@@ -115,5 +171,179 @@ public partial class GameServer
 			repeat.Count--;
 			SendRepeatBattle();
 		}
+	}
+
+	const int SEASON_START = 0, MATCH_ABLE = 0, BATTLE_PROGRESS = 2;
+
+	/// <summary>
+	/// The player, guild and gameplay numbers that every guild battle answer starts with.
+	/// </summary>
+	void WriteGuildBattleHead(BinaryWriter w)
+	{
+		w.Write(_player.PlayerNo);
+		w.Write((long)_player.GuildNo);
+		w.Write((short)0);
+	}
+
+	/// <summary>
+	/// The members of both guilds of a guild battle, best rank first.
+	/// </summary>
+	static List<PlayerState.PlayerData> GuildBattleMembers(PlayerState state, PlayerState.GuildBattleData battle)
+	{
+		List<PlayerState.PlayerData> members = battle == null ? new List<PlayerState.PlayerData>() : state.Players.FindAll(p => p.GuildNo != 0 && (p.GuildNo == battle.GuildNo || p.GuildNo == battle.EnemyGuildNo));
+		members.Sort((a, b) => GuildBattleRecord(state, a).Rank.CompareTo(GuildBattleRecord(state, b).Rank));
+		return members;
+	}
+
+	/// <summary>
+	/// A player's rank and battles in its guild's guild battle; a member new to it ranks after the
+	/// others of both guilds and has GuildBattleMaxCount battles.
+	/// </summary>
+	static PlayerState.GuildBattleMember GuildBattleRecord(PlayerState state, PlayerState.PlayerData player)
+	{
+		PlayerState.GuildBattleData battle = state.FindGuildBattle(player.GuildNo);
+		if (battle == null)
+		{
+			return new PlayerState.GuildBattleMember { PlayerNo = player.PlayerNo };
+		}
+		PlayerState.GuildBattleMember member = battle.Members.Find(m => m.PlayerNo == player.PlayerNo);
+		if (member == null)
+		{
+			PlayerState.GuildBattleData enemy = state.FindGuildBattle(battle.EnemyGuildNo);
+			int last = 0;
+			battle.Members.ForEach(m => last = Math.Max(last, m.Rank));
+			enemy?.Members.ForEach(m => last = Math.Max(last, m.Rank));
+			member = new PlayerState.GuildBattleMember { PlayerNo = player.PlayerNo, Rank = last + 1, Count = CellInt(SheetRows("OtherData").Find(row => row["Name"] == "GuildBattleMaxCount"), "Int1") };
+			battle.Members.Add(member);
+		}
+		return member;
+	}
+
+	/// <summary>
+	/// A player's guild battle deck: the one it set, else its first ten heroes.
+	/// </summary>
+	static List<ulong> GuildBattleDeck(PlayerState.PlayerData player)
+	{
+		return player.GuildBattleDeck.Count > 0 ? player.GuildBattleDeck : player.Heroes.GetRange(0, Math.Min(10, player.Heroes.Count)).ConvertAll(h => h.HeroNo);
+	}
+
+	/// <summary>
+	/// A member of the other guild of the player's guild battle, or null.
+	/// </summary>
+	PlayerState.PlayerData GuildBattleEnemy(PlayerState state, ulong player_no)
+	{
+		PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo);
+		PlayerState.PlayerData enemy = state.FindPlayer(player_no);
+		return battle != null && enemy != null && enemy.GuildNo == battle.EnemyGuildNo ? enemy : null;
+	}
+
+	static int DeckPoint(PlayerState.PlayerData player)
+	{
+		int point = 0;
+		DeckHeroes(player, GuildBattleDeck(player)).ForEach(h => point += (int)(h.Attack + h.Defense + h.MaxHp / 10f));
+		return point;
+	}
+
+	static void WriteGuildBattleDeck(BinaryWriter w, PlayerState state, PlayerState.PlayerData player)
+	{
+		List<PlayerState.HeroData> heroes = player == null ? new List<PlayerState.HeroData>() : DeckHeroes(player, GuildBattleDeck(player));
+		w.Write(player == null ? 0u : (uint)GuildBattleRecord(state, player).Rank);
+		for (int i = 0; i < 10; i++)
+		{
+			WriteHeroInfo(w, i < heroes.Count ? heroes[i] : new PlayerState.HeroData());
+		}
+	}
+
+	/// <summary>
+	/// GetGuildBattleEnemyListAck: both guilds of the player's guild battle (points, wins, the fight's
+	/// end), the battles the player has left and every member of both guilds with its rank.
+	/// </summary>
+	void SendGuildBattleEnemyList(PlayerState state)
+	{
+		PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo) ?? new PlayerState.GuildBattleData();
+		PlayerState.GuildBattleData enemy = state.FindGuildBattle(battle.EnemyGuildNo) ?? new PlayerState.GuildBattleData();
+		PlayerState.GuildData guild = state.Guilds.Find(g => g.GuildNo == battle.GuildNo);
+		PlayerState.GuildData enemy_guild = state.Guilds.Find(g => g.GuildNo == battle.EnemyGuildNo);
+		List<PlayerState.PlayerData> members = GuildBattleMembers(state, state.FindGuildBattle(_player.GuildNo));
+		long end = Math.Max(0, battle.EndTime - DateTimeOffset.Now.ToUnixTimeSeconds());
+		Send(fcPacketType.Packet_GetGuildBattleEnemyListAck, w =>
+		{
+			WriteGuildBattleHead(w);
+			w.Write(false);
+			w.Write(battle.Point);
+			WriteChars(w, guild == null ? "" : guild.Name, 25);
+			w.Write((short)state.World.No);
+			w.Write(enemy.Point);
+			WriteChars(w, enemy_guild == null ? "" : enemy_guild.Name, 25);
+			w.Write((short)state.World.No);
+			w.Write(GuildBattleRecord(state, _player).Count);
+			w.Write(battle.Win);
+			w.Write(battle.Lose);
+			w.Write(enemy.Win);
+			w.Write(enemy.Lose);
+			w.Write(false);
+			w.Write(end);
+			w.Write(end);
+			for (int i = 0; i < 20; i++)
+			{
+				PlayerState.PlayerData p = i < members.Count ? members[i] : null;
+				PlayerState.GuildBattleMember m = p == null ? new PlayerState.GuildBattleMember() : GuildBattleRecord(state, p);
+				w.Write(m.PlayerNo);
+				w.Write(p == null ? 0L : (long)p.GuildNo);
+				WriteChars(w, p == null ? "" : p.Nickname, 21);
+				w.Write((uint)m.Rank);
+				w.Write(m.Count);
+				w.Write(false);
+				w.Write(p == null ? 0 : DeckPoint(p));
+				w.Write(m.Win);
+				w.Write(m.Lose);
+			}
+		});
+	}
+
+	/// <summary>
+	/// StartGuildBattleReq: a fight of the player's guild battle against a member of the other guild
+	/// costs one of the player's battles; the member's guild battle deck is team B. A win takes the
+	/// member's rank when it is better (GuildBattleRankSwapAck) and counts the win for both guilds.
+	/// </summary>
+	void StartGuildBattle(BinaryReader r, PlayerState state)
+	{
+		r.ReadBytes(8 + 8 + 2);
+		PlayerState.PlayerData enemy = GuildBattleEnemy(state, r.ReadUInt64());
+		byte speed = r.ReadByte();
+		PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo);
+		Dictionary<string, string> stage = SheetRows("Stage").Find(row => row["StageType"] == "GuildBattle");
+		PlayerState.GuildBattleMember record = GuildBattleRecord(state, _player);
+		byte result = battle == null || battle.State != BATTLE_PROGRESS ? (byte)106 : record.Count < 1 ? (byte)2 : enemy == null ? (byte)3 : stage == null ? (byte)104 : (byte)0;
+		_battle_no++;
+		Send(fcPacketType.Packet_StartGuildBattleAck, w => { w.Write(result); w.Write((ushort)CellInt(stage, "Key")); w.Write(1f); w.Write(1f); w.Write(speed); w.Write(record.Count); });
+		if (result != 0)
+		{
+			return;
+		}
+		record.Count--;
+		state.Save();
+		PlayerState.GuildBattleMember enemy_record = GuildBattleRecord(state, enemy);
+		Battle fight = new Battle { Heroes = DeckFighters(GuildBattleDeck(_player)), Enemies = Fighters(DeckHeroes(enemy, GuildBattleDeck(enemy))), Enemy = enemy };
+		fight.Win = () =>
+		{
+			int before = record.Rank;
+			if (enemy_record.Rank < record.Rank)
+			{
+				record.Rank = enemy_record.Rank;
+				enemy_record.Rank = before;
+			}
+			record.Win++;
+			enemy_record.Lose++;
+			battle.Win++;
+			PlayerState.GuildBattleData enemy_battle = state.FindGuildBattle(battle.EnemyGuildNo);
+			if (enemy_battle != null)
+			{
+				enemy_battle.Lose++;
+			}
+			Send(fcPacketType.Packet_GuildBattleRankSwapAck, w => { WriteGuildBattleHead(w); w.Write(before); w.Write(record.Rank); });
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		};
+		SetUpRoom(fight);
 	}
 }

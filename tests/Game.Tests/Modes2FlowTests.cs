@@ -9,6 +9,9 @@ public class Modes2Flow
 {
 	internal const string Minimap = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/";
 	internal const string Replay = "MainPopUp_Canvas/UI_AutoReplaySettingPopup/Main/";
+	internal const string Menu = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
+	internal const string SquadWar = "MainPopUp_Canvas/UI_GuildSquadWarPopup/";
+	internal const string Member = SquadWar + "SquadScrollRectList/Scroll_SquadWar/Viewport/Content/UI_SquadWarPlayerItem";
 
 	public readonly string Output;
 
@@ -24,7 +27,15 @@ public class Modes2Flow
 			+ "click " + Replay + "Options/CustomCount; type " + Replay + "Custom/Input 1; click " + Replay + "Btn_OK; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "type " + Replay + "Custom/Input 2; click " + Replay + "Btn_OK; wait 1; show MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 14; "
 			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 15; "
-			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4", 90,
+			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
+			// J12 guild battle: Tester joins Knights, fights Wolves' Chloe for her rank, then has no battle left
+			+ "click " + Menu + "Btn_Activity; wait 1; click " + Menu + "MenuList/Btn_Guild; wait 1; click MainPopUp_Canvas/UI_GuildStartPopup/Btn_Join; wait 1; "
+			+ "click MainPopUp_Canvas/UI_GuildListPopup/Recommend/Scroll/Viewport/Content/UI_GuildListItem/Btn_AutoJoin; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
+			+ "click " + Menu + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; show " + SquadWar + "SquadScrollRectList; "
+			+ "click " + Member + "/PlayerName; wait 1; click " + Member + "/PlayerInfo/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_GuildBattleStageInfoPopup/Btn_BattleStart; wait 18; "
+			+ "show UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/Main/Result; click UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/Btn_WorldMap; wait 4; "
+			+ "click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; show " + SquadWar + "SquadScrollRectList; show " + SquadWar + "Bottom_Info1/RemainCount; "
+			+ "click " + Member + "[3]/PlayerName; wait 1; click " + Member + "[3]/PlayerInfo/Btn_BattleStart; wait 1", 130,
 			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Minimap + "RegionReward");
 	}
 }
@@ -54,5 +65,16 @@ public class Modes2FlowTests : IClassFixture<Modes2Flow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_AutoReplaySettingPopup \"Auto replay .*screen opened MainPopUp_Canvas/UI_Messagebox \"Enter a number from 2 to 100. .*UI_StageInfoPopup/Toggle_Replay \\[click\\] \\[on\\]"
 			+ ".*send Packet_RepeatBattleReq.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened MainPopUp_Canvas/UIB_AutoReplayNotice.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*scene 2 MainScene", _output);
 		Assert.Single(Regex.Matches(_output, "screen opened MainPopUp_Canvas/UIB_AutoReplayNotice"));
+	}
+
+	[Fact]
+	public void GuildBattleFightAgainstAMemberOfTheOtherGuildTakesItsRankUntilNoBattleIsLeft()
+	{
+		Assert.Matches("(?s)recv Packet_GuildBattleMatchStateAck.*screen opened " + Modes2Flow.SquadWar.TrimEnd('/') + " \"Guild battle \\| Knights .*\\| Wolves .*Rank 1 \\| Chloe .*Rank 3 \\| Tester "
+			+ ".*send Packet_GetGuildBattleEnemyInfoReq.*recv Packet_GetGuildBattleEnemyInfoAck.*screen opened MainPopUp_Canvas/UI_GuildBattleStageInfoPopup \"Squad war "
+			+ ".*send Packet_StartGuildBattleReq.*scene 3 BattleScene.*recv Packet_BattleRoomAddPlayerAck.*recv Packet_GuildBattleRankSwapAck.*recv Packet_FinishBattleAck"
+			+ ".*Result/PlayerRank \"#1\".*Result/EnemyName \"Chloe\".*scene 2 MainScene", _output);
+		Assert.Matches("(?s)scene 2 MainScene.*" + Modes2Flow.Member + "/PlayerName/Name \"Tester\".*" + Modes2Flow.Member + "/PlayerName/WinRate \"1W 0L\".*RemainCount/CountText \"0/2\""
+			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No battles left.", _output);
 	}
 }
