@@ -9,9 +9,20 @@ using Xunit;
 public class Heroes2Flow
 {
 	internal const string Battle = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/";
+	internal const string Hero = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/";
+	internal const string Owned = Hero + "Attach/UI_Hero_ListPanel/Scroll/Viewport/Content/UX_HeroGroupItem(Clone)[2]/";
+	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
+	internal const string Story = Preview + "InfoPanel/UI_HeroPreview_HeroStory/";
+	internal const string Items = Hero + "Attach/UI_Hero_MaterialPanel/";
+	internal const string Box = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[7]/";
+	internal const string ItemMenu = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Menu/UI_ItemMenu/";
+	internal const string OpenStory = "click " + Hero + "Btn_Hero; wait 1; click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; "
+		+ "click " + Preview + "Tabs/Tab_HeroStory; wait 2";
 	internal const string Preference = "MainPopUp_Canvas/UX_HeroPreferencePopup/";
 	internal const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
 	internal const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
+	internal const string Talent = "MainPopUp_Canvas/UI_TalentPointPopup/";
+	internal const string Talents = Talent + "Scroll/Viewport/Content/";
 
 	public readonly string Output;
 
@@ -20,6 +31,18 @@ public class Heroes2Flow
 		string[] steps =
 		{
 			FlowTests.Login,
+			// J14 the items, then one supply box opened from its menu
+			"click " + Hero + "Btn_Inventory", "wait 2", "show " + Items + "Info", "click " + Box.TrimEnd('/'), "wait 1", "show " + ItemMenu.TrimEnd('/'),
+			"click " + ItemMenu + "Btn_Open", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show " + Box + "Amount",
+			// J15 the Lancer's story: the first chest's rewards bring the Mage and its new story book; the next hero has no story
+			OpenStory, "show " + Story + "Scroll", "click " + Story + "Chests/Chest1", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 3",
+			"click MainPopUp_Canvas/UI_HeroStoryNoticePopup/Btn_Confirm", "wait 1", "show " + Story + "Chests/Chest1/Step", "click " + Preview + "Btn_Next", "wait 2",
+			"show " + Story + "Lock", "click " + Preview + "Btn_X", "wait 1", "click " + Hero + "Btn_Lobby", "wait 2",
+			// J16 one more Defense and one HP level, kept on closing; the top bar's button opens the talents again
+			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Talent", "wait 1", "show " + Talent + "TalentPoint",
+			"click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talent + "Btn_Close", "wait 1",
+			"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1", "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent", "wait 1", "click " + Talent + "Btn_Close",
+			"click " + Lobby + "Btn_Activity", "wait 1",
 			// J17 the outpost ranking
 			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Ranking", "wait 1", "click " + Ranking + "Tabs/Viewport/Grid/Btn_Filter[2]", "wait 1",
 			"show " + Ranking + "Scroll", "show " + Ranking + "MyRank", "click " + Ranking + "Btn_Close",
@@ -27,7 +50,8 @@ public class Heroes2Flow
 			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Battle + "Btn_Arena", "wait 1",
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
 		};
-		Output = FlowTests.Play(string.Join("; ", steps), 30);
+		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Btn_Close; " + OpenStory + "; show " + Story + "Chests/Chest1/Step; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Inventory; wait 2; show " + Box + "Amount";
+		Output = FlowTests.Play(string.Join("; ", steps), 70, 0, again);
 	}
 
 	/// <summary>
@@ -52,6 +76,41 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	}
 
 	[Fact]
+	public void ItemsTabListsTheItemsAndABoxOpensIntoItsRewardsAndIsKeptOneLess()
+	{
+		Assert.Contains("Info/ItemName \"Iron Ore\"", _flow.Part("> show " + Heroes2Flow.Items + "Info", "> click"));
+		string menu = _flow.Part("> show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "> click");
+		Assert.Contains("Btn_Open/Text \"Open\"", menu);
+		Assert.Contains("Btn_GroupOpen/Text \"Open 3\"", menu);
+		Assert.Matches("(?s)send Packet_OpenRandomBoxItemReq.*recv Packet_AddGoldAck.*recv Packet_AddItemAck.*recv Packet_OpenRandomBoxItemAck.*recv Packet_RewardAck"
+			+ ".*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Opened from the box \\| x500 \\| x2 \\| OK\"", _flow.Output);
+		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("> show " + Heroes2Flow.Box + "Amount", "> click"));
+		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void StoryChestGivesItsRewardsMovesTheStoryOnAndIsKeptAfterANewLogin()
+	{
+		string story = _flow.Part("> show " + Heroes2Flow.Story + "Scroll", "> click");
+		Assert.Contains("UI_HeroStorySpeechBox(Clone)/Left/Speech \"My spear was forged for one promise.\"", story);
+		Assert.Contains("UI_HeroStorySpeechBox(Clone)[2]/Right/Name \"Swordman\"", story);
+		Assert.Matches("(?s)send Packet_ReceiveHeroStoryRewardReq.*recv Packet_AddHeroAck.*recv Packet_UpdateHeroStoryAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Hero story rewards \\| x300 \\| Lv.1"
+			+ ".*screen opened MainPopUp_Canvas/UI_HeroStoryNoticePopup \"A new story book opened! \\| Ashes of the Mage", _flow.Output);
+		Assert.Contains("Chest1/Step \"(1/2)\"", _flow.Part("> show " + Heroes2Flow.Story + "Chests/Chest1/Step", "> click"));
+		Assert.Contains("Lock/Text \"This hero has no story yet.\"", _flow.Part("> show " + Heroes2Flow.Story + "Lock", "> click"));
+		Assert.Contains("Chest1/Step \"(1/2)\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void TalentLevelsSpendTheirPointsAndAreKeptAfterANewLogin()
+	{
+		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + Heroes2Flow.Talent + "TalentPoint", "> click"));
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"Save the talent points you spent\\? \\| Yes \\| No\".*send Packet_UpgradePlayerTalentInfoReq.*recv Packet_UpgradePlayerTalentInfoAck"
+			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 9 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
+		Assert.Matches("screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 9 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
+	}
+
+	[Fact]
 	public void RankingOutpostTabRanksThePlayersByTheirBestOutpostScore()
 	{
 		string board = _flow.Part("> show " + Heroes2Flow.Ranking + "Scroll", "> click");
@@ -64,6 +123,6 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public void PreferenceListsTheHeroesOfTheModesDecksMostUsedFirst()
 	{
 		Assert.Matches("(?s)send Packet_GetFavoriteHeroRankArenaReq.*recv Packet_GetFavoriteHeroRankArenaAck.*screen opened " + Heroes2Flow.Preference.TrimEnd('/')
-			+ " \"Favourites \\| 1 \\| Archer \\| 2 \\| Swordman \\| 3 \\| Guardian\"", _flow.Output);
+			+ " \"Favourites \\| 1 \\| Swordman \\| 11[^|]*\\| 2 \\| Archer \\| 11[^|]*\\| 3 \\| Guardian \\| 1[^|]*\\|", _flow.Output);
 	}
 }
