@@ -437,6 +437,11 @@ public class fcBattleUI_Result_HeroStory : fcBattleUI_Result_Base
         return !_isRewardStage;
     }
 
+    public override bool IsUseToolTip()
+    {
+        return true;
+    }
+
     public override bool IsActiveTryAgain()
     {
         return false;

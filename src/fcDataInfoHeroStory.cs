@@ -29,6 +29,7 @@ public class fcDataInfoHeroStory : fcDataInfoBase {
 
 		if (!dataSheet.GetData("GroupKey", ref _groupKey, false)) return fcE_DATA_LOAD_RESULT.FAIL;
 		if (!dataSheet.GetData("StageStep", ref _stageStep, false)) return fcE_DATA_LOAD_RESULT.FAIL;
+		if (!dataSheet.GetData("StageKey", ref _stageKey, false)) return fcE_DATA_LOAD_RESULT.FAIL;
 
 		if (!dataSheet.GetData("RewardGroupKey", ref _rewardGroupKey, false)) return fcE_DATA_LOAD_RESULT.FAIL;
 

@@ -23,6 +23,7 @@ public class fcUI_HeroInfo_HeroStory : fcUI_HeroInfo_Base
 	[SerializeField] GameObject      _goLock;                            //!< 공개되지 않은 히어로 스토리 비활성화
 	[SerializeField] Text            _txtLock;                           //!< 공개되지 않은 히어로 텍스트
 	[SerializeField] GameObject[]    _lstCurRewardItem;                  //!< 현재 다음 보상 아이템
+	[SerializeField] fcUIButton      _btnStoryBook;
 	fcUI_HeroSettingMenu             _heroMenu;                          //!< 영웅 셋팅 메뉴
 	fcUI_RewardTooltip               _toolTip;                           //!< 툴팁
 	
@@ -99,6 +100,12 @@ public class fcUI_HeroInfo_HeroStory : fcUI_HeroInfo_Base
 			    _lstRewardBtn[i].onPressUp.AddListener(() => OnHandler_CloseToolTip());
 			    _lstRewardBtn[i].onClick.AddListener(() => OnHandle_ReceiveReward(index));
 		    }
+	    }
+
+	    if(_btnStoryBook != null)
+	    {
+		    _btnStoryBook.onClick.AddListener(() => fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_StoryBook_Mission, _groupKey, fcE_Canvas_SortOrder.Popup));
+		    fcUIUtil.SetGameTextToChild(_btnStoryBook, "Text", "UI_HeroStoryPopup_Open");
 	    }
 
 	    if(_txtLock != null)
@@ -261,6 +268,7 @@ public class fcUI_HeroInfo_HeroStory : fcUI_HeroInfo_Base
 		fcUIUtil.SetActive(_scrollRect, _isShowHeroStory);
 		
 		fcUIUtil.SetActive(_goLock, !_isShowHeroStory);
+		fcUIUtil.SetActive(_btnStoryBook, _isShowHeroStory);
 		// A full SetData always rebuilds the speech. A refresh message rebuilds it only when the
 		// player moved into another chest.
 		bool isRefreshSpeech = (isRefreshScroll || (!isRefreshScroll && prevRewardIndex != _curRewardIndex));

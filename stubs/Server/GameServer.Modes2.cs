@@ -85,6 +85,9 @@ public partial class GameServer
 			case fcPacketType.Packet_StartGuildBattleReq:
 				StartGuildBattle(r, state);
 				return true;
+			case fcPacketType.Packet_StartHeroStoryReq:
+				StartHeroStory(r.ReadInt32(), state);
+				return true;
 			case fcPacketType.Packet_RepeatBattleReq:
 				{
 					PlayerState.RepeatBattleData repeat = _player.RepeatBattle;
@@ -345,5 +348,46 @@ public partial class GameServer
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		};
 		SetUpRoom(fight);
+	}
+
+	/// <summary>
+	/// StartHeroStoryReq: only the step after the one the player's story has reached, with the step's
+	/// heroes at their levels, fights the step's stage; those heroes are team A. A win moves the
+	/// story to that step (UpdateHeroStoryAck) and grants the stage's rewards.
+	/// </summary>
+	void StartHeroStory(int key, PlayerState state)
+	{
+		Dictionary<string, string> row = SheetRow("HeroStory", key);
+		int group = CellInt(row, "GroupKey");
+		int current = _player.HeroStoryKeys.Find(k => CellInt(SheetRow("HeroStory", k), "GroupKey") == group);
+		int step = current == 0 ? 0 : CellInt(SheetRow("HeroStory", current), "StageStep");
+		PlayerState.StageData stage = state.FindModeStage((ushort)CellInt(row, "StageKey"));
+		List<PlayerState.HeroData> heroes = new List<PlayerState.HeroData>();
+		bool ok = row != null && stage != null && stage.Type == "HeroStory" && CellInt(row, "StageStep") == step + 1;
+		for (int i = 0; ok && i < 5; i++)
+		{
+			int hero_key = CellInt(row, "HeroKey_" + i);
+			PlayerState.HeroData hero = _player.Heroes.Find(h => h.HeroKey == hero_key && h.Level >= CellInt(row, "HeroLevel_" + i));
+			ok = hero_key == 0 || hero != null;
+			if (hero_key != 0 && hero != null)
+			{
+				heroes.Add(hero);
+			}
+		}
+		_battle_no++;
+		Send(fcPacketType.Packet_StartHeroStoryAck, w => { w.Write(ok ? (byte)0 : (byte)100); w.Write(key); w.Write((byte)CellInt(row, "StageStep")); });
+		if (!ok)
+		{
+			return;
+		}
+		SetUpRoom(MonsterBattle(stage, Fighters(heroes), () =>
+		{
+			stage.ClearCount++;
+			_player.HeroStoryKeys.Remove(current);
+			_player.HeroStoryKeys.Add(key);
+			Send(fcPacketType.Packet_UpdateHeroStoryAck, w => w.Write(key));
+			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		}));
 	}
 }

@@ -12,6 +12,8 @@ public class Modes2Flow
 	internal const string Menu = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
 	internal const string SquadWar = "MainPopUp_Canvas/UI_GuildSquadWarPopup/";
 	internal const string Member = SquadWar + "SquadScrollRectList/Scroll_SquadWar/Viewport/Content/UI_SquadWarPlayerItem";
+	internal const string Book = "MainPopUp_Canvas/UI_HeroStoryPopup/";
+	internal const string OpenBook = Heroes2Flow.OpenStory + "; click " + Heroes2Flow.Story + "Btn_StoryBook; wait 1";
 
 	public readonly string Output;
 
@@ -35,8 +37,12 @@ public class Modes2Flow
 			+ "click " + Member + "/PlayerName; wait 1; click " + Member + "/PlayerInfo/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_GuildBattleStageInfoPopup/Btn_BattleStart; wait 18; "
 			+ "show UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/Main/Result; click UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/Btn_WorldMap; wait 4; "
 			+ "click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; show " + SquadWar + "SquadScrollRectList; show " + SquadWar + "Bottom_Info1/RemainCount; "
-			+ "click " + Member + "[3]/PlayerName; wait 1; click " + Member + "[3]/PlayerInfo/Btn_BattleStart; wait 1", 130,
-			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Minimap + "RegionReward");
+			+ "click " + Member + "[3]/PlayerName; wait 1; click " + Member + "[3]/PlayerInfo/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + SquadWar + "TopBackground/Btn_Cancel; click MainPopUp_Canvas/UI_GuildMainPopup/Btn_Close; wait 1; "
+			// J13 hero story: the Lancer's book from its story tab, the first step's battle, then a step the Lancer's level doesn't reach yet
+			+ OpenBook + "; click " + Book + "Scroll/Viewport/Content/Step1/Btn_Start; wait 18; show UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_HeroStory/Reward; "
+			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; " + OpenBook + "; show " + Book + "Scroll/Viewport/Content/Step1; click " + Book + "Scroll/Viewport/Content/Step3/Btn_Start; wait 1; quit", 200,
+			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Minimap + "RegionReward; " + OpenBook + "; show " + Book + "Progress; quit");
 	}
 }
 
@@ -76,5 +82,14 @@ public class Modes2FlowTests : IClassFixture<Modes2Flow>
 			+ ".*Result/PlayerRank \"#1\".*Result/EnemyName \"Chloe\".*scene 2 MainScene", _output);
 		Assert.Matches("(?s)scene 2 MainScene.*" + Modes2Flow.Member + "/PlayerName/Name \"Tester\".*" + Modes2Flow.Member + "/PlayerName/WinRate \"1W 0L\".*RemainCount/CountText \"0/2\""
 			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No battles left.", _output);
+	}
+
+	[Fact]
+	public void HeroStoryBattleOfTheNextStepMovesTheStoryOnAndALaterStepIsRefused()
+	{
+		Assert.Matches("(?s)screen opened " + Modes2Flow.Book.TrimEnd('/') + " \"The Lancer's Oath \\| Step 0 of 8 \\| Step 1 \\| Lancer Lv.5, Swordman Lv.3 .*send Packet_StartHeroStoryReq.*recv Packet_StartHeroStoryAck"
+			+ ".*scene 3 BattleScene.*recv Packet_UpdateHeroStoryAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_HeroStory/Reward/Slots/Viewport/Content/UI_RewardCommonItem"
+			+ ".*scene 2 MainScene.*Step1/State \"Cleared\".*send Packet_StartHeroStoryReq.*screen opened MainPopUp_Canvas/UI_Messagebox \"You cannot enter this battle now.", _output);
+		Assert.Matches("(?s)restart.*" + Modes2Flow.Book + "Progress \"Step 1 of 8\"", _output);
 	}
 }
