@@ -286,7 +286,7 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// The jewel shop's lineup: each jewel product offers one Jewel row (its type and rarity); a new lineup
+	/// The jewel shop's lineup: each jewel product offers one Jewel row (its type and rarity) of a rarity the shop has a price for; a new lineup
 	/// comes after AutoRefreshTime or a paid refresh.
 	/// </summary>
 	void SendJewelShop(byte result)
@@ -297,7 +297,8 @@ public partial class GameServer
 			p.JewelShopSeq++;
 			p.JewelShopResetAt = Now() + Math.Max(60, CellInt(SheetRows("OtherDataList").Find(row => row["Type"] == "JewelShop" && row["Param1"] == "AutoRefreshTime"), "Param2"));
 			p.JewelProducts.Clear();
-			List<Dictionary<string, string>> jewels = SheetRows("Jewel");
+			List<Dictionary<string, string>> prices = SheetRows("OtherDataList").FindAll(row => row["Type"] == "JewelShop" && row["Param1"] == "CostGold");
+			List<Dictionary<string, string>> jewels = SheetRows("Jewel").FindAll(jewel => prices.Exists(row => row["Param2"] == jewel["Rarity"]));
 			foreach (Dictionary<string, string> row in SheetRows("Shop").FindAll(row => row["ProductType"] == "Jewel"))
 			{
 				if (jewels.Count > 0)
