@@ -97,6 +97,12 @@ public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 	}
 
 	[Fact]
+	public void StageClearRewardNoticeShowsTheHeroTheMainQuestGivesWhileItsStageIsNotCleared()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_NextRewardPopup \"Next reward | First steps: stage 1-2 | Clear this stage and a new hero joins you. | Don't show again today\"", _output.Substring(_output.IndexOf("\nrestart\n")));
+	}
+
+	[Fact]
 	public void NewPlayersFirstLobbyGivesTheWelcomeAttendanceOnce()
 	{
 		string first = _output.Substring(0, _output.IndexOf("\nrestart\n"));
