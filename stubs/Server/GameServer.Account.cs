@@ -4,9 +4,43 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 public partial class GameServer
 {
+	static readonly string[] s_providers = { "None", "Valrelio", "Guest", "Android", "Google", "IOS", "GameCenter", "Facebook", "Kakao" };
+
+	/// <summary>
+	/// The web API's account links of the account whose token is the bearer key: Account/HasProvider
+	/// answers only when the provider (ProviderNo, the eProviderType number) is linked (else not found),
+	/// Account/{provider}/Delete unlinks it. Null for any other request.
+	/// </summary>
+	public static JsonNode AccountApi(PlayerState state, string method, string path, string request_body, string authorization)
+	{
+		PlayerState.AccountData account = state.Accounts.Find(a => a.Token.Length > 0 && authorization == "Bearer " + a.Token);
+		Match m;
+		if (method != "POST" || account == null)
+		{
+			return null;
+		}
+		if (Regex.IsMatch(path, @"(^|/)Account/HasProvider$", RegexOptions.IgnoreCase))
+		{
+			JsonNode body = null;
+			try { body = JsonNode.Parse(request_body); } catch (JsonException) { }
+			int no;
+			int.TryParse((string)body?["ProviderNo"] ?? "", out no);
+			return no > 0 && no < s_providers.Length && account.Providers.Contains(s_providers[no]) ? new JsonObject { ["Result"] = 0 } : null;
+		}
+		if ((m = Regex.Match(path, @"(^|/)Account/(\w+)/Delete$", RegexOptions.IgnoreCase)).Success && account.Providers.Remove(m.Groups[2].Value))
+		{
+			state.Save();
+			return new JsonObject { ["Result"] = 0 };
+		}
+		return null;
+	}
+
 	bool _paused;
 	bool _quests_sent;
 

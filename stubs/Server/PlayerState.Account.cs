@@ -20,6 +20,10 @@ public partial class PlayerState
 	/// Today's play time counts from Start; Taken marks the InGameTimeReward indexes 1..4 received.
 	/// </summary>
 	public class PlayTimeData { public string Date = ""; public DateTime Start; public List<bool> Taken = new List<bool>(); }
+	/// <summary>
+	/// Providers: the sign-in providers (eProviderType names) linked to the account.
+	/// </summary>
+	public partial class AccountData { public List<string> Providers = new List<string>(); }
 	public class QuestData { public int Key; public int Value; public bool Completed; public bool Rewarded; }
 	public class CouponData { public string Code = ""; public int RewardGroupKey; public List<ulong> UsedBy = new List<ulong>(); }
 

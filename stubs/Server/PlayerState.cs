@@ -7,7 +7,7 @@ using System.Text.Json.Serialization;
 
 public partial class PlayerState
 {
-	public class AccountData { public long AccountNo; public string Username = ""; public string Token = ""; public int LastLoginWorldNo; public ulong PlayerNo; }
+	public partial class AccountData { public long AccountNo; public string Username = ""; public string Token = ""; public int LastLoginWorldNo; public ulong PlayerNo; }
 	public class WorldData { public int No; public int Status; public int Congestion; }
 	public partial class PlayerData
 	{

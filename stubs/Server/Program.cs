@@ -83,7 +83,7 @@ public static class Program
 		try
 		{
 			string request_body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
-			JsonNode json = Api(req.HttpMethod, path, request_body);
+			JsonNode json = Api(req.HttpMethod, path, request_body, req.Headers["Authorization"]);
 			if (json != null)
 			{
 				body = Encoding.UTF8.GetBytes(json.ToJsonString());
@@ -139,7 +139,7 @@ public static class Program
 	/// The web API routes, matched on the end of the path so that any base path in ver.txt works;
 	/// null for anything else (served as a file).
 	/// </summary>
-	static JsonNode Api(string method, string path, string request_body)
+	static JsonNode Api(string method, string path, string request_body, string authorization)
 	{
 		PlayerState state = s_state;
 		Match m;
@@ -175,6 +175,11 @@ public static class Program
 				account.LastLoginWorldNo = state.World.No;
 				state.Save();
 				return new JsonObject { ["Result"] = 0, ["Reason"] = 0, ["AccountNo"] = account.AccountNo, ["Token"] = account.Token, ["LastLoginWorldNo"] = account.LastLoginWorldNo };
+			}
+			JsonNode linked = GameServer.AccountApi(state, method, path, request_body, authorization);
+			if (linked != null)
+			{
+				return linked;
 			}
 		}
 		return null;

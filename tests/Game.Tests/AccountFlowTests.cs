@@ -39,7 +39,9 @@ public class LobbyRun
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero", "wait 2", "click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", "wait 2",
 		"show UI_ContentsEventListPopup/EventScroll", "click UI_ContentsEventListPopup/Btn_Close", "wait 1",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1",
-		"click UIG_GameOptionPlayerInfo/Btn_LoginGoogle", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"click UIG_GameOptionPlayerInfo/Btn_LoginFacebook", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"click UIG_GameOptionPlayerInfo/Btn_DeleteGoogle", "wait 1", "type UI_Messagebox_Confirm/Input Confirn", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "show UI_Messagebox_Confirm",
+		"type UI_Messagebox_Confirm/Input Confirm", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "show UIG_GameOptionPlayerInfo/Btn_LoginGoogle",
 		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
 		"type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
@@ -64,11 +66,12 @@ public class LobbyRun
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionVoice/Btn_Select", "wait 1", "click UIG_GameOptionVoiceItem[2]", "click UIG_GameOptionVoicePopup/Btn_Close", "wait 1",
 		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4",
-		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "quit",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "show UIG_GameOptionPlayerInfo", "quit",
 	};
 
 	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 100, then: string.Join("; ", Then),
-		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1"));
+		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
+			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
@@ -181,7 +184,17 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 	public void TopBarOptionButtonOpensTheOptionsAndALinkWithTheSignedOutSdkFails()
 	{
 		Assert.Matches("(?s)> click MainUITop_Canvas/UX_Global_Top/Btn_Option.*?screen opened MainPopUp_Canvas/UIG_GameOptionDebug", _run.First);
-		Assert.Matches("(?s)> click UIG_GameOptionPlayerInfo/Btn_LoginGoogle.*?screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Login failed. \\| OK\"", _run.First);
+		Assert.Matches("(?s)> click UIG_GameOptionPlayerInfo/Btn_LoginFacebook.*?screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Login failed. \\| OK\"", _run.First);
+	}
+
+	[Fact]
+	public void UnlinkWantsTheTypedConfirmWordAndTheServerForgetsTheLink()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox_Confirm \"Unlink this account? Type the word below to confirm. | Type \"Confirm\" to confirm. | OK\"", _run.First);
+		Assert.Contains("UI_Messagebox_Confirm/Input [click] [type] \"Confirn\"", _run.First);
+		Assert.Matches("(?s)screen closed MainPopUp_Canvas/UI_Messagebox_Confirm\n.*\"The account was unlinked. \\| OK\".*> show UIG_GameOptionPlayerInfo/Btn_LoginGoogle\n.*Btn_LoginGoogle/Text \"Link Google\"", _run.First);
+		Assert.Contains("UIG_GameOptionPlayerInfo/Btn_LoginGoogle [click]", _run.Second);
+		Assert.DoesNotContain("Btn_DeleteGoogle [click]", _run.Second);
 	}
 
 	[Fact]
