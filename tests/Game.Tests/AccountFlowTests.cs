@@ -36,8 +36,12 @@ public class LobbyRun
 		"click MenuList/Btn_Attendance", "wait 1", "click UI_HeroAttendancePopup/Main/PlayTime/Reward1", "wait 2", "show UI_HeroAttendancePopup/Main/PlayTime/Reward1",
 		"click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop", "wait 2", "click UX_Shop/Tabs/Tab_Shop5", "wait 2", "click UX_Shop/Tabs/Tab_Shop", "wait 2",
+		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + ModesFlow.Battle + "Btn_AdventureMission", "wait 1", "click " + ModesFlow.Adventure + "Btn_Help", "wait 1",
+		"click UIG_Messagebox2/Btn_OK", "wait 1",
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero", "wait 2", "click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", "wait 2",
 		"show UI_ContentsEventListPopup/EventScroll", "click UI_ContentsEventListPopup/Btn_Close", "wait 1",
+		"click " + HeroFlow.Hero + "Btn_Jewel", "wait 2", "click " + HeroFlow.JewelGrid + "Content/UI_JewelItem(Clone)", "wait 1", "click " + HeroFlow.JewelGrid + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1",
+		"click " + HeroFlow.JewelUpgrade + "/Skills/Skill3", "wait 1", "click UI_Messagebox_Toast/Cover", "click " + HeroFlow.JewelUpgrade + "/Btn_Close", "wait 1", "click " + HeroFlow.Hero + "Btn_Lobby", "wait 2",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1",
 		"click UIG_GameOptionPlayerInfo/Btn_LoginFacebook", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionPlayerInfo/Btn_DeleteGoogle", "wait 1", "type UI_Messagebox_Confirm/Input Confirn", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "show UI_Messagebox_Confirm",
@@ -69,7 +73,7 @@ public class LobbyRun
 		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "show UIG_GameOptionPlayerInfo", "quit",
 	};
 
-	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 100, then: string.Join("; ", Then),
+	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 120, then: string.Join("; ", Then),
 		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
 			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }"));
 
@@ -195,6 +199,13 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Matches("(?s)screen closed MainPopUp_Canvas/UI_Messagebox_Confirm\n.*\"The account was unlinked. \\| OK\".*> show UIG_GameOptionPlayerInfo/Btn_LoginGoogle\n.*Btn_LoginGoogle/Text \"Link Google\"", _run.First);
 		Assert.Contains("UIG_GameOptionPlayerInfo/Btn_LoginGoogle [click]", _run.Second);
 		Assert.DoesNotContain("Btn_DeleteGoogle [click]", _run.Second);
+	}
+
+	[Fact]
+	public void HelpAndToastMessageBoxesShowTheirTextAndCloseOnATap()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UIG_Messagebox2 \"Adventure \\| Clear each step of a region to open the next one. \\| OK\".*> click UIG_Messagebox2/Btn_OK\n.*?screen closed MainPopUp_Canvas/UIG_Messagebox2", _run.First);
+		Assert.Matches("(?s)> click MainPopUp_Canvas/UX_JewelryUpgradePopup/Skills/Skill3\n.*?screen opened MainPopUp_Canvas/UI_Messagebox_Toast \"No hero skill in this slot.\".*> click UI_Messagebox_Toast/Cover\n.*?screen closed MainPopUp_Canvas/UI_Messagebox_Toast", _run.First);
 	}
 
 	[Fact]
