@@ -41,16 +41,18 @@ public class LobbyRun
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero", "wait 2", "click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", "wait 2",
 		"show UI_ContentsEventListPopup/EventScroll", "click UI_ContentsEventListPopup/Btn_Close", "wait 1",
 		"click " + HeroFlow.Hero + "Btn_Jewel", "wait 2", "click " + HeroFlow.JewelGrid + "Content/UI_JewelItem(Clone)", "wait 1", "click " + HeroFlow.JewelGrid + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1",
-		"click " + HeroFlow.JewelUpgrade + "/Skills/Skill3", "wait 1", "click UI_Messagebox_Toast/Cover", "click " + HeroFlow.JewelUpgrade + "/Btn_Close", "wait 1", "click " + HeroFlow.Hero + "Btn_Lobby", "wait 2",
+		"click " + HeroFlow.JewelUpgrade + "/Skills/Skill3", "wait 1", "click UI_Messagebox_Toast/Cover", "click " + HeroFlow.JewelUpgrade + "/Btn_Close", "wait 1", "click " + HeroFlow.Hero + "Btn_Inventory", "wait 2", "click " + Heroes2Flow.Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[3]", "wait 1",
+		"show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "click " + Heroes2Flow.ItemMenu + "Btn_DropInfo", "wait 1", "click UI_RewardPlaceMissionItem/TitleBar", "wait 1", "show UI_RewardPlacePopup/Scroll", "click UI_RewardPlacePopup/Btn_Close", "wait 1",
+		"click " + HeroFlow.Hero + "Btn_Lobby", "wait 2",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1",
 		"click UIG_GameOptionPlayerInfo/Btn_LoginFacebook", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionPlayerInfo/Btn_DeleteGoogle", "wait 1", "type UI_Messagebox_Confirm/Input Confirn", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "show UI_Messagebox_Confirm",
 		"type UI_Messagebox_Confirm/Input Confirm", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "show UIG_GameOptionPlayerInfo/Btn_LoginGoogle",
 		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
-		"type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"show UX_Global_Top/Wealth", "type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
-		"click UIG_GameOptionPlayerInfo/Btn_NameChange", "wait 1", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"show UX_Global_Top/Wealth", "click UIG_GameOptionPlayerInfo/Btn_NameChange", "wait 1", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"type UII_ChangeNameWindow/Input_Name Captain", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 1",
 		"click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "show UI_Hero_LobbyPanel/Info",
 		"click UIG_GameOptionPlayerInfo/Btn_Logout", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 3",
@@ -206,6 +208,19 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 	{
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UIG_Messagebox2 \"Adventure \\| Clear each step of a region to open the next one. \\| OK\".*> click UIG_Messagebox2/Btn_OK\n.*?screen closed MainPopUp_Canvas/UIG_Messagebox2", _run.First);
 		Assert.Matches("(?s)> click MainPopUp_Canvas/UX_JewelryUpgradePopup/Skills/Skill3\n.*?screen opened MainPopUp_Canvas/UI_Messagebox_Toast \"No hero skill in this slot.\".*> click UI_Messagebox_Toast/Cover\n.*?screen closed MainPopUp_Canvas/UI_Messagebox_Toast", _run.First);
+	}
+
+	[Fact]
+	public void AnItemsWhereToGetListsTheStagesThatDropIt()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_RewardPlacePopup \"Iron Ore | Normal | Hard | Expert | Master | First Region | (1)\"", _run.First);
+		Assert.Matches("UI_RewardPlaceMissionItem/Content/UI_RewardPlaceItem\\(Clone\\)/Description \"Stage 1-1\"\n.*\n.*MissionNumber/Text \"1\"\n.*Btn_Move \\[click\\]", _run.First);
+	}
+
+	[Fact]
+	public void TopBarShowsTheGoldAndCaratsACouponGrants()
+	{
+		Assert.Matches("(?s)UX_Global_Top/Wealth/Gold/Text \"11,500\".*Wealth/Carat/Text \"330\".*Wealth/Stamina/Text \"60/60\".*The coupon was redeemed.*UX_Global_Top/Wealth/Gold/Text \"13,500\".*Wealth/Carat/Text \"430\"", _run.First);
 	}
 
 	[Fact]
