@@ -14,7 +14,7 @@ public class Heroes2Flow
 	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
 	internal const string Story = Preview + "InfoPanel/UI_HeroPreview_HeroStory/";
 	internal const string Items = Hero + "Attach/UI_Hero_MaterialPanel/";
-	internal const string Box = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[7]/";
+	internal const string Box = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[10]/";
 	internal const string ItemMenu = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Menu/UI_ItemMenu/";
 	internal const string OpenStory = "click " + Hero + "Btn_Hero; wait 1; click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; "
 		+ "click " + Preview + "Tabs/Tab_HeroStory; wait 2";
@@ -78,7 +78,7 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	[Fact]
 	public void ItemsTabListsTheItemsAndABoxOpensIntoItsRewardsAndIsKeptOneLess()
 	{
-		Assert.Contains("Info/ItemName \"Iron Ore\"", _flow.Part("> show " + Heroes2Flow.Items + "Info", "> click"));
+		Assert.Contains("Info/ItemName \"Tempering flux\"", _flow.Part("> show " + Heroes2Flow.Items + "Info", "> click"));
 		string menu = _flow.Part("> show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "> click");
 		Assert.Contains("Btn_Open/Text \"Open\"", menu);
 		Assert.Contains("Btn_GroupOpen/Text \"Open 3\"", menu);
