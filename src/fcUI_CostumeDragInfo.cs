@@ -87,8 +87,8 @@ public class fcUI_CostumeDragInfo : fcMono
 	{
 		if (_costumeData == null)
 			return;
-		fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.HeroPanal_Costume_Select) { _data_int1 = p_costume_key });
 		fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.HeroPanel_Costume_PreviewEquip) { _data_bool1 = !_isPreview, _data_object = this });
+		fcSyncSendInfoExtend.Notify(new fcSyncSendInfo_Basic(fcE_SyncSpecific.HeroPanal_Costume_Select) { _data_int1 = p_costume_key });
 	}
 
 	void _OnHandle_EquipReq()

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the hero requests of the talent, hero story, ranking, preference, inventory, jewel and equipment screens, answered from the player state.
+// Stand-in for the game server: the hero requests of the talent, hero story, ranking, preference, inventory, jewel, equipment and costume screens, answered from the player state.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -166,6 +166,88 @@ public partial class GameServer
 					Send(fcPacketType.Packet_GetFavoriteHeroRankOutpostAck, w => WriteFavorites(w, days));
 					return true;
 				}
+			case fcPacketType.Packet_EquipCostumeReq:
+				{
+					ushort hero_key = r.ReadUInt16();
+					byte slot_no = r.ReadByte();
+					int costume_key = r.ReadInt32();
+					PlayerState.CostumeData costume = _player.Costumes.Find(c => c.HeroKey == hero_key && c.CostumeKey == costume_key);
+					if (costume != null)
+					{
+						costume.SlotNo = slot_no;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_EquipCostumeAck, w => { w.Write((byte)(costume == null ? 100 : 0)); w.Write(hero_key); w.Write(slot_no); w.Write(costume_key); });
+					return true;
+				}
+			case fcPacketType.Packet_ExchangeCostumeReq:
+				{
+					ushort hero_key = r.ReadUInt16();
+					byte slot_no = r.ReadByte();
+					int equip_key = r.ReadInt32();
+					int unequip_key = r.ReadInt32();
+					PlayerState.CostumeData equip = _player.Costumes.Find(c => c.HeroKey == hero_key && c.CostumeKey == equip_key);
+					PlayerState.CostumeData unequip = _player.Costumes.Find(c => c.HeroKey == hero_key && c.CostumeKey == unequip_key);
+					if (equip != null && unequip != null)
+					{
+						unequip.SlotNo = 0;
+						equip.SlotNo = slot_no;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_ExchangeCostumeAck, w => { w.Write((byte)(equip != null && unequip != null ? 0 : 1)); w.Write(hero_key); w.Write(slot_no); w.Write(equip_key); w.Write(unequip_key); });
+					return true;
+				}
+			case fcPacketType.Packet_SetCostumeViewOptionReq:
+				{
+					ulong hero_no = r.ReadUInt64();
+					byte option = r.ReadByte();
+					PlayerState.HeroData hero = _player.Heroes.Find(h => h.HeroNo == hero_no);
+					if (hero != null)
+					{
+						hero.CostumeViewOption = option;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_SetCostumeViewOptionAck, w => { w.Write((byte)(hero == null ? 1 : 0)); w.Write(hero_no); w.Write(option); });
+					return true;
+				}
+			case fcPacketType.Packet_EquipJewelReq:
+				{
+					ushort hero_key = r.ReadUInt16();
+					int costume_key = r.ReadInt32();
+					ulong jewel_no = r.ReadUInt64();
+					PlayerState.CostumeData costume = _player.Costumes.Find(c => c.HeroKey == hero_key && c.CostumeKey == costume_key);
+					PlayerState.JewelData jewel = _player.Jewels.Find(j => j.JewelNo == jewel_no);
+					ulong unequip_no = 0;
+					if (costume != null && jewel != null)
+					{
+						if (costume.JewelNo != 0 && costume.JewelNo != jewel_no)
+						{
+							unequip_no = costume.JewelNo;
+							TakeOutJewel(unequip_no);
+						}
+						TakeOutJewel(jewel_no);
+						jewel.HeroKey = hero_key;
+						jewel.CostumeKey = costume_key;
+						costume.JewelNo = jewel_no;
+						state.Save();
+					}
+					Send(fcPacketType.Packet_EquipJewelAck, w => { w.Write((byte)(costume != null && jewel != null ? 0 : 1)); w.Write(hero_key); w.Write(costume_key); w.Write(jewel_no); w.Write(unequip_no); });
+					return true;
+				}
+			case fcPacketType.Packet_UnEquipJewelReq:
+				{
+					ushort hero_key = r.ReadUInt16();
+					int costume_key = r.ReadInt32();
+					PlayerState.CostumeData costume = _player.Costumes.Find(c => c.HeroKey == hero_key && c.CostumeKey == costume_key);
+					ulong jewel_no = costume == null ? 0 : costume.JewelNo;
+					if (jewel_no != 0)
+					{
+						TakeOutJewel(jewel_no);
+						state.Save();
+					}
+					Send(fcPacketType.Packet_UnEquipJewelAck, w => { w.Write((byte)(jewel_no == 0 ? 1 : 0)); w.Write(hero_key); w.Write(costume_key); w.Write(jewel_no); });
+					return true;
+				}
 			case fcPacketType.Packet_GetFavoriteHeroRankAdventureReq:
 				{
 					List<KeyValuePair<int, long>>[] regions = new List<KeyValuePair<int, long>>[8];
@@ -179,6 +261,20 @@ public partial class GameServer
 				}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// Takes a jewel out of the costume that holds it.
+	/// </summary>
+	void TakeOutJewel(ulong jewel_no)
+	{
+		PlayerState.JewelData jewel = _player.Jewels.Find(j => j.JewelNo == jewel_no);
+		if (jewel != null)
+		{
+			jewel.HeroKey = 0;
+			jewel.CostumeKey = 0;
+		}
+		_player.Costumes.FindAll(c => c.JewelNo == jewel_no).ForEach(c => c.JewelNo = 0);
 	}
 
 	/// <summary>

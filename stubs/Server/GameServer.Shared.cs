@@ -17,8 +17,8 @@ public partial class GameServer
 		PlayerState.PlayerData p = _player;
 		SendList(fcPacketType.Packet_GetItemListAck, p.Items, 20, WriteItem);
 		SendList(fcPacketType.Packet_GetEquipmentListAck, p.Equipments, 20, WriteEquipment);
-		SendList(fcPacketType.Packet_GetJewelListAck, p.Jewels, 10, WriteJewel);
 		SendList(fcPacketType.Packet_GetCostumeListAck, p.Costumes, 5, WriteCostume);
+		SendList(fcPacketType.Packet_GetJewelListAck, p.Jewels, 10, WriteJewel);
 	}
 
 	/// <summary>
@@ -152,7 +152,7 @@ public partial class GameServer
 		w.Write(h.CardLevel);
 		w.Write(h.CardExp);
 		w.Write(h.CardCount);
-		w.Write((byte)0);
+		w.Write(h.CostumeViewOption);
 	}
 
 	/// <summary>

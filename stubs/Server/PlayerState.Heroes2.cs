@@ -1,4 +1,4 @@
-// Stand-in for the game's player database: the player's talent points and presets, and how far its hero stories have gone.
+// Stand-in for the game's player database: the player's talent points and presets, how far its hero stories have gone, and how each hero's costume parts are shown.
 using System.Collections.Generic;
 
 public partial class PlayerState
@@ -13,6 +13,7 @@ public partial class PlayerState
 		/// </summary>
 		public List<int> HeroStoryKeys = new List<int>();
 	}
+	public partial class HeroData { public byte CostumeViewOption; }
 	/// <summary>
 	/// One talent preset: its name and, per hero class (Defender..RangeHybrider), the level of each talent stat.
 	/// </summary>

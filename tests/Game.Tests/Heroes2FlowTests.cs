@@ -2,8 +2,8 @@ using System;
 using Xunit;
 
 /// <summary>
-/// One player run through the hero jobs of the talent, story book, ranking, preference, inventory,
-/// jewel and equipment screens, then a second login on the same server state; each job asserts on
+/// One player run through the hero jobs of the talent, story book, ranking, preference, inventory
+/// and costume screens, then a second login on the same server state; each job asserts on
 /// its own part of the output.
 /// </summary>
 public class Heroes2Flow
@@ -16,13 +16,17 @@ public class Heroes2Flow
 	internal const string Items = Hero + "Attach/UI_Hero_MaterialPanel/";
 	internal const string Box = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[10]/";
 	internal const string ItemMenu = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Menu/UI_ItemMenu/";
-	internal const string OpenStory = "click " + Hero + "Btn_Hero; wait 1; click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; "
-		+ "click " + Preview + "Tabs/Tab_HeroStory; wait 2";
+	internal const string OpenPreview = "click " + Hero + "Btn_Hero; wait 1; click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2";
+	internal const string OpenStory = "click " + Preview + "Tabs/Tab_HeroStory; wait 2";
+	internal const string OpenCostume = "click " + Preview + "Tabs/Tab_Costume; wait 2";
 	internal const string Preference = "MainPopUp_Canvas/UX_HeroPreferencePopup/";
 	internal const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
 	internal const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
 	internal const string Talent = "MainPopUp_Canvas/UI_TalentPointPopup/";
 	internal const string Talents = Talent + "Scroll/Viewport/Content/";
+	internal const string Costume = Preview + "InfoPanel/UI_HeroPreview_Costume/";
+	internal const string Costumes = Preview + "CostumeList/Viewport/Content/UX_CostumeGroupItem(Clone)/Content/";
+	internal const string Jewels = Preview + "CostumeJewelList/Viewport/Content/UX_JewelItemCostumeGroupItem(Clone)/Content/";
 
 	public readonly string Output;
 
@@ -34,6 +38,15 @@ public class Heroes2Flow
 			// J14 the items, then one supply box opened from its menu
 			"click " + Hero + "Btn_Inventory", "wait 2", "show " + Items + "Info", "click " + Box.TrimEnd('/'), "wait 1", "show " + ItemMenu.TrimEnd('/'),
 			"click " + ItemMenu + "Btn_Open", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show " + Box + "Amount",
+			// J8's mistake: the jewel button of a part with no costume; J7 the Lancer (first of the list) wears the helm, then the hood for it (an exchange), hides the head and looks full screen
+			OpenPreview, OpenCostume, "click " + Costume + "Parts/Parts_Body/Btn_OptionEquip", "wait 1", "show MainUITop_Canvas/UX_Global_Top/AnimationAnchor",
+			"click " + Costume + "Parts/Parts_Head", "wait 2", "show " + Costumes.TrimEnd('/'), "click " + Costumes + "UX_CostumeItem", "wait 1", "click " + Costumes + "UX_CostumeItem/Btn_Equip", "wait 2",
+			"click " + Preview + "Tabs/Tab_Costume", "wait 2", "click " + Costume + "Parts/Parts_Head", "wait 2", "click " + Costumes + "UX_CostumeItem[2]", "wait 1", "click " + Costumes + "UX_CostumeItem[2]/Btn_Equip", "wait 2",
+			"click " + Preview + "Tabs/Tab_Costume", "wait 2", "click " + Costume + "Parts/Parts_Head/Hide", "wait 2", "click " + Preview + "Tabs/Tab_Costume", "wait 2",
+			"click " + Costume + "Btn_Preview", "wait 2", "click MainPopUp_Canvas/UIH_CostumePreview/Btn_Close", "wait 1",
+			// J8 an emerald into the hood
+			"click " + Costume + "Parts/Parts_Head/Btn_OptionEquip", "wait 2", "show " + Jewels.TrimEnd('/'), "click " + Jewels + "UX_JewelItemCostume", "wait 1", "click " + Jewels + "UX_JewelItemCostume/Menu/Btn_Equip", "wait 2",
+			"show " + Jewels.TrimEnd('/'),
 			// J15 the Lancer's story: the first chest's rewards bring the Mage and its new story book; the next hero has no story
 			OpenStory, "show " + Story + "Scroll", "click " + Story + "Chests/Chest1", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 3",
 			"click MainPopUp_Canvas/UI_HeroStoryNoticePopup/Btn_Confirm", "wait 1", "show " + Story + "Chests/Chest1/Step", "click " + Preview + "Btn_Next", "wait 2",
@@ -49,9 +62,11 @@ public class Heroes2Flow
 			// J18 the arena's favourite heroes
 			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Battle + "Btn_Arena", "wait 1",
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
+			"quit",
 		};
-		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Btn_Close; " + OpenStory + "; show " + Story + "Chests/Chest1/Step; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Inventory; wait 2; show " + Box + "Amount";
-		Output = FlowTests.Play(string.Join("; ", steps), 70, 0, again);
+		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Btn_Close; " + OpenPreview + "; " + OpenCostume + "; show " + Costume + "Parts/Parts_Head; click " + Costume + "Parts/Parts_Head; wait 2; show " + Costumes.TrimEnd('/')
+			+ "; click " + Costume + "Parts/Parts_Head/Btn_OptionEquip; wait 2; show " + Jewels.TrimEnd('/') + "; " + OpenStory + "; show " + Story + "Chests/Chest1/Step; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Inventory; wait 2; show " + Box + "Amount; quit";
+		Output = FlowTests.Play(string.Join("; ", steps), 110, 0, again);
 	}
 
 	/// <summary>
@@ -86,6 +101,29 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 			+ ".*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Opened from the box \\| x500 \\| x2 \\| OK\"", _flow.Output);
 		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("> show " + Heroes2Flow.Box + "Amount", "> click"));
 		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void CostumeIsWornThenExchangedItsPartHiddenAndShownFullScreenAndKeptAfterANewLogin()
+	{
+		Assert.Matches("(?s)UX_CostumeItem/Name \"Knight's Helm\".*UX_CostumeItem\\[2\\]/Name \"Lancer's Hood\"", _flow.Part("> show " + Heroes2Flow.Costumes.TrimEnd('/'), "> click"));
+		Assert.Matches("(?s)send Packet_EquipCostumeReq.*recv Packet_EquipCostumeAck.*send Packet_ExchangeCostumeReq.*recv Packet_ExchangeCostumeAck.*send Packet_SetCostumeViewOptionReq.*recv Packet_SetCostumeViewOptionAck"
+			+ ".*screen opened MainPopUp_Canvas/UIH_CostumePreview \"Lancer \\| Confirm\"", _flow.Output);
+		string again = _flow.Part("restart", null);
+		Assert.Contains("Parts_Head/Hide [click] [off]", again);
+		Assert.Matches("UX_CostumeItem\\[2\\]/EquipMark\n", again);
+		Assert.DoesNotContain("UX_CostumeItem/EquipMark", again);
+	}
+
+	[Fact]
+	public void CostumeJewelIsSetIntoTheWornHoodAndKeptAfterANewLoginButNotIntoAPartWithNoCostume()
+	{
+		Assert.Contains("Text \"Put on a costume first to set a jewel in it.\"", _flow.Part("> show MainUITop_Canvas/UX_Global_Top/AnimationAnchor", "> click"));
+		Assert.Matches("(?s)send Packet_EquipJewelReq.*recv Packet_EquipJewelAck.*> show " + System.Text.RegularExpressions.Regex.Escape(Heroes2Flow.Jewels.TrimEnd('/'))
+			+ "\n.*UX_JewelItemCostume/Name \"Lancer's Emerald\"\n[^>]*UX_JewelItemCostume/EquipMark\n[^>]*UX_JewelItemCostume\\[2\\]/Name \"Emerald\"", _flow.Output);
+		string again = _flow.Part("restart", null);
+		Assert.Contains("Parts_Head/Btn_OptionEquip/Icon", again);
+		Assert.Contains("UX_JewelItemCostume/Name \"Lancer's Emerald\"", again);
 	}
 
 	[Fact]
