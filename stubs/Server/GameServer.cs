@@ -191,7 +191,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleModes3(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state))
 					{
 						break;
 					}
@@ -279,6 +279,7 @@ public partial class GameServer
 		PushShop(state);
 		PushModes(state);
 		PushModes2(state);
+		PushModes3(state);
 		PushSocial(state);
 		PushAccount(state);
 		PushGuildBoss(state);
