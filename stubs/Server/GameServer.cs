@@ -191,7 +191,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state) || HandleShop2(type, r, state))
 					{
 						break;
 					}
