@@ -30,11 +30,11 @@ public class Shop2FlowTests : IClassFixture<Shop2FlowTests.Run>
 				+ "; click " + Jewel + "[6]; click " + Jewels + "/Btn_Discomposition; wait 1; click " + Box + "/Btn_No; click " + Jewel + "[6]"
 				+ "; click " + Jewel + "[5]; click " + Jewel + "[9]; click " + Jewels + "/Btn_Discomposition; wait 4; click " + Rewards + "/Frame/Btn_Confirm"
 				+ "; show " + JewelList
-				// N6: the nine pieces no hero wears (by rarity, grade and key; the enhanced Copper Ring last); the ring asks first and is let go;
-				// the magic pieces not enhanced (the Steel Dagger) are picked by rarity and broken
+				// N6: the nine pieces no hero wears (by rarity, grade and key; the enhanced Copper Greaves last); the greaves ask first and is let go;
+				// the common pieces not enhanced (the Bronze Helm and the Steel Vest) are picked by rarity and broken
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionEquipment; wait 1; show " + PieceList
 				+ "; click " + Piece + "[9]; click " + Pieces + "/Btn_Discomposition; wait 1; click " + Box + "/Btn_No; click " + Piece + "[9]"
-				+ "; click " + Pieces + "/SelectRarity/Btn_Magic; click " + Pieces + "/Btn_Discomposition; wait 3; click " + Rewards + "/Frame/Btn_Confirm"
+				+ "; click " + Pieces + "/SelectRarity/Btn_Common; click " + Pieces + "/Btn_Discomposition; wait 3; click " + Rewards + "/Frame/Btn_Confirm"
 				+ "; show " + PieceList
 				// N5: the two heroes with cards (the Sorcerer's one card, then the Brawler's three); breaking with none chosen sends nothing;
 				// one card of each is broken, and the Sorcerer, out of cards, leaves the list
@@ -89,17 +89,17 @@ public class Shop2FlowTests : IClassFixture<Shop2FlowTests.Run>
 		Assert.Contains("screen opened " + Pieces + " \"Choose up to ten pieces to break. | Break equipment | Rewards | Weapon | Armor | Accessory | +1", _output);
 		string list = Part("> show " + PieceList, "> click");
 		Assert.Contains(Piece + "[9]/Level \"+2\"", list);
-		string ask = Part("> click " + Piece + "[9]", "> click " + Pieces + "/SelectRarity/Btn_Magic");
+		string ask = Part("> click " + Piece + "[9]", "> click " + Pieces + "/SelectRarity/Btn_Common");
 		Assert.Contains("screen opened " + Box + " \"An enhanced piece is among those chosen. Break them anyway? | Yes | No\"", ask);
 		Assert.DoesNotContain("send Packet_BreakEquipmentReq", ask);
-		string broken = Part("> click " + Pieces + "/SelectRarity/Btn_Magic", "> show " + PieceList);
-		Assert.Matches("send Packet_BreakEquipmentReq[\\s\\S]*recv Packet_BreakEquipmentAck[\\s\\S]*recv Packet_AddGoldAck[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened " + Rewards + " \"Equipment break \\| x200 \\| x1 \\| OK\"", broken);
-		string left = Part("> show " + PieceList, "> click", _output.IndexOf("> click " + Pieces + "/SelectRarity/Btn_Magic"));
-		Assert.Contains(Piece + "[8] [click]", left);
-		Assert.DoesNotContain(Piece + "[9]", left);
+		string broken = Part("> click " + Pieces + "/SelectRarity/Btn_Common", "> show " + PieceList);
+		Assert.Matches("send Packet_BreakEquipmentReq[\\s\\S]*recv Packet_BreakEquipmentAck[\\s\\S]*recv Packet_AddGoldAck[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened " + Rewards + " \"Equipment break \\| x400 \\| x2 \\| OK\"", broken);
+		string left = Part("> show " + PieceList, "> click", _output.IndexOf("> click " + Pieces + "/SelectRarity/Btn_Common"));
+		Assert.Contains(Piece + "[7] [click]", left);
+		Assert.DoesNotContain(Piece + "[8]", left);
 		string again = Part("> show " + PieceList, "> click", _output.IndexOf("restart"));
-		Assert.Contains(Piece + "[8] [click]", again);
-		Assert.DoesNotContain(Piece + "[9]", again);
+		Assert.Contains(Piece + "[7] [click]", again);
+		Assert.DoesNotContain(Piece + "[8]", again);
 	}
 
 	[Fact]
