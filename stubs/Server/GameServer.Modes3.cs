@@ -35,6 +35,9 @@ public partial class GameServer
 			case fcPacketType.Packet_StartEventDungeonReq:
 				StartEventDungeon(r, state);
 				return true;
+			case fcPacketType.Packet_ReceiveEventDungeonRewardReq:
+				ReceiveEventDungeonReward(r, state);
+				return true;
 		}
 		return false;
 	}
@@ -230,5 +233,48 @@ public partial class GameServer
 			Send(fcPacketType.Packet_BattleEventDungeonPointAck, w => { w.Write(point); w.Write(record.Point); });
 			Send(fcPacketType.Packet_FinishEventDungeonAck, w => { w.Write((byte)0); w.Write(point); w.Write(record.Point); });
 		}));
+	}
+
+	/// <summary>
+	/// ReceiveEventDungeonRewardReq: a point reward of the event (index 0-3) not taken yet whose
+	/// AchievePointValue the event's points reach; its event coins are kept with the event and its
+	/// RewardGroupKey granted (RewardAck EventDungeon).
+	/// </summary>
+	void ReceiveEventDungeonReward(BinaryReader r, PlayerState state)
+	{
+		ulong no = r.ReadUInt64();
+		byte index = r.ReadByte();
+		PlayerState.EventDungeonRecord record = EventDungeonRecord(state, no);
+		PlayerState.EventData running = RunningEvents(state.EventDungeons).Find(e => e.No == no);
+		Dictionary<string, string> data = running == null ? null : SheetRow("EventDungeon", running.Key);
+		string n = (index + 1).ToString();
+		byte result = record == null || data == null ? (byte)100 : index > 3 || (index < record.Rewarded.Count && record.Rewarded[index]) || record.Point < CellInt(data, "AchievePointValue_" + n) ? (byte)1 : (byte)0;
+		if (result == 0)
+		{
+			while (record.Rewarded.Count < 4)
+			{
+				record.Rewarded.Add(false);
+			}
+			record.Rewarded[index] = true;
+			record.Coin += CellInt(data, "EventCoinValue_" + n);
+		}
+		Send(fcPacketType.Packet_ReceiveEventDungeonRewardAck, w =>
+		{
+			w.Write(result);
+			w.Write(no);
+			for (int i = 0; i < 4; i++)
+			{
+				w.Write(record != null && i < record.Rewarded.Count && record.Rewarded[i]);
+			}
+			w.Write(record == null ? 0 : record.Coin);
+		});
+		if (result != 0)
+		{
+			return;
+		}
+		uint reward_no = NewRewardNo();
+		GrantRewardGroup(CellInt(data, "RewardGroupKey_" + n), reward_no, ContentsRewardType.EventDungeon, REWARD_REASON.EventDungeon_PointReward);
+		SendReward(reward_no, ContentsRewardType.EventDungeon);
+		state.Save();
 	}
 }

@@ -19,10 +19,11 @@ public class Modes3Flow
 	public Modes3Flow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; "
-			// J8 event dungeon: the events list, the running dungeon with its own heroes set as its deck, its battle and points; no try left after
+			// J8 event dungeon: the events list, the running dungeon with its own heroes set as its deck, its battle and points; no try left after; the first point reward
 			+ "click " + Events + "; wait 2; click MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll/Viewport/Content/Group/UX_EventDungeonItem; wait 2; "
 			+ "show " + Dungeon + "Deck; click " + Dungeon + "Btn_BattleStart; wait 16; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
-			+ "show " + Dungeon + "ChallengeCount; click " + Dungeon + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + Dungeon + "Btn_Close; click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; "
+			+ "show " + Dungeon + "ChallengeCount; click " + Dungeon + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
+			+ "click " + Dungeon + "RewardInfo/Reward1; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; "
 			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
 			// J9 training: bot grade A for 120 s; an empty deck is refused, the first deck fights to the result
 			+ "click " + Minimap + "Btn_TestMission; wait 1; click " + Options + "TrainningStageOptionList/TrainningGrade/Grade_A; click " + Options + "TrainningStageOptionList/Timer/120s; "
@@ -48,14 +49,15 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	}
 
 	[Fact]
-	public void EventDungeonFromTheEventsListFightsWithTheEventsHeroesForItsPointsOncePerTry()
+	public void EventDungeonFromTheEventsListFightsWithTheEventsHeroesForItsPointsOncePerTryAndItsPointRewardIsTaken()
 	{
 		Assert.Matches("(?s)send Packet_EventDungeonInfoListReq.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| 1 \\| Harvest Festival \\|"
 			+ ".*send Packet_EventDungeonDetailInfoReq.*send Packet_SetEventDungeonDeckInfoReq.*screen opened MainPopUp_Canvas/UI_EventDungeonStagePopup \"Harvest Festival \\| Harvest Festival \\| Scarecrows .*\\| Deck - the event's own heroes \\| Goal - defeat every monster .*\\| Tries left 1/1"
 			+ ".*recv Packet_SetEventDungeonDeckInfoAck.*Deck/Slot3/NotOwned/Text \"Not owned\""
 			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*scene 3 BattleScene.*recv Packet_BattleEventDungeonPointAck.*recv Packet_FinishEventDungeonAck"
 			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_EventDungeon .*UIB_BattleResult_EventDungeon/Point/Value \"150\".*scene 2 MainScene"
-			+ ".*screen opened " + Modes3Flow.Dungeon.TrimEnd('/') + " .*ChallengeCount \"Tries left 0/1\".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this event dungeon today. \\| OK\"", _output);
+			+ ".*screen opened " + Modes3Flow.Dungeon.TrimEnd('/') + " .*ChallengeCount \"Tries left 0/1\".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this event dungeon today. \\| OK\""
+			+ ".*send Packet_ReceiveEventDungeonRewardReq.*recv Packet_ReceiveEventDungeonRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"x50 \\| x500 \\| OK\"", _output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_StartEventDungeonReq"));
 	}
 
