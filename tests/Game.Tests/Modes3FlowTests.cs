@@ -51,7 +51,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	[Fact]
 	public void EventDungeonFromTheEventsListFightsWithTheEventsHeroesForItsPointsOncePerTryAndItsPointRewardIsTaken()
 	{
-		Assert.Matches("(?s)send Packet_EventDungeonInfoListReq.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| 1 \\| Harvest Festival \\|"
+		Assert.Matches("(?s)send Packet_EventDungeonInfoListReq.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| 2 \\| Harvest Festival \\| [0-9:]+ \\| 0 \\| Moonlit Ruins \\|"
 			+ ".*send Packet_EventDungeonDetailInfoReq.*send Packet_SetEventDungeonDeckInfoReq.*screen opened MainPopUp_Canvas/UI_EventDungeonStagePopup \"Harvest Festival \\| Harvest Festival \\| Scarecrows .*\\| Deck - the event's own heroes \\| Goal - defeat every monster .*\\| Tries left 1/1"
 			+ ".*recv Packet_SetEventDungeonDeckInfoAck.*Deck/Slot3/NotOwned/Text \"Not owned\""
 			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*scene 3 BattleScene.*recv Packet_BattleEventDungeonPointAck.*recv Packet_FinishEventDungeonAck"
