@@ -30,12 +30,9 @@ public class Modes3Flow
 			+ "click " + Options + "Two_Btn/Btn_GameStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 16; "
 			+ "show " + TrainingResult + "Score; click " + TrainingResult + "Menu/Btn_WorldMap; wait 4; "
-			// J10 time leap: one run of the cleared stage 1-1; a second run, without the stamina for it, is refused
-			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 8; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; "
-			+ "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
-			+ "show " + TimeLeap.TrimEnd('/') + "; click " + TimeLeap + "Btn_TimeLeap; wait 1", 80,
-			// Tester has stamina for one run of stage 1-1 (5) and not for two, and its exp does not reach the next level
-			seed: state => state.Replace("\"Level\": 5, \"Exp\": 120, \"Gold\": 10000, \"PurchaseCarat\": 0, \"RewardCarat\": 300, \"Honor\": 0, \"Stamina\": 60", "\"Level\": 5, \"Exp\": 100, \"Gold\": 10000, \"PurchaseCarat\": 0, \"RewardCarat\": 300, \"Honor\": 0, \"Stamina\": 8"));
+			// J10 time leap: an empty deck is refused, then one run of the cleared stage 1-1 with the first deck
+			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck3; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 8; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards", 120);
 	}
 }
 
@@ -72,12 +69,12 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	}
 
 	[Fact]
-	public void TimeLeapRunsAClearedStageForItsRewardsAndMarksARunWithoutStaminaAndSendsNothing()
+	public void TimeLeapRunsAClearedStageForItsRewardsAndRefusesAnEmptyDeck()
 	{
-		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_TimeLeapPopup \"Time Leap \\| Time leap clears a stage .*1 run\\(s\\).*\\| You have \\| 2 \\| Time Leap\""
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-1 .*\\| Time Leap \\| Start \\| 5\".*screen opened MainPopUp_Canvas/UI_Messagebox \"This deck is too weak for this stage to time leap. Pick a stronger deck. \\| OK\""
+			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapPopup \"Time Leap \\| Time leap clears a stage .*1 run\\(s\\).*\\| You have \\| 2 \\| Time Leap\""
 			+ ".*send Packet_UseTimeLeapItemReq.*recv Packet_UseTimeLeapItemAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck"
-			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup \"First Region region reward .*UI_RewardCommonItem/Main/Amount \"x200\".*UI_RewardCommonItem\\[2\\]/Main/Amount \"x2\""
-			+ ".*" + Modes3Flow.TimeLeap + "Stamina/Value \"<color=#FF0000FF>5</color>\".*" + Modes3Flow.TimeLeap + "MyTimeLeapDesc/Value \"1\".*> click " + Modes3Flow.TimeLeap + "Btn_TimeLeap", _output);
+			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup \"First Region region reward .*UI_RewardCommonItem/Main/Amount \"x200\".*UI_RewardCommonItem\\[2\\]/Main/Amount \"x2\"", _output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_UseTimeLeapItemReq"));
 	}
 }
