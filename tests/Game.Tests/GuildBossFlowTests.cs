@@ -13,7 +13,7 @@ public class GuildBossFlow
 	internal const string Reward = "MainPopUp_Canvas/UI_GuildRegionBossRewardPopup/";
 	internal const string List = "MainPopUp_Canvas/UI_GuildRewardListPopup/";
 	internal const string Result = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_RegionBoss/";
-	const string OpenGuild = FlowTests.Login + "; wait 7; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2; ";
+	const string OpenGuild = FlowTests.Login + "; wait 7; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; ";
 
 	public readonly string NoTicket;
 	public readonly string Output;

@@ -13,7 +13,7 @@ public class Modes2Flow
 	internal const string SquadWar = "MainPopUp_Canvas/UI_GuildSquadWarPopup/";
 	internal const string Member = SquadWar + "SquadScrollRectList/Scroll_SquadWar/Viewport/Content/UI_SquadWarPlayerItem";
 	internal const string Book = "MainPopUp_Canvas/UI_HeroStoryPopup/";
-	internal const string OpenBook = Heroes2Flow.OpenStory + "; click " + Heroes2Flow.Story + "Btn_StoryBook; wait 1";
+	internal const string OpenBook = Heroes2Flow.OpenPreview + "; " + Heroes2Flow.OpenStory + "; click " + Heroes2Flow.Story + "Btn_StoryBook; wait 1";
 
 	public readonly string Output;
 

@@ -173,7 +173,7 @@ public class PlanetFlowTests
 	/// </summary>
 	static string QuestsDone(string state)
 	{
-		string rewarded = string.Join(", ", new[] { 5001, 5002, 5003 }.Select(k => "{ \"Key\": " + k + ", \"Value\": 1, \"Completed\": true, \"Rewarded\": true }"));
+		string rewarded = string.Join(", ", new[] { 5001, 960, 5003 }.Select(k => "{ \"Key\": " + k + ", \"Value\": 1, \"Completed\": true, \"Rewarded\": true }"));
 		int at = state.IndexOf("\"Adventures\": [");
 		state = state.Substring(0, at) + "\"Quests\": [ " + rewarded + " ], " + state.Substring(at);
 		at = state.IndexOf("\"Stage\": 2, \"Clear\": false");

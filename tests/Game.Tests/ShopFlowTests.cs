@@ -121,11 +121,11 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	public void S7_HeroCardsAreDrawnFreeAndForGemsAndDrawnAgainUntilTheGemsRunOut()
 	{
 		string draw = Part("> click " + List + "/Hero/ItemList/Item0", "> click " + List + "/Jewel/ItemList/Item0");
-		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Hero Card | One random hero card | Free 1/1 | Buy\"", draw);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Hero Card | One random hero card | Free 1/1 | Buy | Cancel\"", draw);
 		Assert.Matches("recv Packet_PurchaseShopAck[\\s\\S]*recv Packet_GetShopFreeProductInfoAck[\\s\\S]*recv Packet_AddHeroAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened " + Pluck, draw);
 		// the free draw is used up; the hero ticket from the package (S3) pays the next one
 		Assert.Contains("Hero/ItemList/Item0/FreeBuy/Text \"Ticket x1\"", draw);
-		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"10 Hero Cards | Ten random hero cards | 150 | Buy\"", draw);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"10 Hero Cards | Ten random hero cards | 150 | Buy | Cancel\"", draw);
 		Assert.Contains("/Content/UI_CardPluck_TenMultiItem[10]/Count \"x1\"", draw);
 		Assert.Matches("> click " + Pluck + "/Btn_Repurchase\\s+[^>]*send Packet_PurchaseShopReq", draw);
 		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(draw, "recv Packet_PurchaseShopAck").Count);
@@ -136,7 +136,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	public void S3_APackageForGoldListsItsRewardsAndGrantsThem()
 	{
 		string package = Part("> click " + List + "/Etc/ItemList/Item2", "> click " + List + "/FixedHero/ItemList/Item0");
-		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Package \"Starter Box | Gems, shards and a hero ticket | Gems, shards and a hero ticket | 200 | 5 | 1 | 2,000 | Buy\"", package);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Package \"Starter Box | Gems, shards and a hero ticket | Gems, shards and a hero ticket | 200 | 5 | 1 | 2,000 | Buy | Cancel\"", package);
 		Assert.Matches("send Packet_PurchaseShopReq[\\s\\S]*recv Packet_GetGoldAck[\\s\\S]*recv Packet_AddCaratAck[\\s\\S]*recv Packet_AddItemAck[\\s\\S]*recv Packet_RewardAck", package);
 		Assert.Contains("screen opened " + Box + " \"Purchase complete. | OK\"", package);
 	}
@@ -163,7 +163,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	public void S8_AJewelIsBoughtOnceAndNewJewelsComeForGems()
 	{
 		string jewel = Part("> click " + List + "/Jewel/ItemList/Item0", "> click " + List + "/FixedHero/ItemList/Item0");
-		Assert.Matches("screen opened MainPopUp_Canvas/UIS_Popup \"(Emerald|Topaz|Ruby|Sapphire) \\| (800|1,500) \\| Buy\"", jewel);
+		Assert.Matches("screen opened MainPopUp_Canvas/UIS_Popup \"(Emerald|Topaz|Ruby|Sapphire) \\| (800|1,500) \\| Buy \\| Cancel\"", jewel);
 		Assert.Matches("recv Packet_AddJewelAck[\\s\\S]*recv Packet_GetShopJewelProductInfoAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened MainPopUp_Canvas/UIS_Popup_JewelryDrawing \"(Emerald|Topaz|Ruby|Sapphire) ", jewel);
 		Assert.Contains("Jewel/ItemList/Item0/SoldOut/Text \"Sold out\"", jewel);
 		Assert.Contains("screen opened " + Box + " \"New jewels for 20 gems? | Yes | No\"", jewel);
@@ -175,7 +175,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	public void N2_N4_ACraftTakesGoldAndMaterialsRunsOnItsTimerAndFinishesNowForGems()
 	{
 		string craft = Part("> click " + Slot + "\n", "> click " + Guild + "\n");
-		Assert.Matches("screen opened " + Craft + " \"Experience Shards \\| Two shards of experience from rough stone\\. \\|.* Takes \\| 100 \\| Materials \\| 5/1 \\| x1 \\| How many \\| Craft\"", craft);
+		Assert.Matches("screen opened " + Craft + " \"Experience Shards \\| Two shards of experience from rough stone\\. \\|.* Takes \\| 100 \\| Materials \\| 5/1 \\| x1 \\| How many \\| Craft \\| Cancel\"", craft);
 		Assert.Matches("send Packet_MakeCompanyProductReq\\s[\\s\\S]*recv Packet_MakeCompanyProductAck[\\s\\S]*screen closed " + Craft, craft);
 		Assert.Contains(Slot + "/WorkingMenu/PriceValue \"5\"", craft);
 		Assert.Matches(System.Text.RegularExpressions.Regex.Escape(Slot) + "/WorkingMenu/RemainTime \"00:00:[23]\\d\"", craft);
@@ -201,8 +201,8 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	{
 		string cash = Part("> click " + List + "/Cash/ItemList/Item0", "> click " + Shop + "/Tabs/Tab_Shop\n");
 		Assert.Contains("log GoogleIAB: Nothing is paid here", _output);
-		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Handful of Gems | 100 gems | Buy\"", cash);
-		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Package \"Weekly Package | 300 gems and 3 hero tickets | Up to 3 times a week | 300 | 3 | Buy\"", cash);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Handful of Gems | 100 gems | Buy | Cancel\"", cash);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Package \"Weekly Package | 300 gems and 3 hero tickets | Up to 3 times a week | 300 | 3 | Buy | Cancel\"", cash);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(cash, "screen opened " + Box + " \"Guest accounts can't buy with real money. Link an account first. \\| OK\"").Count);
 		Assert.DoesNotContain("send Packet_PurchaseCashShopReq", cash);
 	}
