@@ -39,7 +39,7 @@ public class LobbyRun
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + ModesFlow.Battle + "Btn_AdventureMission", "wait 1", "click " + ModesFlow.Adventure + "Btn_Help", "wait 1",
 		"click UIG_Messagebox2/Btn_OK", "wait 1",
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero", "wait 2", "click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", "wait 2",
-		"show UI_ContentsEventListPopup/EventScroll", "click UI_ContentsEventListPopup/Btn_Close", "wait 1",
+		"show UI_ContentsEventListPopup/EventScroll", "click UI_ContentsEventListPopup/Tabs/EventDungeon", "wait 2", "show UI_ContentsEventListPopup/DungeonScroll", "click UI_ContentsEventListPopup/Btn_Close", "wait 1",
 		"click " + HeroFlow.Hero + "Btn_Jewel", "wait 2", "click " + HeroFlow.JewelGrid + "Content/UI_JewelItem(Clone)", "wait 1", "click " + HeroFlow.JewelGrid + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1",
 		"click " + HeroFlow.JewelUpgrade + "/Skills/Skill3", "wait 1", "click UI_Messagebox_Toast/Cover", "click " + HeroFlow.JewelUpgrade + "/Btn_Close", "wait 1", "click " + HeroFlow.Hero + "Btn_Inventory", "wait 2", "click " + Heroes2Flow.Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[3]", "wait 1",
 		"show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "click " + Heroes2Flow.ItemMenu + "Btn_DropInfo", "wait 1", "click UI_RewardPlaceMissionItem/TitleBar", "wait 1", "show UI_RewardPlacePopup/Scroll", "click UI_RewardPlacePopup/Btn_Close", "wait 1",
@@ -182,8 +182,9 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 	public void EventButtonListsTheRunningContentsEventsOfTheState()
 	{
 		Assert.Matches("(?s)recv Packet_NotifyEventContentsInfoListAck.*> click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", _run.First);
-		Assert.Matches("(?s)send Packet_EventContentsInfoListReq.*recv Packet_EventContentsInfoListAck.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| Double gold week \\| Missions give twice the gold. \\| [0-9:]+ \\| Adventure festival", _run.First);
+		Assert.Matches("(?s)send Packet_EventContentsInfoListReq.*recv Packet_EventContentsInfoListAck.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| 2 \\| Double gold week \\| Missions give twice the gold. \\| [0-9:]+ \\| Adventure festival", _run.First);
 		Assert.Contains("UX_ContentEventItem[2]/EventName \"Adventure festival\"", _run.First);
+		Assert.Matches("(?s)> click UI_ContentsEventListPopup/Tabs/EventDungeon\n.*send Packet_EventDungeonInfoListReq.*recv Packet_EventDungeonInfoListAck.*UX_EventDungeonItem/EventName \"Crystal caverns\".*UX_EventDungeonItem\\[2\\]/EventName \"Frozen keep\"", _run.First);
 	}
 
 	[Fact]
