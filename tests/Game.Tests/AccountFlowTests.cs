@@ -77,7 +77,8 @@ public class LobbyRun
 
 	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 120, then: string.Join("; ", Then),
 		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
-			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }"));
+			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }")
+			.Replace("\"EventDungeons\": []", "\"EventDungeons\": [ { \"No\": 1, \"Key\": 5401, \"Start\": 1700000000, \"End\": 4102444800 }, { \"No\": 2, \"Key\": 5402, \"Start\": 1700000000, \"End\": 4102444800 } ]"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
