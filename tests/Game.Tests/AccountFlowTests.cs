@@ -78,7 +78,7 @@ public class LobbyRun
 	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 120, then: string.Join("; ", Then),
 		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
 			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }")
-			.Replace("\"EventDungeons\": []", "\"EventDungeons\": [ { \"No\": 1, \"Key\": 5401, \"Start\": 1700000000, \"End\": 4102444800 }, { \"No\": 2, \"Key\": 5402, \"Start\": 1700000000, \"End\": 4102444800 } ]"));
+			.Replace("\"EventDungeons\": [", "\"EventDungeons\": [ { \"No\": 1, \"Key\": 5401, \"Start\": 1700000000, \"End\": 4102444800 },"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
@@ -185,7 +185,7 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Matches("(?s)recv Packet_NotifyEventContentsInfoListAck.*> click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", _run.First);
 		Assert.Matches("(?s)send Packet_EventContentsInfoListReq.*recv Packet_EventContentsInfoListAck.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| 2 \\| Double gold week \\| Missions give twice the gold. \\| [0-9:]+ \\| Adventure festival", _run.First);
 		Assert.Contains("UX_ContentEventItem[2]/EventName \"Adventure festival\"", _run.First);
-		Assert.Matches("(?s)> click UI_ContentsEventListPopup/Tabs/EventDungeon\n.*send Packet_EventDungeonInfoListReq.*recv Packet_EventDungeonInfoListAck.*UX_EventDungeonItem/EventName \"Crystal caverns\".*UX_EventDungeonItem\\[2\\]/EventName \"Frozen keep\"", _run.First);
+		Assert.Matches("(?s)> click UI_ContentsEventListPopup/Tabs/EventDungeon\n.*send Packet_EventDungeonInfoListReq.*recv Packet_EventDungeonInfoListAck.*UX_EventDungeonItem/EventName \"Crystal caverns\".*UX_EventDungeonItem\\[2\\]/EventName \"Harvest Festival\"", _run.First);
 	}
 
 	[Fact]

@@ -208,6 +208,25 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	}
 
 	[Fact]
+	public void UnequipIsRefusedWhenTheBagHoldsFiftyPiecesOfThatKind()
+	{
+		string pieces = "";
+		for (int i = 0; i < 48; i++)
+		{
+			pieces += "{ \"SerialNo\": " + (1100 + i) + ", \"Key\": 1001, \"HeroNo\": 0, \"Grade\": 1, \"Level\": 1, \"Stats\": [ { \"Type\": 0, \"Value\": 20 } ], \"AddStats\": [] }, ";
+		}
+		string slot = HeroFlow.Slots + "/UIH_EquipmentItem";
+		string output = FlowTests.Play(FlowTests.Login + "; click " + Hero + "Btn_Hero; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; "
+			+ "click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; click " + HeroFlow.Preview + "Tabs/Tab_Equipment; wait 1; "
+			+ "click " + slot + "/ItemPosition/UI_Hero_EquipmentSlotItem; wait 1; click " + slot + "[3]/ItemPosition/UI_Hero_EquipmentSlotItem/Menu/Btn_UnEquip; wait 1; show " + slot + "[3]/ItemName; quit", 30,
+			seed: state => state.Replace("\"Equipments\": [", "\"Equipments\": [ " + pieces));
+
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"The bag has no room for another piece of this kind. Weapon | OK\"", output);
+		Assert.DoesNotContain("send Packet_DetachEquipmentReq", output);
+		Assert.Contains(slot + "[3]/ItemName \"Training Sword\"", output);
+	}
+
+	[Fact]
 	public void EquipmentInventoryListsUnwornGearByKindWithTheSelectedPiecesStats()
 	{
 		string open = _flow.Part("> show " + HeroFlow.Inventory.TrimEnd('/'), "> click");
@@ -227,13 +246,13 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	public void EquipmentLevelUpAndUpgradeTakeGoldAndStonesAndAreKept()
 	{
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"You need 10 more Enhance stone. | OK\"", _flow.Output);
-		Assert.Contains("screen opened " + HeroFlow.Upgrade + " \"Oak bow | Attack | 40 | 24 | Defense | 6 | 0 | Dodge | 3% | 0% | The next grade opens one more option. | Materials | 30/5 | 3/1 | Upgrade | 3,000\"", _flow.Output);
+		Assert.Contains("screen opened " + HeroFlow.Upgrade + " \"+5 | Oak bow | Attack | 40 | 24 | Defense | 6 | 0 | Dodge | 3% | 0% | The next grade opens one more option. | Materials | 30/5 | 3/1 | Upgrade | 3,000\"", _flow.Output);
 		string upgraded = _flow.Part("> click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "> click");
 		Assert.Matches("(?s)send Packet_EnhanceEquipmentReq.*recv Packet_EnhanceEquipmentAck", upgraded);
 		Assert.Contains("UX_ItemUpgradeStatusItem[4]/Name \"Critical\"", upgraded);
 		Assert.Contains("Btn_Upgrade/Text \"Level up\"", upgraded);
 		Assert.Contains("Amount \"25/3\"", upgraded);
-		Assert.Matches("(?s)screen opened " + HeroFlow.Upgrade + " \"Iron sword \\| Attack \\| 20 \\| 24 .*?send Packet_LevelUpEquipmentReq.*?recv Packet_LevelUpEquipmentAck"
+		Assert.Matches("(?s)screen opened " + HeroFlow.Upgrade + " \"\\+1 \\| Iron sword \\| Attack \\| 20 \\| 24 .*?send Packet_LevelUpEquipmentReq.*?recv Packet_LevelUpEquipmentAck"
 			+ ".*?UX_ItemUpgradeStatusItem/Current \"24\".*?UX_ItemUpgradeStatusItem/Result \"28\".*?Amount \"22/3\".*?Btn_Upgrade/Cost \"600\"", _flow.Output);
 		string again = _flow.Part("restart", null);
 		Assert.Contains("Info/ItemName \"Oak bow\"", again);
@@ -243,7 +262,7 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	[Fact]
 	public void OptionChangeRollsNewOptionsThatAreKeptAndChecksTheGold()
 	{
-		Assert.Contains("screen opened " + HeroFlow.Options + " \"Oak bow | Defense | 6 | Dodge | 3% | Critical | 1% | Change options | 1,500\"", _flow.Output);
+		Assert.Contains("screen opened " + HeroFlow.Options + " \"+1 | Oak bow | Defense | 6 | Dodge | 3% | Critical | 1% | Change options | 1,500\"", _flow.Output);
 		string rolled = _flow.Part("> click " + HeroFlow.Options + "/Btn_Change", "> click");
 		Assert.Matches("(?s)send Packet_SetChangeAddStatEquipmentReq.*recv Packet_SetChangeAddStatEquipmentAck", rolled);
 		Assert.Contains("Slot1/OptionPosition/UX_ItemOptionStatusItem/Name \"Dodge\"", rolled);
