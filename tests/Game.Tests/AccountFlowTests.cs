@@ -36,15 +36,23 @@ public class LobbyRun
 		"click MenuList/Btn_Attendance", "wait 1", "click UI_HeroAttendancePopup/Main/PlayTime/Reward1", "wait 2", "show UI_HeroAttendancePopup/Main/PlayTime/Reward1",
 		"click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop", "wait 2", "click UX_Shop/Tabs/Tab_Shop5", "wait 2", "click UX_Shop/Tabs/Tab_Shop", "wait 2",
+		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + ModesFlow.Battle + "Btn_AdventureMission", "wait 1", "click " + ModesFlow.Adventure + "Btn_Help", "wait 1",
+		"click UIG_Messagebox2/Btn_OK", "wait 1",
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero", "wait 2", "click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", "wait 2",
 		"show UI_ContentsEventListPopup/EventScroll", "click UI_ContentsEventListPopup/Btn_Close", "wait 1",
+		"click " + HeroFlow.Hero + "Btn_Jewel", "wait 2", "click " + HeroFlow.JewelGrid + "Content/UI_JewelItem(Clone)", "wait 1", "click " + HeroFlow.JewelGrid + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1",
+		"click " + HeroFlow.JewelUpgrade + "/Skills/Skill3", "wait 1", "click UI_Messagebox_Toast/Cover", "click " + HeroFlow.JewelUpgrade + "/Btn_Close", "wait 1", "click " + HeroFlow.Hero + "Btn_Inventory", "wait 2", "click " + Heroes2Flow.Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[3]", "wait 1",
+		"show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "click " + Heroes2Flow.ItemMenu + "Btn_DropInfo", "wait 1", "click UI_RewardPlaceMissionItem/TitleBar", "wait 1", "show UI_RewardPlacePopup/Scroll", "click UI_RewardPlacePopup/Btn_Close", "wait 1",
+		"click " + HeroFlow.Hero + "Btn_Lobby", "wait 2",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1",
-		"click UIG_GameOptionPlayerInfo/Btn_LoginGoogle", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"click UIG_GameOptionPlayerInfo/Btn_LoginFacebook", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"click UIG_GameOptionPlayerInfo/Btn_DeleteGoogle", "wait 1", "type UI_Messagebox_Confirm/Input Confirn", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "show UI_Messagebox_Confirm",
+		"type UI_Messagebox_Confirm/Input Confirm", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "show UIG_GameOptionPlayerInfo/Btn_LoginGoogle",
 		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
-		"type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"show UX_Global_Top/Wealth", "type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
-		"click UIG_GameOptionPlayerInfo/Btn_NameChange", "wait 1", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
+		"show UX_Global_Top/Wealth", "click UIG_GameOptionPlayerInfo/Btn_NameChange", "wait 1", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"type UII_ChangeNameWindow/Input_Name Captain", "click UII_ChangeNameWindow/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 1",
 		"click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "show UI_Hero_LobbyPanel/Info",
 		"click UIG_GameOptionPlayerInfo/Btn_Logout", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 3",
@@ -64,11 +72,12 @@ public class LobbyRun
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionVoice/Btn_Select", "wait 1", "click UIG_GameOptionVoiceItem[2]", "click UIG_GameOptionVoicePopup/Btn_Close", "wait 1",
 		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4",
-		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "quit",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "show UIG_GameOptionPlayerInfo", "quit",
 	};
 
-	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 100, then: string.Join("; ", Then),
-		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1"));
+	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 120, then: string.Join("; ", Then),
+		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
+			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
@@ -94,6 +103,12 @@ public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 		Assert.Matches("(?s)scene 2 MainScene.*screen opened MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel \"Rookie", first);
 		Assert.Contains("Info/UserName \"Rookie\"", second);
 		Assert.DoesNotContain("StartTutorialReq", second);
+	}
+
+	[Fact]
+	public void StageClearRewardNoticeShowsTheHeroTheMainQuestGivesWhileItsStageIsNotCleared()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_NextRewardPopup \"Next reward | First steps: stage 1-2 | Clear this stage and a new hero joins you. | Don't show again today\"", _output.Substring(_output.IndexOf("\nrestart\n")));
 	}
 
 	[Fact]
@@ -175,7 +190,37 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 	public void TopBarOptionButtonOpensTheOptionsAndALinkWithTheSignedOutSdkFails()
 	{
 		Assert.Matches("(?s)> click MainUITop_Canvas/UX_Global_Top/Btn_Option.*?screen opened MainPopUp_Canvas/UIG_GameOptionDebug", _run.First);
-		Assert.Matches("(?s)> click UIG_GameOptionPlayerInfo/Btn_LoginGoogle.*?screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Login failed. \\| OK\"", _run.First);
+		Assert.Matches("(?s)> click UIG_GameOptionPlayerInfo/Btn_LoginFacebook.*?screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Login failed. \\| OK\"", _run.First);
+	}
+
+	[Fact]
+	public void UnlinkWantsTheTypedConfirmWordAndTheServerForgetsTheLink()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox_Confirm \"Unlink this account? Type the word below to confirm. | Type \"Confirm\" to confirm. | OK\"", _run.First);
+		Assert.Contains("UI_Messagebox_Confirm/Input [click] [type] \"Confirn\"", _run.First);
+		Assert.Matches("(?s)screen closed MainPopUp_Canvas/UI_Messagebox_Confirm\n.*\"The account was unlinked. \\| OK\".*> show UIG_GameOptionPlayerInfo/Btn_LoginGoogle\n.*Btn_LoginGoogle/Text \"Link Google\"", _run.First);
+		Assert.Contains("UIG_GameOptionPlayerInfo/Btn_LoginGoogle [click]", _run.Second);
+		Assert.DoesNotContain("Btn_DeleteGoogle [click]", _run.Second);
+	}
+
+	[Fact]
+	public void HelpAndToastMessageBoxesShowTheirTextAndCloseOnATap()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UIG_Messagebox2 \"Adventure \\| Clear each step of a region to open the next one. \\| OK\".*> click UIG_Messagebox2/Btn_OK\n.*?screen closed MainPopUp_Canvas/UIG_Messagebox2", _run.First);
+		Assert.Matches("(?s)> click MainPopUp_Canvas/UX_JewelryUpgradePopup/Skills/Skill3\n.*?screen opened MainPopUp_Canvas/UI_Messagebox_Toast \"No hero skill in this slot.\".*> click UI_Messagebox_Toast/Cover\n.*?screen closed MainPopUp_Canvas/UI_Messagebox_Toast", _run.First);
+	}
+
+	[Fact]
+	public void AnItemsWhereToGetListsTheStagesThatDropIt()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_RewardPlacePopup \"Iron Ore | Normal | Hard | Expert | Master | First Region | (1)\"", _run.First);
+		Assert.Matches("UI_RewardPlaceMissionItem/Content/UI_RewardPlaceItem\\(Clone\\)/Description \"Stage 1-1\"\n.*\n.*MissionNumber/Text \"1\"\n.*Btn_Move \\[click\\]", _run.First);
+	}
+
+	[Fact]
+	public void TopBarShowsTheGoldAndCaratsACouponGrants()
+	{
+		Assert.Matches("(?s)UX_Global_Top/Wealth/Gold/Text \"11,500\".*Wealth/Carat/Text \"330\".*Wealth/Stamina/Text \"60/60\".*The coupon was redeemed.*UX_Global_Top/Wealth/Gold/Text \"13,500\".*Wealth/Carat/Text \"430\"", _run.First);
 	}
 
 	[Fact]
