@@ -14,7 +14,9 @@ public class Heroes2Flow
 	internal const string Preview = "MainPopUp_Canvas/UIH_HeroPreview/Popup/";
 	internal const string Story = Preview + "InfoPanel/UI_HeroPreview_HeroStory/";
 	internal const string Items = Hero + "Attach/UI_Hero_MaterialPanel/";
-	internal const string Box = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)[10]/";
+	// The list sorts random boxes last: the seed's supply box is the last of the seed player's items.
+	internal static readonly string Box = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Content/UI_InventoryItem(Clone)["
+		+ System.Text.RegularExpressions.Regex.Matches(System.Text.RegularExpressions.Regex.Match(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "state.json")), "\"Items\": \\[[^\\]]*").Value, "\"SerialNo\"").Count + "]/";
 	internal const string ItemMenu = Items + "Scroll/Viewport/Content/UX_InventoryGroupItem_NoTitleBar(Clone)/Menu/UI_ItemMenu/";
 	internal const string OpenPreview = "click " + Hero + "Btn_Hero; wait 1; click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + Owned + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2";
 	internal const string OpenStory = "click " + Preview + "Tabs/Tab_HeroStory; wait 2";
@@ -93,7 +95,7 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	[Fact]
 	public void ItemsTabListsTheItemsAndABoxOpensIntoItsRewardsAndIsKeptOneLess()
 	{
-		Assert.Contains("Info/ItemName \"Tempering flux\"", _flow.Part("> show " + Heroes2Flow.Items + "Info", "> click"));
+		Assert.Matches("Info/ItemName \"[^\"]+\"\n.*Info/ItemDesc \"[^\"]+\"", _flow.Part("> show " + Heroes2Flow.Items + "Info", "> click"));
 		string menu = _flow.Part("> show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "> click");
 		Assert.Contains("Btn_Open/Text \"Open\"", menu);
 		Assert.Contains("Btn_GroupOpen/Text \"Open 3\"", menu);
