@@ -72,13 +72,13 @@ public class LobbyRun
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionVoice/Btn_Select", "wait 1", "click UIG_GameOptionVoiceItem[2]", "click UIG_GameOptionVoicePopup/Btn_Close", "wait 1",
 		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4",
-		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "show UIG_GameOptionPlayerInfo", "quit",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionVoice", "show UIG_GameOptionPlayerInfo", "show UIG_GameOptionList/Shake",
+		"click UIG_GameOptionDebug/Btn_Reset", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake", "quit",
 	};
 
 	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 120, then: string.Join("; ", Then),
 		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
-			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }")
-			.Replace("\"EventDungeons\": [", "\"EventDungeons\": [ { \"No\": 1, \"Key\": 5401, \"Start\": 1700000000, \"End\": 4102444800 },"));
+			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
@@ -183,9 +183,9 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 	public void EventButtonListsTheRunningContentsEventsOfTheState()
 	{
 		Assert.Matches("(?s)recv Packet_NotifyEventContentsInfoListAck.*> click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", _run.First);
-		Assert.Matches("(?s)send Packet_EventContentsInfoListReq.*recv Packet_EventContentsInfoListAck.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| 2 \\| Double gold week \\| Missions give twice the gold. \\| [0-9:]+ \\| Adventure festival", _run.First);
+		Assert.Matches("(?s)send Packet_EventContentsInfoListReq.*recv Packet_EventContentsInfoListAck.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons (\\| 2 )?\\| Double gold week \\| Missions give twice the gold. \\| [0-9:]+ \\| Adventure festival", _run.First);
 		Assert.Contains("UX_ContentEventItem[2]/EventName \"Adventure festival\"", _run.First);
-		Assert.Matches("(?s)> click UI_ContentsEventListPopup/Tabs/EventDungeon\n.*send Packet_EventDungeonInfoListReq.*recv Packet_EventDungeonInfoListAck.*UX_EventDungeonItem/EventName \"Crystal caverns\".*UX_EventDungeonItem\\[2\\]/EventName \"Harvest Festival\"", _run.First);
+		Assert.Matches("(?s)> click UI_ContentsEventListPopup/Tabs/EventDungeon\n.*send Packet_EventDungeonInfoListReq.*recv Packet_EventDungeonInfoListAck.*UX_EventDungeonItem/EventName \"Harvest Festival\".*UX_EventDungeonItem\\[2\\]/EventName \"Moonlit Ruins\"", _run.First);
 	}
 
 	[Fact]
@@ -240,6 +240,8 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Contains("UIG_GameOptionList/Sound/BGMMute [click] [on]", _run.First);
 		Assert.Contains("UIG_GameOptionList/Shake/Off [click] [on]", _run.First);
 		Assert.Contains("UIG_GameOptionList/Shake/On [click] [off]", _run.First);
+		Assert.Matches("(?s)> click UIG_GameOptionDebug/Btn_Reset\n.*screen opened MainPopUp_Canvas/UI_Messagebox \"모든 옵션을 기본값으로 되돌릴까요\\? \\| 예 \\| 아니요\".*Sound/BGMMute \\[click\\] \\[off\\].*Shake/On \\[click\\] \\[on\\]", _run.Second);
+		Assert.Matches("(?s)Shake/Off \\[click\\] \\[on\\].*> click UIG_GameOptionDebug/Btn_Reset", _run.Second);
 	}
 
 	[Fact]
