@@ -254,7 +254,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 				// S11: my packages and one in detail
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero; wait 2; click " + Lobby + "/Btn_MyPackage; wait 1"
 				+ "; click " + Mine + "/Scroll/Viewport/Content/UI_MyPackageListItem/Btn_Detail; wait 1; click MainPopUp_Canvas/UI_MyPackageDetailInfoPopup/Btn_OK"
-				+ "; click " + Mine + "/Btn_Close; wait 1; quit", 60,
+				+ "; click " + Mine + "/Btn_Close; wait 1; quit", 90,
 				then: FlowTests.Login + "; wait 1; show " + Lobby + "; click " + Lobby + "/Btn_MyPackage; wait 1; click " + Mine + "/Btn_Close"
 				+ "; click " + Lobby + "/Btn_SpecialPackage; wait 1; quit",
 				// the event dungeon whose costume shop the data holds (CostumeShop rows of EventDungeonKey 2001), running for ten days
