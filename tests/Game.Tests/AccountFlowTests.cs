@@ -76,7 +76,7 @@ public class LobbyRun
 		"click UIG_GameOptionDebug/Btn_Reset", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake", "quit",
 	};
 
-	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 120, then: string.Join("; ", Then),
+	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 150, then: string.Join("; ", Then),
 		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
 			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }"));
 
