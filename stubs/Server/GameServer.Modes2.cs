@@ -1,4 +1,4 @@
-// Stand-in for the game server: the region rewards, repeat battles, hero story, guild battle, time leap, training and event dungeon requests, answered from the player state.
+// Stand-in for the game server: the region rewards, repeat battles, hero story and guild battle requests, answered from the player state.
 using System;
 using System.Collections.Generic;
 using System.IO;
