@@ -23,6 +23,7 @@ public static class Program
 	static readonly ConcurrentQueue<string> s_input = new ConcurrentQueue<string>();
 	static readonly Dictionary<Component, string> s_screens = new Dictionary<Component, string>();
 	static float s_wait;
+	static string s_until;
 	static string s_last;
 	static int s_repeats;
 	static bool s_quit;
@@ -71,7 +72,8 @@ public static class Program
 		for (int frame = 0; !s_quit && !EngineHost.QuitRequested; frame++)
 		{
 			if ((frames >= 0 && frame >= frames) || (seconds >= 0f && Time.unscaledTime >= seconds)) break;
-			while (s_wait <= 0f && !s_quit && s_input.TryDequeue(out string line)) _Command(line.Trim());
+			if (s_until != null && _Find(s_until) != null) s_until = null;
+			while (s_wait <= 0f && s_until == null && !s_quit && s_input.TryDequeue(out string line)) _Command(line.Trim());
 			s_wait -= EngineHost.FrameStep;
 
 			EngineHost.Frame();
@@ -262,7 +264,7 @@ public static class Program
 				s_quit = true;
 				return;
 			case "wait":
-				s_wait = float.Parse(arg, CultureInfo.InvariantCulture);
+				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out s_wait)) s_until = arg;
 				return;
 			case "show":
 				foreach (GameObject g in arg.Length > 0 ? (_Find(arg)?.GetComponentsInChildren<Transform>().Select(t => t.gameObject) ?? Enumerable.Empty<GameObject>()) : _Active())
@@ -299,7 +301,7 @@ public static class Program
 				return;
 			}
 			default:
-				Print("commands: click <path>, type <path> <text>, show [path], wait <seconds>, quit");
+				Print("commands: click <path>, type <path> <text>, show [path], wait <seconds|path>, quit");
 				return;
 		}
 	}

@@ -3,7 +3,7 @@ using Xunit;
 
 public class FlowTests
 {
-	internal const string Login = "wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
+	internal const string Login = "wait UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what the player printed. A second script (then) runs in a new player against the
@@ -35,7 +35,7 @@ public class FlowTests
 	[Fact]
 	public void EmptyIdLoginShowsTheGamesOwnMessage()
 	{
-		string output = Play("wait 4; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_TestLogin; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/IdLogin/Btn_Login; wait 2", 8, 2);
+		string output = Play("wait UIL_Login_Platform/Main/Btn_TestLogin; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_TestLogin; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/IdLogin/Btn_Login; wait 2", 8, 2);
 
 		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Enter an ID. | OK\"", output);
 		Assert.DoesNotContain("send Packet_LoginReq", output);
