@@ -73,7 +73,13 @@ public static class Program
 		{
 			if ((frames >= 0 && frame >= frames) || (seconds >= 0f && Time.unscaledTime >= seconds)) break;
 			if (s_until != null && _Find(s_until) != null) s_until = null;
-			while (s_wait <= 0f && s_until == null && !s_quit && s_input.TryDequeue(out string line)) _Command(line.Trim());
+			bool typed = false;
+			while (s_wait <= 0f && s_until == null && !s_quit && s_input.TryDequeue(out string line))
+			{
+				_Command(line.Trim());
+				typed = true;
+			}
+			if (typed) _WatchScreens(false);
 			s_wait -= EngineHost.FrameStep;
 
 			EngineHost.Frame();
@@ -231,7 +237,7 @@ public static class Program
 		return texts.Length > 0 ? " \"" + texts.Replace("\n", " ") + "\"" : "";
 	}
 
-	static void _WatchScreens()
+	static void _WatchScreens(bool opened = true)
 	{
 		HashSet<Component> now = new HashSet<Component>(_Active().SelectMany(g => g.GetComponents<Component>()).Where(c => c is fcUIBase || c is fcUI_StartScene_MessageBox));
 		foreach (Component c in s_screens.Keys.Where(c => !now.Contains(c)).ToList())
@@ -239,6 +245,7 @@ public static class Program
 			Print("screen closed " + s_screens[c]);
 			s_screens.Remove(c);
 		}
+		if (!opened) return;
 		foreach (Component c in now.Where(c => !s_screens.ContainsKey(c)))
 		{
 			s_screens[c] = _Path(c.transform);
