@@ -15,7 +15,7 @@ public class FirstPlayRun
 		+ "; click UI_HeroAttendancePopup/Main/ReceiveTodayCover; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK; wait 1; click UI_HeroAttendancePopup/Main/Btn_Close; wait 1; show UI_TutorialCanvas"
 		+ "; click " + Tutorial + "Tutorial_Background; wait 1; show UI_TutorialCanvas"
 		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show UI_TutorialCanvas", 55,
-		then: "wait UI_Messagebox/Btn_Yes; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6; show UI_Hero_LobbyPanel/Info; show UI_TutorialCanvas; quit", device: "new-device");
+		then: "wait 4; wait UI_Messagebox/Btn_Yes; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6; show UI_Hero_LobbyPanel/Info; show UI_TutorialCanvas; quit", device: "new-device");
 }
 
 // The seed's player in the lobby: two worlds, options, coupons, a name change, logout and a new login, a
@@ -24,7 +24,7 @@ public class LobbyRun
 {
 	static readonly string[] Script =
 	{
-		"wait UIL_Login_Platform/Main/Btn_Guest", "wait 1", "click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2",
+		"wait 4", "wait UIL_Login_Platform/Main/Btn_Guest", "click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2",
 		"click UI_Server/Server/Btn_Select", "wait 1", "click UI_ServerSelect/Scroll/Content/UI_ServerItem[2]/Toggle", "click UI_ServerSelect/Btn_OK", "wait 1",
 		"show UI_Canvas_Base/UI_Server", "click UI_Server/Btn_Start", "wait 4",
 		"click UI_HeroAttendancePopup/Main/ReceiveTodayCover", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
@@ -64,7 +64,7 @@ public class LobbyRun
 	};
 	static readonly string[] Then =
 	{
-		"wait UI_Messagebox/Btn_Yes", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2", "click UI_Server/Btn_Start", "wait 4",
+		"wait 4", "wait UI_Messagebox/Btn_Yes", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2", "click UI_Server/Btn_Start", "wait 4",
 		"click UX_Global_Top/Chatting/Btn_Chatting", "wait 1", "click UII_ChannelTypeItem/Toggle", "click UII_ChannelTypePopup/Btn_Close", "wait 1", "click UX_Global_Top/Chatting/Btn_Chatting", "wait 1",
 		"type UIG_Chatting/Chatting_Input #", "click UIG_Chatting/Btn_Send", "wait 1", "type UIG_CouponWindow/Input HEROES2", "click UIG_CouponWindow/Btn_Yes", "wait 1",
 		"click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "click UIG_Chatting/Cover", "wait 1",

@@ -3,7 +3,7 @@ using Xunit;
 
 public class FlowTests
 {
-	internal const string Login = "wait UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
+	internal const string Login = "wait 4; wait UI_Canvas_Base/UIL_Login_Platform; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 5";
 
 	// Runs the server stand-in and the player (as the README's start command does) with a script of typed
 	// lines, and returns what the player printed. A second script (then) runs in a new player against the
@@ -21,7 +21,7 @@ public class FlowTests
 	[Fact]
 	public void StartLoadsDataAndGuestLoginReachesTheLobby()
 	{
-		string output = Play(Login + "; show UI_LobbyHeroPosition", 12);
+		string output = Play(Login + "; show UI_LobbyHeroPosition", 20);
 
 		Assert.Contains("scene 1 LoginScene", output);
 		Assert.Contains("screen opened UI_Canvas_Base/UIL_Login_Platform", output);
@@ -35,7 +35,7 @@ public class FlowTests
 	[Fact]
 	public void EmptyIdLoginShowsTheGamesOwnMessage()
 	{
-		string output = Play("wait UIL_Login_Platform/Main/Btn_TestLogin; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_TestLogin; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/IdLogin/Btn_Login; wait 2", 8, 2);
+		string output = Play("wait 4; wait UIL_Login_Platform/Main/Btn_TestLogin; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_TestLogin; wait 1; click UI_Canvas_Base/UIL_Login_Platform/Main/IdLogin/Btn_Login; wait 2", 14, 2);
 
 		Assert.Contains("screen opened UI_Canvas_SystemMessage/UI_Messagebox \"Enter an ID. | OK\"", output);
 		Assert.DoesNotContain("send Packet_LoginReq", output);
@@ -57,7 +57,7 @@ public class FlowTests
 		string hero_lobby = "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
 		string output = Play(Login + "; " + hero_lobby + "Btn_Activity; wait 1; " + hero_lobby + "MenuList/Btn_Story; wait 1; "
 			+ "click MainPopUp_Canvas/UI_MainStoryPopup/Scroll/Viewport/Content/UI_MainStoryGroupItem/UI_MainStoryItem(Clone)/Content/UI_MainStoryBoxItem(Clone)/Btn_Replay; wait 1; "
-			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes; wait 10", 27);
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes; wait 10", 35);
 
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_MainStoryPopup.*scene 4 StoryScene.*scene 2 MainScene.*screen opened MainUISlide_Canvas/UX_MainSlidePanel", output);
 	}

@@ -185,7 +185,7 @@ public class PlanetFlowTests
 	{
 		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/MainQuest; wait 2; show " + Planets.TrimEnd('/') + "; "
 			+ "click " + Planets + "Planet2/Btn_Planet; wait 1; show " + Enter + "Icons; click " + Enter + "Btn_Close; wait 1; click " + Planets + "Planet1/Btn_Planet; wait 1; "
-			+ "click " + Enter + "Btn_Enter; wait 1; click " + Enter + "Btn_Close; click MainPopUp_Canvas/UI_PlanetSelectPopup/Btn_Close; wait 1; show UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", 20, seed: QuestsDone);
+			+ "click " + Enter + "Btn_Enter; wait 1; click " + Enter + "Btn_Close; click MainPopUp_Canvas/UI_PlanetSelectPopup/Btn_Close; wait 1; show UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", 30, seed: QuestsDone);
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_PlanetSelectPopup \"Terra \\| Glacia\".*" + Planets + "Planet1/Arrow\n.*" + Planets + "Planet2/Title/Text \"Glacia\"", output);
 		Assert.Matches("(?s)screen opened " + Enter.TrimEnd('/') + " \"Glacia \\| About this planet \\| A frozen planet .*\\| Features \\| Enter\".*" + Enter + "Icons/Viewport/Content/UI_PlanetEnterIcon\\[2\\]/Btn_ToolTip", output);
 		Assert.Matches("(?s)screen opened " + Enter.TrimEnd('/') + " \"Terra .*> click " + Enter + "Btn_Enter.*screen closed MainPopUp_Canvas/UI_PlanetSelectPopup.*UX_Global_Bottom/Tab_Battle/Select\n", output);

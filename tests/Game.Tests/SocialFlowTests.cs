@@ -28,7 +28,7 @@ public sealed class SocialRun : IDisposable
 
 	public SocialRun()
 	{
-		Output = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 1; "
+		Output = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 1; show " + Friend.TrimEnd('/') + "; "
 			+ "click " + Row + "FriendList/Btn_Fight; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "click " + Row + "FriendList/Btn_Gift; wait 1; "
 			+ "click " + Row + "FriendList/Btn_Visit; wait 2; click MainPopUp_Canvas/UI_FriendVisitPopup/Btn_Close; wait 1; "
@@ -59,7 +59,7 @@ public sealed class SocialRun : IDisposable
 			+ "click " + Lobby + "MenuList/Btn_Guild; wait 2; click " + Guild + "UI_GuildMainPopup/Btn_Member; wait 2; show " + Guild + "UI_GuildMemberListPopup; "
 			+ "click " + Guild + "UI_GuildMemberListPopup/Btn_Close; click " + Guild + "UI_GuildMainPopup/Btn_Close; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Ranking; wait 2; click " + Ranking + "Btn_FriendRank; wait 2; show " + Ranking + "Scroll; click " + Ranking + "Btn_Close; wait 1", 128);
-		Relogin = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 2; "
+		Relogin = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 2; show " + Friend.TrimEnd('/') + "; "
 			+ "click " + Friend + "Btn_GiftAll; wait 1; click " + Row + "FriendList/Btn_Gift; wait 1; "
 			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll; click " + Friend + "Btn_Close; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; click " + Mailbox + "Btn_Close; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2", 35);
@@ -110,14 +110,14 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void FriendListComesFromTheServersState()
 	{
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \"Friends \\| .*Alice \\| Knights .*Bruno \\| Knights .*2/50", _run.Output);
+		Assert.Matches("(?s)> show MainPopUp_Canvas/UI_FriendPopup\n[^>]*\"Alice\"\n[^>]*\"Knights\"[^>]*\"Bruno\"\n[^>]*\"Knights\"[^>]*\"2/50\"", _run.Output);
 	}
 
 	[Fact]
 	public void AcceptedAndCancelledRequestsStayAfterANewLogin()
 	{
 		Assert.Matches("(?s)show MainPopUp_Canvas/UI_FriendPopup/Scroll.*\"Chloe\".*\"Dmitri\".*recv Packet_AcceptBuddyAck.*recv Packet_DoRequestCancelBuddyAck", _run.Output);
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendPopup \".*Bruno .*Chloe \\| Wolves .*2/50", _run.Relogin);
+		Assert.Matches("(?s)> show MainPopUp_Canvas/UI_FriendPopup\n[^>]*\"Bruno\"[^>]*\"Chloe\"\n[^>]*\"Wolves\"[^>]*\"2/50\"", _run.Relogin);
 		string requests = After(_run.Relogin, "> show MainPopUp_Canvas/UI_FriendPopup/Scroll");
 		Assert.Contains("\"Felix\"", requests);
 		Assert.DoesNotContain("\"Dmitri\"", requests);
