@@ -69,7 +69,13 @@ namespace UnityEngine
 						if (!res.IsSuccessStatusCode) _error = (int)res.StatusCode + " " + res.ReasonPhrase;
 					}
 				}
-				if (_error == null && _cacheFile != null) { Directory.CreateDirectory(Path.GetDirectoryName(_cacheFile)); File.WriteAllBytes(_cacheFile, _bytes); }
+				if (_error == null && _cacheFile != null)
+				{
+					Directory.CreateDirectory(Path.GetDirectoryName(_cacheFile));
+					string part = _cacheFile + "." + Environment.ProcessId + ".part";
+					File.WriteAllBytes(part, _bytes);
+					File.Move(part, _cacheFile, true);
+				}
 			}
 			catch (Exception e) { _error = e is TaskCanceledException ? "Request timeout" : e.InnerException?.Message ?? e.Message; }
 			_done = true;
