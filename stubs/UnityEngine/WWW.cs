@@ -72,7 +72,7 @@ namespace UnityEngine
 				if (_error == null && _cacheFile != null)
 				{
 					Directory.CreateDirectory(Path.GetDirectoryName(_cacheFile));
-					string part = _cacheFile + "." + Environment.ProcessId + ".part";
+					string part = _cacheFile + "." + Guid.NewGuid().ToString("N") + ".part";
 					File.WriteAllBytes(part, _bytes);
 					File.Move(part, _cacheFile, true);
 				}
