@@ -175,6 +175,7 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			if (_destroyed) return;
+			foreach (GameObject g in Subtree(true).ToArray()) foreach (Component c in g._components.ToArray()) if (c is MonoBehaviour mb) mb.Disable();
 			foreach (Transform ch in transform._children.ToArray()) ch.gameObject.DestroyNow();
 			foreach (Component c in _components.ToArray().Reverse()) if (c is MonoBehaviour mb) mb.Teardown();
 			foreach (Component c in _components) c._destroyed = true;

@@ -39,15 +39,18 @@ namespace UnityEngine
 			}
 		}
 
+		internal void Disable()
+		{
+			if (!_live) return;
+			_live = false;
+			EngineLoop.SetLive(this, false);
+			Messages.Call(this, "OnDisable");
+		}
+
 		internal void Teardown()
 		{
 			if (_tornDown) return;
-			if (_live)
-			{
-				_live = false;
-				EngineLoop.SetLive(this, false);
-				Messages.Call(this, "OnDisable");
-			}
+			Disable();
 			_tornDown = true;
 			if (_awoken) Messages.Call(this, "OnDestroy");
 			StopAllCoroutines();

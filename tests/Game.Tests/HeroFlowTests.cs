@@ -85,7 +85,10 @@ public class HeroFlow
 			"click " + Preview + "Tabs/Tab_Equipment", "wait 1", "show " + Slots, "click " + Slots + "/UIH_EquipmentItem[2]", "wait 1", "show " + Preview + "EquipmentList",
 			"click " + EquipList + "UIH_EquipmentItem(Clone)", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]/ItemPosition/UI_Hero_EquipmentSlotItem/Menu/Btn_UnEquip", "wait 1",
 			"click " + Gear + "Btn_AutoEquip", "wait 1", "click " + Gear + "Btn_AutoUnequip", "wait 1", "click " + Gear + "Btn_AutoEquip", "wait 1", "show " + Slots,
-			"click " + Preview + "Btn_X", "wait 1", "quit",
+			"click " + Preview + "Btn_X", "wait 1",
+			// the deck list left for a battle
+			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage", "wait 1",
+			"click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart", "wait 3", "quit",
 		};
 		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
 			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel") + "; click " + Preview + "Tabs/Tab_Equipment; wait 1; show " + Slots
@@ -190,6 +193,14 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 		Assert.Matches("(?s)send Packet_UpgradeHeroReq.*recv Packet_UpgradeHeroAck.*screen opened MainPopUp_Canvas/UIA_Advancement.*Btn_Confirm/Text \"OK\"", _flow.Output);
 		Assert.Contains("Current/Ability5/Value \"10\"", _flow.Output);
 		Assert.Contains("MaxLevelText \"Max Lv.10\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void LeavingTheHeroScreensForABattleLogsNoException()
+	{
+		string left = _flow.Part("> click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "restart");
+		Assert.Contains("scene 3 BattleScene", left);
+		Assert.DoesNotContain("exception", left);
 	}
 
 	[Fact]
