@@ -207,7 +207,7 @@ public partial class GameServer
 					uint session_id = r.ReadUInt32();
 					_account = state.FindAccount(account_no);
 					bool ok = _account != null && token.Length > 0 && token == _account.Token;
-					PlayerState.PlayerData player = ok ? state.FindPlayer(_account.PlayerNo) : null;
+					List<PlayerState.PlayerData> players = ok ? _account.PlayerNos.ConvertAll(state.FindPlayer) : new List<PlayerState.PlayerData>();
 					Send(fcPacketType.Packet_LoginAck, w =>
 					{
 						w.Write((byte)(ok ? 0 : 1));
@@ -215,9 +215,10 @@ public partial class GameServer
 						w.Write(session_id);
 						for (int i = 0; i < 5; i++)
 						{
-							w.Write(player != null && i == 0 ? player.PlayerNo : 0UL);
-							w.Write(player != null && i == 0 ? player.Level : (byte)0);
-							WriteChars(w, player != null && i == 0 ? player.Nickname : "", 21);
+							PlayerState.PlayerData player = i < players.Count ? players[i] : null;
+							w.Write(player?.PlayerNo ?? 0UL);
+							w.Write(player?.Level ?? (byte)0);
+							WriteChars(w, player?.Nickname ?? "", 21);
 						}
 					});
 					return true;
@@ -228,7 +229,7 @@ public partial class GameServer
 					ushort gameplay_no = r.ReadUInt16();
 					Send(fcPacketType.Packet_GetGameplayAck, w =>
 					{
-						w.Write((byte)(_account != null && player_no == _account.PlayerNo ? 0 : 6));
+						w.Write((byte)(_account != null && _account.Plays(player_no) ? 0 : 6));
 						WriteChars(w, "127.0.0.1", 66);
 						w.Write(BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0));
 						w.Write((ushort)Program.s_game_port);
@@ -245,14 +246,14 @@ public partial class GameServer
 					r.ReadUInt32();
 					ulong player_no = r.ReadUInt64();
 					_account = state.FindAccount(account_no);
-					bool ok = _account != null && token == _account.Token && player_no == _account.PlayerNo;
+					bool ok = _account != null && token == _account.Token && _account.Plays(player_no);
 					// An account with no player yet gets a new one, nameless until the user creates a nickname.
 					if (ok && player_no == 0)
 					{
-						state.CreatePlayer(_account);
+						player_no = state.CreatePlayer(_account).PlayerNo;
 						state.Save();
 					}
-					_player = ok ? state.FindPlayer(_account.PlayerNo) : null;
+					_player = ok ? state.FindPlayer(player_no) : null;
 					ok = _player != null;
 					Send(fcPacketType.Packet_CheckLoginAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(false); });
 					if (ok)

@@ -309,11 +309,24 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Grants a new jewel and sends AddJewelAck.
+	/// Grants a new jewel with the skill levels (Skill_1..Skill_4) and stats of its JewelSkillStat group and sends AddJewelAck.
 	/// </summary>
 	void AddJewel(uint reward_no, ContentsRewardType type, REWARD_REASON reason, int key, byte grade)
 	{
-		PlayerState.JewelData jewel = new PlayerState.JewelData { JewelNo = NewSerialNo(), Key = key, Grade = grade };
+		PlayerState.JewelData jewel = new PlayerState.JewelData { JewelNo = NewSerialNo(), Key = key, Grade = grade, SkillLevels = { 0, 0, 0, 0 } };
+		Dictionary<string, string> jewel_row = SheetRow("Jewel", key);
+		foreach (Dictionary<string, string> row in SheetRows("JewelSkillStat").FindAll(l => jewel_row != null && l["GroupKey"] == jewel_row["JewelSkillStatGroupKey"]))
+		{
+			int slot = "1234".IndexOf(row["SkillStatType"][row["SkillStatType"].Length - 1]);
+			if (slot >= 0)
+			{
+				jewel.SkillLevels[slot] += byte.Parse(row["SkillValue"]);
+			}
+			else
+			{
+				jewel.Stats.Add(new PlayerState.StatData { Value = CellFloat(row, "StatValue") });
+			}
+		}
 		_player.Jewels.Add(jewel);
 		Send(fcPacketType.Packet_AddJewelAck, w => { WriteRewardHead(w, reward_no, type, reason); WriteJewel(w, jewel); });
 	}

@@ -194,7 +194,7 @@ public partial class GameServer
 			{
 				w.Write((byte)fcE_REWARD_TYPE.Item_Key);
 				w.Write(ok && i < sources.Count ? sources[i].SerialNo : 0UL);
-				w.Write(ok && i < sources.Count ? uses[i] : 0u);
+				w.Write(ok && i < sources.Count ? sources[i].Count : 0u);
 			}
 		});
 	}

@@ -48,7 +48,28 @@ public partial class GameServer
 			_player.PresentSentDay = today;
 			_player.PresentSentTo.Clear();
 		}
+		if (_player.GuildNo != 0)
+		{
+			SendGuildInfo(state);
+		}
 		state.Save();
+	}
+
+	void SendGuildInfo(PlayerState state)
+	{
+		PlayerState.GuildData guild = state.Guilds.Find(g => g.GuildNo == _player.GuildNo && _player.GuildNo != 0);
+		Send(fcPacketType.Packet_GetGuildInfoAck, w =>
+		{
+			w.Write(_player.PlayerNo);
+			WriteGuildInfo(w, state, guild);
+			for (int i = 0; i < 20; i++)
+			{
+				PlayerState.GuildLogData log = guild != null && i < guild.Log.Count ? guild.Log[guild.Log.Count - 1 - i] : null;
+				w.Write(log?.Type ?? (byte)0);
+				WriteChars(w, log?.Param ?? "", 33);
+				w.Write(0);
+			}
+		});
 	}
 
 	static List<GameServer> Live()
@@ -206,22 +227,8 @@ public partial class GameServer
 					return true;
 				}
 			case fcPacketType.Packet_GetGuildInfoReq:
-				{
-					PlayerState.GuildData guild = state.Guilds.Find(g => g.GuildNo == me.GuildNo && me.GuildNo != 0);
-					Send(type + 1, w =>
-					{
-						w.Write(me.PlayerNo);
-						WriteGuildInfo(w, state, guild);
-						for (int i = 0; i < 20; i++)
-						{
-							PlayerState.GuildLogData log = guild != null && i < guild.Log.Count ? guild.Log[guild.Log.Count - 1 - i] : null;
-							w.Write(log?.Type ?? (byte)0);
-							WriteChars(w, log?.Param ?? "", 33);
-							w.Write(0);
-						}
-					});
-					return true;
-				}
+				SendGuildInfo(state);
+				return true;
 			case fcPacketType.Packet_AttendGuildReq:
 				Send(type + 1, w => w.Write((byte)(me.GuildNo != 0 ? 0 : 1)));
 				return true;

@@ -65,7 +65,7 @@ public partial class PlayerState
 		}
 		player.Nickname = "";
 		Players.Add(player);
-		account.PlayerNo = player.PlayerNo;
+		account.PlayerNos.Add(player.PlayerNo);
 		return player;
 	}
 }

@@ -7,7 +7,18 @@ using System.Text.Json.Serialization;
 
 public partial class PlayerState
 {
-	public partial class AccountData { public long AccountNo; public string Username = ""; public string Token = ""; public int LastLoginWorldNo; public ulong PlayerNo; }
+	public partial class AccountData
+	{
+		public long AccountNo; public string Username = ""; public string Token = ""; public int LastLoginWorldNo; public List<ulong> PlayerNos = new List<ulong>();
+
+		/// <summary>
+		/// Whether the account may play player_no: one of its players, or 0 while it has none.
+		/// </summary>
+		public bool Plays(ulong player_no)
+		{
+			return player_no == 0 ? PlayerNos.Count == 0 : PlayerNos.Contains(player_no);
+		}
+	}
 	public class WorldData { public int No; public int Status; public int Congestion; }
 	public partial class PlayerData
 	{

@@ -17,6 +17,7 @@ public static class Program
 	public static int s_game_port = 18091;
 	public static int s_community_port = 18092;
 	public static string s_assets;
+	static PlayerState.AccountData s_last_login;
 
 	public static void Log(string line)
 	{
@@ -158,6 +159,12 @@ public static class Program
 			if (method == "GET" && (m = Regex.Match(path, @"(^|/)World/(\d+)$", RegexOptions.IgnoreCase)).Success)
 			{
 				PlayerState.WorldData world = state.FindWorld(int.Parse(m.Groups[2].Value));
+				// The world check carries no account: the world entered is the last one asked for after the account's login.
+				if (world != null && s_last_login != null)
+				{
+					s_last_login.LastLoginWorldNo = world.No;
+					state.Save();
+				}
 				return world != null ? WorldJson(world) : null;
 			}
 			if (method == "POST" && (m = Regex.Match(path, @"(^|/)Account/(\w+)/login$", RegexOptions.IgnoreCase)).Success)
@@ -172,7 +179,11 @@ public static class Program
 				}
 				PlayerState.AccountData account = state.LoginAccount(m.Groups[2].Value + ":" + user);
 				account.Token = Guid.NewGuid().ToString("N");
-				account.LastLoginWorldNo = state.World.No;
+				if (state.FindWorld(account.LastLoginWorldNo) == null)
+				{
+					account.LastLoginWorldNo = state.World.No;
+				}
+				s_last_login = account;
 				state.Save();
 				return new JsonObject { ["Result"] = 0, ["Reason"] = 0, ["AccountNo"] = account.AccountNo, ["Token"] = account.Token, ["LastLoginWorldNo"] = account.LastLoginWorldNo };
 			}

@@ -78,7 +78,7 @@ public class LobbyRun
 
 	public readonly string Output = FlowTests.Play(string.Join("; ", Script), 150, then: string.Join("; ", Then),
 		seed: state => state.Replace("\"OtherWorlds\": []", "\"OtherWorlds\": [ { \"No\": 2, \"Status\": 0, \"Congestion\": 1 } ]").Replace("\"Attendance\": { \"Type\": 0", "\"Attendance\": { \"Type\": 1")
-			.Replace("\"PlayerNo\": 5001 }", "\"PlayerNo\": 5001, \"Providers\": [ \"Google\" ] }"));
+			.Replace("\"PlayerNos\": [ 5001 ] }", "\"PlayerNos\": [ 5001 ], \"Providers\": [ \"Google\" ] }"));
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
