@@ -64,7 +64,7 @@ public class LobbyRun
 	};
 	static readonly string[] Then =
 	{
-		"wait 4", "wait UI_Messagebox/Btn_Yes", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2", "click UI_Server/Btn_Start", "wait 4",
+		"wait 4", "wait UI_Messagebox/Btn_Yes", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2", "show UI_Server/Server/Text", "click UI_Server/Btn_Start", "wait 4",
 		"click UX_Global_Top/Chatting/Btn_Chatting", "wait 1", "click UII_ChannelTypeItem/Toggle", "click UII_ChannelTypePopup/Btn_Close", "wait 1", "click UX_Global_Top/Chatting/Btn_Chatting", "wait 1",
 		"type UIG_Chatting/Chatting_Input #", "click UIG_Chatting/Btn_Send", "wait 1", "type UIG_CouponWindow/Input HEROES2", "click UIG_CouponWindow/Btn_Yes", "wait 1",
 		"click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "click UIG_Chatting/Cover", "wait 1",
@@ -82,6 +82,32 @@ public class LobbyRun
 
 	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
 	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
+}
+
+// The account of "test-device-3" holds two players: the login's player select picks Dmitri, then after a logout Erin.
+public class PlayerSelectRun
+{
+	public readonly string Output = FlowTests.Play(FlowTests.Login + "; click UI_NicknameSelect/Btn_OK; wait 1; click UI_Server/Btn_Start; wait 4"
+		+ "; click MainUITop_Canvas/UX_Global_Top/Btn_Option; wait 1; click UIG_GameOptionPlayerInfo/Btn_Logout; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 3"
+		+ "; click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 2; click UI_Server/Player/Btn_Select; wait 1"
+		+ "; click UI_NicknameSelect/Scroll/Content/UI_NicknameItem[2]/Toggle; click UI_NicknameSelect/Btn_OK; wait 1; click UI_Server/Btn_Start; wait 4; quit", 45, device: "test-device-3");
+}
+
+public class AccountPlayerSelectTests : IClassFixture<PlayerSelectRun>
+{
+	readonly string _output;
+
+	public AccountPlayerSelectTests(PlayerSelectRun run)
+	{
+		_output = run.Output;
+	}
+
+	[Fact]
+	public void TheLoginListsTheAccountsPlayersAndEachPickedPlaysAsItself()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_NicknameSelect \"Characters | Lv.3 Dmitri | Lv.8 Erin | OK\"", _output);
+		Assert.Matches("(?s)> click UI_NicknameSelect/Btn_OK\n.*UI_Hero_LobbyPanel \"Dmitri \\|.*> click UI_NicknameSelect/Btn_OK\n.*UI_Hero_LobbyPanel \"Erin \\|", _output);
+	}
 }
 
 public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
@@ -231,6 +257,12 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_ServerSelect \"Worlds | Aurora | Quiet | Borealis | Good | OK\"", _run.First);
 		Assert.Matches("(?s)UI_Server/Server/Text \"Borealis\".*> click UI_Server/Btn_Start.*send Packet_LoginReq.*scene 2 MainScene", _run.First);
 		Assert.Matches("UIG_GameOptionDebug \"[^\"]*Change server", _run.First);
+	}
+
+	[Fact]
+	public void TheWorldLastEnteredIsChosenAfterANewStart()
+	{
+		Assert.Contains("UI_Server/Server/Text \"보레알리스\"", _run.Second);
 	}
 
 	[Fact]

@@ -34,7 +34,9 @@ public class GuildBossFlow
 				// 3h: the reward lists from the help buttons
 				+ "click " + Reward + "Btn_RewardHelp; wait 1; show " + List.TrimEnd('/') + "; click " + List + "Btn_Close; click " + Reward + "Btn_Close; wait 1; "
 				+ "click " + Main + "SquadWarBanner/Btn_RewardHelp; wait 1; show " + List + "Scroll; quit", 80, "test-device-2");
-			Relogin = server.Play(OpenGuild + "click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; quit", 40, "test-device-2");
+			// the guild opened right after login, then again once the raid is known
+			Relogin = server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Main + "Btn_Close; wait 5; click " + Lobby + "MenuList/Btn_Guild; wait 2; "
+				+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; quit", 40, "test-device-2");
 		}
 	}
 }
@@ -60,6 +62,13 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 			+ ".*recv Packet_AddGoldAck.*recv Packet_ReceiveNotoriousRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"[^\"]*Gold x3,000.*MyGuildRank \"My guild: 1\"", _run.Output);
 		Assert.Matches("UI_GuildRegionBossRewardPopup/MyGuildRank \"My guild: 1\"", _run.Relogin);
 		Assert.DoesNotContain("Btn_Reward/Text", _run.Relogin);
+	}
+
+	[Fact]
+	public void TheGuildIsKnownRightAfterLogin()
+	{
+		Assert.Contains("UI_Hero_LobbyPanel \"Alice | Knights |", _run.Relogin);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| Guild level \\| 2 \\| [^|]+\\| 3/15 \\| Notice \\| Boss at nine", _run.Relogin);
 	}
 
 	[Fact]

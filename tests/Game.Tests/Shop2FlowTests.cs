@@ -15,6 +15,8 @@ public class Shop2FlowTests : IClassFixture<Shop2FlowTests.Run>
 	const string Heroes = Npc + "/Attach/UI_Npc_BreakHeroPanel";
 	const string HeroList = Heroes + "/Scroll/Viewport/Content/UX_HeroGroupItem/Content";
 	const string Hero = HeroList + "/UI_BreakHeroItem(Clone)";
+	const string Slot = Npc + "/Attach/UI_Npc_MakingPanel/Scroll/Viewport/Content/Company2001/Slots/UX_NPCResultItem(Clone)";
+	const string Craft = "MainPopUp_Canvas/UIN_ResultItemInfoPopup";
 
 	public class Run
 	{
@@ -45,7 +47,12 @@ public class Shop2FlowTests : IClassFixture<Shop2FlowTests.Run>
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC; wait 1"
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionJewel; wait 1; show " + JewelList
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionEquipment; wait 1; show " + PieceList
-				+ "; click " + Npc + "/Tabs/Btn_DiscompositionHero; wait 1; show " + HeroList);
+				+ "; click " + Npc + "/Tabs/Btn_DiscompositionHero; wait 1; show " + HeroList
+				// N2: shards crafted from the stones, then the Hardnium slot, which takes the same stones; S8: a Sapphire bought from the jewel shop
+				+ "; click " + Npc + "/Tabs/Btn_NPC; wait 1; click " + Slot + "; wait 1; click " + Craft + "/Btn_Confirm; wait 2; click " + Slot + "[3]; wait 1; click " + Craft + "/Btn_Cancel"
+				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Shop/UX_Shop/Attach/UI_Shop_ListPanel/Scroll/Viewport/Content/Jewel/ItemList/Item0"
+				+ "; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2",
+				seed: state => state.Replace("\"TalentPoint\": 12,", "\"TalentPoint\": 12, \"JewelShopSeq\": 1, \"JewelShopResetAt\": 9999999999, \"JewelProducts\": [ { \"ProductKey\": 2031, \"JewelKey\": 1004 } ],"));
 		}
 	}
 
@@ -120,5 +127,13 @@ public class Shop2FlowTests : IClassFixture<Shop2FlowTests.Run>
 		string again = Part("> show " + HeroList, null, _output.IndexOf("restart"));
 		Assert.Contains(Hero + "/Btn_Main [click]", again);
 		Assert.DoesNotContain(Hero + "[2]", again);
+	}
+
+	[Fact]
+	public void N2_ACraftLeavesTheMaterialsCountAndABoughtJewelHasItsStat()
+	{
+		string after = Part("> click " + Craft + "/Btn_Confirm", "> click " + Craft + "/Btn_Cancel", _output.IndexOf("restart"));
+		Assert.Contains("screen opened " + Craft + " \"Hardnium | Refined stone for upgrades. | Takes | 300 | Materials | 4/2 |", after);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_JewelryDrawing \"Sapphire | Back | Attack 5 | OK\"", _output);
 	}
 }
