@@ -29,7 +29,7 @@ public class Modes3Flow
 			+ "click " + Minimap + "Btn_TestMission; wait 1; click " + Options + "TrainningStageOptionList/TrainningGrade/Grade_A; click " + Options + "TrainningStageOptionList/Timer/120s; "
 			+ "click " + Options + "Two_Btn/Btn_GameStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 16; "
-			+ "show " + TrainingResult + "Score; click " + TrainingResult + "Menu/Btn_WorldMap; wait 4; "
+			+ "show " + TrainingResult + "Score; show " + TrainingResult + "MaxDps; show " + TrainingResult + "AvgDps; click " + TrainingResult + "Menu/Btn_WorldMap; wait 4; "
 			// J10 time leap: an empty deck is refused, then one run of the cleared stage 1-1 with the first deck
 			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck3; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 8; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards", 120);
@@ -64,7 +64,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_TrainningStageOptionPopup \"Training \\| Mode \\| Attack \\| Defense \\| Sparring bot \\| B \\| A \\| S \\| SS \\| Attack \\| 10 .*\\| Time limit \\| 60s \\| 120s \\| 180s"
 			+ ".*screen opened MainPopUp_Canvas/UI_StageInfoPopup2 \"Training Ground .*screen opened MainPopUp_Canvas/UI_Messagebox \"Mission needs at least 1 hero in the deck. \\| OK\""
 			+ ".*send Packet_StartTrainingReq.*recv Packet_StartTrainingAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck"
-			+ ".*screen opened " + Modes3Flow.TrainingResult.TrimEnd('/') + " \"Damage \\| Max DPS \\| Average DPS .*Score/Value \"300\".*recv Packet_ExitBattleAck.*scene 2 MainScene", _output);
+			+ ".*screen opened " + Modes3Flow.TrainingResult.TrimEnd('/') + " \"Damage \\| Max DPS \\| Average DPS .*Score/Value \"300\".*MaxDps/Value \"[1-9][0-9]*\".*AvgDps/Value \"[1-9][0-9]*\".*recv Packet_ExitBattleAck.*scene 2 MainScene", _output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_StartTrainingReq"));
 	}
 
