@@ -51,7 +51,7 @@ public class alnoDex_Packet_EventContentsInfoListAck : fcGameMessage
 
 		fcUIBase slide_ui = fcSingleton<fcUIManager>.Instance.GetUI<fcUIBase>(fcE_UI_Type.Slide_Shop_List5);
 		// The list popup is only refreshed or opened while the shop slide is not showing.
-		if(slide_ui != null && !slide_ui.IsActive)
+		if(slide_ui == null || !slide_ui.IsActive)
 		{
 			fcUIBase popup_ui = fcSingleton<fcUIManager>.Instance.GetUI<fcUIBase>(fcE_UI_Type.Popup_ContentsEventList);
 			if (popup_ui != null && popup_ui.IsActiveSelf)

@@ -18,7 +18,7 @@ public class fcUISceneBattle : fcUIScene
 	}
 	public override void LoadSceneUI()
 	{
-		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Tooltip", fcE_Canvas_SortOrder.TopUI);
+		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Tooltip", fcE_Canvas_SortOrder.TopUI, true);
 		// Battle scene has only the tooltip layer and the battle panel.
 		fcSingleton<fcUIManager>.Instance.LoadUI( "UIB_Battle2", fcE_Canvas_SortOrder.BaseUI, true, true);
 	}

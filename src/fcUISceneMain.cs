@@ -87,7 +87,7 @@ public class fcUISceneMain : fcUIScene
 	{
 		fcResourceManager.LoadPrefabAndInstantiate("UI_LobbyHeroPosition");
 		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Top", fcE_Canvas_SortOrder.TopUI, true );
-		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Tooltip", fcE_Canvas_SortOrder.TopUI );
+		fcSingleton<fcUIManager>.Instance.LoadUI( "UX_Global_Tooltip", fcE_Canvas_SortOrder.TopUI, true );
 		fcSingleton<fcUIManager>.Instance.LoadUI( fcE_UI_Type.Panel_Main_Bottom, fcE_Canvas_SortOrder.BaseUI, true, false);
 
 		fcSingleton<fcUIManager>.Instance.OpenUI( fcE_UI_Type.Slide_Main_Panel, null, fcE_Canvas_SortOrder.SlideUI );

@@ -70,9 +70,9 @@ public class fcUI_EventDungeonGroupItem : fcMono
 	{
 		for (int i = 0; i < _lstInfo.Count && i < _lstItem.Count; i++)
 		{
-			fcDataInfoEventDungeon data = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEventDungeon>(_lstInfo[i]._event_key, fcE_DATAINFO_TYPE.EventDungeon);
-			ItemInfo coin = data != null ? fcSingleton<fcPlayerInfo>.Instance.GetItemInfoByItemKey(data._eventCoinKey) : null;
-			fcUIUtil.SetTextToChild(_lstItem[i], "CoinAmount", fcUIUtil.ConvertNumberToString(coin != null ? coin._value : 0u));
+			ulong event_no = _lstInfo[i]._event_no;
+			EventDungeonDetailInfo detail = fcSingleton<fcPlayerInfo>.Instance.p_lstEventDungeonDetail.Find(item => item._event_no == event_no);
+			fcUIUtil.SetTextToChild(_lstItem[i], "CoinAmount", fcUIUtil.ConvertNumberToString(detail != null ? detail._coin : 0));
 		}
 	}
 

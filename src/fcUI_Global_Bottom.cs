@@ -380,9 +380,11 @@ public class fcUI_Global_Bottom : fcUIBase
 
         switch (_eMainQuestType)
         {
+            case fcUI_Define.UI_MainQuestState.StateType.Normal:
             case fcUI_Define.UI_MainQuestState.StateType.Open:
             case fcUI_Define.UI_MainQuestState.StateType.InProgress:
             case fcUI_Define.UI_MainQuestState.StateType.Complete:
+            case fcUI_Define.UI_MainQuestState.StateType.Reward:
                 fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Hero_Lobby_MainQuest, null, fcE_Canvas_SortOrder.Popup);
                 break;
             case fcUI_Define.UI_MainQuestState.StateType.ShortCutContent:    

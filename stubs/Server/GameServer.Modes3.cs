@@ -1,4 +1,4 @@
-// Stand-in for the game server: the event dungeon, training stage and time leap requests, answered from the player state.
+// Stand-in for the game server: the event dungeon (and its costume shop), training stage and time leap requests, answered from the player state.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +10,16 @@ public partial class GameServer
 	/// </summary>
 	void PushModes3(PlayerState state)
 	{
+		List<PlayerState.EventDungeonRecord> records = _player.EventDungeons.FindAll(e => RunningEvents(state.EventDungeons).Exists(r => r.No == e.No));
+		Send(fcPacketType.Packet_EventDungeonDetailInfoListAck, w =>
+		{
+			for (int i = 0; i < 15; i++)
+			{
+				WriteEventDungeonDetail(w, i < records.Count ? records[i] : new PlayerState.EventDungeonRecord());
+			}
+			w.Write((byte)Math.Min(records.Count, 15));
+			w.Write(true);
+		});
 	}
 
 	bool HandleModes3(fcPacketType type, BinaryReader r, PlayerState state)
@@ -37,6 +47,9 @@ public partial class GameServer
 				return true;
 			case fcPacketType.Packet_ReceiveEventDungeonRewardReq:
 				ReceiveEventDungeonReward(r, state);
+				return true;
+			case fcPacketType.Packet_PurchaseEventDungeonShopReq:
+				PurchaseEventDungeonShop(r, state);
 				return true;
 		}
 		return false;
@@ -276,5 +289,38 @@ public partial class GameServer
 		GrantRewardGroup(CellInt(data, "RewardGroupKey_" + n), reward_no, ContentsRewardType.EventDungeon, REWARD_REASON.EventDungeon_PointReward);
 		SendReward(reward_no, ContentsRewardType.EventDungeon);
 		state.Save();
+	}
+
+	/// <summary>
+	/// PurchaseEventDungeonShopReq: a CostumeShop row of a running event dungeon whose EventCoinValue
+	/// the event's coins cover; the coins are taken and the row's costume given to its hero.
+	/// </summary>
+	void PurchaseEventDungeonShop(BinaryReader r, PlayerState state)
+	{
+		ulong no = r.ReadUInt64();
+		int shop_key = r.ReadInt32();
+		r.ReadInt32();
+		PlayerState.EventDungeonRecord record = EventDungeonRecord(state, no);
+		PlayerState.EventData running = RunningEvents(state.EventDungeons).Find(e => e.No == no);
+		Dictionary<string, string> shop = running == null ? null : SheetRows("CostumeShop").Find(row => CellInt(row, "Key") == shop_key && CellInt(row, "EventDungeonKey") == running.Key);
+		int price = CellInt(shop, "EventCoinValue");
+		ushort hero_key = (ushort)CellInt(shop, "CharacterKey");
+		int costume_key = CellInt(shop, "CostumeKey");
+		byte result = record == null || shop == null ? (byte)100 : record.Coin < price ? (byte)104 : (byte)0;
+		if (result == 0)
+		{
+			record.Coin -= price;
+			_player.Costumes.Add(new PlayerState.CostumeData { HeroKey = hero_key, CostumeKey = costume_key });
+			state.Save();
+		}
+		Send(fcPacketType.Packet_PurchaseEventDungeonShopAck, w =>
+		{
+			w.Write(result);
+			w.Write(no);
+			w.Write(shop_key);
+			w.Write(result == 0 ? costume_key : 0);
+			w.Write(result == 0 ? hero_key : (ushort)0);
+			w.Write(record == null ? 0 : record.Coin);
+		});
 	}
 }

@@ -30,12 +30,13 @@ public class LobbyRun
 		"click UI_HeroAttendancePopup/Main/ReceiveTodayCover", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
 		"click UI_Canvas_Base/UX_Global_Bottom/MainQuest", "wait 1", "show UI_Canvas_Base/UX_Global_Bottom/MainQuest", "click UI_Canvas_Base/UX_Global_Bottom/MainQuest", "wait 2",
 		"click UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show UI_Canvas_Base/UX_Global_Bottom/MainQuest",
+		"click UI_Canvas_Base/UX_Global_Bottom/MainQuest", "wait 1", "click UI_MainQuestPopup/Main/Btn_Close", "wait 1", "click UI_Canvas_Base/UX_Global_Bottom/MainQuest", "wait 1", "click UI_MainQuestPopup/Main/Btn_Close", "wait 1",
+		"click UI_Canvas_Base/UX_Global_Bottom/MainQuest", "wait 1", "click UI_MainQuestPopup/Main/Btn_Close", "wait 1", "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Info", "show MainUITop_Canvas/UX_Global_Tooltip",
 		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Achievement", "wait 1", "click UI_QuestItem/Btn_Reward", "wait 2",
 		"click UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show UI_QuestPopup/Scroll", "click UI_QuestPopup/Btn_Close", "wait 1",
 		"click MenuList/Btn_Guide", "wait 1", "show UIB_GrowthGuide", "click UIB_GrowthGuide/Btn_Right", "wait 1", "show UIB_GrowthGuide/Bottom", "click UIB_GrowthGuide/Cover", "wait 1",
 		"click MenuList/Btn_Attendance", "wait 1", "click UI_HeroAttendancePopup/Main/PlayTime/Reward1", "wait 2", "show UI_HeroAttendancePopup/Main/PlayTime/Reward1",
 		"click UI_HeroAttendancePopup/Main/Btn_Close", "wait 1",
-		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop", "wait 2", "click UX_Shop/Tabs/Tab_Shop5", "wait 2", "click UX_Shop/Tabs/Tab_Shop", "wait 2",
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + ModesFlow.Battle + "Btn_AdventureMission", "wait 1", "click " + ModesFlow.Adventure + "Btn_Help", "wait 1",
 		"click UIG_Messagebox2/Btn_OK", "wait 1",
 		"click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero", "wait 2", "click UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent", "wait 2",
@@ -150,6 +151,19 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Matches("(?s)send Packet_GetQuestRewardReq.*recv Packet_GetQuestRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Quest rewards \\| x500 \\| x20 \\| OK\"", _run.First);
 		Assert.Contains("screen closed MainPopUp_Canvas/UI_MainQuestPopup", _run.First);
 		Assert.Matches("(?s)Quest rewards.*UX_Global_Bottom/MainQuest/Text \"(Quest|Claim) \\d/1\"", _run.First);
+	}
+
+	[Fact]
+	public void MainQuestButtonOpensThePopupAgainEachTimeItWasClosed()
+	{
+		string after = _run.First.Substring(_run.First.IndexOf("> click UIG_RewardListPopup/Frame/Btn_Confirm"));
+		Assert.Equal(3, Regex.Matches(after.Substring(0, after.IndexOf("> click ActivityMenuList/Btn_Activity")), "screen opened MainPopUp_Canvas/UI_MainQuestPopup").Count);
+	}
+
+	[Fact]
+	public void LevelInfoButtonShowsItsTooltip()
+	{
+		Assert.Contains("UX_Global_Tooltip/Anchor/UIB_ShopToolTip/Text \"Your player level. Battles and quests give experience to raise it.\"", _run.First);
 	}
 
 	[Fact]

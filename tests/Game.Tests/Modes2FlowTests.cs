@@ -93,3 +93,54 @@ public class Modes2FlowTests : IClassFixture<Modes2Flow>
 		Assert.Matches("(?s)restart.*" + Modes2Flow.Book + "Progress \"Step 1 of 8\"", _output);
 	}
 }
+
+/// <summary>
+/// The events list's event coins, for the seed's player with 250 coins earned in event dungeon 2001: the
+/// dungeon list shows them, the costume shop spends them on a costume the hero then wears, and refuses one
+/// they no longer cover.
+/// </summary>
+public class EventCoinsFlow
+{
+	internal const string List = "MainPopUp_Canvas/UI_ContentsEventListPopup/";
+	internal const string Shop = List + "CostumeScroll/Viewport/Content/Group/UX_CostumeShopGroupItem/";
+	internal const string Item = Shop + "Grid/UI_CostumeShopItem(Clone)";
+	internal const string Buy = "/TwoBtn/Btn_BuyEventCoin; wait 1; click MainPopUp_Canvas/UI_EventCostumePurchasePopup/Btn_BuyEventCoin; wait 1; click MainPopUp_Canvas/UIS_Popup_CostumeShop/Btn_OK; wait 2";
+	internal const string Archer = Heroes2Flow.Hero + "Attach/UI_Hero_ListPanel/Scroll/Viewport/Content/UX_Hero_Top_PartySelect(Clone)/PartySelect/";
+
+	public readonly string Output;
+
+	public EventCoinsFlow()
+	{
+		Output = FlowTests.Play(FlowTests.Login + "; click " + Modes3Flow.Events + "; wait 2; click " + List + "Tabs/EventDungeon; wait 2; show " + List + "DungeonScroll"
+			+ "; click " + List + "Tabs/CostumeShop; wait 2; show " + Shop.TrimEnd('/') + "; click " + Item + "[2]" + Buy + "; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; wait 1; show " + Shop + "Top"
+			+ "; click " + Item + Buy + "; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + List + "Btn_Close; wait 1; click " + Heroes2Flow.Hero + "Btn_Hero; wait 1"
+			+ "; click " + Archer + "Slots/Slot2/UI_HeroSettingItem/Btn_Main; wait 1; click " + Archer + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; " + Heroes2Flow.OpenCostume
+			+ "; click " + Heroes2Flow.Costume + "Parts/Parts_Head; wait 2; show " + Heroes2Flow.Costumes.TrimEnd('/') + "; click " + Heroes2Flow.Costumes + "UX_CostumeItem; wait 1; click " + Heroes2Flow.Costumes + "UX_CostumeItem/Btn_Equip; wait 2; quit", 60,
+			seed: state => state.Replace("\"Nickname\": \"Tester\",", "\"Nickname\": \"Tester\", \"EventDungeons\": [ { \"No\": 21, \"Point\": 300, \"Coin\": 250 } ],"));
+	}
+}
+
+public class EventCoinsFlowTests : IClassFixture<EventCoinsFlow>
+{
+	readonly string _output;
+
+	public EventCoinsFlowTests(EventCoinsFlow flow)
+	{
+		_output = flow.Output;
+	}
+
+	[Fact]
+	public void EventDungeonListShowsTheEventsCoins()
+	{
+		Assert.Matches("UX_EventDungeonItem/EventName \"Harvest Festival\"\n.*\n.*UX_EventDungeonItem/CoinAmount \"250\"", _output);
+	}
+
+	[Fact]
+	public void CostumeShopSellsTheEventsCostumesForItsCoinsAndTheHeroWearsOne()
+	{
+		Assert.Matches("(?s)Top/Text \"Harvest Festival: Ends in \\d+d( \\d+h)?\".*CurrentPoint/Title \"Event coins\".*CurrentPoint/Value \"250\".*Title \"Festival Armor\".*Text \"300\".*Title \"Festival Hood\".*Text \"200\"", _output);
+		Assert.Matches("(?s)send Packet_PurchaseEventDungeonShopReq.*recv Packet_PurchaseEventDungeonShopAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Event costume \\| x1 \\| OK\".*CurrentPoint/Value \"50\""
+			+ ".*send Packet_PurchaseEventDungeonShopReq.*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough event coins. \\| OK\"", _output);
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UIH_HeroPreview \"[^\"]*Archer.*UX_CostumeItem/Name \"Festival Hood\".*send Packet_EquipCostumeReq.*recv Packet_EquipCostumeAck", _output);
+	}
+}
