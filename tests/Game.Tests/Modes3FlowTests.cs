@@ -20,7 +20,7 @@ public class Modes3Flow
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; "
 			// J8 event dungeon: the events list, the running dungeon with its own heroes set as its deck, its battle and points; no try left after; the first point reward
-			+ "click " + Events + "; wait 2; click MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll/Viewport/Content/Group/UX_EventDungeonItem; wait 2; "
+			+ "click " + Events + "; wait 2; click MainPopUp_Canvas/UI_ContentsEventListPopup/Tabs/EventDungeon; wait 2; show MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll; click MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll/Viewport/Content/Group/UX_EventDungeonItem; wait 2; "
 			+ "show " + Dungeon + "Deck; click " + Dungeon + "Btn_BattleStart; wait 16; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
 			+ "show " + Dungeon + "ChallengeCount; click " + Dungeon + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
 			+ "click " + Dungeon + "RewardInfo/Reward1; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; "
@@ -48,7 +48,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	[Fact]
 	public void EventDungeonFromTheEventsListFightsWithTheEventsHeroesForItsPointsOncePerTryAndItsPointRewardIsTaken()
 	{
-		Assert.Matches("(?s)send Packet_EventDungeonInfoListReq.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons \\| 2 \\| Harvest Festival \\| [0-9:]+ \\| 0 \\| Moonlit Ruins \\|"
+		Assert.Matches("(?s)send Packet_EventDungeonInfoListReq.*screen opened MainPopUp_Canvas/UI_ContentsEventListPopup \"Events \\| Events \\| 2 \\| Costume shop \\| Event dungeons .*UX_EventDungeonItem/EventName \"Harvest Festival\"\n.*\n.*CoinAmount \"0\"\n.*UX_EventDungeonItem\\[2\\]/EventName \"Moonlit Ruins\""
 			+ ".*send Packet_EventDungeonDetailInfoReq.*send Packet_SetEventDungeonDeckInfoReq.*screen opened MainPopUp_Canvas/UI_EventDungeonStagePopup \"Harvest Festival \\| Harvest Festival \\| Scarecrows .*\\| Deck - the event's own heroes \\| Goal - defeat every monster .*\\| Tries left 1/1"
 			+ ".*recv Packet_SetEventDungeonDeckInfoAck.*Deck/Slot3/NotOwned/Text \"Not owned\""
 			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*scene 3 BattleScene.*recv Packet_BattleEventDungeonPointAck.*recv Packet_FinishEventDungeonAck"
