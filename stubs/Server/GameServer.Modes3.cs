@@ -6,7 +6,8 @@ using System.IO;
 public partial class GameServer
 {
 	/// <summary>
-	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
+	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck: the player's records of the running
+	/// event dungeons (EventDungeonDetailInfoListAck), whose coins the events list shows.
 	/// </summary>
 	void PushModes3(PlayerState state)
 	{
