@@ -306,6 +306,17 @@ public partial class GameServer
 						state.Save();
 					}
 					Send(fcPacketType.Packet_CompleteTutorialAck, w => { w.Write((byte)0); w.Write(key); });
+					// Tutorial 3 empties deck 1 of the tutorial's heroes on the client; the player's own decks come back.
+					if (key == 3)
+					{
+						Send(fcPacketType.Packet_GetHeroDeckListAck, w =>
+						{
+							for (int d = 0; d < DECK_COUNT * DECK_SLOTS; d++)
+							{
+								w.Write(HeroDeck(d / DECK_SLOTS)[d % DECK_SLOTS]);
+							}
+						});
+					}
 					return true;
 				}
 			case fcPacketType.Packet_GetQuestRewardReq:

@@ -168,6 +168,18 @@ public partial class GameServer
 					Send(type + 1, w => w.Write((byte)(sent > 0 ? 0 : 100)));
 					return true;
 				}
+			case fcPacketType.Packet_SetVisitViewTypeReq:
+				{
+					byte view_type = r.ReadByte();
+					bool ok = view_type < (byte)VISIT_VIEW_TYPE.Count;
+					if (ok)
+					{
+						me.VisitViewType = view_type;
+						state.Save();
+					}
+					Send(type + 1, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(me.VisitViewType); });
+					return true;
+				}
 			case fcPacketType.Packet_RecommendPlayerReq:
 				{
 					string name = ReadChars(r, 21);
@@ -647,7 +659,7 @@ public partial class GameServer
 					PlayerState.GuildData guild = p == null ? null : state.Guilds.Find(g => g.GuildNo == p.GuildNo);
 					Send(type + 1, w =>
 					{
-						w.Write((byte)(p == null ? 1 : 0));
+						w.Write((byte)(p == null || !VisitAllowed(p) ? 1 : 0));
 						w.Write(no);
 						WriteChars(w, p?.Nickname ?? "", 21);
 						WriteChars(w, guild?.Name ?? "", 25);
@@ -672,6 +684,23 @@ public partial class GameServer
 	}
 
 	/// <summary>
+	/// Whether the player's visit setting (VISIT_VIEW_TYPE) lets this connection's player visit.
+	/// </summary>
+	bool VisitAllowed(PlayerState.PlayerData p)
+	{
+		bool friend = p.Friends.Contains(_player.PlayerNo);
+		bool guild = p.GuildNo != 0 && p.GuildNo == _player.GuildNo;
+		switch ((VISIT_VIEW_TYPE)p.VisitViewType)
+		{
+			case VISIT_VIEW_TYPE.F_G: return friend || guild;
+			case VISIT_VIEW_TYPE.Only_F: return friend;
+			case VISIT_VIEW_TYPE.Only_G: return guild;
+			case VISIT_VIEW_TYPE.ALL_Close: return false;
+			default: return true;
+		}
+	}
+
+	/// <summary>
 	/// 0 none, 2 friends, 3 asked by me, 4 asked by them (the search answer's codes); 1 oneself.
 	/// </summary>
 	byte BuddyRelation(PlayerState.PlayerData me, PlayerState.PlayerData other)
@@ -691,7 +720,7 @@ public partial class GameServer
 			return false;
 		}
 		_player.PresentSentTo.Add(no);
-		AddPresent(state, friend, new PlayerState.PresentData { Sender = _player.Nickname, MessageKey = 1, CallType = 0, Type = 2, Value = FRIEND_POINT_GIFT });
+		AddPresent(state, friend, new PlayerState.PresentData { Sender = _player.Nickname, MessageKey = 1, CallType = 0, Type = (byte)PRESENT_TYPE.Mileage, Value = FRIEND_POINT_GIFT });
 		return true;
 	}
 
@@ -900,7 +929,7 @@ public partial class GameServer
 			{
 				case PRESENT_TYPE.Gold: AddGold(reward_no, ContentsRewardType.Present, reason, p.Value); break;
 				case PRESENT_TYPE.Carat: AddCarat(reward_no, ContentsRewardType.Present, reason, p.Value); break;
-				case PRESENT_TYPE.Honor: AddHonor(reward_no, reason, (ushort)p.Value); break;
+				case PRESENT_TYPE.Mileage: AddMileage(reward_no, reason, p.Value); break;
 				case PRESENT_TYPE.Item_Key: AddItem(reward_no, ContentsRewardType.Present, reason, p.Key, p.Value); break;
 				case PRESENT_TYPE.Hero_Key: AddHero(reward_no, ContentsRewardType.Present, reason, (ushort)p.Key, (ushort)Math.Max(1u, p.Value)); break;
 				case PRESENT_TYPE.Equipment_Key: AddEquipment(reward_no, ContentsRewardType.Present, reason, (int)p.Key, p.Rarity); break;
@@ -912,10 +941,10 @@ public partial class GameServer
 		SendReward(reward_no, ContentsRewardType.Present);
 	}
 
-	void AddHonor(uint reward_no, REWARD_REASON reason, ushort honor)
+	void AddMileage(uint reward_no, REWARD_REASON reason, uint mileage)
 	{
-		_player.Honor += honor;
-		Send(fcPacketType.Packet_AddHonorAck, w => { WriteRewardHead(w, reward_no, ContentsRewardType.Present, reason); w.Write((byte)0); w.Write(honor); w.Write(_player.Honor); });
+		_player.Mileage += mileage;
+		Send(fcPacketType.Packet_AddMileageAck, w => { WriteRewardHead(w, reward_no, ContentsRewardType.Present, reason); w.Write((byte)0); w.Write(mileage); w.Write(_player.Mileage); });
 	}
 
 

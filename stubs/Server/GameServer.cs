@@ -248,7 +248,7 @@ public partial class GameServer
 			w.Write(p.GuildPoint);
 			w.Write(false);
 			w.Write(0L);
-			w.Write((byte)0);
+			w.Write(p.VisitViewType);
 			w.Write(p.AuthLevel);
 		});
 		Send(fcPacketType.Packet_GetHeroListAck, w =>
