@@ -48,7 +48,8 @@ public class LobbyRun
 		"click UIG_GameOptionPlayerInfo/Btn_LoginFacebook", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"click UIG_GameOptionPlayerInfo/Btn_DeleteGoogle", "wait 1", "type UI_Messagebox_Confirm/Input Confirn", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "show UI_Messagebox_Confirm",
 		"type UI_Messagebox_Confirm/Input Confirm", "click UI_Messagebox_Confirm/Btn_OK", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1", "show UIG_GameOptionPlayerInfo/Btn_LoginGoogle",
-		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
+		"click UIG_GameOptionList/Sound/BGMMute", "click UIG_GameOptionList/Shake/Off", "click UIG_GameOptionFriendVisit/Open/Friend",
+		"click UIG_GameOptionPlayerInfo/Btn_CheckPurchase", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click UIG_GameOptionDebug/Btn_Close", "wait 1",
 		"click MainUITop_Canvas/UX_Global_Top/Btn_Option", "wait 1", "show UIG_GameOptionList/Sound", "show UIG_GameOptionList/Shake",
 		"show UX_Global_Top/Wealth", "type UIG_GameOptionCoupon/Input_Coupon NOPE", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
 		"type UIG_GameOptionCoupon/Input_Coupon WELCOME", "click UIG_GameOptionCoupon/Btn_Coupon", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK", "wait 1",
@@ -58,7 +59,7 @@ public class LobbyRun
 		"click UIG_GameOptionPlayerInfo/Btn_Logout", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 3",
 		"click UI_Canvas_Base/UIL_Login_Platform/Main/Btn_Guest", "wait 1", "click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes", "wait 2",
 		"click UI_Server/Btn_Start", "wait 4", "show UI_Hero_LobbyPanel/Info",
-		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1",
+		"click ActivityMenuList/Btn_Activity", "wait 1", "click MenuList/Btn_Option", "wait 1", "show UIG_GameOptionFriendVisit/Open",
 		"click UIG_GameOptionLanguage/Btn_Select", "wait 1", "click UIG_GameOptionLanguageItem[2]", "click UIG_GameOptionLanguagePopup/Btn_Close", "wait 1",
 		"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 4", "click UI_Server/Btn_Start", "wait 4", "quit",
 	};
@@ -110,6 +111,12 @@ public class AccountFirstPlayTests : IClassFixture<FirstPlayRun>
 	public void StageClearRewardNoticeShowsTheHeroTheMainQuestGivesWhileItsStageIsNotCleared()
 	{
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_NextRewardPopup \"Next reward | First steps: stage 1-2 | Clear this stage and a new hero joins you. | Don't show again today\"", _output.Substring(_output.IndexOf("\nrestart\n")));
+	}
+
+	[Fact]
+	public void NewPlayersFirstLobbyShowsTheHeroPointsOfItsDeck()
+	{
+		Assert.Matches("(?s)recv Packet_CompleteTutorialAck.*recv Packet_GetHeroDeckListAck.*screen opened [^\n]*UI_Hero_LobbyPanel \"Rookie \\| No guild \\| Hero points 240 \\|", _output.Substring(0, _output.IndexOf("\nrestart\n")));
 	}
 
 	[Fact]
@@ -242,6 +249,14 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Contains("UIG_GameOptionList/Shake/On [click] [off]", _run.First);
 		Assert.Matches("(?s)> click UIG_GameOptionDebug/Btn_Reset\n.*screen opened MainPopUp_Canvas/UI_Messagebox \"모든 옵션을 기본값으로 되돌릴까요\\? \\| 예 \\| 아니요\".*Sound/BGMMute \\[click\\] \\[off\\].*Shake/On \\[click\\] \\[on\\]", _run.Second);
 		Assert.Matches("(?s)Shake/Off \\[click\\] \\[on\\].*> click UIG_GameOptionDebug/Btn_Reset", _run.Second);
+	}
+
+	[Fact]
+	public void VisitSectionKeepsItsChoiceAfterANewLoginAndRestorePurchasesSaysThereAreNone()
+	{
+		Assert.Contains("Visits | Everyone | Friends and guild | Friends only | Guild only | No one", _run.First);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"There are no purchases to restore. | OK\"", _run.First);
+		Assert.Matches("(?s)send Packet_SetVisitViewTypeReq.*recv Packet_SetVisitViewTypeAck.*Btn_Logout.*> show UIG_GameOptionFriendVisit/Open\n.*?/AllOpen \\[click\\] \\[off\\].*?/Friend \\[click\\] \\[on\\]", _run.First);
 	}
 
 	[Fact]

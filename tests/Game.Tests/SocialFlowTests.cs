@@ -45,7 +45,7 @@ public sealed class SocialRun : IDisposable
 			+ "type MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Input Bruno; click MainPopUp_Canvas/UI_RecommendFriendInputPopup/Main/Btn_OK; wait 1; "
 			+ "click " + Friend + "Btn_Close; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; click " + Mailbox + "Tabs/Toggle_Item; wait 1; show " + Mailbox + "Scroll; click " + Mailbox + "Tabs/Toggle_Goods; wait 1; "
-			+ "click " + Gift + "Main/Btn_Reward; click " + Gift + "Main/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 8; click " + Mailbox + "Tabs/Toggle_Equipment; wait 1; show " + Mailbox + "EmptyText; click " + Mailbox + "Tabs/Toggle_Goods; wait 1; "
+			+ "click " + Gift + "Main/Btn_Reward; click " + Gift + "Main/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click UIG_RewardListPopup/Frame/Btn_Confirm; wait 8; show " + Mailbox + "Scroll; click " + Mailbox + "Tabs/Toggle_Equipment; wait 1; show " + Mailbox + "EmptyText; click " + Mailbox + "Tabs/Toggle_Goods; wait 1; "
 			+ "click " + Mailbox + "Btn_ReceiveAll; wait 2; show " + Mailbox + "EmptyText; click MainPopUp_Canvas/UIG_RewardListPopup/Btn_OK; click " + Mailbox + "Btn_Close; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Guild + "UI_GuildStartPopup/Btn_Make; wait 1; click " + Guild + "UI_GuildMakePopup/Btn_Make; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "type " + Guild + "UI_GuildMakePopup/Input Dragons; click " + Guild + "UI_GuildMakePopup/Btn_Make; wait 1; " + Yes + "wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 2; "
@@ -237,15 +237,26 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	public void TakingPresentsGrantsThemOnceAndEmptiesTheMailbox()
 	{
 		string taken = After(_run.Output, "click MainPopUp_Canvas/UI_PresentPopup/Scroll/Viewport/Content/UI_PresentGroupItem/UI_PresentItem/Main/Btn_Reward");
-		Assert.Matches("(?s)recv Packet_OpenPresentAck.*recv Packet_AddHonorAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UI_Messagebox \"This present is no longer in your mailbox. \\| OK\"", taken);
+		Assert.Matches("(?s)recv Packet_OpenPresentAck.*recv Packet_AddMileageAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UI_Messagebox \"This present is no longer in your mailbox. \\| OK\"", taken);
 		Assert.Matches("(?s)send Packet_OpenPresentGroupReq.*recv Packet_AddCaratAck.*recv Packet_AddGoldAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup", taken);
 		Assert.Matches("screen opened MainPopUp_Canvas/UI_PresentPopup \"Mailbox \\| Presents not taken are removed after 7 days. \\| 0 \\| Goods \\| Items \\| 2 \\|", _run.Relogin);
+	}
+
+	[Fact]
+	public void TakenFriendshipPointsLeaveTheOpenMailbox()
+	{
+		string after = After(_run.Output, "recv Packet_AddMileageAck");
+		Assert.Matches("(?s)^.*?recv Packet_RewardAck.*?screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Received from the mailbox \\| x10 \\| OK\"", after);
+		string shown = After(after, "> show MainPopUp_Canvas/UI_PresentPopup/Scroll");
+		shown = shown.Substring(0, shown.IndexOf("> click"));
+		Assert.Contains("UI_PresentItem/Main/Message \"A present from GM.\"", shown);
+		Assert.DoesNotContain("Alice sent you friendship points.", shown);
 	}
 
 	[Fact]
 	public void FriendshipPointsReachTheFriendsMailbox()
 	{
 		JsonElement alice = Player(_run.State, 5002);
-		Assert.Contains(alice.GetProperty("Presents").EnumerateArray(), p => p.GetProperty("Sender").GetString() == "Tester" && p.GetProperty("Type").GetInt32() == 2);
+		Assert.Contains(alice.GetProperty("Presents").EnumerateArray(), p => p.GetProperty("Sender").GetString() == "Tester" && p.GetProperty("Type").GetInt32() == 28);
 	}
 }
