@@ -9,7 +9,7 @@ public partial class GameServer
 	const int FAVORITE_SIZE = 10;
 	const int TALENT_PRESETS = 6, TALENT_CLASSES = 6, TALENT_STATS = 12;
 	static readonly string[] s_talent_classes = { "Defender", "MeleeAttacker", "RangeAttacker", "Supporter", "MeleeHybrider", "RangeHybrider" };
-	static readonly string[] s_talent_stats = { "Attack", "MagicAttack", "Defense", "ResMagic", "HP", "Critical", "Dodge", "Block", "CoolDownSpeed", "ResCC", "ResDebuff", "Recovery" };
+	static readonly string[] s_talent_stats = { "Attack", "MagicAttack", "Defense", "ResMagic", "HP", "CriticalRate", "DodgeRate", "BlockRate", "CoolDownSpeedRate", "ResCCRate", "ResDebuffRate", "RecoveryRate" };
 
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.

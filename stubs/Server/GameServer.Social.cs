@@ -662,7 +662,14 @@ public partial class GameServer
 							w.Write(hero == null ? 0 : (int)hero.HeroKey);
 							w.Write(hero == null ? 0 : (int)hero.Level);
 							w.Write(hero == null ? 0 : (int)hero.Grade);
-							w.Write(new byte[8 * 4 + 1 + 10]);
+							w.Write(new byte[8 * 4 + 1]);
+							Dictionary<string, string> row = hero == null ? null : SheetRows("Hero").Find(l => l["Key"] == hero.HeroKey.ToString());
+							for (int s = 1; s <= 10; s++)
+							{
+								int key = row == null ? 0 : CellInt(row, "Skill_" + s);
+								PlayerState.HeroSkillData skill = key == 0 ? null : p.HeroSkills.Find(k => k.HeroNo == hero.HeroNo && k.SkillKey == key);
+								w.Write(key == 0 ? (byte)0 : skill?.Level ?? (byte)1);
+							}
 						}
 					});
 					return true;
