@@ -158,7 +158,7 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	[Fact]
 	public void SkillLevelUpTakesGoldRaisesTheLevelAndIsKept()
 	{
-		Assert.Contains("screen opened " + HeroFlow.Skill + " \"Whirlwind | Lv.2 | Cool time 10s | Range 5 | Spins and hits every enemy nearby. | Level up | 400\"", _flow.Output);
+		Assert.Contains("screen opened " + HeroFlow.Skill + " \"Whirlwind | Lv.2 | Cool time 10s | Range 5 | Spins and hits every enemy nearby. | Damage | Damage | 160% | 170% | Area | 3 | Level up | 400\"", _flow.Output);
 		string up = _flow.Part("> click " + HeroFlow.Skill + "/Btn_LevelUp", "> click");
 		Assert.Matches("(?s)send Packet_LevelUpSkillReq.*recv Packet_LevelUpSkillAck", up);
 		Assert.Contains(HeroFlow.Skill + "/Level \"Lv.3\"", up);

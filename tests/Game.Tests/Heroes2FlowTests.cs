@@ -28,6 +28,11 @@ public class Heroes2Flow
 	internal const string Talents = Talent + "Scroll/Viewport/Content/";
 	internal const string Costume = Preview + "InfoPanel/UI_HeroPreview_Costume/";
 	internal const string Costumes = Preview + "CostumeList/Viewport/Content/UX_CostumeGroupItem(Clone)/Content/";
+	internal const string JewelPanel = Hero + "Attach/UI_Hero_JewelPanel/";
+	internal const string JewelItem = JewelPanel + "Scroll/Viewport/Content/UX_JewelGroupItem_NoTitleBar(Clone)/";
+	internal const string JewelUpgrade = "MainPopUp_Canvas/UX_JewelryUpgradePopup/";
+	internal const string Ability = Preview + "InfoPanel/UI_HeroPreview_Ability/Scroll/Content/";
+	internal const string SkillPopup = "MainPopUp_Canvas/UIH_SkillPopup/";
 	internal const string Jewels = Preview + "CostumeJewelList/Viewport/Content/UX_JewelItemCostumeGroupItem(Clone)/Content/";
 
 	public readonly string Output;
@@ -40,6 +45,11 @@ public class Heroes2Flow
 			// J14 the items, then one supply box opened from its menu
 			"click " + Hero + "Btn_Inventory", "wait 2", "show " + Items + "Info", "click " + Box.TrimEnd('/'), "wait 1", "show " + ItemMenu.TrimEnd('/'),
 			"click " + ItemMenu + "Btn_Open", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show " + Box + "Amount",
+			// a Ruby and a Sapphire of the shop (the last of their kinds) each one grade up
+			"click " + Hero + "Btn_Jewel", "wait 2", "click " + JewelPanel + "Toggle_Filter/Filter_Ruby", "wait 1", "click " + JewelItem + "Content/UI_JewelItem(Clone)[2]", "wait 1",
+			"click " + JewelItem + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1", "click " + JewelUpgrade + "Btn_Upgrade", "wait 4", "click " + JewelUpgrade + "Btn_Confirm", "wait 1", "click " + JewelUpgrade + "Btn_Close", "wait 1",
+			"click " + JewelPanel + "Toggle_Filter/Filter_Sapphire", "wait 1", "click " + JewelItem + "Content/UI_JewelItem(Clone)[2]", "wait 1",
+			"click " + JewelItem + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1", "click " + JewelUpgrade + "Btn_Upgrade", "wait 4", "click " + JewelUpgrade + "Btn_Confirm", "wait 1", "click " + JewelUpgrade + "Btn_Close", "wait 1",
 			// J8's mistake: the jewel button of a part with no costume; J7 the Lancer (first of the list) wears the helm, then the hood for it (an exchange), hides the head and looks full screen
 			OpenPreview, OpenCostume, "click " + Costume + "Parts/Parts_Body/Btn_OptionEquip", "wait 1", "show MainUITop_Canvas/UX_Global_Top/AnimationAnchor",
 			"click " + Costume + "Parts/Parts_Head", "wait 2", "show " + Costumes.TrimEnd('/'), "click " + Costumes + "UX_CostumeItem", "wait 1", "click " + Costumes + "UX_CostumeItem/Btn_Equip", "wait 2",
@@ -52,10 +62,16 @@ public class Heroes2Flow
 			// J15 the Lancer's story: the first chest's rewards bring the Mage and its new story book; the next hero has no story
 			OpenStory, "show " + Story + "Scroll", "click " + Story + "Chests/Chest1", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 3",
 			"click MainPopUp_Canvas/UI_HeroStoryNoticePopup/Btn_Confirm", "wait 1", "show " + Story + "Chests/Chest1/Step", "click " + Preview + "Btn_Next", "wait 2",
-			"show " + Story + "Lock", "click " + Preview + "Btn_X", "wait 1", "click " + Hero + "Btn_Lobby", "wait 2",
+			"show " + Story + "Lock",
+			// the Sorcerer's attack and skill, then the Hunter's skill
+			"click " + Preview + "Btn_Next", "wait 1", "click " + Preview + "Tabs/Tab_Ability", "wait 2", "show " + Preview + "HeroName", "show " + Ability + "Stats",
+			"click " + Ability + "Skill/Active1", "wait 1", "click " + SkillPopup + "Btn_Close", "wait 1", "click " + Preview + "Btn_Next", "wait 1", "click " + Preview + "Btn_Next", "wait 2",
+			"click " + Ability + "Skill/Active1", "wait 1", "click " + SkillPopup + "Btn_Close", "wait 1",
+			"click " + Preview + "Btn_X", "wait 1", "click " + Hero + "Btn_Lobby", "wait 2",
 			// J16 one more Defense and one HP level, kept on closing; the top bar's button opens the talents again
 			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Talent", "wait 1", "show " + Talent + "TalentPoint",
-			"click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talent + "Btn_Close", "wait 1",
+			"click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp",
+			"click " + Talent + "Classes/MeleeAttacker", "wait 1", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talent + "Classes/Defender", "wait 1", "click " + Talent + "Btn_Close", "wait 1",
 			"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1", "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent", "wait 1", "click " + Talent + "Btn_Close",
 			"click " + Lobby + "Btn_Activity", "wait 1",
 			// J17 the outpost ranking
@@ -66,9 +82,9 @@ public class Heroes2Flow
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
 			"quit",
 		};
-		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Btn_Close; " + OpenPreview + "; " + OpenCostume + "; show " + Costume + "Parts/Parts_Head; click " + Costume + "Parts/Parts_Head; wait 2; show " + Costumes.TrimEnd('/')
+		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Classes/MeleeAttacker; wait 1; show " + Talents.TrimEnd('/') + "; click " + Talent + "Btn_Close; " + OpenPreview + "; " + OpenCostume + "; show " + Costume + "Parts/Parts_Head; click " + Costume + "Parts/Parts_Head; wait 2; show " + Costumes.TrimEnd('/')
 			+ "; click " + Costume + "Parts/Parts_Head/Btn_OptionEquip; wait 2; show " + Jewels.TrimEnd('/') + "; " + OpenStory + "; show " + Story + "Chests/Chest1/Step; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Inventory; wait 2; show " + Box + "Amount; quit";
-		Output = FlowTests.Play(string.Join("; ", steps), 110, 0, again);
+		Output = FlowTests.Play(string.Join("; ", steps), 120, 0, again);
 	}
 
 	/// <summary>
@@ -146,8 +162,40 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	{
 		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + Heroes2Flow.Talent + "TalentPoint", "> click"));
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"Save the talent points you spent\\? \\| Yes \\| No\".*send Packet_UpgradePlayerTalentInfoReq.*recv Packet_UpgradePlayerTalentInfoAck"
-			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 9 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
-		Assert.Matches("screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 9 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
+			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 8 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
+		Assert.Matches("screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 8 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void MeleeAttackerTalentIsKeptOnItsOwnClassAfterANewLogin()
+	{
+		string melee = _flow.Part("restart", null);
+		melee = melee.Substring(melee.IndexOf("> show " + Heroes2Flow.Talents.TrimEnd('/'), StringComparison.Ordinal));
+		Assert.Matches("UI_TalentPointItem/AbilityType \"Attack\"\n[^>]*UI_TalentPointItem\\[2\\]/AbilityType \"HP\"\n[^>]*\\[2\\]/AbilityValue \"\\+50\"\n[^>]*\\[2\\]/TalentLevel/Text \"Lv.1/5\""
+			+ "[^>]*UI_TalentPointItem\\[3\\]/AbilityType \"Critical\"", melee.Substring(0, melee.IndexOf("> click", StringComparison.Ordinal)));
+	}
+
+	[Fact]
+	public void RubyAndSapphireUpgradeWithTheirCostShown()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UX_JewelryUpgradePopup \"Ruby \\| \\+1 \\| Materials \\| 4/2 \\| Upgrade \\| 800\".*send Packet_EnhanceJewelReq.*recv Packet_EnhanceJewelAck"
+			+ ".*screen opened MainPopUp_Canvas/UX_JewelryUpgradePopup \"Sapphire \\| HP \\| 30 \\| 35 \\| Materials \\| 2/1 \\| Upgrade \\| 400\".*send Packet_EnhanceJewelReq.*recv Packet_EnhanceJewelAck", _flow.Output);
+		Assert.DoesNotContain("NullReferenceException", _flow.Output);
+	}
+
+	[Fact]
+	public void MagicHeroInfoShowsItsMagicAttack()
+	{
+		string stats = _flow.Part("> show " + Heroes2Flow.Preview + "HeroName", "> click");
+		Assert.Contains("HeroName \"Lv.3 Sorcerer\"", stats);
+		Assert.Matches("(?s)Stats/Attack \"Magic attack\".*Stats/Value \"[1-9]", stats);
+	}
+
+	[Fact]
+	public void SkillPopupsOfTheSorcererAndTheHunterShowNameDescriptionAndEffects()
+	{
+		Assert.Contains("screen opened MainPopUp_Canvas/UIH_SkillPopup \"Chaos orb | Lv.1 | Cool time 10s | Range 5 | An orb that bursts on an area. | Damage | Damage | 160% | 170% | Area | 3 | Level up | 200\"", _flow.Output);
+		Assert.Contains("screen opened MainPopUp_Canvas/UIH_SkillPopup \"Volley | Lv.1 | Cool time 10s | Range 5 | Arrows hit every enemy in an area. | Damage | Damage | 150% | 160% | Area | 3 | Level up | 200\"", _flow.Output);
 	}
 
 	[Fact]

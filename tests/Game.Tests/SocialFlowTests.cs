@@ -14,6 +14,7 @@ public sealed class SocialRun : IDisposable
 	internal const string Lobby = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
 	const string Friend = "MainPopUp_Canvas/UI_FriendPopup/";
 	const string Row = Friend + "Scroll/Viewport/Content/UI_FriendListItem/";
+	const string Visit = "MainPopUp_Canvas/UI_FriendVisitPopup/";
 	const string Yes = "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes; wait 1; ";
 	const string Mailbox = "MainPopUp_Canvas/UI_PresentPopup/";
 	const string Gift = Mailbox + "Scroll/Viewport/Content/UI_PresentGroupItem/UI_PresentItem/";
@@ -31,7 +32,7 @@ public sealed class SocialRun : IDisposable
 		Output = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 1; show " + Friend.TrimEnd('/') + "; "
 			+ "click " + Row + "FriendList/Btn_Fight; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "click " + Row + "FriendList/Btn_Gift; wait 1; "
-			+ "click " + Row + "FriendList/Btn_Visit; wait 2; click MainPopUp_Canvas/UI_FriendVisitPopup/Btn_Close; wait 1; "
+			+ "click " + Row + "FriendList/Btn_Visit; wait 2; click " + Visit + "Btn_Close; wait 1; click " + Row.TrimEnd('/') + "[2]/FriendList/Btn_Visit; wait 2; click " + Visit + "Btn_Next; wait 2; click " + Visit + "Btn_Next; wait 2; show " + Visit + "Main; click " + Visit + "Btn_Close; wait 1; "
 			+ "click " + Row + "FriendList/Btn_Delete; wait 1; " + Yes
 			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll; "
 			+ "click " + Row + "RequestFriend/Btn_Accept; wait 1; " + Yes
@@ -155,9 +156,12 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	}
 
 	[Fact]
-	public void VisitShowsTheFriendsInfo()
+	public void VisitShowsTheFriendsHeroesAndTheirNextDecks()
 	{
-		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Alice \\| Knights", _run.Output);
+		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Alice \\| Knights[^\"]*\\| Lv.6 \\| \\+1 \\| \\+1 \\| \\+1 \\| \\+1 \\|"
+			+ ".*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Bruno \\| Knights[^\"]*\\| Lv.9 \\| \\+3 \\| \\+1 \\| \\+1 \\| \\+1 \\| Lv.9", _run.Output);
+		string last = _run.Output.Substring(_run.Output.IndexOf("> show MainPopUp_Canvas/UI_FriendVisitPopup/Main", StringComparison.Ordinal));
+		Assert.Contains("UI_FriendVisitItem/Level \"Lv.6\"", last.Substring(0, last.IndexOf("> click", StringComparison.Ordinal)));
 	}
 
 	[Fact]
