@@ -155,27 +155,29 @@ public partial class GameServer
 					ushort stage_key = r.ReadUInt16();
 					bool is_restart = r.ReadBoolean();
 					r.ReadBoolean();
-					r.ReadByte();
+					byte deck = r.ReadByte();
 					r.ReadByte();
 					byte speed = r.ReadByte();
+					Dictionary<string, string> row = SheetRow("Stage", stage_key);
+					bool open = StageReached(row) && deck < DECK_COUNT;
 					_battle_no++;
 					Send(fcPacketType.Packet_StartBattleAck, w =>
 					{
-						w.Write((byte)(stage_key == state.Stage.Key ? 0 : 1));
+						w.Write((byte)(open ? 0 : 1));
 						w.Write(stage_key);
 						w.Write(is_restart);
 						w.Write((byte)0);
 						w.Write((byte)0);
 						w.Write(speed);
 					});
-					if (stage_key == state.Stage.Key)
+					if (open)
 					{
 						PlayerState.StageData stage = state.Stage;
 						CountRepeatBattle(stage_key);
-						SetUpRoom(MonsterBattle(stage, Fighters(_player.Heroes.GetRange(0, Math.Min(4, _player.Heroes.Count))), () =>
+						SetUpRoom(MonsterBattle(stage, DeckFighters(new List<ulong>(HeroDeck(deck))), () =>
 						{
 							stage.ClearCount++;
-							WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
+							WinStage(stage_key, 0, CellInt(row, "RewardExp"));
 							Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 						}));
 					}
@@ -284,6 +286,15 @@ public partial class GameServer
 		PushAccount(state);
 		PushGuildBoss(state);
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
+	}
+
+	/// <summary>
+	/// A Normal stage that the player's record of its continent has cleared or stands at.
+	/// </summary>
+	bool StageReached(Dictionary<string, string> stage)
+	{
+		PlayerState.RecordData record = stage == null || stage["StageType"] != "Normal" ? null : _player.StageRecords.Find(rec => rec.Continent == CellInt(stage, "ContinentGroupKey"));
+		return record != null && (StageCleared(stage) || record.Difficulty == CellInt(stage, "Difficulty") && record.Region == CellInt(stage, "RegionGroupKey") && record.Stage == CellInt(stage, "SectorIndex"));
 	}
 
 	static uint TeamId(int team_type, int team_no)
