@@ -114,6 +114,9 @@ public class ModesFlow2
 	internal const string Gates = "MainPopUp_Canvas/UI_HotTimeDungeonPopup/Scroll/Viewport/Content/";
 	internal const string Send = "MainPopUp_Canvas/UI_HotTimeDungeonDeckSettingPopup/";
 	internal const string Trip = "MainPopUp_Canvas/UI_HotTimeDungeonResultPopup/";
+	internal const string BossResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss/";
+	internal const string Stages = Minimap + "Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/";
+	internal const string HpBars = "UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar";
 
 	public readonly string Output;
 
@@ -128,9 +131,13 @@ public class ModesFlow2
 			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
 			// J5 region boss: the bosses of the region, the fight that ends the first, its reward by damage rank; the second has no try left
 			+ "click " + Minimap + "Btn_RegionBoss; wait 1; show " + BossList.TrimEnd('/') + "; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 12; "
-			+ "click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
+			+ "click " + BossResult + "Btn_ChangePage; wait 3; show " + BossResult + "Statistics; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
 			+ "click " + BossStart + "Btn_Reward; wait 1; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 1; "
-			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close", 75);
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
+			// stages: 1-1 with the second deck, 1-2 from its result's Next, then 1-2 again from the map
+			+ "click " + Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck2; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
+			+ "show " + HpBars + "; wait 12; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 12; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
+			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12", 145);
 	}
 }
 
@@ -150,6 +157,29 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup.*send Packet_StartRegionBossReq.*scene 3 BattleScene.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_StageBoss.*scene 2 MainScene", _output);
 		Assert.Matches("(?s)TotalRanking/Scroll/Viewport/Content/UI_StageBossRankingItem/Name \"Tester\".*send Packet_GetRegionBossRewardReq.*recv Packet_GetRegionBossRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup"
 			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this boss.", _output);
+	}
+
+	[Fact]
+	public void BossResultStatisticsShowEachHerosDamageAndShare()
+	{
+		Assert.Matches("(?s)> show " + ModesFlow2.BossResult + "Statistics\n.*Statistics/Hero1/HeroName \"Swordman\"\n.*Statistics/Hero1/Text \"[1-9][0-9.]*%\"\n.*Statistics/Hero1/DamageText \"[1-9]", _output);
+	}
+
+	[Fact]
+	public void StageOpenedOnTheMapIsFoughtFromTheMapAndFromTheResultsNext()
+	{
+		string stages = _output.Substring(_output.IndexOf("> click " + ModesFlow2.Stages));
+		Assert.Matches("(?s)Btn_Next\n.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage 1-2 .*scene 2 MainScene"
+			+ ".*screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-2 .*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage 1-2 ", stages);
+		Assert.DoesNotContain("This step is not open yet.", stages);
+	}
+
+	[Fact]
+	public void StageIsFoughtWithTheChosenDeck()
+	{
+		string stages = _output.Substring(_output.IndexOf("> click " + ModesFlow2.Stages));
+		Assert.Equal(3, stages.Split(ModesFlow2.HpBars + "/UIB_HPbar_1_Archer(2)\n").Length - 1);
+		Assert.DoesNotContain("UIB_HPbar_1_Swordman", stages);
 	}
 
 	[Fact]
