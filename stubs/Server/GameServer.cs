@@ -177,7 +177,7 @@ public partial class GameServer
 						SetUpRoom(MonsterBattle(stage, DeckFighters(new List<ulong>(HeroDeck(deck))), () =>
 						{
 							stage.ClearCount++;
-							WinStage(stage_key, 0, CellInt(row, "RewardExp"));
+							WinStage(stage_key, stage.RewardGold, stage.RewardExp);
 							Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 						}));
 					}
