@@ -136,8 +136,8 @@ public class ModesFlow2
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// stages: 1-1 with the second deck, 1-2 from its result's Next, then 1-2 again from the map
 			+ "click " + Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck2; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
-			+ "show " + HpBars + "; wait 12; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 12; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
-			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12", 145);
+			+ "show " + HpBars + "; wait 12; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 14; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
+			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12", 150);
 	}
 }
 
