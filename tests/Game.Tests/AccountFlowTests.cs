@@ -343,7 +343,7 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 	{
 		Assert.Contains("screen opened MainPopUp_Canvas/UIG_GameOptionLanguagePopup \"ENG | KOR\"", _run.First);
 		Assert.Matches("(?s)\"The game restarts in the new language. Continue\\? \\| Yes \\| No\".*scene 0 StartScene.*scene 2 MainScene.*UI_Hero_LobbyPanel \"Captain \\| 길드 없음 \\| 영웅 포인트 \\d+ \\| 아레나 순위.*UI_Shop_ListPanel \"상인 리타 \\| [^|]+ \\| 영웅 카드", _run.First);
-		Assert.Matches("UIG_GameOptionDebug \"계정 \\| 이름 \\| Captain .*구글 연동 \\| 페이스북 연동 \\| 구매 복원 \\| 스킬 버튼", _run.Second);
+		Assert.Matches("UIG_GameOptionDebug \"계정 \\| 이름 \\| Captain .*구글 연동 \\| 페이스북 연동 \\| 구매 복원 \\| 방문 \\| .*스킬 버튼", _run.Second);
 		Assert.Contains("screen opened MainPopUp_Canvas/UIG_GameOptionVoicePopup \"음성 없음 | 한국어 | 영어\"", _run.Second);
 		Assert.Matches("(?s)scene 0 StartScene.*UIG_GameOptionVoice/Current \"한국어\"", _run.Second);
 	}

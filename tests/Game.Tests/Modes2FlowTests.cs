@@ -139,7 +139,7 @@ public class EventCoinsFlowTests : IClassFixture<EventCoinsFlow>
 	public void CostumeShopSellsTheEventsCostumesForItsCoinsAndTheHeroWearsOne()
 	{
 		Assert.Matches("(?s)Top/Text \"Harvest Festival: Ends in \\d+d( \\d+h)?\".*CurrentPoint/Title \"Event coins\".*CurrentPoint/Value \"250\".*Title \"Festival Armor\".*Text \"300\".*Title \"Festival Hood\".*Text \"200\"", _output);
-		Assert.Matches("(?s)send Packet_PurchaseEventDungeonShopReq.*recv Packet_PurchaseEventDungeonShopAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Event costume \\| x1 \\| OK\".*CurrentPoint/Value \"50\""
+		Assert.Matches("(?s)send Packet_PurchaseEventDungeonShopReq.*recv Packet_PurchaseEventDungeonShopAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Event costume \\| A costume for Archer. See it in the hero's costumes. \\| x1 \\| OK\".*CurrentPoint/Value \"50\""
 			+ ".*send Packet_PurchaseEventDungeonShopReq.*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough event coins. \\| OK\"", _output);
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UIH_HeroPreview \"[^\"]*Archer.*UX_CostumeItem/Name \"Festival Hood\".*send Packet_EquipCostumeReq.*recv Packet_EquipCostumeAck", _output);
 	}

@@ -285,7 +285,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 	{
 		string costume = Part("> click " + Lobby + "/Btn_ContentsEvent", "> click " + List + "/Package/ItemList/Item3");
 		Assert.Matches("send Packet_EventDungeonInfoListReq[\\s\\S]*recv Packet_EventDungeonInfoListAck", costume);
-		Assert.Matches("screen opened " + Shop + "/Attach/UI_Shop_ListPanel \"[^\"]*\\| Event Costumes \\| Festival Armor \\| [^|]* \\| Festival Hood \\|", costume);
+		Assert.Matches("screen opened " + Shop + "/Attach/UI_Shop_ListPanel \"[^\"]*\\| Event Costumes \\| Festival Armor \\| [^|]* \\| Time left \\| Festival Hood \\|", costume);
 		Assert.Contains("screen opened " + Costume + " \"Event Costume | Festival Armor | For Swordman | Plate armor polished for the harvest festival.\"", costume);
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_CostumeShop \"Festival Armor | Buy", costume);
 		Assert.Contains(Refusal, costume);
