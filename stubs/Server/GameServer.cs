@@ -434,7 +434,7 @@ public partial class GameServer
 						float damage = Math.Min(enemy_hp[target], Math.Max(1f, battle.Heroes[i].Attack - battle.Enemies[target].Defense));
 						enemy_hp[target] -= damage;
 						dealt[i] += damage;
-						SendAttack((ushort)(i + 1), (ushort)(enemy_id + target), battle.Heroes[i].AbnormalKey, damage);
+						SendAttack((ushort)(i + 1), (ushort)(enemy_id + target), battle.Heroes[i], damage, -4f);
 					}
 					for (int e = 0; e < battle.Enemies.Count && battle.Heroes.Count > 0; e++)
 					{
@@ -446,7 +446,7 @@ public partial class GameServer
 						float damage = Math.Min(hero_hp[target] - 1f, Math.Max(0f, battle.Enemies[e].Attack - battle.Heroes[target].Defense));
 						hero_hp[target] -= damage;
 						taken[target] += damage;
-						SendAttack((ushort)(enemy_id + e), (ushort)(target + 1), battle.Enemies[e].AbnormalKey, damage);
+						SendAttack((ushort)(enemy_id + e), (ushort)(target + 1), battle.Enemies[e], damage, 4f);
 					}
 				}
 				Thread.Sleep(500);
@@ -492,13 +492,21 @@ public partial class GameServer
 		}
 	}
 
-	void SendAttack(ushort attacker, ushort target, int abnormal_key, float damage)
+	/// <summary>
+	/// A hero's attack state (HeroStateInfoAck, HS_ATTACK), so its attack plays and its attack frame
+	/// lands the hit (monsters have no normal attack to play), then the hit (AttackInfoAck).
+	/// </summary>
+	void SendAttack(ushort attacker, ushort target, Fighter f, float damage, float x)
 	{
+		if (!f.Monster)
+		{
+			Send(fcPacketType.Packet_HeroStateInfoAck, w => { w.Write((byte)3); w.Write(attacker); w.Write(target); w.Write(x); w.Write(0f); w.Write(-x); w.Write(0f); w.Write(0); w.Write(0f); });
+		}
 		Send(fcPacketType.Packet_AttackInfoAck, w =>
 		{
 			w.Write(attacker);
 			w.Write(target);
-			w.Write(abnormal_key);
+			w.Write(f.AbnormalKey);
 			w.Write((byte)0);
 			w.Write(damage);
 			w.Write(0f);

@@ -136,7 +136,7 @@ public class ModesFlow2
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// stages: 1-1 with the second deck, 1-2 from its result's Next, then 1-2 again from the map
 			+ "click " + Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck2; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
-			+ "show " + HpBars + "; wait 12; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 14; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
+			+ "show " + HpBars + "; wait 1; show BattleUI_3D_Canvas/DamageDisplayPanel; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 14; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
 			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12", 150);
 	}
 }
@@ -180,6 +180,12 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 		string stages = _output.Substring(_output.IndexOf("> click " + ModesFlow2.Stages));
 		Assert.Equal(3, stages.Split(ModesFlow2.HpBars + "/UIB_HPbar_1_Archer(2)\n").Length - 1);
 		Assert.DoesNotContain("UIB_HPbar_1_Swordman", stages);
+	}
+
+	[Fact]
+	public void StageFightShowsItsHeroesDamageAsItLands()
+	{
+		Assert.Matches("> show BattleUI_3D_Canvas/DamageDisplayPanel\n(  .*\n)*  BattleUI_3D_Canvas/DamageDisplayPanel/UIB_DamageDisplay\\(Clone\\)/Number \"[1-9]", _output);
 	}
 
 	[Fact]
