@@ -449,7 +449,7 @@ public partial class GameServer
 						SendAttack((ushort)(enemy_id + e), (ushort)(target + 1), battle.Enemies[e], damage, 4f);
 					}
 				}
-				Thread.Sleep(500);
+				Thread.Sleep(1000);
 				if (battle_no != _battle_no)
 				{
 					return;
