@@ -27,7 +27,7 @@ public class GuildBossFlow
 			Output = server.Play(OpenGuild
 				// 3g: the running raid's boss, the members' damage, its battle
 				+ "click " + Main + "Boss/Btn_Boss; wait 1; show " + Boss.TrimEnd('/') + "; click " + Boss + "Btn_RewardHelp; wait 1; click " + List + "Btn_Close; "
-				+ "click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 12; "
+				+ "click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 14; "
 				+ "click " + Result + "Menu/Btn_Return; wait 6; "
 				// the fallen boss ends the raid: the guilds' ranks and the reward of the guild's rank
 				+ "click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; click " + Reward + "Btn_Reward; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; show " + Reward + "MyGuildRank; "
