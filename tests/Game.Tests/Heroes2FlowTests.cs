@@ -26,6 +26,8 @@ public class Heroes2Flow
 	internal const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
 	internal const string Talent = "MainPopUp_Canvas/UI_TalentPointPopup/";
 	internal const string Talents = Talent + "Scroll/Viewport/Content/";
+	internal static readonly string[] TalentClasses = { "RangeAttacker", "Supporter", "MeleeHybrider", "RangeHybrider" };
+	internal static readonly string TalentTabs = string.Concat(Array.ConvertAll(TalentClasses, c => "click " + Talent + "Classes/" + c + "; wait 1; show " + Talents + "UI_TalentPointItem[3]/AbilityType; show " + Talents + "UI_TalentPointItem/TalentLevel/Text; "));
 	internal const string Costume = Preview + "InfoPanel/UI_HeroPreview_Costume/";
 	internal const string Costumes = Preview + "CostumeList/Viewport/Content/UX_CostumeGroupItem(Clone)/Content/";
 	internal const string JewelPanel = Hero + "Attach/UI_Hero_JewelPanel/";
@@ -68,10 +70,11 @@ public class Heroes2Flow
 			"click " + Ability + "Skill/Active1", "wait 1", "click " + SkillPopup + "Btn_Close", "wait 1", "click " + Preview + "Btn_Next", "wait 1", "click " + Preview + "Btn_Next", "wait 2",
 			"click " + Ability + "Skill/Active1", "wait 1", "click " + SkillPopup + "Btn_Close", "wait 1",
 			"click " + Preview + "Btn_X", "wait 1", "click " + Hero + "Btn_Lobby", "wait 2",
-			// J16 one more Defense and one HP level, kept on closing; the top bar's button opens the talents again
+			// J16 one more Defense and one HP level, the MeleeAttacker's HP and Critical and a RangeHybrider talent, kept on closing; the top bar's button opens the talents again
 			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Talent", "wait 1", "show " + Talent + "TalentPoint",
 			"click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp",
-			"click " + Talent + "Classes/MeleeAttacker", "wait 1", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talent + "Classes/Defender", "wait 1", "click " + Talent + "Btn_Close", "wait 1",
+			"click " + Talent + "Classes/MeleeAttacker", "wait 1", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[3]/Btn_LevelUp",
+			"click " + Talent + "Classes/RangeHybrider", "wait 1", "click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talent + "Classes/Defender", "wait 1", "click " + Talent + "Btn_Close", "wait 1",
 			"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1", "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent", "wait 1", "click " + Talent + "Btn_Close",
 			"click " + Lobby + "Btn_Activity", "wait 1",
 			// J17 the outpost ranking
@@ -82,7 +85,7 @@ public class Heroes2Flow
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
 			"quit",
 		};
-		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Classes/MeleeAttacker; wait 1; show " + Talents.TrimEnd('/') + "; click " + Talent + "Btn_Close; " + OpenPreview + "; " + OpenCostume + "; show " + Costume + "Parts/Parts_Head; click " + Costume + "Parts/Parts_Head; wait 2; show " + Costumes.TrimEnd('/')
+		string again = FlowTests.Login + "; click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; click " + Talent + "Classes/MeleeAttacker; wait 1; show " + Talents.TrimEnd('/') + "; " + TalentTabs + "click " + Talent + "Btn_Close; " + OpenPreview + "; " + OpenCostume + "; show " + Costume + "Parts/Parts_Head; click " + Costume + "Parts/Parts_Head; wait 2; show " + Costumes.TrimEnd('/')
 			+ "; click " + Costume + "Parts/Parts_Head/Btn_OptionEquip; wait 2; show " + Jewels.TrimEnd('/') + "; " + OpenStory + "; show " + Story + "Chests/Chest1/Step; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Inventory; wait 2; show " + Box + "Amount; quit";
 		Output = FlowTests.Play(string.Join("; ", steps), 120, 0, again);
 	}
@@ -162,8 +165,8 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	{
 		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + Heroes2Flow.Talent + "TalentPoint", "> click"));
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"Save the talent points you spent\\? \\| Yes \\| No\".*send Packet_UpgradePlayerTalentInfoReq.*recv Packet_UpgradePlayerTalentInfoAck"
-			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 8 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
-		Assert.Matches("screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 8 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
+			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 6 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
+		Assert.Matches("screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 6 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
 	}
 
 	[Fact]
@@ -173,6 +176,26 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 		melee = melee.Substring(melee.IndexOf("> show " + Heroes2Flow.Talents.TrimEnd('/'), StringComparison.Ordinal));
 		Assert.Matches("UI_TalentPointItem/AbilityType \"Attack\"\n[^>]*UI_TalentPointItem\\[2\\]/AbilityType \"HP\"\n[^>]*\\[2\\]/AbilityValue \"\\+50\"\n[^>]*\\[2\\]/TalentLevel/Text \"Lv.1/5\""
 			+ "[^>]*UI_TalentPointItem\\[3\\]/AbilityType \"Critical\"", melee.Substring(0, melee.IndexOf("> click", StringComparison.Ordinal)));
+	}
+
+	[Fact]
+	public void MeleeAttackerCriticalRisesWithItsUpButtonAndIsKeptAfterANewLogin()
+	{
+		Assert.DoesNotContain("no active object " + Heroes2Flow.Talents + "UI_TalentPointItem[3]/Btn_LevelUp", _flow.Output);
+		Assert.Matches("UI_TalentPointItem\\[3\\]/AbilityType \"Critical\"\n[^>]*\\[3\\]/AbilityValue \"\\+1\"\n[^>]*\\[3\\]/TalentLevel/Text \"Lv.1/5\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void EveryClassTabListsItsTalentsAndARaisedOneIsKeptAfterANewLogin()
+	{
+		string again = _flow.Part("restart", null);
+		foreach (string c in Heroes2Flow.TalentClasses)
+		{
+			string tab = again.Substring(again.IndexOf("> click " + Heroes2Flow.Talent + "Classes/" + c + "\n", StringComparison.Ordinal));
+			tab = tab.Substring(0, tab.IndexOf("> click", 1, StringComparison.Ordinal));
+			Assert.Matches("UI_TalentPointItem\\[3\\]/AbilityType \"[^\"]+\"", tab);
+			Assert.Contains("UI_TalentPointItem/TalentLevel/Text \"Lv." + (c == "RangeHybrider" ? 1 : 0) + "/5\"", tab);
+		}
 	}
 
 	[Fact]
