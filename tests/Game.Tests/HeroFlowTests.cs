@@ -92,7 +92,9 @@ public class HeroFlow
 		};
 		string again = FlowTests.Login + "; show UI_LobbyHeroPosition; click " + Hero + "Btn_Hero; wait 1; show " + Deck + "PartySelect/Slots/Slot3; "
 			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel") + "; click " + Preview + "Tabs/Tab_Equipment; wait 1; show " + Slots
-			+ "; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Equipment; wait 2; show " + Inventory + "Info; click " + Hero + "Btn_Jewel; wait 2; show " + Jewels + "Info; quit";
+			+ "; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Equipment; wait 2; show " + Inventory + "Info; click " + Hero + "Btn_Jewel; wait 2; show " + Jewels + "Info; "
+			+ "click " + Hero + "Btn_Hero; wait 1; click " + Deck + "PartySelect/Slots/Slot3/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; "
+			+ "click " + Preview + "RenderView/Btn_CardAmount; show MainUITop_Canvas/UX_Global_Tooltip; click " + Ability + "Skill/Passive1; wait 1; quit";
 		Output = FlowTests.Play(string.Join("; ", steps), 200, 0, again);
 	}
 
@@ -306,5 +308,21 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_Messagebox \"You need 1 more Jewel dust. | OK\"", _flow.Output);
 		string again = _flow.Part("> show " + HeroFlow.Jewels + "Info", null);
 		Assert.Contains("Info/Skills/Skill2/Level/LevelText \"+1\"", again);
+	}
+
+	[Fact]
+	public void CardCountButtonShowsTheHerosCardStatsTooltip()
+	{
+		string shown = _flow.Part("> click " + HeroFlow.Preview + "RenderView/Btn_CardAmount", "> click");
+		Assert.DoesNotContain("exception", shown);
+		Assert.Contains("UX_Global_Tooltip/Anchor/UIB_HeroCardMultiStatToolTip/BG/Name \"Lancer\"", shown);
+		Assert.Contains("UIB_HeroCardMultiStatToolTip/BG/StatLabel1 \"Attack Defense Magic defense HP \"", shown);
+		Assert.Contains("UIB_HeroCardMultiStatToolTip/BG/StatValue1 \"64.5 13.8 9.4 568\"", shown);
+	}
+
+	[Fact]
+	public void ReachSkillPopupDescribesTheAttackItRaises()
+	{
+		Assert.Contains("screen opened " + HeroFlow.Skill + " \"Reach | Lv.1 | Passive | Range 1 | Raises attack. | Attack up | Raise | 5% | 6% | Level up | 200\"", _flow.Part("restart", null));
 	}
 }
