@@ -2,7 +2,7 @@ using Xunit;
 
 /// <summary>
 /// Plays the guild region boss as guild members: Tester (made a member of Knights with no ticket) tries
-/// its battle; Alice (the guest of "test-device-2") opens the boss popup, fights and returns, takes the
+/// its battle; Alice (the guest of "test-device-2") opens the boss popup, fights, reads the result's statistics and returns, takes the
 /// reward once the boss has fallen and opens the reward lists; then Alice logs in again.
 /// </summary>
 public class GuildBossFlow
@@ -28,6 +28,7 @@ public class GuildBossFlow
 				// 3g: the running raid's boss, the members' damage, its battle
 				+ "click " + Main + "Boss/Btn_Boss; wait 1; show " + Boss.TrimEnd('/') + "; click " + Boss + "Btn_RewardHelp; wait 1; click " + List + "Btn_Close; "
 				+ "click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 14; "
+				+ "click " + Result + "Btn_ChangePage; wait 2; show " + Result + "Statistics/Scroll; click " + Result + "Statistics/Tabs/Defense; wait 2; show " + Result + "Statistics/Scroll; click " + Result + "Statistics/Tabs/Attack; wait 2; show " + Result + "Statistics/Scroll; "
 				+ "click " + Result + "Menu/Btn_Return; wait 6; "
 				// the fallen boss ends the raid: the guilds' ranks and the reward of the guild's rank
 				+ "click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; click " + Reward + "Btn_Reward; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; show " + Reward + "MyGuildRank; "
@@ -62,6 +63,22 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 			+ ".*recv Packet_AddGoldAck.*recv Packet_ReceiveNotoriousRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"[^\"]*Gold x3,000.*MyGuildRank \"My guild: 1\"", _run.Output);
 		Assert.Matches("UI_GuildRegionBossRewardPopup/MyGuildRank \"My guild: 1\"", _run.Relogin);
 		Assert.DoesNotContain("Btn_Reward/Text", _run.Relogin);
+	}
+
+	[Fact]
+	public void GuildBossResultStatisticsShowEachHerosDamageAndShare()
+	{
+		string[] pages = _run.Output.Split("> show " + GuildBossFlow.Result + "Statistics/Scroll\n");
+		Assert.Equal(4, pages.Length);
+		for (int i = 1; i < pages.Length; i++)
+		{
+			pages[i] = pages[i].Substring(0, pages[i].IndexOf("> "));
+		}
+		Assert.Matches("(?s)Hero1/Text \"[1-9].*Hero5/DamageText \"[1-9]", pages[1]);
+		Assert.Matches("Text \"[1-9][0-9.]*%\"", pages[2]);
+		Assert.Matches("(?s)Hero1/Text \"[1-9].*Hero5/DamageText \"[1-9]", pages[3]);
+		Assert.DoesNotContain("\"0.0%\"", pages[1] + pages[3]);
+		Assert.DoesNotContain("Coroutine couldn't be started", _run.Output);
 	}
 
 	[Fact]
