@@ -341,11 +341,11 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// The heroes of a party deck (GetHeroDeckListAck sends the player's first five as deck 1).
+	/// The heroes of the chosen party deck; none for a deck out of range.
 	/// </summary>
-	List<Fighter> PartyFighters()
+	List<Fighter> PartyFighters(byte deck)
 	{
-		return Fighters(_player.Heroes.GetRange(0, Math.Min(5, _player.Heroes.Count)));
+		return deck < DECK_COUNT ? DeckFighters(new List<ulong>(HeroDeck(deck))) : new List<Fighter>();
 	}
 
 	/// <summary>
@@ -372,13 +372,14 @@ public partial class GameServer
 		ushort stage_key = r.ReadUInt16();
 		bool is_restart = r.ReadBoolean();
 		r.ReadBoolean();
-		r.ReadByte();
+		byte deck = r.ReadByte();
 		bool is_continue = r.ReadBoolean();
 		r.ReadByte();
 		byte speed = r.ReadByte();
 		PlayerState.StageData stage = state.FindModeStage(stage_key);
 		PlayerState.OutpostData o = _player.Outpost;
-		byte result = stage == null || stage.Type != "Outpost" || o.Tickets < 1 ? (byte)1 : (byte)0;
+		List<Fighter> heroes = PartyFighters(deck);
+		byte result = stage == null || stage.Type != "Outpost" || o.Tickets < 1 || heroes.Count == 0 ? (byte)1 : (byte)0;
 		_battle_no++;
 		Send(fcPacketType.Packet_StartOutpostAck, w => { w.Write(result); w.Write(stage_key); w.Write(is_restart); w.Write(Today()); w.Write(speed); });
 		if (result != 0)
@@ -392,7 +393,7 @@ public partial class GameServer
 		byte wday = Today();
 		Dictionary<string, string> data = SheetRows("OutpostData").Find(row => CellInt(row, "Week") == wday && CellInt(row, "Step") == step);
 		DateTime start = DateTime.Now;
-		SetUpRoom(MonsterBattle(stage, PartyFighters(), () =>
+		SetUpRoom(MonsterBattle(stage, heroes, () =>
 		{
 			int battle_time = (int)(DateTime.Now - start).TotalSeconds;
 			int step_point = CellInt(data, "StagePoint");
@@ -656,14 +657,15 @@ public partial class GameServer
 	{
 		bool is_restart = r.ReadBoolean();
 		r.ReadBoolean();
-		r.ReadByte();
+		byte deck = r.ReadByte();
 		long no = r.ReadInt64();
 		r.ReadByte();
 		byte speed = r.ReadByte();
 		PlayerState.RegionBossData boss = _player.RegionBosses.Find(b => b.No == no);
 		ushort stage_key = boss == null ? (ushort)0 : (ushort)CellInt(SheetRow("RegionBossData", boss.DataKey), "StageKey");
 		PlayerState.StageData stage = state.FindModeStage(stage_key);
-		byte result = boss == null || stage == null || boss.Hp <= 0 || boss.PlayCount >= 3 ? (byte)100 : (byte)0;
+		List<Fighter> heroes = PartyFighters(deck);
+		byte result = boss == null || stage == null || boss.Hp <= 0 || boss.PlayCount >= 3 ? (byte)100 : heroes.Count == 0 ? (byte)1 : (byte)0;
 		if (result == 0)
 		{
 			boss.PlayCount++;
@@ -676,7 +678,7 @@ public partial class GameServer
 			return;
 		}
 		PlayerState.StageData fight = new PlayerState.StageData { Key = stage.Key, MonsterKey = stage.MonsterKey, MonsterLevel = (ushort)boss.Level, MonsterHp = boss.Hp, MonsterAttack = stage.MonsterAttack, MonsterAttackSkillKey = stage.MonsterAttackSkillKey, MonsterAttackAbnormalKey = stage.MonsterAttackAbnormalKey };
-		SetUpRoom(MonsterBattle(fight, PartyFighters(), () =>
+		SetUpRoom(MonsterBattle(fight, heroes, () =>
 		{
 			int damage = boss.Hp;
 			boss.Hp = 0;
@@ -825,7 +827,8 @@ public partial class GameServer
 		PlayerState.NotoriousBossData boss = state.NotoriousBosses.Find(b => b.GuildNo == _player.GuildNo && _player.GuildNo != 0);
 		Dictionary<string, string> data = boss == null ? null : SheetRow("NotoriousBossData", boss.DataKey);
 		PlayerState.StageData stage = data == null ? null : state.FindModeStage(CellInt(data, "StageKey"));
-		byte result = boss == null || stage == null || boss.Hp <= 0 ? (byte)1 : _player.NotoriousTickets < 1 ? (byte)102 : (byte)0;
+		List<Fighter> heroes = PartyFighters(deck);
+		byte result = boss == null || stage == null || boss.Hp <= 0 ? (byte)1 : _player.NotoriousTickets < 1 ? (byte)102 : heroes.Count == 0 ? (byte)103 : (byte)0;
 		_battle_no++;
 		Send(fcPacketType.Packet_StartNotoriousBossAck, w =>
 		{
@@ -845,7 +848,7 @@ public partial class GameServer
 		state.Save();
 		SendStamina(STAMINA_NOTORIOUS, _player.NotoriousTickets);
 		PlayerState.StageData fight = new PlayerState.StageData { Key = stage.Key, MonsterKey = stage.MonsterKey, MonsterLevel = (ushort)boss.Level, MonsterHp = boss.Hp, MonsterAttack = stage.MonsterAttack, MonsterAttackSkillKey = stage.MonsterAttackSkillKey, MonsterAttackAbnormalKey = stage.MonsterAttackAbnormalKey };
-		SetUpRoom(MonsterBattle(fight, PartyFighters(), () =>
+		SetUpRoom(MonsterBattle(fight, heroes, () =>
 		{
 			long damage = boss.Hp;
 			boss.Hp = 0;

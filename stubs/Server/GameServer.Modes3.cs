@@ -73,7 +73,7 @@ public partial class GameServer
 		PlayerState.ItemData item = _player.Items.Find(i => i.SerialNo == item_no && i.Key == 101);
 		uint items = runs * (uint)CellInt(use, "Param2");
 		uint stamina = runs * (uint)CellInt(row, "StaminaValue");
-		PlayerState.StageData stage = stage_key == state.Stage.Key ? state.Stage : state.FindModeStage(stage_key);
+		PlayerState.StageData stage = use != null && row["StageType"] == "Normal" ? state.Stage : state.FindModeStage(stage_key);
 		byte result = use == null || stage == null || runs == 0 || !StageCleared(row) ? (byte)1 : item == null || item.Count < items ? (byte)2 : _player.Stamina < stamina ? (byte)3 : (byte)0;
 		if (result == 0)
 		{
@@ -117,7 +117,7 @@ public partial class GameServer
 		PlayerState.StageData stage = state.FindModeStage(stage_key);
 		Dictionary<string, string> bot = grade > 3 ? null : SheetRows("OtherDataList").Find(o => o["Type"] == "TrainingBot" && o["Param1"] == new[] { "B", "A", "S", "SS" }[grade]);
 		Dictionary<string, string> time = SheetRows("OtherDataList").Find(o => o["Type"] == "TrainingTimer" && CellInt(o, "Param1") == timer - 1);
-		List<Fighter> heroes = deck < DECK_COUNT ? DeckFighters(new List<ulong>(HeroDeck(deck))) : new List<Fighter>();
+		List<Fighter> heroes = PartyFighters(deck);
 		byte result = stage == null || stage.Type != "Training" || bot == null || time == null ? (byte)1 : heroes.Count == 0 ? (byte)2 : (byte)0;
 		_battle_no++;
 		Send(fcPacketType.Packet_StartTrainingAck, w => { w.Write(result); w.Write(stage_key); w.Write(speed); w.Write(mode); w.Write(grade); w.Write(timer); });

@@ -174,7 +174,7 @@ public partial class GameServer
 					{
 						PlayerState.StageData stage = state.Stage;
 						CountRepeatBattle(stage_key);
-						SetUpRoom(MonsterBattle(stage, DeckFighters(new List<ulong>(HeroDeck(deck))), () =>
+						SetUpRoom(MonsterBattle(stage, PartyFighters(deck), () =>
 						{
 							stage.ClearCount++;
 							WinStage(stage_key, stage.RewardGold, stage.RewardExp);

@@ -21,13 +21,14 @@ public class GuildBossFlow
 
 	public GuildBossFlow()
 	{
-		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"NotoriousTickets\": 1, \"TalentPoint\"", "\"NotoriousTickets\": 0, \"GuildNo\": 1, \"TalentPoint\"")))
+		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"NotoriousTickets\": 1, \"TalentPoint\"", "\"NotoriousTickets\": 0, \"GuildNo\": 1, \"TalentPoint\"").Replace("\"ArenaDeck\": [ 500201", "\"HeroDecks\": [ [ 500201, 500202, 500203, 500204, 500205 ], [ 500206, 500207, 500208, 500209, 500210 ] ], \"ArenaDeck\": [ 500201")))
 		{
 			NoTicket = server.Play(OpenGuild + "click " + Main + "Boss/Btn_Boss; wait 1; click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; quit", 30);
 			Output = server.Play(OpenGuild
-				// 3g: the running raid's boss, the members' damage, its battle
+				// 3g: the running raid's boss, the members' damage, its battle: an empty deck is refused, the second deck fights
 				+ "click " + Main + "Boss/Btn_Boss; wait 1; show " + Boss.TrimEnd('/') + "; click " + Boss + "Btn_RewardHelp; wait 1; click " + List + "Btn_Close; "
-				+ "click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 14; "
+				+ "click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+				+ "click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck2; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 5; show UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar; wait 9; "
 				+ "click " + Result + "Menu/Btn_Return; wait 6; "
 				// the fallen boss ends the raid: the guilds' ranks and the reward of the guild's rank
 				+ "click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; click " + Reward + "Btn_Reward; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; show " + Reward + "MyGuildRank; "
@@ -62,6 +63,13 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 			+ ".*recv Packet_AddGoldAck.*recv Packet_ReceiveNotoriousRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"[^\"]*Gold x3,000.*MyGuildRank \"My guild: 1\"", _run.Output);
 		Assert.Matches("UI_GuildRegionBossRewardPopup/MyGuildRank \"My guild: 1\"", _run.Relogin);
 		Assert.DoesNotContain("Btn_Reward/Text", _run.Relogin);
+	}
+
+	[Fact]
+	public void GuildBossIsFoughtWithTheChosenDeckAndAnEmptyDeckIsRefused()
+	{
+		Assert.Matches("(?s)send Packet_StartNotoriousBossReq.*screen opened MainPopUp_Canvas/UI_Messagebox \"This step is not open yet. \\| OK\".*send Packet_StartNotoriousBossReq.*scene 3 BattleScene"
+			+ ".*> show UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar\n  UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar\n  UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar/UIB_HPbar_1_Archer\\(500206\\)\n", _run.Output);
 	}
 
 	[Fact]

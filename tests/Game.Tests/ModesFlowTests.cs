@@ -27,9 +27,10 @@ public class ModesFlow
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Adventure + "BestStep; "
 			+ "click " + Adventure + "Btn_NextRegion; click " + Adventure + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AdventureStageInfoPopup/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_AdventureStageInfoPopup/Btn_Close; wait 1; "
-			// J2 outpost: today's rewards, continue from the step reached before, its score; the last ticket is spent
+			// J2 outpost: today's rewards, an empty deck is refused, continue from the step reached before with the second deck (the seed's Archer, then Swordman), its score; the last ticket is spent
 			+ "click " + Battle + "Btn_Outpost; wait 1; click " + Outpost + "Main/Btn_RewardList; wait 1; click MainPopUp_Canvas/UI_OutpostRewardPopup/Btn_Close; "
-			+ "click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Continue; wait 13; "
+			+ "click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck2; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Continue; wait 5; show " + ModesFlow2.HpBars + "; wait 8; "
 			+ "show " + OutpostResult + "ScorePanel; click " + OutpostResult + "Btn_GetReward; wait 1; click " + OutpostResult + "Menu/Btn_TryAgain; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + OutpostResult + "Menu/Btn_Return; wait 4; show " + Outpost + "Main; "
 			// J3 arena: fight the second opponent, claim the play-point reward on the result, the rank taken shows on the tab; its carat received; no ticket left
@@ -42,7 +43,7 @@ public class ModesFlow
 			+ "click " + Battle + "Btn_WorldBoss; wait 1; show " + WorldBoss + "Top_WorldbossBattle; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
 			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
-			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160);
+			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160, seed: state => state.Replace("[ 2, 0, 0, 0, 0 ]", "[ 2, 1, 0, 0, 0 ]"));
 	}
 }
 
@@ -81,6 +82,16 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_AskContinueOutpostPopup \"Continue .*send Packet_StartOutpostReq.*recv Packet_StartOutpostAck.*scene 3 BattleScene.*recv Packet_ClearOutpostStepAck"
 			+ ".*recv Packet_FinishOutpostAck.*" + ModesFlow.OutpostResult + "ScorePanel/BG/LastStep/Value \"Step 2\"", _output);
 		Assert.Matches("(?s)Btn_TryAgain.*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough outpost tickets.*scene 2 MainScene.*" + ModesFlow.Outpost + "Main/BestScore \"3\\d\\d\".*" + ModesFlow.Outpost + "Main/Ticket \"<color=#FF0000FF>0</color>", _output);
+	}
+
+	[Fact]
+	public void OutpostIsFoughtWithTheChosenDeckAndAnEmptyDeckIsRefused()
+	{
+		string bars = System.Text.RegularExpressions.Regex.Match(_output, "> show " + ModesFlow2.HpBars + "\n(  .*\n)*").Value;
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"Outpost needs at least 1 hero in the deck. \\| OK\".*send Packet_StartOutpostReq", _output);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_StartOutpostReq"));
+		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_1_Archer(2)\n", bars);
+		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_2_Swordman(1)\n", bars);
 	}
 
 	[Fact]
@@ -129,15 +140,20 @@ public class ModesFlow2
 			+ "click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[9]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[10]; wait 1; show " + Send + "Btn_Send; click " + Send + "Btn_Send; wait 2; "
 			+ "click " + Trip + "Btn_Confirm; wait 1; show " + Trip.TrimEnd('/') + "; click " + Trip + "Btn_Confirm; click MainPopUp_Canvas/UI_HotTimeDungeonPopup/Btn_Close; "
 			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
-			// J5 region boss: the bosses of the region, the fight that ends the first, its reward by damage rank; the second has no try left
-			+ "click " + Minimap + "Btn_RegionBoss; wait 1; show " + BossList.TrimEnd('/') + "; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 12; "
+			// J5 region boss: the bosses of the region, an empty deck is refused, the second deck's fight that ends the first, its reward by damage rank; the second has no try left
+			+ "click " + Minimap + "Btn_RegionBoss; wait 1; show " + BossList.TrimEnd('/') + "; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "DeckInfo/DeckTabs/Deck3; click " + BossStart + "Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "DeckInfo/DeckTabs/Deck2; wait 2; show " + BossStart + "DeckInfo/Point; click " + BossStart + "Btn_BattleStart; wait 5; show " + HpBars + "; wait 11; "
 			+ "click " + BossResult + "Btn_ChangePage; wait 3; show " + BossResult + "Statistics; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
 			+ "click " + BossStart + "Btn_Reward; wait 1; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// stages: 1-1 with the second deck, 1-2 from its result's Next, then 1-2 again from the map
 			+ "click " + Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck2; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
 			+ "show " + HpBars + "; wait 1; show BattleUI_3D_Canvas/DamageDisplayPanel; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 14; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
-			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12", 150);
+			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12; "
+			// J10 time leap: one run of the cleared 1-2, then its scrolls left
+			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
+			+ "click MainPopUp_Canvas/UI_TimeLeapPopup/Btn_TimeLeap; wait 3; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; show MainPopUp_Canvas/UI_TimeLeapPopup/MyTimeLeapDesc", 150);
 	}
 }
 
@@ -160,9 +176,26 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	}
 
 	[Fact]
+	public void RegionBossIsFoughtWithTheChosenDeckAndAnEmptyDeckIsRefused()
+	{
+		string boss = _output.Substring(0, _output.IndexOf("> click " + ModesFlow2.Stages));
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"[^\"]*needs at least 1 hero in the deck. \\| OK\".*DeckInfo/Point/Value \"282\".*send Packet_StartRegionBossReq.*> show " + ModesFlow2.HpBars + "\n  " + ModesFlow2.HpBars + "\n  " + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n", boss);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(boss, "send Packet_StartRegionBossReq"));
+		Assert.DoesNotContain("UIB_HPbar_2_Swordman", boss);
+	}
+
+	[Fact]
+	public void TimeLeapOnTheCleared12GivesItsRewardsAndUsesItsScrolls()
+	{
+		string leap = _output.Substring(_output.LastIndexOf("> show " + ModesFlow2.HpBars));
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-2 .*screen opened MainPopUp_Canvas/UI_TimeLeapPopup \"Time Leap .*\\| You have \\| 2 \\| Time Leap\".*send Packet_UseTimeLeapItemReq.*recv Packet_UseTimeLeapItemAck.*recv Packet_RewardAck"
+			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup .*Rewards/Viewport/Content/UI_RewardCommonItem/Main/Amount \"x100\".*UI_TimeLeapPopup/MyTimeLeapDesc/Value \"1\"", leap);
+	}
+
+	[Fact]
 	public void BossResultStatisticsShowEachHerosDamageAndShare()
 	{
-		Assert.Matches("(?s)> show " + ModesFlow2.BossResult + "Statistics\n.*Statistics/Hero1/HeroName \"Swordman\"\n.*Statistics/Hero1/Text \"[1-9][0-9.]*%\"\n.*Statistics/Hero1/DamageText \"[1-9]", _output);
+		Assert.Matches("(?s)> show " + ModesFlow2.BossResult + "Statistics\n.*Statistics/Hero1/HeroName \"Archer\"\n.*Statistics/Hero1/Text \"[1-9][0-9.]*%\"\n.*Statistics/Hero1/DamageText \"[1-9]", _output);
 	}
 
 	[Fact]
