@@ -48,10 +48,6 @@ public partial class GameServer
 			_player.PresentSentDay = today;
 			_player.PresentSentTo.Clear();
 		}
-		if (_player.GuildNo != 0)
-		{
-			SendGuildInfo(state);
-		}
 		state.Save();
 	}
 
@@ -674,10 +670,10 @@ public partial class GameServer
 						w.Write(0);
 						w.Write(0);
 						w.Write(deck);
+						ulong[] decked = p == null || deck >= p.HeroDecks.Count ? null : p.HeroDecks[deck];
 						for (int i = 0; i < 5; i++)
 						{
-							int h = deck * 5 + i;
-							PlayerState.HeroData hero = p != null && h < p.Heroes.Count ? p.Heroes[h] : null;
+							PlayerState.HeroData hero = decked != null ? p.Heroes.Find(x => x.HeroNo == decked[i]) : p != null && p.HeroDecks.Count == 0 && deck == 0 && i < p.Heroes.Count ? p.Heroes[i] : null;
 							w.Write(hero == null ? 0 : (int)hero.HeroKey);
 							w.Write(hero == null ? 0 : (int)hero.Level);
 							w.Write(hero == null ? 0 : (int)hero.Grade);

@@ -286,6 +286,10 @@ public partial class GameServer
 		PushAccount(state);
 		PushGuildBoss(state);
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
+		if (_player.GuildNo != 0)
+		{
+			SendGuildInfo(state);
+		}
 	}
 
 	/// <summary>

@@ -22,7 +22,7 @@ public sealed class SocialRun : IDisposable
 	const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
 	const string GuildRow = Guild + "UI_GuildListPopup/Recommend/Scroll/Viewport/Content/UI_GuildListItem";
 
-	readonly FlowServer _server = new FlowServer();
+	readonly FlowServer _server = new FlowServer(seed: state => state.Replace("\"Nickname\": \"Bruno\", \"Level\": 6,", "\"Nickname\": \"Bruno\", \"Level\": 6, \"HeroDecks\": [ [ 1, 500301, 0, 2, 0 ], [ 2, 0, 0, 0, 0 ] ],"));
 	public readonly string Output;
 	public readonly string Relogin;
 	public readonly string State;
@@ -32,7 +32,8 @@ public sealed class SocialRun : IDisposable
 		Output = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 1; show " + Friend.TrimEnd('/') + "; "
 			+ "click " + Row + "FriendList/Btn_Fight; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "click " + Row + "FriendList/Btn_Gift; wait 1; "
-			+ "click " + Row + "FriendList/Btn_Visit; wait 2; click " + Visit + "Btn_Close; wait 1; click " + Row.TrimEnd('/') + "[2]/FriendList/Btn_Visit; wait 2; click " + Visit + "Btn_Next; wait 2; click " + Visit + "Btn_Next; wait 2; show " + Visit + "Main; click " + Visit + "Btn_Close; wait 1; "
+			+ "click " + Row + "FriendList/Btn_Visit; wait 2; click " + Visit + "Btn_Close; wait 1; click " + Row.TrimEnd('/') + "[2]/FriendList/Btn_Visit; wait 2; click " + Visit + "Btn_Next; wait 2; show " + Visit + "Main; click " + Visit + "Btn_Next; wait 2; click " + Visit + "Btn_Close; wait 1; "
+			+ "click " + Row.TrimEnd('/') + "[2]/FriendList/Btn_Visit; wait 2; show " + Visit + "Main; click " + Visit + "Btn_Close; wait 1; "
 			+ "click " + Row + "FriendList/Btn_Delete; wait 1; " + Yes
 			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll; "
 			+ "click " + Row + "RequestFriend/Btn_Accept; wait 1; " + Yes
@@ -59,11 +60,12 @@ public sealed class SocialRun : IDisposable
 			+ "click " + GuildRow + "/Btn_AutoJoin; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
 			+ "click " + Lobby + "MenuList/Btn_Guild; wait 2; click " + Guild + "UI_GuildMainPopup/Btn_Member; wait 2; show " + Guild + "UI_GuildMemberListPopup; "
 			+ "click " + Guild + "UI_GuildMemberListPopup/Btn_Close; click " + Guild + "UI_GuildMainPopup/Btn_Close; wait 1; "
-			+ "click " + Lobby + "MenuList/Btn_Ranking; wait 2; click " + Ranking + "Btn_FriendRank; wait 2; show " + Ranking + "Scroll; click " + Ranking + "Btn_Close; wait 1", 128);
-		Relogin = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 2; show " + Friend.TrimEnd('/') + "; "
+			+ "click " + Lobby + "MenuList/Btn_Ranking; wait 2; click " + Ranking + "Btn_FriendRank; wait 2; show " + Ranking + "Scroll; click " + Ranking + "Btn_Close; wait 1", 131);
+		Relogin = _server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 7; show " + Guild + "UI_GuildMainPopup/Boss; "
+			+ "click " + Guild + "UI_GuildMainPopup/Btn_Close; wait 1; click " + Lobby + "MenuList/Btn_Friend; wait 2; show " + Friend.TrimEnd('/') + "; "
 			+ "click " + Friend + "Btn_GiftAll; wait 1; click " + Row + "FriendList/Btn_Gift; wait 1; "
 			+ "click " + Friend + "Tabs/Toggle_FriendRequest; wait 1; show " + Friend + "Scroll; click " + Friend + "Btn_Close; wait 1; "
-			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; click " + Mailbox + "Btn_Close; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2", 35);
+			+ "click " + Lobby + "MenuList/Btn_Present; wait 2; click " + Mailbox + "Btn_Close; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2", 44);
 		State = _server.State();
 	}
 
@@ -156,12 +158,20 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	}
 
 	[Fact]
-	public void VisitShowsTheFriendsHeroesAndTheirNextDecks()
+	public void VisitShowsTheFriendsDecksAsTheySetThem()
 	{
-		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Alice \\| Knights[^\"]*\\| Lv.6 \\| \\+1 \\| \\+1 \\| \\+1 \\| \\+1 \\|"
-			+ ".*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Bruno \\| Knights[^\"]*\\| Lv.9 \\| \\+3 \\| \\+1 \\| \\+1 \\| \\+1 \\| Lv.9", _run.Output);
-		string last = _run.Output.Substring(_run.Output.IndexOf("> show MainPopUp_Canvas/UI_FriendVisitPopup/Main", StringComparison.Ordinal));
-		Assert.Contains("UI_FriendVisitItem/Level \"Lv.6\"", last.Substring(0, last.IndexOf("> click", StringComparison.Ordinal)));
+		Assert.Matches("(?s)send Packet_GetPlayerDetailInfoReq.*screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Alice \\| Knights[^\"]*\\| Lv.6 \\| \\+1 \\| \\+1 \\| \\+1 \\| \\+1 \\|", _run.Output);
+		string next = _run.Output.Split("> show MainPopUp_Canvas/UI_FriendVisitPopup/Main")[1].Split("> click")[0];
+		Assert.Contains("UI_FriendVisitItem/Level \"Lv.6\"", next);
+		Assert.DoesNotContain("UI_FriendVisitItem[2]", next);
+	}
+
+	[Fact]
+	public void VisitAfterACloseShowsTheFirstDecksCards()
+	{
+		string again = _run.Output.Split("> show MainPopUp_Canvas/UI_FriendVisitPopup/Main")[2].Split("> click")[0];
+		Assert.Matches("UI_FriendVisitItem/Level \"Lv.6\"[^>]*UI_FriendVisitItem\\[2\\]/Level \"Lv.9\"[^>]*UI_FriendVisitItem\\[3\\]/Level \"Lv.6\"", again);
+		Assert.DoesNotContain("UI_FriendVisitItem[4]", again);
 	}
 
 	[Fact]
@@ -202,6 +212,13 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	{
 		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| Guild level \\| 2 \\| 16.67% \\| 3/15 \\| Notice \\| Boss at nine \\| Guild news \\| Tester joined the guild.", _run.Output);
 		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| .*3/15", _run.Relogin);
+	}
+
+	[Fact]
+	public void GuildOpenedRightAfterLoginShowsTheRaidsBossAndStaysOpen()
+	{
+		string boss = _run.Relogin.Split("> show MainPopUp_Canvas/UI_GuildMainPopup/Boss")[1].Split("> click")[0];
+		Assert.Matches("Boss/Name \"Dread Wyrm\"\n[^>]*Boss/Level \"Lv.5\"\n[^>]*Boss/Hp/Text \"30.00%\"", boss);
 	}
 
 	[Fact]
