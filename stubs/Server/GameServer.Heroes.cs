@@ -53,11 +53,11 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// A normal deck as saved; a player who never saved one fights with the first heroes in deck 1.
+	/// A normal deck of this player (or of owner) as saved; a player who never saved one fights with the first heroes in deck 1.
 	/// </summary>
-	ulong[] HeroDeck(int index)
+	ulong[] HeroDeck(int index, PlayerState.PlayerData owner = null)
 	{
-		PlayerState.PlayerData p = _player;
+		PlayerState.PlayerData p = owner ?? _player;
 		while (p.HeroDecks.Count < DECK_COUNT)
 		{
 			ulong[] deck = new ulong[DECK_SLOTS];

@@ -670,10 +670,10 @@ public partial class GameServer
 						w.Write(0);
 						w.Write(0);
 						w.Write(deck);
-						ulong[] decked = p == null || deck >= p.HeroDecks.Count ? null : p.HeroDecks[deck];
+						ulong[] decked = p == null || deck >= DECK_COUNT ? null : HeroDeck(deck, p);
 						for (int i = 0; i < 5; i++)
 						{
-							PlayerState.HeroData hero = decked != null ? p.Heroes.Find(x => x.HeroNo == decked[i]) : p != null && p.HeroDecks.Count == 0 && deck == 0 && i < p.Heroes.Count ? p.Heroes[i] : null;
+							PlayerState.HeroData hero = decked == null ? null : p.Heroes.Find(x => x.HeroNo == decked[i]);
 							w.Write(hero == null ? 0 : (int)hero.HeroKey);
 							w.Write(hero == null ? 0 : (int)hero.Level);
 							w.Write(hero == null ? 0 : (int)hero.Grade);

@@ -234,6 +234,6 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public void PreferenceListsTheHeroesOfTheModesDecksMostUsedFirst()
 	{
 		Assert.Matches("(?s)send Packet_GetFavoriteHeroRankArenaReq.*recv Packet_GetFavoriteHeroRankArenaAck.*screen opened " + Heroes2Flow.Preference.TrimEnd('/')
-			+ " \"Favourites \\| 1 \\| Swordman \\| 11[^|]*\\| 2 \\| Archer \\| 11[^|]*\\| 3 \\| Guardian \\| 1[^|]*\\|", _flow.Output);
+			+ " \"Favourites \\| 1 \\| Swordman \\| 6[^|]*\\| 2 \\| Archer \\| 6[^|]*\\| 3 \\| Guardian \\| 2[^|]*\\|", _flow.Output);
 	}
 }
