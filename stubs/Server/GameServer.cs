@@ -193,7 +193,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleModes3(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state) || HandleShop2(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleModes3(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state) || HandleShop2(type, r, state) || HandleMinimap(type, r, state))
 					{
 						break;
 					}
@@ -285,6 +285,7 @@ public partial class GameServer
 		PushSocial(state);
 		PushAccount(state);
 		PushGuildBoss(state);
+		PushMinimap(state);
 		Send(fcPacketType.Packet_GetLoginPlayerInfoAck, w => { w.Write((byte)0); w.Write((byte)0); });
 		if (_player.GuildNo != 0)
 		{

@@ -40,7 +40,7 @@ namespace UnityEngine.UI
 	{
 		public Texture texture { get; set; }
 		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-		public override Texture mainTexture { get { return texture; } }
+		public override Texture mainTexture { get { return texture != null ? texture : Texture2D.whiteTexture; } }
 	}
 
 	public class Text : MaskableGraphic

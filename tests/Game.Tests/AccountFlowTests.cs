@@ -348,3 +348,54 @@ public class AccountLobbyTests : IClassFixture<LobbyRun>
 		Assert.Matches("(?s)scene 0 StartScene.*UIG_GameOptionVoice/Current \"한국어\"", _run.Second);
 	}
 }
+
+// The seed's player at region 1's map: the speech bubble event claimed, tapped again while it waits and claimed when it is back;
+// the ad event's popup, its ad button and its reward button; then a new login.
+public class MinimapRun
+{
+	internal const string Icons = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/";
+	const string Bubble = Icons + "EventObject_1_1/UI_AdvertisementSpeechbox(Clone)/Btn_Speech";
+	const string AdBubble = Icons + "EventObject_1_2/UI_AdvertisementSpeechbox(Clone)/Btn_Speech";
+
+	public readonly string Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Icons + "EventObject_1_1"
+		+ "; click " + Bubble + "; wait 1; click UIG_RewardListPopup/Frame/Btn_Confirm; wait 1; click " + Bubble + "; wait 8; click " + Bubble + "; wait 1; click UIG_RewardListPopup/Frame/Btn_Confirm; wait 1"
+		+ "; click " + AdBubble + "; wait 1; click UI_AdvertisementPopup/Btn_Advertisement; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1"
+		+ "; click UI_AdvertisementPopup/Btn_Reward; wait 0.5; show MainUITop_Canvas/UX_Global_Top/AnimationAnchor; quit", 45,
+		then: "wait 4; wait UI_Messagebox/Btn_Yes; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6; show UX_Global_Top/Wealth; quit");
+
+	public string First { get { return Output.Substring(0, Output.IndexOf("\nrestart\n")); } }
+	public string Second { get { return Output.Substring(Output.IndexOf("\nrestart\n")); } }
+}
+
+public class AccountMinimapTests : IClassFixture<MinimapRun>
+{
+	readonly MinimapRun _run;
+
+	public AccountMinimapTests(MinimapRun run)
+	{
+		_run = run;
+	}
+
+	[Fact]
+	public void SpeechBubbleOnRegionOnesMapGivesItsRewardKeptAfterANewLoginAndComesBackAfterItsTime()
+	{
+		string first = _run.First;
+		Assert.Contains("recv Packet_GetMinimapEventInfoListAck", first);
+		Assert.Contains(MinimapRun.Icons + "EventObject_1_1/UI_AdvertisementSpeechbox(Clone)/Btn_Speech [click]", first);
+		Assert.Matches("(?s)EventObject_1_1/UI_AdvertisementSpeechbox\\(Clone\\)/Btn_Speech\n[^\n]*send Packet_GetMinimapEventRewardReq.*recv Packet_GetMinimapEventRewardAck.*recv Packet_AddItemAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Event rewards \\| x2 \\| x10 \\| OK\"", first);
+		string before_wait = first.Substring(0, first.IndexOf("> wait 8"));
+		Assert.DoesNotContain("send Packet_GetMinimapEventRewardReq", before_wait.Substring(before_wait.LastIndexOf("> click")));
+		Assert.Matches("(?s)> wait 8\n.*EventObject_1_1/UI_AdvertisementSpeechbox\\(Clone\\)/Btn_Speech\n[^\n]*send Packet_GetMinimapEventRewardReq.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Event rewards", first);
+		Assert.Contains("Wealth/Carat/Text \"320\"", _run.Second);
+	}
+
+	[Fact]
+	public void AdEventOpensItsPopupWhoseAdButtonShowsTheGamesMessageAndWhoseRewardButtonClaimsTheBasicReward()
+	{
+		string first = _run.First;
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_AdvertisementPopup \"Event Reward | Watch an ad to receive a bigger reward. | 300 | 300 | Get Reward | Watch Ad\"", first);
+		Assert.Matches("(?s)> click UI_AdvertisementPopup/Btn_Advertisement\n.*screen opened MainPopUp_Canvas/UI_Messagebox \"No ad is ready yet. Please try again later. \\| OK\"", first);
+		Assert.Matches("(?s)> click UI_AdvertisementPopup/Btn_Reward\n[^\n]*send Packet_GetMinimapEventRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*AnimationAnchor/[^\n]*/Text \"\\+300\"", first);
+		Assert.Contains("Wealth/Gold/Text \"10,300\"", _run.Second);
+	}
+}
