@@ -268,9 +268,8 @@ public class fcUI_TalentPointDragInfo : fcMono
 			fcUIUtil.SetActive(_imgTalentLockIcon, true);
 				
 			fcUIUtil.SetActive(_goTalentLevel, false);
-			// The level-up button is hidden here and also made non-interactive below. The unlocked
-			// branch makes it interactive again but never shows it, so it must be activated
-			// somewhere else.
+			// The level-up button is hidden here and also made non-interactive below; the unlocked
+			// branch shows it again.
 			fcUIUtil.SetActive(_btnLevelUp, false);
 			fcUIUtil.SetActive(_txtAbilityValue, false);
 
@@ -300,6 +299,7 @@ public class fcUI_TalentPointDragInfo : fcMono
 			fcUIUtil.SetActive(_imgTalentLockIcon, false);
 
 			fcUIUtil.SetActive(_goTalentLevel, true);
+			fcUIUtil.SetActive(_btnLevelUp, true);
 			fcUIUtil.SetActive(_txtAbilityValue, true);
 
 			if(_btnLevelUp)

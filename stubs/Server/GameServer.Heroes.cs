@@ -79,6 +79,49 @@ public partial class GameServer
 		return row == null ? int.MaxValue : int.Parse(row["Param2"]);
 	}
 
+	/// <summary>
+	/// The level a hero's (or its card's) accumulated exp reaches by the HeroLevelUp (CardLevelUp) rows of
+	/// its rarity; a hero stops at its grade's level limit.
+	/// </summary>
+	static ushort ExpLevel(PlayerState.HeroData hero, int exp, bool card)
+	{
+		string rarity = SheetRow("Hero", hero.HeroKey)["HeroRarity"];
+		int limit = card ? int.MaxValue : LevelLimit(hero.Grade);
+		ushort level = 1;
+		foreach (Dictionary<string, string> row in SheetRows(card ? "CardLevelUp" : "HeroLevelUp"))
+		{
+			int row_level = int.Parse(row[card ? "CardLevel" : "HeroLevel"]);
+			if (row["HeroRarity"] == rarity && row_level < limit && exp >= int.Parse(row[card ? "CardAccExp" : "AccExp"]))
+			{
+				level = (ushort)Math.Max(level, row_level + 1);
+			}
+		}
+		return level;
+	}
+
+	/// <summary>
+	/// A won battle's heroes each gain exp, level up by it (never down, as a seed level may pass its exp) and are
+	/// sent in SetHerosLevelExpAck (twenty slots).
+	/// </summary>
+	void AddHeroExp(int exp)
+	{
+		List<PlayerState.HeroData> heroes = _player.Heroes.FindAll(h => _battle.Heroes.Exists(f => f.No == h.HeroNo));
+		foreach (PlayerState.HeroData hero in heroes)
+		{
+			hero.Exp += exp;
+			hero.Level = Math.Max(hero.Level, ExpLevel(hero, hero.Exp, false));
+		}
+		Send(fcPacketType.Packet_SetHerosLevelExpAck, w =>
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				w.Write(i < heroes.Count ? heroes[i].HeroNo : 0UL);
+				w.Write(i < heroes.Count ? heroes[i].Level : (ushort)0);
+				w.Write(i < heroes.Count ? heroes[i].Exp : 0);
+			}
+		});
+	}
+
 	static string EquipmentType(int key)
 	{
 		Dictionary<string, string> row = SheetRow("Equipment", key);
@@ -106,6 +149,32 @@ public partial class GameServer
 					Send(fcPacketType.Packet_SetHeroDeckAck, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(deck_type); });
 					return true;
 				}
+			case fcPacketType.Packet_SetAdventureDeckInfoReq:
+			case fcPacketType.Packet_SetArenaDeckInfoReq:
+			case fcPacketType.Packet_SetWorldBossDeckInfoReq:
+				{
+					List<ulong> heroes = new List<ulong>();
+					for (int i = 0; i < 10; i++)
+					{
+						ulong no = r.ReadUInt64();
+						heroes.Add(_player.Heroes.Exists(h => h.HeroNo == no) ? no : 0UL);
+					}
+					if (type == fcPacketType.Packet_SetAdventureDeckInfoReq)
+					{
+						_player.AdventureDeck = heroes;
+					}
+					else if (type == fcPacketType.Packet_SetArenaDeckInfoReq)
+					{
+						_player.ArenaDeck = heroes;
+					}
+					else
+					{
+						_player.WorldBossDeck = heroes;
+					}
+					state.Save();
+					Send(type + 1, w => w.Write((byte)0));
+					return true;
+				}
 			case fcPacketType.Packet_UseExpPotionItemReq:
 			case fcPacketType.Packet_UseCardExpPotionItemReq:
 				{
@@ -118,18 +187,8 @@ public partial class GameServer
 					bool ok = hero != null && item != null && item.Count > 0 && item_row != null && item_row["ItemType"] == (card ? "CardExpPotion" : "ExpPotion");
 					if (ok)
 					{
-						string rarity = SheetRow("Hero", hero.HeroKey)["HeroRarity"];
 						int exp = (card ? hero.CardExp : hero.Exp) + int.Parse(item_row["ExpValue"]);
-						int limit = card ? int.MaxValue : LevelLimit(hero.Grade);
-						ushort level = 1;
-						foreach (Dictionary<string, string> row in SheetRows(card ? "CardLevelUp" : "HeroLevelUp"))
-						{
-							int row_level = int.Parse(row[card ? "CardLevel" : "HeroLevel"]);
-							if (row["HeroRarity"] == rarity && row_level < limit && exp >= int.Parse(row[card ? "CardAccExp" : "AccExp"]))
-							{
-								level = (ushort)Math.Max(level, row_level + 1);
-							}
-						}
+						ushort level = ExpLevel(hero, exp, card);
 						item.Count--;
 						if (card)
 						{

@@ -429,7 +429,8 @@ public partial class GameServer
 
 	/// <summary>
 	/// Adds player exp and sends SetPlayerLevelAndExpAck; each level passed (the PlayerLevelUp row's
-	/// AccExp) then gets its own reward number, the row's reward group and a RewardAck of PlayerLevelUp.
+	/// AccExp) then gets its own reward number, the row's talent points (SetTalentPointAck), its reward group
+	/// and a RewardAck of PlayerLevelUp.
 	/// </summary>
 	void AddExp(int exp)
 	{
@@ -444,6 +445,8 @@ public partial class GameServer
 		for (int level = first_level + 1; level <= _player.Level; level++)
 		{
 			uint reward_no = NewRewardNo();
+			_player.TalentPoint += CellInt(SheetRow("PlayerLevelUp", level), "RewardTalentPoint");
+			Send(fcPacketType.Packet_SetTalentPointAck, w => { WriteRewardHead(w, reward_no, ContentsRewardType.PlayerLevelUp, REWARD_REASON.PlayerLevelUp); w.Write((uint)_player.TalentPoint); });
 			GrantRewardGroup(CellInt(SheetRow("PlayerLevelUp", level), "RewardGroupKey"), reward_no, ContentsRewardType.PlayerLevelUp, REWARD_REASON.PlayerLevelUp);
 			SendReward(reward_no, ContentsRewardType.PlayerLevelUp);
 		}
@@ -452,7 +455,7 @@ public partial class GameServer
 	/// <summary>
 	/// A won stage: a Normal stage moves the player's record of its continent on to NextStageKey and
 	/// sends StageRecordAck; then gold, the stage's RewardGroupKey and exp are granted under the
-	/// stage type's content, and its RewardAck closes them. Sent before FinishBattleAck, which starts
+	/// stage type's content, the battle's heroes gain the same exp, and its RewardAck closes them. Sent before FinishBattleAck, which starts
 	/// the result screen that shows them.
 	/// </summary>
 	void WinStage(ushort stage_key, uint gold, int exp)
@@ -484,6 +487,7 @@ public partial class GameServer
 		}
 		GrantRewardGroup(CellInt(stage, "RewardGroupKey"), reward_no, type, reason);
 		AddExp(exp);
+		AddHeroExp(exp);
 		SendReward(reward_no, type);
 	}
 

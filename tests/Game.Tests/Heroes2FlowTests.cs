@@ -237,3 +237,105 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 			+ " \"Favourites \\| 1 \\| Swordman \\| 6[^|]*\\| 2 \\| Archer \\| 6[^|]*\\| 3 \\| Guardian \\| 2[^|]*\\|", _flow.Output);
 	}
 }
+
+/// <summary>
+/// Tester at level 2, a level below Supporter's Recovery talent: the arena, world boss and adventure
+/// decks set in the Heroes tab, a time leap that gives level 3 with its talent point, Recovery raised
+/// on the kept talent screen and its icon's text, a won stage 1-1 that gives the heroes exp; a second
+/// login on the same state.
+/// </summary>
+public class HeroExpFlow
+{
+	internal const string Slot = "/UI_HeroSettingItem/HeroPosition/UI_HeroCommonItem/Level";
+	internal const string Result = "UI_Canvas_Base/UIB_BattleResult/ResultPanel";
+	internal const string LevelUp = "MainPopUp_Canvas/UI_PlayerLevelUp";
+	internal const string Recovery = Heroes2Flow.Talents + "UI_TalentPointItem[3]";
+	internal const string Tooltip = "MainUITop_Canvas/UX_Global_Tooltip";
+	internal const string OpenTalents = "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; show " + Heroes2Flow.Talent + "TalentPoint; click " + Heroes2Flow.Talent + "Classes/Supporter; wait 1; show " + Recovery;
+
+	public readonly string Output;
+
+	internal static string Deck(string tab, string slot, bool pick)
+	{
+		return "click " + HeroFlow.Deck + "DeckTabs/" + tab + "; wait 1; " + (pick ? "click " + HeroFlow.Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/" + slot + "; wait 1; " : "")
+			+ "show " + HeroFlow.Deck + "PartySelect/Slots/" + slot + Slot;
+	}
+
+	public HeroExpFlow()
+	{
+		string[] steps =
+		{
+			FlowTests.Login, OpenTalents, "click " + Heroes2Flow.Talent + "Btn_Close", "wait 1",
+			"click " + HeroFlow.Hero + "Btn_Hero", "wait 1", Deck("Arena", "Slot1", true), Deck("WorldBoss", "Slot1", true), Deck("Adventure", "Slot3", true), "click " + HeroFlow.Hero + "Btn_Lobby", "wait 2",
+			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap", "wait 1", "click " + Modes3Flow.TimeLeap + "Btn_TimeLeap", "wait 8",
+			"show " + LevelUp + "/Mask/RewardScroll", "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm", "click " + LevelUp + "/Mask/Btn_Confirm", "wait 2", "click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK", "wait 1",
+			OpenTalents, "click " + Recovery + "/Btn_LevelUp", "wait 1", "show " + Recovery + "/TalentLevel", "click " + Recovery + "/Icon", "wait 1", "show " + Tooltip,
+			"click " + Heroes2Flow.Talent + "Btn_Close", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1",
+			"click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart", "wait 20", "show " + Result, "quit",
+		};
+		string again = FlowTests.Login + "; click " + HeroFlow.Hero + "Btn_Hero; wait 1; " + Deck("Arena", "Slot1", false) + "; " + Deck("WorldBoss", "Slot1", false) + "; " + Deck("Adventure", "Slot3", false)
+			+ "; click " + HeroFlow.Deck + "DeckTabs/Deck1; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + HeroFlow.Level + "; quit";
+		Output = FlowTests.Play(string.Join("; ", steps), 100, 0, again, seed: state => state.Replace("\"Nickname\": \"Tester\", \"Level\": 5, \"Exp\": 120", "\"Nickname\": \"Tester\", \"Level\": 2, \"Exp\": 20"));
+	}
+
+	internal string Part(string from, string to)
+	{
+		int start = Output.IndexOf(from, StringComparison.Ordinal);
+		Assert.True(start >= 0, "no \"" + from + "\" in the output");
+		int end = to == null ? -1 : Output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
+		return end < 0 ? Output.Substring(start) : Output.Substring(start, end - start);
+	}
+}
+
+public class HeroExpFlowTests : IClassFixture<HeroExpFlow>
+{
+	readonly HeroExpFlow _flow;
+
+	public HeroExpFlowTests(HeroExpFlow flow)
+	{
+		_flow = flow;
+	}
+
+	[Fact]
+	public void WonStageGivesTheDecksHeroesExpShownOnTheResultAndKeptAfterANewLogin()
+	{
+		Assert.Matches("(?s)recv Packet_SetHerosLevelExpAck\n.*recv Packet_FinishBattleAck", _flow.Output);
+		Assert.Contains("UI_RewardCommonItem[2]/Main/Amount \"x20\"", _flow.Part("> show " + HeroExpFlow.Result, "> show"));
+		Assert.Contains("Level/ExpBar/Text \"24.00%\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void PlayerLevelUpGivesItsTalentPointShownOnTheTalentScreen()
+	{
+		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + Heroes2Flow.Talent + "TalentPoint", "> click"));
+		Assert.Matches("(?s)recv Packet_SetPlayerLevelAndExpAck\n.*recv Packet_SetTalentPointAck\n.*recv Packet_RewardAck.*screen opened " + HeroExpFlow.LevelUp + " \"Level up! \\| 3 ", _flow.Output);
+		Assert.Contains("UI_RewardCommonItem/Main/Amount \"x1\"", _flow.Part("> show " + HeroExpFlow.LevelUp, "> click"));
+		Assert.Contains("TalentPoint \"Talent points left: 12\"", _flow.Part("> click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK", "> click " + Heroes2Flow.Talent + "Classes"));
+	}
+
+	[Fact]
+	public void ArenaWorldBossAndAdventureDecksSetInTheHeroesTabAreKeptAfterANewLogin()
+	{
+		Assert.Matches("(?s)> click " + HeroFlow.Hero + "Btn_Lobby\n.*send Packet_SetAdventureDeckInfoReq.*send Packet_SetArenaDeckInfoReq.*send Packet_SetWorldBossDeckInfoReq.*recv Packet_SetWorldBossDeckInfoAck", _flow.Output);
+		string again = _flow.Part("restart", null);
+		foreach (string tab in new[] { "Arena \"6\"", "WorldBoss \"6\"", "Adventure \"3\"" })
+		{
+			string shown = again.Substring(again.IndexOf("DeckTabs/" + tab.Split(' ')[0] + "\n", StringComparison.Ordinal));
+			Assert.Contains("Level " + tab.Split(' ')[1], shown.Substring(0, shown.IndexOf("> click", StringComparison.Ordinal)));
+		}
+	}
+
+	[Fact]
+	public void TalentOpenedByALevelUpIsRaisedWithItsUpButton()
+	{
+		Assert.Contains("Lock/Description \"Opens at player level 3\"", _flow.Part("> show " + HeroExpFlow.Recovery, "> click"));
+		Assert.DoesNotContain("no active object " + HeroExpFlow.Recovery + "/Btn_LevelUp", _flow.Output);
+		Assert.Contains("TalentLevel/Text \"Lv.1/5\"", _flow.Part("> show " + HeroExpFlow.Recovery + "/TalentLevel", "> click"));
+	}
+
+	[Fact]
+	public void TalentIconShowsItsStatsDescription()
+	{
+		Assert.Contains("UIB_ToolTip/Background/Description \"Raises the HP this class's heroes recover.\"", _flow.Part("> show " + HeroExpFlow.Tooltip, "> click"));
+	}
+}
