@@ -455,7 +455,7 @@ public partial class GameServer
 	/// <summary>
 	/// A won stage: a Normal stage moves the player's record of its continent on to NextStageKey and
 	/// sends StageRecordAck; then gold, the stage's RewardGroupKey and exp are granted under the
-	/// stage type's content, the battle's heroes gain the same exp, and its RewardAck closes them. Sent before FinishBattleAck, which starts
+	/// stage type's content, and its RewardAck closes them. Sent before FinishBattleAck, which starts
 	/// the result screen that shows them.
 	/// </summary>
 	void WinStage(ushort stage_key, uint gold, int exp)
