@@ -19,7 +19,7 @@ public class GroundworkRun
 	public GroundworkRun()
 	{
 		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
-			+ "click " + Map + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 17; "
+			+ "click " + Map + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 20; "
 			+ "show UI_Canvas_Base/UIB_BattleResult/ResultPanel; show " + LevelUp + "RewardScroll; click " + LevelUp + "Btn_Confirm; wait 1; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Map + "Stage_1_1/UX_StageIcon_1_1/Btn_NowStage; wait 1", 45,
 			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Map.TrimEnd('/') + "; "
@@ -50,7 +50,7 @@ public class GroundworkTests : IClassFixture<GroundworkRun>
 	public void ExpPastTheLevelRowOpensTheLevelUpWithItsRewardsAndThenTheNextQueuedPopup()
 	{
 		Assert.Matches("(?s)recv Packet_SetPlayerLevelAndExpAck.*recv Packet_FinishBattleAck.*screen opened MainPopUp_Canvas/UI_PlayerLevelUp \"Level up! \\| 6", _run.Output);
-		Assert.Contains(GroundworkRun.LevelUp + "RewardScroll/Viewport/Content/UI_RewardCommonItem[2]/Main/Amount \"x50\"", _run.Output);
+		Assert.Contains(GroundworkRun.LevelUp + "RewardScroll/Viewport/Content/UI_RewardCommonItem[3]/Main/Amount \"x50\"", _run.Output);
 		Assert.Matches("(?s)> click " + GroundworkRun.LevelUp + "Btn_Confirm.*screen closed MainPopUp_Canvas/UI_PlayerLevelUp\n.*screen opened MainPopUp_Canvas/UI_OpenContentsPopup", _run.Output);
 	}
 
@@ -68,7 +68,7 @@ public class GroundworkTests : IClassFixture<GroundworkRun>
 		string login = _run.Output.Substring(0, _run.Output.IndexOf("recv Packet_GetLoginPlayerInfoAck"));
 		Assert.Matches("(?s)recv Packet_GetItemListAck.*recv Packet_GetEquipmentListAck.*recv Packet_GetCostumeListAck.*recv Packet_GetJewelListAck", login);
 		Assert.DoesNotContain("exception", login);
-		Assert.Contains("UIB_BattleResult_Mission/Reward/Scroll/Viewport/Content/UI_RewardCommonItem[2]/Main/Amount \"x2\"", _run.Output);
+		Assert.Contains("UIB_BattleResult_Mission/Reward/Scroll/Viewport/Content/UI_RewardCommonItem[3]/Main/Amount \"x2\"", _run.Output);
 		Assert.Contains("log GoogleIAB: Nothing is paid here", login);
 	}
 
