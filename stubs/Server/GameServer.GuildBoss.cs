@@ -1,4 +1,4 @@
-// Stand-in for the game server: the guild region boss of the guild screens: the raid's times and the boss from the state, the guilds ranked by the damage their members dealt to their boss, and the reward of the guild's rank (NotoriousBossReward) taken once the raid is over.
+// Stand-in for the game server: the guild region boss of the guild screens: the raid's times and the boss from the state, the guilds ranked by the damage their members dealt to their boss, and the reward of the guild's rank (NotoriousBossReward) taken once the raid is over; the ranking board of the guilds by that damage; the guild's rename.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -98,8 +98,66 @@ public partial class GameServer
 					}
 					return true;
 				}
+			case fcPacketType.Packet_GetNotoriousBossRankingBoardInfoReq:
+				{
+					List<ulong> ranked = RankedGuilds(state);
+					Send(type + 1, w =>
+					{
+						w.Write((byte)0);
+						for (int i = 0; i < 100; i++)
+						{
+							PlayerState.GuildData g = i < ranked.Count ? state.Guilds.Find(x => x.GuildNo == ranked[i]) : null;
+							w.Write(g == null ? 0 : i + 1);
+							w.Write(g == null ? 0L : state.NotoriousBosses.Find(b => b.GuildNo == g.GuildNo).Damages.Sum(d => (long)d.Damage));
+							w.Write((short)state.World.No);
+							w.Write(g?.GuildNo ?? 0UL);
+							w.Write(g?.Level ?? (byte)0);
+							WriteChars(w, g?.Name ?? "", 25);
+						}
+					});
+					return true;
+				}
+			case fcPacketType.Packet_ChangeGuildNameReq:
+				{
+					r.ReadBytes(8 + 8 + 1);
+					string name = ReadChars(r, 25).Trim();
+					byte result = RenameGuild(state, name, null);
+					Send(type + 1, w => { w.Write(result); w.Write(_player.PlayerNo); WriteChars(w, name, 25); });
+					return true;
+				}
+			case fcPacketType.Packet_UseChangeGuildNameItemReq:
+				{
+					r.ReadBytes(8 + 8 + 1);
+					string name = ReadChars(r, 25).Trim();
+					ulong item_no = r.ReadUInt64();
+					int item_key = CellInt(SheetRows("OtherData").Find(row => row["Name"] == "GuildName_ChangeItem"), "Int1");
+					PlayerState.ItemData item = _player.Items.Find(i => i.SerialNo == item_no && i.Key == item_key && i.Count > 0);
+					byte result = item == null ? (byte)2 : RenameGuild(state, name, item);
+					Send(type + 1, w => { w.Write(result); w.Write(_player.PlayerNo); WriteChars(w, name, 25); w.Write(item_no); w.Write((uint)item_key); w.Write(item != null ? item.Count : 0u); });
+					return true;
+				}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// Renames the player's guild, as a nickname is changed (CHANGE_GUILD_NAME_ACK_TYPE: 1 a name
+	/// another guild has, 4 an empty name or one starting with '#'); a ticket given is used up.
+	/// </summary>
+	byte RenameGuild(PlayerState state, string name, PlayerState.ItemData item)
+	{
+		PlayerState.GuildData guild = MyGuild(state);
+		byte result = guild == null || name.Length == 0 || name.StartsWith("#") ? (byte)4 : state.Guilds.Exists(g => g != guild && g.Name == name) ? (byte)1 : (byte)0;
+		if (result == 0)
+		{
+			guild.Name = name;
+			if (item != null)
+			{
+				item.Count--;
+			}
+			state.Save();
+		}
+		return result;
 	}
 
 	/// <summary>
@@ -170,11 +228,11 @@ public partial class GameServer
 	/// <summary>
 	/// The NotoriousBossReward gold of a rank among count ranked guilds: a Ranking row holding the
 	/// rank, else the Ratio row holding its share of the ranks past the Ranking rows (as the guild
-	/// screens show it).
+	/// screens show it); GuildBattleReward rows for the guild battle season.
 	/// </summary>
-	static int GuildBossReward(int rank, int count)
+	static int GuildBossReward(int rank, int count, string sheet = "NotoriousBossReward")
 	{
-		List<Dictionary<string, string>> rows = SheetRows("NotoriousBossReward");
+		List<Dictionary<string, string>> rows = SheetRows(sheet);
 		if (rank == 0)
 		{
 			return 0;

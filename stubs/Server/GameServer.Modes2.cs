@@ -1,7 +1,8 @@
-// Stand-in for the game server: the region rewards, repeat battles, hero story and guild battle requests, answered from the player state.
+// Stand-in for the game server: the region rewards, repeat battles, hero story and guild battle requests (sign-up, fights, the battle's and the season's rewards, the guilds ranked by squad war points), answered from the player state.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 public partial class GameServer
 {
@@ -31,14 +32,100 @@ public partial class GameServer
 				GetRegionReward(r.ReadByte(), r.ReadByte(), state);
 				return true;
 			case fcPacketType.Packet_GuildBattleSeasonStateReq:
-				Send(fcPacketType.Packet_GuildBattleSeasonStateAck, w =>
 				{
-					WriteGuildBattleHead(w);
-					w.Write(SEASON_START);
-					w.Write(0L);
-					w.Write(Math.Max(0, state.GuildBattleSeasonEnd - DateTimeOffset.Now.ToUnixTimeSeconds()));
-				});
+					long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+					bool over = state.GuildBattleSeasonEnd <= now;
+					Send(fcPacketType.Packet_GuildBattleSeasonStateAck, w =>
+					{
+						WriteGuildBattleHead(w);
+						w.Write(over ? SEASON_END : SEASON_START);
+						w.Write(over ? state.GuildBattleSeasonEnd + GUILD_BATTLE_SEASON_BREAK - now : 0L);
+						w.Write(Math.Max(0, state.GuildBattleSeasonEnd - now));
+					});
+					return true;
+				}
+			case fcPacketType.Packet_GetGuildBattleMemberListReq:
+				{
+					List<PlayerState.PlayerData> members = state.Players.FindAll(p => p.GuildNo != 0 && p.GuildNo == _player.GuildNo);
+					Send(fcPacketType.Packet_GetGuildBattleMemberListAck, w =>
+					{
+						for (int i = 0; i < 50; i++)
+						{
+							PlayerState.PlayerData p = i < members.Count ? members[i] : null;
+							w.Write(p == null ? 0UL : p.PlayerNo);
+							WriteChars(w, p == null ? "" : p.Nickname, 21);
+							w.Write(p == null ? 0 : DeckPoint(p));
+						}
+					});
+					return true;
+				}
+			case fcPacketType.Packet_RegisterGuildBattleMatchReq:
+			case fcPacketType.Packet_UnregisterGuildBattleMatchReq:
+				{
+					bool register = type == fcPacketType.Packet_RegisterGuildBattleMatchReq;
+					PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo);
+					if (battle == null && _player.GuildNo != 0)
+					{
+						battle = new PlayerState.GuildBattleData { GuildNo = _player.GuildNo };
+						state.GuildBattles.Add(battle);
+					}
+					byte result = battle == null || battle.State != (register ? MATCH_ABLE : MATCHING) ? (byte)1 : (byte)0;
+					if (result == 0)
+					{
+						battle.State = register ? MATCHING : MATCH_ABLE;
+						state.Save();
+					}
+					Send(type + 1, w => { w.Write(result); WriteGuildBattleHead(w); });
+					return true;
+				}
+			case fcPacketType.Packet_ReceiveGuildBattleRewardReq:
+				{
+					PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo);
+					PlayerState.GuildBattleMember record = GuildBattleRecord(state, _player);
+					if (battle == null || battle.State != BATTLE_FINISHED || record.Rewarded)
+					{
+						return true;
+					}
+					long enemy_point = state.FindGuildBattle(battle.EnemyGuildNo)?.Point ?? 0;
+					// fcE_GuildBattle_Reward: 1 win, 2 defeat, 3 draw.
+					int outcome = battle.Point > enemy_point ? 1 : battle.Point < enemy_point ? 2 : 3;
+					uint reward_no = NewRewardNo();
+					record.Rewarded = true;
+					GrantRewardGroup(OtherDataListParam("GuildBattleReward", outcome), reward_no, ContentsRewardType.GuildBattle, REWARD_REASON.GuildBattle_Match);
+					SendReward(reward_no, ContentsRewardType.GuildBattle);
+					state.Save();
+					return true;
+				}
+			case fcPacketType.Packet_GetGuildBattleSeasonRewardRankReq:
+				{
+					List<PlayerState.GuildBattleData> ranked = GuildBattleRanks(state);
+					Send(type + 1, w =>
+					{
+						WriteGuildBattleHead(w);
+						w.Write(state.GuildBattleSeasonRewardTakenBy.Contains(_player.PlayerNo));
+						w.Write(ranked.FindIndex(b => b.GuildNo == _player.GuildNo) + 1);
+						WriteGuildBattleRanks(w, state, ranked);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_GetGuildBattleRankBoardReq:
+				Send(type + 1, w => { WriteGuildBattleHead(w); WriteGuildBattleRanks(w, state, GuildBattleRanks(state)); });
 				return true;
+			case fcPacketType.Packet_ReceiveGuildBattleSeasonRewardReq:
+				{
+					List<PlayerState.GuildBattleData> ranked = GuildBattleRanks(state);
+					int rank = ranked.FindIndex(b => b.GuildNo == _player.GuildNo) + 1;
+					if (state.GuildBattleSeasonEnd > DateTimeOffset.Now.ToUnixTimeSeconds() || rank == 0 || state.GuildBattleSeasonRewardTakenBy.Contains(_player.PlayerNo))
+					{
+						return true;
+					}
+					uint reward_no = NewRewardNo();
+					state.GuildBattleSeasonRewardTakenBy.Add(_player.PlayerNo);
+					AddGold(reward_no, ContentsRewardType.GuildBattle, REWARD_REASON.GuildBattle_Season, (uint)GuildBossReward(rank, ranked.Count, "GuildBattleReward"));
+					SendReward(reward_no, ContentsRewardType.GuildBattle);
+					state.Save();
+					return true;
+				}
 			case fcPacketType.Packet_GuildBattleMatchStateReq:
 				{
 					PlayerState.GuildBattleData battle = state.FindGuildBattle(_player.GuildNo);
@@ -176,7 +263,35 @@ public partial class GameServer
 		}
 	}
 
-	const int SEASON_START = 0, MATCH_ABLE = 0, BATTLE_PROGRESS = 2;
+	const int SEASON_START = 0, SEASON_END = 1, MATCH_ABLE = 0, MATCHING = 1, BATTLE_PROGRESS = 2, BATTLE_FINISHED = 3;
+
+	/// <summary>
+	/// The time from a guild battle's end to the end of its reward, and from a season's end to the
+	/// next season's start.
+	/// </summary>
+	const long GUILD_BATTLE_REWARD_TIME = 86400, GUILD_BATTLE_SEASON_BREAK = 86400;
+
+	/// <summary>
+	/// The guilds of the guild battles, most squad war points first.
+	/// </summary>
+	static List<PlayerState.GuildBattleData> GuildBattleRanks(PlayerState state)
+	{
+		return state.GuildBattles.Where(b => state.Guilds.Exists(g => g.GuildNo == b.GuildNo)).OrderByDescending(b => b.Point).ToList();
+	}
+
+	static void WriteGuildBattleRanks(BinaryWriter w, PlayerState state, List<PlayerState.GuildBattleData> ranked)
+	{
+		for (int i = 0; i < 100; i++)
+		{
+			PlayerState.GuildData g = i < ranked.Count ? state.Guilds.Find(x => x.GuildNo == ranked[i].GuildNo) : null;
+			w.Write(g == null ? 0 : i + 1);
+			w.Write((short)state.World.No);
+			w.Write((long)(g?.GuildNo ?? 0));
+			WriteChars(w, g?.Name ?? "", 25);
+			w.Write(g == null ? 0L : ranked[i].Point);
+			w.Write((int)(g?.Level ?? 0));
+		}
+	}
 
 	/// <summary>
 	/// The player, guild and gameplay numbers that every guild battle answer starts with.
@@ -284,9 +399,9 @@ public partial class GameServer
 			w.Write(battle.Lose);
 			w.Write(enemy.Win);
 			w.Write(enemy.Lose);
-			w.Write(false);
+			w.Write(GuildBattleRecord(state, _player).Rewarded);
 			w.Write(end);
-			w.Write(end);
+			w.Write(Math.Max(0, battle.EndTime + GUILD_BATTLE_REWARD_TIME - DateTimeOffset.Now.ToUnixTimeSeconds()));
 			for (int i = 0; i < 20; i++)
 			{
 				PlayerState.PlayerData p = i < members.Count ? members[i] : null;

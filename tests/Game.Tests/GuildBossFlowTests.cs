@@ -1,9 +1,11 @@
+using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
 /// Plays the guild region boss as guild members: Tester (made a member of Knights with no ticket) tries
 /// its battle; Alice (the guest of "test-device-2") opens the boss popup, fights, reads the result's statistics and returns, takes the
-/// reward once the boss has fallen and opens the reward lists; then Alice logs in again.
+/// reward once the boss has fallen, opens the reward lists and takes the reward of Knights' squad war that is over (State 3); then Alice logs in again.
 /// </summary>
 public class GuildBossFlow
 {
@@ -21,7 +23,8 @@ public class GuildBossFlow
 
 	public GuildBossFlow()
 	{
-		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"NotoriousTickets\": 1, \"TalentPoint\"", "\"NotoriousTickets\": 0, \"GuildNo\": 1, \"TalentPoint\"").Replace("\"ArenaDeck\": [ 500201", "\"HeroDecks\": [ [ 500201, 500202, 500203, 500204, 500205 ], [ 500206, 500207, 500208, 500209, 500210 ] ], \"ArenaDeck\": [ 500201")))
+		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"NotoriousTickets\": 1, \"TalentPoint\"", "\"NotoriousTickets\": 0, \"GuildNo\": 1, \"TalentPoint\"").Replace("\"ArenaDeck\": [ 500201", "\"HeroDecks\": [ [ 500201, 500202, 500203, 500204, 500205 ], [ 500206, 500207, 500208, 500209, 500210 ] ], \"ArenaDeck\": [ 500201")
+			.Replace("{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 2", "{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 3")))
 		{
 			NoTicket = server.Play(OpenGuild + "click " + Main + "Boss/Btn_Boss; wait 1; click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; quit", 30);
 			Output = server.Play(OpenGuild
@@ -35,10 +38,14 @@ public class GuildBossFlow
 				+ "click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; click " + Reward + "Btn_Reward; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; show " + Reward + "MyGuildRank; "
 				// 3h: the reward lists from the help buttons
 				+ "click " + Reward + "Btn_RewardHelp; wait 1; show " + List.TrimEnd('/') + "; click " + List + "Btn_Close; click " + Reward + "Btn_Close; wait 1; "
-				+ "click " + Main + "SquadWarBanner/Btn_RewardHelp; wait 1; show " + List + "Scroll; quit", 80, "test-device-2");
+				+ "click " + Main + "SquadWarBanner/Btn_RewardHelp; wait 1; show " + List + "Scroll; click " + List + "Btn_Close; "
+				// the squad war is over: its reward taken, a second click refused
+				+ "click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; "
+				+ "click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; quit", 90, "test-device-2");
 			// the guild opened right after login, then again once the raid is known
 			Relogin = server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Main + "Btn_Close; wait 5; click " + Lobby + "MenuList/Btn_Guild; wait 2; "
-				+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; quit", 40, "test-device-2");
+				+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; "
+				+ "click " + Reward + "Btn_Close; click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; quit", 45, "test-device-2");
 		}
 	}
 }
@@ -97,9 +104,104 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 	}
 
 	[Fact]
+	public void SquadWarBattleRewardIsTakenOnce()
+	{
+		Assert.Matches("(?s)screen opened " + Modes2Flow.SquadWar.TrimEnd('/') + " \"[^\"]*Get reward\".*send Packet_ReceiveGuildBattleRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Gold x2,500", _run.Output);
+		Assert.Single(Regex.Matches(_run.Output, "send Packet_ReceiveGuildBattleRewardReq"));
+		Assert.Contains("recv Packet_GetGuildBattleEnemyListAck", _run.Relogin);
+		Assert.DoesNotContain("send Packet_ReceiveGuildBattleRewardReq", _run.Relogin);
+	}
+
+	[Fact]
 	public void HelpButtonsListTheGuildRewardTiers()
 	{
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_GuildRewardListPopup \"Region boss rewards by guild rank | Rank 1 | 3,000 | Rank 2~Rank 10 | 1,000 | 30% | 500 | 30%~100% | 200\"", _run.Output);
 		Assert.Contains("screen opened MainPopUp_Canvas/UI_GuildRewardListPopup \"Guild battle season rewards | Rank 1 | 5,000 | Rank 2~Rank 3 | 3,000 | 50% | 1,000\"", _run.Output);
+	}
+}
+
+/// <summary>
+/// Plays Alice's guild jobs: with Knights named "#Knights" and free to sign up (State 0), she renames it on
+/// opening, signs it up for a squad war and withdraws, renames it with the ticket from the Options and opens the
+/// ranking's Guild tab, then logs in again; in a season that is over she takes the season's reward.
+/// </summary>
+public class GuildFlow
+{
+	const string Rename = "MainUITop_Canvas/UII_ChangeNameWindow/";
+	const string Apply = "MainPopUp_Canvas/UI_GuildSquadWarApplyPopup/";
+	const string Option = "MainPopUp_Canvas/UI_GuildOptionPopup/";
+	internal const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
+	internal const string Result = "MainPopUp_Canvas/UI_GuildSquadWarRankPopup/";
+	const string Yes = "; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK; ";
+	const string OpenGuild = FlowTests.Login + "; wait 7; click " + GuildBossFlow.Lobby + "Btn_Activity; wait 1; click " + GuildBossFlow.Lobby + "MenuList/Btn_Guild; wait 2; ";
+
+	public readonly string Output;
+	public readonly string Relogin;
+	public readonly string SeasonOver;
+
+	public GuildFlow()
+	{
+		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"Name\": \"Knights\"", "\"Name\": \"#Knights\"").Replace("{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 2", "{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 0")))
+		{
+			Output = server.Play(OpenGuild + "type " + Rename + "Input_Name Wolves; click " + Rename + "Btn_Change" + Yes + "type " + Rename + "Input_Name Paladins; click " + Rename + "Btn_Change" + Yes
+				+ "click " + GuildBossFlow.Main + "SquadWarBanner/Btn_SquadWar; wait 1; click " + Apply + "Btn_Apply; wait 1; show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
+				+ "click " + Apply + "Btn_Apply; wait 1; show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + Apply + "TopBackground/Btn_Cancel; "
+				+ "click " + GuildBossFlow.Main + "Btn_Option; wait 1; click " + Option + "NameChange/Btn_Change; wait 1; type " + Rename + "Input_Name Wolves; click " + Rename + "Btn_Yes" + Yes
+				+ "type " + Rename + "Input_Name Lancers; click " + Rename + "Btn_Yes" + Yes + "show " + GuildBossFlow.Main + "Info/Name; click " + Option + "Btn_Close; click " + GuildBossFlow.Main + "Btn_Close; wait 1; "
+				+ "click " + GuildBossFlow.Lobby + "MenuList/Btn_Ranking; wait 1; click " + Ranking + "Tabs/Viewport/Grid/Btn_Filter[5]; wait 1; show " + Ranking + "Scroll; click " + Ranking + "Filters/Guild/Toggle1; wait 1; show " + Ranking + "Scroll; quit", 60, "test-device-2");
+			Relogin = server.Play(OpenGuild + "show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; quit", 30, "test-device-2");
+		}
+		long ended = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60;
+		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"GuildBattleSeasonEnd\": 4102444800", "\"GuildBattleSeasonEnd\": " + ended)))
+		{
+			SeasonOver = server.Play(OpenGuild + "click " + GuildBossFlow.Main + "SquadWarBanner/Btn_SquadWar; wait " + Result + "Btn_Reward; click " + Result + "Btn_Reward; wait MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; "
+				+ "click " + Result + "Btn_Reward; wait 1; quit", 35, "test-device-2");
+		}
+	}
+}
+
+public class GuildFlowTests : IClassFixture<GuildFlow>
+{
+	readonly GuildFlow _run;
+
+	public GuildFlowTests(GuildFlow run)
+	{
+		_run = run;
+	}
+
+	[Fact]
+	public void SquadWarSignUpAndWithdrawalKeepTheGuildsMatchState()
+	{
+		Assert.Matches("(?s)send Packet_GetGuildBattleMemberListReq.*screen opened MainPopUp_Canvas/UI_GuildSquadWarApplyPopup \"Guild battle \\| A guild needs 2 members [^\"]*\\| Bruno \\| [0-9,]+ \\| Alice \\| [0-9,]+ \\| 3W 1L \\| 300 \\| Sign up\""
+			+ ".*send Packet_RegisterGuildBattleMatchReq.*\"The guild signed up for a match. \\| OK\".*SquadWarState/Text \"Looking for a rival guild\""
+			+ ".*send Packet_UnregisterGuildBattleMatchReq.*\"Cancel sign-up \\| OK\".*SquadWarState/Text \"Apply for a match\"", _run.Output);
+		Assert.Contains("SquadWarState/Text \"Apply for a match\"", _run.Relogin);
+	}
+
+	[Fact]
+	public void SquadWarSeasonResultRanksTheGuildsAndItsRewardIsTakenOnce()
+	{
+		Assert.Matches("(?s)send Packet_GetGuildBattleSeasonRewardRankReq.*screen opened " + GuildFlow.Result.TrimEnd('/') + " \"Guild battle \\| Rank 1 \\| Knights \\| 2 \\| 300 \\| Rank 2 \\| Wolves \\| 1 \\| 250 \\| Guild rank 1 \\| Season rewards\""
+			+ ".*send Packet_ReceiveGuildBattleSeasonRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Gold x5,000", _run.SeasonOver);
+		Assert.Single(Regex.Matches(_run.SeasonOver, "send Packet_ReceiveGuildBattleSeasonRewardReq"));
+		Assert.DoesNotMatch("(?s)screen opened " + GuildFlow.Result.TrimEnd('/') + ".*send Packet_GuildBattleSeasonStateReq", _run.SeasonOver);
+	}
+
+	[Fact]
+	public void RankingGuildTabListsTheGuildsByBossDamageAndSquadWarPoints()
+	{
+		string[] boards = _run.Output.Split("> show " + GuildFlow.Ranking + "Scroll\n");
+		Assert.Equal(3, boards.Length);
+		Assert.Matches("(?s)^.*UI_HeroRankingItem/Rank \"Rank 1\".*UI_HeroRankingItem/Notorious/Name \"Lancers\".*UI_HeroRankingItem/Notorious/Score \"700\".*UI_HeroRankingItem\\[2\\]/Notorious/Name \"Wolves\".*UI_HeroRankingItem\\[2\\]/Notorious/Score \"600\".*send Packet_GetGuildBattleRankBoardReq", boards[1]);
+		Assert.Matches("(?s)^.*UI_HeroRankingItem/Notorious/Name \"Lancers\".*UI_HeroRankingItem/Notorious/Score \"300\".*UI_HeroRankingItem\\[2\\]/Notorious/Name \"Wolves\".*UI_HeroRankingItem\\[2\\]/Notorious/Score \"250\"", boards[2]);
+	}
+
+	[Fact]
+	public void GuildRenameForcedAndWithATicketRefusesATakenNameAndIsKept()
+	{
+		Assert.Matches("(?s)screen opened MainUITop_Canvas/UII_ChangeNameWindow \"That guild name is taken.*send Packet_ChangeGuildNameReq.*\"That nickname is already taken. \\| OK\".*send Packet_ChangeGuildNameReq.*\"Your name was changed. \\| OK\""
+			+ ".*send Packet_UseChangeGuildNameItemReq.*\"That nickname is already taken. \\| OK\".*send Packet_UseChangeGuildNameItemReq.*\"Your name was changed. \\| OK\".*Info/Name \"Lancers\"", _run.Output);
+		Assert.Contains("UI_Hero_LobbyPanel \"Alice | Lancers |", _run.Relogin);
+		Assert.DoesNotContain("UII_ChangeNameWindow", _run.Relogin);
 	}
 }
