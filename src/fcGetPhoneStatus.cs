@@ -100,6 +100,6 @@ public static class fcGetPhoneStatus
 	public static void ShowSharing(string title, string content)
 	{
 		if (_receiver != null)
-			_receiver.OnSharingResult(false);
+			_receiver.OnSharingResult(true);
 	}
 }

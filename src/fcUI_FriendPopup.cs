@@ -270,11 +270,11 @@ public class fcUI_FriendPopup : fcUI_Lobby_PopupBase
         {
             fcUI_PlayerTooltip.p_instance.CloseTooltip();
         });
-        // Step objects are named from 1, but each step stores i - 1. That zero-based index is sent
-        // as the byte in the reward claim.
+        // Step objects are named from 1, as the tiers (fcE_RecommendType One to Three). That index
+        // is sent as the byte in the reward claim.
         for (int i = 1; i <= 3; i++)
         {
-            _recommendStepControl.Add(new RecommendStepInfo(fcUIUtil.FindChild(_recommendStep, "RewardStepIcon_" + i), i - 1));
+            _recommendStepControl.Add(new RecommendStepInfo(fcUIUtil.FindChild(_recommendStep, "RewardStepIcon_" + i), i));
         }
         int count = 0;
         // Reward rows are matched to the three step widgets by their order in the table. Rows past
@@ -757,7 +757,7 @@ public class fcUI_FriendPopup : fcUI_Lobby_PopupBase
         var count = 0;
         foreach(var data in fcSingleton<fcPlayerInfo>.Instance.p_LstRecommendPlayerInfo)
         {
-            // Steps are found by their zero-based index. Only steps that are claimable add to the
+            // Steps are found by their tier index. Only steps that are claimable add to the
             // badge count.
             var stepinfo = _recommendStepControl.Find(x => x._dataindex == data.p_Data._recommendIndex);
             if(stepinfo != null)
@@ -1047,7 +1047,7 @@ public class fcUI_FriendPopup : fcUI_Lobby_PopupBase
 
     /// <summary>
     /// Holds the widgets of one tiered reward step for player recommendations. _dataindex is its
-    /// zero-based step.
+    /// tier (fcE_RecommendType).
     /// </summary>
     internal class RecommendStepInfo
     {

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 public partial class GameServer
 {
@@ -210,6 +211,90 @@ public partial class GameServer
 						state.Save();
 					}
 					Send(type + 1, w => w.Write(result));
+					return true;
+				}
+			case fcPacketType.Packet_RecommendRewardInfoReq:
+				Send(type + 1, w => { w.Write(me.Recommended); w.Write(me.RecommendCount); Array.ForEach(me.RecommendRewarded, w.Write); });
+				return true;
+			case fcPacketType.Packet_ReceiveRecommendRewardReq:
+				{
+					byte index = r.ReadByte();
+					Dictionary<string, string> row = SheetRows("OtherDataList").Find(x => x["Type"] == "RecommendReward" && CellInt(x, "Param1") == index);
+					bool ok = row != null && index < me.RecommendRewarded.Length && !me.RecommendRewarded[index] && me.RecommendCount >= CellInt(row, "Param2");
+					Send(type + 1, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(index); });
+					if (ok)
+					{
+						me.RecommendRewarded[index] = true;
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(row, "Param3"), reward_no, ContentsRewardType.RecommendReward, REWARD_REASON.RecommendReward);
+						SendReward(reward_no, ContentsRewardType.RecommendReward);
+						state.Save();
+					}
+					return true;
+				}
+			case fcPacketType.Packet_SpamInviteInfoListReq:
+				{
+					List<PlayerState.SpamInviteData> invites = SheetRows("SpamInvite").ConvertAll(row => SpamInvite(CellInt(row, "Key")));
+					Send(type + 1, w =>
+					{
+						for (int i = 0; i < 5; i++)
+						{
+							WriteSpamInvite(w, i < invites.Count ? invites[i] : new PlayerState.SpamInviteData());
+						}
+						w.Write((byte)Math.Min(5, invites.Count));
+						w.Write((byte)3);
+					});
+					return true;
+				}
+			case fcPacketType.Packet_UpdateSpamInviteInfoReq:
+				{
+					int key = r.ReadInt32();
+					byte add = r.ReadByte();
+					bool ok = SheetRow("SpamInvite", key) != null;
+					PlayerState.SpamInviteData invite = ok ? SpamInvite(key) : new PlayerState.SpamInviteData { Key = key };
+					if (ok)
+					{
+						invite.Count += add;
+						state.Save();
+					}
+					Send(type + 1, w => { w.Write((byte)(ok ? 0 : 1)); WriteSpamInvite(w, invite); });
+					return true;
+				}
+			case fcPacketType.Packet_ReceiveSpamInviteRewardReq:
+				{
+					int key = r.ReadInt32();
+					Dictionary<string, string> row = SheetRow("SpamInvite", key);
+					PlayerState.SpamInviteData invite = SpamInvite(key);
+					bool ok = row != null && !invite.Rewarded && invite.Count >= CellInt(row, "InviteValue");
+					Send(type + 1, w => { w.Write((byte)(ok ? 0 : 1)); w.Write(key); });
+					if (ok)
+					{
+						invite.Rewarded = true;
+						uint reward_no = NewRewardNo();
+						GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.SpamInvite, REWARD_REASON.SpamInvite);
+						SendReward(reward_no, ContentsRewardType.SpamInvite);
+						state.Save();
+					}
+					return true;
+				}
+			case fcPacketType.Packet_StartBattleBuddyReq:
+				{
+					PlayerState.PlayerData buddy = state.FindPlayer(r.ReadUInt64());
+					byte speed = r.ReadByte();
+					PlayerState.StageData stage = state.ModeStages.Find(s => s.Type == "Buddy");
+					byte result = buddy == null ? (byte)2 : stage == null ? (byte)101 : (byte)0;
+					_battle_no++;
+					Send(type + 1, w => { w.Write(result); w.Write(stage == null ? (ushort)0 : stage.Key); w.Write(1f); w.Write(1f); w.Write(speed); });
+					if (result == 0)
+					{
+						Battle battle = new Battle { Heroes = DeckFighters(me.ArenaDeck), Enemies = Fighters(DeckHeroes(buddy, buddy.ArenaDeck)), Enemy = buddy };
+						battle.Win = () =>
+						{
+							stage.ClearCount++;
+							Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+						};
+						SetUpRoom(battle);
+					}
 					return true;
 				}
 			case fcPacketType.Packet_CreateGuildReq:
@@ -586,9 +671,12 @@ public partial class GameServer
 				{
 					ulong no = r.ReadUInt64();
 					PlayerState.PlayerData p = state.FindPlayer(no);
-					Send(type + 1, w => { w.Write((byte)(p == null ? 1 : 0)); w.Write(no); w.Write(p == null ? 0 : LevelRanking(state).IndexOf(p) + 1); w.Write(p?.Arena.Rank ?? 0); w.Write(0); w.Write(0); });
+					Send(type + 1, w => { w.Write((byte)(p == null ? 1 : 0)); w.Write(no); w.Write(p == null ? 0 : LevelRanking(state).IndexOf(p) + 1); WriteRanks(w, state, p); });
 					return true;
 				}
+			case fcPacketType.Packet_GetPlayerRankingInfoReq:
+				Send(type + 1, w => WriteRanks(w, state, me));
+				return true;
 			case fcPacketType.Packet_SetChatBanReq:
 			case fcPacketType.Packet_SetServerBanReq:
 				{
@@ -666,9 +754,7 @@ public partial class GameServer
 						w.Write(no);
 						WriteChars(w, p?.Nickname ?? "", 21);
 						WriteChars(w, guild?.Name ?? "", 25);
-						w.Write(p?.Arena.Rank ?? 0);
-						w.Write(0);
-						w.Write(0);
+						WriteRanks(w, state, p);
 						w.Write(deck);
 						ulong[] decked = p == null || deck >= DECK_COUNT ? null : HeroDeck(deck, p);
 						for (int i = 0; i < 5; i++)
@@ -1015,6 +1101,38 @@ public partial class GameServer
 			}
 			w.Write(sender.AuthLevel);
 		});
+	}
+
+	/// <summary>
+	/// The player's record of a SpamInvite row, made on first use.
+	/// </summary>
+	PlayerState.SpamInviteData SpamInvite(int key)
+	{
+		PlayerState.SpamInviteData invite = _player.SpamInvites.Find(x => x.Key == key);
+		if (invite == null)
+		{
+			invite = new PlayerState.SpamInviteData { Key = key };
+			_player.SpamInvites.Add(invite);
+		}
+		return invite;
+	}
+
+	static void WriteSpamInvite(BinaryWriter w, PlayerState.SpamInviteData invite)
+	{
+		w.Write(invite.Key);
+		w.Write(invite.Count);
+		w.Write(invite.Rewarded);
+	}
+
+	/// <summary>
+	/// The player's arena rank and places on the outpost points and world boss boards (0 for none).
+	/// </summary>
+	static void WriteRanks(BinaryWriter w, PlayerState state, PlayerState.PlayerData p)
+	{
+		List<PlayerState.PlayerData> outpost = state.Players.FindAll(x => x.Outpost.Point > 0).OrderByDescending(x => x.Outpost.Point).ToList();
+		w.Write(p?.Arena.Rank ?? 0);
+		w.Write(p == null ? 0 : outpost.IndexOf(p) + 1);
+		w.Write(p == null ? 0 : WorldBossRanking(state).IndexOf(p) + 1);
 	}
 
 	/// <summary>

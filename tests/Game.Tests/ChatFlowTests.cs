@@ -103,6 +103,12 @@ public class ChatFlowTests : IClassFixture<ChatRun>
 	}
 
 	[Fact]
+	public void ChatProfileShowsTheOutpostRank()
+	{
+		Assert.Matches("(?s)send Packet_GetChatPlayerRankingInfoReq.*screen opened UI_ChattingCanvas/UIG_ChattingUserRankInfo \"[^\"]*\\| Outpost \\| Rank 3 \\|", _run.Alice);
+	}
+
+	[Fact]
 	public void AdminNoticeIsPushedToEveryone()
 	{
 		Assert.Matches("(?s)send Packet_AdminCommandReq.*screen opened UI_Canvas_Notice/UIG_ChattingNotice \".*Server restarts soon", _run.Alice);

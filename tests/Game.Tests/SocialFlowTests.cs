@@ -75,6 +75,88 @@ public sealed class SocialRun : IDisposable
 	}
 }
 
+/// <summary>
+/// Tester at level 10, named once as a recommender: the lobby's ranks after a tab switch, the
+/// recommender and invite rewards, and a friend battle back to the lobby.
+/// </summary>
+public sealed class LobbyFriendsRun : IDisposable
+{
+	internal const string Ranking = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/Ranking";
+	const string Friend = "MainPopUp_Canvas/UI_FriendPopup/";
+	const string Step = Friend + "InviteFriend/RecommendReward/RewardStep/RewardStepIcon_1";
+	const string Card = Friend + "InviteFriend/InviteRewardInfo/HeroCard_S/Btn_Claim";
+	const string Result = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Arena/";
+
+	readonly FlowServer _server = new FlowServer(seed: state => state.Replace("\"Nickname\": \"Tester\", \"Level\": 5,", "\"Nickname\": \"Tester\", \"Level\": 10, \"RecommendCount\": 1,"));
+	public readonly string Output;
+
+	public LobbyFriendsRun()
+	{
+		Output = _server.Play(FlowTests.Login + "; wait 10; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 1; click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero; wait 1; show " + Ranking + "; "
+			+ "click " + SocialRun.Lobby + "Btn_Activity; wait 1; click " + SocialRun.Lobby + "MenuList/Btn_Friend; wait 1; click " + Friend + "Tabs/Toggle_FriendInvite; wait 1; "
+			+ "click " + Step + "; wait 2; click " + Step + "; wait 1; show " + Step + "; "
+			+ "click " + Card + "; wait 1; show " + Card + "; click " + Card + "; wait 8; show " + Card + "; "
+			+ "click " + Friend + "Tabs/Toggle_FriendList; wait 1; click " + Friend + "Scroll/Viewport/Content/UI_FriendListItem/FriendList/Btn_Fight; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_Yes; wait 14; "
+			+ "show " + Result + "Main; click " + Result + "Btn_WorldMap; wait 4; show " + Ranking, 80);
+	}
+
+	public void Dispose()
+	{
+		_server.Dispose();
+	}
+}
+
+public class LobbyFriendsFlowTests : IClassFixture<LobbyFriendsRun>
+{
+	readonly LobbyFriendsRun _run;
+
+	public LobbyFriendsFlowTests(LobbyFriendsRun run)
+	{
+		_run = run;
+	}
+
+	static string Shown(string output, string path, int n = 1)
+	{
+		return output.Split("> show " + path + "\n")[n].Split(" > ")[0];
+	}
+
+	[Fact]
+	public void LobbyKeepsItsRanksAfterSwitchingTabs()
+	{
+		Assert.Matches("(?s)click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero.*send Packet_GetPlayerRankingInfoReq.*recv Packet_GetPlayerRankingInfoAck.*> show " + LobbyFriendsRun.Ranking, _run.Output);
+		string ranks = Shown(_run.Output, LobbyFriendsRun.Ranking);
+		Assert.Contains("Ranking/ArenaValue \"Rank 1\"", ranks);
+		Assert.Contains("Ranking/OutpostValue \"Rank 3\"", ranks);
+	}
+
+	[Fact]
+	public void RecommenderStepIsClaimedOnce()
+	{
+		Assert.Matches("(?s)send Packet_RecommendRewardInfoReq.*recv Packet_RecommendRewardInfoAck.*send Packet_ReceiveRecommendRewardReq.*recv Packet_ReceiveRecommendRewardAck.*recv Packet_AddGoldAck.*UIG_RewardListPopup \"Gold x1,000", _run.Output);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_run.Output, "send Packet_ReceiveRecommendRewardReq"));
+		Assert.Contains("RewardStepIcon_1/Complete", Shown(_run.Output, "MainPopUp_Canvas/UI_FriendPopup/InviteFriend/RecommendReward/RewardStep/RewardStepIcon_1"));
+	}
+
+	[Fact]
+	public void InviteIsCountedAndItsRewardClaimed()
+	{
+		string card = "MainPopUp_Canvas/UI_FriendPopup/InviteFriend/InviteRewardInfo/HeroCard_S/Btn_Claim";
+		Assert.Matches("(?s)send Packet_SpamInviteInfoListReq.*recv Packet_SpamInviteInfoListAck.*send Packet_UpdateSpamInviteInfoReq.*recv Packet_UpdateSpamInviteInfoAck", _run.Output);
+		Assert.Contains("Btn_Claim/Text \"Claim\"", Shown(_run.Output, card, 1));
+		Assert.Matches("(?s)send Packet_ReceiveSpamInviteRewardReq.*recv Packet_ReceiveSpamInviteRewardAck.*recv Packet_AddHeroAck.*recv Packet_RewardAck", _run.Output);
+		Assert.Contains("Btn_Claim/Text \"Done\"", Shown(_run.Output, card, 2));
+	}
+
+	[Fact]
+	public void FriendBattleIsFoughtAndReturnsToTheLobby()
+	{
+		Assert.Matches("(?s)\"Start a friendly battle with Alice\\? \\| Yes \\| No\".*send Packet_StartBattleBuddyReq.*recv Packet_StartBattleBuddyAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Friendly battle", _run.Output);
+		Assert.Contains("Main/Result/EnemyName \"Alice\"", _run.Output);
+		Assert.Matches("(?s)send Packet_ExitBattleReq.*scene 2 MainScene.*screen opened MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel ", _run.Output);
+		Assert.DoesNotContain("NullReferenceException", _run.Output);
+	}
+}
+
 public class SocialFlowTests : IClassFixture<SocialRun>
 {
 	readonly SocialRun _run;
@@ -164,6 +246,18 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 		string next = _run.Output.Split("> show MainPopUp_Canvas/UI_FriendVisitPopup/Main")[1].Split("> click")[0];
 		Assert.Contains("UI_FriendVisitItem/Level \"Lv.6\"", next);
 		Assert.DoesNotContain("UI_FriendVisitItem[2]", next);
+	}
+
+	[Fact]
+	public void VisitShowsTheFriendsOutpostAndWorldBossRanks()
+	{
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_FriendVisitPopup \"Player info \\| Bruno \\| Knights \\| [^|]*\\| Rank 1 \\| Rank 1 \\| Rank 1 \\|", _run.Output);
+	}
+
+	[Fact]
+	public void GuildOptionsButtonReadsItsLabel()
+	{
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights [^\"]*\\| Options\"", _run.Relogin);
 	}
 
 	[Fact]
