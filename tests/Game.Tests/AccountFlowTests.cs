@@ -12,7 +12,7 @@ public class FirstPlayRun
 		+ "; click " + Name + "Btn_Confirm; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK"
 		+ "; type " + Name + "Input_NickName Rookie; click " + Name + "Btn_Confirm; wait 14"
 		+ "; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 6; show UI_TutorialCanvas"
-		+ "; click UI_HeroAttendancePopup/Main/ReceiveTodayCover; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK; wait 1; click UI_HeroAttendancePopup/Main/Btn_Close; wait 1; show UI_TutorialCanvas"
+		+ "; click UI_HeroAttendancePopup/Main/ReceiveTodayCover; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK; wait 1; click UI_HeroAttendancePopup/Main/Btn_Close; wait 1; click UI_NextRewardPopup/Main/Btn_Close; wait 1; show UI_TutorialCanvas"
 		+ "; click " + Tutorial + "Tutorial_Background; wait 1; show UI_TutorialCanvas"
 		+ "; click " + Tutorial + "Cursor_Canvas/Tutorial_Cursor; wait 2; show UI_TutorialCanvas", 55,
 		then: "wait 4; wait UI_Messagebox/Btn_Yes; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 6; show UI_Hero_LobbyPanel/Info; show UI_TutorialCanvas; quit", device: "new-device");
