@@ -1534,10 +1534,9 @@ public class fcBattleUIManager : fcUIBase
 
     public void ShowSimpleMessage(string message, Color setcolor, bool richtext = false)
     {
-        // _battle_chat is an array created when the field is initialised, so this check never
-        // fails. The slots are only filled by _OnAwake when UIB_Chatting exists; if it is absent
-        // they stay null.
-        if (_battle_chat != null)
+        // The slots are only filled by _OnAwake when UIB_Chatting exists; if it is absent they stay
+        // null and nothing is shown.
+        if (_battle_chat_object != null)
         {
             BattleSimpleMessageInfo info = new BattleSimpleMessageInfo(message, setcolor, richtext);
             // The newest message goes at index 0. The list is capped at _battle_chat_count, so the

@@ -161,7 +161,7 @@ public partial class GameServer
 					List<KeyValuePair<int, long>>[] days = new List<KeyValuePair<int, long>>[7];
 					for (int d = 0; d < days.Length; d++)
 					{
-						days[d] = d != Today() ? new List<KeyValuePair<int, long>>() : FavoriteHeroes(state.Players.FindAll(p => p.Outpost.Point > 0).ConvertAll(p => p.Heroes.GetRange(0, Math.Min(5, p.Heroes.Count))));
+						days[d] = d != Today() ? new List<KeyValuePair<int, long>>() : FavoriteHeroes(state.Players.FindAll(p => p.Outpost.Point > 0).ConvertAll(p => DeckHeroes(p, p.Outpost.Deck.Count > 0 ? p.Outpost.Deck : new List<ulong>(HeroDeck(0, p)))));
 					}
 					Send(fcPacketType.Packet_GetFavoriteHeroRankOutpostAck, w => WriteFavorites(w, days));
 					return true;

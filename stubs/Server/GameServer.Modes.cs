@@ -387,6 +387,7 @@ public partial class GameServer
 			return;
 		}
 		o.Tickets--;
+		o.Deck = new List<ulong>(HeroDeck(deck));
 		state.Save();
 		SendStamina(STAMINA_OUTPOST, o.Tickets);
 		int step = is_continue && o.ClearStep > 0 ? o.ClearStep : 1;
@@ -634,19 +635,49 @@ public partial class GameServer
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				PlayerState.RegionBossData b = i < bosses.Count ? bosses[i] : null;
-				w.Write(b == null ? 0L : b.No);
-				w.Write(b == null ? (short)0 : b.Level);
-				w.Write(b == null ? 0 : b.DataKey);
-				w.Write(b == null ? 0L : Math.Max(0, b.EndTime - now));
-				WriteChars(w, b == null ? "" : b.Finder, 21);
-				w.Write(b == null ? 0 : DamageOf(b, _player.Nickname));
-				w.Write(b == null ? (byte)0 : b.PlayCount);
-				w.Write(b != null && b.Hp <= 0 && DamageOf(b, _player.Nickname) > 0);
+				WriteRegionBoss(w, i < bosses.Count ? bosses[i] : null, now);
 			}
 			w.Write((byte)Math.Min(10, bosses.Count));
 			w.Write((byte)3);
 		});
+	}
+
+	/// <summary>
+	/// One RegionBossInfo (all zero for no boss), as the list and the found-boss push carry it.
+	/// </summary>
+	void WriteRegionBoss(BinaryWriter w, PlayerState.RegionBossData b, long now)
+	{
+		w.Write(b == null ? 0L : b.No);
+		w.Write(b == null ? (short)0 : b.Level);
+		w.Write(b == null ? 0 : b.DataKey);
+		w.Write(b == null ? 0L : Math.Max(0, b.EndTime - now));
+		WriteChars(w, b == null ? "" : b.Finder, 21);
+		w.Write(b == null ? 0 : DamageOf(b, _player.Nickname));
+		w.Write(b == null ? (byte)0 : b.PlayCount);
+		w.Write(b != null && b.Hp <= 0 && DamageOf(b, _player.Nickname) > 0);
+	}
+
+	/// <summary>
+	/// A won Normal stage in a region with a RegionBossData row finds its boss while the player has
+	/// none of it alive: a new boss number, the player's level kept within its RegionBossGroup, the
+	/// monster's full hp at that level, a day to live; kept with the player's bosses and pushed
+	/// (NotifyCreateRegionBossAck).
+	/// </summary>
+	void FindRegionBoss(Dictionary<string, string> stage)
+	{
+		Dictionary<string, string> data = SheetRows("RegionBossData").Find(row => CellInt(row, "ContinentGroupKey") == CellInt(stage, "ContinentGroupKey") && CellInt(row, "RegionKey") == CellInt(stage, "RegionGroupKey"));
+		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+		if (data == null || _player.RegionBosses.Exists(b => b.DataKey == CellInt(data, "Key") && b.Hp > 0 && b.EndTime > now))
+		{
+			return;
+		}
+		Dictionary<string, string> group = SheetRow("RegionBossGroup", CellInt(data, "GroupKey"));
+		short level = (short)Math.Clamp(_player.Level, CellInt(group, "MinLevel"), CellInt(group, "MaxLevel"));
+		Dictionary<string, string> stat = SheetRows("MonsterStat").Find(row => CellInt(row, "GroupKey") == CellInt(SheetRow("Monster", CellInt(data, "MonsterKey")), "StatGroupKey"));
+		PlayerState.RegionBossData boss = new PlayerState.RegionBossData { No = 1 + Program.s_state.Players.SelectMany(p => p.RegionBosses).Select(b => b.No).DefaultIfEmpty().Max(), DataKey = CellInt(data, "Key"), Level = level, EndTime = now + 86400, Finder = _player.Nickname, Hp = (int)(CellFloat(stat, "BaseHP") + CellFloat(stat, "AddHP") * level) };
+		_player.RegionBosses.Add(boss);
+		Program.s_state.Save();
+		Send(fcPacketType.Packet_NotifyCreateRegionBossAck, w => WriteRegionBoss(w, boss, now));
 	}
 
 	/// <summary>

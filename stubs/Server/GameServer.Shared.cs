@@ -462,6 +462,7 @@ public partial class GameServer
 		if (stage_type == "Normal")
 		{
 			AdvanceStageRecord(stage);
+			FindRegionBoss(stage);
 		}
 		ContentsRewardType type;
 		REWARD_REASON reason;

@@ -26,7 +26,7 @@ public partial class PlayerState
 	public class NotoriousBossData { public ulong GuildNo; public int DataKey; public int Level; public long Hp; public long MaxHp; public List<DamageData> Damages = new List<DamageData>(); }
 	public class StarGateRecord { public int Day; public uint Stamina; public List<ushort> UsedHeroKeys = new List<ushort>(); }
 	public class StarGateData { public int Sequence; public int OpenHour; public int CloseHour; }
-	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; }
+	public class OutpostData { public byte ClearStep; public int Point; public long ClearTimeSec; public uint Tickets; public List<ulong> Deck = new List<ulong>(); }
 	public partial class StageData { public string Type = ""; public byte Region; public byte Step; public ushort Stamina; }
 
 	public List<StageData> ModeStages = new List<StageData>();

@@ -13,6 +13,18 @@ public class Modes3Flow
 	internal const string TrainingResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Training/";
 	internal const string TimeLeap = "MainPopUp_Canvas/UI_TimeLeapPopup/";
 	internal const string Stage = Minimap + "Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage";
+	internal const string DeckSetting = "MainPopUp_Canvas/UI_EventDungeonDeckSettingPopup/";
+	internal const string BossList = "MainPopUp_Canvas/UI_StageBossLobbyPopup/Scroll/Viewport/Content/";
+	internal const string Outpost = ModesFlow.Outpost;
+
+	/// <summary>
+	/// Tester's deck 4 holds Sorcerer and Cleric, and his region bosses are gone, so a won stage of
+	/// region 1 finds a new one.
+	/// </summary>
+	static string Deck4AndNoBoss(string state)
+	{
+		return state.Replace("[ 0, 0, 0, 0, 0 ],\n\t\t\t\t[ 0, 0, 0, 0, 0 ]\n", "[ 7, 8, 0, 0, 0 ],\n\t\t\t\t[ 0, 0, 0, 0, 0 ]\n").Replace("\"Hp\": 180,", "\"Hp\": 0,").Replace("\"Hp\": 500,", "\"Hp\": 0,");
+	}
 
 	public readonly string Output;
 
@@ -23,7 +35,12 @@ public class Modes3Flow
 			+ "click " + Events + "; wait 2; click MainPopUp_Canvas/UI_ContentsEventListPopup/Tabs/EventDungeon; wait 2; show MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll; click MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll/Viewport/Content/Group/UX_EventDungeonItem; wait 2; "
 			+ "show " + Dungeon + "Deck; click " + Dungeon + "Btn_BattleStart; wait 16; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
 			+ "show " + Dungeon + "ChallengeCount; click " + Dungeon + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
-			+ "click " + Dungeon + "RewardInfo/Reward1; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; "
+			+ "click " + Dungeon + "RewardInfo/Reward1; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; wait 1; click " + Dungeon + "Btn_Close; "
+			// event dungeon of class slots: its deck setting, the Archer refused by the Defender slot and set in the RangeAttacker slot, kept and fought; the deck shows again after
+			+ "click MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll/Viewport/Content/Group/UX_EventDungeonItem[2]; wait 2; click " + Dungeon + "Btn_DeckSetting; wait 1; "
+			+ "click " + DeckSetting + "Heroes/Viewport/Content/UI_EventDungeonDeckItem(Clone)/Btn_Main; click " + DeckSetting + "Deck/Slot1; click " + DeckSetting + "Deck/Slot2; wait 1; click " + DeckSetting + "Btn_Close; wait 1; "
+			+ "click " + Dungeon + "Btn_BattleStart; wait 5; show " + ModesFlow2.HpBars + "; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Dungeon + "Deck/Slot2; click " + Dungeon + "Btn_Close; "
+			+ "click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; "
 			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
 			// J9 training: bot grade A for 120 s; an empty deck is refused, the first deck fights to the result
 			+ "click " + Minimap + "Btn_TestMission; wait 1; click " + Options + "TrainningStageOptionList/TrainningGrade/Grade_A; click " + Options + "TrainningStageOptionList/Timer/120s; "
@@ -32,7 +49,15 @@ public class Modes3Flow
 			+ "show " + TrainingResult + "Score; show " + TrainingResult + "MaxDps; show " + TrainingResult + "AvgDps; click " + TrainingResult + "Menu/Btn_WorldMap; wait 4; "
 			// J10 time leap: an empty deck is refused, then one run of the cleared stage 1-1 with the first deck
 			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck3; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
-			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 8; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards", 120);
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 8; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; "
+			// stage 1-1 with deck 4; its win finds the region boss, whose notice opens the boss list, where it is fought
+			+ "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
+			+ "show " + ModesFlow2.HpBars + "; wait 7; click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK; wait 1; click " + BossList + "UI_StageBossLobbyItem[3]/Btn_Move; wait 1; "
+			+ "click " + ModesFlow2.BossStart + "Btn_BattleStart; wait 16; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 5; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
+			// outpost with deck 4 from step 1: its clear time, then the favourites count the heroes that fought
+			+ "click " + ModesFlow.Battle + "Btn_Outpost; wait 1; click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck4; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Beginning; wait 18; show " + ModesFlow.OutpostResult + "ScorePanel/ClearTime; click " + ModesFlow.OutpostResult + "Btn_GetReward; wait 1; "
+			+ "click " + ModesFlow.OutpostResult + "Menu/Btn_Return; wait 4; click " + Outpost + "Main/Btn_HeroPreference; wait 1", 230, seed: Deck4AndNoBoss);
 	}
 }
 
@@ -55,7 +80,49 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_EventDungeon .*UIB_BattleResult_EventDungeon/Point/Value \"150\".*scene 2 MainScene"
 			+ ".*screen opened " + Modes3Flow.Dungeon.TrimEnd('/') + " .*ChallengeCount \"Tries left 0/1\".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this event dungeon today. \\| OK\""
 			+ ".*send Packet_ReceiveEventDungeonRewardReq.*recv Packet_ReceiveEventDungeonRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"x50 \\| x500 \\| OK\"", _output);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_StartEventDungeonReq"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output.Substring(0, _output.IndexOf("> click " + Modes3Flow.Dungeon + "Btn_DeckSetting")), "send Packet_StartEventDungeonReq"));
+	}
+
+	[Fact]
+	public void EventDungeonOfClassSlotsSetsItsDeckInTheDeckSettingAndFightsWithIt()
+	{
+		string deck = _output.Substring(_output.IndexOf("> click " + Modes3Flow.Dungeon + "Btn_DeckSetting"));
+		Assert.Matches("(?s)^[^\n]*\n.*screen opened " + Modes3Flow.DeckSetting.TrimEnd('/') + " \"Moonlit Ruins \\| Deck \\| heroes of each slot's class \\| Owned heroes\""
+			+ ".*nothing to click on " + Modes3Flow.DeckSetting + "Deck/Slot1\n.*> click " + Modes3Flow.DeckSetting + "Btn_Close\n.*send Packet_SetEventDungeonDeckInfoReq.*recv Packet_SetEventDungeonDeckInfoAck.*screen closed " + Modes3Flow.DeckSetting.TrimEnd('/')
+			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*" + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n.*recv Packet_FinishEventDungeonAck"
+			+ ".*> show " + Modes3Flow.Dungeon + "Deck/Slot2\n.*Deck/Slot2/Btn_Hero/HeroPosition/UI_HeroCommonItem/Level \"4\"", deck);
+	}
+
+	[Fact]
+	public void StageIsFoughtWithDeck4()
+	{
+		string stage = _output.Substring(_output.LastIndexOf("> click " + Modes3Flow.Stage));
+		string bars = System.Text.RegularExpressions.Regex.Match(stage, "> show " + ModesFlow2.HpBars + "\n(  .*\n)*").Value;
+		Assert.Matches("(?s)> click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4\n.*send Packet_StartBattleReq.*> show " + ModesFlow2.HpBars + "\n", stage);
+		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_1_Sorcerer(7)\n", bars);
+		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_2_Cleric(8)\n", bars);
+	}
+
+	[Fact]
+	public void WonStageFindsTheRegionBossWhoseNoticeOpensTheBossListWhereItIsFought()
+	{
+		string stage = _output.Substring(_output.LastIndexOf("> click " + Modes3Flow.Stage));
+		Assert.Matches("(?s)recv Packet_NotifyCreateRegionBossAck.*screen opened MainPopUp_Canvas/UI_StageBossRequestPopup \"A region boss appeared! \\| Ridge Tyrant \\| A tyrant that rules the first region's ridge. \\| OK\""
+			+ ".*> click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK\n.*screen opened MainPopUp_Canvas/UI_StageBossLobbyPopup \"Region bosses \\|[^\n]*\\| Lv.\\d+ \\| Ridge Tyrant \\| Found by \\| Tester \\| Tries 3/3 \\|"
+			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup \"Ridge Tyrant's Lair \\| Found by \\| Tester \\| Lv.\\d+ Ridge Tyrant \\| 100.0% .*send Packet_StartRegionBossReq.*recv Packet_StartRegionBossAck.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Ridge Tyrant's Lair ", stage);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "recv Packet_NotifyCreateRegionBossAck"));
+	}
+
+	[Fact]
+	public void OutpostResultShowsItsClearTime()
+	{
+		Assert.Matches("> show " + ModesFlow.OutpostResult + "ScorePanel/ClearTime\n(  .*\n)*  " + ModesFlow.OutpostResult + "ScorePanel/ClearTime/Value \"00:00:[0-5][0-9]\"\n", _output);
+	}
+
+	[Fact]
+	public void OutpostFavouritesCountTheHeroesThatFought()
+	{
+		Assert.Matches("(?s)> click " + Modes3Flow.Outpost + "Main/Btn_HeroPreference\n.*recv Packet_GetFavoriteHeroRankOutpostAck\n.*screen opened MainPopUp_Canvas/UX_HeroPreferencePopup \"Favourites [^\n]*\\| Sorcerer \\|[^\n]*\\| Cleric \\|", _output);
 	}
 
 	[Fact]
