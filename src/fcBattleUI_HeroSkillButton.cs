@@ -131,7 +131,7 @@ public class fcBattleUI_HeroSkillButton : fcMonoSync, fcUI_ICharacter
         // initialise before the text is shown.
         if (fcUI_PlayerStatus.instance == null)
         {
-            fcSingleton<fcUIManager>.Instance.LoadUI("UX_Global_Top", fcE_Canvas_SortOrder.TopUI);
+            fcSingleton<fcUIManager>.Instance.LoadUI("UX_Global_Top", fcE_Canvas_SortOrder.TopUI, true, false);
             fcUI_PlayerStatus.instance.canvasGroupMain.alpha = 0;
             yield return null;
         }

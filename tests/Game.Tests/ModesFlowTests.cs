@@ -128,6 +128,7 @@ public class ModesFlow2
 	internal const string BossResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss/";
 	internal const string Stages = Minimap + "Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/";
 	internal const string HpBars = "UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar";
+	internal const string Hero = "UI_Canvas_Base/UIB_Battle2/SkillManager/HeroList/HeroSkillButtonList/UIB_SkillButton_H_Archer_2/";
 
 	public readonly string Output;
 
@@ -148,7 +149,7 @@ public class ModesFlow2
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// stages: 1-1 with the second deck, 1-2 from its result's Next, then 1-2 again from the map
 			+ "click " + Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck2; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
-			+ "show " + HpBars + "; wait 1; show BattleUI_3D_Canvas/DamageDisplayPanel; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 14; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
+			+ "click " + Hero + "Skill_1; click " + Hero + "Face; wait 0.5; click " + Hero + "Face; wait 0.2; show MainUITop_Canvas/UX_Global_Top/AnimationAnchor; show " + HpBars + "; wait 1; show BattleUI_3D_Canvas/DamageDisplayPanel; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 14; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
 			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12; "
 			// J10 time leap: one run of the cleared 1-2, then its scrolls left
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
@@ -182,6 +183,14 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"[^\"]*needs at least 1 hero in the deck. \\| OK\".*DeckInfo/Point/Value \"282\".*send Packet_StartRegionBossReq.*> show " + ModesFlow2.HpBars + "\n  " + ModesFlow2.HpBars + "\n  " + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n", boss);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(boss, "send Packet_StartRegionBossReq"));
 		Assert.DoesNotContain("UIB_HPbar_2_Swordman", boss);
+	}
+
+	[Fact]
+	public void HeroButtonsShowInAStageFightAndARetreatPressedInItsCoolTimeShowsWhy()
+	{
+		string fight = _output.Substring(0, _output.IndexOf("> show " + ModesFlow2.HpBars, _output.IndexOf("> click " + ModesFlow2.Stages)));
+		Assert.Matches("(?s)> click " + ModesFlow2.Hero + "Skill_1\n.*send Packet_UseSkillReq", fight);
+		Assert.Matches("(?s)> click " + ModesFlow2.Hero + "Face\n[^\n]*send Packet_RetreatHeroReq.*recv Packet_RetreatHeroAck.*> click " + ModesFlow2.Hero + "Face\n(?!.*send Packet_RetreatHeroReq).*AnimationAnchor/[^\n]*/Text \"This hero can't retreat now.\"", fight);
 	}
 
 	[Fact]
