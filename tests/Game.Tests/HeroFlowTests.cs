@@ -103,10 +103,15 @@ public class HeroFlow
 	/// </summary>
 	internal string Part(string from, string to)
 	{
-		int start = Output.IndexOf(from, StringComparison.Ordinal);
+		return Part(Output, from, to);
+	}
+
+	internal static string Part(string output, string from, string to)
+	{
+		int start = output.IndexOf(from, StringComparison.Ordinal);
 		Assert.True(start >= 0, "no \"" + from + "\" in the output");
-		int end = to == null ? -1 : Output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
-		return end < 0 ? Output.Substring(start) : Output.Substring(start, end - start);
+		int end = to == null ? -1 : output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
+		return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
 	}
 }
 

@@ -95,10 +95,7 @@ public class Heroes2Flow
 	/// </summary>
 	internal string Part(string from, string to)
 	{
-		int start = Output.IndexOf(from, StringComparison.Ordinal);
-		Assert.True(start >= 0, "no \"" + from + "\" in the output");
-		int end = to == null ? -1 : Output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
-		return end < 0 ? Output.Substring(start) : Output.Substring(start, end - start);
+		return HeroFlow.Part(Output, from, to);
 	}
 }
 
@@ -280,10 +277,7 @@ public class HeroExpFlow
 
 	internal string Part(string from, string to)
 	{
-		int start = Output.IndexOf(from, StringComparison.Ordinal);
-		Assert.True(start >= 0, "no \"" + from + "\" in the output");
-		int end = to == null ? -1 : Output.IndexOf(to, start + from.Length, StringComparison.Ordinal);
-		return end < 0 ? Output.Substring(start) : Output.Substring(start, end - start);
+		return HeroFlow.Part(Output, from, to);
 	}
 }
 
