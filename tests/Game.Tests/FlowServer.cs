@@ -7,12 +7,13 @@ using Xunit;
 /// <summary>
 /// The server stand-in kept running across several player runs, so that what one run changed shows
 /// in the next login; players may run side by side (each its own device and save folder). Each server
-/// takes its own ports, so flow test classes run side by side.
+/// takes its own ports, so flow test classes run side by side; they stay below the system's ephemeral ports
+/// (32768 up), which a client's connection may hold.
 /// </summary>
 public sealed class FlowServer : IDisposable
 {
 	static readonly string Bin = AppContext.BaseDirectory;
-	static int s_ports = 20000 + Environment.ProcessId % 500 * 40;
+	static int s_ports = 20000 + Environment.ProcessId % 250 * 40;
 	readonly string _folder = Path.Combine(Path.GetTempPath(), "game-flow-" + Guid.NewGuid().ToString("N"));
 	readonly int _port = Interlocked.Add(ref s_ports, 4);
 	readonly Process _server;
