@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -399,8 +400,9 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Plays the fight out on a timer: each of our heroes hits the first enemy standing until none
-	/// is left, the enemies hit back (never to death), and then the battle's win is sent.
+	/// Plays the fight out on a timer: each of our heroes standing hits the first enemy standing,
+	/// each enemy standing hits one of our heroes standing, until one side is down; then the
+	/// battle's win is sent, or a loss (FinishBattleAck Failed) that grants nothing.
 	/// </summary>
 	void StartFight(PlayerState state, Battle battle)
 	{
@@ -418,7 +420,7 @@ public partial class GameServer
 			float[] taken = new float[battle.Heroes.Count];
 			try
 			{
-				for (int turn = 0; Array.Exists(enemy_hp, hp => hp > 0f); turn++)
+				for (int turn = 0; Array.Exists(enemy_hp, hp => hp > 0f) && Array.Exists(hero_hp, hp => hp > 0f); turn++)
 				{
 					Thread.Sleep(1000);
 					while (_paused && battle_no == _battle_no)
@@ -436,19 +438,24 @@ public partial class GameServer
 						{
 							break;
 						}
+						if (hero_hp[i] <= 0f)
+						{
+							continue;
+						}
 						float damage = Math.Min(enemy_hp[target], Math.Max(1f, battle.Heroes[i].Attack - battle.Enemies[target].Defense));
 						enemy_hp[target] -= damage;
 						dealt[i] += damage;
 						SendAttack((ushort)(i + 1), (ushort)(enemy_id + target), battle.Heroes[i], damage, -4f);
 					}
-					for (int e = 0; e < battle.Enemies.Count && battle.Heroes.Count > 0; e++)
+					for (int e = 0; e < battle.Enemies.Count; e++)
 					{
-						if (enemy_hp[e] <= 0f)
+						int[] standing = Enumerable.Range(0, hero_hp.Length).Where(h => hero_hp[h] > 0f).ToArray();
+						if (enemy_hp[e] <= 0f || standing.Length == 0)
 						{
 							continue;
 						}
-						int target = (turn + e) % battle.Heroes.Count;
-						float damage = Math.Min(hero_hp[target] - 1f, Math.Max(0f, battle.Enemies[e].Attack - battle.Heroes[target].Defense));
+						int target = standing[(turn + e) % standing.Length];
+						float damage = Math.Min(hero_hp[target], Math.Max(0f, battle.Enemies[e].Attack - battle.Heroes[target].Defense));
 						hero_hp[target] -= damage;
 						taken[target] += damage;
 						SendAttack((ushort)(enemy_id + e), (ushort)(target + 1), battle.Enemies[e], damage, 4f);
@@ -460,6 +467,11 @@ public partial class GameServer
 					return;
 				}
 				SendBattleLog(dealt, taken);
+				if (Array.Exists(enemy_hp, hp => hp > 0f))
+				{
+					Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)1));
+					return;
+				}
 				lock (state)
 				{
 					battle.Win();
