@@ -52,6 +52,18 @@ public class FlowTests
 	}
 
 	[Fact]
+	public void StageFoughtByAWeakDeckIsLostGrantsNothingAndCanBeFoughtAgain()
+	{
+		string output = Play(Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
+			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 10; wait MainPopUp_Canvas/UIB_GrowthGuide; click MainPopUp_Canvas/UIB_GrowthGuide/Cover; wait 1; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_TryAgain; wait 3; quit", 45,
+			seed: state => state.Replace("\"Key\": 1, \"MonsterKey\": 3001, \"MonsterLevel\": 3, \"MonsterHp\": 200, \"MonsterAttack\": 15,", "\"Key\": 1, \"MonsterKey\": 3001, \"MonsterLevel\": 3, \"MonsterHp\": 2000, \"MonsterAttack\": 300,"));
+
+		Assert.Matches("(?s)recv Packet_BattleResultLogAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage failed \\| Stage 1-1.*screen opened MainPopUp_Canvas/UIB_GrowthGuide.*send Packet_StartBattleReq.*recv Packet_StartBattleAck.*recv Packet_BattleRoomHeroListAck", output);
+		Assert.DoesNotContain("recv Packet_RewardAck", output);
+	}
+
+	[Fact]
 	public void StoryPlaysFromTheLobbyAndReturns()
 	{
 		string hero_lobby = "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/ActivityMenuList/";
