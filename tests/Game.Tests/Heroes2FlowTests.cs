@@ -236,15 +236,16 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 }
 
 /// <summary>
-/// Tester at level 2, a level below Supporter's Recovery talent: the arena, world boss and adventure
-/// decks set in the Heroes tab, a time leap that gives level 3 with its talent point, Recovery raised
-/// on the kept talent screen and its icon's text, a won stage 1-1 that gives the heroes exp; a second
-/// login on the same state.
+/// Tester at level 2, a level below Supporter's Recovery talent, and his Archer 10 exp short of level 5:
+/// the arena, world boss and adventure decks set in the Heroes tab, a time leap that gives level 3 with
+/// its talent point, Recovery raised on the kept talent screen and its icon's text, a won stage 1-1 that
+/// gives the heroes exp and shows their level bars; a second login on the same state.
 /// </summary>
 public class HeroExpFlow
 {
 	internal const string Slot = "/UI_HeroSettingItem/HeroPosition/UI_HeroCommonItem/Level";
 	internal const string Result = "UI_Canvas_Base/UIB_BattleResult/ResultPanel";
+	internal const string Bars = "UI_Canvas_Base/UIB_Battle2/UIB_BattleResultInfo";
 	internal const string LevelUp = "MainPopUp_Canvas/UI_PlayerLevelUp";
 	internal const string Recovery = Heroes2Flow.Talents + "UI_TalentPointItem[3]";
 	internal const string Tooltip = "MainUITop_Canvas/UX_Global_Tooltip";
@@ -268,11 +269,12 @@ public class HeroExpFlow
 			"show " + LevelUp + "/Mask/RewardScroll", "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm", "click " + LevelUp + "/Mask/Btn_Confirm", "wait 2", "click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK", "wait 1",
 			OpenTalents, "click " + Recovery + "/Btn_LevelUp", "wait 1", "show " + Recovery + "/TalentLevel", "click " + Recovery + "/Icon", "wait 1", "show " + Tooltip,
 			"click " + Heroes2Flow.Talent + "Btn_Close", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1",
-			"click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart", "wait 20", "show " + Result, "quit",
+			"click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart", "wait 20", "show " + Result, "show " + Bars, "quit",
 		};
 		string again = FlowTests.Login + "; click " + HeroFlow.Hero + "Btn_Hero; wait 1; " + Deck("Arena", "Slot1", false) + "; " + Deck("WorldBoss", "Slot1", false) + "; " + Deck("Adventure", "Slot3", false)
 			+ "; click " + HeroFlow.Deck + "DeckTabs/Deck1; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + HeroFlow.Level + "; quit";
-		Output = FlowTests.Play(string.Join("; ", steps), 100, 0, again, seed: state => state.Replace("\"Nickname\": \"Tester\", \"Level\": 5, \"Exp\": 120", "\"Nickname\": \"Tester\", \"Level\": 2, \"Exp\": 20"));
+		Output = FlowTests.Play(string.Join("; ", steps), 100, 0, again, seed: state => state.Replace("\"Nickname\": \"Tester\", \"Level\": 5, \"Exp\": 120", "\"Nickname\": \"Tester\", \"Level\": 2, \"Exp\": 20")
+			.Replace("\"AttackAbnormalKey\": 10201, \"Exp\": 650", "\"AttackAbnormalKey\": 10201, \"Exp\": 990"));
 	}
 
 	internal string Part(string from, string to)
@@ -296,6 +298,16 @@ public class HeroExpFlowTests : IClassFixture<HeroExpFlow>
 		Assert.Matches("(?s)recv Packet_SetHerosLevelExpAck\n.*recv Packet_FinishBattleAck", _flow.Output);
 		Assert.Contains("UI_RewardCommonItem[2]/Main/Amount \"x20\"", _flow.Part("> show " + HeroExpFlow.Result, "> show"));
 		Assert.Contains("Level/ExpBar/Text \"24.00%\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void WonStageShowsTheHeroesLevelBarsWithTheArchersLevelUp()
+	{
+		string bars = _flow.Part("> show " + HeroExpFlow.Bars, "> quit");
+		Assert.Contains("UIB_LevelUpBar_1_Swordman(1)/Level_BG/Text \"5\"", bars);
+		Assert.Contains("UIB_LevelUpBar_2_Archer(2)/Level_BG/Text \"5\"", bars);
+		Assert.DoesNotContain("UIB_LEVELUPBAR", _flow.Output);
+		Assert.DoesNotContain("CreateLevelUpEffect", _flow.Output);
 	}
 
 	[Fact]
