@@ -390,10 +390,10 @@ public class AccountMinimapTests : IClassFixture<MinimapRun>
 	}
 
 	[Fact]
-	public void AdEventOpensItsPopupWhoseAdButtonShowsTheGamesMessageAndWhoseRewardButtonClaimsTheBasicReward()
+	public void AdEventOpensItsPopupWithTheAdRewardBesideTheBasicWhoseAdButtonShowsTheGamesMessageAndWhoseRewardButtonClaimsTheBasicReward()
 	{
 		string first = _run.First;
-		Assert.Contains("screen opened MainPopUp_Canvas/UI_AdvertisementPopup \"Event Reward | Watch an ad to receive a bigger reward. | 300 | 300 | Get Reward | Watch Ad\"", first);
+		Assert.Contains("screen opened MainPopUp_Canvas/UI_AdvertisementPopup \"Event Reward | Watch an ad to receive a bigger reward. | 300 | 600 | x2 | Get Reward | Watch Ad\"", first);
 		Assert.Matches("(?s)> click UI_AdvertisementPopup/Btn_Advertisement\n.*screen opened MainPopUp_Canvas/UI_Messagebox \"No ad is ready yet. Please try again later. \\| OK\"", first);
 		Assert.Matches("(?s)> click UI_AdvertisementPopup/Btn_Reward\n[^\n]*send Packet_GetMinimapEventRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*AnimationAnchor/[^\n]*/Text \"\\+300\"", first);
 		Assert.Contains("Wealth/Gold/Text \"10,300\"", _run.Second);

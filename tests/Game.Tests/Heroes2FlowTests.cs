@@ -231,7 +231,7 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public void PreferenceListsTheHeroesOfTheModesDecksMostUsedFirst()
 	{
 		Assert.Matches("(?s)send Packet_GetFavoriteHeroRankArenaReq.*recv Packet_GetFavoriteHeroRankArenaAck.*screen opened " + Heroes2Flow.Preference.TrimEnd('/')
-			+ " \"Favourites \\| 1 \\| Swordman \\| 6[^|]*\\| 2 \\| Archer \\| 6[^|]*\\| 3 \\| Guardian \\| 2[^|]*\\|", _flow.Output);
+			+ " \"Favourites \\| 1 \\| Swordman \\| 6 pts \\| 2 \\| Archer \\| 6 pts \\| 3 \\| Guardian \\| 2 pts \\|", _flow.Output);
 	}
 }
 
