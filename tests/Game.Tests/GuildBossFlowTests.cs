@@ -31,7 +31,7 @@ public class GuildBossFlow
 				// 3g: the running raid's boss, the members' damage, its battle: an empty deck is refused, the second deck fights
 				+ "click " + Main + "Boss/Btn_Boss; wait 1; show " + Boss.TrimEnd('/') + "; click " + Boss + "Btn_RewardHelp; wait 1; click " + List + "Btn_Close; "
 				+ "click " + Boss + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
-				+ "click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck2; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 5; show UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar; wait 9; "
+				+ "click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck2; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; " + GuildFlow.ShowLoading + "wait 5; show UI_Canvas_Base/UIB_Battle2/UIB_BattleHpBar; wait 9; "
 				+ "click " + Result + "Btn_ChangePage; wait 2; show " + Result + "Statistics/Scroll; click " + Result + "Statistics/Tabs/Defense; wait 2; show " + Result + "Statistics/Scroll; click " + Result + "Statistics/Tabs/Attack; wait 2; show " + Result + "Statistics/Scroll; "
 				+ "click " + Result + "Menu/Btn_Return; wait 6; "
 				// the fallen boss ends the raid: the guilds' ranks and the reward of the guild's rank
@@ -97,6 +97,12 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 	}
 
 	[Fact]
+	public void TheLoadingScreenShowsATipOnTheWayToABattle()
+	{
+		Assert.Matches("(?s)send Packet_StartNotoriousBossReq.*> show " + GuildFlow.Loading + "\n.*" + GuildFlow.Loading + "/LoadingTip_Description \"[^\"]+\"\n  " + GuildFlow.Loading + "/TitleText \"[^\"]+\"\n", _run.Output);
+	}
+
+	[Fact]
 	public void TheGuildIsKnownRightAfterLogin()
 	{
 		Assert.Contains("UI_Hero_LobbyPanel \"Alice | Knights |", _run.Relogin);
@@ -132,6 +138,8 @@ public class GuildFlow
 	const string Option = "MainPopUp_Canvas/UI_GuildOptionPopup/";
 	internal const string Ranking = "MainPopUp_Canvas/UI_HeroRankingPopup/";
 	internal const string Result = "MainPopUp_Canvas/UI_GuildSquadWarRankPopup/";
+	internal const string Loading = "UI_LoadingCanvas/LoadingScene_V";
+	internal const string ShowLoading = "wait " + Loading + "/Cover; show " + Loading + "; ";
 	const string Yes = "; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_Yes; wait 1; click UI_Canvas_SystemMessage/UI_Messagebox/Btn_OK; ";
 	const string OpenGuild = FlowTests.Login + "; wait 7; click " + GuildBossFlow.Lobby + "Btn_Activity; wait 1; click " + GuildBossFlow.Lobby + "MenuList/Btn_Guild; wait 2; ";
 
@@ -141,7 +149,8 @@ public class GuildFlow
 
 	public GuildFlow()
 	{
-		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"Name\": \"Knights\"", "\"Name\": \"#Knights\"").Replace("{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 2", "{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 0")))
+		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"Name\": \"Knights\"", "\"Name\": \"#Knights\"").Replace("{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 2", "{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 0")
+			.Replace("{ \"HeroNo\": 1, \"HeroKey\": 101, \"Grade\": 2, \"Level\": 7", "{ \"HeroNo\": 500211, \"HeroKey\": 1004, \"Grade\": 2, \"Level\": 8, \"Attack\": 20, \"Defense\": 5, \"MaxHp\": 40, \"AttackSkillKey\": 10201, \"AttackAbnormalKey\": 10201 }, { \"HeroNo\": 1, \"HeroKey\": 101, \"Grade\": 2, \"Level\": 7")))
 		{
 			Output = server.Play(OpenGuild + "type " + Rename + "Input_Name Wolves; click " + Rename + "Btn_Change" + Yes + "type " + Rename + "Input_Name Paladins; click " + Rename + "Btn_Change" + Yes
 				+ "click " + GuildBossFlow.Main + "SquadWarBanner/Btn_SquadWar; wait 1; click " + Apply + "Btn_Apply; wait 1; show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
@@ -149,7 +158,11 @@ public class GuildFlow
 				+ "click " + GuildBossFlow.Main + "Btn_Option; wait 1; click " + Option + "NameChange/Btn_Change; wait 1; type " + Rename + "Input_Name Wolves; click " + Rename + "Btn_Yes" + Yes
 				+ "type " + Rename + "Input_Name Lancers; click " + Rename + "Btn_Yes" + Yes + "show " + GuildBossFlow.Main + "Info/Name; click " + Option + "Btn_Close; click " + GuildBossFlow.Main + "Btn_Close; wait 1; "
 				+ "click " + GuildBossFlow.Lobby + "MenuList/Btn_Ranking; wait 1; click " + Ranking + "Tabs/Viewport/Grid/Btn_Filter[5]; wait 1; show " + Ranking + "Scroll; click " + Ranking + "Filters/Guild/Toggle1; wait 1; show " + Ranking + "Scroll; quit", 60, "test-device-2");
-			Relogin = server.Play(OpenGuild + "show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; quit", 30, "test-device-2");
+			// the loading screen's tip on the way to the lobby; the guild battle deck's costs, a unique hero in a common's slot goes over the limit
+			Relogin = server.Play(OpenGuild.Replace("Btn_Yes; wait 5", "Btn_Yes; " + ShowLoading + "wait 5") + "show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; click " + GuildBossFlow.Main + "Btn_Close; wait 1; "
+				+ "click " + HeroFlow.Hero + "Btn_Hero; wait 1; click " + HeroFlow.Deck + "DeckTabs/GuildBattle; wait 1; show " + HeroFlow.Deck + "PartySelect/Slots/Slot5/UI_HeroSettingItem/Cost; show " + HeroFlow.Deck + "GuildBattlePoint/CostPoint; "
+				+ "click " + HeroFlow.Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot5; wait 2; show " + HeroFlow.Deck + "PartySelect/Slots/Slot5/UI_HeroSettingItem/Cost; show " + HeroFlow.Deck + "GuildBattlePoint/CostPoint; "
+				+ "click " + HeroFlow.Deck + "GuildBattlePoint/Btn_Save; wait 1; quit", 45, "test-device-2");
 		}
 		long ended = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60;
 		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"GuildBattleSeasonEnd\": 4102444800", "\"GuildBattleSeasonEnd\": " + ended)))
@@ -185,6 +198,25 @@ public class GuildFlowTests : IClassFixture<GuildFlow>
 			+ ".*send Packet_ReceiveGuildBattleSeasonRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Gold x5,000", _run.SeasonOver);
 		Assert.Single(Regex.Matches(_run.SeasonOver, "send Packet_ReceiveGuildBattleSeasonRewardReq"));
 		Assert.DoesNotMatch("(?s)screen opened " + GuildFlow.Result.TrimEnd('/') + ".*send Packet_GuildBattleSeasonStateReq", _run.SeasonOver);
+	}
+
+	[Fact]
+	public void TheLoadingScreenShowsATipOnTheWayToTheLobby()
+	{
+		Assert.Matches("(?s)> show " + GuildFlow.Loading + "\n.*" + GuildFlow.Loading + "/LoadingTip_Description \"[^\"]+\"\n  " + GuildFlow.Loading + "/TitleText \"[^\"]+\"\n", _run.Relogin);
+	}
+
+	[Fact]
+	public void GuildBattleDeckShowsItsHeroesCostsAndRefusesADeckOverTheLimit()
+	{
+		string[] shows = _run.Relogin.Split("> show " + HeroFlow.Deck);
+		Assert.Equal(5, shows.Length);
+		Assert.Contains("Slot5/UI_HeroSettingItem/Cost/Value \"1\"", shows[1]);
+		Assert.Contains("GuildBattlePoint/CostPoint \"Cost 22/25\"", shows[2]);
+		Assert.Contains("Slot5/UI_HeroSettingItem/Cost/Value \"5\"", shows[3]);
+		Assert.Contains("GuildBattlePoint/CostPoint \"Cost 26/25\"", shows[4]);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_Messagebox \"The deck costs more than the limit. \\| OK\"", shows[4]);
+		Assert.DoesNotContain("send Packet_SetGuildBattleDeckInfoReq", _run.Relogin);
 	}
 
 	[Fact]
