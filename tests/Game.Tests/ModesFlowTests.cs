@@ -16,6 +16,9 @@ public class ModesFlow
 	internal const string Rival = ArenaList + "BattleScroll/Viewport/Content/UX_ArenaPlayerItem[2]/";
 	internal const string ArenaResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Arena/";
 	internal const string WorldBoss = Battle + "Attach/UI_Mission_WorldBossPanel/";
+	internal const string Stage = ModesFlow2.Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage";
+	internal const string Pause = "UI_Canvas_Base/UIB_Battle2/Btn_Pause";
+	internal const string Chat = "UI_Canvas_Base/UIB_Battle2/UIB_Chatting";
 
 	public readonly string Output;
 
@@ -43,7 +46,13 @@ public class ModesFlow
 			+ "click " + Battle + "Btn_WorldBoss; wait 1; show " + WorldBoss + "Top_WorldbossBattle; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
 			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
-			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1", 160, seed: state => state.Replace("[ 2, 0, 0, 0, 0 ]", "[ 2, 1, 0, 0, 0 ]"));
+			+ "click MainPopUp_Canvas/UIB_WorldbossPopup/Main/Btn_Cancel; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_Close; click " + Battle + "Btn_Mission; wait 1; "
+			// stage 1-1 paused, continued, paused again and left by Map; then fought to its win, whose region boss found line shows in the battle's chat
+			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; click " + Pause + "; wait 1; show UIB_BattleMenu; click UIB_BattleMenu/Btn_Play; wait 1; "
+			+ "click " + Pause + "; wait 1; click UIB_BattleMenu/Btn_WorldMap; wait 4; show " + ModesFlow2.Minimap + "StageName; "
+			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait " + Chat + "/ChattingArea; show " + Chat, 170,
+			seed: state => state.Replace("[ 2, 0, 0, 0, 0 ]", "[ 2, 1, 0, 0, 0 ]").Replace("\"Hp\": 180,", "\"Hp\": 0,").Replace("\"Hp\": 500,", "\"Hp\": 0,"));
 	}
 }
 
@@ -110,6 +119,24 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 		Assert.Matches("(?s)" + ModesFlow.WorldBoss + "Top_WorldbossBattle/WBText \"The boss is here!\".*send Packet_StartWorldBossReq.*recv Packet_StartWorldBossAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck"
 			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_WorldBoss.*scene 2 MainScene.*" + ModesFlow.WorldBoss + "Top_WorldbossBattle/NowRanking/RankingText \"Rank 2\".*BestScore/BestStepText \"400\"", _output);
 		Assert.Matches("(?s)recv Packet_GetWorldBossRankAck.*UIB_WorldbossRankingItem/UserName \"Bruno\".*UIB_WorldbossRankingItem\\[2\\]/UserName \"Tester\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough world boss tickets.", _output);
+	}
+
+	[Fact]
+	public void StageBattleIsPausedContinuedPausedAgainAndLeftByMapBackToTheLobby()
+	{
+		string fight = _output.Substring(_output.IndexOf("> click " + ModesFlow.Stage));
+		Assert.Matches("(?s)^[^\n]*\n.*scene 3 BattleScene.*> click " + ModesFlow.Pause + "\n[^\n]*send Packet_BattlePauseReq\n.*recv Packet_BattlePauseAck\n"
+			+ "(?:(?!recv Packet_AttackInfoAck).)*> show UIB_BattleMenu\n  UI_ChattingCanvas/UIB_BattleMenu\n  UI_ChattingCanvas/UIB_BattleMenu/StageName \"Stage 1-1\"\n.*Btn_Play/Next_Text \"Continue\"\n.*Btn_WorldMap/WorldMap_Text \"Map\"\n"
+			+ ".*> click UIB_BattleMenu/Btn_Play\n[^\n]*send Packet_BattlePauseReq\n.*recv Packet_AttackInfoAck.*> click " + ModesFlow.Pause + "\n[^\n]*send Packet_BattlePauseReq\n"
+			+ ".*> click UIB_BattleMenu/Btn_WorldMap\n.*send Packet_ExitBattleReq.*recv Packet_ExitBattleAck\n.*scene 2 MainScene\n.*" + ModesFlow2.Minimap + "StageName \"First Region\"", fight);
+		Assert.DoesNotContain("There is no Resource Info : UIB_BATTLEMENU.PREFAB", _output);
+	}
+
+	[Fact]
+	public void LineOfTheRegionBossFoundInAStageBattleShowsInItsChat()
+	{
+		string fight = _output.Substring(_output.LastIndexOf("> click " + ModesFlow.Stage));
+		Assert.Matches("(?s)scene 3 BattleScene.*recv Packet_NotifyCreateRegionBossAck\n.*> show " + ModesFlow.Chat + "\n.*" + ModesFlow.Chat + "/ChattingArea/Text3 \"Tester found Ridge Tyrant!\"\n", fight);
 	}
 }
 
