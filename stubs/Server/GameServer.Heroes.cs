@@ -100,12 +100,12 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// A won battle's heroes each gain exp, level up by it (never down, as a seed level may pass its exp) and are
-	/// sent in SetHerosLevelExpAck (twenty slots).
+	/// A won battle's heroes (or a deck's) each gain exp, level up by it (never down, as a seed level may pass its exp)
+	/// and are sent in SetHerosLevelExpAck (twenty slots).
 	/// </summary>
-	void AddHeroExp(int exp)
+	void AddHeroExp(int exp, ulong[] deck = null)
 	{
-		List<PlayerState.HeroData> heroes = _player.Heroes.FindAll(h => _battle.Heroes.Exists(f => f.No == h.HeroNo));
+		List<PlayerState.HeroData> heroes = _player.Heroes.FindAll(h => deck == null ? _battle.Heroes.Exists(f => f.No == h.HeroNo) : Array.IndexOf(deck, h.HeroNo) >= 0);
 		foreach (PlayerState.HeroData hero in heroes)
 		{
 			hero.Exp += exp;

@@ -59,12 +59,12 @@ public partial class GameServer
 	/// <summary>
 	/// UseTimeLeapItemReq: runs of a cleared stage of a type with a TimeLeapUseValue, each costing
 	/// that many time leap items and the stage's stamina; each run gives the stage's gold, reward
-	/// group and exp (RewardAck UseTimeLeap).
+	/// group and exp, and the exp to each hero of the chosen deck (RewardAck UseTimeLeap).
 	/// </summary>
 	void UseTimeLeap(BinaryReader r, PlayerState state)
 	{
 		ushort stage_key = r.ReadUInt16();
-		r.ReadByte();
+		byte deck = r.ReadByte();
 		r.ReadByte();
 		ulong item_no = r.ReadUInt64();
 		uint runs = r.ReadUInt32();
@@ -74,7 +74,7 @@ public partial class GameServer
 		uint items = runs * (uint)CellInt(use, "Param2");
 		uint stamina = runs * (uint)CellInt(row, "StaminaValue");
 		PlayerState.StageData stage = use != null && row["StageType"] == "Normal" ? state.Stage : state.FindModeStage(stage_key);
-		byte result = use == null || stage == null || runs == 0 || !StageCleared(row) ? (byte)1 : item == null || item.Count < items ? (byte)2 : _player.Stamina < stamina ? (byte)3 : (byte)0;
+		byte result = use == null || stage == null || runs == 0 || deck >= DECK_COUNT || !StageCleared(row) ? (byte)1 : item == null || item.Count < items ? (byte)2 : _player.Stamina < stamina ? (byte)3 : (byte)0;
 		if (result == 0)
 		{
 			item.Count -= items;
@@ -93,6 +93,7 @@ public partial class GameServer
 			GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.UseTimeLeap, REWARD_REASON.Normal_Play);
 		}
 		AddExp(stage.RewardExp * (int)runs);
+		AddHeroExp(stage.RewardExp * (int)runs, HeroDeck(deck));
 		stage.ClearCount += (int)runs;
 		SendReward(reward_no, ContentsRewardType.UseTimeLeap);
 		state.Save();
