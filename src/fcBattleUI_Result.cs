@@ -554,7 +554,16 @@ public class fcBattleUI_Result : fcUIBase
 		#endregion/////////////////////////////////////////
 
 		//
+		BattleResultType lastResultType = _curResultType;
 		SetCurResultType();
+
+		// A panel of another result type (a region boss restarted in place after a stage) is
+		// dropped, so the case below loads the panel of this type.
+		if( _resultPanel != null && _curResultType != lastResultType )
+		{
+			GameObject.Destroy( _resultPanel.gameObject );
+			_resultPanel = null;
+		}
 
 		fcUIUtil.SetActive( _goNormalMenu, false );
 		fcUIUtil.SetActive( _goWorldBossMenu, false );
@@ -579,8 +588,7 @@ public class fcBattleUI_Result : fcUIBase
 			case BattleResultType.Mission :
 				fcUIUtil.SetActive( _goNormalMenu, true );
 
-				// The panel is loaded only when none exists. If the result type changes between
-				// openings, the earlier panel is reused.
+				// The panel is loaded only when none of this result type exists.
 				if( _resultPanel == null )
 					_resultPanel = fcSingleton< fcUIManager >.Instance.LoadUI<fcBattleUI_Result_Mission>( fcE_UI_Type.Panel_Battle_Result_Mission, _goResultPanel );
 			break;
