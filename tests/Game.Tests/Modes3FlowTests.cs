@@ -50,14 +50,17 @@ public class Modes3Flow
 			// J10 time leap: an empty deck is refused, then one run of the cleared stage 1-1 with the first deck
 			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck3; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 8; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; "
-			// stage 1-1 with deck 4; its win finds the region boss, whose notice opens the boss list, where it is fought
+			// stage 1-1 with deck 4; its win finds the region boss, whose notice opens the boss list, where it is fought to its own result
 			+ "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
 			+ "show " + ModesFlow2.HpBars + "; wait 7; click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK; wait 1; click " + BossList + "UI_StageBossLobbyItem[3]/Btn_Move; wait 1; "
-			+ "click " + ModesFlow2.BossStart + "Btn_BattleStart; wait 16; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 5; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
+			+ "click " + ModesFlow2.BossStart + "Btn_BattleStart; wait 18; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 5; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// outpost with deck 4 from step 1: its clear time, then the favourites count the heroes that fought
 			+ "click " + ModesFlow.Battle + "Btn_Outpost; wait 1; click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck4; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Beginning; wait 18; show " + ModesFlow.OutpostResult + "ScorePanel/ClearTime; click " + ModesFlow.OutpostResult + "Btn_GetReward; wait 1; "
-			+ "click " + ModesFlow.OutpostResult + "Menu/Btn_Return; wait 4; click " + Outpost + "Main/Btn_HeroPreference; wait 1", 230, seed: Deck4AndNoBoss);
+			+ "click " + ModesFlow.OutpostResult + "Menu/Btn_Return; wait 4; click " + Outpost + "Main/Btn_HeroPreference; wait 1; quit", 230, seed: Deck4AndNoBoss,
+			// a new login: the hero info of the Archer in deck 1
+			then: FlowTests.Login + "; click " + HeroFlow.Hero + "Btn_Hero; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot2/UI_HeroSettingItem/Btn_Main; wait 1; "
+			+ "click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + HeroFlow.Level + "; quit");
 	}
 }
 
@@ -109,8 +112,17 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		string stage = _output.Substring(_output.LastIndexOf("> click " + Modes3Flow.Stage));
 		Assert.Matches("(?s)recv Packet_NotifyCreateRegionBossAck.*screen opened MainPopUp_Canvas/UI_StageBossRequestPopup \"A region boss appeared! \\| Ridge Tyrant \\| A tyrant that rules the first region's ridge. \\| OK\""
 			+ ".*> click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK\n.*screen opened MainPopUp_Canvas/UI_StageBossLobbyPopup \"Region bosses \\|[^\n]*\\| Lv.\\d+ \\| Ridge Tyrant \\| Found by \\| Tester \\| Tries 3/3 \\|"
-			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup \"Ridge Tyrant's Lair \\| Found by \\| Tester \\| Lv.\\d+ Ridge Tyrant \\| 100.0% .*send Packet_StartRegionBossReq.*recv Packet_StartRegionBossAck.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Ridge Tyrant's Lair ", stage);
+			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup \"Ridge Tyrant's Lair \\| Found by \\| Tester \\| Lv.\\d+ Ridge Tyrant \\| 100.0% .*send Packet_StartRegionBossReq.*recv Packet_StartRegionBossAck.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Ridge Tyrant's Lair\"", stage);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "recv Packet_NotifyCreateRegionBossAck"));
+	}
+
+	[Fact]
+	public void RegionBossFoughtFromTheFoundNoticeShowsItsOwnResultNotTheStages()
+	{
+		string boss = _output.Substring(_output.LastIndexOf("> click " + ModesFlow2.BossStart + "Btn_BattleStart"));
+		Assert.Matches("(?s)recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss \"Damage "
+			+ ".*> show UI_Canvas_Base/UIB_BattleResult/ResultPanel\n(  [^\n]*\n)*  UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss/Reward/Total/Value \"[1-9][0-9]* damage\"\n", boss);
+		Assert.DoesNotContain("UIB_BattleResult_Mission", boss.Substring(boss.IndexOf("recv Packet_FinishBattleAck")));
 	}
 
 	[Fact]
@@ -141,7 +153,19 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-1 .*\\| Time Leap \\| Start \\| 5\".*screen opened MainPopUp_Canvas/UI_Messagebox \"This deck is too weak for this stage to time leap. Pick a stronger deck. \\| OK\""
 			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapPopup \"Time Leap \\| Time leap clears a stage .*1 run\\(s\\).*\\| You have \\| 2 \\| Time Leap\""
 			+ ".*send Packet_UseTimeLeapItemReq.*recv Packet_UseTimeLeapItemAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck"
-			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup \"First Region region reward .*UI_RewardCommonItem/Main/Amount \"x200\".*UI_RewardCommonItem\\[2\\]/Main/Amount \"x2\"", _output);
+			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup \"First Region region reward .*UI_RewardCommonItem/Main/Amount \"x200\".*UI_RewardCommonItem\\[3\\]/Main/Amount \"x2\"", _output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_UseTimeLeapItemReq"));
+	}
+
+	/// <summary>
+	/// The Archer's seed exp (650, 12.50% of Lv.4's 600 to 1000) gains the stage's 20 from the time leap and 20 from the
+	/// region boss fought with deck 1 after it.
+	/// </summary>
+	[Fact]
+	public void TimeLeapGivesTheDecksHeroesTheStagesExpWhichTheyKeepAfterANewLogin()
+	{
+		Assert.Matches("(?s)send Packet_UseTimeLeapItemReq.*recv Packet_SetHerosLevelExpAck.*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup .*> show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards\n"
+			+ "(  [^\n]*\n)*  MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards/Viewport/Content/UI_RewardCommonItem\\[2\\]/Main/Amount \"x20\"\n", _output);
+		Assert.Contains(HeroFlow.Level + "/ExpBar/Text \"22.50%\"\n", _output.Substring(_output.IndexOf("\nrestart\n")));
 	}
 }
