@@ -295,7 +295,7 @@ public class HeroExpFlowTests : IClassFixture<HeroExpFlow>
 	{
 		Assert.Matches("(?s)recv Packet_SetHerosLevelExpAck\n.*recv Packet_FinishBattleAck", _flow.Output);
 		Assert.Contains("UI_RewardCommonItem[2]/Main/Amount \"x20\"", _flow.Part("> show " + HeroExpFlow.Result, "> show"));
-		Assert.Contains("Level/ExpBar/Text \"24.00%\"", _flow.Part("restart", null));
+		Assert.Contains("Level/ExpBar/Text \"28.00%\"", _flow.Part("restart", null));
 	}
 
 	[Fact]
