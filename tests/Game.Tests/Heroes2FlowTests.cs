@@ -274,7 +274,7 @@ public class HeroExpFlow
 		string again = FlowTests.Login + "; click " + HeroFlow.Hero + "Btn_Hero; wait 1; " + Deck("Arena", "Slot1", false) + "; " + Deck("WorldBoss", "Slot1", false) + "; " + Deck("Adventure", "Slot3", false)
 			+ "; click " + HeroFlow.Deck + "DeckTabs/Deck1; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + HeroFlow.Level + "; quit";
 		Output = FlowTests.Play(string.Join("; ", steps), 100, 0, again, seed: state => state.Replace("\"Nickname\": \"Tester\", \"Level\": 5, \"Exp\": 120", "\"Nickname\": \"Tester\", \"Level\": 2, \"Exp\": 20")
-			.Replace("\"AttackAbnormalKey\": 10201, \"Exp\": 650", "\"AttackAbnormalKey\": 10201, \"Exp\": 990"));
+			.Replace("\"AttackAbnormalKey\": 10201, \"Exp\": 650", "\"AttackAbnormalKey\": 10201, \"Exp\": 970"));
 	}
 
 	internal string Part(string from, string to)

@@ -121,7 +121,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	{
 		string boss = _output.Substring(_output.LastIndexOf("> click " + ModesFlow2.BossStart + "Btn_BattleStart"));
 		Assert.Matches("(?s)recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss \"Damage "
-			+ ".*> show UI_Canvas_Base/UIB_BattleResult/ResultPanel\n(  [^\n]*\n)*  UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss/Reward/Total/Value \"[1-9][0-9]* damage\"\n", boss);
+			+ ".*> show UI_Canvas_Base/UIB_BattleResult/ResultPanel\n(  [^\n]*\n)*  UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss/Reward/Total/Value \"[1-9][0-9]* pts\"\n", boss);
 		Assert.DoesNotContain("UIB_BattleResult_Mission", boss.Substring(boss.IndexOf("recv Packet_FinishBattleAck")));
 	}
 
