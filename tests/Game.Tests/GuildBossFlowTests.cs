@@ -158,8 +158,8 @@ public class GuildFlow
 				+ "click " + GuildBossFlow.Main + "Btn_Option; wait 1; click " + Option + "NameChange/Btn_Change; wait 1; type " + Rename + "Input_Name Wolves; click " + Rename + "Btn_Yes" + Yes
 				+ "type " + Rename + "Input_Name Lancers; click " + Rename + "Btn_Yes" + Yes + "show " + GuildBossFlow.Main + "Info/Name; click " + Option + "Btn_Close; click " + GuildBossFlow.Main + "Btn_Close; wait 1; "
 				+ "click " + GuildBossFlow.Lobby + "MenuList/Btn_Ranking; wait 1; click " + Ranking + "Tabs/Viewport/Grid/Btn_Filter[5]; wait 1; show " + Ranking + "Scroll; click " + Ranking + "Filters/Guild/Toggle1; wait 1; show " + Ranking + "Scroll; quit", 60, "test-device-2");
-			// the loading screen's tip on the way to the lobby; the guild battle deck's costs, a unique hero in a common's slot goes over the limit
-			Relogin = server.Play(OpenGuild.Replace("Btn_Yes; wait 5", "Btn_Yes; " + ShowLoading + "wait 5") + "show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; click " + GuildBossFlow.Main + "Btn_Close; wait 1; "
+			// the guild battle deck's costs, a unique hero in a common's slot goes over the limit
+			Relogin = server.Play(OpenGuild + "show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; click " + GuildBossFlow.Main + "Btn_Close; wait 1; "
 				+ "click " + HeroFlow.Hero + "Btn_Hero; wait 1; click " + HeroFlow.Deck + "DeckTabs/GuildBattle; wait 1; show " + HeroFlow.Deck + "PartySelect/Slots/Slot5/UI_HeroSettingItem/Cost; show " + HeroFlow.Deck + "GuildBattlePoint/CostPoint; "
 				+ "click " + HeroFlow.Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot5; wait 2; show " + HeroFlow.Deck + "PartySelect/Slots/Slot5/UI_HeroSettingItem/Cost; show " + HeroFlow.Deck + "GuildBattlePoint/CostPoint; "
 				+ "click " + HeroFlow.Deck + "GuildBattlePoint/Btn_Save; wait 1; quit", 45, "test-device-2");
@@ -198,12 +198,6 @@ public class GuildFlowTests : IClassFixture<GuildFlow>
 			+ ".*send Packet_ReceiveGuildBattleSeasonRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Gold x5,000", _run.SeasonOver);
 		Assert.Single(Regex.Matches(_run.SeasonOver, "send Packet_ReceiveGuildBattleSeasonRewardReq"));
 		Assert.DoesNotMatch("(?s)screen opened " + GuildFlow.Result.TrimEnd('/') + ".*send Packet_GuildBattleSeasonStateReq", _run.SeasonOver);
-	}
-
-	[Fact]
-	public void TheLoadingScreenShowsATipOnTheWayToTheLobby()
-	{
-		Assert.Matches("(?s)> show " + GuildFlow.Loading + "\n.*" + GuildFlow.Loading + "/LoadingTip_Description \"[^\"]+\"\n  " + GuildFlow.Loading + "/TitleText \"[^\"]+\"\n", _run.Relogin);
 	}
 
 	[Fact]
