@@ -48,7 +48,7 @@ public class FlowTests
 			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 15; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5", 40);
 
-		Assert.Matches("(?s)recv Packet_StartBattleAck.*scene 3 BattleScene.*recv Packet_AttackInfoAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult.*recv Packet_ExitBattleAck.*scene 2 MainScene", output);
+		Assert.Matches("(?s)recv Packet_StartBattleAck.*scene 3 BattleScene.*recv Packet_AttackInfoAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage clear \\| Stage 1-1 .*recv Packet_ExitBattleAck.*scene 2 MainScene", output);
 	}
 
 	[Fact]

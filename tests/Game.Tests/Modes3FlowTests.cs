@@ -92,7 +92,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		string deck = _output.Substring(_output.IndexOf("> click " + Modes3Flow.Dungeon + "Btn_DeckSetting"));
 		Assert.Matches("(?s)^[^\n]*\n.*screen opened " + Modes3Flow.DeckSetting.TrimEnd('/') + " \"Moonlit Ruins \\| Deck \\| heroes of each slot's class \\| Owned heroes\""
 			+ ".*nothing to click on " + Modes3Flow.DeckSetting + "Deck/Slot1\n.*> click " + Modes3Flow.DeckSetting + "Btn_Close\n.*send Packet_SetEventDungeonDeckInfoReq.*recv Packet_SetEventDungeonDeckInfoAck.*screen closed " + Modes3Flow.DeckSetting.TrimEnd('/')
-			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*" + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n.*recv Packet_FinishEventDungeonAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Moonlit Ruins Courtyard \\|"
+			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*" + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n.*recv Packet_FinishEventDungeonAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Battle over \\| Moonlit Ruins Courtyard \\|"
 			+ ".*> show " + Modes3Flow.Dungeon + "Deck/Slot2\n.*Deck/Slot2/Btn_Hero/HeroPosition/UI_HeroCommonItem/Level \"4\"", deck);
 	}
 
@@ -112,7 +112,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		string stage = _output.Substring(_output.LastIndexOf("> click " + Modes3Flow.Stage));
 		Assert.Matches("(?s)recv Packet_NotifyCreateRegionBossAck.*screen opened MainPopUp_Canvas/UI_StageBossRequestPopup \"A region boss appeared! \\| Ridge Tyrant \\| A tyrant that rules the first region's ridge. \\| OK\""
 			+ ".*> click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK\n.*screen opened MainPopUp_Canvas/UI_StageBossLobbyPopup \"Region bosses \\|[^\n]*\\| Lv.\\d+ \\| Ridge Tyrant \\| Found by \\| Tester \\| Tries 3/3 \\|"
-			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup \"Ridge Tyrant's Lair \\| Found by \\| Tester \\| Lv.\\d+ Ridge Tyrant \\| 100.0% .*send Packet_StartRegionBossReq.*recv Packet_StartRegionBossAck.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Ridge Tyrant's Lair\"", stage);
+			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup \"Ridge Tyrant's Lair \\| Found by \\| Tester \\| Lv.\\d+ Ridge Tyrant \\| 100.0% .*send Packet_StartRegionBossReq.*recv Packet_StartRegionBossAck.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Battle over \\| Ridge Tyrant's Lair\"", stage);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "recv Packet_NotifyCreateRegionBossAck"));
 	}
 

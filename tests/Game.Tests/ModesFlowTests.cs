@@ -79,7 +79,7 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 	public void AdventureStepIsFoughtAndRaisesTheBestStepWhileAPricierStepAsksForStamina()
 	{
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_AdventureStageInfoPopup \"Misty Woods .*send Packet_StartAdventureReq.*recv Packet_StartAdventureAck.*scene 3 BattleScene"
-			+ ".*recv Packet_SetAdventureInfoAck.*recv Packet_FinishAdventureAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Misty Woods.*scene 2 MainScene"
+			+ ".*recv Packet_SetAdventureInfoAck.*recv Packet_FinishAdventureAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Adventure clear \\| Misty Woods.*scene 2 MainScene"
 			+ ".*" + ModesFlow.Adventure + "BestStep \"Step 2\"", _output);
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_AdventureStageInfoPopup \"Ember Caves .*\\| 80\".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough stamina. \\| OK\"", _output);
 	}
@@ -238,8 +238,8 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	public void StageOpenedOnTheMapIsFoughtFromTheMapAndFromTheResultsNext()
 	{
 		string stages = _output.Substring(_output.IndexOf("> click " + ModesFlow2.Stages));
-		Assert.Matches("(?s)Btn_Next\n.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage 1-2 .*scene 2 MainScene"
-			+ ".*screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-2 .*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage 1-2 ", stages);
+		Assert.Matches("(?s)Btn_Next\n.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage clear \\| Stage 1-2 .*scene 2 MainScene"
+			+ ".*screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-2 .*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage clear \\| Stage 1-2 ", stages);
 		Assert.DoesNotContain("This step is not open yet.", stages);
 	}
 

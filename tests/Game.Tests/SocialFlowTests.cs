@@ -150,7 +150,8 @@ public class LobbyFriendsFlowTests : IClassFixture<LobbyFriendsRun>
 	[Fact]
 	public void FriendBattleIsFoughtAndReturnsToTheLobby()
 	{
-		Assert.Matches("(?s)\"Start a friendly battle with Alice\\? \\| Yes \\| No\".*send Packet_StartBattleBuddyReq.*recv Packet_StartBattleBuddyAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Friendly battle", _run.Output);
+		Assert.Matches("(?s)\"Start a friendly battle with Alice\\? \\| Yes \\| No\".*send Packet_StartBattleBuddyReq.*recv Packet_StartBattleBuddyAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Victory \\| Friendly battle", _run.Output);
+		Assert.Matches("Main/WinLose/Win \"Win\"\n.*Main/WinLose/Lose \"Lose\"", _run.Output);
 		Assert.Contains("Main/Result/EnemyName \"Alice\"", _run.Output);
 		Assert.Matches("(?s)send Packet_ExitBattleReq.*scene 2 MainScene.*screen opened MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel ", _run.Output);
 		Assert.DoesNotContain("NullReferenceException", _run.Output);
