@@ -6,8 +6,8 @@ using System.Text.RegularExpressions;
 using System.Text;
 
 /// <summary>
-/// Singleton holding every loaded text as a hash-of-key to string map; start texts and the main
-/// table share one dictionary.
+/// Singleton holding every loaded text as a key to string map; start texts and the main table
+/// share one dictionary.
 /// </summary>
 public class fcGameText : fcSingleton<fcGameText>
 {	
@@ -19,10 +19,9 @@ public class fcGameText : fcSingleton<fcGameText>
 
 	string						_start_text_file_name = string.Empty;
 	/// <summary>
-	/// Keyed by string.GetHashCode(), so two different keys with equal hashes count as duplicates
-	/// and the second one fails the load.
+	/// Keyed by the text's key; a key read twice fails the load.
 	/// </summary>
-	Dictionary<int, string>		_TextList = new Dictionary<int, string>();
+	Dictionary<string, string>	_TextList = new Dictionary<string, string>();
 
 	StringBuilder				_strTemp1 = new StringBuilder();
 	StringBuilder				_strTemp2 = new StringBuilder();
@@ -147,7 +146,7 @@ public class fcGameText : fcSingleton<fcGameText>
 	/// </summary>
 	bool _AddText(string key_string, string value_string)
 	{
-		if(_TextList.ContainsKey(key_string.GetHashCode()))
+		if(_TextList.ContainsKey(key_string))
 			return false;
 		
 		// Turns the two-character sequence backslash-n from the data into a real newline.
@@ -171,7 +170,7 @@ public class fcGameText : fcSingleton<fcGameText>
 			} // foreach
 		} // if
 
-		_TextList.Add(key_string.GetHashCode(), value_string);
+		_TextList.Add(key_string, value_string);
 
 		return true;
 	} // _AddText()
@@ -234,7 +233,7 @@ public class fcGameText : fcSingleton<fcGameText>
 
 	public bool IsHasText(string strKey)
 	{
-		int nIndex = strKey.GetHashCode();
+		string nIndex = strKey;
 
 		return _TextList.ContainsKey(nIndex);
 	} // IsHasText()
@@ -245,7 +244,7 @@ public class fcGameText : fcSingleton<fcGameText>
 	public string GetText(string strKey, bool is_error_log = true)
 	{
 		string text = null;
-		int nIndex = strKey.GetHashCode();
+		string nIndex = strKey;
 
 		if( _TextList.TryGetValue(nIndex, out text) )
 		{

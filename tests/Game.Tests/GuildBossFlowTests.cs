@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// Plays the guild region boss as guild members: Tester (made a member of Knights with no ticket) tries
 /// its battle; Alice (the guest of "test-device-2") opens the boss popup, fights, reads the result's statistics and returns, takes the
-/// reward once the boss has fallen, opens the reward lists and takes the reward of Knights' squad war that is over (State 3); then Alice logs in again.
+/// reward once the boss has fallen, opens the reward lists and takes the reward of Knights' squad war that is over (State 3); then Alice logs in again and wins stage 1-1.
 /// </summary>
 public class GuildBossFlow
 {
@@ -16,6 +16,7 @@ public class GuildBossFlow
 	internal const string List = "MainPopUp_Canvas/UI_GuildRewardListPopup/";
 	internal const string Result = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_RegionBoss/";
 	const string OpenGuild = FlowTests.Login + "; wait 7; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; ";
+	const string Stage = ModesFlow2.Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage";
 
 	public readonly string NoTicket;
 	public readonly string Output;
@@ -45,7 +46,9 @@ public class GuildBossFlow
 			// the guild opened right after login, then again once the raid is known
 			Relogin = server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Main + "Btn_Close; wait 5; click " + Lobby + "MenuList/Btn_Guild; wait 2; "
 				+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; "
-				+ "click " + Reward + "Btn_Close; click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; quit", 45, "test-device-2");
+				+ "click " + Reward + "Btn_Close; click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; "
+				// stage 1-1, her next stage
+				+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 12; show UI_Canvas_Base/UIB_BattleResult/TitlePosition; quit", 60, "test-device-2");
 		}
 	}
 }
@@ -116,6 +119,13 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 		Assert.Single(Regex.Matches(_run.Output, "send Packet_ReceiveGuildBattleRewardReq"));
 		Assert.Contains("recv Packet_GetGuildBattleEnemyListAck", _run.Relogin);
 		Assert.DoesNotContain("send Packet_ReceiveGuildBattleRewardReq", _run.Relogin);
+	}
+
+	[Fact]
+	public void AliceStartsAndWinsStage1_1()
+	{
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-1 .*send Packet_StartBattleReq.*scene 3 BattleScene.*recv Packet_FinishBattleAck.*TitlePosition/UIB_MissionSuccess/StageName \"Stage 1-1\"", _run.Relogin);
+		Assert.DoesNotContain("This step is not open yet.", _run.Relogin);
 	}
 
 	[Fact]

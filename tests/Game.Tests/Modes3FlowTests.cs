@@ -90,7 +90,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	public void EventDungeonOfClassSlotsSetsItsDeckInTheDeckSettingAndFightsWithIt()
 	{
 		string deck = _output.Substring(_output.IndexOf("> click " + Modes3Flow.Dungeon + "Btn_DeckSetting"));
-		Assert.Matches("(?s)^[^\n]*\n.*screen opened " + Modes3Flow.DeckSetting.TrimEnd('/') + " \"Moonlit Ruins \\| Deck \\| heroes of each slot's class \\| Owned heroes\""
+		Assert.Matches("(?s)^[^\n]*\n.*screen opened " + Modes3Flow.DeckSetting.TrimEnd('/') + " \"Moonlit Ruins \\| Deck \\| heroes of each slot's class \\| Deck cost 1 \\| Deck cost 2 \\| Deck cost 3 \\| Deck cost 5 \\| Owned heroes\""
 			+ ".*nothing to click on " + Modes3Flow.DeckSetting + "Deck/Slot1\n.*> click " + Modes3Flow.DeckSetting + "Btn_Close\n.*send Packet_SetEventDungeonDeckInfoReq.*recv Packet_SetEventDungeonDeckInfoAck.*screen closed " + Modes3Flow.DeckSetting.TrimEnd('/')
 			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*" + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n.*recv Packet_FinishEventDungeonAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Moonlit Ruins Courtyard \\|"
 			+ ".*> show " + Modes3Flow.Dungeon + "Deck/Slot2\n.*Deck/Slot2/Btn_Hero/HeroPosition/UI_HeroCommonItem/Level \"4\"", deck);
