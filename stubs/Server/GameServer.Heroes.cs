@@ -100,26 +100,31 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// A won battle's heroes (or a deck's) each gain exp, level up by it (never down, as a seed level may pass its exp)
-	/// and are sent in SetHerosLevelExpAck (twenty slots).
+	/// A won battle's heroes (or a deck's) each gain exp and card exp, level up by them (the hero never down, as a seed level may pass its exp)
+	/// and are sent in SetHerosLevelExpAck and SetCardsLevelExpAck (twenty slots each).
 	/// </summary>
-	void AddHeroExp(int exp, ulong[] deck = null)
+	void AddHeroExp(int exp, int card_exp, ulong[] deck = null)
 	{
 		List<PlayerState.HeroData> heroes = _player.Heroes.FindAll(h => deck == null ? _battle.Heroes.Exists(f => f.No == h.HeroNo) : Array.IndexOf(deck, h.HeroNo) >= 0);
 		foreach (PlayerState.HeroData hero in heroes)
 		{
 			hero.Exp += exp;
 			hero.Level = Math.Max(hero.Level, ExpLevel(hero, hero.Exp, false));
+			hero.CardExp += card_exp;
+			hero.CardLevel = ExpLevel(hero, hero.CardExp, true);
 		}
-		Send(fcPacketType.Packet_SetHerosLevelExpAck, w =>
+		foreach (bool card in new[] { false, true })
 		{
-			for (int i = 0; i < 20; i++)
+			Send(card ? fcPacketType.Packet_SetCardsLevelExpAck : fcPacketType.Packet_SetHerosLevelExpAck, w =>
 			{
-				w.Write(i < heroes.Count ? heroes[i].HeroNo : 0UL);
-				w.Write(i < heroes.Count ? heroes[i].Level : (ushort)0);
-				w.Write(i < heroes.Count ? heroes[i].Exp : 0);
-			}
-		});
+				for (int i = 0; i < 20; i++)
+				{
+					w.Write(i < heroes.Count ? heroes[i].HeroNo : 0UL);
+					w.Write(i < heroes.Count ? card ? heroes[i].CardLevel : heroes[i].Level : (ushort)0);
+					w.Write(i < heroes.Count ? card ? heroes[i].CardExp : heroes[i].Exp : 0);
+				}
+			});
+		}
 	}
 
 	static string EquipmentType(int key)

@@ -93,7 +93,7 @@ public partial class GameServer
 			GrantRewardGroup(CellInt(row, "RewardGroupKey"), reward_no, ContentsRewardType.UseTimeLeap, REWARD_REASON.Normal_Play);
 		}
 		AddExp(stage.RewardExp * (int)runs);
-		AddHeroExp(stage.RewardExp * (int)runs, HeroDeck(deck));
+		AddHeroExp(stage.RewardExp * (int)runs, CellInt(row, "RewardCardExp") * (int)runs, HeroDeck(deck));
 		stage.ClearCount += (int)runs;
 		SendReward(reward_no, ContentsRewardType.UseTimeLeap);
 		state.Save();

@@ -488,7 +488,7 @@ public partial class GameServer
 		}
 		GrantRewardGroup(CellInt(stage, "RewardGroupKey"), reward_no, type, reason);
 		AddExp(exp);
-		AddHeroExp(exp);
+		AddHeroExp(exp, CellInt(stage, "RewardCardExp"));
 		SendReward(reward_no, type);
 	}
 

@@ -68,7 +68,7 @@ public class GroundworkTests : IClassFixture<GroundworkRun>
 		string login = _run.Output.Substring(0, _run.Output.IndexOf("recv Packet_GetLoginPlayerInfoAck"));
 		Assert.Matches("(?s)recv Packet_GetItemListAck.*recv Packet_GetEquipmentListAck.*recv Packet_GetCostumeListAck.*recv Packet_GetJewelListAck", login);
 		Assert.DoesNotContain("exception", login);
-		Assert.Contains("UIB_BattleResult_Mission/Reward/Scroll/Viewport/Content/UI_RewardCommonItem[3]/Main/Amount \"x2\"", _run.Output);
+		Assert.Contains("UIB_BattleResult_Mission/Reward/Scroll/Viewport/Content/UI_RewardCommonItem[4]/Main/Amount \"x2\"", _run.Output);
 		Assert.Contains("log GoogleIAB: Nothing is paid here", login);
 	}
 

@@ -239,7 +239,7 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 /// Tester at level 2, a level below Supporter's Recovery talent, and his Archer 10 exp short of level 5:
 /// the arena, world boss and adventure decks set in the Heroes tab, a time leap that gives level 3 with
 /// its talent point, Recovery raised on the kept talent screen and its icon's text, a won stage 1-1 that
-/// gives the heroes exp and shows their level bars; a second login on the same state.
+/// gives the heroes exp and card exp and shows their level bars; a second login on the same state.
 /// </summary>
 public class HeroExpFlow
 {
@@ -272,7 +272,7 @@ public class HeroExpFlow
 			"click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart", "wait 20", "show " + Result, "show " + Bars, "quit",
 		};
 		string again = FlowTests.Login + "; click " + HeroFlow.Hero + "Btn_Hero; wait 1; " + Deck("Arena", "Slot1", false) + "; " + Deck("WorldBoss", "Slot1", false) + "; " + Deck("Adventure", "Slot3", false)
-			+ "; click " + HeroFlow.Deck + "DeckTabs/Deck1; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + HeroFlow.Level + "; quit";
+			+ "; click " + HeroFlow.Deck + "DeckTabs/Deck1; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + HeroFlow.Level + "; show " + HeroFlow.Level.Replace("Level", "CardLevel") + "; quit";
 		Output = FlowTests.Play(string.Join("; ", steps), 100, 0, again, seed: state => state.Replace("\"Nickname\": \"Tester\", \"Level\": 5, \"Exp\": 120", "\"Nickname\": \"Tester\", \"Level\": 2, \"Exp\": 20")
 			.Replace("\"AttackAbnormalKey\": 10201, \"Exp\": 650", "\"AttackAbnormalKey\": 10201, \"Exp\": 970"));
 	}
@@ -308,6 +308,17 @@ public class HeroExpFlowTests : IClassFixture<HeroExpFlow>
 		Assert.Contains("UIB_LevelUpBar_2_Archer(2)/Level_BG/Text \"5\"", bars);
 		Assert.DoesNotContain("UIB_LEVELUPBAR", _flow.Output);
 		Assert.DoesNotContain("CreateLevelUpEffect", _flow.Output);
+	}
+
+	/// <summary>
+	/// The time leap's 5 card exp and the stage's 5 reach card level 2 (CardLevelUp's 10): the bars' card part plays the card level-up.
+	/// </summary>
+	[Fact]
+	public void WonStageGivesTheHeroesCardExpShownOnTheResultAndKeptAfterANewLogin()
+	{
+		Assert.Contains("UI_RewardCommonItem[3]/Main/Amount \"x5\"", _flow.Part("> show " + HeroExpFlow.Result, "> show"));
+		Assert.DoesNotContain("/CardExp", _flow.Part("> show " + HeroExpFlow.Bars, "> quit"));
+		Assert.Contains("CardLevel/Value \"2\"", _flow.Part("restart", null));
 	}
 
 	[Fact]

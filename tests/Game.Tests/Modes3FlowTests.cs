@@ -153,7 +153,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-1 .*\\| Time Leap \\| Start \\| 5\".*screen opened MainPopUp_Canvas/UI_Messagebox \"This deck is too weak for this stage to time leap. Pick a stronger deck. \\| OK\""
 			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapPopup \"Time Leap \\| Time leap clears a stage .*1 run\\(s\\).*\\| You have \\| 2 \\| Time Leap\""
 			+ ".*send Packet_UseTimeLeapItemReq.*recv Packet_UseTimeLeapItemAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck"
-			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup \"First Region region reward .*UI_RewardCommonItem/Main/Amount \"x200\".*UI_RewardCommonItem\\[3\\]/Main/Amount \"x2\"", _output);
+			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup \"First Region region reward .*UI_RewardCommonItem/Main/Amount \"x200\".*UI_RewardCommonItem\\[4\\]/Main/Amount \"x2\"", _output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_UseTimeLeapItemReq"));
 	}
 

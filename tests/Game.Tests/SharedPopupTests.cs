@@ -37,7 +37,7 @@ public class SharedPopupTests : IClassFixture<SharedPopupRun>
 	public void WonStageShowsItsTwoRewardsWithNoSharedViewMissing()
 	{
 		Assert.Contains("Reward/Scroll/Viewport/Content/UI_RewardCommonItem/Main/Amount \"x200\"", _output);
-		Assert.Contains("Reward/Scroll/Viewport/Content/UI_RewardCommonItem[3]/Main/Amount \"x2\"", _output);
+		Assert.Contains("Reward/Scroll/Viewport/Content/UI_RewardCommonItem[4]/Main/Amount \"x2\"", _output);
 		foreach (string view in new[] { "UIA_ACTIVITYCOMPLETE", "UIG_REWARDLISTPOPUP", "UI_REWARDCOMMONITEM", "UI_PLAYERSTATUSEFFECT", "UI_TALENTPOINTSLOTITEM", "UI_PLAYERLEVELUP", "UI_OPENCONTENTSPOPUP" })
 			Assert.DoesNotContain("There is no Resource Info : " + view, _output);
 		Assert.DoesNotContain("exception", _output);
