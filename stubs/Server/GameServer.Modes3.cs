@@ -59,7 +59,7 @@ public partial class GameServer
 	/// <summary>
 	/// UseTimeLeapItemReq: runs of a cleared stage of a type with a TimeLeapUseValue, each costing
 	/// that many time leap items and the stage's stamina; each run gives the stage's gold, reward
-	/// group and exp, and the exp to each hero of the chosen deck (RewardAck UseTimeLeap).
+	/// group and exp, and the exp and card exp to each hero of the chosen deck (RewardAck UseTimeLeap).
 	/// </summary>
 	void UseTimeLeap(BinaryReader r, PlayerState state)
 	{
