@@ -506,7 +506,7 @@ public partial class GameServer
 	/// <summary>
 	/// StartArenaReq: costs an arena ticket; the chosen opponent's arena deck is team B. A win takes
 	/// the opponent's rank when it is better (ArenaRankSwapAck), adds the play points and the fight to
-	/// both players' history.
+	/// both players' history; a loss adds only the fight to both histories.
 	/// </summary>
 	void StartArena(BinaryReader r, PlayerState state)
 	{
@@ -546,6 +546,11 @@ public partial class GameServer
 			Send(fcPacketType.Packet_SetArenaPointAck, w => w.Write(a.RewardPoint));
 			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		};
+		battle.Lose = () =>
+		{
+			a.History.Add(new PlayerState.ArenaFightData { PlayerNo = enemy.PlayerNo, Win = false });
+			enemy.Arena.History.Add(new PlayerState.ArenaFightData { PlayerNo = _player.PlayerNo, Win = true });
 		};
 		SetUpRoom(battle);
 	}
@@ -682,7 +687,7 @@ public partial class GameServer
 
 	/// <summary>
 	/// StartRegionBossReq: a boss still alive with tries left; the fight takes the rest of its hp.
-	/// UpdateRegionBossPointAck tells the damage, the refreshed boss list its end.
+	/// UpdateRegionBossPointAck tells the damage, NotifyDeadRegionBossAck its end.
 	/// </summary>
 	void StartRegionBoss(BinaryReader r, PlayerState state)
 	{
@@ -723,7 +728,7 @@ public partial class GameServer
 			stage.ClearCount++;
 			Send(fcPacketType.Packet_UpdateRegionBossPointAck, w => { w.Write(no); w.Write(damage); w.Write(mine.Damage); });
 			WinStage(stage.Key, stage.RewardGold, stage.RewardExp);
-			SendRegionBossList();
+			Send(fcPacketType.Packet_NotifyDeadRegionBossAck, w => w.Write(no));
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
 		}));
 	}

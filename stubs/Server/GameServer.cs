@@ -347,7 +347,7 @@ public partial class GameServer
 	/// The battle the connection plays: our heroes (team A) against the stage's monster or another
 	/// player's heroes (team B), and what a win sends (the mode's finish and result pushes).
 	/// </summary>
-	class Battle { public List<Fighter> Heroes; public List<Fighter> Enemies; public PlayerState.PlayerData Enemy; public Action Win; }
+	class Battle { public List<Fighter> Heroes; public List<Fighter> Enemies; public PlayerState.PlayerData Enemy; public Action Win; public Action Lose; }
 
 	Battle _battle;
 
@@ -469,6 +469,11 @@ public partial class GameServer
 				SendBattleLog(dealt, taken);
 				if (Array.Exists(enemy_hp, hp => hp > 0f))
 				{
+					lock (state)
+					{
+						battle.Lose?.Invoke();
+						state.Save();
+					}
 					Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)1));
 					return;
 				}

@@ -168,10 +168,14 @@ public class ModesFlow2
 			+ "click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[9]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[10]; wait 1; show " + Send + "Btn_Send; click " + Send + "Btn_Send; wait 2; "
 			+ "click " + Trip + "Btn_Confirm; wait 1; show " + Trip.TrimEnd('/') + "; click " + Trip + "Btn_Confirm; click MainPopUp_Canvas/UI_HotTimeDungeonPopup/Btn_Close; "
 			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
+			// arena: a fight lost to Alice's strong heroes, then its Past fights
+			+ "click " + ModesFlow.Battle + "Btn_Arena; wait 1; click " + ModesFlow.Arena + "Btn_BattleList; wait 1; click " + ModesFlow.Rival + "Base/Btn_Detail; wait 1; click " + ModesFlow.Rival + "Detail/Btn_BattleStart; wait 1; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait " + ModesFlow.ArenaResult + "Btn_WorldMap; click " + ModesFlow.ArenaResult + "Btn_WorldMap; wait 4; click " + ModesFlow.Arena + "Btn_History; wait 1; "
+			+ "show " + ModesFlow.ArenaList + "HistoryScroll; click " + ModesFlow.ArenaList + "Btn_Close; click " + ModesFlow.Battle + "Btn_Mission; wait 1; "
 			// J5 region boss: the bosses of the region, an empty deck is refused, the second deck's fight that ends the first, its reward by damage rank; the second has no try left
 			+ "click " + Minimap + "Btn_RegionBoss; wait 1; show " + BossList.TrimEnd('/') + "; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "DeckInfo/DeckTabs/Deck3; click " + BossStart + "Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "DeckInfo/DeckTabs/Deck2; wait 2; show " + BossStart + "DeckInfo/Point; click " + BossStart + "Btn_BattleStart; wait 5; show " + HpBars + "; wait 11; "
-			+ "click " + BossResult + "Btn_ChangePage; wait 3; show " + BossResult + "Statistics; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
+			+ "click " + BossResult + "Btn_ChangePage; wait 3; show " + BossResult + "Statistics; click " + BossResult + "Btn_ChangePage; show " + BossResult + "Reward/Mission; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
 			+ "click " + BossStart + "Btn_Reward; wait 1; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "Btn_Close; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// stages: 1-1 with the second deck, 1-2 from its result's Next, then 1-2 again from the map
@@ -181,7 +185,8 @@ public class ModesFlow2
 			// J10 time leap: one run of the cleared 1-2, then its scrolls left
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
 			+ "click MainPopUp_Canvas/UI_TimeLeapPopup/Btn_TimeLeap; wait 3; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; "
-			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; show MainPopUp_Canvas/UI_TimeLeapPopup/MyTimeLeapDesc", 150);
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; show MainPopUp_Canvas/UI_TimeLeapPopup/MyTimeLeapDesc", 170,
+			seed: state => state.Replace("\"Attack\": 20, \"Defense\": 5, \"MaxHp\": 40", "\"Attack\": 300, \"Defense\": 5, \"MaxHp\": 2000"));
 	}
 }
 
@@ -201,6 +206,18 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup.*send Packet_StartRegionBossReq.*scene 3 BattleScene.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_StageBoss.*scene 2 MainScene", _output);
 		Assert.Matches("(?s)TotalRanking/Scroll/Viewport/Content/UI_StageBossRankingItem/Name \"Tester\".*send Packet_GetRegionBossRewardReq.*recv Packet_GetRegionBossRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup"
 			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this boss.", _output);
+	}
+
+	[Fact]
+	public void RegionBossResultShowsThisFightsPoints()
+	{
+		Assert.Matches("(?s)> show " + ModesFlow2.BossResult + "Reward/Mission\n.*Reward/Mission/Value \"180 pts\"\n", _output);
+	}
+
+	[Fact]
+	public void ArenaFightLostToStrongHeroesShowsInPastFights()
+	{
+		Assert.Matches("(?s)screen opened UI_Canvas_Base/UIB_BattleResult \"Defeat \\| Arena.*scene 2 MainScene.*" + ModesFlow.ArenaList + "HistoryScroll/Viewport/Content/UX_ArenaHistoryItem/Name \"Alice\"\n.*UX_ArenaHistoryItem/Result/Text \"Defeat\"", _output);
 	}
 
 	[Fact]
