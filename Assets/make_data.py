@@ -23,8 +23,8 @@ SRC = os.path.join(HERE, 'Source')
 CDN = os.path.join(HERE, 'real')
 STREAMING = os.path.join(HERE, 'StreamingAssets')
 LANGS = sorted(f[len('GameText_'):-4] for f in os.listdir(os.path.join(SRC, 'Text')) if f.startswith('GameText_'))
-DATA_VERSION = 6
-TEXT_VERSION = 6
+DATA_VERSION = 7
+TEXT_VERSION = 7
 START_TEXT_VERSION = 2
 TYPES = {'int': 1, 'string': 2, 'float': 3, 'bool': 4, 'stringTrans': 5}
 
