@@ -422,7 +422,8 @@ public partial class GameServer
 	/// <summary>
 	/// StartGuildBattleReq: a fight of the player's guild battle against a member of the other guild
 	/// costs one of the player's battles; the member's guild battle deck is team B. A win takes the
-	/// member's rank when it is better (GuildBattleRankSwapAck) and counts the win for both guilds.
+	/// member's rank when it is better (GuildBattleRankSwapAck) and counts the win for both guilds; a
+	/// loss keeps the rank (GuildBattleRankSwapAck with it before and after) and counts the loss for both.
 	/// </summary>
 	void StartGuildBattle(BinaryReader r, PlayerState state)
 	{
@@ -442,6 +443,7 @@ public partial class GameServer
 		record.Count--;
 		state.Save();
 		PlayerState.GuildBattleMember enemy_record = GuildBattleRecord(state, enemy);
+		PlayerState.GuildBattleData enemy_battle = state.FindGuildBattle(battle.EnemyGuildNo);
 		Battle fight = new Battle { Heroes = DeckFighters(GuildBattleDeck(_player)), Enemies = Fighters(DeckHeroes(enemy, GuildBattleDeck(enemy))), Enemy = enemy };
 		fight.Win = () =>
 		{
@@ -454,13 +456,23 @@ public partial class GameServer
 			record.Win++;
 			enemy_record.Lose++;
 			battle.Win++;
-			PlayerState.GuildBattleData enemy_battle = state.FindGuildBattle(battle.EnemyGuildNo);
 			if (enemy_battle != null)
 			{
 				enemy_battle.Lose++;
 			}
 			Send(fcPacketType.Packet_GuildBattleRankSwapAck, w => { WriteGuildBattleHead(w); w.Write(before); w.Write(record.Rank); });
 			Send(fcPacketType.Packet_FinishBattleAck, w => w.Write((byte)0));
+		};
+		fight.Lose = () =>
+		{
+			record.Lose++;
+			enemy_record.Win++;
+			battle.Lose++;
+			if (enemy_battle != null)
+			{
+				enemy_battle.Win++;
+			}
+			Send(fcPacketType.Packet_GuildBattleRankSwapAck, w => { WriteGuildBattleHead(w); w.Write(record.Rank); w.Write(record.Rank); });
 		};
 		SetUpRoom(fight);
 	}

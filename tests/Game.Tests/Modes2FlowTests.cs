@@ -13,6 +13,11 @@ public class Modes2Flow
 	internal const string SquadWar = "MainPopUp_Canvas/UI_GuildSquadWarPopup/";
 	internal const string Member = SquadWar + "SquadScrollRectList/Scroll_SquadWar/Viewport/Content/UI_SquadWarPlayerItem";
 	internal const string Book = "MainPopUp_Canvas/UI_HeroStoryPopup/";
+	internal const string JoinKnights = "click " + Menu + "Btn_Activity; wait 1; click " + Menu + "MenuList/Btn_Guild; wait 1; click MainPopUp_Canvas/UI_GuildStartPopup/Btn_Join; wait 1; "
+		+ "click MainPopUp_Canvas/UI_GuildListPopup/Recommend/Scroll/Viewport/Content/UI_GuildListItem/Btn_AutoJoin; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
+		+ "click " + Menu + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; ";
+	internal const string FightFirst = "click " + Member + "/PlayerName; wait 1; click " + Member + "/PlayerInfo/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_GuildBattleStageInfoPopup/Btn_BattleStart; ";
+	internal const string GuildBattleResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/";
 	internal const string OpenBook = Heroes2Flow.OpenPreview + "; " + Heroes2Flow.OpenStory + "; click " + Heroes2Flow.Story + "Btn_StoryBook; wait 1";
 
 	public readonly string Output;
@@ -31,11 +36,8 @@ public class Modes2Flow
 			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 15; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
 			// J12 guild battle: Tester joins Knights, fights Wolves' Chloe for her rank, then has no battle left
-			+ "click " + Menu + "Btn_Activity; wait 1; click " + Menu + "MenuList/Btn_Guild; wait 1; click MainPopUp_Canvas/UI_GuildStartPopup/Btn_Join; wait 1; "
-			+ "click MainPopUp_Canvas/UI_GuildListPopup/Recommend/Scroll/Viewport/Content/UI_GuildListItem/Btn_AutoJoin; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
-			+ "click " + Menu + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; show " + SquadWar + "SquadScrollRectList; "
-			+ "click " + Member + "/PlayerName; wait 1; click " + Member + "/PlayerInfo/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_GuildBattleStageInfoPopup/Btn_BattleStart; wait 18; "
-			+ "show UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/Main/Result; click UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/Btn_WorldMap; wait 4; "
+			+ JoinKnights + "show " + SquadWar + "SquadScrollRectList; " + FightFirst + "wait 18; "
+			+ "show " + GuildBattleResult + "Main/Result; click " + GuildBattleResult + "Btn_WorldMap; wait 4; "
 			+ "click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; show " + SquadWar + "SquadScrollRectList; show " + SquadWar + "Bottom_Info1/RemainCount; "
 			+ "click " + Member + "[3]/PlayerName; wait 1; click " + Member + "[3]/PlayerInfo/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + SquadWar + "TopBackground/Btn_Cancel; click MainPopUp_Canvas/UI_GuildMainPopup/Btn_Close; wait 1; "
@@ -91,6 +93,39 @@ public class Modes2FlowTests : IClassFixture<Modes2Flow>
 			+ ".*scene 3 BattleScene.*recv Packet_UpdateHeroStoryAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_HeroStory/Reward/Slots/Viewport/Content/UI_RewardCommonItem"
 			+ ".*scene 2 MainScene.*Step1/State \"Cleared\".*send Packet_StartHeroStoryReq.*screen opened MainPopUp_Canvas/UI_Messagebox \"You cannot enter this battle now.", _output);
 		Assert.Matches("(?s)restart.*" + Modes2Flow.Book + "Progress \"Step 1 of 8\"", _output);
+	}
+}
+
+/// <summary>
+/// A squad war fight lost to Wolves' Chloe with her heroes made strong, then a new login.
+/// </summary>
+public class GuildBattleLossFlow
+{
+	public readonly string Output;
+
+	public GuildBattleLossFlow()
+	{
+		Output = FlowTests.Play(FlowTests.Login + "; " + Modes2Flow.JoinKnights + Modes2Flow.FightFirst + "wait " + Modes2Flow.GuildBattleResult + "Btn_WorldMap; click " + Modes2Flow.GuildBattleResult + "Btn_WorldMap; wait 4; quit", 80,
+			then: FlowTests.Login + "; click " + Modes2Flow.Menu + "Btn_Activity; wait 1; click " + Modes2Flow.Menu + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; quit",
+			seed: state => state.Replace("\"Level\": 4, \"Attack\": 40, \"Defense\": 10, \"MaxHp\": 400", "\"Level\": 4, \"Attack\": 280, \"Defense\": 10, \"MaxHp\": 1800"));
+	}
+}
+
+public class GuildBattleLossFlowTests : IClassFixture<GuildBattleLossFlow>
+{
+	readonly string _output;
+
+	public GuildBattleLossFlowTests(GuildBattleLossFlow flow)
+	{
+		_output = flow.Output;
+	}
+
+	[Fact]
+	public void GuildBattleFightLostShowsItsResultAndCountsTheLossForBothSides()
+	{
+		Assert.Matches("(?s)send Packet_StartGuildBattleReq.*recv Packet_GuildBattleRankSwapAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Defeat \\| Squad war "
+			+ ".*screen opened " + Modes2Flow.GuildBattleResult.TrimEnd('/') + " \"Win \\| Lose \\| [0-9:]+ \\| Map \\| Statistics\".*scene 2 MainScene.*restart", _output);
+		Assert.Matches("(?s)restart.*screen opened " + Modes2Flow.SquadWar.TrimEnd('/') + " \"Guild battle \\| Knights [^\"]*\\| 3W 2L [^\"]*\\| Wolves [^\"]*\\| 2W 3L [^\"]*\\| Chloe \\| 1W 0L [^\"]*\\| Tester \\| 0W 1L ", _output);
 	}
 }
 
