@@ -126,6 +126,7 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 	{
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-1 .*send Packet_StartBattleReq.*scene 3 BattleScene.*recv Packet_FinishBattleAck.*TitlePosition/UIB_MissionSuccess/StageName \"Stage 1-1\"", _run.Relogin);
 		Assert.DoesNotContain("This step is not open yet.", _run.Relogin);
+		Assert.Matches("(?s)recv Packet_FinishBattleAck.*screen opened MainUITop_Canvas/UX_Global_Top/PlayerInfo \"7 \\| [1-9][0-9]?%\"", _run.Relogin);
 	}
 
 	[Fact]
