@@ -161,7 +161,7 @@ public class GuildFlow
 	public GuildFlow()
 	{
 		using (FlowServer server = new FlowServer(seed: state => state.Replace("\"Name\": \"Knights\"", "\"Name\": \"#Knights\"").Replace("{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 2", "{ \"GuildNo\": 1, \"EnemyGuildNo\": 2, \"State\": 0")
-			.Replace("{ \"HeroNo\": 1, \"HeroKey\": 101, \"Grade\": 2, \"Level\": 7", "{ \"HeroNo\": 500211, \"HeroKey\": 1004, \"Grade\": 2, \"Level\": 8, \"Attack\": 20, \"Defense\": 5, \"MaxHp\": 40, \"AttackSkillKey\": 10201, \"AttackAbnormalKey\": 10201 }, { \"HeroNo\": 1, \"HeroKey\": 101, \"Grade\": 2, \"Level\": 7")))
+			.Replace("{ \"HeroNo\": 1, \"HeroKey\": 101, \"Grade\": 4, \"Level\": 7", "{ \"HeroNo\": 500211, \"HeroKey\": 1004, \"Grade\": 4, \"Level\": 8, \"Attack\": 20, \"Defense\": 5, \"MaxHp\": 40, \"AttackSkillKey\": 10201, \"AttackAbnormalKey\": 10201, \"Exp\": 11200 }, { \"HeroNo\": 1, \"HeroKey\": 101, \"Grade\": 4, \"Level\": 7")))
 		{
 			Output = server.Play(OpenGuild + "type " + Rename + "Input_Name Wolves; click " + Rename + "Btn_Change" + Yes + "type " + Rename + "Input_Name Paladins; click " + Rename + "Btn_Change" + Yes
 				+ "click " + GuildBossFlow.Main + "SquadWarBanner/Btn_SquadWar; wait 1; click " + Apply + "Btn_Apply; wait 1; show " + GuildBossFlow.Main + "SquadWarBanner/SquadWarState; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
