@@ -14,14 +14,14 @@ public class AdventureInfo : fcSerializedObject
 		Copy( original );
 	}
 	
-	public void Serialize( ref fcByteStream stream )
+	public override void Serialize( ref fcByteStream stream )
 	{
 		// Wire order: region, then level.
 		Serialize( ref stream, _region );
 		Serialize( ref stream, _region_level );
 	}
 	
-	public void Deserialize( ref fcByteStream stream )
+	public override void Deserialize( ref fcByteStream stream )
 	{
 		Deserialize( ref stream, ref _region );
 		Deserialize( ref stream, ref _region_level );
