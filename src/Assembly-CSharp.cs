@@ -464,12 +464,17 @@ public class fcJewelInfo
 	public void UpdateHeroKey(int heroKey)
 	{
 		_hero_key = heroKey;
-		// A hero key of zero leaves the cached hero info and hero data untouched, so a jewel moved
-		// from a hero to zero still reports the old hero through TryGetBelongHero*.
+		// A hero key of zero clears the cached hero info and hero data, so a jewel moved from a
+		// hero to zero no longer reports a hero through TryGetBelongHero*.
 		if (_hero_key != 0)
 		{
 			_heroInfo = fcSingleton<fcPlayerInfo>.Instance.GetHeroInfoByKey(_hero_key);
 			_herodata = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>(_hero_key, fcE_DATAINFO_TYPE.Hero);
+		}
+		else
+		{
+			_heroInfo = null;
+			_herodata = null;
 		}
 	}
 
