@@ -22,7 +22,7 @@ public class AttendInfo : fcSerializedObject
 		Copy( original );
 	}
 	
-	public void Serialize( ref fcByteStream stream )
+	public override void Serialize( ref fcByteStream stream )
 	{
 		Serialize( ref stream, _type );
 		Serialize( ref stream, _flag );
@@ -30,7 +30,7 @@ public class AttendInfo : fcSerializedObject
 		Serialize( ref stream, _next_update_time );
 	}
 	
-	public void Deserialize( ref fcByteStream stream )
+	public override void Deserialize( ref fcByteStream stream )
 	{
 		Deserialize( ref stream, ref _type );
 		Deserialize( ref stream, ref _flag );
