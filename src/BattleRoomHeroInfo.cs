@@ -121,7 +121,8 @@ public class BattleRoomHeroInfo : fcSerializedObject
 			this.skill_key[ i ] = original.skill_key[ i ]; 
 			this.skill_level[ i ] = original.skill_level[ i ]; 
 		} 
-		this.costume_key_list = original.costume_key_list; 
+		for( int i = 0; i < fcE_CONST.MAX_COSTUME_SIZE; ++ i ) 
+			this.costume_key_list[ i ] = original.costume_key_list[ i ]; 
 		this.costume_view_option = original.costume_view_option; 
 		this.link_hero_name_hash_key = original.link_hero_name_hash_key; 
 		this.skill_gauge = original.skill_gauge; 
