@@ -78,7 +78,9 @@ public class fcFrameAttack : fcFrameEdit, fcFrameBase
 		}
         _bullet_info._effect_name = node["BulletEffectName"];
         _bullet_info._attach_bone = node["BulletAttachBone"];
-        _bullet_info._effect_scale = node["BulletEffectScale"].AsFloat;
+        string effectScale = node["BulletEffectScale"];
+        if (!string.IsNullOrEmpty(effectScale))
+            _bullet_info._effect_scale = node["BulletEffectScale"].AsFloat;
         _bullet_info._local_position = node["BulletLocalPosition"].AsVector3;
         _bullet_info._target_type = (fcE_Bullet_Target_Type)Enum.Parse(typeof(fcE_Bullet_Target_Type), node["BulletTargetType"]);
         // A speed or angle of zero or less keeps the default of 20 for speed and 65 for angle.
@@ -90,7 +92,9 @@ public class fcFrameAttack : fcFrameEdit, fcFrameBase
             _bullet_info._angle = angle;
         _bullet_info._reverse = node["Reverse"].AsBool;
         _bullet_info._isTerrainPosition = node["TerrainPosition"].AsBool;
-        _bullet_info._follow_target = node["FollowTarget"].AsBool;
+        string followTarget = node["FollowTarget"];
+        if (!string.IsNullOrEmpty(followTarget))
+            _bullet_info._follow_target = node["FollowTarget"].AsBool;
         _bullet_info._mesh_sharing = node["MeshSharing"].AsBool;
 
         _bullet_info._hit_effect_name = node["BulletHitEffectName"];
