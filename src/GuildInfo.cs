@@ -185,12 +185,15 @@ public class fcGuildInfo : fcRecommendGuildInfo
 
 		// Exp is converted to progress within the current level: total exp minus the previous
 		// level's accumulated exp. For example, 1500 total with 1000 needed for the previous level
-		// stores 500, though the divisor _expMax stays the accumulated total for this level.
+		// stores 500, and the divisor _expMax becomes this level's accumulated exp minus the previous level's.
 		if(this._level > 1)
 		{
 			fcDataInfoGuild lvData = fcDataManager.Instance.GetDataInfo<fcDataInfoGuild>(this._level - 1, fcE_DATAINFO_TYPE.GuildLevelUp);
 			if (lvData != null)
-			{ this._exp = this._exp - lvData._acc_exp; }
+			{
+				this._exp = this._exp - lvData._acc_exp;
+				this._expMax = this._guildData._acc_exp - lvData._acc_exp;
+			}
 		}
 	} // ~Update()
 

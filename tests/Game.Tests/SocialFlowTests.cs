@@ -305,7 +305,7 @@ public class SocialFlowTests : IClassFixture<SocialRun>
 	[Fact]
 	public void GuildMainShowsTheGuildAgainAfterANewLogin()
 	{
-		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| Guild level \\| 2 \\| 16.67% \\| 3/15 \\| Notice \\| Boss at nine \\| Guild news \\| Tester joined the guild.", _run.Output);
+		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| Guild level \\| 2 \\| 25.00% \\| 3/15 \\| Notice \\| Boss at nine \\| Guild news \\| Tester joined the guild.", _run.Output);
 		Assert.Matches("screen opened MainPopUp_Canvas/UI_GuildMainPopup \"Knights \\| .*3/15", _run.Relogin);
 	}
 
