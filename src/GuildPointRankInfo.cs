@@ -19,7 +19,7 @@ public class GuildPointRankInfo : fcSerializedObject
 		Copy( original );
 	}
 	
-	public void Serialize( ref fcByteStream stream )
+	public override void Serialize( ref fcByteStream stream )
 	{
 		// The name goes on the wire first, ahead of _guild_no, even though the field list starts
 		// with the number. Keep Serialize and Deserialize in this same order.
@@ -32,7 +32,7 @@ public class GuildPointRankInfo : fcSerializedObject
 		Serialize( ref stream, _guild_member_cnt );
 	}
 	
-	public void Deserialize( ref fcByteStream stream )
+	public override void Deserialize( ref fcByteStream stream )
 	{
 		Deserialize( ref stream, ref _guild_name );
 		Deserialize( ref stream, ref _guild_no );
