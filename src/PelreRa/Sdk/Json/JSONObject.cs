@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace PelreRa.Sdk.Json
@@ -442,7 +443,7 @@ namespace PelreRa.Sdk.Json
                     return JSONValue.CreateLong(longValue);
                 }
                 double doubleValue;
-                if (double.TryParse(str, out doubleValue))
+                if (double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
                 {
                     start = end - 1;
                     return JSONValue.CreateDouble(doubleValue);
