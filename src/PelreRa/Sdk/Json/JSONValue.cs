@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 
 namespace PelreRa.Sdk.Json
@@ -210,7 +211,7 @@ namespace PelreRa.Sdk.Json
                 default:
                     // Covers numbers as well as nested objects and arrays, which serialize through
                     // their own ToString.
-                    sb.Append(_value.ToString());
+                    sb.Append(Convert.ToString(_value, CultureInfo.InvariantCulture));
                     break;
             }
         }
