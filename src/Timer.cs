@@ -496,8 +496,10 @@ public class fcTimer_ForceField : fcTimer
 				// Returns at the first renderer that already carries a force-field material,
 				// leaving any later renderers without one, so repeated Begin calls do not stack
 				// copies.
-				if(_mat.name.Contains(_forcefield_name))
+				if(_mat.name.Contains(_forcefield_name)){
+					instance._forcefield_material = _mat;
 					return instance;
+				}
 			}
 			_lst_materials.Add(instance._forcefield_material);
 			_renderer.materials = _lst_materials.ToArray();
