@@ -49,7 +49,15 @@ public class WebComponent : MonoBehaviour
 
 		if (!string.IsNullOrEmpty(response))
 		{
-			packet.Deserialize(SimpleJSON.JSON.Parse(response));
+			try
+			{
+				packet.Deserialize(SimpleJSON.JSON.Parse(response));
+			}
+			catch (System.Exception)
+			{
+				packet.OnExceptionOccurred("exception occurred in the response.");
+				yield break;
+			}
 			packet.OnResponded();
 		}
 		else
