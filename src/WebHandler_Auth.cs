@@ -587,11 +587,17 @@ public class WebHandler_Auth : WebHandler
 
         req.Responded += (success) =>
         {
-            // A failed response is dropped here, so error_callback never runs for a guest server
-            // error.
+            // A failed response hands control back to the caller through error_callback.
             if (success)
             {
                 WebAuth_Responded(req, success, eLOGIN_TYPE.GUEST, error_callback);
+            }
+            else
+            {
+                if( error_callback != null )
+                {
+                    error_callback();
+                }
             }
         };
 
