@@ -18,6 +18,7 @@ public class alnoDex_Packet_AttachEquipmentListAck : fcGameMessage
 	{	
 		fcPacket_AttachEquipmentListAck pPacket = new fcPacket_AttachEquipmentListAck();
 		pPacket.ByteToPacket(pData);
+		this._result = pPacket.result;
 
         for (int i = 0; i < pPacket.attach_equipment_info.Length; i++)
         {
