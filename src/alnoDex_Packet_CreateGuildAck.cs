@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Handles the guild creation reply. The gold change applies to every successful reply, and only
-/// the creating player's client updates its guild screens.
+/// Handles the guild creation reply. Only the creating player's client applies the gold change and
+/// updates its guild screens.
 /// </summary>
 public class alnoDex_Packet_CreateGuildAck : fcGameMessage
 {
@@ -22,9 +22,12 @@ public class alnoDex_Packet_CreateGuildAck : fcGameMessage
         if (_ack.result == 0)
         {
             // 결과 골드 합 표시
-            long curGold = fcSingleton<fcPlayerInfo>.Instance.CurrentGold;
-            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = _ack.result_gold;
-            fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - curGold);
+            if (fcSingleton<fcPlayerInfo>.Instance.p_player_no == _ack.player_no)
+            {
+                long curGold = fcSingleton<fcPlayerInfo>.Instance.CurrentGold;
+                fcSingleton<fcPlayerInfo>.Instance.CurrentGold = _ack.result_gold;
+                fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - curGold);
+            }
 
             // The reply may be for another player, so the guild setup only runs when the player
             // number matches.
