@@ -740,7 +740,7 @@ public class fcPacket_GetHeroStoryAck : fcPacketBase_Ack
     public fcPacket_GetHeroStoryAck() { }
     public override fcPacketType type
     {
-        get { return fcPacketType.Packet_GetHeroStoryReq; }
+        get { return fcPacketType.Packet_GetHeroStoryAck; }
     }
 
     protected override void _ByteToPacket(ref fcByteStream stream)
