@@ -29,9 +29,11 @@ public class fcAbnormalController
 			// refresh
 			abnormal.p_time = abnormal.p_data_abnormal._time_second;
 
+			abnormal.SetParamValue(false);
+
 			abnormal.param_value = param_value;
 
-			// The shield is added again on every refresh, on top of any earlier amount.
+			// The earlier amount is taken off first, so the shield holds only the latest amount.
 			abnormal.SetParamValue(true);
 
 			return abnormal;
