@@ -187,13 +187,14 @@ public class fcAbnormal_Polymorph_Transform : fcAbnormal
             {
                 if (_target.abnormalController.p_abnormal_list.ContainsKey(item.Key) == false)
                 {
-                    // A sheep polymorph is undone and its removal sent to the UI before its entry
-                    // is added to the target's list.
+                    // A sheep polymorph is undone and its removal sent to the UI, and its entry
+                    // is not added to the target's list.
                     if (item.Value.p_data_abnormal._abnormal_type == fcE_ABNORMAL_TYPE.Polymorph_Sheep)
                     {
                         item.Value.Apply(false);
                         _target.abnormalController.RemoveAbnormal(item.Value.p_abnormal_uid);
                         fcBattleUIManager.instance.SendMessageRemoveAbnormalStatus(_target, item.Value.p_abnormal_uid);
+                        continue;
                     }
                     _target.abnormalController.p_abnormal_list.Add(item.Key, item.Value);
                 }
