@@ -241,6 +241,10 @@ public class fcAnimationController : MonoBehaviour
 		{
 			_animator.CrossFade( name, fade_time );
 		}
+		else
+		{
+			_animator.Play( name );
+		}
 		_currentAnimName = name;
 
 		_next_animations.Clear();
