@@ -1414,7 +1414,7 @@ public class fcBattleCamera : MonoBehaviour
         {
             return;
         }
-        if (this._camera_mode == fcBattleCamera.CameraMode.Battle_CharacterFocusView && this._camera_mode == fcBattleCamera.CameraMode.Battle_DisableCharacterFocusView)
+        if (this._camera_mode == fcBattleCamera.CameraMode.Battle_CharacterFocusView || this._camera_mode == fcBattleCamera.CameraMode.Battle_DisableCharacterFocusView)
         {
             return;
         }
