@@ -1004,18 +1004,17 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
             return true;
 
         // Records are kept per continent group. The stage counts as cleared when the group is
-        // cleared or the record is already past it on any key. A null stage counts as cleared.
+        // cleared or the record is already past it. A null stage counts as cleared.
         StageRecordInfo stageRecordInfo = fcSingleton<fcPlayerInfo>.Instance.GetStageRecord(data_stage._continentGroupKey);
         if (stageRecordInfo == null)
             return false;
         if (stageRecordInfo._is_clear == true)
             return true;
-        // Each key is checked on its own, not as a combined order. A lower sector in a higher
-        // region still counts as cleared.
-        if (data_stage._difficulty < stageRecordInfo._difficulty)
-            return true;
-        if (data_stage._regionGroupKey < stageRecordInfo._region)
-            return true;
+        // The keys are compared in order: difficulty first, then region, then sector.
+        if (data_stage._difficulty != stageRecordInfo._difficulty)
+            return data_stage._difficulty < stageRecordInfo._difficulty;
+        if (data_stage._regionGroupKey != stageRecordInfo._region)
+            return data_stage._regionGroupKey < stageRecordInfo._region;
         if (data_stage._sectorIndex < stageRecordInfo._stage)
             return true;
 
