@@ -87,7 +87,7 @@ public class fcBattleStateMoveNext : fcBattleState
 			}
 		}
 
-		if( link_group_list != null )
+		if( link_group_list != null && link_group_list.Count > 0 )
 		{
 			List<int>	emptyLinkGroupList	= new List<int>();
 			for( int i = 0; i < link_group_list.Count; ++i )
@@ -123,8 +123,8 @@ public class fcBattleStateMoveNext : fcBattleState
 			{
 				int linkIndex	= 0;
 				
-				// With every group taken, characters share a randomly chosen group; an empty group
-				// list would fail on indexing.
+				// With every group taken, characters share a randomly chosen group; the group list
+				// is never empty here.
 				if( emptyLinkGroupList.Count == 0 )
 				{
 					linkIndex = Random.Range(0, link_group_list.Count);
