@@ -357,7 +357,11 @@ public class fcBattleStateResult : fcBattleState
 										{
 											return 1;
 										}
-										return -1;
+										if (x.p_Dead_timestemp > y.p_Dead_timestemp)
+										{
+											return -1;
+										}
+										return 0;
 									}
 								);
 
