@@ -284,7 +284,10 @@ public class fcBattleUIManager : fcUIBase
             if (fcSingleton<fcTutorialManager>.Instance.CheckPregame() != 0)
             {
                 _chat_btn.SetActive(false);
-                _btn_plug.SetActive(false);
+                if (_btn_plug)
+                {
+                    _btn_plug.SetActive(false);
+                }
                 _battle_chat_areaShow.gameObject.SetActive(false);
                 _simpleChatOnOff.gameObject.SetActive(false);
             }
@@ -553,6 +556,10 @@ public class fcBattleUIManager : fcUIBase
         if (Application.targetFrameRate != fcSingleton<fcUserConfig>.Instance._optionInfo._target_fps)
         {
             Application.targetFrameRate = fcSingleton<fcUserConfig>.Instance._optionInfo._target_fps;
+        }
+        if (_isSleepMode)
+        {
+            fcGetPhoneStatus.SetBrightness(fcGetPhoneStatus.brightness);
         }
         _sleepModeElapsedTime = 0f;
 
