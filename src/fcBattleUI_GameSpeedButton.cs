@@ -53,6 +53,7 @@ public class fcBattleUI_GameSpeedButton : fcMonoSync
     {
         // 게임 멈춘상태이면 끄기.
         if (fcSingleton<fcBattleManager>.Instance == null ||
+            fcBattleUIManager.instance == null ||
             fcBattleUIManager.instance.IsBattleFinish ||
             fcSingleton<fcBattleManager>.Instance.IsBattleSpeedBuff_AvailableStage(fcSingleton<fcBattleManager>.Instance.currentStageType) == false )
         {
