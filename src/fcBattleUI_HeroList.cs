@@ -144,7 +144,8 @@ public class fcBattleUI_HeroList : fcMonoSync
 		ushort battleID					= (ushort)sendinfo._data_int1;
 
 		fcBattleUI_HeroSkillButton target = FindHeroSkillButton(battleID);
-		target.ChargeReTreatCoolTimeSolo();
+		if(target != null)
+			target.ChargeReTreatCoolTimeSolo();
 	}
 	#endregion
 
