@@ -60,8 +60,8 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
 
 	#region MonoBehaviour
 	/// <summary>
-	/// Update drives the queued enumerators itself by calling MoveNext once per frame. Whatever an
-	/// item yields does not change that pace here, because Update ignores the yielded value.
+	/// Update starts each queued enumerator as a coroutine, so whatever an item yields (waits or
+	/// nested coroutines) is honoured before the item continues.
 	/// </summary>
 	void Update()
 	{
@@ -70,13 +70,26 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
 			// A new item is taken only when none is in progress, so two queued reveals never
 			// advance in the same frame.
 			if(_next_play == null && _result_play_list.Count > 0)
+			{
 				_next_play = _result_play_list.Dequeue();
-			// When MoveNext returns false the slot is cleared, and the next frame dequeues the
+				StartCoroutine(_RunNextPlay(_next_play));
+			}
+			// When the item finishes the slot is cleared, and the next frame dequeues the
 			// following item. An empty queue simply leaves the player idle.
-			if(_next_play != null && !_next_play.MoveNext())
-				_next_play = null;
 		}
 		_OnUpdate();
+	}
+	void OnEnable()
+	{
+		// A deactivation stops the running item's coroutine; the item goes on where it stopped.
+		if(_next_play != null)
+			StartCoroutine(_RunNextPlay(_next_play));
+	}
+	IEnumerator _RunNextPlay(IEnumerator play)
+	{
+		yield return StartCoroutine(play);
+		if(_next_play == play)
+			_next_play = null;
 	}
 	protected virtual void _OnUpdate()
 	{
@@ -215,6 +228,7 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
 
 		// 혹시 모를 기존 연출 정리
 		StopAllCoroutines();
+		_next_play = null;
 
         // 결과창 연출 방식에 따른 처리
 		ContentsRewardType reward_type = fcSingleton<fcUIManager>.Instance.GetContentRewardType(fcSingleton<fcBattleManager>.Instance.currentStageType);

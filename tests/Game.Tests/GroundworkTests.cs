@@ -19,9 +19,9 @@ public class GroundworkRun
 	public GroundworkRun()
 	{
 		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
-			+ "click " + Map + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 20; "
+			+ "click " + Map + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 26; "
 			+ "show UI_Canvas_Base/UIB_BattleResult/ResultPanel; show " + LevelUp + "RewardScroll; click " + LevelUp + "Btn_Confirm; wait 1; "
-			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Map + "Stage_1_1/UX_StageIcon_1_1/Btn_NowStage; wait 1", 45,
+			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Map + "Stage_1_1/UX_StageIcon_1_1/Btn_NowStage; wait 1", 60,
 			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Map.TrimEnd('/') + "; "
 			+ "click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Btn_Hero; wait 1; click " + Heroes + "UX_HeroGroupItem(Clone)[2]/Content/UI_HeroSettingItem(Clone)[2]/Btn_Main; wait 1; "
 			+ "show " + Heroes + "UX_HeroGroupItem(Clone)[2]; quit", seed: Stage1Current);

@@ -32,8 +32,8 @@ public class Modes2Flow
 			// J14 repeat battle: two runs of stage 1 (a single run is refused), the second started by the result's repeat notice
 			+ "click " + Minimap + "Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; wait 1; "
 			+ "click " + Replay + "Options/CustomCount; type " + Replay + "Custom/Input 1; click " + Replay + "Btn_OK; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
-			+ "type " + Replay + "Custom/Input 2; click " + Replay + "Btn_OK; wait 1; show MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 18; "
-			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 15; "
+			+ "type " + Replay + "Custom/Input 2; click " + Replay + "Btn_OK; wait 1; show MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 24; "
+			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 20; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
 			// J12 guild battle: Tester joins Knights, fights Wolves' Chloe for her rank, then has no battle left
 			+ JoinKnights + "show " + SquadWar + "SquadScrollRectList; " + FightFirst + "wait 18; "

@@ -53,7 +53,7 @@ public class Modes3Flow
 			// stage 1-1 with deck 4; its win finds the region boss, whose notice opens the boss list, where it is fought to its own result
 			+ "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
 			+ "show " + ModesFlow2.HpBars + "; wait 7; click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK; wait 1; click " + BossList + "UI_StageBossLobbyItem[3]/Btn_Move; wait 1; "
-			+ "click " + ModesFlow2.BossStart + "Btn_BattleStart; wait 18; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 5; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
+			+ "click " + ModesFlow2.BossStart + "Btn_BattleStart; wait 24; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 5; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// outpost with deck 4 from step 1: its clear time, then the favourites count the heroes that fought
 			+ "click " + ModesFlow.Battle + "Btn_Outpost; wait 1; click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck4; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Beginning; wait 18; show " + ModesFlow.OutpostResult + "ScorePanel/ClearTime; click " + ModesFlow.OutpostResult + "Btn_GetReward; wait 1; "

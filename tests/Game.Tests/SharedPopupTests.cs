@@ -10,7 +10,7 @@ public class SharedPopupRun
 		string map = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/";
 		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; click " + map + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_RewardInfo; wait 1; show MainPopUp_Canvas/UI_RewardInfoPopup; click MainPopUp_Canvas/UI_RewardInfoPopup/CoverBackground; "
-			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 17; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 23; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; "
 			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; "
 			+ "click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 1; quit", 45, seed: GroundworkRun.Stage1Current);
 	}
