@@ -103,7 +103,7 @@ public class fcBattleUI_Result_GuildBoss : fcBattleUI_Result_Base
 	{
 		// Checked every frame: retry is shown only if the boss did not change during the battle,
 		// the boss time has not run out, and this battle has not already been finished.
-		_retry_button.gameObject.SetActive(fcGuildManager.Instance.p_Current_BossInfo.p_ChangeBoss_in_battleRoom == false);
+		_retry_button.gameObject.SetActive(fcGuildManager.Instance.p_Current_BossInfo != null && fcGuildManager.Instance.p_Current_BossInfo.p_ChangeBoss_in_battleRoom == false);
 
 		if (_retry_button.gameObject.activeInHierarchy)
 		{
