@@ -165,9 +165,9 @@ public class fcBattleUI_Result_HeroStory : fcBattleUI_Result_Base
 
     public void SetRewardIcon(int step)
     {
-        // step / 3 is integer division, so rewardStep never has a fraction and isActiveReward
-        // reduces to whether a reward group key is set. Example: step 7 gives 2, not 2.33.
-        float rewardStep = step / 3;
+        // step / 3.0f keeps the fraction, so isActiveReward holds only on a multiple of three
+        // with a reward group key set. Example: step 7 gives 2.33, not 2.
+        float rewardStep = step / 3.0f;
         bool isActiveReward = (((int)rewardStep == rewardStep) && (_rewardGroupKey > 0));
 
         _rewardIndex = -1;
