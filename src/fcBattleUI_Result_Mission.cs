@@ -308,7 +308,7 @@ public class fcBattleUI_Result_Mission : fcBattleUI_Result_Base
 
 		if (_canvasGroupBottomLine)
         {
-            while (_canvasGroupBottomLine.alpha < 0.0f)
+            while (_canvasGroupBottomLine.alpha < 1.0f)
             {
                 _canvasGroupBottomLine.alpha = Mathf.Clamp(_canvasGroupBottomLine.alpha + Time.deltaTime * 3.0f, 0.0f, 1.0f);
 
