@@ -113,14 +113,14 @@ public class fcBattleUI_Result_Outpost : fcBattleUI_Result_Base
         if (_btnShowResultPanel != null)
         {
             _btnShowResultPanel.onClick.AddListener(_OnHandle_ShowScorePanel);
-            fcUIUtil.SetGameTextToChild(_btnShowResultPanel, "Text", "UI_Outpost_Result_ShowReward");
+            fcUIUtil.SetGameTextToChild(_btnShowResultPanel, "Text", "UI_Outpost_Result_ShowScore");
         }
 
         if (_btn_getReward != null)
         {
             _btn_getReward.onClick.AddListener(_OnHandle_ShowRewardPanel);
 
-            fcUIUtil.SetGameTextToChild(_btn_getReward, "Text", "UI_Outpost_Result_ShowScore");
+            fcUIUtil.SetGameTextToChild(_btn_getReward, "Text", "UI_Outpost_Result_ShowReward");
         }
 
         if (_txtLastStepDescription != null)
