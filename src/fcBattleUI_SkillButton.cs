@@ -391,9 +391,9 @@ public class fcBattleUI_SkillButton : fcMonoSync
 			if (_skillData != null && _skillData.IsSpecialSkill() == true)
 			{
 				int jewel_skill_value = fcUIUtil.GetJewelSkillValue(hero_info.hero_key, _heroCharacter.characterData.GetArrayNumSkillKey(_skillData._key), CostumeType.Count);
-				// For special skills this sets _isSkillLock true when the jewel value is above
+				// For special skills this sets _isSkillLock false when the jewel value is above
 				// zero.
-				_isSkillLock = (jewel_skill_value > 0);
+				_isSkillLock = (jewel_skill_value <= 0);
 			}
 			else if (_skillData != null && fcUIUtil.IsEnableSkillPerGrade((HERO_GRADE_TYPE)hero_info.grade, _heroCharacter.characterData.GetArrayNumSkillKey(_skillData._key) + 1))
 			{
