@@ -151,9 +151,10 @@ public class fcBattleUI_TeamHpBar : fcMonoSync {
 		var playerHpRate = 0f;
 
 		// Lerp by deltaTime times speed moves a fraction of the remaining gap each frame; the loop
-		// ends when the float reaches the target exactly.
+		// snaps to the target once a step no longer moves the float, so the loop ends.
 		while(_playerCurrentHp != current_hp) {
-			_playerCurrentHp = Mathf.Lerp(_playerCurrentHp, current_hp, Time.deltaTime * _animationSpeedPlayer);
+			var nextHp       = Mathf.Lerp(_playerCurrentHp, current_hp, Time.deltaTime * _animationSpeedPlayer);
+			_playerCurrentHp = (nextHp == _playerCurrentHp && Time.deltaTime > 0f) ? current_hp : nextHp;
 			playerHpRate     = (total_hp > 0) ? _playerCurrentHp / total_hp : 0f;
 
 			_imgPlayerHpDummy.fillAmount = playerHpRate;
@@ -180,7 +181,8 @@ public class fcBattleUI_TeamHpBar : fcMonoSync {
 		var enemyHpRate = 0f;
 
 		while(_enemyCurrentHp != current_hp) {
-			_enemyCurrentHp = Mathf.Lerp(_enemyCurrentHp, current_hp, Time.deltaTime * _animationSpeedEnemy);
+			var nextHp      = Mathf.Lerp(_enemyCurrentHp, current_hp, Time.deltaTime * _animationSpeedEnemy);
+			_enemyCurrentHp = (nextHp == _enemyCurrentHp && Time.deltaTime > 0f) ? current_hp : nextHp;
 			enemyHpRate		= (total_hp > 0) ? _enemyCurrentHp / total_hp : 0f;
 
 			_imgEnemyHpDummy.fillAmount = enemyHpRate;
@@ -261,7 +263,7 @@ public class fcBattleUI_TeamHpBar : fcMonoSync {
 
 		worldBoss.characterInfo.SetHp(WorldBossMaxHp);
 
-		var changeAlphaColor = _imgEnemyRecoveryEffectCover.color;
+		var changeAlphaColor = _imgEnemyRecoveryEffectCover ? _imgEnemyRecoveryEffectCover.color : Color.white;
 
 		bool alphaUp = false;
 
@@ -288,7 +290,9 @@ public class fcBattleUI_TeamHpBar : fcMonoSync {
 			if(_imgEnemyHp) {
 				_imgEnemyHp.fillAmount = score / WorldBossMaxHp;
 
-				_imgEnemyRecoveryEffectCover.fillAmount = _imgEnemyHp.fillAmount;
+				if(_imgEnemyRecoveryEffectCover) {
+					_imgEnemyRecoveryEffectCover.fillAmount = _imgEnemyHp.fillAmount;
+				}
 			}
 
 			if(_imgEnemyRecoveryEffectCover) {
