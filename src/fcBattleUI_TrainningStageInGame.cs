@@ -415,11 +415,12 @@ public class fcBattleUI_TrainningStageInGame : fcMonoSync, fcI_AutoSetUIComp
 		}
 
 		float enemyHpRate = 0.0f;
-		// Lerp by deltaTime*2 closes the gap proportionally and reaches the float target only
-		// through rounding, so the loop ends once the values compare equal.
+		// Lerp by deltaTime*2 closes the gap proportionally; once a step no longer moves the value,
+		// it snaps to the target so the loop ends.
 		while (_enemyCurrentHp != current_hp)
 		{
-			_enemyCurrentHp = Mathf.Lerp(_enemyCurrentHp, current_hp, Time.deltaTime * 2.0f);
+			float nextHp = Mathf.Lerp(_enemyCurrentHp, current_hp, Time.deltaTime * 2.0f);
+			_enemyCurrentHp = (nextHp == _enemyCurrentHp && Time.deltaTime > 0) ? current_hp : nextHp;
 			enemyHpRate = total_hp > 0 ? _enemyCurrentHp / total_hp : 0;
 			_enemyHp_dummy.value = enemyHpRate;
 			yield return null;
