@@ -117,6 +117,7 @@ public class fcBluetoothLE
 								if (data.Length > 10)
 								{
 									_data_string = data.Replace(processing, string.Empty);
+									_lst_bytes.Clear();
 
 									if (callback_data != null)
 										callback_data(_data_string);
