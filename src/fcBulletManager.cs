@@ -152,7 +152,7 @@ public class fcBulletManager : fcSingleton<fcBulletManager>
 
 					// Looks for the next not-yet-calculated target of the same attack and fires a
 					// new chain hop from where this one stopped.
-					var nextattakinfo = fcSingleton<fcBattleManager>.Instance.GetNonCalculatedAttackInfo(bullet.p_BattleAttackInfo._AttackInfoId_hash, bullet.p_attack_info.attacker.battleId);
+					var nextattakinfo = bullet.p_BattleAttackInfo != null ? fcSingleton<fcBattleManager>.Instance.GetNonCalculatedAttackInfo(bullet.p_BattleAttackInfo._AttackInfoId_hash, bullet.p_attack_info.attacker.battleId) : null;
 					if(nextattakinfo != null)
 					{	
 						fcCharacter target = fcSingleton<fcBattleManager>.Instance.GetCharacter(nextattakinfo._attackInfo.target_battle_id);
