@@ -901,7 +901,7 @@ public class fcCharacter
 	/// </summary>
 	public void SetMovePath(Vector2[] path_pos, bool is_start, int path_index, float path_time)
 	{
-		if (is_start)
+		if (is_start && path_pos.Length <= 1)
 		{
 			_pathPositions.Clear();
 		}
@@ -961,6 +961,10 @@ public class fcCharacter
 					path_pos[0] = new Vector2(p_position.x, p_position.z);
 				}
 			}
+		}
+		if (is_start)
+		{
+			_pathPositions.Clear();
 		}
 		_pathPositions.AddRange(path_pos);
 		if (!is_start)
