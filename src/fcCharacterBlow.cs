@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Briefly tints every skinned mesh under a parent, then restores the old color.
@@ -12,6 +13,7 @@ public class fcCharacterBlow : MonoBehaviour {
 	protected GameObject		_parent;
 	protected Color				_color;
 	protected bool				_isBlow;
+	private Dictionary<SkinnedMeshRenderer, Color> _colors = new Dictionary<SkinnedMeshRenderer, Color>();
 
 	public void ChangeColor(GameObject parent, float rollbackTime, Color setColor)
 	{
@@ -31,9 +33,10 @@ public class fcCharacterBlow : MonoBehaviour {
 			{
 				// The color is saved only on the first tint, so repeated hits before rollback
 				// never save a tinted color as the original.
-				if(!_isBlow)
+				if(!_colors.ContainsKey(r))
 				{
 					_color = r.material.GetColor(fcShaderSerializable._id_color);
+					_colors[r] = _color;
 					_isBlow = true;
 				}
 				r.material.SetColor(fcShaderSerializable._id_color, setColor);
@@ -55,9 +58,12 @@ public class fcCharacterBlow : MonoBehaviour {
 		{
 			if(r.material.HasProperty(fcShaderSerializable._id_color))
 			{
-				r.material.SetColor(fcShaderSerializable._id_color, _color);
+				Color saved;
+				if(_colors.TryGetValue(r, out saved))
+					r.material.SetColor(fcShaderSerializable._id_color, saved);
 			}
 		}
+		_colors.Clear();
 
 		// Cleared so the next flash saves the current color again.
 		_isBlow = false;
