@@ -82,6 +82,8 @@ public class fcCharacterInfo
             _data_character = fcDataManager.Instance.GetDataInfo<fcDataInfoHero>(info.hero_key, fcE_DATAINFO_TYPE.Hero);
 			if(_data_character == null)
 				return;
+            _isWorldBoss = false;
+            _is_elite = false;
         }
 
 		_team_id    = info.team_id;
