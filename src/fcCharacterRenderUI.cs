@@ -181,7 +181,10 @@ public class fcCharacterRenderUI
 				}
 				
 				// This depends on the card view created in SetCharacterDataInfo.
-				_heroRenderView.gameObject.SetActive(true);
+				if (_heroRenderView != null)
+				{
+					_heroRenderView.gameObject.SetActive(true);
+				}
 				_animController.PlayInEditorWindow("Pose");
 			}
 			else
@@ -199,7 +202,10 @@ public class fcCharacterRenderUI
 					_animController.PlayInEditorWindow(_lstAnimationClipName[_selectAni].text);
 				}
 
-				_heroRenderView.gameObject.SetActive(false);
+				if (_heroRenderView != null)
+				{
+					_heroRenderView.gameObject.SetActive(false);
+				}
 			}
 
 			if(false == _isPlay)
@@ -348,7 +354,7 @@ public class fcCharacterRenderUI
 		if (_selectedCardEffectKey != _selectedPrevCardEffectKey)
 		{
 			_selectedPrevCardEffectKey = _selectedCardEffectKey;
-			if (_heroRenderView.gameObject.activeInHierarchy)
+			if (_heroRenderView != null && _heroRenderView.gameObject.activeInHierarchy)
 			{
 				_heroRenderView.SetChangeCardEffect(_selectedPrevCardEffectKey);
 			}
@@ -429,6 +435,7 @@ public class fcCharacterRenderUI
 
 			if (false == _isPlay)
 			{
+				_sliderCurrentTime = animTime / currentAnimationClip.length;
 				_animController.PlayNormalizedTime(_sliderCurrentTime);
 				_animController.SetSpeed(fcAnimationController.fcE_Speed_Type.Immediately, currentAnimStateInfo.fullPathHash, 0f);
 			}
