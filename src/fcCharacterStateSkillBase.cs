@@ -48,6 +48,7 @@ public class fcCharacterStateSkillBase : fcCharacterState
 		}
 		
 		_character.useSkillKey = skill_key;
+		_is_specialSkill_CameraWork = false;
 		
 		fcDataInfoSkill skilldata = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>( skill_key, fcE_DATAINFO_TYPE.Skill );
 		if( skilldata != null && skilldata._skill_type != fcE_SKILL_TYPE.NormalAttack )
