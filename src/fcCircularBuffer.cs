@@ -272,8 +272,13 @@ public class fcCircularBuffer
 	{
 		fcCircularBuffer result = new fcCircularBuffer( op1.Capacity + op2.Capacity );
 
-		result.Write( op1.Data, op1.Capacity );
-		result.Write( op2.Data, op2.Capacity );
+		byte[] bytes1 = new byte[op1.Size];
+		op1.ReadOnly( bytes1, op1.Size );
+		result.Write( bytes1, op1.Size );
+
+		byte[] bytes2 = new byte[op2.Size];
+		op2.ReadOnly( bytes2, op2.Size );
+		result.Write( bytes2, op2.Size );
 
 		return result;
 	}
