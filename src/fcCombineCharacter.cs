@@ -184,15 +184,20 @@ public class fcCombineCharacter
 
 	private static void Reset_BaseParts(ref GameObject base_character, ref GameObject go_parts)
 	{
-		// Does nothing unless both objects are active in the hierarchy, and leaves go_parts alive
-		// in that case.
+		// Does nothing unless both objects are active in the hierarchy, and destroys go_parts in
+		// that case.
 		if (base_character == null || go_parts == null || !base_character.activeInHierarchy || !go_parts.activeInHierarchy)
 		{
+			if (go_parts != null)
+			{
+				DestoryGameObject(go_parts);
+			}
 			return;
 		}
 		SkinnedMeshRenderer[] componentsInChildren = go_parts.GetComponentsInChildren<SkinnedMeshRenderer>();
 		if (componentsInChildren == null || componentsInChildren.Length <= 0)
 		{
+			DestoryGameObject(go_parts);
 			return;
 		}
 		// All existing slots, base and equipment alike, are destroyed before the new base parts
