@@ -345,7 +345,7 @@ public class fcDataInfoHero : fcDataInfoCharacterBase
                 stat = pInfo._baseHp + pLevelInfo._addHp;
                 break;
             case HERO_STAT_TYPE.AttackSpeed:
-                stat = pInfo._baseAttackSpeed + pLevelInfo._addAttackSpeed;
+                stat = pInfo._baseAttackSpeed - pLevelInfo._addAttackSpeed;
                 break;
             case HERO_STAT_TYPE.MoveSpeed:
                 stat = pInfo._baseMoveSpeed + pLevelInfo._addMoveSpeed;
