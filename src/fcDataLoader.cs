@@ -184,7 +184,7 @@ public class fcDataLoader
 							Element.m_Data = strSubLine;
 							break;
 						case fcE_DATA_TYPE.FLOAT:
-							Element.m_Data = Convert.ToSingle(strSubLine);
+							Element.m_Data = Convert.ToSingle(strSubLine, System.Globalization.CultureInfo.InvariantCulture);
 							break;
 						case fcE_DATA_TYPE.BOOL:
 							Element.m_Data = Convert.ToBoolean(strSubLine);
