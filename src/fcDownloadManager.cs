@@ -91,9 +91,9 @@ public sealed class fcDownloadManager : MonoBehaviour
 
             if( down_info._call_back_func != null )
             {
-                // The second argument is passed as true on this cached path, while _UpdateDown
-                // passes its error flag in the same place.
-                down_info._call_back_func( old_down_info, true );
+                // The second argument is the error flag, as in _UpdateDown; a cached result is no
+                // error.
+                down_info._call_back_func( old_down_info, false );
             }
         }
         else
@@ -140,15 +140,15 @@ public sealed class fcDownloadManager : MonoBehaviour
         }
         else if( true == down_info._add_result )
         {
-            // Add throws on a duplicate key; AddDown's cache check only applies when _add_result
-            // is set on both requests.
-            _dic_result_down.Add( upper_name, down_info );
+            // A file queued twice before its first download finishes keeps the first result.
+            if( _dic_result_down.ContainsKey( upper_name ) == false )
+                _dic_result_down.Add( upper_name, down_info );
             _AddResDownLanguage( upper_name, down_info );
         }
 
-        // Back to Idle before the callback, so a download queued from the callback can start on
-        // the next Update.
-        _state = fcE_Down_State.Idle;
+        // Back to Idle before the callback, unless stopped meanwhile, so a download queued from
+        // the callback can start on the next Update.
+        if( _state == fcE_Down_State.Download ) _state = fcE_Down_State.Idle;
         
         if( down_info._call_back_func != null )
         {
