@@ -106,6 +106,10 @@ public class fcFacebook : MonoBehaviour
                 // fail login to facebook
                 if(null != error_callback)
                     error_callback(result.Error);
+            } else if(null != result && result.Cancelled) {
+                // login cancelled by user
+                if(null != error_callback)
+                    error_callback("Cancelled Response");
             } else {
                 // 언어
                 p_facebook.RequestLocale();
