@@ -606,7 +606,7 @@ public abstract class fcFrameEdit
     {
         edit.RemoveAll();
         this._listChilds.Remove(edit);
-        this._jsonNode.Remove(edit._jsonNode.Value);
+        this._jsonNode["type"].Remove(edit._jsonNode);
 
     }
 
@@ -803,6 +803,7 @@ public class fcFrameEffect : fcFrameEdit, fcFrameBase
         UnityEngine.Vector3 point = UnityEngine.Vector3.zero;
 
         fcAnimationController animController = parent.GetComponent<fcAnimationController>();
+        UnityEngine.GameObject attacker = parent;
 
         // Any target type other than None moves the effect onto the current target's object when
         // one exists, otherwise it stays on the caster.
@@ -890,7 +891,7 @@ public class fcFrameEffect : fcFrameEdit, fcFrameBase
         if (this._attackerDirection)
         {
             effect.gameObject.transform.parent = null;
-            effect.gameObject.transform.rotation = parent.transform.rotation;
+            effect.gameObject.transform.rotation = attacker.transform.rotation;
         }
         effect.gameObject.SetActive(true);
 
@@ -957,6 +958,8 @@ public class fcFrameEnableTag : fcFrameEdit, fcFrameBase
 
     private float _duration;
 
+    private bool _executed;
+
     public fcFrameEnableTag(string name, SimpleJSON.JSONNode node) :
         base(name, node)
     {
@@ -990,6 +993,7 @@ public class fcFrameEnableTag : fcFrameEdit, fcFrameBase
 
     public void Execute(UnityEngine.GameObject parent, float currentTime, bool isVisible)
     {
+        this._executed = true;
         this.Run_SetRenderer(parent);
     }
 
@@ -1091,6 +1095,11 @@ public class fcFrameEnableTag : fcFrameEdit, fcFrameBase
     /// </summary>
     public void EndProcess(UnityEngine.GameObject parent)
     {
+        if (!this._executed)
+        {
+            return;
+        }
+        this._executed = false;
         this.Run_SetRenderer(parent);
     }
 
