@@ -91,7 +91,7 @@ public class fcFrameModel : fcFrameEdit, fcFrameBase
             // on the parent itself.
             if (_isTarget)
             {
-                if (null == objTarget) { objTarget = animationController.character.targetCharacter.characterObject; }
+                if (null == objTarget && null != animationController.character.targetCharacter) { objTarget = animationController.character.targetCharacter.characterObject; }
             }
             else
             {
