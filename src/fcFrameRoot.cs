@@ -25,7 +25,7 @@ public abstract class fcFrameRoot
         jsonRootNode["value"] = classType;
 
         // Index -1 appends to the JSON array.
-        _jsonClass["type"][-1] = jsonRootNode;
+        _jsonClass["class"][-1] = jsonRootNode;
     }
 
     public fcFrameEdit AddChild(string classType, string className)
@@ -36,7 +36,7 @@ public abstract class fcFrameRoot
         jsonClass["name"] = className;
         jsonClass["value"] = classType;
 
-        _jsonClass["type"][-1] = jsonClass;
+        _jsonClass["class"][-1] = jsonClass;
 
         retVal = _CreateClassType(classType, className, jsonClass);
 
@@ -44,8 +44,8 @@ public abstract class fcFrameRoot
         // JSON and the child list stay in step.
         if (null == retVal)
         {
-            int end = _jsonClass["type"].Count - IF_CONSTANT.ONE;
-            _jsonClass["type"].Remove(end);
+            int end = _jsonClass["class"].Count - IF_CONSTANT.ONE;
+            _jsonClass["class"].Remove(end);
             return null;
         }
 
@@ -192,7 +192,9 @@ public abstract class fcFrameRoot
 
         if (0 == ROOT.Count) { return false; }
 
-        if (false == ParseJsonToFrameData(ROOT)) { return false; }
+        List<fcFrameEdit> prevChilds = _listChilds;
+        _listChilds = new List<fcFrameEdit>();
+        if (false == ParseJsonToFrameData(ROOT)) { _listChilds = prevChilds; return false; }
 
         // The parsed tree is stored only after every step succeeded, so a failed load keeps the
         // previous JSON.
