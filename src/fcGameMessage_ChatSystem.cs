@@ -28,11 +28,11 @@ public class alnoDex_Packet_JoinChatRoomAck : fcGameMessage
         fcSingleton<fcChatManager2>.Instance.SetCurrentRoom_NO(_ack._room_no);
         
         uint defaultChannelHash = string_Expension.Hash(fcSingleton<fcChatManager2>.Instance.GetDefaultChannelName());
-        // The upper 32 bits of the saved channel number hold a channel name hash, matched against
+        // The upper 32 bits of the joined room number hold a channel name hash, matched against
         // the default channel name hash.
-        uint lastChannelHash = (uint)(fcSingleton<fcUserConfig>.Instance.p_last_channel_number >> 32);
+        uint lastChannelHash = (uint)(_ack._room_no >> 32);
 
-        // If the remembered channel is the default one, 0 is saved so the default is used next
+        // If the joined channel is the default one, 0 is saved so the default is used next
         // time; otherwise the new room number is kept.
         if (defaultChannelHash == lastChannelHash)
             fcSingleton<fcUserConfig>.Instance.SetLastChannelNumber(0ul);
