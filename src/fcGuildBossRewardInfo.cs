@@ -89,17 +89,19 @@ public class fcGuildBossRewardInfo {
 
 		int rank = 1;
 		int tieCount = 0;
+		long prevDamage = 0;
 		// A non-tied entry skips past the ranks used by the tied run before it.
 		lst.ForEach( x => {
-			if ( x.p_Tie ) {
+			if ( tieCount > 0 && x.p_Damage_point == prevDamage ) {
 				x.SetRank( rank );
 				tieCount++;
 			}
 			else {
-				x.SetRank( rank + tieCount );
-				tieCount = 0;
-				rank++;
+				rank += tieCount;
+				x.SetRank( rank );
+				tieCount = 1;
 			}
+			prevDamage = x.p_Damage_point;
 		} );
 	}
 }
