@@ -1036,8 +1036,9 @@ public class fcGuildManager : fcSingleton<fcGuildManager>, IDisposable, fcI_Sync
         long myMatchGuildPoint = 0;
         string targetMatchGuildName = string.Empty;
         long targetMatchGuildPoint = 0;
+        bool isMyGuildPrimary = ack._guild_no == this._player_guild.p_GuildNo;
 
-        if (ack._guild_no == this._player_guild.p_GuildNo)
+        if (isMyGuildPrimary)
         {
             myMatchGuildName = this._player_guild.p_Name;
             myMatchGuildPoint = ack._guild_Battle_point;
@@ -1052,11 +1053,11 @@ public class fcGuildManager : fcSingleton<fcGuildManager>, IDisposable, fcI_Sync
             myMatchGuildPoint = ack._target_guild_Battle_point;
         }
 
-        this._myguildMatchInfo = new fcGuildBattle_MatchGuildInfo(myMatchGuildName, myMatchGuildPoint, ack._world_no);
-        this._myguildMatchInfo.UpdateBattleWinRate(ack._win_count, ack._lose_count);
+        this._myguildMatchInfo = new fcGuildBattle_MatchGuildInfo(myMatchGuildName, myMatchGuildPoint, isMyGuildPrimary ? ack._world_no : ack._target_world_no);
+        this._myguildMatchInfo.UpdateBattleWinRate(isMyGuildPrimary ? ack._win_count : ack._enemy_win_count, isMyGuildPrimary ? ack._lose_count : ack._enemy_lose_count);
 
-        this._targetguildMatchInfo = new fcGuildBattle_MatchGuildInfo(targetMatchGuildName,targetMatchGuildPoint,ack._target_world_no);
-        this._targetguildMatchInfo.UpdateBattleWinRate(ack._enemy_win_count, ack._enemy_lose_count);
+        this._targetguildMatchInfo = new fcGuildBattle_MatchGuildInfo(targetMatchGuildName,targetMatchGuildPoint,isMyGuildPrimary ? ack._target_world_no : ack._world_no);
+        this._targetguildMatchInfo.UpdateBattleWinRate(isMyGuildPrimary ? ack._enemy_win_count : ack._win_count, isMyGuildPrimary ? ack._enemy_lose_count : ack._lose_count);
     }
 
     /// <summary>
