@@ -194,7 +194,7 @@ public class fcIBL : MonoBehaviour {
 	/// </summary>
 	private IEnumerator UpdateExposure(){
 		if(_curve_exposure == null){
-			yield return 0;
+			yield break;
 		}
 
 		float			play_time 	= 0.0f;
