@@ -380,7 +380,7 @@ public class fcKakao_InGameManager : fcSingleton< fcKakao_InGameManager>, System
             fcKaKaoInvitableFriendInfo addinfo = new fcKaKaoInvitableFriendInfo( each );
             addinfo._index = _InvitableFrinedIndex;
             _kaKaoRecommendInvitableFrinedInfos.Add( addinfo );
-            // Only recommended entries go into the combined list exposed through
+            // Recommended entries go into the combined list exposed through
             // p_KaKakaoInvitableFrinedInfo_CurrentAll.
             _kaKakaoInvitableFrinedInfo_CurrentAll.Add( addinfo );
             ++_InvitableFrinedIndex;
@@ -406,6 +406,7 @@ public class fcKakao_InGameManager : fcSingleton< fcKakao_InGameManager>, System
             fcKaKaoInvitableFriendInfo addinfo = new fcKaKaoInvitableFriendInfo(each);
             addinfo._index = _InvitableFrinedIndex;
             _kaKaoInvitableFrinedInfos.Add( addinfo );
+            _kaKakaoInvitableFrinedInfo_CurrentAll.Add( addinfo );
             ++_InvitableFrinedIndex;
             temp.Add( each );
         }
