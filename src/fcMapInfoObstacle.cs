@@ -39,7 +39,7 @@ public class fcMapInfoObstacle
 
 	/// <summary>
 	/// Returns the four XZ corners relative to the obstacle centre, scaled and turned by _rotation
-	/// degrees. E.g. scale x 2, z 4 at 90° maps (1,2) to (-2,1).
+	/// degrees. E.g. scale x 2, z 4 at 90° maps (1,2) to (2,-1).
 	/// </summary>
 	public Vector2[] GetShape()
 	{
@@ -58,8 +58,8 @@ public class fcMapInfoObstacle
 		{
 			shape[ i ] = Vector2.Scale( shape[ i ], scale );
 
-			float rotX = shape[ i ].x * rotCos - shape[ i ].y * rotSin;
-			float rotY = shape[ i ].x * rotSin + shape[ i ].y * rotCos;
+			float rotX = shape[ i ].x * rotCos + shape[ i ].y * rotSin;
+			float rotY = -shape[ i ].x * rotSin + shape[ i ].y * rotCos;
 
 			shape[ i ].Set( rotX, rotY );
 		}
