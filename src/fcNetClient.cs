@@ -333,7 +333,20 @@ public class fcNetClient
             return;
 		}
 
-        _networkStream.BeginRead(buffer, 0, buffer.Length, new AsyncCallback(ReadCallback), buffer);
+        NetworkStream stream = _networkStream;
+        if (stream == null)
+        {
+            return;
+        }
+
+        try
+        {
+            stream.BeginRead(buffer, 0, buffer.Length, new AsyncCallback(ReadCallback), buffer);
+        }
+        catch (ObjectDisposedException)
+        {
+            return;
+        }
 	}
 	
 	public bool Dispatch()
