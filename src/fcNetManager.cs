@@ -198,6 +198,10 @@ public class fcNetManager : fcSingleton<fcNetManager>
 	{
 		string str = new string(strString);
 		int index = str.IndexOf('\0');
+		if (index < 0)
+		{
+			return str;
+		}
 		if (index > 0)
 		{
 			return str.Substring(0, str.IndexOf('\0'));
@@ -399,15 +403,13 @@ public class fcNetManager : fcSingleton<fcNetManager>
 				}
 			}
 			
-			if (type == fcPacketType.Packet_None)
+			if (type != fcPacketType.Packet_None)
 			{ // If failed to find Ack, do not show waiting.
-				return;
+				// Start waiting.
+				fcUI_WaitingMessageManager.instance.Show(type, update_time);
+				
+				this.SetCheckSendTime();
 			}
-			
-			// Start waiting.
-            fcUI_WaitingMessageManager.instance.Show(type, update_time);
-			
-			this.SetCheckSendTime();
 		}
 
 		_net_client.Send(req.PacketToByte());
