@@ -1055,6 +1055,7 @@ public class fcOtherData
 		else if(otherData._name == "MinAttackSpeed" )
 		{
 			_SetMinStatValue( HERO_STAT_TYPE.AttackSpeed, otherData._float_data1 );
+			_minAttackSpeed = otherData._float_data1;
 		}
 		else if(otherData._name == "MinMoveSpeed" )
 		{
@@ -1127,6 +1128,7 @@ public class fcOtherData
 		else if(otherData._name == "MaxAttackSpeed" )
 		{
 			_SetMaxStatValue( HERO_STAT_TYPE.AttackSpeed, otherData._float_data1 );
+			_maxAttackSpeed = otherData._float_data1;
 		}
 		else if(otherData._name == "MaxMoveSpeed" )
 		{
