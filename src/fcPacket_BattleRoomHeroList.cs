@@ -334,7 +334,7 @@ public class fcPacket_HeroAllStatAck: fcPacketBase_Ack
 	
 	public override fcPacketType type
 	{
-		get { return fcPacketType.Packet_LoadCompleteBattleRoomAck; }
+		get { return fcPacketType.Packet_HeroAllStatAck; }
 	}
 	
 	protected override void _ByteToPacket( ref fcByteStream stream )
@@ -459,7 +459,7 @@ public class fcPacket_FinishBattleAck : fcPacketBase_Ack
 
     public override fcPacketType type
     {
-        get { return fcPacketType.Packet_HeroStatAck; }
+        get { return fcPacketType.Packet_FinishBattleAck; }
     }
 
     protected override void _ByteToPacket(ref fcByteStream stream )
@@ -499,7 +499,7 @@ public class fcPacket_ExitBattleAck : fcPacketBase_Ack
 
     public override fcPacketType type
     {
-        get { return fcPacketType.Packet_HeroStatAck; }
+        get { return fcPacketType.Packet_ExitBattleAck; }
     }
 
     protected override void _ByteToPacket(ref fcByteStream stream )
