@@ -12,7 +12,7 @@ public class fcPacket_SetCardsLevelExpAck : fcPacketBase_Ack
 
     #region abstract
 
-    public override fcPacketType type { get { return (fcPacketType.Packet_SetHerosLevelExpAck); } }
+    public override fcPacketType type { get { return (fcPacketType.Packet_SetCardsLevelExpAck); } }
     protected override void _ByteToPacket(ref fcByteStream stream)
     {
         // Exactly 20 entries are read; changing this count shifts every byte after it on the wire.
