@@ -61,7 +61,7 @@ public class fcResourceUtil
         {
             nEncoding = Encoding.UTF8;
         }
-        else if (btData[0] == 0xFE && btData[1] == 0xFF && btData[2] == 0x00)
+        else if (btData[0] == 0xFE && btData[1] == 0xFF)
         {
             nEncoding = Encoding.BigEndianUnicode;
         }
@@ -115,11 +115,10 @@ public class fcResourceUtil
             }
         }
 
-        // A buffer that ends partway through a multi-byte character throws instead of returning
-        // false, so callers of GetEncodingType see an exception.
+        // A buffer that ends partway through a multi-byte character is not valid UTF-8.
         if (charByteCounter > 1)
         {
-            throw new Exception("Error byte format");
+            return false;
         }
 
         return true;
