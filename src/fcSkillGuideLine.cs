@@ -33,7 +33,7 @@ using UnityEngine;
 			{
 				guide_line	=	AssetName.Effect.GUIDE_180;
 			}
-			else if(angle >= 90)
+			else if(angle > 0)
 			{
 				guide_line	=	AssetName.Effect.GUIDE_90;
 			}
