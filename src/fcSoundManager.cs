@@ -75,6 +75,7 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
             if (m_BGSound && !_currentLowVolume && !_other_low)
             {
                 _currentLowVolume = true;
+                _originVolume = m_BGSound.volume;
             }
             if( m_BGSound && !_other_low)
                 m_BGSound.volume = _originVolume * 0.2f;
@@ -782,7 +783,17 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
         fcSoundListInfo _info = _soundLoadListInfo[(int)soundType];
         if (_info == null) { return; }
 
-        fcSoundInfo check_info = _SoundList.Find(item => { return item.m_strName == _info._fileName; });
+        fcSoundInfo check_info = _SoundList.Find(item =>
+        {
+            if (item.m_strName == _info._fileName)
+                return true;
+            for (int n = 1; n <= _info._numCount; ++n)
+            {
+                if (item.m_strName == string.Format("{0}{1}", _info._fileName, n))
+                    return true;
+            }
+            return false;
+        });
         if (check_info != null)
         {
             if (0f == check_info.time)
