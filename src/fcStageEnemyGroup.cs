@@ -42,8 +42,8 @@ public class fcStageEnemyGroup
 		_skill_level	= jsonNode["SkillLevel"].AsInt;
 
 		string			spawn_type	= (string)jsonNode["SpawnType"];
-		// A missing SpawnType reads as an empty string and keeps Normal.
-		if(spawn_type.Length > 0)
+		// A missing or empty SpawnType keeps Normal.
+		if(!String.IsNullOrEmpty(spawn_type))
 		{
 			_spawn_type	= (fcE_Spawn_Type)Enum.Parse(typeof(fcE_Spawn_Type), spawn_type);
 		}
