@@ -244,6 +244,7 @@ public class fcStageManager : fcSingleton<fcStageManager>
                     fcResourceManager.ClearPreload(fcE_Preload_Type.Battle2);
                     break;
             }
+            preload_type = fcSingleton<fcBattleManager>.Instance.p_current_preload_type;
             // Forces a collection after dropping the old slot so its assets can be freed before
             // new ones load.
             GC.Collect();
@@ -314,13 +315,12 @@ public class fcStageManager : fcSingleton<fcStageManager>
                         if (costume == null || costume._is_shadow)
                             continue;
 
-                        // The check uses the name with ".prefab" while the load request passes the
-                        // bare model name.
+                        // The check and the load request both use the name with ".prefab".
                         if (!fcResourceManager.IsPreload(costume._model + ".prefab"))
                         {
                             ++_preload_count;
                             fcResourceManager.AddAsyncLoadData(preload_type,
-                                                                costume._model,
+                                                                costume._model + ".prefab",
                                                                 typeof(GameObject),
                                                                 delegate (string name, UnityEngine.Object obj, object param)
                                                                 {
@@ -826,8 +826,8 @@ public class fcStageManager : fcSingleton<fcStageManager>
 
     public void StopStageSound()
     {
-        if(_stageInfo != null && !string.IsNullOrEmpty(_stageInfo._bgm))
-            fcSingleton<fcSoundManager>.Instance.RemoveSound(_stageInfo._bgm, BGM_CHANGE_FADE_OUT);
+        if(_stageInfo != null && !string.IsNullOrEmpty(_prev_battleSound))
+            fcSingleton<fcSoundManager>.Instance.RemoveSound(_prev_battleSound, BGM_CHANGE_FADE_OUT);
         
     }
 
