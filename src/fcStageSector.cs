@@ -49,14 +49,15 @@ public class fcStageSector
 	}
 
 	/// <summary>
-	/// Only the two derived lists are cleared; every other list is appended to, so loading the same
-	/// sector twice doubles its groups.
+	/// Only the two derived lists and the enemy lookup are cleared; every other list is appended
+	/// to, so loading the same sector twice doubles its groups.
 	/// </summary>
 	public bool Load(SimpleJSON.JSONNode jsonNode)
 	{
 		// 보스 스테이지에서 해당 데이터가 계속 쌓이는 것을 막기 위해. (다이나믹 스테이지)
 		_enemy_score_list.Clear();
 		_wave_event_group_index.Clear();
+		_enemy_list.Clear();
 
 		_name = jsonNode["Name"];
 		_position = jsonNode["Position"].AsVector3;
