@@ -736,6 +736,7 @@ public class fcStartSceneObject : MonoBehaviour {
 
     void			_SetPreloadVersionInfo(fcDownInfo downInfo, bool bError) {
         if (bError) {
+            _ShowError("GT_Not_Found_Network");
             return;
         }
 
