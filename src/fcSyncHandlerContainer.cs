@@ -40,7 +40,7 @@ public class fcSyncHandlerContainer<T> : IDisposable
 		{
 			// Handlers run in the order they were added; one that throws stops the rest for this
 			// message.
-			action_set.ForEach(x => x.Invoke(message));
+			new List<fcSyncHandlerBase>(action_set).ForEach(x => x.Invoke(message));
 		}
 	}
 
