@@ -48,6 +48,11 @@ public class fcTimer_Spotlight : fcTimer
             component._lst_taget_renderers = taget.GetComponentsInChildren<SkinnedMeshRenderer>(true);
             component._lst_taget_effect = taget.GetComponentsInChildren<ParticleSystem>(true);
         }
+        else
+        {
+            component._lst_taget_renderers = null;
+            component._lst_taget_effect = null;
+        }
 
         component.UpdateCharacterExposure(1f);
 
