@@ -37,7 +37,7 @@ public class fcTimer_ZoomInOut : fcTimer
         if ( _isReturnOrigin )
         {
             _factor = _factor / 2;
-            if ( factor >= factor / 2 && _isReverse )
+            if ( factor >= 0.5f && _isReverse )
             {
                 _start_fov = _taget_fov;
                 _taget_fov = _org_fov;
