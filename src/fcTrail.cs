@@ -126,7 +126,7 @@ public class fcTrail : MonoBehaviour
     public void EmitTrail(bool is_emit, float trail_life = 0)
     {
         // EmitTrail(false) only stops new points. The running coroutine keeps drawing until the
-        // remaining points expire. trail_life replaces _life_time on every emit.
+        // remaining points expire. A positive trail_life replaces _life_time on every emit.
         _emit_overwrite = is_emit;
         if (!_emit_overwrite)
             return;
@@ -134,7 +134,8 @@ public class fcTrail : MonoBehaviour
         AddTrail(Time.time);
 
         _emit_overwrite = true;
-        _life_time = trail_life;
+        if (trail_life > 0)
+            _life_time = trail_life;
         _per_life_time = 1f / _life_time;
 
         // String-based StopCoroutine only stops coroutines started by name. Stopping first keeps a
