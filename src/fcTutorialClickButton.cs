@@ -390,12 +390,13 @@ public class fcTutorialClickButton
                         }
                     }
 
-                    // This assumes a cursor exists; with ShowCursor false, _CreateCursor leaves
-                    // _cursor null.
-                    _cursor.SetActive(true);
+                    // With ShowCursor false, _CreateCursor leaves _cursor null and no pointer is
+                    // shown.
+                    if (_cursor != null)
+                        _cursor.SetActive(true);
                     
 
-                    if (find_character != null)
+                    if (find_character != null && _cursor != null)
                     {
                         var tutorial_cursor = _cursor.AddComponent<fcTutorialCursor>();
                         tutorial_cursor.SetCharacterPosition(find_character.transform.position);
