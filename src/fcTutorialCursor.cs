@@ -25,6 +25,6 @@ public class fcTutorialCursor : MonoBehaviour
         world_to_screen.x -= UnityEngine.Screen.width * 0.5f;
         world_to_screen.y -= UnityEngine.Screen.height * 0.5f;
 
-        transform.position = world_to_screen;
+        transform.localPosition = world_to_screen;
 	}
 }
