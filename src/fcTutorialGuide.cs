@@ -21,7 +21,7 @@ public class fcTutorialGuide
     public void Execute()
     {
         // An empty PrefabName means no guide for this step.
-        if (_prefab_name.Length == 0)
+        if (string.IsNullOrEmpty(_prefab_name))
             return;
 
         
