@@ -109,7 +109,7 @@ public class fcTweenCanvasGroupFade : fcTweenAnimaton
 	{
 		if (this.fadeType == fcTweenCanvasGroupFade.FadeType.PingPong)
 		{
-			this.PlayFadeInAndOut(this._targetValue, this._startValue, true);
+			this.PlayFadeInAndOut(this._startValue + this._targetValue, -this._targetValue, true);
 		}
 		// The delay applies to the return leg, pausing at the target before fading back.
 		this._animationTweener.SetDelay(this._inOutDelayTime);
