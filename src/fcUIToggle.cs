@@ -46,6 +46,7 @@ public class fcUIToggle	: Toggle, UnityEngine.EventSystems.IPointerDownHandler, 
 				_clickWave.enabled = value;
 			}
 			base.interactable = value;
+			_UpdateLabel(isOn);
 		}
 	}
 	#endregion
@@ -98,7 +99,7 @@ public class fcUIToggle	: Toggle, UnityEngine.EventSystems.IPointerDownHandler, 
 	}
 	public void NotifyGroupToggle(bool on) {
 		isOn = on;
-		if (group) {
+		if (group && on) {
 			group.NotifyToggleOn(this);
 		}
 	}
