@@ -377,6 +377,10 @@ public static partial class fcUIUtil
 				{
 					dicStat.Add(type, heroInfo.stat_value[type]);
 				}
+				else
+				{
+					dicStat.Add(type, 0);
+				}
 
                 //장비 + 특성 스탯
                 dicStat[type] += GetEquipmentStatALL(type, herokey);
@@ -475,7 +479,7 @@ public static partial class fcUIUtil
 				{
 					// Floors come from dicMinStatValue, so a stat that equipment pushed below the
 					// table floor is raised back up to it.
-					if (type != HERO_STAT_TYPE.AttackSpeed && ignoreAttackSpeedMinCheck == false)
+					if (type != HERO_STAT_TYPE.AttackSpeed || ignoreAttackSpeedMinCheck == false)
 					{
 						if (fcSingleton<fcDataManager>.Instance._other_data.dicMinStatValue.ContainsKey(type))
 						{
