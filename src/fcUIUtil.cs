@@ -483,6 +483,9 @@ public static partial class fcUIUtil
         else
         {
             ImgComponent.overrideSprite = fcResourceManager.Load<Sprite>(iconName);
+
+            if (afterAction != null)
+                afterAction();
         }
     }
 
