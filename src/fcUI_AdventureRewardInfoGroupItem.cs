@@ -12,6 +12,7 @@ public class fcUI_AdventureRewardInfoGroupItem : fcUI_ReuseGridLayoutGroup
 	private GameObject _goTooltipAnchor = null;
 
 	bool _IsOverItemConstraintCount = false;
+	float _lastItemHeight = 0;
 	/// <summary>
 	/// Only this many item objects are created; they are reused as the list scrolls.
 	/// </summary>
@@ -130,7 +131,10 @@ public class fcUI_AdventureRewardInfoGroupItem : fcUI_ReuseGridLayoutGroup
 			diffTempY += height * rtBaseItem.pivot.y + _spacing.y + _rectOffset.top;
 			// Only the last stage decides the flag, true when its rewards need more than one row.
 			if(iStage == lstStage.Count - 1)		//마지막 아이템 행수 체크
+			{
 					_IsOverItemConstraintCount = Mathf.CeilToInt((float)lstReward.Count / (float)grid.constraintCount) > 1;
+					_lastItemHeight = height;
+			}
 	    }
 
 		//만큼 순회해서 테이블에 셋팅
@@ -156,9 +160,8 @@ public class fcUI_AdventureRewardInfoGroupItem : fcUI_ReuseGridLayoutGroup
                 if (item.IsActiveSelf)
                 {
                     item.SetData(lstStage[startIndex]);
-                    // Positions the item at slot j, which is assumed to be the same item found by
-                    // index above.
-                    _lstAdventureReward[j].rectTransform.anchoredPosition3D = CalcItemPosition(startIndex);
+                    // Positions the same item found by index above.
+                    item.rectTransform.anchoredPosition3D = CalcItemPosition(startIndex);
                     startIndex += 1;
                 }
             }
@@ -203,10 +206,9 @@ public class fcUI_AdventureRewardInfoGroupItem : fcUI_ReuseGridLayoutGroup
             if (count >= _constrainCount)
             {                
                 psize.x = _spacing.x + (_cellSize.x + _spacing.x) * _constrainCount;
-					Vector2 testCellSize = _lstAdventureReward[0].rectTransform.sizeDelta;
-					// Height runs to the bottom of the last stored position plus one item's
+					// Height runs to the bottom of the last stored position plus the last stage's
 					// height, since item heights vary.
-					psize.y = Mathf.Abs(_lstItemPos[_lstItemPos.Count - 1].y) + testCellSize.y;
+					psize.y = Mathf.Abs(_lstItemPos[_lstItemPos.Count - 1].y) + _lastItemHeight;
 					psize.y += _rectOffset.top + _rectOffset.bottom;
             }
             else
