@@ -266,10 +266,13 @@ public class fcUI_AdventureStageInfoPopup : fcUI_StageInfoPopupBase
 
     private void SetJoinConditionText()
     {
-        // With no condition for the selected difficulty, _isEnter keeps its last value and the
-        // condition text stays empty.
+        // With no condition for the selected difficulty, entry is allowed, no marks are shown and
+        // the condition text stays empty.
         fcAdventureCondition condition = fcSingleton<fcDataManager>.Instance._other_data.GetAdventureCondition(fcSingleton<fcBattleManager>.Instance.selectMissionDifficulty);
         _condition_text = string.Empty;
+        _isEnter = true;
+        for (int i = 0; i < _lstImpossibleJoinMark.Count; ++i)
+            SetActiveImpossibleMark(i, false);
 
         if (condition != null)
         {
