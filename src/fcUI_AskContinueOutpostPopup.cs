@@ -63,6 +63,9 @@ public class fcUI_AskContinueOutpostPopup : fcUI_PopupBase
 		// The param must be an Info; any other value makes info null and the next line throws.
 		Info info = param as Info;
 
+		if( _handler != null )
+			Messenger<MessageType>.RemoveListener( _handler.ToString(), _handler );
+
 		_handler = info._call_back;
 
 		if( _handler != null )
@@ -84,6 +87,16 @@ public class fcUI_AskContinueOutpostPopup : fcUI_PopupBase
 		}
 
 		_CloseWindow();
+	}
+
+	protected override void _CloseWindow()
+	{
+		if( _handler != null )
+			Messenger<MessageType>.RemoveListener( _handler.ToString(), _handler );
+
+		_handler = null;
+
+		base._CloseWindow();
 	}
 	#endregion
 }
