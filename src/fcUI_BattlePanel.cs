@@ -362,7 +362,7 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
         // Only content types whose Lock child was found in _OnAwake (Outpost, Arena, WorldBoss)
         // have a canvas group; any other type at the head of the queue reaches this line with a
         // null entry.
-        while (_lock_canvas_group[(int)content_type].alpha > 0f)
+        while (_lock_canvas_group[(int)content_type] != null && _lock_canvas_group[(int)content_type].alpha > 0f)
         {
             // Alpha drops by one unit per second, so a fully opaque lock fades out in about one
             // second before it is deactivated.
@@ -370,7 +370,10 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
             yield return null;
         }
 
-        _lock_object[(int)content_type].SetActive(false);
+        if (_lock_object[(int)content_type] != null)
+        {
+            _lock_object[(int)content_type].SetActive(false);
+        }
 
         fcUIManager.Instance.GetCanvas(fcE_Canvas_SortOrder.SlideUI).GetComponent<GraphicRaycaster>().enabled = true;
         fcUIManager.Instance.GetCanvas(fcE_Canvas_SortOrder.BaseUI).GetComponent<GraphicRaycaster>().enabled = true;
