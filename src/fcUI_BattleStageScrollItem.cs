@@ -23,6 +23,7 @@ public class fcUI_BattleStageScrollItem : MonoBehaviour {
 	private fcUI_Battle_Mission _battle_mission = null;
 
 	private Coroutine _stageInfoCoroutine = null;
+	private bool _stageInfoDone = false;
 
 	private int _current_continent = 0;
 	private int _current_difficulty = 0;
@@ -214,7 +215,11 @@ public class fcUI_BattleStageScrollItem : MonoBehaviour {
 			return;
 		}
 
-		_stageInfoCoroutine = fcUIUtil.EntrustCorutineToGlobal(this.UpdateStageCorutine(DelayAction));
+		_stageInfoDone = false;
+		Coroutine co = fcUIUtil.EntrustCorutineToGlobal(this.UpdateStageCorutine(DelayAction));
+		if (false == _stageInfoDone) {
+			_stageInfoCoroutine = co;
+		}
 	}
 
 	private IEnumerator UpdateStageCorutine(System.Action DelayAction) {
@@ -279,6 +284,7 @@ public class fcUI_BattleStageScrollItem : MonoBehaviour {
 		}
 
 		_stageInfoCoroutine = null;
+		_stageInfoDone = true;
 	}
 	
 	// 최근 완료 스테이지 기준으로 바로 열리는 스테이지를 갱신해준다.
