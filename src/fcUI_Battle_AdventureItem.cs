@@ -133,13 +133,18 @@ public class fcUI_Battle_AdventureItem : ScrollItem
     }
 
     /// <summary>
-    /// Slots are not hidden here first, so a slot shown for a previous stage stays visible when the
+    /// Slots are hidden here first, so a slot shown for a previous stage does not stay visible when the
     /// new group has fewer rewards.
     /// </summary>
     private void SetReward(int reward_group_key)
     {
+        for (int i = 0; i < _lstReward.Count; ++i)
+        {
+            fcUIUtil.SetActive(_lstReward[i], false);
+        }
+
         List<fcDataInfoReward> lstInfoReward = fcSingleton<fcDataManager>.Instance.GetRewardGroupData(reward_group_key);
-        // When a group has no data, the previous rewards stay as they were.
+        // When a group has no data, no rewards are shown.
         if (lstInfoReward == null)
             return;
 
@@ -150,10 +155,6 @@ public class fcUI_Battle_AdventureItem : ScrollItem
             // never shown.
             if (_lstReward.Count <= curRewardIndex)
                 break;
-
-            // The slot is shown before the reward type is checked, so a skipped reward below can
-            // leave a shown slot with old data.
-            fcUIUtil.SetActive(_lstReward[curRewardIndex], _lstReward.Count > curRewardIndex);
 
             fcDataInfoReward reward = lstInfoReward[i];
             switch (reward._rewardType)
@@ -216,6 +217,9 @@ public class fcUI_Battle_AdventureItem : ScrollItem
                     }
                     break;
             }
+            // The slot is shown only after the reward type is checked, so a skipped reward leaves
+            // its slot hidden.
+            fcUIUtil.SetActive(_lstReward[curRewardIndex], _lstReward.Count > curRewardIndex);
             ++curRewardIndex;
         }
     }
