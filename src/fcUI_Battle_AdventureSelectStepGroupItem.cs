@@ -70,7 +70,7 @@ public class fcUI_Battle_AdventureSelectStepGroupItem : fcUI_ReuseGridLayoutGrou
 
                 if (dragItem.IsActiveSelf)
                 {
-                    dragItem.SetData(lstStage[i], maxEnterLevel);
+                    dragItem.SetData(lstStage[dataIndex], maxEnterLevel);
 
                     dataIndex++;
                 }
