@@ -52,9 +52,8 @@ public class fcUI_Battle_ArenaBattleScrollRect : fcUI_ScrollRect
                 // 보간중이면
                 if (_scrollRate != _autoScrollRate)
                 {
-                    // diff is signed, so when the current rate is below the target it is negative
-                    // and the finish check below passes on the first frame.
-                    var diff = _scrollRate - _autoScrollRate;
+                    // diff is the absolute gap between the current and target rates.
+                    var diff = Mathf.Abs(_scrollRate - _autoScrollRate);
                     // The lerp factor is at least 5 times the frame time, so small gaps still
                     // close within a few frames.
                     contentScrollRate = Mathf.Lerp(
@@ -214,18 +213,19 @@ public class fcUI_Battle_ArenaBattleScrollRect : fcUI_ScrollRect
         // fully into view.
         float bottom = top + groupItem.preferredHeight + 10f;
 
+        if (contentScrollSize <= 0f)
+        {
+            return;
+        }
+
         if (contentScroll > top)
         {
             SetAutoScrollRate(top / contentScrollSize, isImmediately);
         }
-        // This check replaces any target set by the top check above, since the later call wins.
-        if (contentScroll + rectTransformBase.rect.height < bottom)
+        // This check applies only when the top of the item is already in view.
+        else if (contentScroll + rectTransformBase.rect.height < bottom)
         {
             SetAutoScrollRate((bottom - rectTransformBase.rect.height) / contentScrollSize, isImmediately);
-        }
-        else
-        {
-            SetAutoScrollRate(-groupItem.detailHeight * 0.5f / contentScrollSize, isImmediately);
         }
     }
     #endregion
