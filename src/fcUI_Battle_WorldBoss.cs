@@ -288,9 +288,8 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
             case WorldBossState.Waiting:
             case WorldBossState.Finished:
                 {
-                    // _startTime starts three days ahead and is set from the server only in the
-                    // Waiting state. When Finished is shown first, this countdown is measured from
-                    // that starting value.
+                    // _startTime starts three days ahead and is set from the server in the
+                    // Waiting and Finished states.
                     double remainTime = (this._startTime - DateTime.Now).TotalSeconds;
                     this._timeBarText.text = fcUIUtil.GetTimeSpanText(TimeSpan.FromSeconds(remainTime));
                     this._rankUpdateTimeText.text = "0";
@@ -424,6 +423,7 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
                 this._hpSlider.value = hp;
                 break;
             case WorldBossState.Finished:
+                this._startTime = info._worldBoss_start_time;
                 this._stateText.text = fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_State_Finished");
                 this._hpSlider.value = 1.0f;
                 this._CheckReward();
@@ -469,7 +469,7 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
                 float fixedRate = rate > 1 ? Mathf.Floor(rate) : 1; // 상위 1%는 1%도 포함 0~1%를 1등으로 계산
                 fcDataInfoWorldBossReward rewardInfo = null;
                 // The first Ratio band whose [min, max] range holds fixedRate is taken. If none
-                // matches, rewardInfo stays null when the text is formatted below.
+                // matches, only the rank is shown.
                 foreach (fcDataInfoBase dataInfo in dic.Values)
                 {
                     fcDataInfoWorldBossReward data = dataInfo as fcDataInfoWorldBossReward;
@@ -481,10 +481,14 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
                 }
                 // The label shows the real rank, not the offset rank, followed by the band's
                 // percentage range.
-                string desc = String.Format("{0}({1}%~{2}%)",
-                    fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_Rank").Replace("{rank}", fcSingleton<fcBattleManager>.Instance.worldBossCurrentRanking.ToString()),
-                    rewardInfo._minRank,
-                    rewardInfo._maxRank);
+                string desc = fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_Rank").Replace("{rank}", fcSingleton<fcBattleManager>.Instance.worldBossCurrentRanking.ToString());
+                if (rewardInfo != null)
+                {
+                    desc = String.Format("{0}({1}%~{2}%)",
+                        desc,
+                        rewardInfo._minRank,
+                        rewardInfo._maxRank);
+                }
                 this._currentRankText.text = desc;
             }
             else
