@@ -586,8 +586,7 @@ public class fcUI_CardPluckView : fcMono
 	{
 		ReleaseHeroObject();
 		// In royal or skip mode the prefab is only loaded and no model is created. _goHero and
-		// _heroAnimation then stay null, while line 588 still uses _heroAnimation whenever the
-		// hero has a pluck animation.
+		// _heroAnimation then stay null, so the pluck animation below is not played.
 		if( this._isRoyalCardPluck || this._isAnimationSkip )
 		{
 			fcResourceManager.LoadPrefab( heroData._hero_prefab, fcE_Preload_Type.None );
@@ -627,7 +626,7 @@ public class fcUI_CardPluckView : fcMono
 		// The wait defaults to 2 s. The clip length replaces it when the clip is found; otherwise
 		// the state length after 0.6 s replaces it.
 		float fDefaultAnimationTime = 2f;
-		if( heroData._cardPluckAnimation != string.Empty )
+		if( _heroAnimation && heroData._cardPluckAnimation != string.Empty )
 		{
 			_heroAnimation.PlayPose( heroData._cardPluckAnimation, true, "Idle", 0.05f );
 			AnimationClip scAnimClip = _heroAnimation.GetAnimationClip( heroData._cardPluckAnimation );
