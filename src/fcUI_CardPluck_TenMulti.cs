@@ -112,6 +112,7 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 			if (_lstItem.Count > j)
 			{
 				fcUI_CardPluck_TenMultiItem2 = _lstItem[j];
+				fcUI_CardPluck_TenMultiItem2.gameObject.SetActive(value: true);
 			}
 			else
 			{
