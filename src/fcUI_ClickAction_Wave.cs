@@ -212,9 +212,10 @@ public class fcUI_ClickAction_Wave : MonoBehaviour, IPointerDownHandler, IPointe
             if (_startDelay > 0 && _startDelayElapsedTime < _startDelay)
             {
                 _startDelayElapsedTime += Time.deltaTime;
-                // Waits one frame-length in real seconds each pass, then still runs the step below
-                // on the same pass.
+                // Waits one frame-length in real seconds each pass, and skips the step below
+                // until the delay has passed.
                 yield return new WaitForSeconds(Time.deltaTime);
+                continue;
             }
 
 			_updateDelayElapsedTime += Time.deltaTime;
