@@ -123,7 +123,8 @@ public class fcUI_CompanyScrollItem : fcMono
 			RectTransform tempRectTransform = _goTabButton.GetComponent< RectTransform >();
 			preferredWidth = Mathf.Max( preferredWidth, tempRectTransform.sizeDelta.x * tempRectTransform.localScale.x );
 
-			preferredWidth = Mathf.Max( preferredWidth, _gridLayoutGroup.rectTransform.rect.width * _gridLayoutGroup.rectTransform.localScale.x );
+			if( _goItemList.activeSelf )
+				preferredWidth = Mathf.Max( preferredWidth, _gridLayoutGroup.rectTransform.rect.width * _gridLayoutGroup.rectTransform.localScale.x );
 
 			return preferredWidth;
 		}
@@ -141,7 +142,8 @@ public class fcUI_CompanyScrollItem : fcMono
 
 			// The grid's offset below the tab is added to its scaled height; the y value is
 			// negated because it grows downward.
-			preferredHeight = Mathf.Max( preferredHeight, -_gridLayoutGroup.rectTransform.anchoredPosition3D.y + _gridLayoutGroup.preferredHeight * _gridLayoutGroup.rectTransform.localScale.y );
+			if( _goItemList.activeSelf )
+				preferredHeight = Mathf.Max( preferredHeight, -_gridLayoutGroup.rectTransform.anchoredPosition3D.y + _gridLayoutGroup.preferredHeight * _gridLayoutGroup.rectTransform.localScale.y );
 
 			return preferredHeight;
 		}
