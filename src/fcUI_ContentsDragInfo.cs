@@ -54,9 +54,11 @@ public class fcUI_ContentsDragInfo : fcMono
 		{
 			return;
 		}
+		this.ClearHeroDragInfo();
 		if (this._imgContentsIcon)
 		{
 			this._imgContentsIcon.sprite = fcResourceManager.Load<Sprite>(companyProductData.resicon, fcE_Preload_Type.None, true);
+			this._imgContentsIcon.color = Color.white;
 		}
 		if (this._txtContentsName)
 		{
@@ -66,6 +68,16 @@ public class fcUI_ContentsDragInfo : fcMono
 		{
 			this._txtContentDescription.text = fcSingleton<fcGameText>.Instance.GetText("UI_UnlockDesc_Making", true);
 		}
+		fcUIUtil.SetActive(this._goContentDescriptionBG, true);
+	}
+
+	private void ClearHeroDragInfo()
+	{
+		if (this._heroDragInfo)
+		{
+			UnityEngine.Object.Destroy(this._heroDragInfo.gameObject);
+			this._heroDragInfo = null;
+		}
 	}
 
 	/// <summary>
@@ -73,8 +85,13 @@ public class fcUI_ContentsDragInfo : fcMono
 	/// </summary>
 	public void SetData(fcDataInfoShop shopData)
 	{
+		this.ClearHeroDragInfo();
 		if (shopData._product_type != ProductType.FixedHero)
 		{
+			if (this._imgContentsIcon)
+			{
+				this._imgContentsIcon.color = Color.white;
+			}
 			fcUIUtil.UISpriteAsyncSet(shopData._product_res_img, this._imgContentsIcon, fcE_Preload_Type.Main, null);
 		}
 		else if (this._imgContentsIcon)
@@ -86,8 +103,8 @@ public class fcUI_ContentsDragInfo : fcMono
 			if (shopFixedHeroProductInfo != null)
 			{
 				GameObject gameObject = null;
-				// Each call creates another hero widget under the icon, and earlier ones are not
-				// removed.
+				// Each call creates a hero widget under the icon; any earlier one is removed
+				// first.
 				fcUIUtil.CreateUIInstanceObject(out gameObject, fcResourceManager.LoadPrefab(AssetName.Prefab.HERO_COMMON_INFO, fcE_Preload_Type.None, true), this._imgContentsIcon.gameObject, string.Empty);
 				this._heroDragInfo = fcUIUtil.CreateComponent<fcUI_HeroCommonInfo>(gameObject);
 				this._heroDragInfo.rectTransform.anchoredPosition3D = Vector3.zero;
@@ -103,5 +120,6 @@ public class fcUI_ContentsDragInfo : fcMono
 		{
 			this._txtContentDescription.text = fcSingleton<fcGameText>.Instance.GetText("UI_UnlockDesc_BuyShopProduct", true);
 		}
+		fcUIUtil.SetActive(this._goContentDescriptionBG, true);
 	}
 }
