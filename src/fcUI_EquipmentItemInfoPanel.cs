@@ -114,9 +114,9 @@ public class fcUI_EquipmentItemInfoPanel : MonoBehaviour
 				RectTransform instanceRT = goInstance.transform as RectTransform;
 
 				instanceRT.anchoredPosition = Vector2.zero;
-				// Sets the size to the ratio of the slot size to the prefab size, not to the slot
-				// size itself.
-				instanceRT.sizeDelta = new Vector2(prefabRT.sizeDelta.x / instanceRT.sizeDelta.x, prefabRT.sizeDelta.y / instanceRT.sizeDelta.y);
+				// Scales the copy by the ratio of the slot size to the prefab size, so it fits the
+				// slot.
+				instanceRT.localScale = new Vector3(prefabRT.sizeDelta.x / instanceRT.sizeDelta.x, prefabRT.sizeDelta.y / instanceRT.sizeDelta.y, 1f);
 				_equipmentDragInfo = goInstance.GetComponent<fcUI_EquipmentItem>();
 
                 // 장착 아이템의 이펙트 때문에 버튼이 잘려서 기능을 삭제 한다.
