@@ -376,6 +376,7 @@ public class fcUI_EquipmentOptionChangePopup : fcUI_PopupBase
 			EquipmentChangeAddStatInfo result = ui_info._data_object as EquipmentChangeAddStatInfo;
 			if( result == null )
 				return;
+			_changeStatResultGet = true;
 
 			// Refreshes the cost label after the server result, so the red or default colour
 			// follows the gold just spent.
