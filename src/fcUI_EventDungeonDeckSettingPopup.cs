@@ -285,6 +285,9 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
                 {
                     case fcE_EventDungeonDeckType.Rarity:
                         {
+                            if (_eventDungeonData._eventDungeonDeckTypeValue1.Length <= i)
+                                break;
+
                             HERO_RARITY_TYPE _rarity = fcUIUtil.ConvertHeroRarityByEventDungeonType(_eventDungeonData._eventDungeonDeckTypeValue1[i]);
 
                             if (_rarity != HERO_RARITY_TYPE.None && _lstFilterRarity.FindIndex(item => item == _rarity) == -1)
@@ -295,6 +298,9 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
 
                     case fcE_EventDungeonDeckType.Class:
                         {
+                            if (_eventDungeonData._eventDungeonDeckTypeValue1.Length <= i)
+                                break;
+
                             fcE_HERO_CLASS _heroClass = fcUIUtil.ConvertHeroClassByEventDungeonType(_eventDungeonData._eventDungeonDeckTypeValue1[i]);
 
                             if (_heroClass != fcE_HERO_CLASS.None && _lstFilterHeroClass.FindIndex(item => item == _heroClass) == -1)
@@ -491,6 +497,9 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
                                     // The slot condition is read per slot index. A slot whose
                                     // value converts to None accepts any hero and keeps its
                                     // default enabled state.
+                                    if (_eventDungeonData._eventDungeonDeckTypeValue1.Length <= i)
+                                        break;
+
                                     HERO_RARITY_TYPE _rarity = fcUIUtil.ConvertHeroRarityByEventDungeonType(_eventDungeonData._eventDungeonDeckTypeValue1[i]);
 
                                     if(_rarity != HERO_RARITY_TYPE.None)
@@ -500,6 +509,9 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
 
                             case fcE_EventDungeonDeckType.Class:
                                 {
+                                    if (_eventDungeonData._eventDungeonDeckTypeValue1.Length <= i)
+                                        break;
+
                                     fcE_HERO_CLASS _heroClass = fcUIUtil.ConvertHeroClassByEventDungeonType(_eventDungeonData._eventDungeonDeckTypeValue1[i]);
 
                                     if(_heroClass != fcE_HERO_CLASS.None)
@@ -715,6 +727,7 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
         bool set = false;
 
         ulong tHeroNo = (deckItem) ? deckItem.hero_no : 0;
+        int removedIndex = -1;
 
         // Clears the first slot holding this hero number before it is placed again, so a hero
         // never sits in two slots. With a null item the number is 0, and the first empty slot is
@@ -724,6 +737,7 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
             if (_hero_no[i] == tHeroNo)
             {
                 _hero_no[i] = 0;
+                removedIndex = i;
                 remove = true;
                 break;
             }
@@ -737,12 +751,16 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
                 // hero is being replaced. For example, with a limit of 10, a party cost of 9 and 3
                 // of that in the target slot, a hero of cost 4 gives 6 + 4 = 10, which is allowed;
                 // a cost of 5 is refused.
-                if(_eventDungeonData._eventDungeonDeckTypeValue2[0] < GetCurrentPartyCost(index) + deckItem.p_cost)
+                int partyCost = GetCurrentPartyCost(index);
+                if (removedIndex != -1 && removedIndex != index && _lstHeroDeck[removedIndex].IsActiveSelf && _lstHeroDeck[removedIndex].p_hero_info != null)
+                    partyCost -= _lstHeroDeck[removedIndex].p_cost;
+
+                if(_eventDungeonData._eventDungeonDeckTypeValue2[0] < partyCost + deckItem.p_cost)
                 {
                     fcSingleton<fcUIManager>.Instance.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("UI_EventDungeon_NotEnoughCost"), fcE_MESSAGEBOX_TYPE.OK, null, 0, "");
-                    // On refusal the hero has already been cleared from its old slot above. So a
-                    // hero moved between slots that breaks the limit leaves the deck one hero
-                    // shorter.
+                    // On refusal the hero is put back into the slot it was cleared from above.
+                    if (removedIndex != -1)
+                        _hero_no[removedIndex] = tHeroNo;
                     return;
                 }
             }
@@ -847,7 +865,7 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
                 }
             }
 
-            if(nearestItem != null && tempIndex != -1)
+            if(nearestItem != null && tempIndex != -1 && _eventDungeonData._eventDungeonDeckTypeValue1.Length > tempIndex)
             {
                 var datainfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>(swapItem.hero_key, fcE_DATAINFO_TYPE.Hero);
                 if(datainfo != null)
@@ -915,7 +933,7 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
             // total does not change.
             if (srcIndex == -1)
                 SetPartyDeck(destIndex, swapItem);
-            else
+            else if (IsAbleSlotHero(srcIndex, nearestItem))
                 SwapHeroDeck(srcIndex, destIndex);
         }
 
@@ -975,6 +993,28 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
             return false;
 
         return true;
+    }
+
+    bool IsAbleSlotHero(int slotIndex, fcUI_EventDungeonDeckItem item)
+    {
+        if (_eventDungeonData == null || !item.IsActiveSelf || item.p_hero_info == null)
+            return true;
+
+        if (_eventDungeonData._eventDungeonDeckType != fcE_EventDungeonDeckType.Rarity && _eventDungeonData._eventDungeonDeckType != fcE_EventDungeonDeckType.Class)
+            return true;
+
+        var datainfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>(item.hero_key, fcE_DATAINFO_TYPE.Hero);
+        if (datainfo == null || _eventDungeonData._eventDungeonDeckTypeValue1.Length <= slotIndex)
+            return true;
+
+        if (_eventDungeonData._eventDungeonDeckType == fcE_EventDungeonDeckType.Rarity)
+        {
+            HERO_RARITY_TYPE _rarity = fcUIUtil.ConvertHeroRarityByEventDungeonType(_eventDungeonData._eventDungeonDeckTypeValue1[slotIndex]);
+            return _rarity == HERO_RARITY_TYPE.None || datainfo._heroRarity == _rarity;
+        }
+
+        fcE_HERO_CLASS _heroClass = fcUIUtil.ConvertHeroClassByEventDungeonType(_eventDungeonData._eventDungeonDeckTypeValue1[slotIndex]);
+        return _heroClass == fcE_HERO_CLASS.None || datainfo._heroClass == _heroClass;
     }
 
     bool OverlapRect(RectTransform src, RectTransform dest, float gap = 0)
