@@ -55,9 +55,8 @@ public class fcUI_FigureConnectPopup : fcUI_PopupBase
 	{
 		base._OpenUI(param);
 
-		// The param must be a string or null; with null, the != string.Empty check counts as a
-		// code.
-		_rev_data = (string)param;
+		// The param must be a string or null; null is treated as no code.
+		_rev_data = (string)param ?? string.Empty;
 
 		_complete = false;
 		_SetData(_complete);
