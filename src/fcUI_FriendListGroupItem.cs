@@ -43,6 +43,7 @@ public class fcUI_FriendListGroupItem : fcUI_ReuseGridLayoutGroup
 		// never drops below zero.
 		var startItemNo = UnityEngine.Mathf.Max (currentItemNo - lstChildren.Count, 0);
 		var createMaxCnt = maxCount > instantiateItemCount ? instantiateItemCount : maxCount;
+		var usedItems = new System.Collections.Generic.HashSet<fcUI_FriendListDragInfo> ();
 		
 		// maxCount is assumed to be no larger than lstBuddy.Count, since InitScrollItem was given
 		// that count.
@@ -53,8 +54,9 @@ public class fcUI_FriendListGroupItem : fcUI_ReuseGridLayoutGroup
 			fcUI_FriendListDragInfo listItem = null;
 			if (i < _lstFriendList.Count) {
 				// Existing rows are matched by the data index they show, not by their place in the
-				// pool; a missing match is skipped without advancing startItemNo.
-				listItem = _lstFriendList.Find (item => item.index == startItemNo);
+				// pool; a missing match takes a pooled row not yet filled in this pass.
+				listItem = _lstFriendList.Find (item => item.index == startItemNo && !usedItems.Contains (item))
+					?? _lstFriendList.Find (item => !usedItems.Contains (item));
 			} else {
 				UnityEngine.GameObject goListCell = null;
 				fcUIUtil.CreateUIInstanceObject(out goListCell, prefab);
@@ -64,6 +66,7 @@ public class fcUI_FriendListGroupItem : fcUI_ReuseGridLayoutGroup
 
 			if(listItem != null)
 			{
+				usedItems.Add (listItem);
 				// Rows past the end of the data are hidden instead of destroyed, so they can be
 				// reused later.
 				listItem.gameObject.SetActive (maxCount > startItemNo ? true : false);
