@@ -273,9 +273,10 @@ public class fcUI_FriendVisitPopup : fcUI_PopupBase
 
         // An unloaded next deck is requested from the server at most once per second; the view
         // switches only when the reply arrives through _OnNotifyAddNextDeck.
-        if (_CheckNextDeckEmpty() && _nextCallDelay.Get_Elapse() > 1)
+        if (_CheckNextDeckEmpty())
         {
-            fcSingleton<fcNetManager>.Instance.m_packetHandler_Community.GetPlayerDetailInfoReq(_current_view_player_no, _current_index + 1);
+            if (_nextCallDelay.Get_Elapse() > 1)
+                fcSingleton<fcNetManager>.Instance.m_packetHandler_Community.GetPlayerDetailInfoReq(_current_view_player_no, _current_index + 1);
         }
         else
         {
