@@ -162,7 +162,7 @@ public class fcUI_GuildBattle_UserItem : ScrollItem, fcI_AutoSetUIComp
 
         // Outside Battle_Progress, or while this player is fighting, both arrows are hidden. This
         // matches _OnClick_Detail ignoring clicks in those states.
-        if(fcSingleton<fcGuildManager>.Instance.p_GuildBattleMatchState != fcE_GuildBattle_MatchState.Battle_Progress || _battleUserInfo.p_Is_playing_battle)
+        if(fcSingleton<fcGuildManager>.Instance.p_GuildBattleMatchState != fcE_GuildBattle_MatchState.Battle_Progress || _battleUserInfo == null || _battleUserInfo.p_Is_playing_battle)
         {
             _ArrowIcon_Bottom.gameObject.SetActive(false);
             _ArrowIcon_Top.gameObject.SetActive(false);
