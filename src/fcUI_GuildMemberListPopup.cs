@@ -112,6 +112,7 @@ public class fcUI_GuildMemberListPopup : fcUI_PopupBase
 						
 		// Each open starts in normal mode.
 		_management = false;
+		_UpdateScrollItem();
 		_ChangeMenagement();		
 	}
 	void _UpdatePanelInfo()
@@ -196,9 +197,9 @@ public class fcUI_GuildMemberListPopup : fcUI_PopupBase
 		_UpdatePanelInfo();
 		_management = false;
 		_ChangeMenagement();
-		// Only the guild master sees the management button; this assumes the player still has
+		// Only the guild master sees the management button; it stays hidden when the player has no
 		// member info.
-		_management_button.SetActive(_player_guildMemberInfo.p_isMaster);
+		_management_button.SetActive(_player_guildMemberInfo != null && _player_guildMemberInfo.p_isMaster);
 	}
 
 	void ResetMovePosition()
