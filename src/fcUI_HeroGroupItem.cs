@@ -393,8 +393,8 @@ public class fcUI_HeroGroupItem : fcUI_ReuseGridLayoutGroup
             // scrolled items.
             _rtHeroMenu.sizeDelta = contentTransform.sizeDelta;
             _rtHeroMenu.anchoredPosition3D = contentTransform.anchoredPosition3D;
+            fcUIUtil.SetActive(_rtHeroMenu.gameObject, true);
         }
-        fcUIUtil.SetActive(_rtHeroMenu.gameObject, true);
 
         if (_heroMenu)
             _heroMenu.OpenMenu(heroSettingItem, sortingorder);
@@ -402,7 +402,8 @@ public class fcUI_HeroGroupItem : fcUI_ReuseGridLayoutGroup
 
     public void CloseSelectHeroMenu()
     {
-        fcUIUtil.SetActive(_rtHeroMenu.gameObject, false);
+        if (_rtHeroMenu)
+            fcUIUtil.SetActive(_rtHeroMenu.gameObject, false);
     }
 
     public fcUI_HeroItemBase FindHeroDragInfoByHeroNo(ulong hero_no)
