@@ -160,9 +160,9 @@ public class fcUI_HeroInfoPopUp : fcMonoSync {
 		if( _txtHeroName ) {
 			_txtHeroName.text = string.Empty;
 			if( _hero_info != null ) {
-				// Level is read from hero_info but the name from _hero_data, so this path expects
-				// hero_data to be set alongside hero_info.
-				_txtHeroName.text = "Lv." + _hero_info.level + " " + _hero_data._name;
+				// Level is read from hero_info but the name from _hero_data, so without hero_data
+				// only the level is shown.
+				_txtHeroName.text = "Lv." + _hero_info.level + " " + ( _hero_data != null ? _hero_data._name : string.Empty );
 			}else if( _hero_data != null ) {
 				_txtHeroName.text = _hero_data._name;
 			}
