@@ -1036,7 +1036,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
             fcDataInfoHeroLevelUp pInfo = fcSingleton<fcDataManager>.Instance.GetLevelUpDataExp(_heroBaseInfo._heroRarity, Mathf.Max(0, _heroInfo.exp - pItem._expValue));
             fcDataInfoHeroLevelUp pInfo2 = fcSingleton<fcDataManager>.Instance.GetLevelUpDataExp(_heroBaseInfo._heroRarity, _heroInfo.exp);
 
-            if (pInfo._heroLevel != pInfo2._heroLevel)
+            if (pInfo != null && pInfo2 != null && pInfo._heroLevel != pInfo2._heroLevel)
             {
                 // (레벨업했으면) 캐릭터 레벨 좌표를 전송해서 파츠를 그림
                 fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, 2, _goCharacterLevel.transform.position);
