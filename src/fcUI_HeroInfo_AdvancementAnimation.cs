@@ -216,8 +216,7 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
             _heroCamera.transform.LookAt(_goLookAtPosition.transform, Vector3.up);
         }
 
-        // Test mode stays on only when the test root exists. _goTest is still used unconditionally
-        // below.
+        // Test mode stays on only when the test root exists.
         if (_isTestPlay)
             _isTestPlay = _goTest != null;
         if (_isTestPlay)
@@ -275,8 +274,9 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
             }
         }
 
-        // This throws if _goTest is not assigned, whatever the value of _isTestPlay.
-        _goTest.SetActive(_isTestPlay);
+        // The test root, when assigned, is shown only in test mode.
+        if (_goTest)
+            _goTest.SetActive(_isTestPlay);
     }
 
     private void Start()
@@ -420,7 +420,8 @@ public class fcUI_HeroInfo_AdvancementAnimation : fcUI_PopupBase
             _lstStarIcon[i].localRotation = Quaternion.identity;
         }
 
-        _goTest.SetActive(_isTestPlay);
+        if (_goTest)
+            _goTest.SetActive(_isTestPlay);
 
         _imgGradeIcon.sprite = fcResourceManager.Load<Sprite>("FlagBG", fcE_Preload_Type.None);
 
