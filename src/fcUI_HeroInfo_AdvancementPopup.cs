@@ -318,6 +318,7 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
         _heroData = _heroInfo == null ? null :
             fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>(_heroInfo.hero_key, fcE_DATAINFO_TYPE.Hero);
 
+        _jokerCardAmount = 0;
         UpdateAdvancementInfo();
 
         _isMaxJoker = false;
