@@ -72,10 +72,11 @@ public class fcUI_HeroInfo_Arena : fcMono
         if (_txtLevel)
         {
             _txtLevel.text = string.Format("Lv.{0}", hero_info.level);
-            _txtLevel.color = fcUIUtil.GetHeroRarityColor(dataInfo._heroRarity);
+            if (dataInfo != null)
+                _txtLevel.color = fcUIUtil.GetHeroRarityColor(dataInfo._heroRarity);
         }
 
-        if (_imgRarityBackground)
+        if (_imgRarityBackground && dataInfo != null)
         {
             fcUIUtil.UISpriteAsyncSet(fcUIUtil.GetHeroRarityCardBackgroundSpriteName(dataInfo._heroRarity), _imgRarityBackground, fcE_Preload_Type.Main);
         }
