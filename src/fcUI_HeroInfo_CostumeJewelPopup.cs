@@ -111,6 +111,10 @@ public class fcUI_HeroInfo_CostumeJewelPopup : fcUI_PopupBase
         else if (_select.IsWorking())
         {
             SelectItem selectitem = _select.GetSelectItem();
+            if (selectitem == null)
+            {
+                return;
+            }
             // The group key is kept because the equip ack carries no data and must rebuild the
             // local costume state from it. GetSelectItem returns null when no toggle is on.
             fcSingleton<fcNetManager>.Instance.m_packetHandler_Hero.EquipCostumeJewelReq(_costumeinfo._costume_key, _costumeinfo._hero_key, selectitem._jewelData._jewellevel_groupkey);
