@@ -89,7 +89,7 @@ public class fcUI_HeroInfo_Costume_Parts : fcMonoSync
         }
         /// <summary>
         /// A set bit in costume_view_option means the part is shown. Turning the toggle off sets
-        /// the bit; turning it on flips it with XOR, which clears it only while it is set. The
+        /// the bit; turning it on clears it. The
         /// server gets the new byte; the local byte is not changed here.
         /// </summary>
         void _toggleHide(bool on)
@@ -101,7 +101,7 @@ public class fcUI_HeroInfo_Costume_Parts : fcMonoSync
             }
             else
             {
-                current_view ^= (byte)ConvertNetType(_part);
+                current_view &= (byte)~(byte)ConvertNetType(_part);
             }
             fcSingleton<fcNetManager>.Instance.m_packetHandler_Hero.SetCostumeViewOptionReq(_heroinfo.hero_no, current_view);
             
