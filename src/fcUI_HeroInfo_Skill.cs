@@ -140,8 +140,7 @@ public class fcUI_HeroInfo_Skill : fcMonoSync
     }
 
     /// <summary>
-    /// Returns whether the last slot in the list found a skill, not whether any slot did, so a
-    /// filled first slot with an empty second returns false.
+    /// Returns whether any slot in the list found a skill.
     /// </summary>
     bool SetSkillDataList(fcE_SKILL_TYPE type, List<fcUI_HeroInfo_SkillIcon> lstSkill, int addIndex = 0)
     {
@@ -159,7 +158,7 @@ public class fcUI_HeroInfo_Skill : fcMonoSync
             // their data cleared.
             var skillData = _heroData.FindSkillData(type, i);
             lstSkill[i].SetActive(skillData != null);
-            isActive = skillData != null;
+            isActive |= skillData != null;
 
             if (skillData == null)
                 lstSkill[i].ResetData();
