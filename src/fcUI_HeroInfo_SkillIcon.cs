@@ -61,7 +61,7 @@ public class fcUI_HeroInfo_SkillIcon : fcMono
         if (_button)
             _button.onClick.AddListener(_OnHandleClickedFrame);
         if (_levelUpButton)
-            _levelUpButton.onClick.AddListener(_OnHandleClickedFrame);
+            _levelUpButton.onClick.AddListener(_OnHandleClickedLevelUp);
     }
 
     void OnDestroy()
@@ -77,6 +77,12 @@ public class fcUI_HeroInfo_SkillIcon : fcMono
         foreach (var cur in _lstLevelUpAnimation)
             Destroy(cur.gameObject);
         _lstLevelUpAnimation.Clear();
+
+        if (_ctCheckLevelUpAnimation != null)
+        {
+            StopCoroutine(_ctCheckLevelUpAnimation);
+            _ctCheckLevelUpAnimation = null;
+        }
 
         if (_effectSkillLevelUp)
         {
