@@ -60,7 +60,7 @@ public class fcUI_HeroPanel_InfoPanel : fcMono
                 // Once any tab is first created in this call, every later update in the same call
                 // runs as initialized, whatever the caller passed.
                 initialized = true;    // 한번이라도 생성되면 초기화하는거로.
-                CreateHeroInfo(i, _showInfoType);
+                CreateHeroInfo(i, (fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE)i);
             }
 
             if (_lstHeroInfo[i] != null)
