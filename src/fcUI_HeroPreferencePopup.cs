@@ -165,7 +165,7 @@ public class fcUI_HeroPreferencePopup : fcUI_PopupBase
 		{
 			_lstOutpostFilter[tempTabIndex].isOn = true;
 		}
-		else if(this._prefrenceType == fcUI_HeroPreferencePopup.HeroPreferenceType.WorldBoss && this._worldBosstabIndex != tempTabIndex)
+		else if(this._prefrenceType == fcUI_HeroPreferencePopup.HeroPreferenceType.WorldBoss && this._worldBosstabIndex != tempTabIndex && tempTabIndex < _lstWorldBossFilter.Length)
 		{
 			_lstWorldBossFilter[tempTabIndex].isOn = true;
 		}
@@ -319,9 +319,8 @@ public class fcUI_HeroPreferencePopup : fcUI_PopupBase
 		if (isOn && _outpostTabIndex != index)
 		{
 			_outpostTabIndex = index;
-			this._prefrenceType = fcUI_HeroPreferencePopup.HeroPreferenceType.Outpost;
 
-			SetItem(_prefrenceType);
+			SetItem(fcUI_HeroPreferencePopup.HeroPreferenceType.Outpost);
 		}
 	}
 
@@ -330,9 +329,8 @@ public class fcUI_HeroPreferencePopup : fcUI_PopupBase
 		if (isOn && _worldBosstabIndex != index)
 		{
 			_worldBosstabIndex = index;
-			this._prefrenceType = fcUI_HeroPreferencePopup.HeroPreferenceType.WorldBoss;
 
-			SetItem(_prefrenceType);
+			SetItem(fcUI_HeroPreferencePopup.HeroPreferenceType.WorldBoss);
 		}
 	}
 
