@@ -9,10 +9,11 @@ using System.Collections.Generic;
 public class fcUI_HeroRenderView : fcMono
 {
     /// <summary>
-    /// Counts live instances; it is used to place each instance's 3D root at a distinct world
-    /// position and is decremented in OnDestroy.
+    /// Counts live instances and is decremented in OnDestroy.
     /// </summary>
     private static int _instanceCount = 0;
+    // Only ever increases, so each instance's 3D root gets a distinct world position.
+    private static int _instanceSerial = 0;
 
     [SerializeField] private int _textureSize = 512;
     [SerializeField] private float _rawImageSize = 500;
@@ -83,6 +84,7 @@ public class fcUI_HeroRenderView : fcMono
     void Awake()
     {
         _instanceCount++;
+        _instanceSerial++;
 
 
         // Hero Type Button
@@ -157,7 +159,7 @@ public class fcUI_HeroRenderView : fcMono
             // Each instance's 3D root sits 100 units further along negative X (first instance at
             // -200, second at -300), so the preview cameras of several live cards do not see each
             // other's models.
-            _go3DObjectParent.transform.localPosition = new Vector3(-100.0f - 100.0f * _instanceCount, 0f, 0f);
+            _go3DObjectParent.transform.localPosition = new Vector3(-100.0f - 100.0f * _instanceSerial, 0f, 0f);
         }
 
         if (_renderTexture == null)
@@ -482,7 +484,7 @@ public class fcUI_HeroRenderView : fcMono
         }
 
         // animation 속성 설정
-        _animation = _goCharacter.AddComponent<fcAnimationController>();
+        _animation = _goCharacter.GetComponent<fcAnimationController>();
         if (_animation && _animation.p_animator)
         {
             // The model is only seen by the off-screen camera, so the animator must not cull it as
