@@ -578,6 +578,7 @@ public class fcUI_HeroSettingItem : fcUI_HeroItemBase, IDragItemHandler
         // again afterwards.
         ResetDragProgress();
         SetEnableDrag( true);
+        SetLockDrag( false);
     }
 
     public void OnHandler_Drag(Vector2 pos) {
