@@ -222,6 +222,9 @@ public class fcUI_HeroStoryNoticePopup : fcUI_PopupBase
         }
         catch (System.Exception ex)
         {
+            Debug.LogException(ex);
+            _isAnimationEnd = true;
+            yield break;
         }
 
         // Uses childCount - 1, so with one slot built the width falls back to the scroll rect's
