@@ -70,7 +70,7 @@ public class fcUI_HeroStorySpeechGroupItem : fcUI_GridLayoutGroup
         SetHideFlowCountItem(0);
 
         bool isLeft = true;
-        for(int i = 0 ; i < lstMent.Count ; ++i)
+        for(int i = 0 ; i < Mathf.Max(lstMent.Count, _lstSpeechBox.Count) ; ++i)
         {
             fcUI_HeroStorySpeechItem spechItem = null;
             // Existing bubbles are reused by index; new ones are instantiated only past the
@@ -120,11 +120,12 @@ public class fcUI_HeroStorySpeechGroupItem : fcUI_GridLayoutGroup
                     scrollRect.UpdateContentObjectSize();
                 }
 
-                if (!isDataView)    // 데이터 출력
+                if (!isDataView && spechItem.IsActiveSelf)    // 데이터 출력
                 {
                     spechItem.PlayFadeAnimation();
 
                     float interval = Mathf.Max(1f, lstMent[i]._sequenceIntervalTime);
+                    yield return new WaitForSeconds(interval);
                 }
             }
             else
