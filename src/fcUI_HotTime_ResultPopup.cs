@@ -102,6 +102,7 @@ public class fcUI_HotTime_ResultPopup : fcUI_Lobby_PopupBase
         fcContentRewardInfo temp_list = null;
         if (!fcSingleton<fcUIManager>.Instance.GetContentsRewardInfoList(ContentsRewardType.StarGate, out temp_list))
         {
+            _result_complete = true;
             _CloseWindow();
             return;
         }
