@@ -70,7 +70,7 @@ public class fcUI_ImageNumber : MonoBehaviour
 		{
 			// Only values up to 1 keep decimals, cut to _renderCommaCount digits and not rounded.
 			// For example, 0.375 with 2 shows "0.37".
-			string compute = (_renderNumber - (int)_renderNumber).ToString();
+			string compute = (_renderNumber - (int)_renderNumber).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			compute = compute.Replace("0.", string.Empty);
 			
 			if(compute.Length > _renderCommaCount)
