@@ -84,14 +84,16 @@ public class fcContentRewardInfo
         {
             _reward_info_list.Remove(eventReward[n]); 
         }
+        foreach (REWARD_REASON key in new List<REWARD_REASON>(_other_reward_check_list.Keys))
+            _other_reward_check_list[key] = 0;
         return eventReward; 
     }
 
     public void ClearList()
     {
         _reward_info_list.Clear();
-        // With the keys removed, later rewards are no longer treated as special, so each is
-        // appended at the end.
-        _other_reward_check_list.Clear();
+        // The per-reason counts are reset so later rewards are grouped again from the front.
+        foreach (REWARD_REASON key in new List<REWARD_REASON>(_other_reward_check_list.Keys))
+            _other_reward_check_list[key] = 0;
     }
 }
