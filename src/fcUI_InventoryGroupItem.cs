@@ -26,6 +26,8 @@ public class fcUI_InventoryGroupItem : fcUI_ReuseGridLayoutGroup
 
     fcUI_ScrollRect _scroll_rect;
 
+    Coroutine _refreshCoroutine;
+
     fcUI_ScrollItemActiveControl _item_active_control = new fcUI_ScrollItemActiveControl();
 
     /// <summary>
@@ -100,7 +102,8 @@ public class fcUI_InventoryGroupItem : fcUI_ReuseGridLayoutGroup
     public void RefreshOwnedInventoryItem(List<ItemInfo> lstItemInfo, fcUI_ScrollRect scroll_rect)
     {
         // Runs as a coroutine because new items are spread across frames.
-        StartCoroutine(RefreshOwnedInventoryItem_Co(lstItemInfo, scroll_rect));
+        if (_refreshCoroutine != null) StopCoroutine(_refreshCoroutine);
+        _refreshCoroutine = StartCoroutine(RefreshOwnedInventoryItem_Co(lstItemInfo, scroll_rect));
     }
 
 
