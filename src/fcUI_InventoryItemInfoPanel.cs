@@ -40,9 +40,9 @@ public class fcUI_InventoryItemInfoPanel : MonoBehaviour
                 RectTransform parentSize = _goItemSlot.transform as RectTransform;
                 RectTransform goInstanceRect = goInstance.transform as RectTransform;
                 goInstanceRect.anchoredPosition = Vector2.zero;
-                // Size is set to the slot-to-prefab ratio. Example: a 200 slot and 100 prefab give
-                // a sizeDelta of 2.
-                goInstanceRect.sizeDelta = new Vector2((parentSize.sizeDelta.x / goInstanceRect.sizeDelta.x), (parentSize.sizeDelta.y / goInstanceRect.sizeDelta.y));
+                // Scale is set to the slot-to-prefab ratio. Example: a 200 slot and 100 prefab give
+                // a localScale of 2.
+                goInstanceRect.localScale = new Vector3((parentSize.sizeDelta.x / goInstanceRect.sizeDelta.x), (parentSize.sizeDelta.y / goInstanceRect.sizeDelta.y), 1f);
 
                 _InventoryItem = goInstance.GetComponent<fcUI_InventoryItem>();
                 fcUIButton btn = goInstance.GetComponent<fcUIButton>();
