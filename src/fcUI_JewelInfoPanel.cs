@@ -69,10 +69,11 @@ public class fcUI_JewelInfoPanel : MonoBehaviour
                 RectTransform itemInfort    = obj.transform as RectTransform;
 
                 itemInfort.anchoredPosition = Vector2.zero;
-                // Size is the slot size divided by the item size per axis. For example, a 100 slot
+                // Scale is the slot size divided by the item size per axis. For example, a 100 slot
                 // with a 50 item gives 2.
-                itemInfort.sizeDelta        = new Vector2(mySlotrt.sizeDelta.x/ itemInfort.sizeDelta.x,
-                                                          mySlotrt.sizeDelta.y/ itemInfort.sizeDelta.y);
+                itemInfort.localScale       = new Vector3(mySlotrt.sizeDelta.x/ itemInfort.sizeDelta.x,
+                                                          mySlotrt.sizeDelta.y/ itemInfort.sizeDelta.y,
+                                                          1f);
 
                 _jewelDragInfo = obj.GetComponent<fcUI_JewelItem>();
 
