@@ -5,6 +5,7 @@ public class fcUI_JewelSkillIcon : fcMono
 {
     Image _activeSkill;
     Text _skillLevelText;
+    static Material s_grayMat;
 
 	private void Awake()
 	{
@@ -36,12 +37,15 @@ public class fcUI_JewelSkillIcon : fcMono
         if (skillLevel == 0)
         {
             Shader pGrayShader = fcShaderSerializable._valrelio_ui_grayscale_shader;
-            // This makes a new material every time the level is 0. HideAndDontSave means unloading
+            // One shared material is made the first time the level is 0. HideAndDontSave means unloading
             // the scene does not destroy it.
-            Material pGrayMat = new Material(pGrayShader);
-            pGrayMat.hideFlags = HideFlags.HideAndDontSave;
+            if (s_grayMat == null)
+            {
+                s_grayMat = new Material(pGrayShader);
+                s_grayMat.hideFlags = HideFlags.HideAndDontSave;
+            }
 
-            _activeSkill.material = pGrayMat;
+            _activeSkill.material = s_grayMat;
         }
         else
         {
