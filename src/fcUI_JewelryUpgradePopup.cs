@@ -274,9 +274,9 @@ public class fcUI_JewelryUpgradePopup : fcUI_PopupBase
                 RectTransform p_rect = _iconPositon.transform as RectTransform;
                 RectTransform rect = intemObj.transform as RectTransform;
                 rect.anchoredPosition = Vector2.zero;
-                // Divides the parent size by the prefab size to set sizeDelta. The prefab's
+                // Divides the parent size by the prefab size to set the scale. The prefab's
                 // sizeDelta must be non-zero on both axes.
-                rect.sizeDelta = new Vector2(p_rect.sizeDelta.x / rect.sizeDelta.x, p_rect.sizeDelta.y / rect.sizeDelta.y);
+                rect.localScale = new Vector3(p_rect.sizeDelta.x / rect.sizeDelta.x, p_rect.sizeDelta.y / rect.sizeDelta.y, 1f);
                 _ui_jewelinfoItem = intemObj.GetComponent<fcUI_JewelItem>();
             }
         }
