@@ -31,6 +31,7 @@ public class fcUI_KakaoFriendItem : ScrollItem
     /// download could overwrite the new friend's picture.
     /// </summary>
     private Coroutine _setImageCo;                              // 동기화 불량을 방지 하기 위해 중복 코루틴 방지
+    private Sprite _iconSprite;                                 // 생성한 프로필 스프라이트
 
     protected override void _OnAwake()
     {
@@ -96,10 +97,18 @@ public class fcUI_KakaoFriendItem : ScrollItem
 
         // Clears the old picture first so a reused row never shows the previous friend's icon.
         _userIcon.overrideSprite = null;
+        if (_iconSprite != null)
+        {
+            Destroy(_iconSprite.texture);
+            Destroy(_iconSprite);
+            _iconSprite = null;
+        }
 
         if (url != string.Empty)
         {
-            _userIcon.overrideSprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0f, 0f));
+            Texture2D tex = www.texture;
+            _iconSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0f, 0f));
+            _userIcon.overrideSprite = _iconSprite;
         }
         else
         {
