@@ -594,8 +594,17 @@ public class fcUI_LoadingSceneManager : fcMono
             {
                 if (check_count > 3)
                 {
-                    // After repeated failure this exits silently. isDoneLoadingStageScene stays
-                    // false and the state stays AdditiveSceneLoading.
+                    // After repeated failure the priority and state are restored, and a message box
+                    // offers only OK, which quits the game.
+                    Application.backgroundLoadingPriority = ThreadPriority.Normal;
+                    _state = State.Loading;
+                    fcSingleton<fcUIManager>.Instance.ShowSystemMessageBox(
+                          fcSingleton<fcGameText>.Instance.GetText("GT_DownLoad_Message_IOS_2", true),
+                          fcE_MESSAGEBOX_TYPE.OK,
+                          (fcE_MESSAGEBOX_CONFIRM_TYPE type) =>
+                          {
+                              fcSingleton<fcGameManager>.Instance.Quit();
+                          }, 0f);
                     yield break;
                 }
             }
