@@ -37,6 +37,7 @@ public class fcUI_MainQuestPopup : fcUI_PopupBase
     private fcUI_RewardCommonItem _rewardItem;
     private int _questKey;
     private int _questValue;
+    private int _shownQuestKey;
     private int _shortcutStageKey;
     private ShortcutContent _shortcutContent = ShortcutContent.Count;
 
@@ -151,7 +152,7 @@ public class fcUI_MainQuestPopup : fcUI_PopupBase
 
     /// <summary>
     /// True when the static texts and reward need rebuilding: no progress record yet, reward
-    /// already taken, or progress differs from _questValue.
+    /// already taken, a different quest than last shown, or progress differs from _questValue.
     /// </summary>
     bool isUpdateData(fcDataInfoQuest questInfo)
     {
@@ -161,6 +162,11 @@ public class fcUI_MainQuestPopup : fcUI_PopupBase
         }
 
         if (_activeQuestInfo != null && _activeQuestInfo._is_rewarded)
+        {
+            return true;
+        }
+
+        if (questInfo != null && _shownQuestKey != questInfo._key)
         {
             return true;
         }
@@ -186,6 +192,7 @@ public class fcUI_MainQuestPopup : fcUI_PopupBase
         // passes.
         if (isUpdateData(questData))
         {
+            _shownQuestKey = questData._key;
             List<fcDataInfoReward> reward;
             if (fcSingleton<fcDataManager>.Instance.GetRewardGroupData(questData._rewardGroupKey, out reward) && reward.Count > 0)
             {
