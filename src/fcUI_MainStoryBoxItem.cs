@@ -133,12 +133,11 @@ public class fcUI_MainStoryBoxItem : fcMono
 
 	public void _PlayReplay(fcE_MESSAGEBOX_CONFIRM_TYPE type)
 	{
-		if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK)
+		if (type == fcE_MESSAGEBOX_CONFIRM_TYPE.OK && _lstReplayStage.Count > 0)
 		{
 			fcSingleton<fcPlayerInfo>.Instance.SetReplayMainStoryList(_lstReplayStage);
 			fcSingleton<fcGameManager>.Instance.ChangeScene(fcE_GAME_SCENE_TYPE.StoryScene);
-			// Assumes at least one stored stage; an empty list throws here after the scene change
-			// has already been requested.
+			// Only reached with at least one stored stage; the first one is loaded.
 			fcSingleton<fcStageManager>.Instance.LoadStage(_lstReplayStage[0]._key);
 		}
 
