@@ -95,6 +95,12 @@ public class fcUI_MainStoryGroupItem : fcUI_GridLayoutGroup
             // row index minus one.
             SetStageItem(ref count, lstStageData.Count > (count - 1), prefab, dic[key], scrollRect);
         }        
+
+        // 사용되지 않은 Item 숨기기
+        for(int i = count; i < _lstMainStoryItem.Count; i++)
+        {
+            fcUIUtil.SetActive(_lstMainStoryItem[i], false);
+        }
     }
 
     /// <summary> Stage Item 추가 </summary>
