@@ -84,11 +84,11 @@ public class fcUI_MainStoryItem : fcMono
 
 
         // 활성화 되지 않은 Item 숨기기
-        if(_lstMainStoryBox.Count > lstStageData.Count)
+        if(_lstMainStoryBox.Count > dic.Count)
         {
             // Hides from one before the new count; boxes still needed are switched back on in the
             // loop below.
-            int start_count = Mathf.Max(0, lstStageData.Count - 1);
+            int start_count = Mathf.Max(0, dic.Count - 1);
             for(int i = start_count; i < _lstMainStoryBox.Count; i++)
             {
                 fcUIUtil.SetActive(_lstMainStoryBox[i], false);
