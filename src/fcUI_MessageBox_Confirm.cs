@@ -50,6 +50,10 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 		_message = message;		
 		_confirm = confirm;
 		
+		if ( _handler != null ) {
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener( _handler.ToString(), _handler );
+		}
+
 		_handler	= callBack;
 
 		if ( _handler != null ) {
@@ -60,8 +64,7 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 
 		_txtMessage.text = _message;
 
-		// Button and hint text are built once; a later call with a different confirm string keeps
-		// the first hint text.
+		// Button text is built once; the hint text is rebuilt for each confirm string.
 		_InitializedText();
 
 		_OpenUI();
@@ -75,6 +78,7 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 		if ( _handler != null ) {
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL );
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
+			_handler = null;
 		}
 		gameObject.SetActive( false );
 	}
@@ -95,6 +99,7 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 		if ( _handler != null ) {
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK );
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
+			_handler = null;
 		}
 		gameObject.SetActive( false );
 	}
@@ -107,18 +112,19 @@ public class fcUI_MessageBox_Confirm : fcUI_PopupBase {
 		if ( _handler != null ) {
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL );
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
+			_handler = null;
 		}
 		gameObject.SetActive( false );
 	}
 
 
 	void _InitializedText() {
+		_txt_confirm.text = fcSingleton<fcGameText>.Instance.GetText("GT_Confirm_Info", true).Replace("{confirm}", _confirm);
 		if ( _isInitializeText ) {
 			return;
 		}
 
 		fcUIUtil.SetGameTextToChild( _button_ok.gameObject, "Text", "GT_OK" );
-		_txt_confirm.text = fcSingleton<fcGameText>.Instance.GetText("GT_Confirm_Info", true).Replace("{confirm}", _confirm);
 		_isInitializeText = true;
 	}
 }
