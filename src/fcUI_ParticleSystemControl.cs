@@ -9,7 +9,7 @@ public class fcUI_ParticleSystemControl : MonoBehaviour
 	ParticleSystem _particleSystem;
 	
 	bool _isInitializedParameter = false;
-	bool _isNeedUpdate = false;
+	bool _isNeedUpdate = true;
 	
 	float _startSpeed = 1f;
 	float _startSize = 1f;
@@ -53,6 +53,7 @@ public class fcUI_ParticleSystemControl : MonoBehaviour
 	}
 	
 	float _lastScreenRate = 1f;
+	float _lastScaleRate = 1f;
 	
 	void Awake()
 	{
@@ -78,6 +79,8 @@ public class fcUI_ParticleSystemControl : MonoBehaviour
 			// subRate of 1.5.
 			float subRate = nowRate / _lastScreenRate;
 			_lastScreenRate = nowRate;
+			float subScaleRate = _scaleRate / _lastScaleRate;
+			_lastScaleRate = _scaleRate;
 			
 			ParticleSystem.MainModule mainModule = _particleSystem.main;
 			// New multipliers always come from the values read once at setup, so they do not
@@ -91,7 +94,7 @@ public class fcUI_ParticleSystemControl : MonoBehaviour
 				int length = _particleSystem.GetParticles(_particles);				
 				for(int i = 0;i < length;i++)
 				{
-					_particles[i].startSize *= subRate * _scaleRate;	
+					_particles[i].startSize *= subRate * subScaleRate;	
 				}
 				
 				_particleSystem.SetParticles(_particles, length);
@@ -119,6 +122,8 @@ public class fcUI_ParticleSystemControl : MonoBehaviour
 			_startSpeed = _particleSystem.main.startSpeedMultiplier;
 			_startSize = _particleSystem.main.startSizeMultiplier;
 			_startColor = _particleSystem.main.startColor.color;
+			if(_alphaRate < 1f)
+				alphaRate = _alphaRate;
 		}
 		
 		return true;
