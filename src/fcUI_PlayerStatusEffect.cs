@@ -226,6 +226,7 @@ public class fcUI_PlayerStatusEffect : fcMono {
 			break;
 		}
 
+		_curType = fcUI_PlayerStatus.WealthType.Count;
 		SetActiveEffect( false );
 	}
 
