@@ -33,7 +33,7 @@ public class fcUI_PopUpChecker : fcMono
 		_popupUI = GetComponent<fcUI_IPopUp>();
 		_popupCanvas = GetComponent<Canvas>();
 		
-		if(_popupUI != null)
+		if(_popupUI != null && _popupCanvas != null)
 		{
 			return;
 		}
