@@ -184,6 +184,7 @@ public class fcUI_RewardListGroupItem : fcUI_GridLayoutGroup
 						data._itemOutputRarity = ITEM_RARITY_TYPE.Common;
 					}
 					
+					fcUIUtil.SetActive(itemDragInfo, true);
 					itemDragInfo.SetData_TypeRandom(data, true, reward_reason);
 					break;
 				}
@@ -202,6 +203,11 @@ public class fcUI_RewardListGroupItem : fcUI_GridLayoutGroup
 			}
 			
 			++nActiveItemCount;
+		}
+
+		for (int i = nActiveItemCount; i < _lstRewardItem.Count; ++i)
+		{
+			fcUIUtil.SetActive(_lstRewardItem[i], false);
 		}
 
 		// Note : 스크롤 영역 국한된 오브젝트 위치 갱신
