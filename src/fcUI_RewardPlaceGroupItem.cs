@@ -425,8 +425,8 @@ public class fcUI_RewardPlaceGroupItem : fcUI_GridLayoutGroup
     }
 
     /// <summary>
-    /// Title bar height plus content height when open. The heights of inactive items are subtracted
-    /// because the panel was sized for every attached item.
+    /// Title bar height plus content height when open. The height of the rows left empty by inactive
+    /// items is subtracted because the panel was sized for every attached item.
     /// </summary>
     public float GetHeight()
     {
@@ -439,11 +439,15 @@ public class fcUI_RewardPlaceGroupItem : fcUI_GridLayoutGroup
         if(contentTransform && contentTransform.gameObject.activeSelf)
         {
             float h = contentTransform.rect.height;
+            int activeCount = 0;
             for (int i = 0; i < _lstDragItem.Count; i++)
             {
-                if (!_lstDragItem[i].IsActiveSelf)
-                    h -= _lstDragItem[i].rectTransform.rect.height;
+                if (_lstDragItem[i].IsActiveSelf)
+                    activeCount++;
             }
+            int perRow = Mathf.Max(1, _constrainCount);
+            int hiddenRows = (_lstDragItem.Count + perRow - 1) / perRow - (activeCount + perRow - 1) / perRow;
+            h -= hiddenRows * (_cellSize.y + _spacing.y);
             d += h;
         }
 
