@@ -163,11 +163,11 @@ public class fcUI_RewardPlaceScrollRect : fcUI_ScrollRect
             });
         }
         
-        // Hides group items from index Count-1 onward. Groups that are used again are turned back
+        // Hides all group items. Groups that are used again are turned back
         // on by _GetGroupItem.
-        if (_lstGroupItem.Count > _list_group_type.Count)
+        if (_lstGroupItem.Count > 0)
         {
-            int removeIdx = Mathf.Max(0, _list_group_type.Count - 1);
+            int removeIdx = 0;
             for (int i = removeIdx; i < _lstGroupItem.Count; i++)
             {
                 fcUIUtil.SetActive(_lstGroupItem[i], false);
