@@ -223,7 +223,7 @@ public class fcUI_ScrollRect : ScrollRect, IPointerClickHandler{
 		float computeY = fcUIUtil.ComputeRealLocalPositionRecursively(rectTransform_FocusChild, content).y;
 		// Turns the child's position into a distance down from the top of content, adjusted for
 		// its pivot, so it can be compared with contentScroll.
-		float localPositionY_FocusChildTop = computeY * -1.0f - (-1.0f + rectTransform_FocusChild.pivot.y) * rectTransform_FocusChild.rect.height * 0.5f;
+		float localPositionY_FocusChildTop = computeY * -1.0f - (1.0f - rectTransform_FocusChild.pivot.y) * rectTransform_FocusChild.rect.height;
 		float localPositionY_FocusChildBottom = localPositionY_FocusChildTop + rectTransform_FocusChild.rect.height;
 		
 		// Scrolls only when the child sits above or below the visible area; a child already fully
@@ -421,10 +421,10 @@ public class fcUI_ScrollRect : ScrollRect, IPointerClickHandler{
 			this.StopMovement();
 
 			if(horizontal){
-				this.SetContentAnchoredPosition(new Vector2(0.0f, this.rectTransformBase.anchoredPosition.y));
+				this.SetContentAnchoredPosition(new Vector2(0.0f, content.anchoredPosition.y));
 			}
 			if(vertical){
-				this.SetContentAnchoredPosition(new Vector2(this.rectTransformBase.anchoredPosition.x, 0.0f));
+				this.SetContentAnchoredPosition(new Vector2(content.anchoredPosition.x, 0.0f));
 			}
 		}
 	}
