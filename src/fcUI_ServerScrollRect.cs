@@ -61,7 +61,7 @@ public class fcUI_ServerScrollRect : fcUI_ScrollRect
         for (int i = 0; i < _grid_layout.lstChildren.Count; i++)
         {
             fcUI_ServerDragItem item = _grid_layout.lstChildren[i].gameObject.GetComponent<fcUI_ServerDragItem>();
-            if (item != null && item.IsOn())
+            if (item != null && item.gameObject.activeSelf && item.IsOn())
             {
                 return item.p_server_info;
             }
