@@ -53,6 +53,7 @@ public class fcUI_ShopItem : fcMonoSync, fcUI_IShopInfo
 	private Coroutine[] _lstCoroutine = new Coroutine[(int)CoroutineType.Count];
 
 	private Dictionary<string, fcEffectObject> _dicInfoEffect = new Dictionary<string, fcEffectObject>();
+	private static Material s_grayscale_background_material;
 	#endregion
 	#region ObjEvents
 
@@ -128,8 +129,8 @@ public class fcUI_ShopItem : fcMonoSync, fcUI_IShopInfo
 						fcUIUtil.CreateUIInstanceObject(out gameobject, fcResourceManager.LoadPrefab(AssetName.Prefab.HERO_COMMON_INFO), _itemIcon.gameObject);
 						_scHeroDragInfo = fcUIUtil.CreateComponent<fcUI_HeroCommonInfo>(gameobject);
 
-						// Scales the hero card by the ratio of its height to the icon height.
-						float _ratio = _scHeroDragInfo.rectTransform.sizeDelta.y / _itemIcon.GetComponent<RectTransform>().sizeDelta.y;
+						// Scales the hero card by the ratio of the icon height to its height.
+						float _ratio = _itemIcon.GetComponent<RectTransform>().sizeDelta.y / _scHeroDragInfo.rectTransform.sizeDelta.y;
 
 						_scHeroDragInfo.rectTransform.localScale = new Vector2(_ratio, _ratio);
 					}
@@ -281,11 +282,14 @@ public class fcUI_ShopItem : fcMonoSync, fcUI_IShopInfo
 		{
 			_DisableEffect();
 			var _grayscale_shader = fcShaderSerializable._valrelio_ui_grayscale_shader;
-			// A new grayscale material is made on each sold-out refresh. HideAndDontSave keeps it
-			// out of the hierarchy and out of scene saves.
-			Material _grayscale_background_material = new Material(_grayscale_shader);
-			_grayscale_background_material.hideFlags = HideFlags.HideAndDontSave;
-			_itemIcon.material = _grayscale_background_material;
+			// One grayscale material is shared by all items, made on the first sold-out refresh.
+			// HideAndDontSave keeps it out of the hierarchy and out of scene saves.
+			if (s_grayscale_background_material == null)
+			{
+				s_grayscale_background_material = new Material(_grayscale_shader);
+				s_grayscale_background_material.hideFlags = HideFlags.HideAndDontSave;
+			}
+			_itemIcon.material = s_grayscale_background_material;
 
 			if (_itemData._product_type == ProductType.FixedHero && _scHeroDragInfo != null) {
 				_scHeroDragInfo.DestroyEffect();
