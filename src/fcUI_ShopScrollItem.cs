@@ -218,7 +218,8 @@ public class fcUI_ShopScrollItem	: fcMonoSync
 		
 		// Every pooled item is hidden first, so items beyond the new list length stay hidden when
 		// the list shrinks.
-		foreach(fcUI_ShopItem item in _dicShopItem[_shop_category])
+		foreach (List<fcUI_ShopItem> pool in _dicShopItem.Values)
+		foreach(fcUI_ShopItem item in pool)
 		{
 			item.gameObject.SetActive(false);
 		}
