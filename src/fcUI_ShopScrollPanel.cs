@@ -75,6 +75,15 @@ public class fcUI_ShopScrollPanel : fcUI_ScrollRect
 
 		_shopClass = shopClass;
 
+		foreach (var pooled in _dicShopScrollItem)
+		{
+			foreach (var pooledItem in pooled.Value)
+			{
+				if (pooledItem != null)
+					pooledItem.gameObject.SetActive(false);
+			}
+		}
+
 		List<fcDataInfoShopCategory> findList = list.FindAll(
 				delegate (fcDataInfoShopCategory item)
 				{
@@ -101,6 +110,7 @@ public class fcUI_ShopScrollPanel : fcUI_ScrollRect
 			if (_dicShopScrollItem[shopClass].Count > i)
 			{
 				shopScrollItem = _dicShopScrollItem[shopClass][i];
+				shopScrollItem.gameObject.SetActive(true);
 			}
 			else
 			{
@@ -145,7 +155,7 @@ public class fcUI_ShopScrollPanel : fcUI_ScrollRect
 		{
 			fcUI_ShopScrollItem item = _dicShopScrollItem[_shopClass][i];
 
-			if (item == null)
+			if (item == null || !item.gameObject.activeSelf)
 				continue;
 
 			RectTransform scrollItem = item.GetComponent<RectTransform>();
