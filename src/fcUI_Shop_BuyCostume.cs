@@ -91,12 +91,12 @@ public class fcUI_Shop_BuyCostume : fcUI_PopupBase
         fcUIUtil.SetActive(_txtAmount, false);
         fcUIUtil.SetActive(_imgGrade, false);
 
-        if (_txtName)
+        if (_txtName && _buyCostumeShopData._costumeData != null)
         {
             _txtName.text = _buyCostumeShopData._costumeData._costumeName;
         }
 
-        if (_imgItem)
+        if (_imgItem && _buyCostumeShopData._costumeData != null)
         {
             _imgItem.overrideSprite = fcResourceManager.Load<Sprite>(_buyCostumeShopData._costumeData._icon);
         }
