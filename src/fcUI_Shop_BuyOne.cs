@@ -82,6 +82,12 @@ public class fcUI_Shop_BuyOne : fcUI_Shop_BuyPopupBase
 
         if (_itemDataBase._product_type == ProductType.Jewel)
         {
+            if (_productEffect != null)
+            {
+                UnityEngine.Object.DestroyObject(_productEffect.gameObject);
+                _productEffect = null;
+            }
+
             ShopJewelProductInfo info = fcSingleton<fcPlayerInfo>.Instance.GetJewelShopProduct(_itemDataBase._key);
             if (info != null)
             {
