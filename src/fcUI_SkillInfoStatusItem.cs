@@ -314,9 +314,8 @@ public class fcUI_SkillInfoStatusItem : MonoBehaviour
 			_spCharacterObj.SetCharacterKey(levelUpData._replaceCharacterKey, _skillLevel, skillChange);
 			RectTransform rt = _spCharacterObj._obj.transform as RectTransform;
 			Vector2 anchorPos = rt.anchoredPosition;
-			// The character block is placed exactly one row height below the left template's
-			// position.
-			anchorPos.y = (_goStatusLeft.transform as RectTransform).anchoredPosition.y - (1) * rt.sizeDelta.y;
+			// The character block is placed one row height below the last stat row.
+			anchorPos.y = (_goStatusLeft.transform as RectTransform).anchoredPosition.y - (_lstStatusObject.Count / 2 + (_lstStatusObject.Count % 2)) * rt.sizeDelta.y;
 			rt.anchoredPosition = anchorPos;
 
 
