@@ -259,19 +259,30 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
     void Update()
     {
         if (_playAnimation) {
+            // Each step runs as a coroutine, so what it yields (waits, nested coroutines) is
+            // honoured; the next queued step is picked up on the frame after it ends.
             if (_next_play == null) {
                 if (_lstAnimation.Count > 0) {
                     _next_play = _lstAnimation.Dequeue();
+                    StartCoroutine(_RunNextPlay(_next_play));
                 }
             }
+        }
+    }
 
-            // A step that finishes in the same frame it is dequeued leaves _next_play null, so the
-            // next queued step is picked up on the following frame, not this one.
-            if (_next_play != null) {
-                if (!_next_play.MoveNext()) {
-                    _next_play = null;
-                }
-            }
+    void OnEnable()
+    {
+        // A deactivation stops the running step's coroutine; the step goes on where it stopped.
+        if (_next_play != null) {
+            StartCoroutine(_RunNextPlay(_next_play));
+        }
+    }
+
+    IEnumerator _RunNextPlay(IEnumerator play)
+    {
+        yield return StartCoroutine(play);
+        if (_next_play == play) {
+            _next_play = null;
         }
     }
 

@@ -265,7 +265,7 @@ public class HeroExpFlow
 		{
 			FlowTests.Login, OpenTalents, "click " + Heroes2Flow.Talent + "Btn_Close", "wait 1",
 			"click " + HeroFlow.Hero + "Btn_Hero", "wait 1", Deck("Arena", "Slot1", true), Deck("WorldBoss", "Slot1", true), Deck("Adventure", "Slot3", true), "click " + HeroFlow.Hero + "Btn_Lobby", "wait 2",
-			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap", "wait 1", "click " + Modes3Flow.TimeLeap + "Btn_TimeLeap", "wait 8",
+			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap", "wait 1", "click " + Modes3Flow.TimeLeap + "Btn_TimeLeap", "wait 13",
 			"show " + LevelUp + "/Mask/RewardScroll", "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm", "click " + LevelUp + "/Mask/Btn_Confirm", "wait 2", "click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK", "wait 1",
 			OpenTalents, "click " + Recovery + "/Btn_LevelUp", "wait 1", "show " + Recovery + "/TalentLevel", "click " + Recovery + "/Icon", "wait 1", "show " + Tooltip,
 			"click " + Heroes2Flow.Talent + "Btn_Close", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1",

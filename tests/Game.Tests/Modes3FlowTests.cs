@@ -49,7 +49,7 @@ public class Modes3Flow
 			+ "show " + TrainingResult + "Score; show " + TrainingResult + "MaxDps; show " + TrainingResult + "AvgDps; click " + TrainingResult + "Menu/Btn_WorldMap; wait 4; "
 			// J10 time leap: an empty deck is refused, then one run of the cleared stage 1-1 with the first deck
 			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck3; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
-			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 8; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 13; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; "
 			// stage 1-1 with deck 4; its win finds the region boss, whose notice opens the boss list, where it is fought to its own result
 			+ "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
 			+ "show " + ModesFlow2.HpBars + "; wait 7; click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK; wait 1; click " + BossList + "UI_StageBossLobbyItem[3]/Btn_Move; wait 1; "

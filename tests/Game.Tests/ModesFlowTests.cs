@@ -184,7 +184,7 @@ public class ModesFlow2
 			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12; "
 			// J10 time leap: one run of the cleared 1-2, then its scrolls left
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
-			+ "click MainPopUp_Canvas/UI_TimeLeapPopup/Btn_TimeLeap; wait 3; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; "
+			+ "click MainPopUp_Canvas/UI_TimeLeapPopup/Btn_TimeLeap; wait 10; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; show MainPopUp_Canvas/UI_TimeLeapPopup/MyTimeLeapDesc", 170,
 			seed: state => state.Replace("\"Attack\": 20, \"Defense\": 5, \"MaxHp\": 40", "\"Attack\": 300, \"Defense\": 5, \"MaxHp\": 2000"));
 	}
