@@ -72,7 +72,7 @@ public static class string_Expension
 	}
 	
 	/// <summary>
-	/// Keeps every value. Parsing follows the current culture and throws on non-numeric pieces.
+	/// Keeps every value. Parsing uses the invariant culture and throws on non-numeric pieces.
 	/// </summary>
 	public static void GetSplitList( this string strString, char seperator, ref List<float> split_list )
 	{
@@ -80,7 +80,7 @@ public static class string_Expension
 		
 		foreach ( string _value in splits )
 		{
-			float iValue = Convert.ToSingle( _value );
+			float iValue = Convert.ToSingle( _value, System.Globalization.CultureInfo.InvariantCulture );
 			
 			split_list.Add( iValue );
 		}
