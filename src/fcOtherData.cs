@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 기타 데이터.
@@ -735,8 +736,8 @@ public class fcOtherData
 		int index = 0; float min = 0f; float max = 0f;
 		
 		if( false == int.TryParse( data._param1, out index ) ) return fcE_DATA_LOAD_RESULT.FAIL;
-		if( false == float.TryParse( data._param2, out min ) ) return fcE_DATA_LOAD_RESULT.FAIL;
-		if( false == float.TryParse( data._param3, out max ) ) return fcE_DATA_LOAD_RESULT.FAIL;
+		if( false == float.TryParse( data._param2, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out min ) ) return fcE_DATA_LOAD_RESULT.FAIL;
+		if( false == float.TryParse( data._param3, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out max ) ) return fcE_DATA_LOAD_RESULT.FAIL;
 
 		// The first row for each index is kept and later ones are dropped silently while still
 		// returning OK.
@@ -779,7 +780,7 @@ public class fcOtherData
 		{
 		case fcE_GuildBattle_Score.SurvivorForPersonScore:
 			{
-				if( false == float.TryParse( data._param2, out _GuildBattle_SurvivorForPersonScore ) ) return fcE_DATA_LOAD_RESULT.FAIL;
+				if( false == float.TryParse( data._param2, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _GuildBattle_SurvivorForPersonScore ) ) return fcE_DATA_LOAD_RESULT.FAIL;
 			}
 			break;
 
@@ -1899,7 +1900,7 @@ public class fcOtherData
 			return fcE_DATA_LOAD_RESULT.FAIL;
 		}
 
-		_arena_joinTime.Add( hero_rarity, float.Parse( data._param2 ) );
+		_arena_joinTime.Add( hero_rarity, float.Parse( data._param2, CultureInfo.InvariantCulture ) );
 
 		return fcE_DATA_LOAD_RESULT.OK;
 	}
@@ -1956,7 +1957,7 @@ public class fcOtherData
     public fcE_DATA_LOAD_RESULT AddLinkMovingSpeed( fcDataInfoOtherDataList data )
     {
         StageType stageType = (StageType)Enum.Parse( typeof( StageType ), data._param1 );
-        float moveSpeed = float.Parse( data._param2 );
+        float moveSpeed = float.Parse( data._param2, CultureInfo.InvariantCulture );
 
         // Add throws on a repeated stage type rather than returning FAIL.
         _link_moving_speed.Add( stageType, moveSpeed );
@@ -2091,7 +2092,7 @@ public class fcOtherData
 	public fcE_DATA_LOAD_RESULT AddHeroScoreCoefRarity( fcDataInfoOtherDataList data )
 	{
 		HERO_RARITY_TYPE rarityType = (HERO_RARITY_TYPE)Enum.Parse(typeof(HERO_RARITY_TYPE), data._param1);
-		float value = float.Parse( data._param2 );
+		float value = float.Parse( data._param2, CultureInfo.InvariantCulture );
 		
 		// Add throws on a repeated rarity; there is no duplicate check like the other adders have.
 		_dicHeroScoreRarityValue.Add( rarityType, value );
@@ -2102,7 +2103,7 @@ public class fcOtherData
 	public fcE_DATA_LOAD_RESULT AddHeroScoreCoefGrade( fcDataInfoOtherDataList data )
 	{
 		HERO_GRADE_TYPE gradeType = (HERO_GRADE_TYPE)Enum.Parse(typeof(HERO_GRADE_TYPE), data._param1);
-		float value = float.Parse( data._param2 );
+		float value = float.Parse( data._param2, CultureInfo.InvariantCulture );
 		
 		_dicHeroScoreGradeValue.Add( gradeType, value );
 		
@@ -2112,7 +2113,7 @@ public class fcOtherData
 	public fcE_DATA_LOAD_RESULT AddHeroScoreCoefStat( fcDataInfoOtherDataList data )
 	{
 		HERO_STAT_TYPE statType = fcDataType.GetHeroStatType( data._param1 );
-		float value = float.Parse( data._param2 );
+		float value = float.Parse( data._param2, CultureInfo.InvariantCulture );
 		
 		_dicHeroScoreStatValue.Add( statType, value );
 		
@@ -2143,8 +2144,8 @@ public class fcOtherData
 		fcAdvertisementRewardData advertisementRewardData = new fcAdvertisementRewardData();
 
 		advertisementRewardData._reward_type = (fcE_REWARD_TYPE)System.Enum.Parse( typeof(fcE_REWARD_TYPE) , data._param1 );
-		advertisementRewardData._multi = float.Parse( data._param2 );
-		advertisementRewardData._plus = float.Parse( data._param3 );
+		advertisementRewardData._multi = float.Parse( data._param2, CultureInfo.InvariantCulture );
+		advertisementRewardData._plus = float.Parse( data._param3, CultureInfo.InvariantCulture );
 		
 		// A repeated reward type throws from Add.
 		_advertisement_reward.Add( advertisementRewardData._reward_type , advertisementRewardData );
@@ -2782,7 +2783,7 @@ public class fcOtherData
 		}
 		
 		float occurrenceProbability = 0f;
-		if( false == float.TryParse( data._param2, out occurrenceProbability ) )
+		if( false == float.TryParse( data._param2, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out occurrenceProbability ) )
 		{
 			return fcE_DATA_LOAD_RESULT.FAIL;
 		}
