@@ -19,7 +19,7 @@ public class fcPacket_GetRegionQuestInfoListAck : fcPacketBase_Ack
         }
     }
 
-    public override fcPacketType type { get { return fcPacketType.Packet_GetRegionQuestInfoAck; } }
+    public override fcPacketType type { get { return fcPacketType.Packet_GetRegionQuestInfoListAck; } }
 
     protected override void _ByteToPacket(ref fcByteStream stream)
     {
