@@ -16,6 +16,7 @@ public class fcUI_EquipmentGroupItem : fcUI_ReuseGridLayoutGroup
     private fcUI_EquipmentMenu _equipMenu = null;
 
     private fcUI_ScrollRect _scroll_rect = null;
+    private Coroutine _refreshCoroutine = null;
     private bool _dragItemLoadComplete = false;
     /// <summary>
     /// Prefab loaded for each new entry; set it before a refresh starts, since the coroutine reads
@@ -106,7 +107,8 @@ public class fcUI_EquipmentGroupItem : fcUI_ReuseGridLayoutGroup
 
     public void RefreshOwnedInventoryItem(List<EquipmentInfo> lstEquipmentInfo, fcUI_ScrollRect scroll_rect, bool reverse = false)
     {
-        StartCoroutine(RefreshOwnedInventoryItem_Co(lstEquipmentInfo, scroll_rect, reverse));
+        if (_refreshCoroutine != null) StopCoroutine(_refreshCoroutine);
+        _refreshCoroutine = StartCoroutine(RefreshOwnedInventoryItem_Co(lstEquipmentInfo, scroll_rect, reverse));
     }
 
     /// <summary>
