@@ -28,6 +28,8 @@ public class fcUI_JewelGroupItem : fcUI_ReuseGridLayoutGroup
 
     fcUI_ScrollRect _scroll_rect;
 
+    Coroutine _refreshCoroutine;
+
     public int itemCount { get { return _lstJewelDragInfo.Count; } }
 
     private List<ulong> _lstScrollJewel = new List<ulong>();
@@ -88,7 +90,8 @@ public class fcUI_JewelGroupItem : fcUI_ReuseGridLayoutGroup
     //---------------------------------------------------------------------------------------------
     public void RefreshOwnedInventoryItem(List<fcJewelInfo> lstJewelInfo, fcUI_ScrollRect scroll_rect, bool reverse = false)
     {
-        StartCoroutine(RefreshOwnedInventoryItem_Co(lstJewelInfo, scroll_rect, reverse));
+        if (_refreshCoroutine != null) StopCoroutine(_refreshCoroutine);
+        _refreshCoroutine = StartCoroutine(RefreshOwnedInventoryItem_Co(lstJewelInfo, scroll_rect, reverse));
     }
     //---------------------------------------------------------------------------------------------
     private IEnumerator RefreshOwnedInventoryItem_Co(List<fcJewelInfo> lstJewelInfo, fcUI_ScrollRect scroll_rect, bool reverse = false)
