@@ -365,6 +365,7 @@ public class fcUI_EventDungeonDeckItem : fcUI_HeroItemBase, IDragItemHandler
         // Scrolling was turned off when the drag began; it is turned back on at every release,
         // including cancelled holds.
         this.SetEnableDrag(true);
+        this.SetLockDrag(false);
     }
     public void OnHandler_Drag(Vector2 pos)
     {
