@@ -121,8 +121,8 @@ public class fcUI_ServerDragItem : MonoBehaviour {
                 _condition_color = _status_colors[4];
                 break;
             case WebApiPacket_WorldList.Status.Hidden:
-                // Hidden worlds deactivate the row but it stays in the grid and can still be read
-                // back if its toggle is on.
+                // Hidden worlds deactivate the row; it stays in the grid but is skipped when the
+                // selection is read back, even if its toggle is on.
                 gameObject.SetActive(false);
                 break;
             case WebApiPacket_WorldList.Status.Maintenance:
