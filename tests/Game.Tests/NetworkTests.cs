@@ -175,4 +175,12 @@ public class NetworkTests
 		Assert.False(responded);
 		Assert.Empty(req._world_list);
 	}
+
+	[Fact]
+	public void TextThatFillsItsWholeBufferIsReadBackWhole()
+	{
+		char[] line = new char[16];
+		fcNetManager.ConvertString(ref line, "Sixteen chars!!!", 16);
+		Assert.Equal("Sixteen chars!!!", fcNetManager.ConvertString(line));
+	}
 }

@@ -172,4 +172,24 @@ public class UiLogicTests
 			UnityEngine.Object.DestroyImmediate(removedObject);
 		}
 	}
+
+	[Fact]
+	public void GuildBossRanksSkipPastATie()
+	{
+		List<fcGuildBossRewardInfo> list = new List<fcGuildBossRewardInfo>();
+		foreach (int damage in new[] { 100, 50, 100, 40 })
+			list.Add(new fcGuildBossRewardInfo(new NotoriousBossDamageRankInfo { guild_name = "Guild".ToCharArray(), damage_point = damage }));
+		fcGuildBossRewardInfo.SortWithDamage(ref list);
+		Assert.Equal(new[] { 1, 1, 3, 4 }, list.ConvertAll(x => x.p_Rank));
+	}
+
+	[Fact]
+	public void AttackFrameWithoutBulletScaleOrFollowTargetKeepsTheDefaults()
+	{
+		SimpleJSON.JSONClass node = (SimpleJSON.JSONClass)SimpleJSON.JSON.Parse("{\"name\": \"Attack\", \"value\": \"Attack\", \"Time\": 0.4, \"BulletType\": \"\", \"BulletTargetType\": \"Center\", \"BulletHitTargetType\": \"Center\", \"ReactionType\": \"None\"}");
+		fcFrameAttack attack = new fcFrameAttack("Attack", node);
+		Assert.True(attack.LoadJson());
+		Assert.Equal(1f, attack.p_bullet_info._effect_scale);
+		Assert.True(attack.p_bullet_info._follow_target);
+	}
 }
