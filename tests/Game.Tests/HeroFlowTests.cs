@@ -94,7 +94,8 @@ public class HeroFlow
 			+ "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + Ability + "Skill/Active1; show " + Level + "; show " + Level.Replace("Level", "CardLevel") + "; click " + Preview + "Tabs/Tab_Equipment; wait 1; show " + Slots
 			+ "; click " + Preview + "Btn_X; wait 1; click " + Hero + "Btn_Equipment; wait 2; show " + Inventory + "Info; click " + Hero + "Btn_Jewel; wait 2; show " + Jewels + "Info; "
 			+ "click " + Hero + "Btn_Hero; wait 1; click " + Deck + "PartySelect/Slots/Slot3/UI_HeroSettingItem/Btn_Main; wait 1; click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; "
-			+ "click " + Preview + "RenderView/Btn_CardAmount; show MainUITop_Canvas/UX_Global_Tooltip; click " + Ability + "Skill/Passive1; wait 1; quit";
+			+ "click " + Preview + "RenderView/Btn_CardAmount; show MainUITop_Canvas/UX_Global_Tooltip; click " + Ability + "Skill/Passive1; wait 1; "
+			+ "click " + Skill + "/Btn_Close; wait 1; show " + Ability + "Skill/Active1/Level; click " + Ability + "Skill/Active1/Btn_LevelUp; wait 2; show " + Ability + "Skill/Active1; quit";
 		Output = FlowTests.Play(string.Join("; ", steps), 200, 0, again);
 	}
 
@@ -329,5 +330,15 @@ public class HeroFlowTests : IClassFixture<HeroFlow>
 	public void ReachSkillPopupDescribesTheAttackItRaises()
 	{
 		Assert.Contains("screen opened " + HeroFlow.Skill + " \"Reach | Lv.1 | Passive | Range 1 | Raises attack. | Attack up | Raise | 5% | 6% | Level up | 200\"", _flow.Part("restart", null));
+	}
+
+	[Fact]
+	public void SkillIconLevelUpButtonLevelsTheSkillUp()
+	{
+		Assert.Contains("Skill/Active1/Level \"Lv.1\"", _flow.Part("> show " + HeroFlow.Ability + "Skill/Active1/Level", "> click"));
+		string up = _flow.Part("> click " + HeroFlow.Ability + "Skill/Active1/Btn_LevelUp", null);
+		Assert.Matches("(?s)send Packet_LevelUpSkillReq.*recv Packet_LevelUpSkillAck", up);
+		Assert.DoesNotContain("screen opened " + HeroFlow.Skill, up);
+		Assert.Contains("Skill/Active1/Level \"Lv.2\"", up);
 	}
 }
