@@ -432,6 +432,10 @@ public class fcUI_StageRewardDragGridLayout : fcUI_GridLayoutGroup
                         }
                     }
                 }
+                else if ((y._itemType == fcE_ITEM_TYPE.ExpPotion) || (y._itemType == fcE_ITEM_TYPE.Hardnium) || (y._itemType == fcE_ITEM_TYPE.Material))
+                {
+                    return 1;
+                }
 
                 if (x._key < y._key)
                 {
