@@ -52,6 +52,14 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 		_button_no.onClick.AddListener( ClickAction_Cancel );
 	}
 
+	void OnDestroy()
+	{
+		if ( _handler != null )
+		{
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener( _handler.ToString(), _handler );
+		}
+	}
+
 	private	string	_waitTempMessage	= ".";
 
 	void	Update()
@@ -94,6 +102,10 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 	{
 		_message							    = message;
 		_messageBoxType					= messageType;
+		if ( _handler != null )
+		{
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener( _handler.ToString(), _handler );
+		}
 		_handler							    = callBack;
 		_closeTime							= closeTime;
 		_closeElapsedTime				= 0.0f;
@@ -178,6 +190,7 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 		{
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.CANCEL );
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
+			_handler = null;
 		}
 
 		gameObject.SetActive( false );
@@ -194,6 +207,7 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 		{
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK );
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
+			_handler = null;
 		}
 
 		gameObject.SetActive( false );
@@ -219,6 +233,7 @@ public class fcUI_StartScene_MessageBox : MonoBehaviour
 
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast( _handler.ToString(), type );
 			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(_handler.ToString(), _handler);
+			_handler = null;
 		}
 
 		gameObject.SetActive( false );
