@@ -149,6 +149,9 @@ public class fcUI_TalentPointDragInfo : fcMono
 			if (null == dataNext)
 				continue;
 
+			if (dataNext._playerLevel > fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.level)
+				break;
+
 			cost += dataNext._talentCost;
 			if (cost > _talentPoint)
 				continue;
