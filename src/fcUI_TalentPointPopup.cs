@@ -496,6 +496,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			if (j < _lstTalentPointDragInfo.Count)
 			{
 				dragInfo = _lstTalentPointDragInfo[j];
+				dragInfo.gameObject.SetActive(true);
 			}
 			else
 			{
@@ -514,6 +515,10 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 				changeLevel = changeList[_currentClassType][statTypes[j]];
 			}
 			dragInfo.SetData(_currentClassType, statTypes[j], originLevel + changeLevel, _talentPoint);
+		}
+		for (int n = statTypes.Count; n < _lstTalentPointDragInfo.Count; n++)
+		{
+			_lstTalentPointDragInfo[n].gameObject.SetActive(false);
 		}
 		_gridLayoutGroup.CalculateLayoutInputHorizontal();
 		_gridLayoutGroup.CalculateLayoutInputVertical();
