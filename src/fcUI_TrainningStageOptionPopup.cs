@@ -317,6 +317,7 @@ public class fcUI_TrainningStageOptionPopup : fcUI_PopupBase, fcI_AutoSetUIComp
                 return;
 
             fcDataInfoMonsterStat monsterStat = fcSingleton<fcDataManager>.Instance.GetMonsterStatData(monsterDataInfo._statGroupKey);
+            if (monsterStat != null)
              {
                 // Attack-type monsters show physical attack; all others show magic attack under a
                 // different label in the same row.
