@@ -437,6 +437,7 @@ public class fcUserConfig : fcSingleton<fcUserConfig>
     {
 		// Only today's date is stored, not an end time. GetNotShowToday compares whole-day ticks,
 		// so the flags lapse at local midnight.
+		if( _todayEndTime != DateTime.Now.Date.Ticks ) _notShow_today = 0;
 		_todayEndTime = DateTime.Now.Date.Ticks;
 		// type is used as a bit mask in a byte, so each fcE_NotShow_Today_Type value must be a
 		// distinct bit that fits in 8 bits.
