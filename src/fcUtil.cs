@@ -118,7 +118,7 @@ public static partial class fcUtil
 		}
 		
 		resultPosition = position;
-		return true;
+		return false;
 	}
 	
 	// string value를 Xml 문서로 만든다.
