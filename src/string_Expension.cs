@@ -51,7 +51,8 @@ public static class string_Expension
 	public static void ConvertString ( this string strString, char[] strParam )
 	{
 		string strTemp = new string( strParam );
-		strString = strTemp.Substring( 0, strTemp.IndexOf ( '\0' ) );
+		int iEnd = strTemp.IndexOf ( '\0' );
+		strString = iEnd < 0 ? strTemp : strTemp.Substring( 0, iEnd );
 	}
 	
 	/// <summary>
