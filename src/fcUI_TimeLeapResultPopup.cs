@@ -425,7 +425,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
 
         // The tag shows how many region reward levels are now complete beyond the ones already
         // counted.
-        int result = nRegionRewardCount - region_reward_info._complete_cnt;
+        int result = region_reward_info != null ? nRegionRewardCount - region_reward_info._complete_cnt : 0;
         fcUIUtil.SetActive(_goMissionRewardTag, result > 0);
         if (result > 0) {
             _txtMissionRewardTag.text = result.ToString();
@@ -441,7 +441,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
             _imgMissionReward.sprite = image;
         }
 
-        float goal_point = fcUIUtil.GetRegionRewardGoalPoint(fcSingleton<fcBattleManager>.Instance.p_select_continent, region_reward_info._complete_cnt);
+        float goal_point = region_reward_info != null ? fcUIUtil.GetRegionRewardGoalPoint(fcSingleton<fcBattleManager>.Instance.p_select_continent, region_reward_info._complete_cnt) : 0f;
         fcUIUtil.SetActive(_imgMissionReward, goal_point > 0);
 
         // When every level is already complete, the text says "completed" instead of a percentage,
@@ -475,7 +475,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
             fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.RESULT_TIMELEAP_GUAGEUP, true);
         }
 
-        float goal_point = fcUIUtil.GetRegionRewardGoalPoint(fcSingleton<fcBattleManager>.Instance.selectStageData._continentGroupKey, region_reward_info._complete_cnt);
+        float goal_point = region_reward_info != null ? fcUIUtil.GetRegionRewardGoalPoint(fcSingleton<fcBattleManager>.Instance.selectStageData._continentGroupKey, region_reward_info._complete_cnt) : 0f;
         while (true) {
             if (region_reward_info != null) {
                 bool breaked = false;
