@@ -192,4 +192,41 @@ public class UiLogicTests
 		Assert.Equal(1f, attack.p_bullet_info._effect_scale);
 		Assert.True(attack.p_bullet_info._follow_target);
 	}
+
+	[Fact]
+	public void RewardGridListsMaterialsBeforeOtherItems()
+	{
+		fcDataManager data = fcSingleton<fcDataManager>.Instance;
+		Dictionary<int, fcDataInfoBase> items = data._data_list[(int)fcE_DATAINFO_TYPE.Item];
+		GameObject row = new GameObject("UI_MissionRewardInfoItem", typeof(RectTransform));
+		GameObject icon = new GameObject("UI_RewardCommonItem", typeof(fcUI_RewardCommonItem));
+		GameObject grid = new GameObject("Grid", typeof(RectTransform));
+		try
+		{
+			fcResourceManager.Init();
+			row.SetActive(false);
+			row.AddComponent<fcUI_StageRewardDragInfo>();
+			fcResourceManager.AddPreloadObject(fcE_Preload_Type.None, "UI_MISSIONREWARDINFOITEM.PREFAB", row);
+			fcResourceManager.AddPreloadObject(fcE_Preload_Type.None, "UI_REWARDCOMMONITEM.PREFAB", icon);
+			items.Add(990021, new fcDataInfoItem { _key = 990021, _itemType = fcE_ITEM_TYPE.ShopTicket });
+			items.Add(990022, new fcDataInfoItem { _key = 990022, _itemType = fcE_ITEM_TYPE.Material });
+			foreach (int key in new[] { 990021, 990022 })
+				new fcDataInfoReward { _rewardGroupKey = 990021, _rewardType = fcE_REWARD_TYPE.Item_Key, _rewardKey = key, _groupRate = 100 }.DoAfterLoad();
+
+			fcUI_StageRewardDragGridLayout layout = grid.AddComponent<fcUI_StageRewardDragGridLayout>();
+			layout.SetRewardGroupKeyList(new List<int> { 990021 });
+
+			Assert.Equal(new[] { 990022, 990021 }, layout.lstChildren.ConvertAll(x => x.GetComponentInChildren<fcUI_RewardCommonItem>().p_key));
+		}
+		finally
+		{
+			items.Remove(990021);
+			items.Remove(990022);
+			data._dataRewardGroup.Remove(990021);
+			fcResourceManager.Init();
+			UnityEngine.Object.DestroyImmediate(grid);
+			UnityEngine.Object.DestroyImmediate(row);
+			UnityEngine.Object.DestroyImmediate(icon);
+		}
+	}
 }
