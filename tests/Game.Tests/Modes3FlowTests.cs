@@ -157,6 +157,15 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_UseTimeLeapItemReq"));
 	}
 
+	[Fact]
+	public void TimeLeapInARegionWithNoRegionRewardRecordShowsItsRewardsAndCloses()
+	{
+		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; click " + Modes3Flow.Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
+			+ "click " + Modes3Flow.TimeLeap + "Btn_TimeLeap; wait 13; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; quit", 60,
+			seed: s => s.Replace("\"RegionRewards\": [ { \"Continent\": 1, \"Region\": 1, \"Point\": 120, \"CompleteCount\": 0 } ]", "\"RegionRewards\": [ ]"));
+		Assert.Matches("(?s)recv Packet_RewardAck.*UI_RewardCommonItem/Main/Amount \"x200\".*screen closed MainPopUp_Canvas/UI_TimeLeapResultPopup", output);
+	}
+
 	/// <summary>
 	/// The Archer's seed exp (650, 12.50% of Lv.4's 600 to 1000) gains the stage's 20 from the time leap and 20 from the
 	/// region boss fought with deck 1 after it.
