@@ -50,7 +50,7 @@ public class fcMapInfo
 		}
 		else
 		{
-			string	code = (string)fcFileUtil.ReadText( fileName );
+			string	code = fcFileUtil.ReadText( fileName );
 			jsonParseNode = SimpleJSON.JSON.Parse( code );
 		}
 		if( jsonParseNode.Count <= 0 )

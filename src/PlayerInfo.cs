@@ -21,7 +21,7 @@ public class PlayerInfo : fcSerializedObject
 	/// <summary>
 	/// 21 chars: MAX_NICK_NAME_SIZE (20) plus one extra slot for a terminator.
 	/// </summary>
-	public char[]	_name = new char[(int)fcE_CONST.MAX_NICK_NAME_SIZE + 1];
+	public char[]	_name = new char[fcE_CONST.MAX_NICK_NAME_SIZE + 1];
 	public uint	_gold;
 	public uint	_purchase_carat;
 	public uint	_reward_carat;

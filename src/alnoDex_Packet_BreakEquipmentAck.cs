@@ -54,7 +54,7 @@ public class alnoDex_Packet_BreakEquipmentAck : fcGameMessage
         // code passed along.
         if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_BreakEquipment, (int)fcUI_Company_BreakEquipmentPanel.fcE_Sub_Type.BreakEquipment, (int)_result);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_BreakEquipment, (int)fcUI_Company_BreakEquipmentPanel.fcE_Sub_Type.BreakEquipment, _result);
 		}
 
         return false;

@@ -42,7 +42,7 @@ public class alnoDex_Packet_EnhanceEquipmentAck : fcGameMessage
 
             // The server sends the gold balance after the cost; the difference from the old value,
             // usually negative, is what the status bar shows.
-            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = (uint)_gold;
+            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = _gold;
 
 			fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - iOldGold);
         }

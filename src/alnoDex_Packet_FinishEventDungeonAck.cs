@@ -20,8 +20,8 @@ public class alnoDex_Packet_FinishEventDungeonAck : fcGameMessage
 		packet.ByteToPacket (pData);
 
 		_finish_result = (BattleResult)packet.battle_result;
-		this.point = (int)packet.point;
-		this.result_point = (int)packet.result_point;
+		this.point = packet.point;
+		this.result_point = packet.result_point;
 	}
 
 	public override bool Update ()

@@ -45,7 +45,7 @@ public class alnoDex_Packet_LevelUpEquipmentAck : fcGameMessage
             // item is missing locally.
             long iOldGold = fcSingleton<fcPlayerInfo>.Instance.CurrentGold;
 
-            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = (uint)_gold;
+            fcSingleton<fcPlayerInfo>.Instance.CurrentGold = _gold;
 
             fcSingleton<fcUIManager>.Instance.SetPlayerStatus_AddGold(fcSingleton<fcPlayerInfo>.Instance.CurrentGold - iOldGold);
         }
@@ -154,7 +154,7 @@ public class alnoDex_Packet_LevelUpEquipmentAck : fcGameMessage
                 fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_PreviewHero_CMD.UPDATE_HERO_SLIDE, true);
                 // The level-up type is sent as the command id: 0 means no gain, 1 means one level,
                 // 2 means several.
-                fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_Upgrade, (int)iLevelUpType, iLevelUp);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_InvenEquipment_Upgrade, iLevelUpType, iLevelUp);
             }
         }
         

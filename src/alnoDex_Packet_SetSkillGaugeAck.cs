@@ -25,7 +25,7 @@ public class alnoDex_Packet_SetSkillGaugeAck : fcGameMessage
 
 	public override bool Update()
 	{
-		fcCharacter character = fcSingleton<fcBattleManager>.Instance.GetCharacter((ushort)this.battle_id);
+		fcCharacter character = fcSingleton<fcBattleManager>.Instance.GetCharacter(this.battle_id);
 		// The character may already be gone from the battle, so the update is dropped when the
 		// lookup returns null.
 		if (character != null)

@@ -19,7 +19,7 @@ public class alnoDex_Packet_SetTalentPointAck : fcGameMessage
 		fcPacket_SetTalentPointAck ack = new fcPacket_SetTalentPointAck();
 		ack.ByteToPacket( pData );
 		_reward_no				= (int)ack.reward_no;
-		_contents_reward_type	= (int)ack.contents_reward_type;
+		_contents_reward_type	= ack.contents_reward_type;
 		_result_talent_point	= ack.result_talent_point;
 
 		_reward_reason			= (REWARD_REASON)ack.reward_reason;
@@ -213,8 +213,8 @@ public class alnoDex_Packet_AddCostumeAck : fcGameMessage
 		fcPacket_AddCostumeAck ack = new fcPacket_AddCostumeAck();
 		ack.ByteToPacket( pData );
 		_reward_no				= (int)ack.reward_no;
-		_contents_reward_type	= (int)ack.contents_reward_type;
-		_costume_key			= (int)ack.costume_key;
+		_contents_reward_type	= ack.contents_reward_type;
+		_costume_key			= ack.costume_key;
 		_reward_reason			= (REWARD_REASON)ack.reward_reason;
 
 		_hero_key				= ack.hero_key;
@@ -315,7 +315,7 @@ public class alnoDex_Packet_AddStaminaByTypeAck : fcGameMessage
 		fcPacket_AddStaminaByTypeAck ack = new fcPacket_AddStaminaByTypeAck();
 		ack.ByteToPacket( pData );
 		_reward_no				= (int)ack.reward_no;
-		_contents_reward_type	= (int)ack.contents_reward_type;
+		_contents_reward_type	= ack.contents_reward_type;
 		_reward_reason			= (REWARD_REASON)ack.reward_reason;
 		_stamina_info.Copy( ack.stamina_info );
 	}

@@ -128,7 +128,7 @@ public class fcAbnormal
 	}
 
 
-	public		float	param_value { set { _param_value = (float)value; } }
+	public		float	param_value { set { _param_value = value; } }
 	public		ulong	p_abnormal_uid{ get { return _abnormal_uid; } }
 	public		fcDataInfoAbnormal	p_data_abnormal{ get { return _data_abnormal; } }
 	public		fcCharacter	p_target{ get { return _target; } }

@@ -390,7 +390,7 @@ public class fcAnimationController : MonoBehaviour
 
 	public void PlayArrivalActive()
 	{
-		fcDataInfoSkill skillData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>( character.useSkillKey, fcE_DATAINFO_TYPE.Skill )as fcDataInfoSkill;
+		fcDataInfoSkill skillData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>( character.useSkillKey, fcE_DATAINFO_TYPE.Skill );
 		// The arrival animation is the skill animation plus "_E", for example "Skill1_E".
 		string arrivalAni = skillData._animation_name + "_E";
 		Play( arrivalAni, BASE_ANI_BATTLE_IDLE );

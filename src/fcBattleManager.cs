@@ -1412,7 +1412,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
                     // fraction that the int cast cut off, so the hits add up exactly to
                     // info.damage. Example: 10.5 over 3 frames gives 3 + 1 + 0.5 = 4.5, then 3 and
                     // 3.
-                    tmInfo.damage = (tempDealDamage + (tempBaseDamage % tempFrameAttackCount)) + (baseDamage - (int)(tempBaseDamage));
+                    tmInfo.damage = (tempDealDamage + (tempBaseDamage % tempFrameAttackCount)) + (baseDamage - tempBaseDamage);
                     // Shield damage is split the same way, without a fraction because it is
                     // already an int. Example: 7 over 3 frames gives 3, 2 and 2.
                     tmInfo.damge_shield = (tempDealShield + (tempBaseShieldDamage % tempFrameAttackCount));
@@ -2964,7 +2964,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
                     HeroInfo heroInfo = deck[i];
                     // Empty deck slots get level 1 and exp 0. The deck must not be larger than
                     // MAX_HERO_STACK.
-                    battleHeroNo[i] = (ulong)(heroInfo == null ? 0 : heroInfo.hero_no);
+                    battleHeroNo[i] = heroInfo == null ? 0 : heroInfo.hero_no;
                     battleStartHeroLevel[i] = (heroInfo == null ? 1 : heroInfo.level);
                     battleStartHeroExp[i] = (heroInfo == null ? 0 : heroInfo.exp);
 
@@ -3086,7 +3086,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
             for (int i = 0; i < deck.Length; i++)
             {
                 HeroInfo heroInfo = deck[i];
-                battleHeroNo[i] = (ulong)(heroInfo == null ? 0 : heroInfo.hero_no);
+                battleHeroNo[i] = heroInfo == null ? 0 : heroInfo.hero_no;
                 battleStartHeroLevel[i] = (heroInfo == null ? 1 : heroInfo.level);
                 battleStartHeroExp[i] = (heroInfo == null ? 0 : heroInfo.exp);
 
