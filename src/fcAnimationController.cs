@@ -426,8 +426,7 @@ public class fcAnimationController : MonoBehaviour
 		string anim_name = anim.name;
 		int index = anim_name.IndexOf( "_" );
 		// With no underscore, IndexOf gives -1 and the whole name is kept.
-		string name = anim_name.Substring( index + 1 );
-		return name;
+		return anim_name.Substring( index + 1 );
 	}
 
 	/// <summary>

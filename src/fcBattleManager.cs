@@ -2666,9 +2666,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
         if (_dicBattleAttackInfo.TryGetValue(attackerId, out tmpAttackInfos) == false)
             return null;
 
-        List<fcBattleAttackInfo> nonApplyAttackInfos = tmpAttackInfos.FindAll(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
-
-        return nonApplyAttackInfos;
+        return tmpAttackInfos.FindAll(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
     }
 
     public fcBattleAttackInfo GetNonCalculatedAttackInfo(string namekey, int attackerId)
@@ -2677,9 +2675,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
         if (_dicBattleAttackInfo.TryGetValue(attackerId, out tmpAttackInfos) == false)
             return null;
 
-        fcBattleAttackInfo findAttackInfo = tmpAttackInfos.Find(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
-
-        return findAttackInfo;
+        return tmpAttackInfos.Find(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
     }
 
     void _CheckRemoveChain(int hashKey)
