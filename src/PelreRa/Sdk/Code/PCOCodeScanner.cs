@@ -22,23 +22,21 @@ namespace PelreRa.Sdk.Code
 	  ) {
 	    EventType = eventType;
 	    
-	    // The cases use the literal values of the EVENTTYPE_ constants, so changing a constant
-	    // without changing its case here would stop that type from being parsed. An unknown type
-	    // leaves Code, ScannerResult and Link all null.
+	    // An unknown type leaves Code, ScannerResult and Link all null.
 	    switch (eventType)
 	    {
-	    case 1:
+	    case EVENTTYPE_CODEDETECTED:
 	      Code = PCOCode.ParseJsonString(jsonString);
 	      break;
 	      
-	    case 2:
+	    case EVENTTYPE_RESULTRETURNED:
 	      ScannerResult = PCOScannerResult.ParseJsonString(jsonString);
 	      // Code is copied from the result so handlers can read Code for both detection and result
 	      // events. It is null when the result carried no code.
 	      Code = ScannerResult.Code;
 	      break;
 	      
-	    case 3:
+	    case EVENTTYPE_LINKDETECTED:
 	      Link = PCOLink.ParseJsonString(jsonString);
 	      break;
 	    }
