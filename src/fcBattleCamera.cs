@@ -27,40 +27,40 @@ public class fcBattleCamera : MonoBehaviour
         // the list, so an entry after the gap is never read.
         for (int i = 0; ; i++)
         {
-            fcBattleCamera.CameraValue cameraValue = new fcBattleCamera.CameraValue(0f, 0f, 0f, 0f, Vector3.zero, 0f, Vector3.zero);
+            fcBattleCamera.CameraValue startValue = new fcBattleCamera.CameraValue(0f, 0f, 0f, 0f, Vector3.zero, 0f, Vector3.zero);
             // A missing node gives false here, and the loop ends without adding that value.
-            if (!cameraValue.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Start_" + i]))
+            if (!startValue.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Start_" + i]))
             {
                 break;
             }
-            fcBattleCamera._lstLoadedValue_WorldBoss_Start.Add(cameraValue);
+            fcBattleCamera._lstLoadedValue_WorldBoss_Start.Add(startValue);
         }
         for (int j = 0; ; j++)
         {
-            fcBattleCamera.CameraValue cameraValue2 = new fcBattleCamera.CameraValue(-10f, -10f, 5f, 15f, new Vector3(-0.37f, 4f, -0.04f), 67f, Vector3.zero);
-            if (!cameraValue2.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Ready_" + j]))
+            fcBattleCamera.CameraValue readyValue = new fcBattleCamera.CameraValue(-10f, -10f, 5f, 15f, new Vector3(-0.37f, 4f, -0.04f), 67f, Vector3.zero);
+            if (!readyValue.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Ready_" + j]))
             {
                 break;
             }
-            fcBattleCamera._lstLoadedValue_WorldBoss_Ready.Add(cameraValue2);
+            fcBattleCamera._lstLoadedValue_WorldBoss_Ready.Add(readyValue);
         }
         for (int k = 0; ; k++)
         {
-            fcBattleCamera.CameraValue cameraValue3 = new fcBattleCamera.CameraValue(23.3f, 24.6f, 0f, 10f, new Vector3(-3.6f, 5.82f, -6.65f), 60f, Vector3.zero);
-            if (!cameraValue3.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Result_" + k]))
+            fcBattleCamera.CameraValue resultValue = new fcBattleCamera.CameraValue(23.3f, 24.6f, 0f, 10f, new Vector3(-3.6f, 5.82f, -6.65f), 60f, Vector3.zero);
+            if (!resultValue.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Result_" + k]))
             {
                 break;
             }
-            fcBattleCamera._lstLoadedValue_WorldBoss_Result.Add(cameraValue3);
+            fcBattleCamera._lstLoadedValue_WorldBoss_Result.Add(resultValue);
         }
         for (int l = 0; ; l++)
         {
-            fcBattleCamera.CameraValue cameraValue4 = new fcBattleCamera.CameraValue(-10f, -10f, 5f, 15f, new Vector3(-0.37f, 4f, -0.04f), 67f, Vector3.zero);
-            if (!cameraValue4.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Battle_" + l]))
+            fcBattleCamera.CameraValue battleValue = new fcBattleCamera.CameraValue(-10f, -10f, 5f, 15f, new Vector3(-0.37f, 4f, -0.04f), 67f, Vector3.zero);
+            if (!battleValue.LoadCameraValue(jsonnode["CameraValue_WorldBoss_Battle_" + l]))
             {
                 break;
             }
-            fcBattleCamera._lstLoadedValue_WorldBoss_Battle.Add(cameraValue4);
+            fcBattleCamera._lstLoadedValue_WorldBoss_Battle.Add(battleValue);
         }
         // The 15 here must match the size of the three static arrays and the number of StageType
         // values. Awake and SetCameraMode index these arrays by the stage type cast to int.
@@ -258,7 +258,7 @@ public class fcBattleCamera : MonoBehaviour
         this._returnSpeed_Rate = 1f;
         // The position lists are refilled first, because the return-pose helpers below read them.
         this._RefillCharacterPositionList();
-        bool flag = false;
+        bool snapToPose = false;
         StageType currentStageType = fcSingleton<fcBattleManager>.Instance.currentStageType;
         // The presets are chosen again from the current stage type, which can differ from the
         // stage that was selected in Awake.
@@ -372,8 +372,8 @@ public class fcBattleCamera : MonoBehaviour
                             this._pitchLimit_Current = this._pitchLimit_Normal;
                             // The zoom is the user's saved zoom, but never closer than the preset.
                             // Zoom return is switched off so that user zoom is kept.
-                            float num = fcSingleton<fcUserConfig>.Instance._user_cam_zoom;
-                            this._currentZoom = Mathf.Max(num, this._cameraValue_Battle._zoom);
+                            float userZoom = fcSingleton<fcUserConfig>.Instance._user_cam_zoom;
+                            this._currentZoom = Mathf.Max(userZoom, this._cameraValue_Battle._zoom);
                             this._enableReturn._zoom = false;
                             break;
                         }
@@ -416,7 +416,7 @@ public class fcBattleCamera : MonoBehaviour
                         this._ComputeReturnRotation_HeroOnly();
                         this._ComputeReturnPosition_OneTeam();
                         this._returnSpeed_Rate = 6f;
-                        flag = true;
+                        snapToPose = true;
                         break;
                     default:
                         this._cameraValue_Current = this._cameraValue_Result;
@@ -425,7 +425,7 @@ public class fcBattleCamera : MonoBehaviour
                         this._ComputeReturnPosition_OneTeam();
                         this._currentRotation = this._returnRotation;
                         this._returnSpeed_Rate = 6f;
-                        flag = true;
+                        snapToPose = true;
                         break;
                 }
                 break;
@@ -443,7 +443,7 @@ public class fcBattleCamera : MonoBehaviour
                 this._ComputeReturnRotation_HeroOnly();
                 this._ComputeReturnPosition_OneTeam();
                 this._returnSpeed_Rate = 3f;
-                flag = true;
+                snapToPose = true;
                 break;
             case fcBattleCamera.CameraMode.MapInfoTest:
                 this._pitchLimit_Current = this._pitchLimit_Normal;
@@ -453,7 +453,7 @@ public class fcBattleCamera : MonoBehaviour
                 break;
         }
         // Modes that set the flag snap straight to the computed pose instead of easing toward it.
-        if (flag)
+        if (snapToPose)
         {
             this._currentRotation = this._returnRotation;
             this._currentPosition = this._returnPosition;
@@ -664,7 +664,7 @@ public class fcBattleCamera : MonoBehaviour
                         this._resultCharacterIndex++;
                         this._resultCharacterFocusTime = 0f;
                     }
-                    int num = 0;
+                    int heroIndex = 0;
                     using (var enumerator = fcSingleton<fcBattleManager>.Instance.p_character_list.Values.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
@@ -674,7 +674,7 @@ public class fcBattleCamera : MonoBehaviour
                             {
                                 if (fcCharacter.characterInfo.p_Character_create_type == HERO_CREATE_TYPE.Create)
                                 {
-                                    if (this._resultCharacterIndex <= num)
+                                    if (this._resultCharacterIndex <= heroIndex)
                                     {
                                         // The win animation plays only when focus moves to a new
                                         // character, not on every frame.
@@ -686,7 +686,7 @@ public class fcBattleCamera : MonoBehaviour
                                         fcSingleton<fcBattleManager>.Instance.CharacterFocusCharacterActive(fcCharacter.battleId, false);
                                         break;
                                     }
-                                    num++;
+                                    heroIndex++;
                                 }
                             }
                         }
@@ -694,7 +694,7 @@ public class fcBattleCamera : MonoBehaviour
                     // When the index has passed the last character, the focus view ends: all
                     // characters are shown again, the saved pose is restored and the result UI
                     // opens.
-                    if (num < this._resultCharacterIndex)
+                    if (heroIndex < this._resultCharacterIndex)
                     {
                         this.SetCameraMode(fcBattleCamera.CameraMode.Result, false);
                         fcSingleton<fcBattleManager>.Instance.CharacterFocusCharacterActive(0, true);
@@ -752,8 +752,8 @@ public class fcBattleCamera : MonoBehaviour
         this._enemyPositionList.Clear();
         this._heroesDirectionAverage = Vector3.zero;
         this._enemiesDirectionAverage = Vector3.zero;
-        int num = 0;
-        int num2 = 0;
+        int heroCount = 0;
+        int enemyCount = 0;
         using (var enumerator = fcSingleton<fcBattleManager>.Instance.p_character_list.Values.GetEnumerator())
         {
             while (enumerator.MoveNext())
@@ -766,12 +766,12 @@ public class fcBattleCamera : MonoBehaviour
                         if (fcCharacter.isOurTeam)
                         {
                             this._heroesDirectionAverage += fcCharacter.characterDirection;
-                            num++;
+                            heroCount++;
                         }
                         else
                         {
                             this._enemiesDirectionAverage += fcCharacter.characterDirection;
-                            num2++;
+                            enemyCount++;
                         }
                         this._characterPositionList.Add(fcCharacter.p_position);
                         (fcCharacter.isOurTeam ? this._heroPositionList : this._enemyPositionList).Add(fcCharacter.p_position);
@@ -779,7 +779,7 @@ public class fcBattleCamera : MonoBehaviour
                 }
             }
         }
-        if (0 < num)
+        if (0 < heroCount)
         {
             // The vertical part is dropped so the average direction only changes yaw.
             this._heroesDirectionAverage.y = 0f;
@@ -789,7 +789,7 @@ public class fcBattleCamera : MonoBehaviour
         {
             this._heroesDirectionAverage = Vector3.forward;
         }
-        if (0 < num2)
+        if (0 < enemyCount)
         {
             this._enemiesDirectionAverage.y = 0f;
             this._enemiesDirectionAverage.Normalize();
@@ -850,20 +850,20 @@ public class fcBattleCamera : MonoBehaviour
             return;
         }
         Vector3 dir = Vector3.Normalize(vector);
-        float num = fcUtil.Math.AdjustDegree(fcUtil.Math.GetYawAngle(dir) + this._cameraValue_Current._yaw);
+        float yaw = fcUtil.Math.AdjustDegree(fcUtil.Math.GetYawAngle(dir) + this._cameraValue_Current._yaw);
         if (ignoreCurrentAngle)
         {
-            this._returnRotation = new Vector3(this._cameraValue_Current._pitch, num, this._cameraValue_Current._roll);
+            this._returnRotation = new Vector3(this._cameraValue_Current._pitch, yaw, this._cameraValue_Current._roll);
             return;
         }
-        float num2 = num + 180f;
-        if (Mathf.Abs(Mathf.DeltaAngle(this._currentRotation.y, num2)) < Mathf.Abs(Mathf.DeltaAngle(this._currentRotation.y, num)))
+        float oppositeYaw = yaw + 180f;
+        if (Mathf.Abs(Mathf.DeltaAngle(this._currentRotation.y, oppositeYaw)) < Mathf.Abs(Mathf.DeltaAngle(this._currentRotation.y, yaw)))
         {
-            this._returnRotation = new Vector3(this._cameraValue_Current._pitch, fcUtil.Math.AdjustDegree(num2), this._cameraValue_Current._roll);
+            this._returnRotation = new Vector3(this._cameraValue_Current._pitch, fcUtil.Math.AdjustDegree(oppositeYaw), this._cameraValue_Current._roll);
         }
         else
         {
-            this._returnRotation = new Vector3(this._cameraValue_Current._pitch, num, this._cameraValue_Current._roll);
+            this._returnRotation = new Vector3(this._cameraValue_Current._pitch, yaw, this._cameraValue_Current._roll);
         }
     }
 
@@ -905,22 +905,22 @@ public class fcBattleCamera : MonoBehaviour
         }
         this._autoZoomState = fcBattleCamera.AutoZoomState.None;
         // Starts at plus and minus infinity so the first point sets both bounds.
-        Vector3 vector = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
-        Vector3 vector2 = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
-        Vector3 v = Vector3.zero;
+        Vector3 screenMin = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+        Vector3 screenMax = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
+        Vector3 screenPos = Vector3.zero;
         foreach (Vector3 worldPos in this._characterPositionList)
         {
-            v = this._camera.WorldToScreenPoint(worldPos);
-            vector = Vector3.Min(vector, v);
-            vector2 = Vector3.Max(vector2, v);
+            screenPos = this._camera.WorldToScreenPoint(worldPos);
+            screenMin = Vector3.Min(screenMin, screenPos);
+            screenMax = Vector3.Max(screenMax, screenPos);
         }
-        Rect rect = new Rect((float)Screen.width * this._screenMarginRate._inner, (float)Screen.height * this._screenMarginRate._inner, (float)Screen.width - (float)Screen.width * this._screenMarginRate._inner * 2f, (float)Screen.height - (float)Screen.height * this._screenMarginRate._inner * 2f);
-        Rect rect2 = new Rect((float)Screen.width * this._screenMarginRate._outer, (float)Screen.height * this._screenMarginRate._outer, (float)Screen.width - (float)Screen.width * this._screenMarginRate._outer * 2f, (float)Screen.height - (float)Screen.height * this._screenMarginRate._outer * 2f);
-        if (!rect2.Contains(vector) || !rect2.Contains(vector2))
+        Rect innerRect = new Rect((float)Screen.width * this._screenMarginRate._inner, (float)Screen.height * this._screenMarginRate._inner, (float)Screen.width - (float)Screen.width * this._screenMarginRate._inner * 2f, (float)Screen.height - (float)Screen.height * this._screenMarginRate._inner * 2f);
+        Rect outerRect = new Rect((float)Screen.width * this._screenMarginRate._outer, (float)Screen.height * this._screenMarginRate._outer, (float)Screen.width - (float)Screen.width * this._screenMarginRate._outer * 2f, (float)Screen.height - (float)Screen.height * this._screenMarginRate._outer * 2f);
+        if (!outerRect.Contains(screenMin) || !outerRect.Contains(screenMax))
         {
             this._autoZoomState = fcBattleCamera.AutoZoomState.ZoomOut;
         }
-        else if (rect.Contains(vector) && rect.Contains(vector2))
+        else if (innerRect.Contains(screenMin) && innerRect.Contains(screenMax))
         {
             this._autoZoomState = fcBattleCamera.AutoZoomState.ZoomIn;
         }
@@ -962,12 +962,12 @@ public class fcBattleCamera : MonoBehaviour
         {
             return true;
         }
-        float num = (float)Screen.width * 0.1f;
-        float num2 = (float)Screen.height * 0.01f;
+        float marginX = (float)Screen.width * 0.1f;
+        float marginY = (float)Screen.height * 0.01f;
         for (int i = 0; i < this._characterPositionList.Count; i++)
         {
             Vector3 vector = this._camera.WorldToScreenPoint(this._characterPositionList[i]);
-            if (vector.x - num < 0f || vector.x + num > (float)Screen.width || vector.y - num2 < 0f || vector.y + num2 > (float)Screen.height)
+            if (vector.x - marginX < 0f || vector.x + marginX > (float)Screen.width || vector.y - marginY < 0f || vector.y + marginY > (float)Screen.height)
             {
                 return false;
             }
@@ -1023,9 +1023,9 @@ public class fcBattleCamera : MonoBehaviour
                 Touch touch2 = Input.GetTouch(1);
                 // The earlier finger positions are rebuilt from the deltas. A pinch that closes
                 // makes the zoom bigger, which moves the camera further out.
-                Vector2 a = touch.position - touch.deltaPosition;
-                Vector2 b = touch2.position - touch2.deltaPosition;
-                float magnitude = (a - b).magnitude;
+                Vector2 previousPosition = touch.position - touch.deltaPosition;
+                Vector2 previousPosition2 = touch2.position - touch2.deltaPosition;
+                float magnitude = (previousPosition - previousPosition2).magnitude;
                 float magnitude2 = (touch.position - touch2.position).magnitude;
                 magnitude2 = (magnitude - magnitude2) * 0.1f * this._inputSpeed._zoom;
                 this._currentZoom += this._current_auto_zoom;
@@ -1046,14 +1046,14 @@ public class fcBattleCamera : MonoBehaviour
     /// </summary>
     private void _UpdateCamera_Return(bool isForceReturnPosition, bool isForceReturnRotation, bool isForceReturnZoom)
     {
-        float num = Time.deltaTime * this._returnSpeed_Rate;
+        float returnStep = Time.deltaTime * this._returnSpeed_Rate;
         if (0f < this._returnDelay_Position)
         {
             this._returnDelay_Position -= Time.deltaTime;
         }
         if ((isForceReturnPosition || this._enableReturn._position) && this._returnDelay_Position <= 0f)
         {
-            this._currentPosition = Vector3.Lerp(this._currentPosition, this._returnPosition, this._returnSpeed._position * num);
+            this._currentPosition = Vector3.Lerp(this._currentPosition, this._returnPosition, this._returnSpeed._position * returnStep);
         }
         if (0f < this._returnDelay_Rotation)
         {
@@ -1061,7 +1061,7 @@ public class fcBattleCamera : MonoBehaviour
         }
         if ((isForceReturnRotation || this._enableReturn._rotation) && this._returnDelay_Rotation <= 0f)
         {
-            float t = this._returnSpeed._rotation * num;
+            float t = this._returnSpeed._rotation * returnStep;
             // Both yaws are wrapped before LerpAngle so it takes the short way round.
             this._currentRotation.y = fcUtil.Math.AdjustDegree(this._currentRotation.y);
             this._returnRotation.y = fcUtil.Math.AdjustDegree(this._returnRotation.y);
@@ -1075,9 +1075,9 @@ public class fcBattleCamera : MonoBehaviour
         }
         if ((isForceReturnZoom || this._enableReturn._zoom) && this._returnDelay_Zoom <= 0f)
         {
-            this._currentZoom = Mathf.Lerp(this._currentZoom, this._returnZoom, this._returnSpeed._zoom * num);
+            this._currentZoom = Mathf.Lerp(this._currentZoom, this._returnZoom, this._returnSpeed._zoom * returnStep);
         }
-        this._currentFov = Mathf.Lerp(this._currentFov, this._returnFov, num);
+        this._currentFov = Mathf.Lerp(this._currentFov, this._returnFov, returnStep);
     }
 
     /// <summary>
@@ -1090,7 +1090,7 @@ public class fcBattleCamera : MonoBehaviour
         this._currentRotation.x = Mathf.Clamp(this._currentRotation.x, this._pitchLimit_Current._min, this._pitchLimit_Current._max);
         this._currentRotation.y = fcUtil.Math.AdjustDegree(this._currentRotation.y);
         this._currentZoom = Mathf.Clamp(this._currentZoom, this._use_limit_zoom._min, this._use_limit_zoom._max);
-        float num = this._currentZoom;
+        float finalZoom = this._currentZoom;
         // Auto zoom waits until the blend has finished and the user zoom delay is over. It grows
         // at 4 per second while someone is off screen, then shrinks at 1 per second, and never
         // goes past the zoom limit.
@@ -1107,7 +1107,7 @@ public class fcBattleCamera : MonoBehaviour
             }
             this._delay_auto_zoom -= Time.deltaTime;
             this._current_auto_zoom = Mathf.Clamp(this._current_auto_zoom, 0f, this._use_limit_zoom._max - this._currentZoom);
-            num = this._currentZoom + this._current_auto_zoom;
+            finalZoom = this._currentZoom + this._current_auto_zoom;
         }
         this._camera_dir = Quaternion.Euler(this._currentRotation) * Vector3.forward;
         this._camera_dir.Normalize();
@@ -1115,44 +1115,44 @@ public class fcBattleCamera : MonoBehaviour
         this._camera_target = this._currentPosition;
         // The offset uses the camera's flattened right and forward from the last frame, so it
         // stays level whatever the pitch.
-        Vector3 normalized = this._camera_transform.right;
-        normalized.y = 0f;
-        normalized.Normalize();
-        Vector3 normalized2 = this._camera_transform.forward;
-        normalized2.y = 0f;
-        normalized2.Normalize();
-        this._camera_target += normalized * this._cameraValue_Current._offset.x;
+        Vector3 flatRight = this._camera_transform.right;
+        flatRight.y = 0f;
+        flatRight.Normalize();
+        Vector3 flatForward = this._camera_transform.forward;
+        flatForward.y = 0f;
+        flatForward.Normalize();
+        this._camera_target += flatRight * this._cameraValue_Current._offset.x;
         this._camera_target.y += this._cameraValue_Current._offset.y;
-        this._camera_target += normalized2 * this._cameraValue_Current._offset.z;
-        Vector3 vector = this._camera_target - this._camera_dir * num;
+        this._camera_target += flatForward * this._cameraValue_Current._offset.z;
+        Vector3 cameraPosition = this._camera_target - this._camera_dir * finalZoom;
         if (check_terrain)
         {
             // A ray cast down from 10 units above the spot checks for terrain. When it hits, the
             // view is turned to aim from 1 unit above the hit point.
-            if (Physics.Raycast(vector + Vector3.up * 10f, Vector3.down, out this._raycastHit, 11f, fcLayer.p_pick_terrain))
+            if (Physics.Raycast(cameraPosition + Vector3.up * 10f, Vector3.down, out this._raycastHit, 11f, fcLayer.p_pick_terrain))
             {
                 this._camera_dir = -(this._raycastHit.point + Vector3.up - this._camera_target).normalized;
             }
             // A 0.25 sphere cast from the target pulls the camera in fast on a hit, with weight 8,
             // and lets it go back out slowly, with weight 2.
-            if (Physics.SphereCast(this._camera_target, 0.25f, -this._camera_dir, out this._raycastHit, num, fcLayer.p_mask_cameraHitZoomAdjust))
+            if (Physics.SphereCast(this._camera_target, 0.25f, -this._camera_dir, out this._raycastHit, finalZoom, fcLayer.p_mask_cameraHitZoomAdjust))
             {
                 this._hitedZoom = Mathf.Lerp(this._hitedZoom, this._raycastHit.distance, Time.fixedDeltaTime * 8f);
             }
             else
             {
-                this._hitedZoom = Mathf.Lerp(this._hitedZoom, num, Time.fixedDeltaTime * 2f);
+                this._hitedZoom = Mathf.Lerp(this._hitedZoom, finalZoom, Time.fixedDeltaTime * 2f);
             }
-            vector = this._camera_target - this._camera_dir * this._hitedZoom;
+            cameraPosition = this._camera_target - this._camera_dir * this._hitedZoom;
         }
         if (blend_position && 0f < this._camera_blend_time)
         {
-            this._camera_transform.position = Vector3.Lerp(this._camera_transform.position, vector, Time.fixedDeltaTime * 2f);
+            this._camera_transform.position = Vector3.Lerp(this._camera_transform.position, cameraPosition, Time.fixedDeltaTime * 2f);
             this._camera_blend_time -= Time.fixedDeltaTime;
         }
         else
         {
-            this._camera_transform.position = vector;
+            this._camera_transform.position = cameraPosition;
         }
         this._camera_transform.localRotation = Quaternion.LookRotation(this._camera_dir, upwards);
         this._camera.fieldOfView = this._currentFov;
@@ -1164,12 +1164,12 @@ public class fcBattleCamera : MonoBehaviour
     /// </summary>
     private void Update_HideCharacter()
     {
-        Collider[] array = Physics.OverlapSphere(this._camera_transform.position, 0.5f, fcLayer.p_mask_character_all);
-        if (array != null)
+        Collider[] colliders = Physics.OverlapSphere(this._camera_transform.position, 0.5f, fcLayer.p_mask_character_all);
+        if (colliders != null)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < colliders.Length; i++)
             {
-                Collider collider = array[i];
+                Collider collider = colliders[i];
                 if ((this._focus_character != null && collider.gameObject == this._focus_character.characterObject) || collider.CompareTag(fcLayer.p_tag_no_hide_character))
                 {
                     continue;
@@ -1189,13 +1189,13 @@ public class fcBattleCamera : MonoBehaviour
         {
             return;
         }
-        Collider[] array = Physics.OverlapCapsule(this._camera_transform.position, this._cam_action_object.transform.position, 1f, fcLayer.p_mask_character_all);
-        if (array != null)
+        Collider[] colliders = Physics.OverlapCapsule(this._camera_transform.position, this._cam_action_object.transform.position, 1f, fcLayer.p_mask_character_all);
+        if (colliders != null)
         {
             int i = 0;
-            while (i < array.Length)
+            while (i < colliders.Length)
             {
-                Collider collider = array[i];
+                Collider collider = colliders[i];
                 if (!(collider.gameObject == this._cam_action_object) && !(collider.transform.parent == this._cam_action_object.transform))
                 {
                     if (!collider.CompareTag(fcLayer.p_tag_no_hide_character))
@@ -1216,34 +1216,34 @@ public class fcBattleCamera : MonoBehaviour
     private void _UpdateHideObject()
     {
         this._raycastHitList.Clear();
-        Vector3 vector = Vector3.zero;
+        Vector3 toCamera = Vector3.zero;
         foreach (Vector3 from in this._characterPositionList)
         {
-            vector = this._camera_transform.position - from;
-            float magnitude = vector.magnitude;
-            this._raycastHitList.AddRange(Physics.RaycastAll(from, vector.normalized, magnitude + 3f, fcLayer.p_mask_cameraHitObjectHide));
+            toCamera = this._camera_transform.position - from;
+            float magnitude = toCamera.magnitude;
+            this._raycastHitList.AddRange(Physics.RaycastAll(from, toCamera.normalized, magnitude + 3f, fcLayer.p_mask_cameraHitObjectHide));
         }
-        bool flag = false;
+        bool stillHit = false;
         for (int i = 0; i < this._hideObjectList.Count; i++)
         {
-            flag = false;
+            stillHit = false;
             foreach (RaycastHit raycastHit in this._raycastHitList)
             {
                 if (this._hideObjectList[i] == raycastHit.transform.gameObject)
                 {
-                    flag = true;
+                    stillHit = true;
                 }
             }
-            if (!flag)
+            if (!stillHit)
             {
                 Transform transform = this._hideObjectList[i].transform;
-                Renderer[] componentsInChildren = transform.GetComponentsInChildren<Renderer>();
-                foreach (Renderer renderer in componentsInChildren)
+                Renderer[] renderers = transform.GetComponentsInChildren<Renderer>();
+                foreach (Renderer renderer in renderers)
                 {
                     fcTimer_ObjectAlpha.Begin(renderer.gameObject, 1f, true, false);
                 }
-                ParticleSystem[] componentsInChildren2 = transform.GetComponentsInChildren<ParticleSystem>();
-                foreach (ParticleSystem particleSystem in componentsInChildren2)
+                ParticleSystem[] particleSystems = transform.GetComponentsInChildren<ParticleSystem>();
+                foreach (ParticleSystem particleSystem in particleSystems)
                 {
                     particleSystem.Play();
                 }
@@ -1258,19 +1258,19 @@ public class fcBattleCamera : MonoBehaviour
         {
             if (!this._hideObjectList.Contains(raycastHit2.transform.gameObject))
             {
-                Transform transform2 = raycastHit2.transform;
-                Renderer[] componentsInChildren3 = transform2.GetComponentsInChildren<Renderer>();
-                foreach (Renderer renderer2 in componentsInChildren3)
+                Transform hitTransform = raycastHit2.transform;
+                Renderer[] hitRenderers = hitTransform.GetComponentsInChildren<Renderer>();
+                foreach (Renderer renderer2 in hitRenderers)
                 {
                     fcTimer_ObjectAlpha.Begin(renderer2.gameObject, 0.3f, false, false);
                 }
-                ParticleSystem[] componentsInChildren4 = transform2.GetComponentsInChildren<ParticleSystem>();
-                foreach (ParticleSystem particleSystem2 in componentsInChildren4)
+                ParticleSystem[] hitParticleSystems = hitTransform.GetComponentsInChildren<ParticleSystem>();
+                foreach (ParticleSystem particleSystem2 in hitParticleSystems)
                 {
                     particleSystem2.Stop();
                 }
-                fcTimer_ObjectAlpha.Begin(transform2.gameObject, 0.3f, false, false);
-                this._hideObjectList.Add(transform2.gameObject);
+                fcTimer_ObjectAlpha.Begin(hitTransform.gameObject, 0.3f, false, false);
+                this._hideObjectList.Add(hitTransform.gameObject);
             }
         }
     }
@@ -1288,12 +1288,12 @@ public class fcBattleCamera : MonoBehaviour
         position += taget_object.transform.forward * offset_pos.z;
         position += taget_object.transform.up * offset_pos.y;
         position += taget_object.transform.right * offset_pos.x;
-        Vector3 b = transform.position;
-        b += taget_object.transform.forward * offset_focus.z;
-        b += taget_object.transform.up * offset_focus.y;
-        b += taget_object.transform.right * offset_focus.x;
+        Vector3 focusPosition = transform.position;
+        focusPosition += taget_object.transform.forward * offset_focus.z;
+        focusPosition += taget_object.transform.up * offset_focus.y;
+        focusPosition += taget_object.transform.right * offset_focus.x;
         cam.transform.position = Vector3.Lerp(cam.transform.position, position, delta);
-        cam.transform.forward = (b - cam.transform.position).normalized;
+        cam.transform.forward = (focusPosition - cam.transform.position).normalized;
         cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, 60f, delta);
     }
 
@@ -1304,20 +1304,20 @@ public class fcBattleCamera : MonoBehaviour
     /// </summary>
     public static void UpdateBattleCamera_SideCameraView(Camera cam, Vector3 pos_hero, Vector3 pos_taget, float delta)
     {
-        float d = Vector3.Distance(pos_hero, pos_taget) * 0.5f;
-        Vector3 normalized = (pos_taget - pos_hero).normalized;
-        Vector3 vector = Vector3.Cross(normalized, Vector3.down);
+        float halfDistance = Vector3.Distance(pos_hero, pos_taget) * 0.5f;
+        Vector3 direction = (pos_taget - pos_hero).normalized;
+        Vector3 side = Vector3.Cross(direction, Vector3.down);
         // The side is flipped so the camera does not cross over the fighting line.
-        if (Vector3.Dot(cam.transform.forward, vector) > 0f)
+        if (Vector3.Dot(cam.transform.forward, side) > 0f)
         {
-            vector = -vector;
+            side = -side;
         }
-        Vector3 b = pos_hero + normalized * d;
-        Vector3 position = pos_hero - (normalized * d + normalized * 1f);
-        position += vector * d;
-        position.y += d + 2f;
+        Vector3 midpoint = pos_hero + direction * halfDistance;
+        Vector3 position = pos_hero - (direction * halfDistance + direction * 1f);
+        position += side * halfDistance;
+        position.y += halfDistance + 2f;
         cam.transform.position = Vector3.Slerp(cam.transform.position, position, delta);
-        cam.transform.forward = Vector3.Slerp(cam.transform.forward, (b - cam.transform.position).normalized, delta);
+        cam.transform.forward = Vector3.Slerp(cam.transform.forward, (midpoint - cam.transform.position).normalized, delta);
     }
 
     private void _SaveCurrentValue()
