@@ -171,10 +171,10 @@ public class ArenaBattleInfo
 	/// </summary>
 	public float GetReconnectSpawnWaitSeconds(bool isEnemy, bool reset)
 	{
-		float num = 0f;
+		float seconds = 0f;
 		if (isEnemy)
 		{
-			num = _arenaEnemySpawnWaitSeconds;
+			seconds = _arenaEnemySpawnWaitSeconds;
 			if (reset)
 			{
 				_arenaEnemySpawnWaitSeconds = 0f;
@@ -182,13 +182,13 @@ public class ArenaBattleInfo
 		}
 		else
 		{
-			num = _arenaPlayerSpawnWaitSeconds;
+			seconds = _arenaPlayerSpawnWaitSeconds;
 			if (reset)
 			{
 				_arenaPlayerSpawnWaitSeconds = 0f;
 			}
 		}
-		return num;
+		return seconds;
 	}
 
 	/// <summary>
@@ -446,15 +446,15 @@ public class fcJewelInfo
 			{
 				_statinfo[k].Copy(info._stat_info[k]);
 			}
-			List<fcDataInfoJewelBreak> value = null;
-			if (fcSingleton<fcDataManager>.Instance._dataJewelBreakByBreakGroupKey.TryGetValue(_jewelData._breakGroupKey, out value))
+			List<fcDataInfoJewelBreak> breaks = null;
+			if (fcSingleton<fcDataManager>.Instance._dataJewelBreakByBreakGroupKey.TryGetValue(_jewelData._breakGroupKey, out breaks))
 			{
 				// The break reward is picked by matching the entry's grade to this jewel's grade.
 				// If no entry matches, the previous reward group key is kept and is not cleared.
-				fcDataInfoJewelBreak fcDataInfoJewelBreak2 = value.Find((fcDataInfoJewelBreak x) => x._useGrade == (int)_grade);
-				if (fcDataInfoJewelBreak2 != null)
+				fcDataInfoJewelBreak matchingBreak = breaks.Find((fcDataInfoJewelBreak x) => x._useGrade == (int)_grade);
+				if (matchingBreak != null)
 				{
-					_breakRewardGroupKey = fcDataInfoJewelBreak2._rewardGroupkey;
+					_breakRewardGroupKey = matchingBreak._rewardGroupkey;
 				}
 			}
 			UpdateHeroKey(info._hero_key);

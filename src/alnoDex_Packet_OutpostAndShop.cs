@@ -7,9 +7,9 @@ public  class alnoDex_Packet_GetOutpostInfoAck : fcGameMessage {
 
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_GetOutpostInfoAck();
-        temp.ByteToPacket(pData);
-        _outpostInfo = temp.outpostInfo;
+        var packet = new fcPacket_GetOutpostInfoAck();
+        packet.ByteToPacket(pData);
+        _outpostInfo = packet.outpostInfo;
     }
 
     public override bool Update()
@@ -38,10 +38,10 @@ public  class alnoDex_Packet_ClearOutpostStepAck : fcGameMessage {
 
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_ClearOutpostStepAck();
-        temp.ByteToPacket(pData);
-        _step = temp.step;
-        _point = temp.point;
+        var packet = new fcPacket_ClearOutpostStepAck();
+        packet.ByteToPacket(pData);
+        _step = packet.step;
+        _point = packet.point;
         // The half-second delay is set on every ack of this type.
         _delay_time = 0.5f;
 
@@ -97,10 +97,10 @@ public   class alnoDex_Packet_PurchaseShopAck : fcGameMessage {
 
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_PurchaseShopAck();
-        temp.ByteToPacket(pData);
-        result = temp.result;
-        _item_key = temp.product_key;
+        var packet = new fcPacket_PurchaseShopAck();
+        packet.ByteToPacket(pData);
+        result = packet.result;
+        _item_key = packet.product_key;
     }
     public override bool Update()
     {
@@ -166,15 +166,15 @@ public  class alnoDex_Packet_GetShopFreeProductInfoListAck : fcGameMessage {
 
     public override void SetData(byte[] pData)
     {		
-		var temp = new fcPacket_GetShopFreeProductInfoListAck();
-		temp.ByteToPacket(pData);
+		var packet = new fcPacket_GetShopFreeProductInfoListAck();
+		packet.ByteToPacket(pData);
 
-        isSendComplete = temp.send_complete;
+        isSendComplete = packet.send_complete;
         // Packets arrive in pieces. Each piece is appended to a buffer shared on the net manager
         // instead of being applied directly.
-        for (byte i = 0; i < temp.shop_free_product_info_cnt; ++i)
+        for (byte i = 0; i < packet.shop_free_product_info_cnt; ++i)
         {
-            fcSingleton<fcNetManager>.Instance.m_packetHandler_Purchase.lstGetShopFreeProductInfoTemp.Add(temp.shop_free_product_info[i]);
+            fcSingleton<fcNetManager>.Instance.m_packetHandler_Purchase.lstGetShopFreeProductInfoTemp.Add(packet.shop_free_product_info[i]);
         }
     }
 
@@ -202,10 +202,10 @@ public  class alnoDex_Packet_GetShopFreeProductInfoAck : fcGameMessage {
     public override void SetData(byte[] pData)
     {
 			
-		var temp = new fcPacket_GetShopFreeProductInfoAck();
-		temp.ByteToPacket(pData);
+		var packet = new fcPacket_GetShopFreeProductInfoAck();
+		packet.ByteToPacket(pData);
 
-        _shopFreeProductInfo.Copy(temp.shop_free_product_info);
+        _shopFreeProductInfo.Copy(packet.shop_free_product_info);
     }
 
     public override bool Update()
@@ -259,16 +259,16 @@ public class alnoDex_Packet_GetShopFixedHeroProductInfoListAck : fcGameMessage
 
     public override void SetData(byte[] pData)
     {
-        fcPacket_GetShopFixedHeroProductInfoListAck temp = new fcPacket_GetShopFixedHeroProductInfoListAck();  //받은내용 세팅
-        temp.ByteToPacket(pData);
+        fcPacket_GetShopFixedHeroProductInfoListAck packet = new fcPacket_GetShopFixedHeroProductInfoListAck();  //받은내용 세팅
+        packet.ByteToPacket(pData);
         
             // Only the first count entries of the received array are copied.
-            _info_count = temp.shop_fixed_hero_product_list_info._shop_fixed_hero_product_info_cnt;
+            _info_count = packet.shop_fixed_hero_product_list_info._shop_fixed_hero_product_info_cnt;
             for (int i = 0; i < _info_count; i++)
             {
-                shophero_list.Add(temp.shop_fixed_hero_product_list_info._shop_fixed_hero_product_info[i]);
+                shophero_list.Add(packet.shop_fixed_hero_product_list_info._shop_fixed_hero_product_info[i]);
             }
-            _send_complete = temp.shop_fixed_hero_product_list_info._send_complete;
+            _send_complete = packet.shop_fixed_hero_product_list_info._send_complete;
 
     }
 
@@ -290,12 +290,12 @@ public  class alnoDex_Packet_GetShopFixedheroProductInfoAck : fcGameMessage {
 
     public override void SetData(byte[] pData)
     {
-        fcPacket_GetShopFixedHeroProductInfoAck temp = new  fcPacket_GetShopFixedHeroProductInfoAck();  //받은내용 세팅
-        temp.ByteToPacket(pData);
+        fcPacket_GetShopFixedHeroProductInfoAck packet = new  fcPacket_GetShopFixedHeroProductInfoAck();  //받은내용 세팅
+        packet.ByteToPacket(pData);
 
         // Applied and broadcast at parse time, and Update does nothing.
-        fcSingleton<fcPlayerInfo>.Instance.AddShopFixedHeroProductInfo(temp.shop_fixed_hero_product_info);
-        fcSyncSendInfoExtend.Notify(new fcSyncSendinfo_ShopItemUpdate(false, temp.shop_fixed_hero_product_info._product_key));
+        fcSingleton<fcPlayerInfo>.Instance.AddShopFixedHeroProductInfo(packet.shop_fixed_hero_product_info);
+        fcSyncSendInfoExtend.Notify(new fcSyncSendinfo_ShopItemUpdate(false, packet.shop_fixed_hero_product_info._product_key));
 
     }
 
@@ -319,15 +319,15 @@ public class alnoDex_Packet_CreateShopHeroListAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        fcPacket_CreateShopHeroListAck temp = new fcPacket_CreateShopHeroListAck();
-        temp.ByteToPacket(pData);
+        fcPacket_CreateShopHeroListAck packet = new fcPacket_CreateShopHeroListAck();
+        packet.ByteToPacket(pData);
 
-        _reward_no = (int)temp.reward_no;
-        _contents_reward_type = (ContentsRewardType)temp.contents_reward_type;
-        _reward_reason = (REWARD_REASON)temp.reward_reason;
+        _reward_no = (int)packet.reward_no;
+        _contents_reward_type = (ContentsRewardType)packet.contents_reward_type;
+        _reward_reason = (REWARD_REASON)packet.reward_reason;
 
-        jackpot_hero_info = temp.jackpot_hero_info;        
-        _send_complete = temp.send_complete;
+        jackpot_hero_info = packet.jackpot_hero_info;        
+        _send_complete = packet.send_complete;
     }
 
     /// <summary>
@@ -415,13 +415,13 @@ public class alnoDex_Packet_CreateShopHeroListAck : fcGameMessage
 
 			// Groups the received card counts per hero key in draw order, so the backwards pass
 			// can pop them off from the newest.
-			var lst1 = fcUI_CardPluckManager.instance.GetCardPluckInfos();
-			for(int i=0; i<lst1.Count; i++)
+			var cardPluckInfos = fcUI_CardPluckManager.instance.GetCardPluckInfos();
+			for(int i=0; i<cardPluckInfos.Count; i++)
 			{
-			    if(false == dic_heroDirectingGrade.ContainsKey(lst1[i]._heroInfo.hero_key))
-                    dic_heroDirectingGrade[lst1[i]._heroInfo.hero_key] = new List<int>();
+			    if(false == dic_heroDirectingGrade.ContainsKey(cardPluckInfos[i]._heroInfo.hero_key))
+                    dic_heroDirectingGrade[cardPluckInfos[i]._heroInfo.hero_key] = new List<int>();
 
-                dic_heroDirectingGrade[lst1[i]._heroInfo.hero_key].Add( lst1[i]._receiveCardCount);
+                dic_heroDirectingGrade[cardPluckInfos[i]._heroInfo.hero_key].Add( cardPluckInfos[i]._receiveCardCount);
 			}
 
             // Cards already assigned to later reveals of the same hero. It is stored as UInt16, so
@@ -430,9 +430,9 @@ public class alnoDex_Packet_CreateShopHeroListAck : fcGameMessage
 
             // The loop runs backwards so the newest reveal of a hero takes the final card count.
             // Each earlier reveal is lowered by the cards that later reveals already account for.
-            for( int i=lst1.Count-1 ; i>=0 ; --i )
+            for( int i=cardPluckInfos.Count-1 ; i>=0 ; --i )
             {
-                int hero_key = lst1[i]._heroInfo.hero_key;
+                int hero_key = cardPluckInfos[i]._heroInfo.hero_key;
 
                 if(used_info.ContainsKey(hero_key) == false)
                     used_info.Add(hero_key, 0);
@@ -442,14 +442,14 @@ public class alnoDex_Packet_CreateShopHeroListAck : fcGameMessage
                     int last_cout = dic_heroDirectingGrade[hero_key][dic_heroDirectingGrade[hero_key].Count - 1];
 
                     if (used_info[hero_key] > 0)
-                        lst1[i]._heroInfo.card_cnt -= used_info[hero_key];
+                        cardPluckInfos[i]._heroInfo.card_cnt -= used_info[hero_key];
 
                     // Worked example: two draws in one batch give the same hero 2 then 3 cards,
                     // and the final card_cnt is 10. Walking backwards, the last reveal gets old
                     // 10-3=7 and used becomes 3. The earlier reveal's card_cnt is lowered to 7, so
                     // its old count is 7-2=5. Each reveal then counts up from the value the one
                     // before it left.
-                    lst1[i]._oldCardCount = lst1[i]._heroInfo.card_cnt - last_cout;// 바뀔값을 적용하고 디렉팅 끝난다음에 보이게 해야되므로 여기서 뺀다
+                    cardPluckInfos[i]._oldCardCount = cardPluckInfos[i]._heroInfo.card_cnt - last_cout;// 바뀔값을 적용하고 디렉팅 끝난다음에 보이게 해야되므로 여기서 뺀다
                     used_info[hero_key] += (System.UInt16)last_cout;
 
                     dic_heroDirectingGrade[hero_key].RemoveAt(dic_heroDirectingGrade[hero_key].Count - 1);
@@ -472,13 +472,13 @@ public class alnoDex_Packet_PurchaseCashShopAck : fcGameMessage
 
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_PurchaseCashShopAck();
-        temp.ByteToPacket(pData);
-        _result = temp.result;
-        _player_no = temp.player_no;
+        var packet = new fcPacket_PurchaseCashShopAck();
+        packet.ByteToPacket(pData);
+        _result = packet.result;
+        _player_no = packet.player_no;
         // The product key is narrowed to ushort. Values above 65535 would wrap.
-        _product_key = (ushort)temp.product_key;
-        _payload = temp.payload;
+        _product_key = (ushort)packet.product_key;
+        _payload = packet.payload;
     }
 
     public override bool Update()
@@ -515,12 +515,12 @@ public class alnoDex_Packet_ConsumeCashShopAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_ConsumeCashShopAck();
-        temp.ByteToPacket(pData);
-        _player_no = temp.player_no;
-        _result = (fcPacket_ConsumeCashShopAck.result_type)temp.result;
-        _item_key = temp.product_key;
-        _world_no = temp.world_no;
+        var packet = new fcPacket_ConsumeCashShopAck();
+        packet.ByteToPacket(pData);
+        _player_no = packet.player_no;
+        _result = (fcPacket_ConsumeCashShopAck.result_type)packet.result;
+        _item_key = packet.product_key;
+        _world_no = packet.world_no;
 
     }
 
@@ -661,17 +661,17 @@ public class alnoDex_Packet_GetCashShopAccountPensionInfoListAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_GetCashShopAccountPensionInfoListAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_GetCashShopAccountPensionInfoListAck();
+        packet.ByteToPacket(pData);
 
         // The array has a fixed size of 5 slots. All five are copied, but Update applies only the
         // first cnt of them.
         for (int i = 0; i < 5; ++i)
         {
-            _cash_shop_account_pension_info[i] = temp.cash_shop_account_pension_info[i];
+            _cash_shop_account_pension_info[i] = packet.cash_shop_account_pension_info[i];
         }
-        _cash_shop_account_pension_info_cnt = temp.cash_shop_account_pension_info_cnt;
-        _send_complete = temp.send_complete;
+        _cash_shop_account_pension_info_cnt = packet.cash_shop_account_pension_info_cnt;
+        _send_complete = packet.send_complete;
 
     }
 
@@ -697,11 +697,11 @@ public class alnoDex_Packet_PurchaseCashShopAccountPensionInfoAck : fcGameMessag
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_PurchaseCashShopAccountPensionInfoAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_PurchaseCashShopAccountPensionInfoAck();
+        packet.ByteToPacket(pData);
 
-        _result = temp.result;
-        _cash_shop_account_pension_info.Copy(temp.cash_shop_account_pension_info);
+        _result = packet.result;
+        _cash_shop_account_pension_info.Copy(packet.cash_shop_account_pension_info);
 
     }
 
@@ -730,11 +730,11 @@ public class alnoDex_Packet_GetCashShopAccountPensionRewardAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_GetCashShopAccountPensionRewardAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_GetCashShopAccountPensionRewardAck();
+        packet.ByteToPacket(pData);
 
-        _result = temp.result;
-        _cash_shop_account_pension_info.Copy(temp.cash_shop_account_pension_info);
+        _result = packet.result;
+        _cash_shop_account_pension_info.Copy(packet.cash_shop_account_pension_info);
 
     }
 
@@ -763,16 +763,16 @@ public class alnoDex_Packet_GetCashShopAccountGrowthInfoListAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_GetCashShopAccountGrowthInfoListAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_GetCashShopAccountGrowthInfoListAck();
+        packet.ByteToPacket(pData);
 
         // The array has a fixed size of 5 slots, and only the first cnt are applied in Update.
         for (int i = 0; i < 5; ++i)
         {
-            _cash_shop_account_growth_info[i] = temp.cash_shop_account_growth_info[i];
+            _cash_shop_account_growth_info[i] = packet.cash_shop_account_growth_info[i];
         }
-        _cash_shop_account_growth_info_cnt = temp.cash_shop_account_growth_info_cnt;
-        _send_complete = temp.send_complete;
+        _cash_shop_account_growth_info_cnt = packet.cash_shop_account_growth_info_cnt;
+        _send_complete = packet.send_complete;
 
     }
 
@@ -797,11 +797,11 @@ public class alnoDex_Packet_PurchaseCashShopAccountGrowthInfoAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_PurchaseCashShopAccountGrowthInfoAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_PurchaseCashShopAccountGrowthInfoAck();
+        packet.ByteToPacket(pData);
 
-        _result = temp.result;
-        _cash_shop_account_growth_info.Copy(temp.cash_shop_account_growth_info);
+        _result = packet.result;
+        _cash_shop_account_growth_info.Copy(packet.cash_shop_account_growth_info);
 
     }
 
@@ -829,11 +829,11 @@ public class alnoDex_Packet_GetCashShopAccountGrowthRewardAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_GetCashShopAccountGrowthRewardAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_GetCashShopAccountGrowthRewardAck();
+        packet.ByteToPacket(pData);
 
-        _result = temp.result;
-        _cash_shop_account_growth_info.Copy(temp.cash_shop_account_growth_info);
+        _result = packet.result;
+        _cash_shop_account_growth_info.Copy(packet.cash_shop_account_growth_info);
 
     }
 
@@ -875,16 +875,16 @@ public class alnoDex_Packet_GetCashShopTermPensionInfoListAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_GetCashShopTermPensionInfoListAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_GetCashShopTermPensionInfoListAck();
+        packet.ByteToPacket(pData);
 
         // The array has a fixed size of 5 slots, and only the first cnt are applied in Update.
         for (int i = 0; i < 5; ++i)
         {
-            _cash_shop_term_pension_info[i] = temp.cash_shop_term_pension_info[i];
+            _cash_shop_term_pension_info[i] = packet.cash_shop_term_pension_info[i];
         }
-        _cash_shop_term_pension_info_cnt = temp.cash_shop_term_pension_info_cnt;
-        _send_complete = temp.send_complete;
+        _cash_shop_term_pension_info_cnt = packet.cash_shop_term_pension_info_cnt;
+        _send_complete = packet.send_complete;
 
     }
 
@@ -909,11 +909,11 @@ public class alnoDex_Packet_PurchaseCashShopTermPensionInfoAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_PurchaseCashShopTermPensionInfoAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_PurchaseCashShopTermPensionInfoAck();
+        packet.ByteToPacket(pData);
 
-        _result = temp.result;
-        _cash_shop_term_pension_info.Copy(temp.cash_shop_term_pension_info);
+        _result = packet.result;
+        _cash_shop_term_pension_info.Copy(packet.cash_shop_term_pension_info);
 
     }
 
@@ -942,11 +942,11 @@ public class alnoDex_Packet_GetCashShopTermPensionRewardAck : fcGameMessage
     }
     public override void SetData(byte[] pData)
     {
-        var temp = new fcPacket_GetCashShopTermPensionRewardAck();
-        temp.ByteToPacket(pData);
+        var packet = new fcPacket_GetCashShopTermPensionRewardAck();
+        packet.ByteToPacket(pData);
 
-        _result = temp.result;
-        _cash_shop_term_pension_info.Copy(temp.cash_shop_term_pension_info);
+        _result = packet.result;
+        _cash_shop_term_pension_info.Copy(packet.cash_shop_term_pension_info);
 
     }
 

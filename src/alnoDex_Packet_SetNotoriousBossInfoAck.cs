@@ -17,18 +17,18 @@ public class alnoDex_Packet_SetNotoriousBossInfoAck : fcGameMessage
 
     public override bool Update()
 	{	
-		fcGuildInfo gu = fcSingleton<fcGuildManager>.Instance.p_Player_guild;
+		fcGuildInfo guild = fcSingleton<fcGuildManager>.Instance.p_Player_guild;
 		// The player's guild is dereferenced without a null check.
-		if( _ack.guild_no != gu.p_GuildNo )
+		if( _ack.guild_no != guild.p_GuildNo )
 			return false;
 		//--------------------------------
-		fcGuildBossInfo bi = fcSingleton<fcGuildManager>.Instance.p_Current_BossInfo;
-		bi.Update(_ack.boss_info);
+		fcGuildBossInfo bossInfo = fcSingleton<fcGuildManager>.Instance.p_Current_BossInfo;
+		bossInfo.Update(_ack.boss_info);
 
-		gu.UpdateNotoriousBossInfoValueSum(_ack.sum_notorious_damage, _ack.sum_notorious_reward);
+		guild.UpdateNotoriousBossInfoValueSum(_ack.sum_notorious_damage, _ack.sum_notorious_reward);
 
 		// Records whether the boss changed while the player was in the battle scene.
-		bi.p_ChangeBoss_in_battleRoom = ( fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.BattleScene );
+		bossInfo.p_ChangeBoss_in_battleRoom = ( fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.BattleScene );
 
 		//Notify
 		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Guild_Main );

@@ -525,13 +525,13 @@ public class fcAnimationController : MonoBehaviour
 
         // Re-enabling resets the Animator, so idle plays first and then the previous animation is
         // played again.
-        string temp = _currentAnimName;
+        string lastAnimName = _currentAnimName;
 
-        if (temp != string.Empty)
+        if (lastAnimName != string.Empty)
         {
             _currentAnimName = string.Empty;
             Play(BASE_ANI_IDLE, _GetNextAnimation() );
-            Play(temp, _GetNextAnimation() );
+            Play(lastAnimName, _GetNextAnimation() );
             return;
         }
     }

@@ -2097,24 +2097,24 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
                 return;
         }
 
-        fcAbnormal fresult_Abnormal = null;
+        fcAbnormal addedAbnormal = null;
         if (0 < abnormalInfo.abnormal_key)
         {
-            fresult_Abnormal = target.abnormalController.AddAbnormal(abnormalData, abnormalInfo.abnormal_uid, attacker, abnormalInfo.abnormal_time, abnormalInfo.param_value);
+            addedAbnormal = target.abnormalController.AddAbnormal(abnormalData, abnormalInfo.abnormal_uid, attacker, abnormalInfo.abnormal_time, abnormalInfo.param_value);
 
-            if (fresult_Abnormal == null)
+            if (addedAbnormal == null)
                 return;
             
-            fcBattleUIManager.instance.SendMessageAddAbnromalStatus(new fcBattleUIMessage_AddAbnormal(abnormalData, target.characterInfo.p_Battle_id, abnormalInfo.abnormal_uid, attacker, target, fresult_Abnormal.p_time));
+            fcBattleUIManager.instance.SendMessageAddAbnromalStatus(new fcBattleUIMessage_AddAbnormal(abnormalData, target.characterInfo.p_Battle_id, abnormalInfo.abnormal_uid, attacker, target, addedAbnormal.p_time));
         }
         else
         {
-            fresult_Abnormal = target.abnormalController.FindAbnormal(abnormalInfo.abnormal_uid);
-            if( fresult_Abnormal != null )
+            addedAbnormal = target.abnormalController.FindAbnormal(abnormalInfo.abnormal_uid);
+            if( addedAbnormal != null )
             {
                 // For every type except Shield, the final parameter is stored before removal.
-                if(fresult_Abnormal.p_data_abnormal._abnormal_type != fcE_ABNORMAL_TYPE.Shield )
-                    fresult_Abnormal.p_param_value = abnormalInfo.param_value;
+                if(addedAbnormal.p_data_abnormal._abnormal_type != fcE_ABNORMAL_TYPE.Shield )
+                    addedAbnormal.p_param_value = abnormalInfo.param_value;
             }
 
             target.abnormalController.RemoveAbnormal(abnormalInfo.abnormal_uid);
@@ -2867,13 +2867,13 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
 
         foreach (fcFrameBase item in total_frameAttack)
         {
-            foreach (fcFrameAttack item2 in lstOriginAttack)
+            foreach (fcFrameAttack originAttack in lstOriginAttack)
             {
                 // Frames are kept in their lstOriginAttack order for each match in sets 0 and
                 // findFrameIndex. A frame found in both sets is added twice.
-                if (item.Equals(item2) == true)
+                if (item.Equals(originAttack) == true)
                 {
-                    attack_list.Add(item2);
+                    attack_list.Add(originAttack);
                 }
             }
         }
