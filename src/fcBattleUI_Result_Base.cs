@@ -1386,7 +1386,7 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
                 float progess = process._totalValue != 0 ? process._tempValue / process._totalValue : 0;
                 process._amount_text.text = string.Format("{0:f1}%", progess * 100);
                 process._slider.value = progess;
-                process._damageText.text = fcUIUtil.ConvertNumberToString((int)Mathf.RoundToInt(process._tempValue));
+                process._damageText.text = fcUIUtil.ConvertNumberToString(Mathf.RoundToInt(process._tempValue));
 
             }
             // The yield comes only after a full pass over all rows, so every row advances once per

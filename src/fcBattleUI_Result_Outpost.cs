@@ -405,7 +405,7 @@ public class fcBattleUI_Result_Outpost : fcBattleUI_Result_Base
                 }
 
                 fcGameText.SetText("UI_Outpost_Result_TotalScore_Value");
-                fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString((int)totalScore));
+                fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString(totalScore));
 
                 _txtTotalScoreValue.text = fcGameText.p_temp_text;
 
@@ -437,7 +437,7 @@ public class fcBattleUI_Result_Outpost : fcBattleUI_Result_Base
             float addRate = 1.0f;
 
             fcGameText.SetText("UI_Outpost_Result_Score_Value");
-            fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString((int)point));
+            fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString(point));
 
             _txtClearScoreValue.text = fcGameText.p_temp_text;
 
@@ -450,7 +450,7 @@ public class fcBattleUI_Result_Outpost : fcBattleUI_Result_Base
                 point = Mathf.Min(point + (int)addRate, _outpostResultInfo.total_step_point);
 
                 fcGameText.SetText("UI_Outpost_Result_Score_Value");
-                fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString((int)point));
+                fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString(point));
                 _txtClearScoreValue.text = fcGameText.p_temp_text;
 
                 if (_isEnableSkip == false)

@@ -226,9 +226,9 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     private void _SetLastMessage(string message, Color setcolor, bool richtext = false)
     {
         this._last_message = message;
-        if ((UnityEngine.Object)fcUI_PlayerStatus.instance != (UnityEngine.Object)null)
+        if (fcUI_PlayerStatus.instance != null)
             fcUI_PlayerStatus.instance.ShowSimpleMessage(this._last_message, setcolor, richtext);
-        if (!((UnityEngine.Object)fcBattleUIManager.instance != (UnityEngine.Object)null))
+        if (!(fcBattleUIManager.instance != null))
             return;
         fcBattleUIManager.instance.ShowSimpleMessage(this._last_message, setcolor, richtext);
     }

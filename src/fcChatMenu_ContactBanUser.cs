@@ -33,8 +33,8 @@ public class fcChatMenu_ContactBanUser : fcUI_PopupBase, fcI_AutoSetUIComp
     protected override void OnAwake()
     {
         base.OnAwake();
-        ((UnityEngine.Events.UnityEvent)this._btn_yes.onClick).AddListener(new UnityEngine.Events.UnityAction(this._OnClick_Yes));
-        ((UnityEngine.Events.UnityEvent)this._btn_no.onClick).AddListener(new UnityEngine.Events.UnityAction(this._OnClick_No));
+        this._btn_yes.onClick.AddListener(new UnityEngine.Events.UnityAction(this._OnClick_Yes));
+        this._btn_no.onClick.AddListener(new UnityEngine.Events.UnityAction(this._OnClick_No));
         this._subText.text = fcSingleton<fcGameText>.Instance.GetText("UI_ChatMenu_ContactbanUser_Desc2", true);
         this._yes_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_SYSTEM_Yes", true);
         this._no_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_SYSTEM_No", true);

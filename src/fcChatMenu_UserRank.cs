@@ -144,8 +144,8 @@ public class fcChatItem_UserRank : fcUI_PopupBase, fcI_AutoSetUIComp
         this._arena_Rank = new fcChatItem_UserRank.UserRank(this._arena_obj);
         this._outpost_Rank = new fcChatItem_UserRank.UserRank(this._outpost_obj);
         this._worldBoss_Rank = new fcChatItem_UserRank.UserRank(this._worldBoss_obj);
-        ((UnityEvent)this._coverX.onClick).AddListener(new UnityAction(this._CloseWindow));
-        ((UnityEvent)this._btn_ok.onClick).AddListener(new UnityAction(this._CloseWindow));
+        this._coverX.onClick.AddListener(new UnityAction(this._CloseWindow));
+        this._btn_ok.onClick.AddListener(new UnityAction(this._CloseWindow));
         this._btnText.text = fcSingleton<fcGameText>.Instance.GetText("UI_SYSTEM_Confirm", true);
 		this._playerLevel_Rank.SetTitleText(fcSingleton<fcGameText>.Instance.GetText("UI_RankingBoard_Tab_Adventurer", true));
         this._arena_Rank.SetTitleText(fcSingleton<fcGameText>.Instance.GetText("UI_RankingBoard_Tab_Arena", true));

@@ -14,10 +14,10 @@ public class fcChatMessageInfo : MonoBehaviour
     private void Awake()
     {
         this._chatBtn = this.GetComponent<fcUIButton>();
-        if ((Object)this._chatBtn == (Object)null)
+        if (this._chatBtn == null)
             this._chatBtn = this.gameObject.AddComponent<fcUIButton>();
         this._chatMessage = this.GetComponent<Text>();
-        ((UnityEvent)this._chatBtn.onClick).AddListener(new UnityAction(this._OnClick));
+        this._chatBtn.onClick.AddListener(new UnityAction(this._OnClick));
     }
 
     public void SetData(fcChatItemBase chatItem)
@@ -26,9 +26,9 @@ public class fcChatMessageInfo : MonoBehaviour
         this._chatItemUIInfo.SetData(chatItem.p_Sender_name, chatItem.p_Send_player_no);
         // Lines with no Text component get no raycast change, but clicks still pass through
         // _CanUI_Open.
-        if (!((Object)this._chatMessage != (Object)null))
+        if (!(this._chatMessage != null))
             return;
-        ((Graphic)this._chatMessage).raycastTarget = this._CanUI_Open();
+        this._chatMessage.raycastTarget = this._CanUI_Open();
     }
 
     /// <summary>
@@ -47,11 +47,11 @@ public class fcChatMessageInfo : MonoBehaviour
             return;
         fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_ChatItemMenu, this._chatItemUIInfo, fcE_Canvas_SortOrder.Chatting);
         fcChatItemMenu ui = fcSingleton<fcUIManager>.Instance.GetUI<fcChatItemMenu>(fcE_UI_Type.Popup_Common_ChatItemMenu);
-        if (!((Object)ui != (Object)null))
+        if (!(ui != null))
             return;
         // The menu is reparented under this line and placed at its origin, so it appears on the
         // tapped message.
         ui.transform.SetParent(this.transform, false);
-        ((Component) ui).GetComponent<RectTransform>().anchoredPosition = (Vector2) Vector3.zero;
+        ui.GetComponent<RectTransform>().anchoredPosition = (Vector2) Vector3.zero;
     }
 }
