@@ -32,8 +32,7 @@ public class fcBattleUI_SkillButtonProgressbar : fcMono
         get
         {
             // Inverse of the setter. _max equal to _min divides by zero.
-            float value = (_progress.fillAmount - _min) / (_max - _min);
-            return value;
+            return (_progress.fillAmount - _min) / (_max - _min);
         }
         set
         {

@@ -472,8 +472,7 @@ public class fcCharacterRenderUI
 	private float ConvertRound(float animTime)
 	{
 		// Rounds to two decimals for display. For example, 1.2345 becomes 1.23.
-		float roundTo2 = Mathf.Round(animTime * 100.0f) / 100.0f;
-		return roundTo2;
+		return Mathf.Round(animTime * 100.0f) / 100.0f;
 	}
 
 	private float _GetAnimationLength(string animationNameKey)

@@ -52,8 +52,7 @@ public class fcChatMenu_ContactBanUser : fcUI_PopupBase, fcI_AutoSetUIComp
         else
         {
             string text = fcSingleton<fcGameText>.Instance.GetText("UI_ChatMenu_ContactbanUser_Desc1", true);
-            string text2 = text.Replace("{name}", this._currentUIInfo.p_Sender_name);
-            this._titleText.text = text2;
+            this._titleText.text = text.Replace("{name}", this._currentUIInfo.p_Sender_name);
         }
     }
 

@@ -30,8 +30,7 @@ public class fcCommunityInfo
 	public BuddyInfo GetBuddyInfo(fcE_Buddy_Type buddy_type, ulong player_no)
 	{
 		List<BuddyInfo> buddy_info_list = GetBuddyInfoList(buddy_type);
-		var query = buddy_info_list.Find(item => item._player_no == player_no);
-		return query;
+		return buddy_info_list.Find(item => item._player_no == player_no);
 	}
 
 	/// <summary>
