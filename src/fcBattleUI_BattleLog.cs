@@ -225,9 +225,9 @@ public class fcBattleUI_BattleLog : MonoBehaviour {
         if (_moveActionStuck)
             _moveActionStuck.enabled = false;
 
-        // Damage types 2, 3, 4 and 5 also spawn a separate damage-type text through the UI
-        // manager.
-        if (attackInfo.damage_type == 3 || attackInfo.damage_type == 5 || attackInfo.damage_type == 2 || attackInfo.damage_type == 4)
+        // Dodges and blocks, plain or critical, also spawn a separate damage-type text through the
+        // UI manager.
+        if (attackInfo.damage_type == (int)DamageType.Block || attackInfo.damage_type == (int)DamageType.CriticalBlock || attackInfo.damage_type == (int)DamageType.Dodge || attackInfo.damage_type == (int)DamageType.CriticalDodge)
         {
             fcBattleUIManager.instance.CreateUI_DamageTypeText(targetCharacter, attackInfo);
         }

@@ -85,7 +85,7 @@ public class fcBattleUI_CharacterToolTip : fcUI_ToolTipBase
             
             // This assumes HERO_STAT_TYPE values run contiguously from Attack up to 21. Each key
             // is added once, so Add cannot hit a duplicate.
-            for (HERO_STAT_TYPE stat_type = HERO_STAT_TYPE.Attack; (int)stat_type < 22; ++stat_type)
+            for (HERO_STAT_TYPE stat_type = HERO_STAT_TYPE.Attack; stat_type < HERO_STAT_TYPE.Count; ++stat_type)
             {
                 stats.Add(stat_type, data_info.GetStatValue(stat_type, hero_info.grade, hero_info.level, hero_info.card_cnt));
             }
@@ -192,7 +192,7 @@ public class fcBattleUI_CharacterToolTip : fcUI_ToolTipBase
 
             Dictionary<HERO_STAT_TYPE, float> stats = new Dictionary<HERO_STAT_TYPE, float>();
 
-            for (HERO_STAT_TYPE stat_type = HERO_STAT_TYPE.Attack; (int)stat_type < 22; ++stat_type)
+            for (HERO_STAT_TYPE stat_type = HERO_STAT_TYPE.Attack; stat_type < HERO_STAT_TYPE.Count; ++stat_type)
             {
                 stats.Add(stat_type, data_info.GetStatValue(stat_type, grade, level, 0));
             }

@@ -32,9 +32,9 @@ public class fcBattleUI_GamePauseButton : MonoBehaviour
         // 게임 멈춘상태이면 끄기.
         if (fcBattleUIManager.instance == null ||
             fcBattleUIManager.instance.IsBattleFinish ||
-            fcSingleton<fcBattleManager>.Instance.SelectStageKey == 10000 ||
-            fcSingleton<fcBattleManager>.Instance.SelectStageKey == 10001 ||
-            fcSingleton<fcBattleManager>.Instance.SelectStageKey == 10002   )
+            fcSingleton<fcBattleManager>.Instance.SelectStageKey == fcE_CONST.TUTORIAL_STAGE_1 ||
+            fcSingleton<fcBattleManager>.Instance.SelectStageKey == fcE_CONST.TUTORIAL_STAGE_2 ||
+            fcSingleton<fcBattleManager>.Instance.SelectStageKey == fcE_CONST.TUTORIAL_STAGE_3   )
         {
             _canvasGroup.blocksRaycasts = false;
             _canvasGroup.alpha = Mathf.Max( 0f, _canvasGroup.alpha - Time.deltaTime );

@@ -1306,7 +1306,7 @@ public class fcBattleUI_Result : fcUIBase
 		if( repeat_info == null )
 			return false;
 
-		if( repeat_info._repeat_battle_type == 0 )
+		if( repeat_info._repeat_battle_type == (int)REPEATE_BATTLE_TYPE.None )
 			return false;
 
 		if( repeat_info._stage_key != fcSingleton< fcBattleManager>.Instance.SelectStageKey )

@@ -7,7 +7,7 @@ using System.Linq;
 public class fcBattleUI_Result_Arena : fcBattleUI_Result_Base
 {
     [SerializeField]
-    fcUIToggle[] _tapToggles = new fcUIToggle[3];
+    fcUIToggle[] _tapToggles = new fcUIToggle[(int)fcE_battle_resultTap.Count];
 
     [SerializeField]
     GameObject _goArenaResult = null;
@@ -104,17 +104,17 @@ public class fcBattleUI_Result_Arena : fcBattleUI_Result_Base
         _back_to_worldmap_button.onClick.AddListener(_OnClick_BackToWorldMap);
         _show_statisice.onClick.AddListener(_OnClick_ShowStatis);
 
-        var atk_text = fcUIUtil.FindComponent<Text>(_tapToggles[0].gameObject, "Text");
+        var atk_text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Attack].gameObject, "Text");
         atk_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_AttackLable");
 
-        var def_text = fcUIUtil.FindComponent<Text>(_tapToggles[1].gameObject, "Text");
+        var def_text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Defense].gameObject, "Text");
         def_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_DefenseLable");
 
-        var support_text = fcUIUtil.FindComponent<Text>(_tapToggles[2].gameObject, "Text");
+        var support_text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Support].gameObject, "Text");
         support_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_SupportLable");
 
         // This assumes exactly three tabs, mapped by index to the tab enum values 0 to 2.
-        for (var i = 0; i < 3; ++i)
+        for (var i = 0; i < (int)fcE_battle_resultTap.Count; ++i)
         {
             // The tab is copied to a local variable so that each listener captures its own value.
             var tap = (fcE_battle_resultTap)i;

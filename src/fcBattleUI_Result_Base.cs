@@ -998,7 +998,7 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
                 }
                 fcSingleton<fcUIManager>.Instance.OpenUI (fcE_UI_Type.Popup_Common_PlayerLevelUp, levelup_info, fcE_Canvas_SortOrder.Popup);
 
-                for (int t = 0; t < 17; t++)
+                for (int t = 0; t < (int)CONTENT_TYPE.Count; t++)
                 {
                     CONTENT_TYPE type = (CONTENT_TYPE)t;
                     if(type == CONTENT_TYPE.Buddy)
@@ -1029,7 +1029,7 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
             StageRecordInfo record_info = fcBattleUIManager.instance.p_new_clear_record;
 
             int curLv = fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.level;
-            for (int t = 0; t < 17; t++)
+            for (int t = 0; t < (int)CONTENT_TYPE.Count; t++)
             {
                 CONTENT_TYPE type = (CONTENT_TYPE)t;
                 if (type == CONTENT_TYPE.Buddy)
@@ -1059,7 +1059,7 @@ public abstract class fcBattleUI_Result_Base : fcUIBase
             }
 
             // 갱신 한 스테이지를 보낸다
-            fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Battle_UI, 3, null);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Battle_UI, (int)fcE_BATTLEPANEL_UI_Message.Battle_End_StageRecord, null);
         }
 
         // 오픈 컨텐츠 출력

@@ -30,7 +30,7 @@ public class fcBattleUI_Result_GuildBattle : fcBattleUI_Result_Base
 	[SerializeField]	private		GameObject[]	_heroInfo_objects;
 	[SerializeField]	private		Text			_timerText;
 	[SerializeField]	private		GameObject		_statistics_page_obj;
-	[SerializeField]	private		fcUIToggle[]	_tapToggles = new fcUIToggle[3];
+	[SerializeField]	private		fcUIToggle[]	_tapToggles = new fcUIToggle[(int)fcE_battle_resultTap.Count];
 
 	#endregion
 
@@ -62,15 +62,15 @@ public class fcBattleUI_Result_GuildBattle : fcBattleUI_Result_Base
 		_show_statisice.onClick.AddListener(_OnClick_ShowStatis);
 
 		//Toggle title Setting
-		text = fcUIUtil.FindComponent<Text>(_tapToggles[0].gameObject, "Text");
+		text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Attack].gameObject, "Text");
 		text.text				= fcGameText.Instance.GetText("UI_Battle_WorldBoss_AttackLable");
-		text = fcUIUtil.FindComponent<Text>(_tapToggles[1].gameObject, "Text");
+		text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Defense].gameObject, "Text");
 		text.text				= fcGameText.Instance.GetText("UI_Battle_WorldBoss_DefenseLable");
-		text = fcUIUtil.FindComponent<Text>(_tapToggles[2].gameObject, "Text");
+		text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Support].gameObject, "Text");
 		text.text				= fcGameText.Instance.GetText("UI_Battle_WorldBoss_SupportLable");
 
 		// Tab i maps to the tab enum value i, so the three toggles must stay in the enum's order.
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < (int)fcE_battle_resultTap.Count; i++)
 		{
 			// A copy inside the loop lets each listener keep its own tab value instead of sharing
 			// the loop variable.

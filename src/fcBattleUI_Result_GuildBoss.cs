@@ -28,7 +28,7 @@ public class fcBattleUI_Result_GuildBoss : fcBattleUI_Result_Base
 	[SerializeField]	Text				_timerText;
 
 	[SerializeField]	GameObject[]		_heroInfo_objects;
-	[SerializeField]	fcUIToggle[]		_tapToggles = new fcUIToggle[3];
+	[SerializeField]	fcUIToggle[]		_tapToggles = new fcUIToggle[(int)fcE_battle_resultTap.Count];
 
 	bool _isReward_page = true;
 	#endregion
@@ -51,11 +51,11 @@ public class fcBattleUI_Result_GuildBoss : fcBattleUI_Result_Base
 
 		_txtScore_label.text		= fcGameText.Instance.GetText("UI_Battle_WorldBoss_LastScore");
 		//Toggle title Setting
-		Text text = fcUIUtil.FindComponent<Text>(_tapToggles[0].gameObject, "Text");
+		Text text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Attack].gameObject, "Text");
 		text.text				= fcGameText.Instance.GetText("UI_Battle_WorldBoss_AttackLable");
-		text = fcUIUtil.FindComponent<Text>(_tapToggles[1].gameObject, "Text");
+		text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Defense].gameObject, "Text");
 		text.text				= fcGameText.Instance.GetText("UI_Battle_WorldBoss_DefenseLable");
-		text = fcUIUtil.FindComponent<Text>(_tapToggles[2].gameObject, "Text");
+		text = fcUIUtil.FindComponent<Text>(_tapToggles[(int)fcE_battle_resultTap.Support].gameObject, "Text");
 		text.text				= fcGameText.Instance.GetText("UI_Battle_WorldBoss_SupportLable");
 
 		//Button title Setting
@@ -70,7 +70,7 @@ public class fcBattleUI_Result_GuildBoss : fcBattleUI_Result_Base
 		_change_page_button.onClick.AddListener(_OnClick_ChangePage);
 		_retry_button.onClick.AddListener(_OnClick_ReTry);
 
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < (int)fcE_battle_resultTap.Count; i++)
 		{
 			fcBattleUI_Result_Base.fcE_battle_resultTap	tap = (fcBattleUI_Result_Base.fcE_battle_resultTap)i;
 			_tapToggles[i].onValueChanged.AddListener((bool isOn) =>
@@ -89,7 +89,7 @@ public class fcBattleUI_Result_GuildBoss : fcBattleUI_Result_Base
 	protected	override	void	_InitializeResult()
 	{
 		// Each showing opens on the reward page with the first tab selected.
-		_tapToggles[0].isOn = true;
+		_tapToggles[(int)fcE_battle_resultTap.Attack].isOn = true;
 		_isReward_page = true;
 		_reward_page_obj.SetActive(_isReward_page);
 		_statistics_page_obj.SetActive(!_isReward_page);

@@ -140,9 +140,9 @@ public class fcBattleUI_Result_RegionBoss : fcBattleUI_Result_Base
 	public void SetRegionBossData( fcRegionBossData region_boss_data )
 	{
 		_region_boss_data = region_boss_data;
-		// Sub type 0 is UpdateScore, so storing the data here and then messaging this panel
-		// recomputes _mission_point before the result plays.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Battle_Result_RegionBoss, 0);
+		// Storing the data here and then messaging this panel with UpdateScore recomputes
+		// _mission_point before the result plays.
+		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Battle_Result_RegionBoss, (int)fcE_Sub_Type.UpdateScore);
 	}
 
 	protected override void _SetResultPlayFunc (fcContentRewardInfo content_reward_info, BattleResult battle_result)

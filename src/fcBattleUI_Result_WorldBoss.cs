@@ -50,7 +50,7 @@ public class fcBattleUI_Result_WorldBoss : fcBattleUI_Result_Base
     /// shorter array throws.
     /// </summary>
     [SerializeField]
-    private fcUIToggle[] _tapToggles = new fcUIToggle[3];
+    private fcUIToggle[] _tapToggles = new fcUIToggle[(int)fcE_battle_resultTap.Count];
 
     [SerializeField]
     private Text _timerText;
@@ -104,7 +104,7 @@ public class fcBattleUI_Result_WorldBoss : fcBattleUI_Result_Base
         
         // tab_index is copied inside the loop so each lambda captures its own tab value rather
         // than a shared counter.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)fcE_battle_resultTap.Count; i++)
         {
             fcE_battle_resultTap tab_index = (fcE_battle_resultTap)i;
             _tapToggles[i].onValueChanged.AddListener((isOn) => { _ChangeTap(tab_index, isOn); });

@@ -956,7 +956,7 @@ public class fcCharacter
 				// When idle, the start point is replaced only if the drift is below
 				// MAX_SYNC_DISTANCE (1.2). Larger gaps keep the server's start, so the fighter
 				// jumps to it.
-				if (num < 1.2f)
+				if (num < MAX_SYNC_DISTANCE)
 				{
 					path_pos[0] = new Vector2(p_position.x, p_position.z);
 				}

@@ -97,7 +97,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         this._chat_guildLog.Insert(0, item);
         if (this._chat_guildLog.Count > 3)
             this._chat_guildLog.RemoveAt(this._chat_guildLog.Count - 1);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, 1, 3);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, (int)SYSTEM_CHAT_REFRESH_TYPE.NEW_CHAT, (int)CHAT_TYPE.Guild);
     }
 
     public void ClearChatGuildLog()
@@ -173,7 +173,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     }
 
     /// <summary>
-    /// A null from the factory drops the message entirely. Type 2 becomes a herald instead of the
+    /// A null from the factory drops the message entirely. A notice becomes a herald instead of the
     /// last-message banner, but is still stored in its list.
     /// </summary>
     public void AddChatQueue(byte type, ulong recv_no, ulong sender_no, string sender_name, string text, AUTH_LEVEL senderAuthLevel)
@@ -181,7 +181,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         fcChatItemBase chatItemBase = fcChatItemBase.Factory(type, recv_no, sender_no, sender_name, text, senderAuthLevel);
         if (chatItemBase == null)
             return;
-        if (type == 2)
+        if (type == (byte)CHAT_TYPE.Notice)
             this.AddNoticeHerald(chatItemBase.p_Display_Text);
         else
             this._SetLastMessage(chatItemBase.p_Display_Text, chatItemBase.GetDisplayColor(), false);
@@ -276,7 +276,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         // The notice is posted as a local system message on the current chat type, with sender
         // number 0, so it cannot open a player menu.
         fcSingleton<fcChatManager2>.Instance.AddChatQueue((byte) this._current_chat_type, 0UL, 0UL, fcSingleton<fcGameText>.Instance.GetText("UI_Chat_Sender_System", true), message, AUTH_LEVEL.Admin);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, 1, (int) this._current_chat_type);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, (int)SYSTEM_CHAT_REFRESH_TYPE.NEW_CHAT, (int) this._current_chat_type);
     }
 
     public void SendChatMessage(string message)

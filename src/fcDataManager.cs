@@ -23,9 +23,9 @@ public class fcDataManager : fcSingleton<fcDataManager>
 
 	/// <summary>
 	/// One dictionary per fcE_DATAINFO_TYPE value, indexed by the enum's int value and keyed by
-	/// record key. Sized to match the 78 used by every loop below.
+	/// record key.
 	/// </summary>
-	public Dictionary<int, fcDataInfoBase>[]				_data_list									= new Dictionary<int, fcDataInfoBase>[78];
+	public Dictionary<int, fcDataInfoBase>[]				_data_list									= new Dictionary<int, fcDataInfoBase>[(int)fcE_DATAINFO_TYPE.Count];
 	public fcOtherData										_other_data									= new fcOtherData();
 	public Dictionary<int, List<fcDataInfoStat>>			_dataStat									= new Dictionary<int, List<fcDataInfoStat>>();
 	public Dictionary<int, fcDataInfoMonsterStat>			_monster_stat_list							= new Dictionary<int, fcDataInfoMonsterStat>();
@@ -112,9 +112,9 @@ public class fcDataManager : fcSingleton<fcDataManager>
 	/// </summary>
 	public fcDataManager()
 	{
-		// 78 must equal the number of fcE_DATAINFO_TYPE values. Every loop in this class walks
-		// that many slots, and a slot with no dictionary would throw.
-		for( int index = 0; index < 78; ++index )
+		// Every loop in this class walks all fcE_DATAINFO_TYPE slots, and a slot with no
+		// dictionary would throw.
+		for( int index = 0; index < (int)fcE_DATAINFO_TYPE.Count; ++index )
 			_data_list[ index ] = new Dictionary<int, fcDataInfoBase>();	
 	}
 
@@ -207,7 +207,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 
 	private void _Clear()
 	{
-		for( int index = 0; index < 78; ++index )
+		for( int index = 0; index < (int)fcE_DATAINFO_TYPE.Count; ++index )
 			_data_list[ index ].Clear();
 	}
 
@@ -239,12 +239,12 @@ public class fcDataManager : fcSingleton<fcDataManager>
 		}
 		
 		// 로드 데이터를 메모리에 올린다.
-		for(int index = 0; index < 78; ++index)
+		for(int index = 0; index < (int)fcE_DATAINFO_TYPE.Count; ++index)
 			if(_LoadDataInfo( dataLoader, (fcE_DATAINFO_TYPE)index ) == false )
 				return false;	
 		
 		// 로드 이후 데이터를 조정하는 과정을 가진다.
-		for(int index = 0; index < 78; ++index )
+		for(int index = 0; index < (int)fcE_DATAINFO_TYPE.Count; ++index )
 			foreach(fcDataInfoBase dataInfo in _data_list[index].Values)
 				if(dataInfo.DoAfterLoad() == false)
 					return false;
@@ -255,7 +255,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 		if(_other_data.DoAfterLoad() == false)			// OtherData Sheet 전체 처리
 			return false;
 		
-		for(int index = 0; index < 78; ++index)
+		for(int index = 0; index < (int)fcE_DATAINFO_TYPE.Count; ++index)
 			foreach(fcDataInfoBase dataInfo in _data_list[index].Values)
 				if(dataInfo.DoSubAfterLoad() == false)
 					return false;	
@@ -507,7 +507,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 	/// </summary>
 	public bool LoadGameDataText()
 	{
-		for(int index = 0; index < 78; ++index)
+		for(int index = 0; index < (int)fcE_DATAINFO_TYPE.Count; ++index)
 			foreach(fcDataInfoBase dataInfo in _data_list[index].Values)
 				if(dataInfo.Load_Trans(null, true) == false)
 					return false;
@@ -521,7 +521,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 	/// <returns></returns>
 	private bool _CheckData()
 	{
-		for(int index = 0; index < 78; ++index)
+		for(int index = 0; index < (int)fcE_DATAINFO_TYPE.Count; ++index)
 			foreach(fcDataInfoBase dataInfo in _data_list[index].Values)
 				if(dataInfo.CheckData() == false)
 					return false;
