@@ -84,7 +84,7 @@ public class fcCharacter
 
 	private fcE_Character_State _after_dead_State = fcE_Character_State.Dead;
 
-	private fcCharacterState[] _state = new fcCharacterState[19];
+	private fcCharacterState[] _state = new fcCharacterState[(int)fcE_Character_State.Count];
 
 	private Dictionary<int, HeroSkillInfo> _skillInfo = new Dictionary<int, HeroSkillInfo>();
 
@@ -98,9 +98,9 @@ public class fcCharacter
 
 	protected fcAbnormalController _abnormalController;
 
-	private int[] _abnormalCount = new int[100];
+	private int[] _abnormalCount = new int[(int)fcE_ABNORMAL_TYPE.Count];
 
-	private int[] _characterDisable = new int[3];
+	private int[] _characterDisable = new int[(int)fcE_CHARACTER_DISABLE_TYPE.Count];
 
 	private int _skillGaugeCount_Max;
 
@@ -453,14 +453,14 @@ public class fcCharacter
 	}
 
 	/// <summary>
-	/// Each characterDisable slot counts active blocks: 0 blocks movement, 1 blocks attack and 2
-	/// blocks skills. Any count of 1 or more disables that action.
+	/// Each characterDisable slot counts the active blocks of its fcE_CHARACTER_DISABLE_TYPE. Any
+	/// count of 1 or more disables that action.
 	/// </summary>
-	public bool isMove => isLive && _characterDisable[0] < 1;
+	public bool isMove => isLive && _characterDisable[(int)fcE_CHARACTER_DISABLE_TYPE.Move] < 1;
 
-	public bool isUseSkill => isLive && _characterDisable[2] < 1;
+	public bool isUseSkill => isLive && _characterDisable[(int)fcE_CHARACTER_DISABLE_TYPE.Skill] < 1;
 
-	public bool isAttack => isLive && _characterDisable[1] < 1;
+	public bool isAttack => isLive && _characterDisable[(int)fcE_CHARACTER_DISABLE_TYPE.Attack] < 1;
 
 	public List<fcUseSkillInfo> _UsedSkills => _lstUsedSkill;
 

@@ -7,10 +7,10 @@ using System.Collections.Generic;
 public class fcCommunityInfo
 {
 	/// <summary>
-	/// Indexed by casting fcE_Buddy_Type to int, so every enum value must stay below 5 or lookups
-	/// throw.
+	/// Indexed by casting fcE_Buddy_Type to int, one slot per value below Count; other values make
+	/// lookups throw.
 	/// </summary>
-	private List<BuddyInfo>[] _buddy_info_list = new List<BuddyInfo>[5];
+	private List<BuddyInfo>[] _buddy_info_list = new List<BuddyInfo>[(int)fcE_Buddy_Type.Count];
 	private List<ulong> _chatAddFriend_list = new List<ulong>();
 
 	/// <summary>

@@ -20,9 +20,9 @@ public class fcDataInfoCompanyProduct : fcDataInfoBase
 
     public int sourceNum; // 소스 갯수
 
-    public fcE_REWARD_TYPE[] sourceType = new fcE_REWARD_TYPE[4]; // 소스 타입
-    public int[] sourceItemKey = new int[4]; // 소스별 필요 key
-    public int[] sourceItemNum = new int[4]; // 소스별 필요 갯수
+    public fcE_REWARD_TYPE[] sourceType = new fcE_REWARD_TYPE[fcE_CONST.MAX_COMPANY_PRODUCT_SOURCE_SIZE]; // 소스 타입
+    public int[] sourceItemKey = new int[fcE_CONST.MAX_COMPANY_PRODUCT_SOURCE_SIZE]; // 소스별 필요 key
+    public int[] sourceItemNum = new int[fcE_CONST.MAX_COMPANY_PRODUCT_SOURCE_SIZE]; // 소스별 필요 갯수
 
     public fcDataInfoCompanyProduct()
     {
@@ -78,7 +78,7 @@ public class fcDataInfoCompanyProduct : fcDataInfoBase
 
         // All four sets of source columns must exist even when sourceNum is smaller. Suffixes run
         // from 0 to 3.
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < fcE_CONST.MAX_COMPANY_PRODUCT_SOURCE_SIZE; ++i)
         {
             if (!dataSheet.GetData<string>("SourceType_" + i, ref str, false))
                 return fcE_DATA_LOAD_RESULT.FAIL;
@@ -124,7 +124,7 @@ public class fcDataInfoCompanyProduct : fcDataInfoBase
     {
         int needResouceCount = 0;
         int readyResourceCount = 0;
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < fcE_CONST.MAX_COMPANY_PRODUCT_SOURCE_SIZE; ++i)
         {
             if (sourceItemKey[i] <= 0 || sourceItemNum[i] <= 0)
             {
