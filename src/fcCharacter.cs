@@ -575,17 +575,17 @@ public class fcCharacter
 		this._character_component.p_character = this;
 		if (_characterInfo.p_Is_monster)
 		{
-			fcDataInfoMonster fcDataInfoMonster = _characterInfo.p_Data_character as fcDataInfoMonster;
-			if (fcDataInfoMonster != null)
+			fcDataInfoMonster monsterData = _characterInfo.p_Data_character as fcDataInfoMonster;
+			if (monsterData != null)
 			{
 				// A costume key of 0 marks an empty slot and is skipped.
-				for (int i = 0; i < fcDataInfoMonster._costume_key_list.Count; i++)
+				for (int i = 0; i < monsterData._costume_key_list.Count; i++)
 				{
-					if (fcDataInfoMonster._costume_key_list[i] == 0)
+					if (monsterData._costume_key_list[i] == 0)
 					{
 						continue;
 					}
-					fcDataInfoCostume dataInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoCostume>(fcDataInfoMonster._costume_key_list[i], fcE_DATAINFO_TYPE.Costume);
+					fcDataInfoCostume dataInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoCostume>(monsterData._costume_key_list[i], fcE_DATAINFO_TYPE.Costume);
 					if (dataInfo != null)
 					{
 						fcCombineCharacter.EquipCharacterParts(_characterObject, dataInfo._model, _characterInfo.p_costumeCheck, dataInfo._costume_type);
@@ -825,8 +825,8 @@ public class fcCharacter
 		// into the next one.
 		if (t >= 1f)
 		{
-			int num = _pathIndex + 2;
-			if (num < _pathPositions.Count)
+			int nextSegmentEnd = _pathIndex + 2;
+			if (nextSegmentEnd < _pathPositions.Count)
 			{
 				_pathIndex++;
 				_pathTime = (t - 1f) * _pathLength;
@@ -890,9 +890,9 @@ public class fcCharacter
 			}
 			return;
 		}
-		Vector3 vector = new Vector3(_transform.forward.x, 0f, _transform.forward.z);
-		float maxRadiansDelta = Vector3.Angle(vector, normalized);
-		_transform.forward = Vector3.RotateTowards(vector, normalized, 16f * Time.deltaTime, maxRadiansDelta / 360f);
+		Vector3 flatForward = new Vector3(_transform.forward.x, 0f, _transform.forward.z);
+		float maxRadiansDelta = Vector3.Angle(flatForward, normalized);
+		_transform.forward = Vector3.RotateTowards(flatForward, normalized, 16f * Time.deltaTime, maxRadiansDelta / 360f);
 	}
 
 	/// <summary>
@@ -909,41 +909,41 @@ public class fcCharacter
 		{
 			return;
 		}
-		Vector2 vector = Vector2.zero;
+		Vector2 segment = Vector2.zero;
 		// The new path is spliced onto the fighter's current position so a fresh server path does
 		// not cause a visible snap back.
 		if (_characterObject != null && is_start)
 		{
-			Vector2 a = new Vector2(p_position.x, p_position.z);
+			Vector2 currentPos = new Vector2(p_position.x, p_position.z);
 			if (_pathIndex + 1 < _pathPositions.Count)
 			{
 				path_pos[0] = new Vector2(p_position.x, p_position.z);
-				vector = _pathPositions[_pathIndex + 1] - _pathPositions[_pathIndex];
-				vector.Normalize();
+				segment = _pathPositions[_pathIndex + 1] - _pathPositions[_pathIndex];
+				segment.Normalize();
 				List<Vector2> list = new List<Vector2>();
 				list.Add(path_pos[0]);
-				bool flag = false;
+				bool keepRest = false;
 				// Early points within 1 unit that lie behind the current travel direction are
 				// dropped until the first point far enough away or ahead. This stops the fighter
 				// from turning back briefly. The first and last points are always kept.
 				for (int i = 1; i < path_pos.Length - 1; i++)
 				{
-					if (flag)
+					if (keepRest)
 					{
 						list.Add(path_pos[i]);
 						continue;
 					}
-					Vector2 vector2 = path_pos[i] - a;
-					if (vector2.sqrMagnitude > 1f)
+					Vector2 toPoint = path_pos[i] - currentPos;
+					if (toPoint.sqrMagnitude > 1f)
 					{
-						flag = true;
+						keepRest = true;
 						list.Add(path_pos[i]);
 						continue;
 					}
-					vector2.Normalize();
-					if (Vector2.Dot(vector2, vector) > 0f)
+					toPoint.Normalize();
+					if (Vector2.Dot(toPoint, segment) > 0f)
 					{
-						flag = true;
+						keepRest = true;
 						list.Add(path_pos[i]);
 					}
 				}
@@ -952,11 +952,11 @@ public class fcCharacter
 			}
 			else
 			{
-				float num = (a - path_pos[0]).magnitude;
+				float gap = (currentPos - path_pos[0]).magnitude;
 				// When idle, the start point is replaced only if the drift is below
 				// MAX_SYNC_DISTANCE (1.2). Larger gaps keep the server's start, so the fighter
 				// jumps to it.
-				if (num < MAX_SYNC_DISTANCE)
+				if (gap < MAX_SYNC_DISTANCE)
 				{
 					path_pos[0] = new Vector2(p_position.x, p_position.z);
 				}
@@ -983,8 +983,8 @@ public class fcCharacter
 		}
 		else
 		{
-			vector = _pathPositions[_pathIndex + 1] - _pathPositions[_pathIndex];
-			_pathLength = vector.magnitude;
+			segment = _pathPositions[_pathIndex + 1] - _pathPositions[_pathIndex];
+			_pathLength = segment.magnitude;
 		}
 		if (_pathLength == 0f)
 		{
@@ -1026,13 +1026,13 @@ public class fcCharacter
 		{
 			if (_parabolaTime < _flightDuration)
 			{
-				Vector3 vector = p_position;
+				Vector3 startPosition = p_position;
 				// Vertical speed is y0 − g·t with g = 15, matching _SetParabola. Travel is along
 				// local −Z because the fighter faces away from the target (see _SetParabola's
 				// direction), so it moves backward.
 				_transform.Translate(0f, (_parabolaPosition.y - 15f * _parabolaTime) * Time.deltaTime, (0f - _parabolaPosition.x) * Time.deltaTime);
 				Vector3 position = Vector3.zero;
-				bool flag = false;
+				bool landed = false;
 				// Landing is triggered by three cases: dropping below the terrain, leaving the
 				// terrain (the fighter is put back to the last valid spot), or the next frame
 				// passing the flight duration.
@@ -1040,21 +1040,21 @@ public class fcCharacter
 				{
 					if (p_position.y < position.y)
 					{
-						flag = true;
+						landed = true;
 						SetPositionV2(_targetPosition.x, p_targetPosition.z);
 					}
 				}
 				else
 				{
-					flag = true;
-					SetPositionV2(vector.x, vector.z);
+					landed = true;
+					SetPositionV2(startPosition.x, startPosition.z);
 				}
 				if (_flightDuration < _parabolaTime + Time.deltaTime)
 				{
-					flag = true;
+					landed = true;
 					SetPositionV2(_targetPosition.x, p_targetPosition.z);
 				}
-				if (flag)
+				if (landed)
 				{
 					if (isLive)
 					{
@@ -1080,13 +1080,13 @@ public class fcCharacter
 			{
 				move_speed = p_moveSpeed;
 			}
-			float num = Time.deltaTime * move_speed;
+			float step = Time.deltaTime * move_speed;
 			Vector3 p_position = this.p_position;
 			p_position.y = 0f;
-			Vector3 vector2 = Vector3.MoveTowards(p_position, p_targetPosition, num);
-			float num2 = p_targetPosition.x - this.p_position.x;
-			float num3 = p_targetPosition.z - this.p_position.z;
-			float num4 = num2 * num2 + num3 * num3;
+			Vector3 nextPosition = Vector3.MoveTowards(p_position, p_targetPosition, step);
+			float dx = p_targetPosition.x - this.p_position.x;
+			float dz = p_targetPosition.z - this.p_position.z;
+			float sqrDistance = dx * dx + dz * dz;
 			if (!flightMove)
 			{
 				SetTargetPositionDir(new Vector3(p_targetPosition.x, 0f, p_targetPosition.z), bDirect: true, _reversForceMove);
@@ -1097,9 +1097,9 @@ public class fcCharacter
 			}
 			// 0.1 is the squared distance, so the fighter snaps to the target once it is within
 			// about 0.316 units.
-			if (0.1f < num4)
+			if (0.1f < sqrDistance)
 			{
-				SetPositionV2(vector2.x, vector2.z);
+				SetPositionV2(nextPosition.x, nextPosition.z);
 				return false;
 			}
 			SetPositionV2(_targetPosition.x, _targetPosition.z);
@@ -1260,10 +1260,10 @@ public class fcCharacter
 	/// </summary>
 	public void AddUsedSkillInfo(fcCharacter character, int skillIndex, int skillKey, float minuscoolTime = 0f)
 	{
-		fcUseSkillInfo fcUseSkillInfo = this.FindUsedSkillInfo(skillIndex);
-		if (fcUseSkillInfo != null)
+		fcUseSkillInfo usedSkillInfo = this.FindUsedSkillInfo(skillIndex);
+		if (usedSkillInfo != null)
 		{
-			fcUseSkillInfo.Reset();
+			usedSkillInfo.Reset();
 		}
 		else
 		{
@@ -1338,17 +1338,17 @@ public class fcCharacter
 
 	public void SetBlowColor(bool isSameTeam)
 	{
-		fcCharacterBlow fcCharacterBlow = _characterObject.GetComponent<fcCharacterBlow>();
-		if (null == fcCharacterBlow)
+		fcCharacterBlow blow = _characterObject.GetComponent<fcCharacterBlow>();
+		if (null == blow)
 		{
-			fcCharacterBlow = _characterObject.AddComponent<fcCharacterBlow>();
+			blow = _characterObject.AddComponent<fcCharacterBlow>();
 		}
 		Color color = new Color(1f, 0.5f, 0f, 1f);
 		if (isSameTeam)
 		{
 			color = Color.cyan;
 		}
-		fcCharacterBlow.ChangeColor(_characterObject, 0.2f, color);
+		blow.ChangeColor(_characterObject, 0.2f, color);
 	}
 
 	public float GetAnimationSpeed()
@@ -1372,56 +1372,56 @@ public class fcCharacter
 	{
 		_isParabola = true;
 		_parabolaTime = 0f;
-		Vector3 position = new Vector3(target_pos_x, 0f, target_pos_z);
-		fcSingleton<fcStageManager>.Instance.GetTerrainPosition(position, out position, fcE_SetPosType.TerrainMaxHeight);
-		Vector3 position2 = new Vector3(pos_x, 0f, pos_z);
-		fcSingleton<fcStageManager>.Instance.GetTerrainPosition(position2, out position2, fcE_SetPosType.TerrainMaxHeight);
-		Vector3 vector = position2 - position;
-		vector.y = 0f;
-		vector.Normalize();
-		if (vector != Vector3.zero)
+		Vector3 targetPos = new Vector3(target_pos_x, 0f, target_pos_z);
+		fcSingleton<fcStageManager>.Instance.GetTerrainPosition(targetPos, out targetPos, fcE_SetPosType.TerrainMaxHeight);
+		Vector3 startPos = new Vector3(pos_x, 0f, pos_z);
+		fcSingleton<fcStageManager>.Instance.GetTerrainPosition(startPos, out startPos, fcE_SetPosType.TerrainMaxHeight);
+		Vector3 awayDir = startPos - targetPos;
+		awayDir.y = 0f;
+		awayDir.Normalize();
+		if (awayDir != Vector3.zero)
 		{
-			SetDirection(vector);
+			SetDirection(awayDir);
 		}
-		float num = Vector3.Distance(position2, position);
-		float x = 0f;
-		float num2 = 0f;
+		float distance = Vector3.Distance(startPos, targetPos);
+		float angle = 0f;
+		float speedSquared = 0f;
 		// The apex height is scaled by 5 before the launch angle is taken from it. For example,
 		// height 1 over distance 5 gives atan2(5, 5), which is 45 degrees.
-		float num3 = height * 5f;
+		float scaledHeight = height * 5f;
 		// With zero distance the angle formula would divide by zero, so a distance of 0.1 is used
 		// instead. The horizontal speed stays at 0, which makes the fighter rise and fall in
 		// place.
-		if (num == 0f)
+		if (distance == 0f)
 		{
-			num = 0.1f;
-			x = Mathf.Atan2(num3, num);
+			distance = 0.1f;
+			angle = Mathf.Atan2(scaledHeight, distance);
 			// This is the projectile range formula R = v²·sin(2θ)/g solved for v². With distance 5
 			// at 45 degrees, v² = 5 / (1/15) = 75, so v ≈ 8.66.
-			num2 = num / (Mathf.Sin(2f * x) / 15f);
+			speedSquared = distance / (Mathf.Sin(2f * angle) / 15f);
 			_parabolaPosition.x = 0f;
-			_parabolaPosition.y = Mathf.Sqrt(num2) * Mathf.Sin(x);
-			_flightDuration = num / (Mathf.Sqrt(num2) * Mathf.Cos(x));
+			_parabolaPosition.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(angle);
+			_flightDuration = distance / (Mathf.Sqrt(speedSquared) * Mathf.Cos(angle));
 		}
 		else
 		{
-			x = Mathf.Atan2(num3, num);
-			num2 = num / (Mathf.Sin(2f * x) / 15f);
+			angle = Mathf.Atan2(scaledHeight, distance);
+			speedSquared = distance / (Mathf.Sin(2f * angle) / 15f);
 			// The horizontal and vertical launch speeds are split from v by the angle. At 45
 			// degrees with v ≈ 8.66 each part is about 6.12, and the flight time is 5 / 6.12 ≈
 			// 0.82 s.
-			_parabolaPosition.x = Mathf.Sqrt(num2) * Mathf.Cos(x);
-			_parabolaPosition.y = Mathf.Sqrt(num2) * Mathf.Sin(x);
-			_flightDuration = num / _parabolaPosition.x;
+			_parabolaPosition.x = Mathf.Sqrt(speedSquared) * Mathf.Cos(angle);
+			_parabolaPosition.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(angle);
+			_flightDuration = distance / _parabolaPosition.x;
 		}
 	}
 
 	public void CreateLevelUpEffect()
 	{
-		fcEffectObject fcEffectObject = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.LevelUp, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Top));
-		fcEffectObject.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Top);
-		fcEffectObject fcEffectObject2 = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.LevelUpAura, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Root));
-		fcEffectObject2.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Root);
+		fcEffectObject levelUpEffect = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.LevelUp, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Top));
+		levelUpEffect.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Top);
+		fcEffectObject levelUpAura = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.LevelUpAura, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Root));
+		levelUpAura.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Root);
 		fcSingleton<fcSoundManager>.Instance.PlaySound(fcE_SOUND_TYPE.BATTLE_HERO_LEVELUP_1, true, 1f, false);
 	}
 
@@ -1579,8 +1579,8 @@ public class fcCharacter
 		}
 		if (_teamObject != null)
 		{
-			fcCharacterTerrainPosition fcCharacterTerrainPosition = _teamObject.gameObject.AddComponent<fcCharacterTerrainPosition>();
-			fcCharacterTerrainPosition.SetCharacter(this);
+			fcCharacterTerrainPosition terrainPosition = _teamObject.gameObject.AddComponent<fcCharacterTerrainPosition>();
+			terrainPosition.SetCharacter(this);
 		}
 	}
 
@@ -1602,8 +1602,8 @@ public class fcCharacter
 		}
 		if (_skillObject != null)
 		{
-			fcCharacterTerrainPosition fcCharacterTerrainPosition = _skillObject.gameObject.AddComponent<fcCharacterTerrainPosition>();
-			fcCharacterTerrainPosition.SetCharacter(this);
+			fcCharacterTerrainPosition terrainPosition = _skillObject.gameObject.AddComponent<fcCharacterTerrainPosition>();
+			terrainPosition.SetCharacter(this);
 		}
 	}
 
@@ -1611,16 +1611,16 @@ public class fcCharacter
 	{
 		if (!(character == null))
 		{
-			fcShadowTextureRenderer componentInChildren = character.GetComponentInChildren<fcShadowTextureRenderer>();
-			if (null != componentInChildren && componentInChildren.Initialize())
+			fcShadowTextureRenderer shadowRenderer = character.GetComponentInChildren<fcShadowTextureRenderer>();
+			if (null != shadowRenderer && shadowRenderer.Initialize())
 			{
-				componentInChildren.UpdateScale(character.transform.localScale.x, character.transform.localScale.y);
-				if (is_minimap && (bool)componentInChildren.shadow_plane)
+				shadowRenderer.UpdateScale(character.transform.localScale.x, character.transform.localScale.y);
+				if (is_minimap && (bool)shadowRenderer.shadow_plane)
 				{
-					componentInChildren.shadow_plane.transform.position = character.transform.position;
+					shadowRenderer.shadow_plane.transform.position = character.transform.position;
 					if ((bool)character.transform.parent)
 					{
-						componentInChildren.UpdateScale(character.transform.parent.transform.localScale.x, character.transform.parent.transform.localScale.y);
+						shadowRenderer.UpdateScale(character.transform.parent.transform.localScale.x, character.transform.parent.transform.localScale.y);
 					}
 				}
 			}
@@ -1690,12 +1690,12 @@ public class fcCharacter
 
 	public void AttackTargetEffect()
 	{
-		fcEffectObject fcEffectObject = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.AttackTarget, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Top));
-		fcEffectObject.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Top);
-		fcEffectObject.SetDestroyLoop(1f);
-		fcEffectObject fcEffectObject2 = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.AttackTargetBottom, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Root));
-		fcEffectObject2.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Root);
-		fcEffectObject2.SetDestroyLoop(1f);
+		fcEffectObject targetEffect = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.AttackTarget, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Top));
+		targetEffect.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Top);
+		targetEffect.SetDestroyLoop(1f);
+		fcEffectObject targetBottomEffect = fcSingleton<fcEffectManager>.Instance.CreateEffect(fcE_EFFECT_TYPE.AttackTargetBottom, fcEffectMarker.GetMakerPosition(_characterObject, fcEffectMarker.eMarkingPosition.Root));
+		targetBottomEffect.SetMakerPosition(ref _characterObject, fcEffectMarker.eMarkingPosition.Root);
+		targetBottomEffect.SetDestroyLoop(1f);
 	}
 
 	public void Update()
@@ -1713,17 +1713,17 @@ public class fcCharacter
 		{
 			_alive_tick += Time.deltaTime;
 		}
-		bool flag = true;
+		bool updateCooldowns = true;
 		if (_current_state != null)
 		{
 			_current_state.Update();
 			if (_current_state.p_state == fcE_Character_State.Dead)
 			{
-				flag = false;
+				updateCooldowns = false;
 			}
 		}
 		// Cooldowns are frozen while the fighter is Dead. OnDead clears them in any case.
-		if (flag)
+		if (updateCooldowns)
 		{
 			UpdateUsedSkillCoolTime();
 			ReleaseUsedSkillCoolTimeInfo();
@@ -1906,8 +1906,8 @@ public class fcCharacter
 		{
 			return;
 		}
-		fcDataInfoHero fcDataInfoHero = characterData as fcDataInfoHero;
-		if (fcDataInfoHero != null)
+		fcDataInfoHero heroData = characterData as fcDataInfoHero;
+		if (heroData != null)
 		{
 			fcDataInfoSkill dataInfo = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>(useSkillKey, fcE_DATAINFO_TYPE.Skill);
 			if (dataInfo == null)
@@ -1932,10 +1932,10 @@ public class fcCharacter
 				{
 					mentType = fcE_HeroMentSoundType.CriticalHpMent;
 				}
-				string heroMentSound2 = fcSingleton<fcDataManager>.Instance.GetHeroMentSound(mentType, fcDataInfoHero._hero_prefab, fcDataInfoHero._heroRarity);
-				if (heroMentSound2.Length > 0)
+				string criticalMentSound = fcSingleton<fcDataManager>.Instance.GetHeroMentSound(mentType, heroData._hero_prefab, heroData._heroRarity);
+				if (criticalMentSound.Length > 0)
 				{
-					fcSingleton<fcSoundManager>.Instance.PlaySoundCharacterCritivalMent(characterObject, heroMentSound2, fcE_SOUND_MIXER_GROUP.Battle_Voice);
+					fcSingleton<fcSoundManager>.Instance.PlaySoundCharacterCritivalMent(characterObject, criticalMentSound, fcE_SOUND_MIXER_GROUP.Battle_Voice);
 					_characerFocus_CriticalSoundOn = true;
 				}
 			}
