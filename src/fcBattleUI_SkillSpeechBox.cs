@@ -120,16 +120,16 @@ public class fcBattleUI_SkillSpeechBox : MonoBehaviour
 
 		// The centre strip grows to the text width and the end caps move to its edges: a 120 wide
 		// name puts them at -60 and +60.
-		float posX = _skillName.preferredWidth;
+		float textWidth = _skillName.preferredWidth;
 
-		RectTransform rt = _backgroundCenter.gameObject.GetComponent<RectTransform>();
-		rt.sizeDelta = new Vector2(posX, rt.sizeDelta.y);
+		RectTransform centerRect = _backgroundCenter.gameObject.GetComponent<RectTransform>();
+		centerRect.sizeDelta = new Vector2(textWidth, centerRect.sizeDelta.y);
 
-		RectTransform rt2 = _backgroundLeft.gameObject.GetComponent<RectTransform>();
-		rt2.anchoredPosition3D = new Vector3(-(posX/2), rt2.anchoredPosition3D.y, rt2.anchoredPosition3D.z);
+		RectTransform leftRect = _backgroundLeft.gameObject.GetComponent<RectTransform>();
+		leftRect.anchoredPosition3D = new Vector3(-(textWidth/2), leftRect.anchoredPosition3D.y, leftRect.anchoredPosition3D.z);
 
-		RectTransform rt3 = _backgroundRight.gameObject.GetComponent<RectTransform>();
-		rt3.anchoredPosition3D = new Vector3((posX/2), rt3.anchoredPosition3D.y, rt3.anchoredPosition3D.z);
+		RectTransform rightRect = _backgroundRight.gameObject.GetComponent<RectTransform>();
+		rightRect.anchoredPosition3D = new Vector3((textWidth/2), rightRect.anchoredPosition3D.y, rightRect.anchoredPosition3D.z);
 		
 	}
 

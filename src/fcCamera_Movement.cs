@@ -66,42 +66,42 @@ public class fcCamera_Movement : MonoBehaviour
 				FocusCharacter(hitInfo.collider.gameObject);
 			}
 		}
-		float num = 1f;
+		float speedScale = 1f;
 		if (Input.GetKey(KeyCode.LeftShift))
 		{
 			// Holding Left Shift halves the speed of zoom, orbit and pan.
-			num = 0.5f;
+			speedScale = 0.5f;
 		}
 		float axis = Input.GetAxis("Mouse ScrollWheel");
-		base.transform.position += base.transform.forward * axis * Time.deltaTime * 200f * num;
+		base.transform.position += base.transform.forward * axis * Time.deltaTime * 200f * speedScale;
 		if (Input.GetMouseButton(1))
 		{
 			if ((bool)_focus_character)
 			{
-				Vector3 vector = _focus_character.transform.position + _center;
+				Vector3 orbitCenter = _focus_character.transform.position + _center;
 				// Looking back along -forward gives the angles of the target-to-camera direction,
-				// so the camera orbits at a fixed distance num2.
+				// so the camera orbits at a fixed distance.
 				Vector3 eulerAngles = Quaternion.LookRotation(-base.transform.forward, base.transform.up).eulerAngles;
-				float num2 = Vector3.Distance(vector, base.transform.position);
-				float f = Input.GetAxis("Mouse X") * Time.deltaTime * 300f * num;
-				float f2 = Input.GetAxis("Mouse Y") * Time.deltaTime * 300f * num;
-				Quaternion rotation = Quaternion.Euler(f2 + eulerAngles.x, f + eulerAngles.y, 0f);
-				base.transform.position = rotation * (Vector3.forward * num2) + vector;
-				base.transform.LookAt(vector);
+				float distance = Vector3.Distance(orbitCenter, base.transform.position);
+				float yawDelta = Input.GetAxis("Mouse X") * Time.deltaTime * 300f * speedScale;
+				float pitchDelta = Input.GetAxis("Mouse Y") * Time.deltaTime * 300f * speedScale;
+				Quaternion rotation = Quaternion.Euler(pitchDelta + eulerAngles.x, yawDelta + eulerAngles.y, 0f);
+				base.transform.position = rotation * (Vector3.forward * distance) + orbitCenter;
+				base.transform.LookAt(orbitCenter);
 			}
 			else
 			{
-				float num3 = base.transform.localEulerAngles.x;
-				float num4 = base.transform.localEulerAngles.y;
-				num4 += Input.GetAxis("Mouse X") * Time.deltaTime * 300f * num;
-				num3 -= Input.GetAxis("Mouse Y") * Time.deltaTime * 300f * num;
-				base.transform.localEulerAngles = new Vector3(num3, num4, 0f);
+				float pitch = base.transform.localEulerAngles.x;
+				float yaw = base.transform.localEulerAngles.y;
+				yaw += Input.GetAxis("Mouse X") * Time.deltaTime * 300f * speedScale;
+				pitch -= Input.GetAxis("Mouse Y") * Time.deltaTime * 300f * speedScale;
+				base.transform.localEulerAngles = new Vector3(pitch, yaw, 0f);
 			}
 		}
 		else if (Input.GetMouseButton(2))
 		{
-			base.transform.position -= base.transform.right * Input.GetAxis("Mouse X") * Time.deltaTime * 10f * num;
-			base.transform.position -= base.transform.up * Input.GetAxis("Mouse Y") * Time.deltaTime * 10f * num;
+			base.transform.position -= base.transform.right * Input.GetAxis("Mouse X") * Time.deltaTime * 10f * speedScale;
+			base.transform.position -= base.transform.up * Input.GetAxis("Mouse Y") * Time.deltaTime * 10f * speedScale;
 			// Panning drops the focus, so right-drag returns to free look.
 			_focus_character = null;
 		}

@@ -241,7 +241,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     private bool ChatLimitCheck()
     {
         fcChatRestriction chatRestriction = fcSingleton<fcDataManager>.Instance._other_data.p_ChatRestriction;
-        double num = this._chatLimit_Timer.Get_Elapse();
+        double windowElapsed = this._chatLimit_Timer.Get_Elapse();
         // The remaining time is decremented by the time since the previous check, then the timer
         // restarts so no interval is counted twice.
         this._restriction_remainTime -= this._chatLimit_Timer2.Get_Elapse();
@@ -250,7 +250,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
             this._chatLimitOn = false;
         // The window only resets when idle long enough and no restriction is active; during a
         // restriction the count keeps growing.
-        if (num > (double) chatRestriction._checkTime && !this._chatLimitOn)
+        if (windowElapsed > (double) chatRestriction._checkTime && !this._chatLimitOn)
         {
             this._chatLimit_Count = 1;
             this._chatLimit_Timer.Reset();

@@ -13,25 +13,25 @@ public class fcCombineCharacter
 	/// </summary>
 	public static GameObject LoadCharacterPrefabAndInstantiate(string base_name, fcE_Preload_Type load_type = fcE_Preload_Type.None)
 	{
-		GameObject gameObject = fcResourceManager.LoadPrefab(base_name, load_type, true);
-		if (gameObject == null)
+		GameObject prefab = fcResourceManager.LoadPrefab(base_name, load_type, true);
+		if (prefab == null)
 		{
 			return null;
 		}
-		GameObject gameObject2 = Object.Instantiate(gameObject);
-		if (gameObject2 == null)
+		GameObject instance = Object.Instantiate(prefab);
+		if (instance == null)
 		{
 			return null;
 		}
 		// Instantiate appends "(Clone)"; the name is restored because the base-parts and
 		// controller names are derived from it.
-		gameObject2.name = gameObject.name;
-		Change_BaseParts(gameObject2, load_type);
-		if (!AttachAnimatorController(gameObject2, fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType))
+		instance.name = prefab.name;
+		Change_BaseParts(instance, load_type);
+		if (!AttachAnimatorController(instance, fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType))
 		{
 			return null;
 		}
-		return gameObject2;
+		return instance;
 	}
 
 	public static void EquipCharacterParts(GameObject base_character, string parts_name, byte checkView, CostumeType costumeType)
@@ -157,27 +157,27 @@ public class fcCombineCharacter
 	{
 		if (!(base_character == null))
 		{
-			fcEquipSlot[] componentsInChildren = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			fcEquipSlot[] equipSlots = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
+			for (int i = 0; i < equipSlots.Length; i++)
 			{
-				if (!(componentsInChildren[i] == null))
+				if (!(equipSlots[i] == null))
 				{
 					// Base parts (low four slot bits) are reshown; every equipped part is
 					// destroyed.
-					if ((componentsInChildren[i].GetSlot() & 0xF) > 0)
+					if ((equipSlots[i].GetSlot() & 0xF) > 0)
 					{
-						componentsInChildren[i].gameObject.SetActive(value: true);
+						equipSlots[i].gameObject.SetActive(value: true);
 					}
 					else
 					{
-						DestoryGameObject(componentsInChildren[i].gameObject);
+						DestoryGameObject(equipSlots[i].gameObject);
 					}
 				}
 			}
-			fcShadowTextureRenderer componentInChildren = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
-			if (componentInChildren != null)
+			fcShadowTextureRenderer shadowRenderer = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
+			if (shadowRenderer != null)
 			{
-				componentInChildren.UpdateBuffer();
+				shadowRenderer.UpdateBuffer();
 			}
 		}
 	}
@@ -194,47 +194,47 @@ public class fcCombineCharacter
 			}
 			return;
 		}
-		SkinnedMeshRenderer[] componentsInChildren = go_parts.GetComponentsInChildren<SkinnedMeshRenderer>();
-		if (componentsInChildren == null || componentsInChildren.Length <= 0)
+		SkinnedMeshRenderer[] partRenderers = go_parts.GetComponentsInChildren<SkinnedMeshRenderer>();
+		if (partRenderers == null || partRenderers.Length <= 0)
 		{
 			DestoryGameObject(go_parts);
 			return;
 		}
 		// All existing slots, base and equipment alike, are destroyed before the new base parts
 		// are attached.
-		fcEquipSlot[] componentsInChildren2 = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
-		for (int i = 0; i < componentsInChildren2.Length; i++)
+		fcEquipSlot[] oldSlots = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
+		for (int i = 0; i < oldSlots.Length; i++)
 		{
-			DestoryGameObject(componentsInChildren2[i].gameObject);
+			DestoryGameObject(oldSlots[i].gameObject);
 		}
 		// Bones and effect anchors are matched by name, so the base skeleton must use the same
 		// bone names as the parts prefab; a bone with no match is dropped from the list.
-		Transform[] componentsInChildren3 = base_character.GetComponentsInChildren<Transform>();
-		fcEquipEffect[] componentsInChildren4 = go_parts.GetComponentsInChildren<fcEquipEffect>();
-		for (int j = 0; j < componentsInChildren4.Length; j++)
+		Transform[] baseTransforms = base_character.GetComponentsInChildren<Transform>();
+		fcEquipEffect[] equipEffects = go_parts.GetComponentsInChildren<fcEquipEffect>();
+		for (int j = 0; j < equipEffects.Length; j++)
 		{
 			// Only effects whose root is go_parts itself are moved; the first transform with a
 			// matching parent name wins.
-			if (!(componentsInChildren4[j].gameObject.transform.root != go_parts.transform))
+			if (!(equipEffects[j].gameObject.transform.root != go_parts.transform))
 			{
-				GameObject gameObject = componentsInChildren4[j].gameObject;
-				string name = gameObject.transform.parent.name;
-				for (int k = 0; k < componentsInChildren3.Length; k++)
+				GameObject effectObject = equipEffects[j].gameObject;
+				string name = effectObject.transform.parent.name;
+				for (int k = 0; k < baseTransforms.Length; k++)
 				{
-					if (componentsInChildren3[k].name == name)
+					if (baseTransforms[k].name == name)
 					{
-						gameObject.transform.parent = componentsInChildren3[k].transform;
-						gameObject.transform.localPosition = Vector3.zero;
-						gameObject.transform.localRotation = Quaternion.identity;
-						gameObject.transform.localScale = Vector3.one;
+						effectObject.transform.parent = baseTransforms[k].transform;
+						effectObject.transform.localPosition = Vector3.zero;
+						effectObject.transform.localRotation = Quaternion.identity;
+						effectObject.transform.localScale = Vector3.one;
 						break;
 					}
 				}
 			}
 		}
-		for (int l = 0; l < componentsInChildren.Length; l++)
+		for (int l = 0; l < partRenderers.Length; l++)
 		{
-			SkinnedMeshRenderer skinnedMeshRenderer = componentsInChildren[l];
+			SkinnedMeshRenderer skinnedMeshRenderer = partRenderers[l];
 			// Only renderers tagged with "BASE_" are moved; others are destroyed along with
 			// go_parts.
 			if (!(skinnedMeshRenderer == null) && skinnedMeshRenderer.tag.Contains("BASE_"))
@@ -243,11 +243,11 @@ public class fcCombineCharacter
 				var list = new System.Collections.Generic.List<Transform>();
 				for (int m = 0; m < bones.Length; m++)
 				{
-					for (int n = 0; n < componentsInChildren3.Length; n++)
+					for (int n = 0; n < baseTransforms.Length; n++)
 					{
-						if (bones[m].name == componentsInChildren3[n].name)
+						if (bones[m].name == baseTransforms[n].name)
 						{
-							list.Add(componentsInChildren3[n]);
+							list.Add(baseTransforms[n]);
 							break;
 						}
 					}
@@ -259,27 +259,27 @@ public class fcCombineCharacter
 				skinnedMeshRenderer.bones = list.ToArray();
 				if (skinnedMeshRenderer.gameObject.GetComponent<fcEquipSlot>() == null)
 				{
-					fcEquipSlot fcEquipSlot2 = skinnedMeshRenderer.gameObject.AddComponent<fcEquipSlot>();
+					fcEquipSlot newSlot = skinnedMeshRenderer.gameObject.AddComponent<fcEquipSlot>();
 					if (skinnedMeshRenderer.tag.Contains("_BODY"))
 					{
 						// 17 = Base_Body | Equip_Body, so an equipped body also matches this base
 						// piece through IsUseSlot.
-						fcEquipSlot2.SetSlot(17);
+						newSlot.SetSlot(17);
 					}
 					else if (skinnedMeshRenderer.tag.Contains("_WEAPON_00"))
 					{
 						// 34 = Base_Weapon_00 | Equip_Weapon_00.
-						fcEquipSlot2.SetSlot(34);
+						newSlot.SetSlot(34);
 					}
 					else if (skinnedMeshRenderer.tag.Contains("_WEAPON_01"))
 					{
 						// 68 = Base_Weapon_01 | Equip_Weapon_01.
-						fcEquipSlot2.SetSlot(68);
+						newSlot.SetSlot(68);
 					}
 					else if (skinnedMeshRenderer.tag.Contains("_WEAPON_02"))
 					{
 						// 136 = Base_Weapon_02 | Equip_Weapon_02.
-						fcEquipSlot2.SetSlot(136);
+						newSlot.SetSlot(136);
 					}
 				}
 			}
@@ -330,85 +330,85 @@ public class fcCombineCharacter
 		{
 			return;
 		}
-		fcEquipSlot fcEquipSlot2 = go_parts.GetComponent<fcEquipSlot>();
-		if (fcEquipSlot2 == null)
+		fcEquipSlot partSlot = go_parts.GetComponent<fcEquipSlot>();
+		if (partSlot == null)
 		{
 			return;
 		}
-		int num = fcEquipSlot2.GetSlot();
+		int slot = partSlot.GetSlot();
 		// Slot zero or any base bit is rejected, so a base part cannot be equipped through this
 		// path.
-		if (num == 0 || (num & 0xF) > 0)
+		if (slot == 0 || (slot & 0xF) > 0)
 		{
 			return;
 		}
-		fcEquipSlot[] componentsInChildren = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
-		ProcessOldParts(componentsInChildren, num, unequip: false);
-		Transform[] componentsInChildren2 = base_character.GetComponentsInChildren<Transform>();
-		bool flag = true;
+		fcEquipSlot[] oldSlots = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
+		ProcessOldParts(oldSlots, slot, unequip: false);
+		Transform[] baseTransforms = base_character.GetComponentsInChildren<Transform>();
+		bool destroyParts = true;
 		// Parts with an Animation component are parented whole to the first transform with the
-		// same tag and kept alive; flag stays true when no tag matches, so the part is then
+		// same tag and kept alive; destroyParts stays true when no tag matches, so the part is then
 		// destroyed.
 		if ((bool)go_parts.GetComponent<Animation>())
 		{
-			for (int i = 0; i < componentsInChildren2.Length; i++)
+			for (int i = 0; i < baseTransforms.Length; i++)
 			{
-				if (componentsInChildren2[i].tag.Equals(go_parts.tag))
+				if (baseTransforms[i].tag.Equals(go_parts.tag))
 				{
-					go_parts.transform.parent = componentsInChildren2[i].transform;
+					go_parts.transform.parent = baseTransforms[i].transform;
 					go_parts.transform.localPosition = Vector3.zero;
 					go_parts.transform.localRotation = Quaternion.identity;
 					go_parts.transform.localScale = Vector3.one;
-					flag = false;
+					destroyParts = false;
 					break;
 				}
 			}
 		}
 		else
 		{
-			fcEquipEffect[] componentsInChildren3 = go_parts.GetComponentsInChildren<fcEquipEffect>();
-			for (int j = 0; j < componentsInChildren3.Length; j++)
+			fcEquipEffect[] equipEffects = go_parts.GetComponentsInChildren<fcEquipEffect>();
+			for (int j = 0; j < equipEffects.Length; j++)
 			{
-				if (!(componentsInChildren3[j].gameObject.transform.root != go_parts.transform))
+				if (!(equipEffects[j].gameObject.transform.root != go_parts.transform))
 				{
-					GameObject gameObject = componentsInChildren3[j].gameObject;
-					string name = gameObject.transform.parent.name;
-					for (int k = 0; k < componentsInChildren2.Length; k++)
+					GameObject effectObject = equipEffects[j].gameObject;
+					string name = effectObject.transform.parent.name;
+					for (int k = 0; k < baseTransforms.Length; k++)
 					{
-						if (componentsInChildren2[k].name == name)
+						if (baseTransforms[k].name == name)
 						{
-							gameObject.transform.parent = componentsInChildren2[k].transform;
-							gameObject.transform.localPosition = Vector3.zero;
-							gameObject.transform.localRotation = Quaternion.identity;
-							gameObject.transform.localScale = Vector3.one;
+							effectObject.transform.parent = baseTransforms[k].transform;
+							effectObject.transform.localPosition = Vector3.zero;
+							effectObject.transform.localRotation = Quaternion.identity;
+							effectObject.transform.localScale = Vector3.one;
 							// Effects get the part's slot so a later unequip of that slot removes
 							// them too.
-							if (gameObject.GetComponent<fcEquipSlot>() == null)
+							if (effectObject.GetComponent<fcEquipSlot>() == null)
 							{
-								gameObject.AddComponent<fcEquipSlot>().SetSlot(num);
+								effectObject.AddComponent<fcEquipSlot>().SetSlot(slot);
 							}
 							break;
 						}
 					}
 				}
 			}
-			SkinnedMeshRenderer[] componentsInChildren4 = go_parts.GetComponentsInChildren<SkinnedMeshRenderer>();
-			foreach (SkinnedMeshRenderer smr in componentsInChildren4)
+			SkinnedMeshRenderer[] partRenderers = go_parts.GetComponentsInChildren<SkinnedMeshRenderer>();
+			foreach (SkinnedMeshRenderer smr in partRenderers)
 			{
 				Transform[] bones = smr.bones;
 				if (smr.gameObject.GetComponent<fcEquipSlot>() == null)
 				{
-					smr.gameObject.AddComponent<fcEquipSlot>().SetSlot(num);
+					smr.gameObject.AddComponent<fcEquipSlot>().SetSlot(slot);
 				}
 				// A renderer without bones is rigid: it is attached to the transform with the same
 				// tag instead of being reskinned.
 				if (bones == null || bones.Length <= 0)
 				{
-					for (int l = 0; l < componentsInChildren2.Length; l++)
+					for (int l = 0; l < baseTransforms.Length; l++)
 					{
-						if (componentsInChildren2[l].tag.Equals(smr.tag))
+						if (baseTransforms[l].tag.Equals(smr.tag))
 						{
-							smr.transform.parent = componentsInChildren2[l].transform;
+							smr.transform.parent = baseTransforms[l].transform;
 							smr.transform.localPosition = Vector3.zero;
 							smr.transform.localRotation = Quaternion.identity;
 							smr.transform.localScale = Vector3.one;
@@ -420,11 +420,11 @@ public class fcCombineCharacter
 				var list = new System.Collections.Generic.List<Transform>();
 				for (int n = 0; n < bones.Length; n++)
 				{
-					for (int num2 = 0; num2 < componentsInChildren2.Length; num2++)
+					for (int num2 = 0; num2 < baseTransforms.Length; num2++)
 					{
-						if (bones[n].name == componentsInChildren2[num2].name)
+						if (bones[n].name == baseTransforms[num2].name)
 						{
-							list.Add(componentsInChildren2[num2]);
+							list.Add(baseTransforms[num2]);
 							break;
 						}
 					}
@@ -438,7 +438,7 @@ public class fcCombineCharacter
 		}
 		// Skinned meshes and effects have already been moved out, so only the emptied container is
 		// destroyed.
-		if (flag)
+		if (destroyParts)
 		{
 			DestoryGameObject(go_parts);
 		}
@@ -450,11 +450,11 @@ public class fcCombineCharacter
 		{
 			return;
 		}
-		fcEquipSlot component = go_parts.GetComponent<fcEquipSlot>();
-		fcEquipSlot[] componentsInChildren = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
-		if (component != null)
+		fcEquipSlot partSlot = go_parts.GetComponent<fcEquipSlot>();
+		fcEquipSlot[] oldSlots = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
+		if (partSlot != null)
 		{
-			ProcessOldParts(componentsInChildren, component.GetSlot(), unequip: true);
+			ProcessOldParts(oldSlots, partSlot.GetSlot(), unequip: true);
 		}
 	}
 
@@ -462,8 +462,8 @@ public class fcCombineCharacter
 	{
 		if (!(base_character == null))
 		{
-			fcEquipSlot[] componentsInChildren = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
-			ProcessOldParts(componentsInChildren, slot, unequip: true);
+			fcEquipSlot[] oldSlots = base_character.GetComponentsInChildren<fcEquipSlot>(includeInactive: true);
+			ProcessOldParts(oldSlots, slot, unequip: true);
 		}
 	}
 

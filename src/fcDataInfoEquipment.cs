@@ -136,8 +136,8 @@ public class fcDataInfoEquipment : fcDataInfoBase
         // not depend on the order in which items are processed.
         fcSingleton<fcDataManager>.Instance.contentRewardPlaceListMax = Mathf.Max(_rewardPlaceInfoCount, fcSingleton<fcDataManager>.Instance.contentRewardPlaceListMax);
 
-        List<fcDataInfoEquipmentStat> list2 = null;
-        if(fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_statGroupKey,ref list2))
+        List<fcDataInfoEquipmentStat> statGroupList = null;
+        if(fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_statGroupKey,ref statGroupList))
         {
 
             // The range is reset only when the stat group is found; if the lookup fails, both
@@ -149,7 +149,7 @@ public class fcDataInfoEquipment : fcDataInfoBase
             int optionMostStrongCount = 0;
             int optionMaxCount = 0;
 
-            foreach (fcDataInfoEquipmentStat data in list2)
+            foreach (fcDataInfoEquipmentStat data in statGroupList)
             {
                 // Rows with an unknown stat type or a rate of zero or less take no part in the
                 // counts, and they do not raise the slot count either.

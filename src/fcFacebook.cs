@@ -215,11 +215,11 @@ public class fcFacebook : MonoBehaviour
         if (!string.IsNullOrEmpty(result.RawResult))
         {
             var dict = Json.Deserialize(result.RawResult) as IDictionary;
-            string s1 = dict["locale"].ToString();
+            string userLocale = dict["locale"].ToString();
             // A locale such as "ko_KR" gives IndexOf 2, so two characters from index 3 yield "KR".
             // Without an underscore IndexOf is -1 and the first two characters are taken; fewer
             // than two characters after that point throws.
-            _user_local = s1.Substring(s1.IndexOf('_')+1, 2);   //KR
+            _user_local = userLocale.Substring(userLocale.IndexOf('_')+1, 2);   //KR
         }
 	}
     
