@@ -262,24 +262,20 @@ public class fcCombineCharacter
 					fcEquipSlot newSlot = skinnedMeshRenderer.gameObject.AddComponent<fcEquipSlot>();
 					if (skinnedMeshRenderer.tag.Contains("_BODY"))
 					{
-						// 17 = Base_Body | Equip_Body, so an equipped body also matches this base
-						// piece through IsUseSlot.
-						newSlot.SetSlot(17);
+						// An equipped body also matches this base piece through IsUseSlot.
+						newSlot.SetSlot((int)(fcEquipSlot.eEquipSlot.Base_Body | fcEquipSlot.eEquipSlot.Equip_Body));
 					}
 					else if (skinnedMeshRenderer.tag.Contains("_WEAPON_00"))
 					{
-						// 34 = Base_Weapon_00 | Equip_Weapon_00.
-						newSlot.SetSlot(34);
+						newSlot.SetSlot((int)(fcEquipSlot.eEquipSlot.Base_Weapon_00 | fcEquipSlot.eEquipSlot.Equip_Weapon_00));
 					}
 					else if (skinnedMeshRenderer.tag.Contains("_WEAPON_01"))
 					{
-						// 68 = Base_Weapon_01 | Equip_Weapon_01.
-						newSlot.SetSlot(68);
+						newSlot.SetSlot((int)(fcEquipSlot.eEquipSlot.Base_Weapon_01 | fcEquipSlot.eEquipSlot.Equip_Weapon_01));
 					}
 					else if (skinnedMeshRenderer.tag.Contains("_WEAPON_02"))
 					{
-						// 136 = Base_Weapon_02 | Equip_Weapon_02.
-						newSlot.SetSlot(136);
+						newSlot.SetSlot((int)(fcEquipSlot.eEquipSlot.Base_Weapon_02 | fcEquipSlot.eEquipSlot.Equip_Weapon_02));
 					}
 				}
 			}
