@@ -136,12 +136,12 @@ public class fcBattleUI_BattleControlButtons : fcMonoSync
         _coolTimeBG.gameObject.SetActive(true);
         _coolTimeBG.fillAmount = 1.0f;
 
-        fcSimpleTimer temp = new fcSimpleTimer();
+        fcSimpleTimer timer = new fcSimpleTimer();
         while (true)
         {
             // Assumes Get_Elapse returns seconds, so the fill drains from 1 to 0 over one second
             // regardless of the interval passed in; at 0.25 s elapsed the fill is 0.75.
-            var setValue = 1.0f - (float)temp.Get_Elapse();
+            var setValue = 1.0f - (float)timer.Get_Elapse();
             _coolTimeBG.fillAmount = setValue;
 
             if (setValue <= 0.0f)

@@ -122,14 +122,14 @@ public class fcBattleUI_GameSpeedButton : fcMonoSync
     {
         _coolTimeBG.gameObject.SetActive(value: true);
         _coolTimeBG.fillAmount = 1f;
-        fcSimpleTimer temp = new fcSimpleTimer();
+        fcSimpleTimer timer = new fcSimpleTimer();
         float element = 1.0f;
 
         while (true)
         {
             // The fill falls by one per elapsed unit of the timer, no matter which time value was
             // passed in.
-            element = 1f - (float)temp.Get_Elapse();
+            element = 1f - (float)timer.Get_Elapse();
             _coolTimeBG.fillAmount = element;
 
             if(element <= 0f)

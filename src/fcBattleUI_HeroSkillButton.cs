@@ -473,10 +473,10 @@ public class fcBattleUI_HeroSkillButton : fcMonoSync, fcUI_ICharacter
             if( _goAbnormalAnchor == null )
                 return ;
 
-            GameObject obj = fcResourceManager.LoadPrefab("UI_AbnormalBuffIcon");
-            GameObject temp = GameObject.Instantiate(obj);
-            abnormalIcon = temp.GetComponent<fcBattleUI_AbnormalIcon>();
-            fcUIUtil.ChangeParent(temp, _goAbnormalAnchor);
+            GameObject prefab = fcResourceManager.LoadPrefab("UI_AbnormalBuffIcon");
+            GameObject iconObject = GameObject.Instantiate(prefab);
+            abnormalIcon = iconObject.GetComponent<fcBattleUI_AbnormalIcon>();
+            fcUIUtil.ChangeParent(iconObject, _goAbnormalAnchor);
             abnormalIcon.SetData(message._abnormalData, message._abnormalUID, message._attacker, message._target, message._apply_time, false, false);
 
             _lstAbnormalIcons.Add(abnormalIcon);

@@ -282,14 +282,14 @@ public class fcBattleUI_Result_GuildBattle : fcBattleUI_Result_Base
 				process._amount_text.text	= string.Format("{0:f1}%", percent * 100);
 				process._slider.value		= percent;
 
-				Result_HeroInfo_GuildBattle temp =  process as Result_HeroInfo_GuildBattle;
+				Result_HeroInfo_GuildBattle guildBattleInfo =  process as Result_HeroInfo_GuildBattle;
 
 				//출전하지 않았다면 퍼센트바를 채우지 말고 0으로 처리하며 퍼센트 값을 없앰
-				if(temp != null)
+				if(guildBattleInfo != null)
 				{
 					// Heroes that did not take part show the non-sortie text and an empty bar over
 					// the percentage.
-					if (temp._sortie == false)
+					if (guildBattleInfo._sortie == false)
 					{
 						process._amount_text.text = fcGameText.Instance.GetText("UI_BATTLE_RESULT_Arena_NonSortie");
 						process._slider.value = 0;

@@ -459,11 +459,11 @@ public class fcCharacterMakerMain : MonoBehaviour
             try{
                 number = int.Parse(_key_number);
 
-                fcDataInfoHero temp = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>(number, fcE_DATAINFO_TYPE.Hero);
+                fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>(number, fcE_DATAINFO_TYPE.Hero);
 
-                if( temp != null )
+                if( heroData != null )
                 {
-                    _ChangeCharacter(temp._hero_prefab);
+                    _ChangeCharacter(heroData._hero_prefab);
                 } else
                 {
 
