@@ -119,7 +119,7 @@ public class fcBattleUI_EquipmentToolTip : fcUI_ToolTipBase
 	{
 		// Extra rows are created on demand by _GetItem when all pooled rows are in use, and they
 		// stay in the pool afterwards.
-		var obj = UnityEngine.Object.Instantiate(original: _textItem) as GameObject;
+		var obj = UnityEngine.Object.Instantiate(original: _textItem);
 		obj.transform.SetParent(_grid.transform, false);
 		var new_ui = new InTextItem(obj);
 		_lstInText.Add(new_ui);

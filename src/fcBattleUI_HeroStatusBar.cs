@@ -524,7 +524,7 @@ public class fcBattleUI_HeroStatusBar : fcMonoSync
 			return;
 
 		GameObject prefab_Abnormal = fcResourceManager.LoadPrefab( "UI_AbnormalBuffIcon" );
-		GameObject go = GameObject.Instantiate( prefab_Abnormal ) as GameObject;
+		GameObject go = GameObject.Instantiate( prefab_Abnormal );
 		abnormalIcon = go.GetComponent< fcBattleUI_AbnormalIcon >();
 
 		fcUIUtil.ChangeParent( go , this._goAbnormalAnchor );

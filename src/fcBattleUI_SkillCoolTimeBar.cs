@@ -73,7 +73,7 @@ public class fcBattleUI_SkillCoolTimeBar : MonoBehaviour
 		List<fcUseSkillInfo> lstUseSkillInfo = _character._UsedSkills;
 		foreach (fcUseSkillInfo useSkillInfo in lstUseSkillInfo)
 		{
-			GameObject goNewSkillCoolTime = (GameObject)Instantiate(_goSkillCoolTimePrefab);
+			GameObject goNewSkillCoolTime = Instantiate(_goSkillCoolTimePrefab);
 			goNewSkillCoolTime.name = "CoolTimeSkill_" + useSkillInfo._skillIndex;
 			fcUIUtil.SetRectTransform(goNewSkillCoolTime.GetComponent<RectTransform>(),
 									  _goSkillCoolTimePrefab.GetComponent<RectTransform>());

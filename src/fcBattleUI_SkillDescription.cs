@@ -231,7 +231,7 @@ public class fcBattleUI_SkillDescription : MonoBehaviour
         }
 
         // Throws if the chosen anchor child is missing from the prefab.
-        var anchorTransform = anchorObject.GetComponent<RectTransform>() as RectTransform;
+        var anchorTransform = anchorObject.GetComponent<RectTransform>();
 
         return fcUIUtil.ComputeFlexiblePosition(anchorTransform);
     }

@@ -132,7 +132,7 @@ public class fcCombineMesh : MonoBehaviour {
 		}
 
 
-		(transform as Transform).gameObject.SetActive (false);
+		transform.gameObject.SetActive (false);
 	}
 
 	/// <summary>
@@ -141,7 +141,7 @@ public class fcCombineMesh : MonoBehaviour {
 	/// </summary>
 	private void CreateCombineInstance(ref CombineInstance combine, MeshFilter mf, ref Matrix4x4 world2local){
 		combine.mesh = mf.mesh;
-		combine.transform = world2local * (mf as MeshFilter).transform.localToWorldMatrix;
+		combine.transform = world2local * mf.transform.localToWorldMatrix;
 		if (mf.mesh.uv2.Length > 0) {
 			Vector2[] uv2Array =  mf.mesh.uv2;
 			Vector4 temp_v4 = mf.GetComponent<Renderer>().lightmapScaleOffset;

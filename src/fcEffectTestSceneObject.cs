@@ -182,7 +182,7 @@ public class fcEffectTestSceneObject : MonoBehaviour
 		{
 			for( int k = 0 ; k < innerCount ; ++k )
 			{
-				 _effectObjectList.Add( Instantiate( effectObject, new Vector3( x, 0.0f, z ), Quaternion.identity ) as GameObject );
+				 _effectObjectList.Add( Instantiate( effectObject, new Vector3( x, 0.0f, z ), Quaternion.identity ) );
 				 ++z;
 			}
 			// Resetting z starts each new column back at the grid edge.
