@@ -62,7 +62,7 @@ public class fcCharacter
 
 	protected float _flightDuration;
 
-	protected Vector3 _parabolaPosition = Vector3.zero;
+	protected Vector3 _parabolaVelocity = Vector3.zero;
 
 	public bool _reversForceMove;
 
@@ -1030,7 +1030,7 @@ public class fcCharacter
 				// Vertical speed is y0 − g·t with g = 15, matching _SetParabola. Travel is along
 				// local −Z because the fighter faces away from the target (see _SetParabola's
 				// direction), so it moves backward.
-				_transform.Translate(0f, (_parabolaPosition.y - 15f * _parabolaTime) * Time.deltaTime, (0f - _parabolaPosition.x) * Time.deltaTime);
+				_transform.Translate(0f, (_parabolaVelocity.y - 15f * _parabolaTime) * Time.deltaTime, (0f - _parabolaVelocity.x) * Time.deltaTime);
 				Vector3 position = Vector3.zero;
 				bool landed = false;
 				// Landing is triggered by three cases: dropping below the terrain, leaving the
@@ -1399,8 +1399,8 @@ public class fcCharacter
 			// This is the projectile range formula R = v²·sin(2θ)/g solved for v². With distance 5
 			// at 45 degrees, v² = 5 / (1/15) = 75, so v ≈ 8.66.
 			speedSquared = distance / (Mathf.Sin(2f * angle) / 15f);
-			_parabolaPosition.x = 0f;
-			_parabolaPosition.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(angle);
+			_parabolaVelocity.x = 0f;
+			_parabolaVelocity.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(angle);
 			_flightDuration = distance / (Mathf.Sqrt(speedSquared) * Mathf.Cos(angle));
 		}
 		else
@@ -1410,9 +1410,9 @@ public class fcCharacter
 			// The horizontal and vertical launch speeds are split from v by the angle. At 45
 			// degrees with v ≈ 8.66 each part is about 6.12, and the flight time is 5 / 6.12 ≈
 			// 0.82 s.
-			_parabolaPosition.x = Mathf.Sqrt(speedSquared) * Mathf.Cos(angle);
-			_parabolaPosition.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(angle);
-			_flightDuration = distance / _parabolaPosition.x;
+			_parabolaVelocity.x = Mathf.Sqrt(speedSquared) * Mathf.Cos(angle);
+			_parabolaVelocity.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(angle);
+			_flightDuration = distance / _parabolaVelocity.x;
 		}
 	}
 
@@ -1512,7 +1512,7 @@ public class fcCharacter
 		case ReactionType.Down:
 			// A Down reaction replaces the arc's vertical speed with a downward one, so the
 			// fighter drops at once.
-			_parabolaPosition.y = 0f - reactionInfo.value;
+			_parabolaVelocity.y = 0f - reactionInfo.value;
 			break;
 		case ReactionType.Return:
 			// Return pushes are rate-limited by reactionTime, which is set to REACTION_DELAY_TIME

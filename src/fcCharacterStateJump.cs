@@ -20,7 +20,7 @@ public class fcCharacterStateJump : fcCharacterState
 		
 	Vector3 _start_position			= Vector3.zero;
 	Vector3 _next_position			= Vector3.zero;
-	Vector2 _parabola_position		= Vector2.zero;
+	Vector2 _parabola_velocity		= Vector2.zero;
 	
 	fcE_SetPosType _start_set_pos_type;
 	fcE_SetPosType _next_set_pos_type;
@@ -76,15 +76,15 @@ public class fcCharacterStateJump : fcCharacterState
 		// Launch angle from height over distance, then speed from the range formula R = v² sin 2θ
 		// / g. Distance 20 and height 10 give about 26.6 degrees and v² of 750.
 		float t_angle = Mathf.Atan2(height, distance);
-		float speed = distance / (Mathf.Sin(2 * t_angle) / _jump_gravity);   
+		float speedSquared = distance / (Mathf.Sin(2 * t_angle) / _jump_gravity);   
 
-		// Despite the name, this square root of speed is used as the launch velocity split into
-		// horizontal and vertical parts.
-		_parabola_position.x = Mathf.Sqrt(speed) * Mathf.Cos(t_angle);
-		_parabola_position.y = Mathf.Sqrt(speed) * Mathf.Sin(t_angle);
+		// The square root of speedSquared is the launch speed, split into horizontal and
+		// vertical parts.
+		_parabola_velocity.x = Mathf.Sqrt(speedSquared) * Mathf.Cos(t_angle);
+		_parabola_velocity.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(t_angle);
 		// The flight time only counts horizontal motion, so landing depends on horizontal
 		// progress.
-		_flight_duration = distance / _parabola_position.x;
+		_flight_duration = distance / _parabola_velocity.x;
 
 		// 점프 모션 지원시에는 시작 점프 모션을
 		// 그렇지 않으면 일반 이동 모션 + 수평 점프 구현
@@ -172,8 +172,8 @@ public class fcCharacterStateJump : fcCharacterState
 			}
 			
 			// 캐릭터 포물선 운동 시작
-			_character.p_transform.Translate(0.0f, (_parabola_position.y - _jump_gravity * _parabola_time) * UnityEngine.Time.deltaTime
-				, _parabola_position.x * Time.deltaTime);
+			_character.p_transform.Translate(0.0f, (_parabola_velocity.y - _jump_gravity * _parabola_time) * UnityEngine.Time.deltaTime
+				, _parabola_velocity.x * Time.deltaTime);
 			
 			// 수학 공식으로 이동하느라 forward가 땅 아래로 향하는 값을 반환하므로 y값만 치환하여 forward의 방향을 조정함
 			if (pos != Vector3.zero)
