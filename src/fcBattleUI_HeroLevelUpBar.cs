@@ -117,7 +117,7 @@ public class fcBattleUI_HeroLevelUpBar : fcMono
 				{
 					LevelType levelType			= (LevelType)i;
 
-					int startExp				= 0;
+					int levelAccExp				= 0;
 					int prevexp					= 0;
 
 					int curExp					= (levelType == LevelType.HeroLevel) ? _heroInfo.exp : _heroInfo.card_exp;
@@ -128,23 +128,22 @@ public class fcBattleUI_HeroLevelUpBar : fcMono
 					}
 					if(_levelUpExpData[i]._Level	<= _levelUpExpData[i]._maxLevel)
 					{
-						// startExp here holds the accumulated exp total for the start level, not
-						// the battle-start exp. A result of 0 means no table row, so the per-level
-						// fields keep their old values.
-						GetLevelUpdata(levelType, _heroRarity, _levelUpExpData[i]._Level, out startExp);
-						if (startExp > 0)
+						// levelAccExp is the accumulated exp total for the start level. A result of
+						// 0 means no table row, so the per-level fields keep their old values.
+						GetLevelUpdata(levelType, _heroRarity, _levelUpExpData[i]._Level, out levelAccExp);
+						if (levelAccExp > 0)
 						{
 							GetLevelUpdata(levelType, _heroRarity, _levelUpExpData[i]._Level-1, out prevexp);
 							
 							// Worked numbers: this reduces to _curExp = battle-start exp -
 							// prevexp. With a battle-start exp of 250 and a previous level total
 							// of 200, the bar starts 50 into the level.
-							int accexp = curExp - _levelUpExpData[i]._startExp;
+							int gainedExp = curExp - _levelUpExpData[i]._startExp;
 							
-							_levelUpExpData[i]._curExp = curExp - accexp - prevexp;
+							_levelUpExpData[i]._curExp = curExp - gainedExp - prevexp;
 							
 							_levelUpExpData[i]._prevAccExp = prevexp;
-							_levelUpExpData[i]._accExp = startExp;
+							_levelUpExpData[i]._accExp = levelAccExp;
 						}
 					}
 					if(i == 0)
