@@ -323,12 +323,12 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         string channelName = this.GetDefaultChannelName();
         uint hash = string_Expension.Hash(channelName);
 
-        uint other = (uint) (this.p_Current_room_no >> 32);
-        if (hash != other)
+        uint roomHash = (uint) (this.p_Current_room_no >> 32);
+        if (hash != roomHash)
         {
             this._CollectChannel();
-            if (!this._collect_channel.TryGetValue(other, out channelName))
-                channelName = other.ToString();
+            if (!this._collect_channel.TryGetValue(roomHash, out channelName))
+                channelName = roomHash.ToString();
         }
         return channelName;
     }
@@ -343,8 +343,8 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
             return;
         for (int index = 0; index < fcVersionInfo.s_country_list.Count; ++index)
         {
-            string s = fcVersionInfo.s_country_list[index];
-            this._collect_channel.Add(string_Expension.Hash(s), s);
+            string countryName = fcVersionInfo.s_country_list[index];
+            this._collect_channel.Add(string_Expension.Hash(countryName), countryName);
         }
     }
 
@@ -372,9 +372,9 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     public bool IsCurrentDefaultChannel()
     {
         uint hash = string_Expension.Hash(fcSingleton<fcChatManager2>.Instance.GetDefaultChannelName());
-        uint channelType = (uint) (fcSingleton<fcUserConfig>.Instance.p_last_channel_number >> 32);
+        uint lastChannelHash = (uint) (fcSingleton<fcUserConfig>.Instance.p_last_channel_number >> 32);
         // A saved channel of 0 means none chosen yet, which counts as the default channel.
-        return fcSingleton<fcUserConfig>.Instance.p_last_channel_number == 0UL || (int) hash == (int) channelType;
+        return fcSingleton<fcUserConfig>.Instance.p_last_channel_number == 0UL || (int) hash == (int) lastChannelHash;
     }
 
     /// <summary>
