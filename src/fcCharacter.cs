@@ -507,24 +507,24 @@ public class fcCharacter
 
 	public fcCharacter()
 	{
-		this._state[0] = new fcCharacterStateMove(this);
-		this._state[1] = new fcCharacterStateWait(this);
-		this._state[2] = new fcCharacterStateSearchMove(this);
-		this._state[3] = new fcCharacterStateAttack(this);
-		this._state[5] = new fcCharacterStateSkillAttack(this);
-		this._state[6] = new fcCharacterStateFleeAttack(this);
-		this._state[7] = new fcCharacterStateForceMove(this);
-		this._state[8] = new fcCharacterStateDead(this);
-		this._state[9] = new fcCharacterStateWaitingMove(this);
-		this._state[10] = new fcCharacterStateFearMove(this);
-		this._state[11] = new fcCharacterStateRush(this);
-		this._state[12] = new fcCharacterStateSpawn(this);
-		this._state[13] = new fcCharacterStateWorldBossPowerUp(this);
-		this._state[14] = new fcCharacterStateRetreat(this);
-		this._state[15] = new fcCharacterStateDieForceMove(this);
-		this._state[16] = new fcCharacterStateJump(this);
-		this._state[17] = new fcCharacterStateCasting(this);
-		this._state[18] = new fcCharacterStateResult(this);
+		this._state[(int)fcE_Character_State.Move] = new fcCharacterStateMove(this);
+		this._state[(int)fcE_Character_State.Wait] = new fcCharacterStateWait(this);
+		this._state[(int)fcE_Character_State.SearchMove] = new fcCharacterStateSearchMove(this);
+		this._state[(int)fcE_Character_State.Attack] = new fcCharacterStateAttack(this);
+		this._state[(int)fcE_Character_State.SkillAttack] = new fcCharacterStateSkillAttack(this);
+		this._state[(int)fcE_Character_State.FleeAttack] = new fcCharacterStateFleeAttack(this);
+		this._state[(int)fcE_Character_State.ForceMove] = new fcCharacterStateForceMove(this);
+		this._state[(int)fcE_Character_State.Dead] = new fcCharacterStateDead(this);
+		this._state[(int)fcE_Character_State.WaitingMove] = new fcCharacterStateWaitingMove(this);
+		this._state[(int)fcE_Character_State.FearMove] = new fcCharacterStateFearMove(this);
+		this._state[(int)fcE_Character_State.Rush] = new fcCharacterStateRush(this);
+		this._state[(int)fcE_Character_State.Spawn] = new fcCharacterStateSpawn(this);
+		this._state[(int)fcE_Character_State.WorldBossPowerUp] = new fcCharacterStateWorldBossPowerUp(this);
+		this._state[(int)fcE_Character_State.Retreat] = new fcCharacterStateRetreat(this);
+		this._state[(int)fcE_Character_State.DieForceMove] = new fcCharacterStateDieForceMove(this);
+		this._state[(int)fcE_Character_State.Jump] = new fcCharacterStateJump(this);
+		this._state[(int)fcE_Character_State.Casting] = new fcCharacterStateCasting(this);
+		this._state[(int)fcE_Character_State.Result] = new fcCharacterStateResult(this);
 	}
 
 	public void SetAlive_Tick(float aliveTick)
@@ -1030,7 +1030,7 @@ public class fcCharacter
 				// Vertical speed is y0 − g·t with g = 15, matching _SetParabola. Travel is along
 				// local −Z because the fighter faces away from the target (see _SetParabola's
 				// direction), so it moves backward.
-				_transform.Translate(0f, (_parabolaVelocity.y - 15f * _parabolaTime) * Time.deltaTime, (0f - _parabolaVelocity.x) * Time.deltaTime);
+				_transform.Translate(0f, (_parabolaVelocity.y - GRAVITY * _parabolaTime) * Time.deltaTime, (0f - _parabolaVelocity.x) * Time.deltaTime);
 				Vector3 position = Vector3.zero;
 				bool landed = false;
 				// Landing is triggered by three cases: dropping below the terrain, leaving the
@@ -1398,7 +1398,7 @@ public class fcCharacter
 			angle = Mathf.Atan2(scaledHeight, distance);
 			// This is the projectile range formula R = v²·sin(2θ)/g solved for v². With distance 5
 			// at 45 degrees, v² = 5 / (1/15) = 75, so v ≈ 8.66.
-			speedSquared = distance / (Mathf.Sin(2f * angle) / 15f);
+			speedSquared = distance / (Mathf.Sin(2f * angle) / GRAVITY);
 			_parabolaVelocity.x = 0f;
 			_parabolaVelocity.y = Mathf.Sqrt(speedSquared) * Mathf.Sin(angle);
 			_flightDuration = distance / (Mathf.Sqrt(speedSquared) * Mathf.Cos(angle));
@@ -1406,7 +1406,7 @@ public class fcCharacter
 		else
 		{
 			angle = Mathf.Atan2(scaledHeight, distance);
-			speedSquared = distance / (Mathf.Sin(2f * angle) / 15f);
+			speedSquared = distance / (Mathf.Sin(2f * angle) / GRAVITY);
 			// The horizontal and vertical launch speeds are split from v by the angle. At 45
 			// degrees with v ≈ 8.66 each part is about 6.12, and the flight time is 5 / 6.12 ≈
 			// 0.82 s.
@@ -1525,7 +1525,7 @@ public class fcCharacter
 				{
 					SetPositionV3(position);
 				}
-				reactionTime = 0.05f;
+				reactionTime = REACTION_DELAY_TIME;
 			}
 			break;
 		}

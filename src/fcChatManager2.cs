@@ -16,9 +16,9 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     private string _current_to_whisper_name = string.Empty;
     private CHAT_TYPE _current_chat_type;
     /// <summary>
-    /// Indexed by the CHAT_TYPE / raw chat type byte, so every type value must stay below 4.
+    /// Indexed by the CHAT_TYPE / raw chat type byte, so every type value must stay below Count.
     /// </summary>
-    private fcChatManager2.fcChatItemContainer[] _chat_items = new fcChatManager2.fcChatItemContainer[4];
+    private fcChatManager2.fcChatItemContainer[] _chat_items = new fcChatManager2.fcChatItemContainer[(int)CHAT_TYPE.Count];
     private List<fcChatItemBase> _chat_guildLog = new List<fcChatItemBase>();
     private List<fcChatItem_Herald> _heraldMessages = new List<fcChatItem_Herald>();
     private string _last_message = string.Empty;
@@ -33,7 +33,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
 
     public fcChatManager2()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)CHAT_TYPE.Count; i++)
         {
             this._chat_items[i] = new fcChatManager2.fcChatItemContainer();
             this._chat_items[i].Clear();
@@ -95,7 +95,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     {
         fcChatItem_Guild item = new fcChatItem_Guild(message, true);
         this._chat_guildLog.Insert(0, item);
-        if (this._chat_guildLog.Count > 3)
+        if (this._chat_guildLog.Count > _guildLogMessage_MAX)
             this._chat_guildLog.RemoveAt(this._chat_guildLog.Count - 1);
         fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, (int)SYSTEM_CHAT_REFRESH_TYPE.NEW_CHAT, (int)CHAT_TYPE.Guild);
     }
@@ -196,7 +196,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     {
         this._heraldMessages.Insert(0, chatHerald);
         this._SetLastMessage(chatHerald.p_HeraldMessageString, Color.white, true);
-        if (this._heraldMessages.Count <= 5)
+        if (this._heraldMessages.Count <= _heraldMessage_MAX)
             return;
         this._heraldMessages.RemoveAt(this._heraldMessages.Count - 1);
     }
@@ -412,7 +412,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         {
             this._isAddNew = true;
             this._chatitems.Insert(0, item);
-            if (this._chatitems.Count <= 100)
+            if (this._chatitems.Count <= _chatItem_MAX)
                 return;
             this._chatitems.RemoveAt(this._chatitems.Count - 1);
         }
