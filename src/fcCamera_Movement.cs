@@ -33,13 +33,13 @@ public class fcCamera_Movement : MonoBehaviour
 	{
 		if (!(go == null))
 		{
-			Collider component = go.GetComponent<Collider>();
-			if (!(component == null))
+			Collider focusCollider = go.GetComponent<Collider>();
+			if (!(focusCollider == null))
 			{
 				_focus_character = go;
 				// Stores the collider centre as an offset from the pivot so the orbit follows the
 				// character as it moves.
-				_center = component.bounds.center - _focus_character.transform.position;
+				_center = focusCollider.bounds.center - _focus_character.transform.position;
 				Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, Camera.main.nearClipPlane));
 				// Shifts the camera so the screen centre lands on the collider centre, then backs
 				// off 5 units along its view direction.

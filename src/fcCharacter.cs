@@ -643,12 +643,12 @@ public class fcCharacter
 			{
 				continue;
 			}
-			SkinnedMeshRenderer component = child.GetComponent<SkinnedMeshRenderer>();
-			if (component != null)
+			SkinnedMeshRenderer skinnedMesh = child.GetComponent<SkinnedMeshRenderer>();
+			if (skinnedMesh != null)
 			{
 				Vector3 size = new Vector3(3f, 3f, 3f);
 				Bounds localBounds = new Bounds(Vector3.zero, size);
-				component.localBounds = localBounds;
+				skinnedMesh.localBounds = localBounds;
 			}
 		}
 		if (_characterInfo.p_Is_elite)
@@ -1551,8 +1551,8 @@ public class fcCharacter
 		if (!(skill._skill_Talk == string.Empty))
 		{
 			fcBattleUIManager.instance.CreateUI_SkillSpeechBox(this, out GameObject prefab, skill.IsSpecialSkill());
-			fcBattleUI_SkillSpeechBox component = prefab.GetComponent<fcBattleUI_SkillSpeechBox>();
-			component.SetData(this, skill, prefab);
+			fcBattleUI_SkillSpeechBox speechBox = prefab.GetComponent<fcBattleUI_SkillSpeechBox>();
+			speechBox.SetData(this, skill, prefab);
 			prefab.transform.SetAsLastSibling();
 		}
 	}
@@ -1560,8 +1560,8 @@ public class fcCharacter
 	public void CreateRetreatIcon(float showtime)
 	{
 		fcBattleUIManager.instance.CreateUI_SkillSpeechBox(this, out GameObject prefab, false);
-		fcBattleUI_SkillSpeechBox component = prefab.GetComponent<fcBattleUI_SkillSpeechBox>();
-		component.SetDataIcon(this, prefab, showtime);
+		fcBattleUI_SkillSpeechBox speechBox = prefab.GetComponent<fcBattleUI_SkillSpeechBox>();
+		speechBox.SetDataIcon(this, prefab, showtime);
 	}
 
 	private void CreateTeamObject(uint teamId)

@@ -56,10 +56,10 @@ public class fcCombineCharacter
 		}
 		GameObject go_parts = Object.Instantiate(original);
 		Reset_BaseParts(ref base_character, ref go_parts);
-		fcShadowTextureRenderer componentInChildren = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
-		if (componentInChildren != null)
+		fcShadowTextureRenderer shadowRenderer = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
+		if (shadowRenderer != null)
 		{
-			componentInChildren.UpdateBuffer();
+			shadowRenderer.UpdateBuffer();
 		}
 	}
 
@@ -84,10 +84,10 @@ public class fcCombineCharacter
 			// Keeps the prefab name so the name carries no "(Clone)" suffix.
 			gameObject.name = parts_character.name;
 			Equip_Parts(ref base_character, ref gameObject);
-			fcShadowTextureRenderer componentInChildren = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
-			if (componentInChildren != null)
+			fcShadowTextureRenderer shadowRenderer = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
+			if (shadowRenderer != null)
 			{
-				componentInChildren.UpdateBuffer();
+				shadowRenderer.UpdateBuffer();
 			}
 		}
 	}
@@ -97,10 +97,10 @@ public class fcCombineCharacter
 		if (parts_character != null && base_character != null)
 		{
 			Unequip_Parts(ref base_character, parts_character);
-			fcShadowTextureRenderer componentInChildren = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
-			if (componentInChildren != null)
+			fcShadowTextureRenderer shadowRenderer = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
+			if (shadowRenderer != null)
 			{
-				componentInChildren.UpdateBuffer();
+				shadowRenderer.UpdateBuffer();
 			}
 		}
 	}
@@ -110,23 +110,23 @@ public class fcCombineCharacter
 		if (base_character != null)
 		{
 			Unequip_Parts(ref base_character, slot);
-			fcShadowTextureRenderer componentInChildren = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
-			if (componentInChildren != null)
+			fcShadowTextureRenderer shadowRenderer = base_character.GetComponentInChildren<fcShadowTextureRenderer>();
+			if (shadowRenderer != null)
 			{
-				componentInChildren.UpdateBuffer();
+				shadowRenderer.UpdateBuffer();
 			}
 		}
 	}
 
 	public static bool AttachAnimatorController(GameObject obj, fcE_GAME_SCENE_TYPE scene_type)
 	{
-		Animator component = obj.GetComponent<Animator>();
-		if (component == null)
+		Animator animator = obj.GetComponent<Animator>();
+		if (animator == null)
 		{
 			return false;
 		}
 		// An existing controller is kept as is and counts as success.
-		if (component.runtimeAnimatorController != null)
+		if (animator.runtimeAnimatorController != null)
 		{
 			return true;
 		}
@@ -136,9 +136,9 @@ public class fcCombineCharacter
 		{
 			return false;
 		}
-		component.applyRootMotion = false;
-		component.cullingMode = AnimatorCullingMode.AlwaysAnimate;
-		component.runtimeAnimatorController = runtimeAnimatorController;
+		animator.applyRootMotion = false;
+		animator.cullingMode = AnimatorCullingMode.AlwaysAnimate;
+		animator.runtimeAnimatorController = runtimeAnimatorController;
 		return true;
 	}
 
