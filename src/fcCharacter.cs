@@ -182,9 +182,9 @@ public class fcCharacter
 
 	public List<Vector2> p_pathPositions => _pathPositions;
 
-	public float p_normalAttackSpeed => characterInfo.p_Stat[5];
+	public float p_normalAttackSpeed => characterInfo.p_Stat[(int)HERO_STAT_TYPE.AttackSpeed];
 
-	public float p_moveSpeed => characterInfo.p_Stat[6];
+	public float p_moveSpeed => characterInfo.p_Stat[(int)HERO_STAT_TYPE.MoveSpeed];
 
 	public int p_pathIndex => _pathIndex;
 
@@ -1436,17 +1436,17 @@ public class fcCharacter
 		{
 			return result;
 		}
-		if (0 < _abnormalCount[62])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Stun])
 		{
 			result = "Stun";
 			return result;
 		}
-		if (0 < _abnormalCount[71])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Bind])
 		{
 			result = "Bind";
 			return result;
 		}
-		if (0 < _abnormalCount[73] || 0 < _abnormalCount[75])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Fear] || 0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Polymorph_Sheep])
 		{
 			result = "Fear";
 			return result;
@@ -1455,9 +1455,9 @@ public class fcCharacter
 		{
 		case fcE_Character_State.Move:
 		case fcE_Character_State.SearchMove:
-			// Counter 25 selects the C_ variants of the move and idle animations, as in the
+			// ChangeMode selects the C_ variants of the move and idle animations, as in the
 			// Get*Animation helpers below.
-			if (0 >= _abnormalCount[25])
+			if (0 >= _abnormalCount[(int)fcE_ABNORMAL_TYPE.ChangeMode])
 			{
 				result = "Move";
 				break;
@@ -1465,7 +1465,7 @@ public class fcCharacter
 			result = "C_Move";
 			break;
 		case fcE_Character_State.Wait:
-			if (0 >= _abnormalCount[25])
+			if (0 >= _abnormalCount[(int)fcE_ABNORMAL_TYPE.ChangeMode])
 			{
 				result = "BattleIdle";
 				break;
@@ -1843,17 +1843,17 @@ public class fcCharacter
 	public string GetAbnormalAnimation()
 	{
 		string result = string.Empty;
-		if (0 < _abnormalCount[62])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Stun])
 		{
 			result = "Stun";
 			return result;
 		}
-		if (0 < _abnormalCount[71])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Bind])
 		{
 			result = "Bind";
 			return result;
 		}
-		if (0 < _abnormalCount[73] || 0 < _abnormalCount[75])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Fear] || 0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.Polymorph_Sheep])
 		{
 			result = "Fear";
 			return result;
@@ -1863,7 +1863,7 @@ public class fcCharacter
 
 	public string GetMoveAnimaion()
 	{
-		if (0 < _abnormalCount[25])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.ChangeMode])
 		{
 			return "C_Move";
 		}
@@ -1872,7 +1872,7 @@ public class fcCharacter
 
 	public string GetBattleIdleAnimation()
 	{
-		if (0 < _abnormalCount[25])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.ChangeMode])
 		{
 			return "C_BattleIdle";
 		}
@@ -1881,7 +1881,7 @@ public class fcCharacter
 
 	public string GetNormalAttackAnimation()
 	{
-		if (0 < _abnormalCount[25])
+		if (0 < _abnormalCount[(int)fcE_ABNORMAL_TYPE.ChangeMode])
 		{
 			return "C_Attack1";
 		}

@@ -108,7 +108,7 @@ public class fcCharacterRenderUI
 		// Matching ignores case and the ".prefab" suffix, and the first hero that matches wins.
 		ChracterPrefabName = ChracterPrefabName.Replace(".prefab", string.Empty);
 
-		foreach (fcDataInfoHero data in fcSingleton<fcDataManager>.Instance._data_list[2].Values)
+		foreach (fcDataInfoHero data in fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.Hero].Values)
 		{
 			if (data._hero_prefab.ToLower() == ChracterPrefabName.ToLower())
 			{

@@ -137,8 +137,8 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
 
     public List<fcChatItemBase> GetNoticeChatItems()
     {
-        // Slot 2 is the type that AddChatQueue also routes to herald messages.
-        return this._chat_items[2].p_Chatitems;
+        // Notices are the type that AddChatQueue also routes to herald messages.
+        return this._chat_items[(int)CHAT_TYPE.Notice].p_Chatitems;
     }
 
     /// <summary>

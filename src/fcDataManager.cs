@@ -171,7 +171,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 	/// record with the stage key, or null.
 	/// </summary>
 	public fcDataInfoWorldBossData GetWorldBossDataByStageKey(int stageKey) {
-		Dictionary<int, fcDataInfoBase> data_list = _data_list[21];
+		Dictionary<int, fcDataInfoBase> data_list = _data_list[(int)fcE_DATAINFO_TYPE.WorldBossData];
         foreach (fcDataInfoWorldBossData data in data_list.Values)
         {
 			if (data._stageKey == stageKey)
@@ -988,7 +988,7 @@ public class fcDataManager : fcSingleton<fcDataManager>
 		// hold only fcDataInfoAttackSpeedStep records.
 		if( _dataAttackSpeedStep.Count == 0 )
 		{
-			foreach( fcDataInfoAttackSpeedStep data in fcSingleton<fcDataManager>.Instance._data_list[29].Values )
+			foreach( fcDataInfoAttackSpeedStep data in fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.AttackSpeedStep].Values )
 			{
 				_dataAttackSpeedStep.Add( data );
 			}
