@@ -1665,7 +1665,7 @@ public class fcCharacter
 		}
 		// Up to 10 skill slots are read and key 0 means empty. An existing entry is updated in
 		// place so references to it stay valid.
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < fcE_CONST.MAX_SKILL_COUNT; i++)
 		{
 			HeroSkillInfo value = null;
 			if (info.skill_key[i] != 0)

@@ -32,7 +32,7 @@ public class fcDataInfoHeroRarityRender : fcDataInfoBase
             return fcE_DATA_LOAD_RESULT.FAIL;
         // Compares against the names of enum values 0 to 4 only, and the match is case-sensitive.
         // With no match _heroRarity stays Count, and CheckData rejects the row.
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < (int)HERO_RARITY_TYPE.Count; ++i)
         {
             HERO_RARITY_TYPE enumRarity = (HERO_RARITY_TYPE)i;
             if (enumRarity.ToString() == data)
