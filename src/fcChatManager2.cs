@@ -23,7 +23,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     private List<fcChatItem_Herald> _heraldMessages = new List<fcChatItem_Herald>();
     private string _last_message = string.Empty;
     private fcSimpleTimer _chatLimit_Timer = new fcSimpleTimer();
-    private fcSimpleTimer _chatLimit_Timer2 = new fcSimpleTimer();
+    private fcSimpleTimer _restriction_Timer = new fcSimpleTimer();
     private int _chatLimit_Count;
     private double _restriction_remainTime;
     private bool _chatLimitOn;
@@ -214,13 +214,13 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
 
     /// <summary>
     /// Starts a restriction of remainTime, counted down in ChatLimitCheck by the elapsed time of
-    /// the second timer.
+    /// _restriction_Timer.
     /// </summary>
     public void ChatLimitSet(long remainTime)
     {
         this._restriction_remainTime = (double)remainTime;
         this._chatLimitOn = true;
-        this._chatLimit_Timer2.Reset();
+        this._restriction_Timer.Reset();
     }
 
     private void _SetLastMessage(string message, Color setcolor, bool richtext = false)
@@ -244,8 +244,8 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         double windowElapsed = this._chatLimit_Timer.Get_Elapse();
         // The remaining time is decremented by the time since the previous check, then the timer
         // restarts so no interval is counted twice.
-        this._restriction_remainTime -= this._chatLimit_Timer2.Get_Elapse();
-        this._chatLimit_Timer2.Reset();
+        this._restriction_remainTime -= this._restriction_Timer.Get_Elapse();
+        this._restriction_Timer.Reset();
         if (this._chatLimitOn && this._restriction_remainTime < 0.0)
             this._chatLimitOn = false;
         // The window only resets when idle long enough and no restriction is active; during a
