@@ -821,7 +821,7 @@ public class fcFrameEffect : fcFrameEdit, fcFrameBase
                 if (parent != null)
                 {
                     UnityEngine.CapsuleCollider c = parent.GetComponent<UnityEngine.Collider>() as UnityEngine.CapsuleCollider;
-                    if (null != (UnityEngine.CapsuleCollider)c)
+                    if (null != c)
                     {
                         // Center lifts the effect to half the capsule height, e.g. a capsule 2
                         // units high gives an offset of 1 up.

@@ -124,7 +124,7 @@ public class fcFrameModel : fcFrameEdit, fcFrameBase
         {
             // MySelf clones the parent object and switches off its particles, so the copy shows
             // only the body.
-            model = GameObject.Instantiate(parent) as GameObject;
+            model = GameObject.Instantiate(parent);
             model.tag = fcLayer.p_tag_no_hide_character;
       
             List<ParticleSystem> list_par = new List<ParticleSystem>();
@@ -143,7 +143,7 @@ public class fcFrameModel : fcFrameEdit, fcFrameBase
         }
         else
         {
-            model = Object.Instantiate(_modelObject) as GameObject;
+            model = Object.Instantiate(_modelObject);
         }
 
         if (null == model) { return; }

@@ -526,7 +526,7 @@ public class fcGameText : fcSingleton<fcGameText>
 		if (!(letter >= '가' && letter <= '힣'))
 			return word;
 
-		string postPosition = (int)(letter - '가') % 28 > 0 ? first : second;
+		string postPosition = (letter - '가') % 28 > 0 ? first : second;
 
 		return word + postPosition;
 	}

@@ -3662,14 +3662,14 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
         HeroInfo[] targetInfo = fcSingleton<fcPlayerInfo>.Instance.deckInfo[deckIndex];
         if (targetInfo == null) return result;
 
-        int talentpointSlotIndex = (int)p_talentPointPreset;
+        int talentpointSlotIndex = p_talentPointPreset;
 
         // Decks 6 and 8 score with fixed talent presets 4 and 5. Every other deck uses the
         // player's current preset.
         switch(deckIndex)
         {
-            case 6: talentpointSlotIndex = (int)4; break;
-            case 8: talentpointSlotIndex = (int)5; break;
+            case 6: talentpointSlotIndex = 4; break;
+            case 8: talentpointSlotIndex = 5; break;
         }
 
         for (int i = 0; i < targetInfo.Length; i++)
@@ -3679,7 +3679,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
             if (targetInfo[i].hero_no == 0) continue;
 
             // Empty slots, and slots with a zero key or number, add nothing to the score.
-            result += (int)fcUIUtil.ComputeHeroScore((int)talentpointSlotIndex, (int)targetInfo[i].hero_key, targetInfo[i].hero_no);
+            result += (int)fcUIUtil.ComputeHeroScore(talentpointSlotIndex, (int)targetInfo[i].hero_key, targetInfo[i].hero_no);
         }
 
         return result;
