@@ -765,8 +765,7 @@ public class fcGuildManager : fcSingleton<fcGuildManager>, IDisposable, fcI_Sync
     {
         if (_currentGuildBossRank == 0)
         {
-            string notjoinstr = fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_NotEntered");
-            return notjoinstr;
+            return fcSingleton<fcGameText>.Instance.GetText("UI_Battle_WorldBoss_NotEntered");
         }
 
         string showrankText = string.Empty;

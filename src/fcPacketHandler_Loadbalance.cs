@@ -11,8 +11,7 @@ public class fcPacketHandler_Loadbalance : fcPacketHandler {
 
 	public override fcGameMessage FindPacketMessage(fcPacketType eType)
 	{
-		fcGameMessage TGM = null;
-		return TGM;
+		return null;
 	}	
 	
 }

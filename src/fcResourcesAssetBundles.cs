@@ -186,8 +186,7 @@ public class fcResourcesAssetBundles : MonoBehaviour, fcResource
             return null;
         }
 
-        UnityEngine.Object objRes = asset_info.m_www.assetBundle.LoadAsset(asset_info.m_strFileName, type);
-        return objRes;
+        return asset_info.m_www.assetBundle.LoadAsset(asset_info.m_strFileName, type);
     }
 
     AssetBundleRequest _LoadAsync(string upper_name, Type type)
