@@ -110,7 +110,7 @@ public class alnoDex_Packet_AcceptBuddyAck : fcGameMessage
                         // Three UI refreshes: the friend list, the incoming request list and the
                         // lobby slide, which also depends on the request count.
                         fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshRequestFriend);
-                        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, 0);
+                        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, (int)fcUI_Lobby.fcE_Sub_Type.UpdateQuestNewTag);
                     }
                     else
                         fcDebug.LogError("[ERROR] Not Found Accept GetBuddyInfo()");
@@ -178,7 +178,7 @@ public class alnoDex_Packet_AcceptCancelBuddyAck : fcGameMessage
 
                         fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshCategory);
                         fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Friend, (int)fcUI_FriendPopup.fcE_Sub_Type.RefreshRequestFriend);
-                        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, 0);
+                        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, (int)fcUI_Lobby.fcE_Sub_Type.UpdateQuestNewTag);
                     }
                     else
                         fcDebug.LogError("[ERROR] Not Found Cancel GetBuddyInfo()");

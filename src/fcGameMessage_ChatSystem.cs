@@ -281,7 +281,7 @@ public class alnoDex_Packet_GetChatPlayerInfoAck : fcGameMessage
         fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, (int)SYSTEM_CHAT_REFRESH_TYPE.NEW_WHISPER_ALLOWED);
 
         // 이 경우 ChatUI가 닫힌 상태
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_ChatItemMenu, 0);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_ChatItemMenu, (int)fcChatItemMenu.fcE_Sub_Type.Close);
         return false;
     }
 }
@@ -335,7 +335,7 @@ public class alnoDex_Packet_SetChatBlockPlayerAck : fcGameMessage
             refreshComment = fcSingleton<fcGameText>.Instance.GetText("UI_ChatMenu_AddBlackList_Desc6");
 
             // 이 경우 ChatUI가 닫힌 상태
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_ChatItemMenu, 0);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_ChatItemMenu, (int)fcChatItemMenu.fcE_Sub_Type.Close);
         }
         else
         {
@@ -410,7 +410,7 @@ public class alnoDex_Packet_GetChatPlayerRankingInfoAck : fcGameMessage
             return false;
         }
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_ChatItemMenu, 0);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_ChatItemMenu, (int)fcChatItemMenu.fcE_Sub_Type.Close);
         fcChatUserRankInfo chatUserRankInfo = new fcChatUserRankInfo(_ack._playerNo, _ack._player_level_rank, _ack._arena_rank, _ack._outpost_rank,_ack._world_boss_rank);
         fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_ChatItemMenu_UserRank, chatUserRankInfo, fcE_Canvas_SortOrder.Chatting);
 

@@ -96,7 +96,7 @@ public class alnoDex_Packet_MakeCompanyProductAck : fcGameMessage
             // Slot, inventory and result popup updates only happen in the main scene, where these
             // UIs exist.
             fcUI_CompanyScrollPanel.instance.UpdateAllSlot();
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, 0, true); // inventory 갱신
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.Refresh, true); // inventory 갱신
             fcSingleton<fcUIManager>.Instance.CloseWindow(fcE_UI_Type.Popup_Npc_Making_Result);
         }
         

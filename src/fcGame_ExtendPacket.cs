@@ -41,8 +41,8 @@ public class alnoDex_Packet_AdminCommandAck : fcGameMessage
 				// there.
 				if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
 				{
-					fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 2);
-					fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Panel, 0);
+					fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.Refresh);
+					fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Panel, (int)fcUI_CompanyPanel.fcE_Sub_Type.Refresh);
 				}
 				break;
 			case ADMIN_COMMAND.DeletePlayer:
@@ -55,7 +55,7 @@ public class alnoDex_Packet_AdminCommandAck : fcGameMessage
 
 				if (fcSingleton<fcGameManager>.Instance.p_eCurrentGameSceneType == fcE_GAME_SCENE_TYPE.MainScene)
 				{
-					fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, 0);
+					fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenMaterial, (int)fcUI_InventoryPanel.fcE_Sub_Type.Refresh);
 				}
 				break;
 			case ADMIN_COMMAND.ResetCoolTime:
@@ -159,14 +159,14 @@ public class alnoDex_Packet_StartAdventureAck : fcGameMessage
 					textKey = "SYSTEM_BATTLESTART_ERR2";
 					break;
 				case 102:
-					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_AdventureStageInfo, 6);
+					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_AdventureStageInfo, (int)fcUI_StageInfoPopupBase.fcE_Sub_Type.ShowNotEnoughJewelInventoryMessage);
 					break;
 				case 110:
 					textKey = "PlayerTalentPopup_NotUsablePreset";
 
 					// Code 110 does both: it shows the preset message box below and sends this
 					// update to the stage info popup.
-					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_AdventureStageInfo, 2, 1);
+					fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_AdventureStageInfo, (int)fcUI_StageInfoPopupBase.fcE_Sub_Type.RefreshPreset, 1);
 					break;
 				default :
 					textKey = "SYSTEM_BATTLESTART_ERR";

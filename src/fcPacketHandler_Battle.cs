@@ -258,8 +258,8 @@ public class fcPacketHandler_Battle : fcPacketHandler
     {
         fcPacket_LoadCompleteBattleRoomReq pkPacket = new fcPacket_LoadCompleteBattleRoomReq();
 
-        // Tells the battle UI with message code 6 before the load-complete notice goes out.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Battle_UI, 6);
+        // Tells the battle UI the room has loaded before the load-complete notice goes out.
+        fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Battle_UI, (int)fcBattleUIManager.fcE_Sub_Type.LoadCompleteBattleRoom);
 
         fcSingleton<fcNetManager>.Instance.Send(pkPacket);
     }

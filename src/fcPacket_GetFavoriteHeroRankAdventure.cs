@@ -29,14 +29,14 @@ public class fcPacket_GetFavoriteHeroRankAdeventureAck : fcPacketBase_Ack
 {
     const int MAX_REGION_SIZE = 8;               // Max: 8
 
-    public int[][] hero_key = new int[8][];
-    public Int64[][] use_cnt = new Int64[8][];
+    public int[][] hero_key = new int[MAX_REGION_SIZE][];
+    public Int64[][] use_cnt = new Int64[MAX_REGION_SIZE][];
 
     public fcPacket_GetFavoriteHeroRankAdeventureAck()
     {
         // Each of the eight groups gets ten-entry arrays before decoding, so the read sizes are
         // fixed.
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < MAX_REGION_SIZE; i++)
         {
             hero_key[i] = new int[10];
             use_cnt[i] = new Int64[10];

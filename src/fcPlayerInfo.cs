@@ -167,7 +167,7 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
     /// Nine decks indexed by HeroDeckType. The inner arrays are created in Initialization, so use
     /// before that sees null rows.
     /// </summary>
-    private HeroInfo[][] _deckInfo = new HeroInfo[9][];		//[deckIndex][slotIndex]
+    private HeroInfo[][] _deckInfo = new HeroInfo[(int)HeroDeckType.Count][];		//[deckIndex][slotIndex]
 	//컨텐츠 덱 맵
 	//1차 [각 컨텐츠 타입] 2차 [해당 컨텐츠 타입에서 선택된 덱 슬롯 인덱스]
 	private Dictionary<int, int> _dicLastContentUseDeckSlotIndex = new Dictionary<int, int>();	//[key] 컨텐츠타입
@@ -2838,10 +2838,10 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
 		// Display order is by boss number ascending.
 		_region_boss_display_list.Sort((fcRegionBossData x, fcRegionBossData y) => x._region_boss_no.CompareTo(y._region_boss_no));
 
-		// When nothing is left to show, the minimap slide is sent UI message 6.
+		// When nothing is left to show, the minimap slide is told to refresh its region bosses.
 		if (_region_boss_display_list.Count == 0)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, 6);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.RefreshRegionBoss);
 		}
 	}
 	
@@ -3656,20 +3656,20 @@ public class fcPlayerInfo : fcSingleton<fcPlayerInfo>
     public int GetPartyDeckHeroPoint(int deckIndex)
     {
         int result = 0;
-        // The 9 bounds match the size of _deckInfo.
-        if (deckIndex < 0 || deckIndex >= 9)    return result;
+        // The bound matches the size of _deckInfo.
+        if (deckIndex < 0 || deckIndex >= (int)HeroDeckType.Count)    return result;
 
         HeroInfo[] targetInfo = fcSingleton<fcPlayerInfo>.Instance.deckInfo[deckIndex];
         if (targetInfo == null) return result;
 
         int talentpointSlotIndex = p_talentPointPreset;
 
-        // Decks 6 and 8 score with fixed talent presets 4 and 5. Every other deck uses the
+        // The Arena and GuildBattle decks score with fixed talent presets 4 and 5. Every other deck uses the
         // player's current preset.
         switch(deckIndex)
         {
-            case 6: talentpointSlotIndex = 4; break;
-            case 8: talentpointSlotIndex = 5; break;
+            case (int)HeroDeckType.Arena: talentpointSlotIndex = 4; break;
+            case (int)HeroDeckType.GuildBattle: talentpointSlotIndex = 5; break;
         }
 
         for (int i = 0; i < targetInfo.Length; i++)
