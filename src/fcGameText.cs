@@ -23,8 +23,8 @@ public class fcGameText : fcSingleton<fcGameText>
 	/// </summary>
 	Dictionary<string, string>	_TextList = new Dictionary<string, string>();
 
-	StringBuilder				_strTemp1 = new StringBuilder();
-	StringBuilder				_strTemp2 = new StringBuilder();
+	StringBuilder				_timeTextBuilder = new StringBuilder();
+	StringBuilder				_unitTextBuilder = new StringBuilder();
 
 	/// <summary>
 	/// Korean uses the plain asset name; every other language gets "_&lt;LANGUAGE&gt;.bytes"
@@ -341,73 +341,73 @@ public class fcGameText : fcSingleton<fcGameText>
 	// 시간텍스트를 반환
 	public string GetTimeString(string strMessage, int iDays, int iHours, int iMinutes, int iSeconds, bool bOtherUnitString = false)
 	{
-		_strTemp1.Remove(0, _strTemp1.Length);
-		_strTemp1.Append(strMessage);
+		_timeTextBuilder.Remove(0, _timeTextBuilder.Length);
+		_timeTextBuilder.Append(strMessage);
 
 		// A zero or negative span prints "00:00" in the day slot and blanks the rest.
 		if(iDays <= 0 && iHours <= 0 && iMinutes <= 0 && iSeconds <= 0)
 		{
-			_strTemp1.Replace("{Day}", "00:00");
-			_strTemp1.Replace("{Hours}", string.Empty);
-			_strTemp1.Replace("{Minutes}", string.Empty);
-			_strTemp1.Replace("{Seconds}", string.Empty);
+			_timeTextBuilder.Replace("{Day}", "00:00");
+			_timeTextBuilder.Replace("{Hours}", string.Empty);
+			_timeTextBuilder.Replace("{Minutes}", string.Empty);
+			_timeTextBuilder.Replace("{Seconds}", string.Empty);
 
-			return _strTemp1.ToString();
+			return _timeTextBuilder.ToString();
 		} // if
 
 		// Day
 		if(iDays > 0)
 		{
-			_strTemp2.Remove(0, _strTemp2.Length);
-			_strTemp2.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Day" : "Day2"));
-			_strTemp2.Replace("{Value}", iDays.ToString());
+			_unitTextBuilder.Remove(0, _unitTextBuilder.Length);
+			_unitTextBuilder.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Day" : "Day2"));
+			_unitTextBuilder.Replace("{Value}", iDays.ToString());
 
-			_strTemp1.Replace("{Day}", _strTemp2.ToString());
+			_timeTextBuilder.Replace("{Day}", _unitTextBuilder.ToString());
 		} // if
-		else { _strTemp1.Replace("{Day}", string.Empty); } // else
+		else { _timeTextBuilder.Replace("{Day}", string.Empty); } // else
 
 		// Hours
 		if(iHours > 0)
 		{
-			_strTemp2.Remove(0, _strTemp2.Length);
-			_strTemp2.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Hours" : "Hours2"));
-			_strTemp2.Replace("{Value}", iHours.ToString());
+			_unitTextBuilder.Remove(0, _unitTextBuilder.Length);
+			_unitTextBuilder.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Hours" : "Hours2"));
+			_unitTextBuilder.Replace("{Value}", iHours.ToString());
 
 			// The leading space separates this unit from a preceding one so units don't run
 			// together.
-			if(iDays > 0) { _strTemp2.Insert(0, " "); }
+			if(iDays > 0) { _unitTextBuilder.Insert(0, " "); }
 
-			_strTemp1.Replace("{Hours}", _strTemp2.ToString());
+			_timeTextBuilder.Replace("{Hours}", _unitTextBuilder.ToString());
 		} // if
-		else { _strTemp1.Replace("{Hours}", string.Empty); } // else
+		else { _timeTextBuilder.Replace("{Hours}", string.Empty); } // else
 
 		// Minutes
 		if(iDays == 0 && iMinutes > 0)
 		{
-			_strTemp2.Remove(0, _strTemp2.Length);
-			_strTemp2.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Minutes" : "Minutes2"));
-			_strTemp2.Replace("{Value}", iMinutes.ToString());
+			_unitTextBuilder.Remove(0, _unitTextBuilder.Length);
+			_unitTextBuilder.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Minutes" : "Minutes2"));
+			_unitTextBuilder.Replace("{Value}", iMinutes.ToString());
 
-			if(iDays > 0 || iHours > 0) { _strTemp2.Insert(0, " "); }
+			if(iDays > 0 || iHours > 0) { _unitTextBuilder.Insert(0, " "); }
 
-			_strTemp1.Replace("{Minutes}", _strTemp2.ToString());
+			_timeTextBuilder.Replace("{Minutes}", _unitTextBuilder.ToString());
 		}
-		else { _strTemp1.Replace("{Minutes}", string.Empty); } // else
+		else { _timeTextBuilder.Replace("{Minutes}", string.Empty); } // else
 
 		// Seconds
 		if(iDays == 0 && iHours == 0 && iSeconds > 0)
 		{
-			_strTemp2.Remove(0, _strTemp2.Length);
-			_strTemp2.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Seconds" : "Seconds2"));
-			_strTemp2.Replace("{Value}", iSeconds.ToString());
+			_unitTextBuilder.Remove(0, _unitTextBuilder.Length);
+			_unitTextBuilder.Append(fcGameText.Instance.GetText(bOtherUnitString == false ? "Seconds" : "Seconds2"));
+			_unitTextBuilder.Replace("{Value}", iSeconds.ToString());
 
-			if(iDays > 0 || iHours > 0 || iMinutes > 0) { _strTemp2.Insert(0, " "); }
+			if(iDays > 0 || iHours > 0 || iMinutes > 0) { _unitTextBuilder.Insert(0, " "); }
 
-			_strTemp1.Replace("{Seconds}", _strTemp2.ToString());
+			_timeTextBuilder.Replace("{Seconds}", _unitTextBuilder.ToString());
 		}
-		else { _strTemp1.Replace("{Seconds}", string.Empty); } // else
+		else { _timeTextBuilder.Replace("{Seconds}", string.Empty); } // else
 
-		return _strTemp1.ToString();
+		return _timeTextBuilder.ToString();
 	} // GetTimeString()
 
 	// 시,분,초의 포맷형태로 반환
