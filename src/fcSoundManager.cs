@@ -451,7 +451,7 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
         AudioSource[] soundSource = sourcer.GetComponents<AudioSource>();
         if(soundSource != null)
         {
-            for( int i = 0; i < (int)soundSource.Length; ++i  )
+            for( int i = 0; i < soundSource.Length; ++i  )
             {
                 AudioSource find_source = soundSource[i];
                 if( find_source.clip == null )

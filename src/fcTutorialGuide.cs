@@ -37,7 +37,7 @@ public class fcTutorialGuide
             _guide_object = null;
         }
         
-        _guide_object = (GameObject)GameObject.Instantiate(guide_prefab);
+        _guide_object = GameObject.Instantiate(guide_prefab);
         _guide_object.name = guide_prefab.name;
 
         Canvas guide_canvas = fcSingleton<fcUIManager>.Instance.GetCanvas(fcE_Canvas_SortOrder.Tutorial);

@@ -157,7 +157,7 @@ public static partial class fcUIUtil
 
 		if (shortcut != ShortcutContent.Count)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, (int)0, (int)shortcut, shopData._key, member);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, 0, (int)shortcut, shopData._key, member);
 		}
 	}
 
@@ -907,28 +907,28 @@ public static partial class fcUIUtil
 			case HERO_STAT_TYPE.Attack:
 				if (heroData._attackType == HERO_ATTACK_TYPE.Attack)
 				{
-					heroStat = (float)statData._baseAttack;
-					nextHeroStat = (float)nextstatData._baseAttack;
+					heroStat = statData._baseAttack;
+					nextHeroStat = nextstatData._baseAttack;
 				}
 				break;
 			case HERO_STAT_TYPE.MagicAttack:
 				if (heroData._attackType == HERO_ATTACK_TYPE.MagicAttack)
 				{
-					heroStat = (float)statData._baseMagicAttack;
-					nextHeroStat = (float)nextstatData._baseMagicAttack;
+					heroStat = statData._baseMagicAttack;
+					nextHeroStat = nextstatData._baseMagicAttack;
 				}
 				break;
 			case HERO_STAT_TYPE.Defense:
-				heroStat = (float)statData._baseDefense;
-				nextHeroStat = (float)nextstatData._baseDefense;
+				heroStat = statData._baseDefense;
+				nextHeroStat = nextstatData._baseDefense;
 				break;
 			case HERO_STAT_TYPE.ResMagic:
-				heroStat = (float)statData._baseResMagic;
-				nextHeroStat = (float)nextstatData._baseResMagic;
+				heroStat = statData._baseResMagic;
+				nextHeroStat = nextstatData._baseResMagic;
 				break;
 			case HERO_STAT_TYPE.MaxHp:
-				heroStat = (float)statData._baseHp;
-				nextHeroStat = (float)nextstatData._baseHp;
+				heroStat = statData._baseHp;
+				nextHeroStat = nextstatData._baseHp;
 				break;
 		}
 		// Zero is returned when the base stat is zero, which also covers the unused attack type

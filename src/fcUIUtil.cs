@@ -560,7 +560,7 @@ public static partial class fcUIUtil
                     var itemInfo = fcSingleton<fcPlayerInfo>.Instance.GetItemInfoByItemKey(key);
                     // An item the player does not own counts as 0, so the check becomes Limit >=
                     // amount.
-                    return Limit >= (uint)(itemInfo == null ? 0 : itemInfo._value) + amount;
+                    return Limit >= (itemInfo == null ? 0 : itemInfo._value) + amount;
                 }
 
                 break;

@@ -50,7 +50,7 @@ public class fcUI_ActivityPanel : MonoBehaviour {
 
             // Copied into a local so each listener gets its own category value.
             fcUI_Define.UI_ActivityPanel.PanelCategory buttonMenu = category;
-            btn.onClick.AddListener( () => _OnHandleClickMenu( (fcUI_Define.UI_ActivityPanel.PanelCategory)buttonMenu ) );
+            btn.onClick.AddListener( () => _OnHandleClickMenu( buttonMenu ) );
 
             // Only these categories are clickable; any other category's button is shown disabled.
             if( category == fcUI_Define.UI_ActivityPanel.PanelCategory.Achievement || category == fcUI_Define.UI_ActivityPanel.PanelCategory.Friend || category == fcUI_Define.UI_ActivityPanel.PanelCategory.Option
@@ -115,8 +115,8 @@ public class fcUI_ActivityPanel : MonoBehaviour {
         fcUIUtil.SetActive( _menuNewTag[ hero_idx ], ( newSignAmount > 0 ) );
         // The count text is only written when positive; a zero count just hides the badge and
         // leaves the old text.
-        if( newSignAmount > 0 && _menuNewTagText[(int)hero_idx] ) {
-            _menuNewTagText[(int)hero_idx].text = newSignAmount.ToString();
+        if( newSignAmount > 0 && _menuNewTagText[hero_idx] ) {
+            _menuNewTagText[hero_idx].text = newSignAmount.ToString();
         }
     }
 

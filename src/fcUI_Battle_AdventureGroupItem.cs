@@ -92,7 +92,7 @@ public class fcUI_Battle_AdventureGroupItem : fcUI_ReuseGridLayoutGroup
             }
             else
             {
-                GameObject go = GameObject.Instantiate(goPrefab) as GameObject;
+                GameObject go = GameObject.Instantiate(goPrefab);
                 com = go.GetComponent<fcUI_Battle_AdventureItem>();
                 com.FindCanvasRenderer();
 

@@ -160,7 +160,7 @@ public class fcUI_Battle_Arena_Start : fcMono
 
 	private fcUI_HeroInfo_Arena AddItem(GameObject prefab, Transform parent)
 	{
-		GameObject g = GameObject.Instantiate(prefab) as GameObject;
+		GameObject g = GameObject.Instantiate(prefab);
 		if (g)
 		{
 			fcUI_HeroInfo_Arena itemObj = g.GetComponent<fcUI_HeroInfo_Arena>();

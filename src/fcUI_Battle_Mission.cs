@@ -874,7 +874,7 @@ public class fcUI_Battle_Mission : fcUIBase
 
 		if (_copy_camera == null)
 		{
-			_copy_camera = Instantiate(_stageScrollPanel.p_minimap_camera) as Camera;
+			_copy_camera = Instantiate(_stageScrollPanel.p_minimap_camera);
 			_copy_camera.gameObject.SetActive(false);
 			_copy_camera.gameObject.transform.position = _stageScrollPanel.p_minimap_camera.transform.position;
 		}
@@ -946,7 +946,7 @@ public class fcUI_Battle_Mission : fcUIBase
 		}
 		else {
 			GameObject prefab = fcResourceManager.LoadPrefab("UI_PlayerBuffIcon", fcE_Preload_Type.None, true);
-			GameObject buff_icon_object = Instantiate(prefab) as GameObject;
+			GameObject buff_icon_object = Instantiate(prefab);
 			buff_icon = buff_icon_object.GetComponent<fcUI_PlayerBuffIcon>();
 
 			fcUIUtil.ChangeParent(buff_icon_object, _buff_icon_area);

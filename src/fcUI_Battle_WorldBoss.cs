@@ -237,7 +237,7 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
         {
             //생성
 
-            GameObject obj = GameObject.Instantiate(this._goSkillIcon as GameObject);
+            GameObject obj = GameObject.Instantiate(this._goSkillIcon);
             obj.transform.SetParent(this._skillIcon_Grid.transform, false);
 
             res = new WB_SkillIcon(obj);

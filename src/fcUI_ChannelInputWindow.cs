@@ -239,7 +239,7 @@ public class fcUI_ChannelInputWindow : fcUI_PopupBase
 		// Room key: region name hash in the high 32 bits, channel number in the low 32. For
 		// example hash 7 with channel 12 gives (7 << 32) | 12.
 		ulong tmp = (ulong)input_channelType.Hash() << 32;
-		ulong roomIndex = (ulong)( tmp | channelNumber );
+		ulong roomIndex = tmp | channelNumber;
 
 		fcSingleton<fcNetManager>.Instance.m_packetHandler_Community.MoveChatRoomReq( fcSingleton<fcChatManager2>.Instance.p_Current_room_no , roomIndex);
 

@@ -137,7 +137,7 @@ public class fcUI_ChatWindow : fcUI_PopupBase
     _whisperChat_toggle_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_Chat_Lable_Whisper");
     _blackList_toggle_text.text = fcSingleton<fcGameText>.Instance.GetText("UI_ChatMenu_BlackList");
 
-    _whisperWindowButton = _whisperSearchInputObject.GetComponent<fcUIButton>() as fcUIButton;
+    _whisperWindowButton = _whisperSearchInputObject.GetComponent<fcUIButton>();
     if (_whisperWindowButton != null)
     {
       _whisperWindowButton.onClick.AddListener(() =>
@@ -147,7 +147,7 @@ public class fcUI_ChatWindow : fcUI_PopupBase
       });
     }
 
-    _channelWindowButton = _channelInputObject.GetComponent<fcUIButton>() as fcUIButton;
+    _channelWindowButton = _channelInputObject.GetComponent<fcUIButton>();
     if (_channelWindowButton != null)
     {
       _channelWindowButton.onClick.AddListener(() =>

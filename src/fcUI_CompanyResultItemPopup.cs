@@ -375,7 +375,7 @@ public class fcUI_CompanyResultItemPopup : fcUI_PopupBase
 					ownCount				= itemInfo._value;
 					string currentAmount	= fcSingleton<fcGameText>.Instance.GetText("UI_TimeLeap_MyTimeLeapAmountDesc");
 					string amountText		= fcSingleton<fcGameText>.Instance.GetText("UI_CraftItemAmount");
-					amountText				= amountText.Replace( "{value}", fcUIUtil.ConvertNumberToString( (uint)ownCount ) );
+					amountText				= amountText.Replace( "{value}", fcUIUtil.ConvertNumberToString( ownCount ) );
 					_ItemInfoAmount.text	= currentAmount + " " + amountText;
 				}
 			}

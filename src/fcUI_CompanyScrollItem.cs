@@ -75,7 +75,7 @@ public class fcUI_CompanyScrollItem : fcMono
 				continue;
 			}
 
-			GameObject newGameObject				= GameObject.Instantiate( goCompanyItem ) as GameObject;
+			GameObject newGameObject				= GameObject.Instantiate( goCompanyItem );
 			newGameObject.name						= "Item" + i;
 
 			RectTransform objectTransform			= newGameObject.GetComponent< RectTransform >();

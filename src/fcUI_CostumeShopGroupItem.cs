@@ -98,7 +98,7 @@ public class fcUI_CostumeShopGroupItem : fcMono
       }
       else
       {
-        GameObject goCloned = Instantiate(goOrigin) as GameObject;
+        GameObject goCloned = Instantiate(goOrigin);
         item = goCloned.GetComponent<fcUI_CostumeShopItem>();
         AddScrollItem(item);
       }
@@ -125,7 +125,7 @@ public class fcUI_CostumeShopGroupItem : fcMono
     if (_txtCurrentPoint)
     {
       // A missing event is compared as number 0.
-      EventDungeonDetailInfo _eventDungeonDetail = fcSingleton<fcPlayerInfo>.Instance.p_lstEventDungeonDetail.Find(item => { return (ulong)item._event_no == (_eventDungeonInfo == null ? 0 : _eventDungeonInfo._event_no); });
+      EventDungeonDetailInfo _eventDungeonDetail = fcSingleton<fcPlayerInfo>.Instance.p_lstEventDungeonDetail.Find(item => { return item._event_no == (_eventDungeonInfo == null ? 0 : _eventDungeonInfo._event_no); });
      
       _txtCurrentPoint.text = (null == _eventDungeonDetail ? 0.ToString() : fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Big, _eventDungeonDetail._coin));
     }

@@ -27,19 +27,19 @@ public class fcUI_CouponWindow : fcUI_PopupBase
     {
         get
         {
-            return (Object)this._input != (Object)null ? this._input.text : string.Empty;
+            return this._input != null ? this._input.text : string.Empty;
         }
     }
 
     protected override void OnAwake()
     {
         base.OnAwake();
-        if ((Object)this._cover_close != (Object)null)
-            ((UnityEvent)this._cover_close.onClick).AddListener(new UnityAction(this._CloseWindow));
-        if ((Object)this._btn_No != (Object)null)
-            ((UnityEvent)this._btn_No.onClick).AddListener(new UnityAction(this._CloseWindow));
-        if ((Object)this._btn_Yes != (Object)null)
-            ((UnityEvent)this._btn_Yes.onClick).AddListener(new UnityAction(this._SendCoupon));
+        if (this._cover_close != null)
+            this._cover_close.onClick.AddListener(new UnityAction(this._CloseWindow));
+        if (this._btn_No != null)
+            this._btn_No.onClick.AddListener(new UnityAction(this._CloseWindow));
+        if (this._btn_Yes != null)
+            this._btn_Yes.onClick.AddListener(new UnityAction(this._SendCoupon));
         // These run even if the buttons were left unassigned, unlike the listener hookups above.
         fcUIUtil.SetGameTextToChild(this._btn_Yes.gameObject, "Text", "GT_Yes");
         fcUIUtil.SetGameTextToChild(this._btn_No.gameObject, "Text", "GT_No");
