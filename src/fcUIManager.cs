@@ -329,15 +329,11 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		{
 			if (open)
 			{
-				System.Collections.Generic.List<int> list2 = list;
-				int num2 = (int)controlInfo._depth;
-				list2[num2] += 10;
+				list[(int)controlInfo._depth] += 10;
 			}
 			else
 			{
-				System.Collections.Generic.List<int> list3 = list;
-				int num3 = (int)controlInfo._depth;
-				list3[num3] -= 10;
+				list[(int)controlInfo._depth] -= 10;
 			}
 			// Clamps the slot so it never drops below its depth's base value, even when closes
 			// outnumber opens.

@@ -938,8 +938,7 @@ public static partial class fcUIUtil
 			// Card progress is capped at 1, so extra cards past _heroCardNum add nothing more;
 			// e.g. 3 of 6 cards with base 100, next 140 and rate 0.5 gives 40 * 0.5 * 0.5 = 10.
 			float rateValue = Mathf.Clamp((float)count / (float)heroUpgradeData._heroCardNum, 0, 1);
-			float value = (nextHeroStat - heroStat) * fcSingleton<fcDataManager>.Instance._other_data._heroCardNumAddStatMultiRate * rateValue;
-			return value;
+			return (nextHeroStat - heroStat) * fcSingleton<fcDataManager>.Instance._other_data._heroCardNumAddStatMultiRate * rateValue;
 		}
 
 		return 0;

@@ -856,9 +856,7 @@ public static partial class fcUIUtil
         if (data != null && data._is_clear == true)
             last_clear_difficulty = data._difficulty;
 
-        var max_count = fcSingleton<fcDataManager>.Instance._other_data.GetRegionRewardMaxCount(last_clear_difficulty);
-
-        return max_count;
+        return fcSingleton<fcDataManager>.Instance._other_data.GetRegionRewardMaxCount(last_clear_difficulty);
     }
 
     /// <summary>
