@@ -266,13 +266,13 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		foreach (object obj in values)
 		{
 			fcE_Canvas_SortOrder sortOrder = (fcE_Canvas_SortOrder)((int)obj);
-			System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>(4);
+			System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>((int)fcE_PopupDepth.Count);
 			this._popup_depth_index.Add((int)sortOrder, list);
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < (int)fcE_PopupDepth.Count; i++)
 			{
 				// Depth slots are 100 apart so that up to nine nested opens of 10 each fit inside
 				// one depth band before reaching the next band's base.
-				list.Add((int)sortOrder + i * 100);
+				list.Add((int)sortOrder + i * _popup_depthIndex_gap);
 			}
 		}
 	}
@@ -293,7 +293,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		System.Collections.Generic.List<int> list = null;
 		if (this._popup_depth_index.TryGetValue(sort_order_type, out list))
 		{
-			list[(int)depth] = sort_order_type + (int)depth * 100;
+			list[(int)depth] = sort_order_type + (int)depth * _popup_depthIndex_gap;
 		}
 	}
 
@@ -329,15 +329,15 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		{
 			if (open)
 			{
-				list[(int)controlInfo._depth] += 10;
+				list[(int)controlInfo._depth] += _popupindexValue;
 			}
 			else
 			{
-				list[(int)controlInfo._depth] -= 10;
+				list[(int)controlInfo._depth] -= _popupindexValue;
 			}
 			// Clamps the slot so it never drops below its depth's base value, even when closes
 			// outnumber opens.
-			if (list[(int)controlInfo._depth] < num + (int)controlInfo._depth * 100)
+			if (list[(int)controlInfo._depth] < num + (int)controlInfo._depth * _popup_depthIndex_gap)
 			{
 				this._ResetPopUpIndex(num, controlInfo._depth);
 			}

@@ -250,7 +250,7 @@ public class fcUI_CardPluckManager : fcUI_PopupBase
 			_shopDataCardPluck = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoShop>(item_key, fcE_DATAINFO_TYPE.Shop);
 			if(_shopDataCardPluck != null)
 			{
-				if((int)_shopDataCardPluck._product_type != 0
+				if(_shopDataCardPluck._product_type != ProductType.Hero
 					&& _shopDataCardPluck._product_type != ProductType.Hero_List
 					&& _shopDataCardPluck._product_type != ProductType.Hero_List_10
 					&& _shopDataCardPluck._product_type != ProductType.FixedHero)

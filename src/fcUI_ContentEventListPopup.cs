@@ -166,7 +166,7 @@ public class fcUI_ContentEventListPopup : fcUI_PopupBase
 			_lstRefreshTime[(int)_curTabType] = DateTime.Now;
 		}
 		// With no running events the Event tab would be empty, so the dungeon tab opens instead.
-		if ((int)_curTabType == 0 && fcSingleton<fcPlayerInfo>.Instance.p_eventsInProgressCount == 0)
+		if (_curTabType == fcUI_ContentEventListPopup.TabType.Event && fcSingleton<fcPlayerInfo>.Instance.p_eventsInProgressCount == 0)
 		{
 			_curTabType = fcUI_ContentEventListPopup.TabType.EventDungeon;
 		}
@@ -227,7 +227,7 @@ public class fcUI_ContentEventListPopup : fcUI_PopupBase
 	{
 		// Badge shows only for a positive count. The costume shop tab has no counter, so its badge
 		// always stays hidden.
-		for (fcUI_ContentEventListPopup.TabType tabType = fcUI_ContentEventListPopup.TabType.Event; (int)tabType < 3; tabType = (fcUI_ContentEventListPopup.TabType)((int)tabType + 1))
+		for (fcUI_ContentEventListPopup.TabType tabType = fcUI_ContentEventListPopup.TabType.Event; (int)tabType < (int)fcUI_ContentEventListPopup.TabType.Count; tabType = (fcUI_ContentEventListPopup.TabType)((int)tabType + 1))
 		{
 			int num = 0;
 			switch (tabType)
@@ -271,7 +271,7 @@ public class fcUI_ContentEventListPopup : fcUI_PopupBase
 		this._curTabType = tabType;
 		// Within 10 seconds of the last refresh, cached lists are reused unless some entry has
 		// passed its end time by server time; then a fresh list is requested.
-		if ((DateTime.Now - this._lstRefreshTime[(int)tabType]).TotalSeconds <= 10)
+		if ((DateTime.Now - this._lstRefreshTime[(int)tabType]).TotalSeconds <= TAB_REFRESH_TIME_GAP)
 		{
 			switch (tabType)
 			{
@@ -502,7 +502,7 @@ public class fcUI_ContentEventListPopup : fcUI_PopupBase
 			{
 				// Same fallback as on open: an Event tab with nothing in progress switches to
 				// dungeons.
-				if ((int)this._curTabType == 0 && fcSingleton<fcPlayerInfo>.Instance.p_eventsInProgressCount == 0)
+				if (this._curTabType == fcUI_ContentEventListPopup.TabType.Event && fcSingleton<fcPlayerInfo>.Instance.p_eventsInProgressCount == 0)
 				{
 					this._curTabType = fcUI_ContentEventListPopup.TabType.EventDungeon;
 				}
