@@ -1871,7 +1871,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case ShortcutContent.Battle_Mission:
 			if (arg0 != null)
 			{
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, 0, (int)arg0);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.SelectStage, (int)arg0);
 			}
 			else
 			{
@@ -1882,7 +1882,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Mission_Adventure, false, true);
 			if (arg0 != null)
 			{
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, 0, (int)arg0);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, (int)fcUI_Battle_Adventure.fcE_Sub_Type.SelectRegion, (int)arg0);
 			}
 			break;
 		case ShortcutContent.Battle_Suppression:
@@ -1893,7 +1893,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			break;
 		case ShortcutContent.Hero_Hero:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Hero_List, false, true);
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 11, (arg0 != null) ? ((int)arg0) : 0);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetFocusChild, (arg0 != null) ? ((int)arg0) : 0);
 			break;
 		case ShortcutContent.Hero_Lobby:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Hero_Lobby, false, true);
@@ -1922,7 +1922,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case ShortcutContent.NpcCompany_JewelBreak:
 		case ShortcutContent.NpcCompany_EquipmentBreak:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Npc_Making, false, true);
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, 0, (int)content);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_Company_MakingPanel.fcE_Sub_Type.OpenShortcut, (int)content);
 			break;
 		case ShortcutContent.Shop_Hero:
 		case ShortcutContent.Shop_Carat:
@@ -1931,7 +1931,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case ShortcutContent.Shop_Mileage:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Shop_Panel, false, true);
 			// A missing arg0 is sent as -1.
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, 0, (int)content, (arg0 != null) ? ((int)arg0) : -1);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, (int)fcUI_ShopPanel.fcE_Sub_Type.OpenShortcut, (int)content, (arg0 != null) ? ((int)arg0) : -1);
 			break;
 		}
 	}
@@ -2013,7 +2013,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		{
 			fcUIManager.SendUIMessage(uiType, subType);
 		}
-		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom, 2);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom, (int)fcUI_Global_Bottom.fcE_Sub_Type.UpdateNewIconStatus);
 	}
 
 	public bool IsActivePopupWindow(fcE_UI_Type popupType)

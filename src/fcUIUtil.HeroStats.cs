@@ -157,7 +157,7 @@ public static partial class fcUIUtil
 
 		if (shortcut != ShortcutContent.Count)
 		{
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, 0, (int)shortcut, shopData._key, member);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, (int)fcUI_ShopPanel.fcE_Sub_Type.OpenShortcut, (int)shortcut, shopData._key, member);
 		}
 	}
 

@@ -280,9 +280,9 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
     {
         // The hero panel must switch to its hero tab before the shortcut content is set and the
         // deck setup UI is requested; the three steps run in this order.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 10);   // 영웅 탭으로 이동
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.OpenFromShortCutSet);   // 영웅 탭으로 이동
         fcUIManager.Instance.SetShortcutContent(ShortcutContent.Hero_Hero);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 0, (int)deckType);     // 덱 설정 UI 호출
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.ChangePartySlot, (int)deckType);     // 덱 설정 UI 호출
     }
 
     private void _UpdateOpenContentsTab()

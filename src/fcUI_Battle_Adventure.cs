@@ -426,7 +426,7 @@ public class fcUI_Battle_Adventure : fcUIBase, fcUI_ISubPanel
     {
         fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Adventure_RegionRewardInfo, _curRegion, fcE_Canvas_SortOrder.Popup);
         fcDataInfoStage data = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoStage>(_curStageKey, fcE_DATAINFO_TYPE.Stage);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Adventure_RegionRewardInfo, 0, data == null ? 0 : data._adventureStep);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Adventure_RegionRewardInfo, (int)fcUI_AdventureRewardInfoPopup.fcE_Sub_Type.SelectStep, data == null ? 0 : data._adventureStep);
     }
 
     /// <summary>

@@ -297,8 +297,8 @@ public class fcUI_CardPluck : fcMono {
 
         // Popup messages 2 and 3 are set on every click; ShowHero sends message 2 again with
         // false.
-        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, 2, true );
-        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, 3, false );
+        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.ActiveSkipAnimation, true );
+        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.ActiveEnableTouch, false );
 
     }
 
@@ -340,7 +340,7 @@ public class fcUI_CardPluck : fcMono {
         //한번이라도 연출을 하지 않았으면 Step을 진행하도록 만들어준다.
         if ( _animationStepLimit != CardPluckAnimationStep.Count && _animationStepLimit == step) {
             if ( _animationStepLimit == fcUI_CardPluck.CardPluckAnimationStep.ShowHero ) {
-                fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, 4 );    
+                fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.SetCurrentCardPluckState );    
             } else {
                 fcSingleton<fcUIManager>.Instance.CloseWindow( fcE_UI_Type.Popup_Shop_List_CardPluck );
             }
@@ -387,7 +387,7 @@ public class fcUI_CardPluck : fcMono {
                     if ( _parentView ) {
                         _parentView.ShowHeroObject(_heroData);
                     }
-                    fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, 2, false );
+                    fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.ActiveSkipAnimation, false );
                 break;
                 case CardPluckAnimationStep.CardDown:   //카드 내려볶기.
                     PlaySound( _soundNameCardDown, 0.0f );

@@ -196,7 +196,7 @@ public class fcUI_CardPluck_JackPotAnimation : fcMono
 		}
 		ResetJokerCard();
 		// Tells the shop popup that the jackpot sequence has finished.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Shop_List_CardPluck, 7);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.PlayAnimationJackPotText);
 	}
 
 	private void ResetJokerCard()

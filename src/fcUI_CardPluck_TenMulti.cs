@@ -211,7 +211,7 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 			if (i >= 3)
 			{
 				float posY = _lstItem[index].GetScrollPosY(_gridLayout.cellSize.y) + _gridLayout.spacing.y;
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Shop_List_CardPluck, 6, posY, playTime);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.UpdateTenMultiScrollSize, posY, playTime);
 			}
 			else if (!isSkip)
 			{
@@ -231,7 +231,7 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 		}
 		SetViewPortSizeDelta(new Vector2(_scrollRect.viewport.sizeDelta.x, 1000f), playTime);
 		SetViewPortPosition(Vector2.zero, playTime);
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Shop_List_CardPluck, 5, 4);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Shop_List_CardPluck, (int)fcUI_CardPluckManager.fcE_Sub_Type.SetCardPluckState, (int)fcUI_CardPluckManager.CardPluckState.CompleteAnimation);
 		// Waits for the final resize tween so dragging is unlocked only once it has finished.
 		yield return new WaitForSeconds(playTime);
 		_scrollRect.IsLockDragging = false;

@@ -94,6 +94,6 @@ public class fcUI_ChannelTypePopup : fcUI_PopupBase
 			break;
 		}
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Channel_Input, 0, country_type);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Channel_Input, (int)fcUI_ChannelInputWindow.fcE_Sub_Type.SelectChannel, country_type);
 	}
 }

@@ -165,8 +165,8 @@ public class fcUI_CompanyGroupItem : fcUI_GridLayoutGroup
 
     protected override void OnEnable()
     {
-        // Sends sub type 2 to the making tab whenever this group becomes visible.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, 2);
+        // Sends RefreshStatus to the making tab whenever this group becomes visible.
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_Company_MakingPanel.fcE_Sub_Type.RefreshStatus);
 		if (_scNpcMent != null)
 		{
 			_scNpcMent.UpdateStatus();

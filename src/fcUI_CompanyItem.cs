@@ -241,8 +241,8 @@ public class fcUI_CompanyItem : fcMono, fcUI_IDataInfo
 				fcGameText.Replace("{value}", fcUIUtil.ConvertNumberAsciiType(NumberConvertType.Small, scCompanyProduct.p_CraftTotal_count));
 				_txtAmount.text = fcGameText.p_temp_text;
 				_txtAmount.gameObject.SetActive(true);
-				// Sends sub type 3 to the making tab each time a finished slot is drawn.
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, 3);
+				// Sends ProductComplete to the making tab each time a finished slot is drawn.
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_Company_MakingPanel.fcE_Sub_Type.ProductComplete);
 			}
 			else
 			{

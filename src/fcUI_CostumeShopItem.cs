@@ -261,7 +261,7 @@ public class fcUI_CostumeShopItem : fcMono
         _eventState = fcUI_ContentEventListPopup.EventState.End;
 
         // Sent once per transition to End, telling the event list popup the event closed.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, 5);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.fcE_Sub_Type.RefreshByServerReq);
       }
     }
   }
