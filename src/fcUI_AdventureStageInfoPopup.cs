@@ -362,7 +362,7 @@ public class fcUI_AdventureStageInfoPopup : fcUI_StageInfoPopupBase
 
     void _OnHandle_OpenTimeLeap()
     {
-        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_TimeLeap, new TimeLeapData(_stageData, _heroDeckIndex, _presetIndex, 0, p_ui_type, 3), fcE_Canvas_SortOrder.Popup);
+        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_TimeLeap, new TimeLeapData(_stageData, _heroDeckIndex, _presetIndex, 0, p_ui_type, (int)fcE_Sub_Type.RefreshHero), fcE_Canvas_SortOrder.Popup);
     }
 
 	void _ToggleReplay( bool is_on )

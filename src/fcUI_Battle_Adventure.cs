@@ -455,7 +455,7 @@ public class fcUI_Battle_Adventure : fcUIBase, fcUI_ISubPanel
 
         // The popup takes a 1-based region index.
         ui.adventureSelectRegionIndex = _curRegionIndex + 1;
-        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, 0, fcE_Canvas_SortOrder.Popup);
+        fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, (int)fcUI_HeroPreferencePopup.HeroPreferenceType.Adventure, fcE_Canvas_SortOrder.Popup);
     }
 
     void SetFoldState(bool fold, bool isSkipAnimation = false)

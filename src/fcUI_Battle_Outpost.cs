@@ -332,7 +332,7 @@ public class fcUI_Battle_Outpost : fcUIBase, fcUI_ISubPanel
 		}
 		else
 		{
-			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, 1, fcE_Canvas_SortOrder.Popup);
+			fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, (int)fcUI_HeroPreferencePopup.HeroPreferenceType.Outpost, fcE_Canvas_SortOrder.Popup);
 		}
 	}
 

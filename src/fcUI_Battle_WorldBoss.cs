@@ -380,7 +380,7 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
         }
         else
         {
-            fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, 3, fcE_Canvas_SortOrder.Popup);
+            fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, (int)fcUI_HeroPreferencePopup.HeroPreferenceType.WorldBoss, fcE_Canvas_SortOrder.Popup);
         }
     }
 
