@@ -86,13 +86,13 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		fcUIManager.fcui_PopUpControlInfo controlInfo;
 		if (this._dicPopupUI.TryGetValue(ipopup.gameObject.GetInstanceID(), out controlInfo))
 		{
-			int num = 1000;
+			int rootSortingOrder = 1000;
 			UnityEngine.Canvas componentInParent = ipopup.gameObject.GetComponentInParent<UnityEngine.Canvas>();
 			if (componentInParent != null)
 			{
-				num = componentInParent.rootCanvas.sortingOrder;
+				rootSortingOrder = componentInParent.rootCanvas.sortingOrder;
 			}
-			popupindex = this.GetPopupIndex(num, controlInfo._depth);
+			popupindex = this.GetPopupIndex(rootSortingOrder, controlInfo._depth);
 			return true;
 		}
 		return false;
@@ -144,10 +144,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		this._dicPopupUI.Add(popui.gameObject.GetInstanceID(), controlInfo);
 		// The popup needs its own Canvas and GraphicRaycaster so it can sort and receive clicks on
 		// its own. ReleasePopUpUI destroys both again.
-		UnityEngine.Canvas component = popui.gameObject.GetComponent<UnityEngine.Canvas>();
-		if (component == null)
+		UnityEngine.Canvas popupCanvas = popui.gameObject.GetComponent<UnityEngine.Canvas>();
+		if (popupCanvas == null)
 		{
-			component = popui.gameObject.AddComponent<UnityEngine.Canvas>();
+			popupCanvas = popui.gameObject.AddComponent<UnityEngine.Canvas>();
 		}
 		popui.gameObject.AddComponent<UnityEngine.UI.GraphicRaycaster>();
 		// Registered popups start hidden. They only appear through OpenPopUp.
@@ -311,11 +311,11 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		}
 		// 1000 is the root sorting order used when the popup has no Canvas above it. The same
 		// fallback is used in TryGetPopupIndex, so both agree on which table row to use.
-		int num = 1000;
+		int rootSortingOrder = 1000;
 		UnityEngine.Canvas componentInParent = ipopup.gameObject.GetComponentInParent<UnityEngine.Canvas>();
 		if (componentInParent != null)
 		{
-			num = componentInParent.rootCanvas.sortingOrder;
+			rootSortingOrder = componentInParent.rootCanvas.sortingOrder;
 		}
 		// Callers set the focus before this runs. On close, a null focus means the stack is now
 		// empty, so the whole table is reset rather than decremented.
@@ -325,7 +325,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			return;
 		}
 		System.Collections.Generic.List<int> list = null;
-		if (this._popup_depth_index.TryGetValue(num, out list))
+		if (this._popup_depth_index.TryGetValue(rootSortingOrder, out list))
 		{
 			if (open)
 			{
@@ -337,9 +337,9 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			}
 			// Clamps the slot so it never drops below its depth's base value, even when closes
 			// outnumber opens.
-			if (list[(int)controlInfo._depth] < num + (int)controlInfo._depth * _popup_depthIndex_gap)
+			if (list[(int)controlInfo._depth] < rootSortingOrder + (int)controlInfo._depth * _popup_depthIndex_gap)
 			{
-				this._ResetPopUpIndex(num, controlInfo._depth);
+				this._ResetPopUpIndex(rootSortingOrder, controlInfo._depth);
 			}
 		}
 	}
@@ -395,28 +395,28 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	private bool SetEmoticonData(fcDataSheet data_sheet)
 	{
 		string text = string.Empty;
-		int num = 0;
+		int emoticonCode = 0;
 		if (!data_sheet.GetData<string>("Name", ref text, false))
 		{
 			return false;
 		}
 		text = text.Trim();
-		if (!data_sheet.GetData<int>("Code", ref num, false))
+		if (!data_sheet.GetData<int>("Code", ref emoticonCode, false))
 		{
 			return false;
 		}
-		bool flag = false;
+		bool isKnownEmoticon = false;
 		foreach (object obj in System.Enum.GetValues(typeof(fcE_EMOTICON_TYPE)))
 		{
 			fcE_EMOTICON_TYPE emoticonType = (fcE_EMOTICON_TYPE)((int)obj);
 			if (text == emoticonType.ToString())
 			{
-				this._EmoticonList.Add(num);
-				flag = true;
+				this._EmoticonList.Add(emoticonCode);
+				isKnownEmoticon = true;
 				break;
 			}
 		}
-		return flag;
+		return isKnownEmoticon;
 	}
 
 	/// <summary>
@@ -564,11 +564,11 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		if (this._system_message_box != null)
 		{
 			OpenUI(this._system_message_box, param);
-			UnityEngine.Canvas component = this._system_message_box.GetComponent<UnityEngine.Canvas>();
-			if (component != null)
+			UnityEngine.Canvas messageBoxCanvas = this._system_message_box.GetComponent<UnityEngine.Canvas>();
+			if (messageBoxCanvas != null)
 			{
-				component.overrideSorting = true;
-				component.sortingOrder = 2600;
+				messageBoxCanvas.overrideSorting = true;
+				messageBoxCanvas.sortingOrder = 2600;
 			}
 		}
 	}
@@ -810,8 +810,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		fcUIManager.QueuePopupInfo queuePopupInfo2 = this._popup_queue.Peek();
 		if (queuePopupInfo._uitype == queuePopupInfo2._uitype)
 		{
-			fcUI_PopUpChecker component = close_ui.gameObject.GetComponent<fcUI_PopUpChecker>();
-			component.DelayOpen();
+			fcUI_PopUpChecker popupChecker = close_ui.gameObject.GetComponent<fcUI_PopUpChecker>();
+			popupChecker.DelayOpen();
 			return;
 		}
 		this._last_dequeue = queuePopupInfo2;
@@ -1222,28 +1222,28 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	public UnityEngine.GameObject LoadUI(string ui_name, UnityEngine.GameObject parent, bool active = false, bool set_trans = false)
 	{
-		UnityEngine.GameObject gameObject = fcResourceManager.LoadPrefab(ui_name, fcE_Preload_Type.None, true);
-		if (gameObject == null)
+		UnityEngine.GameObject prefab = fcResourceManager.LoadPrefab(ui_name, fcE_Preload_Type.None, true);
+		if (prefab == null)
 		{
 			return null;
 		}
-		UnityEngine.GameObject gameObject2 = null;
-		fcUIUtil.CreateUIInstanceObject(out gameObject2, gameObject, parent, string.Empty);
-		if (gameObject2 == null)
+		UnityEngine.GameObject uiObject = null;
+		fcUIUtil.CreateUIInstanceObject(out uiObject, prefab, parent, string.Empty);
+		if (uiObject == null)
 		{
 			return null;
 		}
 		if (set_trans)
 		{
-			fcUIUtil.SetRectTransform(gameObject2, gameObject);
+			fcUIUtil.SetRectTransform(uiObject, prefab);
 		}
-		fcUIBase component = gameObject2.GetComponent<fcUIBase>();
-		if (component != null)
+		fcUIBase uiBase = uiObject.GetComponent<fcUIBase>();
+		if (uiBase != null)
 		{
-			this._AddUIList(component);
+			this._AddUIList(uiBase);
 		}
-		gameObject2.SetActive(active);
-		return gameObject2;
+		uiObject.SetActive(active);
+		return uiObject;
 	}
 
 	/// <summary>
@@ -1300,7 +1300,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	private void _AddCanvas(fcE_Canvas_SortOrder canvas_type)
 	{
-		bool flag = true;
+		bool useUICamera = true;
 		string text = string.Empty;
 		switch (canvas_type)
 		{
@@ -1310,17 +1310,17 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case fcE_Canvas_SortOrder.Background:
 		{
 			text = "UI_Canvas_Background";
-			UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find(text);
-			if (gameObject != null)
+			UnityEngine.GameObject backgroundObject = UnityEngine.GameObject.Find(text);
+			if (backgroundObject != null)
 			{
-				this._canvas_list.Add(canvas_type, gameObject.GetComponent<UnityEngine.Canvas>());
+				this._canvas_list.Add(canvas_type, backgroundObject.GetComponent<UnityEngine.Canvas>());
 				return;
 			}
 			break;
 		}
 		case fcE_Canvas_SortOrder.SlideUI:
 			text = "MainUISlide_Canvas";
-			flag = false;
+			useUICamera = false;
 			break;
 		case fcE_Canvas_SortOrder.BaseUI:
 			text = "UI_Canvas_Base";
@@ -1342,10 +1342,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			break;
 		case fcE_Canvas_SortOrder.Loading:
 		{
-			UnityEngine.GameObject gameObject2 = UnityEngine.GameObject.Find("UI_LoadingCanvas");
+			UnityEngine.GameObject loadingObject = UnityEngine.GameObject.Find("UI_LoadingCanvas");
 			// Adding a key that is already present makes Dictionary.Add throw, so the canvas map
 			// must be empty before this runs.
-			this._canvas_list.Add(canvas_type, gameObject2.GetComponent<UnityEngine.Canvas>());
+			this._canvas_list.Add(canvas_type, loadingObject.GetComponent<UnityEngine.Canvas>());
 			return;
 		}
 		case fcE_Canvas_SortOrder.Notice:
@@ -1354,10 +1354,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case fcE_Canvas_SortOrder.WaitingMessage:
 		{
 			text = "UI_Canvas_WaitingMessage";
-			UnityEngine.GameObject gameObject3 = UnityEngine.GameObject.Find(text);
-			if (gameObject3 != null)
+			UnityEngine.GameObject waitingMessageObject = UnityEngine.GameObject.Find(text);
+			if (waitingMessageObject != null)
 			{
-				this._canvas_list.Add(canvas_type, gameObject3.GetComponent<UnityEngine.Canvas>());
+				this._canvas_list.Add(canvas_type, waitingMessageObject.GetComponent<UnityEngine.Canvas>());
 				return;
 			}
 			break;
@@ -1365,10 +1365,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case fcE_Canvas_SortOrder.SystemMessage:
 		{
 			text = "UI_Canvas_SystemMessage";
-			UnityEngine.GameObject gameObject4 = UnityEngine.GameObject.Find(text);
-			if (gameObject4 != null)
+			UnityEngine.GameObject systemMessageObject = UnityEngine.GameObject.Find(text);
+			if (systemMessageObject != null)
 			{
-				this._canvas_list.Add(canvas_type, gameObject4.GetComponent<UnityEngine.Canvas>());
+				this._canvas_list.Add(canvas_type, systemMessageObject.GetComponent<UnityEngine.Canvas>());
 				return;
 			}
 			break;
@@ -1379,18 +1379,18 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		default:
 			return;
 		}
-		UnityEngine.GameObject gameObject5 = fcResourceManager.LoadPrefabAndInstantiate(text);
-		if (gameObject5 == null)
+		UnityEngine.GameObject canvasObject = fcResourceManager.LoadPrefabAndInstantiate(text);
+		if (canvasObject == null)
 		{
 			return;
 		}
-		UnityEngine.Canvas component = gameObject5.GetComponent<UnityEngine.Canvas>();
-		component.sortingOrder = (int)canvas_type;
-		if (flag)
+		UnityEngine.Canvas canvas = canvasObject.GetComponent<UnityEngine.Canvas>();
+		canvas.sortingOrder = (int)canvas_type;
+		if (useUICamera)
 		{
-			component.worldCamera = this.uiCamera;
+			canvas.worldCamera = this.uiCamera;
 		}
-		this._canvas_list.Add(canvas_type, component);
+		this._canvas_list.Add(canvas_type, canvas);
 	}
 
 	public UnityEngine.Canvas GetCanvas(fcE_Canvas_SortOrder canvas_type)
@@ -1592,8 +1592,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		{
 			if (this._currentFocusPopup.p_ui_type == fcE_UI_Type.Popup_Common_MessageBox || this._currentFocusPopup.p_ui_type == fcE_UI_Type.Popup_Common_MessageBox_System)
 			{
-				fcUI_MessageBox component = this._currentFocusPopup.gameObject.GetComponent<fcUI_MessageBox>();
-				if (component.p_messageBoxType == fcE_MESSAGEBOX_TYPE.OK || component.p_messageBoxType == fcE_MESSAGEBOX_TYPE.WAIT)
+				fcUI_MessageBox messageBox = this._currentFocusPopup.gameObject.GetComponent<fcUI_MessageBox>();
+				if (messageBox.p_messageBoxType == fcE_MESSAGEBOX_TYPE.OK || messageBox.p_messageBoxType == fcE_MESSAGEBOX_TYPE.WAIT)
 				{
 					return;
 				}
@@ -1613,8 +1613,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			}
 			if (!(fcBattleUIManager.instance == null) && !(fcBattleUIManager.instance.scBattleMenu == null))
 			{
-				bool flag = !fcBattleUIManager.instance.scBattleMenu.IsActiveSelf;
-				if (flag)
+				bool isMenuInactive = !fcBattleUIManager.instance.scBattleMenu.IsActiveSelf;
+				if (isMenuInactive)
 				{
 					fcBattleUIManager.instance.BattleGamePause();
 				}
