@@ -288,8 +288,8 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
 
         if( fcGameServiceType.VOICE_TYPE != fcE_VOICE_TYPE.KOR )
         {
-            System.Type aaa = typeof(fcE_SOUND_MIXER_GROUP);
-            MemberInfo[] memInfo = aaa.GetMember(group.ToString());
+            System.Type mixerGroupType = typeof(fcE_SOUND_MIXER_GROUP);
+            MemberInfo[] memInfo = mixerGroupType.GetMember(group.ToString());
             if( memInfo.Length > 0 )
             {
                 object[] newAttributes = memInfo[0].GetCustomAttributes(typeof(fcAttrMixerTypeAttribute), false);

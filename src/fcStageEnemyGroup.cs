@@ -51,17 +51,17 @@ public class fcStageEnemyGroup
 		// Read without a fallback, so a missing key sets the range to 0, not the default 1.
 		_spawn_range	= jsonNode["SpawnRange"].AsFloat;
 		
-        var     jsonObject_Temp = jsonNode["Enemy"];
-        if(null != jsonObject_Temp)
+        var     enemyNodes = jsonNode["Enemy"];
+        if(null != enemyNodes)
         {
-            for(int i = 0; i < jsonObject_Temp.Count; ++i)
+            for(int i = 0; i < enemyNodes.Count; ++i)
             {
                 // The constructor arguments are placeholders, because Load overwrites the name
                 // from the JSON.
-                var     temp    = new global::fcStageEnemy(0, 0);
+                var     enemy    = new global::fcStageEnemy(0, 0);
 
-                temp.Load(jsonObject_Temp[i]);
-                _enemyList.Add(temp);
+                enemy.Load(enemyNodes[i]);
+                _enemyList.Add(enemy);
             }
         }
 
@@ -70,10 +70,10 @@ public class fcStageEnemyGroup
 		{
 			for(int i = 0; i < checkPointSpawn.Count; ++i)
 			{
-				var		temp		= new fcStageCheckPointSpawn(0);
+				var		spawn		= new fcStageCheckPointSpawn(0);
 				
-				temp.Load(checkPointSpawn[i]);
-				_checkPointSpawnList.Add(temp);
+				spawn.Load(checkPointSpawn[i]);
+				_checkPointSpawnList.Add(spawn);
 			}
 		}
         return true;

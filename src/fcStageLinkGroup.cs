@@ -27,16 +27,16 @@ public class fcStageLinkGroup
 		// A missing LinkTime reads as 0.
 		_link_time		= jsonNode["LinkTime"].AsFloat;
 		
-        var     jsonObject_Temp = jsonNode["Link"];
-        if(null != jsonObject_Temp)
+        var     linkNodes = jsonNode["Link"];
+        if(null != linkNodes)
         {
-            for(int i = 0; i < jsonObject_Temp.Count; ++i)
+            for(int i = 0; i < linkNodes.Count; ++i)
             {
-                var     temp    = new fcStageLink();
+                var     link    = new fcStageLink();
 
-                temp.Load(jsonObject_Temp[i]);
+                link.Load(linkNodes[i]);
                 
-				_linkList.Add(temp);
+				_linkList.Add(link);
             }
         }
         return true;

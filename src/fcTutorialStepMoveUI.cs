@@ -45,65 +45,65 @@ public class fcTutorialStepMoveUI : fcTutorialStepBase
 		fcUI_MainSlidePanelView.PanelInfo panelInfo = fcUI_MainSlidePanelView.instance.GetPanelInfo(fcUI_MainSlidePanelView.instance.focusPanelIndex);
 		// Tab enum names are split on underscores; parts 1 and 2 are compared, so both the current
 		// tab and MoveType need at least three underscore-separated parts, or indexing throws.
-		string[] array = panelInfo._panel.p_current_tab.ToString().Split(new char[]
+		string[] currentTabParts = panelInfo._panel.p_current_tab.ToString().Split(new char[]
 		{
 			'_'
 		});
-		string[] array2 = this._move_type.ToString().Split(new char[]
+		string[] targetTabParts = this._move_type.ToString().Split(new char[]
 		{
 			'_'
 		});
 		fcE_UI_Type uIAttrSlideType = fcUIUtil.GetUIAttrSlideType(this._move_type);
-		fcUI_MainPanelBase uI = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_MainPanelBase>(uIAttrSlideType);
-		fcUI_MainPanelBase.TabInfo tabInfo = uI.GetTabInfo(this._move_type);
+		fcUI_MainPanelBase targetPanel = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_MainPanelBase>(uIAttrSlideType);
+		fcUI_MainPanelBase.TabInfo tabInfo = targetPanel.GetTabInfo(this._move_type);
 		// Part 1 matching means the right slide panel is in focus; part 2 matching as well means
 		// the right tab is too.
-		bool flag = array[1] == array2[1];
-		bool flag2 = array[2] == array2[2];
+		bool isSamePanel = currentTabParts[1] == targetTabParts[1];
+		bool isSameTab = currentTabParts[2] == targetTabParts[2];
 		string objectName = tabInfo._tab_name;
-		if (flag)
+		if (isSamePanel)
 		{
-			if (flag2)
+			if (isSameTab)
 			{
 				// Already on the target tab, so the step completes immediately without buttons.
 				fcSingleton<fcTutorialManager>.Instance.NextStep();
 			}
 			else
 			{
-				fcTutorialClickButton fcTutorialClickButton = new fcTutorialClickButton();
-				fcTutorialClickButton._button_type = fcE_TutorialButton_Type.CopyButton;
-				fcTutorialClickButton._object_name = objectName;
-				fcTutorialClickButton._func_type = fcE_TutorialFunc_Type.CallBack;
+				fcTutorialClickButton tabButton = new fcTutorialClickButton();
+				tabButton._button_type = fcE_TutorialButton_Type.CopyButton;
+				tabButton._object_name = objectName;
+				tabButton._func_type = fcE_TutorialFunc_Type.CallBack;
 				// The target tab type rides on the button so the callback knows where to focus.
-				fcTutorialClickButton._param_int = (int)this._move_type;
-				fcTutorialClickButton._callback = new Callback<fcTutorialClickButton>(this._MoveTab);
-				fcTutorialClickButton.Execute();
+				tabButton._param_int = (int)this._move_type;
+				tabButton._callback = new Callback<fcTutorialClickButton>(this._MoveTab);
+				tabButton.Execute();
 				// A background button with no function is created alongside the copied button,
 				// covering the screen while the tutorial waits.
 				this._background_button = new fcTutorialClickButton();
 				this._background_button._button_type = fcE_TutorialButton_Type.Background;
 				this._background_button._func_type = fcE_TutorialFunc_Type.None;
 				this._background_button.Execute();
-				this._current_button = fcTutorialClickButton;
+				this._current_button = tabButton;
 			}
 		}
 		else
 		{
-			fcTutorialClickButton fcTutorialClickButton2 = new fcTutorialClickButton();
-			fcTutorialClickButton2._button_type = fcE_TutorialButton_Type.CopyButton;
+			fcTutorialClickButton slideButton = new fcTutorialClickButton();
+			slideButton._button_type = fcE_TutorialButton_Type.CopyButton;
 			// Wrong panel: the player is pointed at the bottom bar button for the panel first; the
 			// tab is handled on the re-run.
-			fcUI_Global_Bottom.ButtonInfo buttonInfo = fcUI_Global_Bottom.instance.GetButtonInfo(uI.p_ui_type);
-			fcTutorialClickButton2._object_name = buttonInfo._tab_name;
-			fcTutorialClickButton2._func_type = fcE_TutorialFunc_Type.CallBack;
-			fcTutorialClickButton2._param_int = (int)uI.p_ui_type;
-			fcTutorialClickButton2._callback = new Callback<fcTutorialClickButton>(this._MoveSlide);
-			fcTutorialClickButton2.Execute();
+			fcUI_Global_Bottom.ButtonInfo buttonInfo = fcUI_Global_Bottom.instance.GetButtonInfo(targetPanel.p_ui_type);
+			slideButton._object_name = buttonInfo._tab_name;
+			slideButton._func_type = fcE_TutorialFunc_Type.CallBack;
+			slideButton._param_int = (int)targetPanel.p_ui_type;
+			slideButton._callback = new Callback<fcTutorialClickButton>(this._MoveSlide);
+			slideButton.Execute();
 			this._background_button = new fcTutorialClickButton();
 			this._background_button._button_type = fcE_TutorialButton_Type.Background;
 			this._background_button._func_type = fcE_TutorialFunc_Type.None;
 			this._background_button.Execute();
-			this._current_button = fcTutorialClickButton2;
+			this._current_button = slideButton;
 		}
 	}
 

@@ -91,11 +91,11 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
         if (obj != null)
         {
             fcUIUtil.SetGameTextToChild(obj, "Text", "UI_StageIcon_StageTypeAdventure");
-            GameObject obj2 = fcUIUtil.FindChild(obj, "Lock");
-            if (obj2 != null)
+            GameObject lockObject = fcUIUtil.FindChild(obj, "Lock");
+            if (lockObject != null)
             {
                 // The adventure tab never shows a lock and has no gate in _IsChangeTab.
-                obj2.SetActive(false);
+                lockObject.SetActive(false);
             }
         }
         

@@ -235,9 +235,9 @@ public class fcUI_BattleStageScrollItem : MonoBehaviour {
 				foreach (GameObject item in _stage_icon_object_list.Values) {
 					item.SetActive(false);
 				}
-				GameObject item2 = _GetCurrentStageIconObject();
-				if (null != item2) {
-					item2.SetActive(true);
+				GameObject currentIconObject = _GetCurrentStageIconObject();
+				if (null != currentIconObject) {
+					currentIconObject.SetActive(true);
 				}
 			}
 

@@ -79,17 +79,17 @@ public class fcUI_BattleStageScrollPanel : fcUI_ScrollRect {
 			return;
 		}
 
-		GameObject obj2 = Instantiate(stage_scroll_prefab);
-		obj2.name = "StageScrollItem";
-		obj2.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-		fcUI_BattleStageScrollItem script = obj2.GetComponent<fcUI_BattleStageScrollItem>();
+		GameObject scrollItemObject = Instantiate(stage_scroll_prefab);
+		scrollItemObject.name = "StageScrollItem";
+		scrollItemObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+		fcUI_BattleStageScrollItem script = scrollItemObject.GetComponent<fcUI_BattleStageScrollItem>();
 		if (null == script) {
-			script = obj2.AddComponent<fcUI_BattleStageScrollItem>();
+			script = scrollItemObject.AddComponent<fcUI_BattleStageScrollItem>();
 		}
 
-		fcUIUtil.ChangeParent(obj2, content.gameObject);
+		fcUIUtil.ChangeParent(scrollItemObject, content.gameObject);
 
-		RectTransform rect = obj2.GetComponent<RectTransform>();
+		RectTransform rect = scrollItemObject.GetComponent<RectTransform>();
 		rect.anchorMin = new Vector2(0.5f, 1);
 		rect.anchorMax = new Vector2(0.5f, 1);
 		rect.sizeDelta = Vector2.zero;

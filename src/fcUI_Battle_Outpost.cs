@@ -81,9 +81,9 @@ public class fcUI_Battle_Outpost : fcUIBase, fcUI_ISubPanel
 
 	protected override void _OnAwake()
 	{
-		GameObject gameObject = fcUIUtil.FindChild(base.gameObject, "Btn_OutpostStart");
-		fcUIButton component = gameObject.GetComponent<fcUIButton>();
-		component.onClick.AddListener(_BattleStart);
+		GameObject buttonObject = fcUIUtil.FindChild(base.gameObject, "Btn_OutpostStart");
+		fcUIButton startButton = buttonObject.GetComponent<fcUIButton>();
+		startButton.onClick.AddListener(_BattleStart);
 		if (_txtTrivia)
 		{
 			_txtTrivia.text = fcSingleton<fcGameText>.Instance.GetText("UI_Outpost_Trivia");
@@ -112,9 +112,9 @@ public class fcUI_Battle_Outpost : fcUIBase, fcUI_ISubPanel
             fcUIUtil.SetGameTextToChild(_txtBestTimeText.gameObject, "BestTimeDesc", "UI_Outpost_BestTime");
             _txtBestTimeText.text = fcSingleton<fcGameText>.Instance.GetTimeShortString(DateTime.Now);
 		}
-		gameObject = fcUIUtil.FindChild(base.gameObject, "Btn_Help");
-		fcUIButton component2 = gameObject.GetComponent<fcUIButton>();
-		component2.onClick.AddListener(_ShowHelp);
+		buttonObject = fcUIUtil.FindChild(base.gameObject, "Btn_Help");
+		fcUIButton helpButton = buttonObject.GetComponent<fcUIButton>();
+		helpButton.onClick.AddListener(_ShowHelp);
 		if (_txtOutpostStart)
 		{
 			_txtOutpostStart.text = fcSingleton<fcGameText>.Instance.GetText("UI_Outpost_Start");
@@ -184,8 +184,8 @@ public class fcUI_Battle_Outpost : fcUIBase, fcUI_ISubPanel
 		base.gameObject.SetActive(isShow);
 		if (isShow)
 		{
-			bool flag = CheckLockStatus();
-			if (!flag)
+			bool isLocked = CheckLockStatus();
+			if (!isLocked)
 			{
 				fcSingleton<fcNetManager>.Instance.m_packetHandler_Outpost.GetOutpostInfoReq();
 			}
@@ -292,29 +292,29 @@ public class fcUI_Battle_Outpost : fcUIBase, fcUI_ISubPanel
 
 	private void _ShowHelp()
 	{
-		fcUI_MessageBoxScroll uI = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_MessageBoxScroll>(fcE_UI_Type.Popup_Common_MessageBoxScroll);
-		if (uI == null)
+		fcUI_MessageBoxScroll helpPopup = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_MessageBoxScroll>(fcE_UI_Type.Popup_Common_MessageBoxScroll);
+		if (helpPopup == null)
 		{
-			uI = fcSingleton<fcUIManager>.Instance.LoadUI<fcUI_MessageBoxScroll>(fcE_UI_Type.Popup_Common_MessageBoxScroll, fcE_Canvas_SortOrder.Popup, false, false, false);
+			helpPopup = fcSingleton<fcUIManager>.Instance.LoadUI<fcUI_MessageBoxScroll>(fcE_UI_Type.Popup_Common_MessageBoxScroll, fcE_Canvas_SortOrder.Popup, false, false, false);
 		}
-		uI.SetData(fcSingleton<fcGameText>.Instance.GetText("UI_HeroPartyDeck_Tab_Outpost"), fcSingleton<fcGameText>.Instance.GetText("UI_Outpost_Help"));
-		fcUIManager.OpenUI(uI, null);
+		helpPopup.SetData(fcSingleton<fcGameText>.Instance.GetText("UI_HeroPartyDeck_Tab_Outpost"), fcSingleton<fcGameText>.Instance.GetText("UI_Outpost_Help"));
+		fcUIManager.OpenUI(helpPopup, null);
 	}
 
 	private bool CheckLockStatus()
 	{
-		bool flag = fcSingleton<fcPlayerInfo>.Instance.IsOpenContents(CONTENT_TYPE.Outpost);
+		bool isOpen = fcSingleton<fcPlayerInfo>.Instance.IsOpenContents(CONTENT_TYPE.Outpost);
 		if (_mainCanvasGroup != null)
 		{
 			// Locked and unlocked views swap by alpha and raycast blocking instead of
 			// deactivation, so the hidden view cannot take clicks.
-			_mainCanvasGroup.alpha = ((!flag) ? 0f : 1f);
-			_mainCanvasGroup.blocksRaycasts = flag;
+			_mainCanvasGroup.alpha = ((!isOpen) ? 0f : 1f);
+			_mainCanvasGroup.blocksRaycasts = isOpen;
 		}
 		if (_lockCanvasGroup != null)
 		{
-			_lockCanvasGroup.alpha = ((!flag) ? 1f : 0f);
-			_lockCanvasGroup.blocksRaycasts = !flag;
+			_lockCanvasGroup.alpha = ((!isOpen) ? 1f : 0f);
+			_lockCanvasGroup.blocksRaycasts = !isOpen;
 		}
 		// The result follows the lock panel's alpha, so it is true exactly when the content is
 		// still locked and false once it is open.
@@ -325,8 +325,8 @@ public class fcUI_Battle_Outpost : fcUIBase, fcUI_ISubPanel
 	{
 		// When the favorite-hero data is not yet up to date, it is fetched from the server instead
 		// of opening the popup.
-		bool flag = fcSingleton<fcPlayerInfo>.Instance.IsUpdateFavoriteHeroRankOutpost();
-		if (!flag)
+		bool isUpToDate = fcSingleton<fcPlayerInfo>.Instance.IsUpdateFavoriteHeroRankOutpost();
+		if (!isUpToDate)
 		{
 			fcSingleton<fcNetManager>.Instance.m_packetHandler_Hero.GetFavoriteHeroRankOutpostReq();
 		}

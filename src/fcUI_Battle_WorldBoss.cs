@@ -535,10 +535,10 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
                 int dataCount = 0;
                 foreach(fcDataInfoSkill skillData in lstMonsterSkillIcon)
                 {
-                    WB_SkillIcon info2 = this._GetSkillIconInfo(dataCount);
-                    info2.SetData(skillData);
+                    WB_SkillIcon skillIcon = this._GetSkillIconInfo(dataCount);
+                    skillIcon.SetData(skillData);
 
-                    info2.SetActive(true);
+                    skillIcon.SetActive(true);
                     ++dataCount;
                     // At most four skill icons are shown, however many skills the monster has.
                     if(dataCount >= 4)

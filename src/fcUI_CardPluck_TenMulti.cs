@@ -201,10 +201,10 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 					ShowHeroEffect(index, 0f);
 					continue;
 				}
-				float num = (float)j * itemDelayTime;
-				_lstItem[index].PlayAnimation(num);
-				ShowEffect(_lstItem[index].isjackPot, j, _lstItem[index].transform.localPosition, num + 0.1f);
-				ShowHeroEffect(index, num);
+				float itemDelay = (float)j * itemDelayTime;
+				_lstItem[index].PlayAnimation(itemDelay);
+				ShowEffect(_lstItem[index].isjackPot, j, _lstItem[index].transform.localPosition, itemDelay + 0.1f);
+				ShowHeroEffect(index, itemDelay);
 			}
 			// From the fourth row on, the viewport is at full height and the content scrolls via
 			// the popup instead; earlier rows grow the viewport by one row each.
@@ -215,8 +215,8 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 			}
 			else if (!isSkip)
 			{
-				float num2 = _gridLayout.cellSize.y + _gridLayout.spacing.y;
-				SetViewPortSizeDelta(new Vector2(_scrollRect.viewport.sizeDelta.x, (float)(i + 1) * num2), playTime);
+				float rowHeight = _gridLayout.cellSize.y + _gridLayout.spacing.y;
+				SetViewPortSizeDelta(new Vector2(_scrollRect.viewport.sizeDelta.x, (float)(i + 1) * rowHeight), playTime);
 				// Shifts the viewport down by half a cell per row as it grows, so the newly
 				// revealed row stays in view.
 				SetViewPortPosition(new Vector2(0f, (float)i * (_gridLayout.cellSize.y * 0.5f)), playTime);

@@ -236,8 +236,8 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
         // The payload is expected to hold a boxed ulong serial number; any other type throws here.
         ulong findSerialno = ( ulong )sendinfo._data_object;
 
-        List<fcEquipmentGroupItemInfo> temp = _equipmentScrollRect.ownedEquipmentGroupItem.lstEquipmentGroupItem;
-        fcEquipmentGroupItemInfo select = temp.Find( x => x.p_Equipmentinfo.serial_no == findSerialno );
+        List<fcEquipmentGroupItemInfo> groupItems = _equipmentScrollRect.ownedEquipmentGroupItem.lstEquipmentGroupItem;
+        fcEquipmentGroupItemInfo select = groupItems.Find( x => x.p_Equipmentinfo.serial_no == findSerialno );
         if ( select == null )
         {
             return;

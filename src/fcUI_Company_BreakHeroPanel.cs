@@ -584,14 +584,14 @@ public class fcUI_Company_BreakHeroPanel : fcUIBase, fcUI_ISubPanel
             item.UpdateSelectStatus( true );
         }
 
-        fcUI_BreakHeroItem temp;
+        fcUI_BreakHeroItem selectedHero;
         foreach ( ulong hero_no in removeList )
         {
-            temp = _lstSelectHero.Find( ( fcUI_BreakHeroItem child ) => child.hero_no == hero_no );
-            if ( temp == null )
+            selectedHero = _lstSelectHero.Find( ( fcUI_BreakHeroItem child ) => child.hero_no == hero_no );
+            if ( selectedHero == null )
                 continue;
 
-            _CancelSelectedHero( temp );
+            _CancelSelectedHero( selectedHero );
         }
         removeList = null;
     }

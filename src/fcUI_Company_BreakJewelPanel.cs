@@ -137,12 +137,12 @@ public class fcUI_Company_BreakJewelPanel : fcUIBase, fcUI_ISubPanel
         ResetSelectInput();
         RefreshUI();
 
-        List<fcJewelGroupItemInfo> temp = _JewelScrollRect.ownedJewelGroupItem.lstJewelGroupItem;
+        List<fcJewelGroupItemInfo> groupItems = _JewelScrollRect.ownedJewelGroupItem.lstJewelGroupItem;
 
         // Stops once every slot is filled. For example, with 10 slots and 15 matches, only the
         // first 10 eligible matches are taken.
         int count = 0;
-        foreach (var jewel in temp) {
+        foreach (var jewel in groupItems) {
             if (count >= _lstSelectJewel.Count) {
                 break;
             }
@@ -235,14 +235,14 @@ public class fcUI_Company_BreakJewelPanel : fcUIBase, fcUI_ISubPanel
         if (_JewelScrollRect)
         {
             var lstEquipment = new List<fcJewelInfo>();
-            foreach (var temp in fcSingleton<fcPlayerInfo>.Instance.p_DicJewelInfo.Values) {
+            foreach (var jewelInfo in fcSingleton<fcPlayerInfo>.Instance.p_DicJewelInfo.Values) {
                 // Indexes the filter by jewel type minus one, so a type outside 1 to 4 would go
                 // out of range.
-                if (_filterEquipmentType[(int)temp.JewelData._jewel_type - 1] != 1) { continue; }
+                if (_filterEquipmentType[(int)jewelInfo.JewelData._jewel_type - 1] != 1) { continue; }
 
                 // Jewels with a costume key are equipped on a skin and are never listed.
-                if (temp.p_CurrentCostumeKey == 0) {
-                    lstEquipment.Add(temp);
+                if (jewelInfo.p_CurrentCostumeKey == 0) {
+                    lstEquipment.Add(jewelInfo);
                 }
             }
 

@@ -229,12 +229,12 @@ public class fcUI_ContentEventListPopup : fcUI_PopupBase
 		// always stays hidden.
 		for (fcUI_ContentEventListPopup.TabType tabType = fcUI_ContentEventListPopup.TabType.Event; (int)tabType < (int)fcUI_ContentEventListPopup.TabType.Count; tabType = (fcUI_ContentEventListPopup.TabType)((int)tabType + 1))
 		{
-			int num = 0;
+			int tagCount = 0;
 			switch (tabType)
 			{
 				case fcUI_ContentEventListPopup.TabType.Event:
 				{
-					num = fcSingleton<fcPlayerInfo>.Instance.p_eventsInProgressCount;
+					tagCount = fcSingleton<fcPlayerInfo>.Instance.p_eventsInProgressCount;
 					break;
 				}
 				case fcUI_ContentEventListPopup.TabType.CostumeShop:
@@ -243,14 +243,14 @@ public class fcUI_ContentEventListPopup : fcUI_PopupBase
 				}
 				case fcUI_ContentEventListPopup.TabType.EventDungeon:
 				{
-					num = fcSingleton<fcPlayerInfo>.Instance.p_eventDungeonProgressCount;
+					tagCount = fcSingleton<fcPlayerInfo>.Instance.p_eventDungeonProgressCount;
 					break;
 				}
 			}
-			fcUIUtil.SetActive(_lstTab[(int)tabType]._goTag, (num > 0));
-			if (_lstTab[(int)tabType]._txtTag && num > 0)
+			fcUIUtil.SetActive(_lstTab[(int)tabType]._goTag, (tagCount > 0));
+			if (_lstTab[(int)tabType]._txtTag && tagCount > 0)
 			{
-				_lstTab[(int)tabType]._txtTag.text = num.ToString();
+				_lstTab[(int)tabType]._txtTag.text = tagCount.ToString();
 			}
 		}
 	}
