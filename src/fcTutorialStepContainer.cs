@@ -19,14 +19,14 @@ public class fcTutorialStepContainer
 			{
 				JSONNode jsonNode = jsonnode[i];
 				string valueString = jsonNode["StepType"];
-				fcTutorialStepBase fcTutorialStepBase = null;
+				fcTutorialStepBase step = null;
 				// Enum.Parse throws on a missing or unknown StepType, so one bad entry aborts the
 				// whole load.
 				fcE_TutorialStep_Type type = (fcE_TutorialStep_Type)(Enum.Parse(typeof(fcE_TutorialStep_Type), valueString));
-				fcTutorialStepBase = this._AddTutorialStep(type);
+				step = this._AddTutorialStep(type);
 				// A step type with no case in the switch yields null here, and calling Load on it
 				// throws.
-				fcTutorialStepBase.Load(jsonnode[i]);
+				step.Load(jsonnode[i]);
 			}
 		}
 		// Returns true even when TutorialStepInfo is absent, leaving the list empty.
@@ -35,30 +35,30 @@ public class fcTutorialStepContainer
 
 	private fcTutorialStepBase _AddTutorialStep(fcE_TutorialStep_Type step_type)
 	{
-		fcTutorialStepBase fcTutorialStepBase = null;
+		fcTutorialStepBase step = null;
 		switch (step_type)
 		{
 		case fcE_TutorialStep_Type.MoveUI:
-			fcTutorialStepBase = new fcTutorialStepMoveUI();
+			step = new fcTutorialStepMoveUI();
 			break;
 		case fcE_TutorialStep_Type.MovePopup:
-			fcTutorialStepBase = new fcTutorialStepMovePopup();
+			step = new fcTutorialStepMovePopup();
 			break;
 		case fcE_TutorialStep_Type.Action:
-			fcTutorialStepBase = new fcTutorialStepAction();
+			step = new fcTutorialStepAction();
 			break;
 		case fcE_TutorialStep_Type.Complete:
-			fcTutorialStepBase = new fcTutorialStepComplete();
+			step = new fcTutorialStepComplete();
 			break;
 		case fcE_TutorialStep_Type.Wait:
-			fcTutorialStepBase = new fcTutorialStepWait();
+			step = new fcTutorialStepWait();
 			break;
 		}
-		if (fcTutorialStepBase != null)
+		if (step != null)
 		{
-			this._tutorial_steps.Add(fcTutorialStepBase);
+			this._tutorial_steps.Add(step);
 		}
-		return fcTutorialStepBase;
+		return step;
 	}
 
 	/// <summary>
@@ -87,8 +87,8 @@ public class fcTutorialStepContainer
 		{
 			if (this._tutorial_steps[i].p_step_type == fcE_TutorialStep_Type.MovePopup)
 			{
-				fcTutorialStepMovePopup fcTutorialStepMovePopup = this._tutorial_steps[i] as fcTutorialStepMovePopup;
-				if (fcTutorialStepMovePopup._step_container.RemoveStep(remove_step))
+				fcTutorialStepMovePopup popupStep = this._tutorial_steps[i] as fcTutorialStepMovePopup;
+				if (popupStep._step_container.RemoveStep(remove_step))
 				{
 					return true;
 				}

@@ -83,13 +83,13 @@ public class fcTutorialStepMovePopup : fcTutorialStepBase
 		{
 			return false;
 		}
-		fcTutorialStepBase fcTutorialStepBase = this._step_container._tutorial_steps[this._current_step];
+		fcTutorialStepBase currentStep = this._step_container._tutorial_steps[this._current_step];
 		// A nested popup step gets the first chance to advance; only when it reports exhaustion is
 		// it ended here.
-		if (fcTutorialStepBase.p_step_type == fcE_TutorialStep_Type.MovePopup)
+		if (currentStep.p_step_type == fcE_TutorialStep_Type.MovePopup)
 		{
-			fcTutorialStepMovePopup fcTutorialStepMovePopup = fcTutorialStepBase as fcTutorialStepMovePopup;
-			if (fcTutorialStepMovePopup.NextStep())
+			fcTutorialStepMovePopup popupStep = currentStep as fcTutorialStepMovePopup;
+			if (popupStep.NextStep())
 			{
 				return true;
 			}

@@ -88,13 +88,13 @@ public class fcTweenCanvasGroupFade : fcTweenAnimaton
 	private void PlayFadeInAndOut(float start, float end, bool half = false)
 	{
 		// With half set, each leg takes half the duration: duration 1 gives two 0.5-second legs.
-		float num = half ? (this.duration * 0.5f) : this.duration;
+		float legDuration = half ? (this.duration * 0.5f) : this.duration;
 		// The tween drives a captured local, and OnUpdate copies it into the alpha, since
 		// CanvasGroup is not tweened directly.
 		this._animationTweener = DOTween.To(() => start, delegate(float x)
 		{
 			start = x;
-		}, end, num);
+		}, end, legDuration);
 		this._animationTweener.ChangeStartValue(start, -1f);
 		this._animationTweener.OnUpdate(delegate
 		{

@@ -203,14 +203,14 @@ public class fcUI_CardPluck_JackPotAnimation : fcMono
 	{
 		if ((bool)_cardPluckJoker)
 		{
-			Vector3 vector = new Vector3(0f, 60f, 0f);
+			Vector3 startPosition = new Vector3(0f, 60f, 0f);
 			_cardPluckJoker.gameObject.SetActive(value: false);
-			_cardPluckJoker.tweenPos._startValue = vector;
-			_cardPluckJoker.transform.position = vector;
+			_cardPluckJoker.tweenPos._startValue = startPosition;
+			_cardPluckJoker.transform.position = startPosition;
 			for (int i = 0; i < _lstTweenPos.Count; i++)
 			{
-				_lstTweenPos[i]._startValue = vector;
-				_lstTweenPos[i].transform.position = vector;
+				_lstTweenPos[i]._startValue = startPosition;
+				_lstTweenPos[i].transform.position = startPosition;
 			}
 		}
 		for (int j = 0; j < _lstSecondEffect.Count; j++)
@@ -221,11 +221,11 @@ public class fcUI_CardPluck_JackPotAnimation : fcMono
 
 	private fcEffectObject AddSecondEffect()
 	{
-		fcEffectObject fcEffectObject = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluck_JackPot2, base.gameObject, 2);
-		fcEffectObject.isNonLifeCycleEffect = true;
-		fcEffectObject.SetActiveOff();
-		_lstSecondEffect.Add(fcEffectObject);
-		return fcEffectObject;
+		fcEffectObject secondEffect = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluck_JackPot2, base.gameObject, 2);
+		secondEffect.isNonLifeCycleEffect = true;
+		secondEffect.SetActiveOff();
+		_lstSecondEffect.Add(secondEffect);
+		return secondEffect;
 	}
 
 	private fcTweenPosition AddTweenPositionItem(bool isClear = false)
@@ -242,14 +242,14 @@ public class fcUI_CardPluck_JackPotAnimation : fcMono
 
 	private fcTweenPosition AddJackPotAnimation()
 	{
-		GameObject gameObject = null;
-		fcUIUtil.CreateUIInstanceObject(out gameObject, fcResourceManager.LoadPrefab("UIA_CardPluckJackPotEffectItem"), base.gameObject);
-		fcEffectObject fcEffectObject = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluck_JackPot1, gameObject, 1);
-		fcEffectObject.isNonLifeCycleEffect = true;
-		fcTweenPosition component = gameObject.GetComponent<fcTweenPosition>();
-		component.easeType = Ease.InOutExpo;
-		gameObject.SetActive(value: false);
-		return component;
+		GameObject effectItemObject = null;
+		fcUIUtil.CreateUIInstanceObject(out effectItemObject, fcResourceManager.LoadPrefab("UIA_CardPluckJackPotEffectItem"), base.gameObject);
+		fcEffectObject jackPotEffect = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluck_JackPot1, effectItemObject, 1);
+		jackPotEffect.isNonLifeCycleEffect = true;
+		fcTweenPosition tweenPosition = effectItemObject.GetComponent<fcTweenPosition>();
+		tweenPosition.easeType = Ease.InOutExpo;
+		effectItemObject.SetActive(value: false);
+		return tweenPosition;
 	}
 
 	private fcEffectObject GetSecondEffect()

@@ -100,34 +100,34 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 		// rather than destroyed.
 		if (lstTransplantInfo.Count < _lstItem.Count)
 		{
-			int num = lstTransplantInfo.Count;
-			for (int i = num; i < _lstItem.Count; i++)
+			int drawCount = lstTransplantInfo.Count;
+			for (int i = drawCount; i < _lstItem.Count; i++)
 			{
 				_lstItem[i].gameObject.SetActive(value: false);
 			}
 		}
 		for (int j = 0; j < lstTransplantInfo.Count; j++)
 		{
-			fcUI_CardPluck_TenMultiItem fcUI_CardPluck_TenMultiItem2 = null;
+			fcUI_CardPluck_TenMultiItem pluckItem = null;
 			if (_lstItem.Count > j)
 			{
-				fcUI_CardPluck_TenMultiItem2 = _lstItem[j];
-				fcUI_CardPluck_TenMultiItem2.gameObject.SetActive(value: true);
+				pluckItem = _lstItem[j];
+				pluckItem.gameObject.SetActive(value: true);
 			}
 			else
 			{
-				GameObject gameObject = fcResourceManager.LoadPrefabAndInstantiate("UI_CardPluck_TenMultiItem");
-				gameObject.transform.SetParent(_scrollRect.content);
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.transform.localScale = Vector3.one;
-				fcUI_CardPluck_TenMultiItem2 = gameObject.GetComponent<fcUI_CardPluck_TenMultiItem>();
-				fcUI_CardPluck_TenMultiItem2.AttachToolTip(_goTooltipAnchor, base.gameObject);
-				_lstItem.Add(fcUI_CardPluck_TenMultiItem2);
+				GameObject itemObject = fcResourceManager.LoadPrefabAndInstantiate("UI_CardPluck_TenMultiItem");
+				itemObject.transform.SetParent(_scrollRect.content);
+				itemObject.transform.localPosition = Vector3.zero;
+				itemObject.transform.localScale = Vector3.one;
+				pluckItem = itemObject.GetComponent<fcUI_CardPluck_TenMultiItem>();
+				pluckItem.AttachToolTip(_goTooltipAnchor, base.gameObject);
+				_lstItem.Add(pluckItem);
 			}
 			// Tooltip and input events stay off until the reveal coroutine ends.
-			fcUI_CardPluck_TenMultiItem2.EnableEvent(false);
-			fcUI_CardPluck_TenMultiItem2.SetData(lstTransplantInfo[j]);
-			fcUI_CardPluck_TenMultiItem2.p_HeroCommonInfo.DestroyEffect();
+			pluckItem.EnableEvent(false);
+			pluckItem.SetData(lstTransplantInfo[j]);
+			pluckItem.p_HeroCommonInfo.DestroyEffect();
 		}
 		_showCount = lstTransplantInfo.Count;
 		ResetViewport();
@@ -147,19 +147,19 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 		// the current row.
 		for (int i = 0; i < _gridLayout.constraintCount; i++)
 		{
-			fcEffectObject fcEffectObject2 = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluckTenMulti, _goEffectPosition, 1);
-			fcEffectObject2.isNonLifeCycleEffect = true;
-			fcEffectObject2.SetActiveOff();
-			fcEffectObject2.transform.localScale = Vector3.one;
-			_lstEffect.Add(fcEffectObject2);
+			fcEffectObject columnEffect = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluckTenMulti, _goEffectPosition, 1);
+			columnEffect.isNonLifeCycleEffect = true;
+			columnEffect.SetActiveOff();
+			columnEffect.transform.localScale = Vector3.one;
+			_lstEffect.Add(columnEffect);
 		}
 		for (int j = 0; j < _gridLayout.constraintCount; j++)
 		{
-			fcEffectObject fcEffectObject3 = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluckTenMulti_JackPot, _goEffectPosition, 1);
-			fcEffectObject3.isNonLifeCycleEffect = true;
-			fcEffectObject3.SetActiveOff();
-			fcEffectObject3.transform.localScale = Vector3.one;
-			_lstEffect_JackPot.Add(fcEffectObject3);
+			fcEffectObject jackPotEffect = fcSingleton<fcEffectManager>.Instance.CreateUIEffect(fcE_EFFECT_TYPE.CardPluckTenMulti_JackPot, _goEffectPosition, 1);
+			jackPotEffect.isNonLifeCycleEffect = true;
+			jackPotEffect.SetActiveOff();
+			jackPotEffect.transform.localScale = Vector3.one;
+			_lstEffect_JackPot.Add(jackPotEffect);
 		}
 	}
 
@@ -341,10 +341,10 @@ public class fcUI_CardPluck_TenMulti : fcMonoSync
 	{
 		// Scrolls only by the part of posY that exceeds the viewport height. Example: posY 1200
 		// with a 1000-high viewport gives an offset of 200, and anything smaller gives 0.
-		float num = Mathf.Max(Mathf.Abs(PosY) - _scrollRect.viewport.sizeDelta.y, 0f);
+		float scrollOffset = Mathf.Max(Mathf.Abs(PosY) - _scrollRect.viewport.sizeDelta.y, 0f);
 		_tweenPos.duration = duration;
 		_tweenPos._startValue = _scrollRect.content.anchoredPosition;
-		_tweenPos._targetValue = new Vector2(_scrollRect.content.anchoredPosition.x, num);
+		_tweenPos._targetValue = new Vector2(_scrollRect.content.anchoredPosition.x, scrollOffset);
 		if (_tweenPos.duration == 0f)
 		{
 			_tweenPos.rectTransform.anchoredPosition = _tweenPos._targetValue;
