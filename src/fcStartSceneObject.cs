@@ -261,8 +261,8 @@ public class fcStartSceneObject : MonoBehaviour {
                 break;
             case Step.DownloadStartText: {
                     fcVersionInfo.Info_StartGameTextDown((fcDownInfo down, bool err) => {
-                        string err1 = string.Empty;
-                        if (fcSingleton<fcGameText>.Instance.LoadStartText(ref err1) == false) {
+                        string load_error = string.Empty;
+                        if (fcSingleton<fcGameText>.Instance.LoadStartText(ref load_error) == false) {
                         }
                         this._ChangeStep(Step.Logo);
                     });

@@ -366,16 +366,16 @@ public class fcTutorialManager : fcSingleton<fcTutorialManager>
     /// </summary>
     public bool IsTutorialWithoutPlace()
     {
-        bool true_check = false;
+        bool has_tutorial = false;
         foreach (fcTutorialInfo info in _tutorial_list.Values)
         {
             if (info.IsCompleteConditionWithoutPlace())
             {
-                true_check = true;
+                has_tutorial = true;
                 break;
             }
         }
-        return true_check;
+        return has_tutorial;
     }
 
 	/// <summary>

@@ -65,16 +65,16 @@ public class fcTweenPosition : fcTweenAnimaton
 	{
 		// A target transform overrides _targetValue; its position is read when play begins, not
 		// tracked.
-		Vector3 b = (this._target == null) ? this._targetValue : ((!this.isLocal) ? this._target.position : this._target.localPosition);
+		Vector3 targetPosition = (this._target == null) ? this._targetValue : ((!this.isLocal) ? this._target.position : this._target.localPosition);
 		if (this.isLocal)
 		{
 			// The move is relative, so the offset from the current position is passed: at (0,0,0)
 			// toward (5,0,0) it moves by 5.
-			this._animationTweener = this.transform.DOLocalMove(b - this.transform.localPosition, this.duration, false);
+			this._animationTweener = this.transform.DOLocalMove(targetPosition - this.transform.localPosition, this.duration, false);
 		}
 		else
 		{
-			this._animationTweener = this.transform.DOMove(b - this.transform.position, this.duration, false);
+			this._animationTweener = this.transform.DOMove(targetPosition - this.transform.position, this.duration, false);
 		}
 		this._animationTweener.SetRelative(true).SetEase(this.easeType).SetLoops(this.loopCount, this.loopType).SetUpdate(this.updateType, this.ignoreTimeScale).OnStart(new TweenCallback(this.OnHandle_Start)).OnComplete(new TweenCallback(this.OnHandle_Complate));
 	}

@@ -770,8 +770,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	private void _OpenUI(fcUIBase open_ui, object param)
 	{
-		System.Type typeFromHandle = typeof(fcUIBase);
-		System.Reflection.MethodInfo method = typeFromHandle.GetMethod("OpenUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		System.Type uiBaseType = typeof(fcUIBase);
+		System.Reflection.MethodInfo method = uiBaseType.GetMethod("OpenUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 		method.Invoke(open_ui, new object[]
 		{
 			param
@@ -807,16 +807,16 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			this._last_dequeue = null;
 			return;
 		}
-		fcUIManager.QueuePopupInfo queuePopupInfo2 = this._popup_queue.Peek();
-		if (queuePopupInfo._uitype == queuePopupInfo2._uitype)
+		fcUIManager.QueuePopupInfo nextQueuePopupInfo = this._popup_queue.Peek();
+		if (queuePopupInfo._uitype == nextQueuePopupInfo._uitype)
 		{
 			fcUI_PopUpChecker popupChecker = close_ui.gameObject.GetComponent<fcUI_PopUpChecker>();
 			popupChecker.DelayOpen();
 			return;
 		}
-		this._last_dequeue = queuePopupInfo2;
+		this._last_dequeue = nextQueuePopupInfo;
 		this._last_dequeue._show = true;
-		this.OpenUI(queuePopupInfo2._uitype, queuePopupInfo2._param, queuePopupInfo2._sort_order);
+		this.OpenUI(nextQueuePopupInfo._uitype, nextQueuePopupInfo._param, nextQueuePopupInfo._sort_order);
 	}
 
 	/// <summary>
@@ -940,8 +940,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	private void _CloseWindow(fcUIBase close_ui)
 	{
-		System.Type typeFromHandle = typeof(fcUIBase);
-		System.Reflection.MethodInfo method = typeFromHandle.GetMethod("CloseWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		System.Type uiBaseType = typeof(fcUIBase);
+		System.Reflection.MethodInfo method = uiBaseType.GetMethod("CloseWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 		method.Invoke(close_ui, null);
 	}
 

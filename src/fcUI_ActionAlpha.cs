@@ -76,9 +76,9 @@ public class fcUI_ActionAlpha : MonoBehaviour
 				_currentActionRate = 1f;
 			}
 
-			float step1			= _startAlpha - _endAlpha;
+			float alphaRange			= _startAlpha - _endAlpha;
 			// Linear interpolation. For example, start 0, end 1 and rate 0.25 give alpha 0.25.
-			_canvasGroup.alpha	= _startAlpha - step1 * _currentActionRate;
+			_canvasGroup.alpha	= _startAlpha - alphaRange * _currentActionRate;
 
 			if ( _currentActionRate >= 1f ) {
 				this.enabled = false;

@@ -55,13 +55,13 @@ public class fcUI_ChannelInputWindow : fcUI_PopupBase
 		}
 
 		// 국가코드
-		GameObject input2 = fcUIUtil.FindChild(this.gameObject, "Input_CountryCode");
-		if (input2 != null)
+		GameObject countryCodeInput = fcUIUtil.FindChild(this.gameObject, "Input_CountryCode");
+		if (countryCodeInput != null)
 		{
-			fcUIUtil.FindComponent<Text>(input2, "Placeholder", ref _input_country_placeholder_text);
-			_input_county_field = input2.GetComponent<InputField>();
+			fcUIUtil.FindComponent<Text>(countryCodeInput, "Placeholder", ref _input_country_placeholder_text);
+			_input_county_field = countryCodeInput.GetComponent<InputField>();
 			Text tmpTxt = null;
-			fcUIUtil.FindComponent<Text>(input2, "Text", ref tmpTxt);
+			fcUIUtil.FindComponent<Text>(countryCodeInput, "Text", ref tmpTxt);
 			tmpTxt.raycastTarget = false;	// 텍스트에 Raycast가 True이면 Field에 커서 박을 떄 Canvas의 UIInput 쓰레기가 날라감!
 		}
 
@@ -92,11 +92,11 @@ public class fcUI_ChannelInputWindow : fcUI_PopupBase
 		_input_county_field.interactable = false;
 
 		// 입력폼
-		GameObject input1 = fcUIUtil.FindChild(this.gameObject, "ID_Input");
-		if (input1 != null)
+		GameObject idInput = fcUIUtil.FindChild(this.gameObject, "ID_Input");
+		if (idInput != null)
 		{
-			fcUIUtil.FindComponent<Text>(input1, "Placeholder", ref _input_placeholder_text);
-			_input_Field = input1.GetComponent<InputField>();
+			fcUIUtil.FindComponent<Text>(idInput, "Placeholder", ref _input_placeholder_text);
+			_input_Field = idInput.GetComponent<InputField>();
 		}
 
 		// 확인 버튼

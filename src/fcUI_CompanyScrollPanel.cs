@@ -150,7 +150,7 @@ public class fcUI_CompanyScrollPanel : fcUI_ScrollRect
 			return;
 		}
 
-		Vector2 contentSize2	= _defaultContentSize;
+		Vector2 newContentSize	= _defaultContentSize;
 		float fDefaultLastPosY	= 0.0f;
 
 		//GetChild로 접근하면 단말에 따라 정렬이 꼬이는 문제가 있어 foreach 사용
@@ -167,18 +167,18 @@ public class fcUI_CompanyScrollPanel : fcUI_ScrollRect
 			// and height 200, the next child starts 100 lower.
 			fDefaultLastPosY	-= rectTransform.rect.height * rectTransform.pivot.y;
 
-			contentSize2.x		= Mathf.Max( contentSize2.x, rectTransform.anchoredPosition.x + rectTransform.rect.width * 0.5f );
-			contentSize2.y		= Mathf.Max( contentSize2.y, (rectTransform.anchoredPosition.y) * -1.0f + rectTransform.rect.height * ( rectTransform.pivot.y ) );
+			newContentSize.x		= Mathf.Max( newContentSize.x, rectTransform.anchoredPosition.x + rectTransform.rect.width * 0.5f );
+			newContentSize.y		= Mathf.Max( newContentSize.y, (rectTransform.anchoredPosition.y) * -1.0f + rectTransform.rect.height * ( rectTransform.pivot.y ) );
 		}
 
 		if( content.transform.childCount > 0 )
 		{
-			contentSize2.y		+= _contentMarginHeight;
+			newContentSize.y		+= _contentMarginHeight;
 		}
 
 		// The scroll position is saved and restored around the resize so the view does not jump.
 		float contentBarPos		= contentScroll;
-		content.sizeDelta		= contentSize2;
+		content.sizeDelta		= newContentSize;
 		contentScroll			= contentBarPos;
 	}
 

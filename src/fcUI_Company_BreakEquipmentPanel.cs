@@ -101,10 +101,10 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
                 GameObject uiObj = null;
                 fcUIUtil.CreateUIInstanceObject(out uiObj, fcResourceManager.LoadPrefab(AssetName.Prefab.BREAK_EQUIPMENT_ITEM), _goEquipmentPosition, string.Empty);
 
-                fcUI_Company_BreakEquipmentItem fcUIDragItem = fcUIUtil.CreateComponent<fcUI_Company_BreakEquipmentItem>(uiObj);
+                fcUI_Company_BreakEquipmentItem breakItem = fcUIUtil.CreateComponent<fcUI_Company_BreakEquipmentItem>(uiObj);
 
-                fcUIDragItem.p_isSelectedBreakEquipment = true;
-                fcUIDragItem.AttachToolTip(_goTooltipAnchor);
+                breakItem.p_isSelectedBreakEquipment = true;
+                breakItem.AttachToolTip(_goTooltipAnchor);
                 // Grid의 Scale값에 맞춰서 생산되는 것을 조정한다.
                 // 고려해야할 것이 꽤 많았다.
                 // Pivot 값에 따라서 위치가 달라진다던가, unanchored의 경우에는 부모의 position을 기준으로 한다던가..
@@ -113,17 +113,17 @@ public class fcUI_Company_BreakEquipmentPanel : fcUIBase, fcUI_ISubPanel
                 {
                     // Scale is taken from the grid cell size instead of positioning by pivot or
                     // anchors.
-                    fcUIUtil.SetLocalScale(fcUIDragItem.rectTransform, grid.cellSize);
+                    fcUIUtil.SetLocalScale(breakItem.rectTransform, grid.cellSize);
 
                 }
                 else
                 {
-                    fcUIDragItem.rectTransform.localScale = Vector3.one;
+                    breakItem.rectTransform.localScale = Vector3.one;
                 }
                 // Slots start hidden and are shown only when an item is placed in them.
-                fcUIUtil.SetActive(fcUIDragItem, false);
+                fcUIUtil.SetActive(breakItem, false);
 
-                _lstSelectEquipment.Add(fcUIDragItem);
+                _lstSelectEquipment.Add(breakItem);
             }
         }
 
