@@ -65,7 +65,7 @@ public class fcStartSceneObject : MonoBehaviour {
         }
 
         Canvas temp_canvas = _background_obejct.transform.root.GetComponent<Canvas>();
-        temp_canvas.sortingOrder    = 200;
+        temp_canvas.sortingOrder    = (int)fcE_Canvas_SortOrder.Background;
         temp_canvas.worldCamera     = fcSingleton<fcUIManager>.Instance.uiCamera;
     }
 

@@ -568,7 +568,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			if (messageBoxCanvas != null)
 			{
 				messageBoxCanvas.overrideSorting = true;
-				messageBoxCanvas.sortingOrder = 2600;
+				messageBoxCanvas.sortingOrder = (int)fcE_Canvas_SortOrder.SystemMessage;
 			}
 		}
 	}

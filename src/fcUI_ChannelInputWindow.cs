@@ -82,7 +82,7 @@ public class fcUI_ChannelInputWindow : fcUI_PopupBase
 					var canvas = popup.gameObject.GetComponent<Canvas>();
 					if (canvas != null)
 					{
-						canvas.sortingOrder = 1800;
+						canvas.sortingOrder = (int)fcE_Canvas_SortOrder.Chatting;
 					}
 				}
 			}
