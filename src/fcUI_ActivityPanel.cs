@@ -109,14 +109,14 @@ public class fcUI_ActivityPanel : MonoBehaviour {
 
         // Index 2 is used directly instead of the Achievement category, so it must stay the
         // Achievement button's slot.
-        const int hero_idx = 2;
+        const int achievement_idx = 2;
         int newSignAmount = fcSingleton<fcPlayerInfo>.Instance.rewardOnAchievementCount;
 
-        fcUIUtil.SetActive( _menuNewTag[ hero_idx ], ( newSignAmount > 0 ) );
+        fcUIUtil.SetActive( _menuNewTag[ achievement_idx ], ( newSignAmount > 0 ) );
         // The count text is only written when positive; a zero count just hides the badge and
         // leaves the old text.
-        if( newSignAmount > 0 && _menuNewTagText[hero_idx] ) {
-            _menuNewTagText[hero_idx].text = newSignAmount.ToString();
+        if( newSignAmount > 0 && _menuNewTagText[achievement_idx] ) {
+            _menuNewTagText[achievement_idx].text = newSignAmount.ToString();
         }
     }
 
