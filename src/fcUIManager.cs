@@ -614,14 +614,14 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	public void Init()
 	{
-		if (this._ui_scenes[1] != null)
+		if (this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.LoginScene] != null)
 		{
 			return;
 		}
-		this._ui_scenes[1] = new fcUISceneLogin();
-		this._ui_scenes[2] = new fcUISceneMain();
-		this._ui_scenes[3] = new fcUISceneBattle();
-		this._ui_scenes[4] = new fcUISceneStory();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.LoginScene] = new fcUISceneLogin();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.MainScene] = new fcUISceneMain();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.BattleScene] = new fcUISceneBattle();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.StoryScene] = new fcUISceneStory();
 		this._InitDepthIndex();
 		// The waiting-message and system-message canvases get fcUI_DontDestroyObject, so they are
 		// expected to survive scene changes. _LoadCanvasUI clears its map and then finds these
@@ -2152,7 +2152,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 
 	private System.Collections.Generic.Dictionary<fcE_Canvas_SortOrder, UnityEngine.Canvas> _canvas_list = new System.Collections.Generic.Dictionary<fcE_Canvas_SortOrder, UnityEngine.Canvas>();
 
-	private fcUIScene[] _ui_scenes = new fcUIScene[5];
+	private fcUIScene[] _ui_scenes = new fcUIScene[(int)fcE_GAME_SCENE_TYPE.Count];
 
 	private System.Collections.Generic.Dictionary<fcE_UI_Type, System.Collections.Generic.List<fcUIBase>> _ui_list = new System.Collections.Generic.Dictionary<fcE_UI_Type, System.Collections.Generic.List<fcUIBase>>();
 

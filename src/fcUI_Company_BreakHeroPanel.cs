@@ -48,7 +48,7 @@ public class fcUI_Company_BreakHeroPanel : fcUIBase, fcUI_ISubPanel
     /// One flag per rarity index, 1 = shown, 0 = hidden; every entry starts at 1, so all rarities
     /// are visible on open.
     /// </summary>
-    private int[] _filterHeroRarity = new int[5];
+    private int[] _filterHeroRarity = new int[(int)HERO_RARITY_TYPE.Count];
 
     /// <summary>
     /// The chosen heroes and their copy counts, in the order they were chosen; this order picks the
@@ -119,7 +119,7 @@ public class fcUI_Company_BreakHeroPanel : fcUIBase, fcUI_ISubPanel
         GameObject goFilter = fcUIUtil.FindChild( this.gameObject, "Toggle_Filter" );
         if ( goFilter )
         {
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < (int)HERO_RARITY_TYPE.Count; ++i)
             {
                 HERO_RARITY_TYPE type = (HERO_RARITY_TYPE)i;
                 fcUIToggle toggle = null;
