@@ -57,11 +57,11 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
     /// <summary>
     /// UI 컨텐츠 잠금 오브젝트
     /// </summary>
-    private GameObject[] _lock_object = new GameObject[17];
+    private GameObject[] _lock_object = new GameObject[(int)CONTENT_TYPE.Count];
     /// <summary>
     /// UI 컨텐츠 캔버스 그룹
     /// </summary>
-    private CanvasGroup[] _lock_canvas_group = new CanvasGroup[17];
+    private CanvasGroup[] _lock_canvas_group = new CanvasGroup[(int)CONTENT_TYPE.Count];
 
     /// <summary>
     /// New 태그 리스트
