@@ -63,7 +63,7 @@ public class fcUI_EffectControl : MonoBehaviour
 
         GameObject goEffectPrefab = fcResourceManager.LoadPrefab(effectName, fcE_Preload_Type.None, true);
 
-        _goEffect = Instantiate(goEffectPrefab) as GameObject;
+        _goEffect = Instantiate(goEffectPrefab);
         fcUIUtil.ChangeParent(_goEffect, _goEffectGroup);
 
         if (goParent != null)

@@ -191,7 +191,7 @@ public class fcUI_EquipmentSlotGroupItem : fcUI_ReuseGridLayoutGroup
         InitScrollItem(lstSortEquipInfos.Count);
 
         // Fills from the first item the existing slots can cover, never below index zero.
-        int iStartIndex = (int)Mathf.Max(this.currentItemNo - this.lstChildren.Count, 0);
+        int iStartIndex = Mathf.Max(this.currentItemNo - this.lstChildren.Count, 0);
 
         int iAddCount = (this.maxCount > this.instantiateItemCount) ? this.instantiateItemCount : this.maxCount;
 

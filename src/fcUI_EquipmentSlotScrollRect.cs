@@ -73,7 +73,7 @@ public class fcUI_EquipmentSlotScrollRect : fcUI_ScrollRect
 
             if (prefab)
             {
-                GameObject goEquipmentSlot01 = GameObject.Instantiate(prefab) as GameObject;
+                GameObject goEquipmentSlot01 = GameObject.Instantiate(prefab);
                 goEquipmentSlot01.transform.localPosition = Vector3.zero;
                 goEquipmentSlot01.transform.localScale = Vector3.one;
 

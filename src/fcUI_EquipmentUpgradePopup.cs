@@ -859,8 +859,8 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
                     fcUI_RewardCommonItem itemcon = created.GetComponent<fcUI_RewardCommonItem>();
                     ItemInfo haveItemData = fcSingleton<fcPlayerInfo>.Instance.GetItemInfoByItemKey(i._itemKey);
 
-                    itemcon.SetData_Material(itemdata, haveItemData == null ? 0 : (int)haveItemData._value, (int)(i._itemValue));
-                    itemcon.amountTextColor = _IsEnoughItemAmount(i._itemKey, (int)(i._itemValue)) == true ? _defaultMaterialAmountColor : Color.red;
+                    itemcon.SetData_Material(itemdata, haveItemData == null ? 0 : (int)haveItemData._value, i._itemValue);
+                    itemcon.amountTextColor = _IsEnoughItemAmount(i._itemKey, i._itemValue) == true ? _defaultMaterialAmountColor : Color.red;
                     itemcon.AttachToolTip();
                     itemcon.SetPosTooltipPos(_rtTooltipAnchor.anchoredPosition);
                     // Copies index so each button's callback receives its own position.

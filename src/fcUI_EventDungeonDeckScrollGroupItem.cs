@@ -206,7 +206,7 @@ public class fcUI_EventDungeonDeckScrollGroupItem : fcUI_ReuseGridLayoutGroup
             {
                 isNewItem = true;
 
-                var i_goItem = GameObject.Instantiate(goHeroDragInfoPrefab) as GameObject;
+                var i_goItem = GameObject.Instantiate(goHeroDragInfoPrefab);
                 this.AddScrollItem(i_goItem);
                 
                 i_heroDragInfo = i_goItem.GetComponent<fcUI_HeroItemBase>();

@@ -1036,7 +1036,7 @@ public class fcUI_EventDungeonStagePopup : fcUI_PopupBase
             _presetTweenFade._targetValue = _isOpenPreset ? 1 : 0;
             if (Immediately)
             {
-                _presetTweenFade._target.alpha = (float)_presetTweenFade._targetValue;
+                _presetTweenFade._target.alpha = _presetTweenFade._targetValue;
             }
             else
             {

@@ -48,7 +48,7 @@ public class fcUI_ExpItemDragInfo : fcMono
 
     public UInt64 item_no
     {
-        get { return (UInt64)(_itemInfo == null ? 0 : _itemInfo._serial_no); }
+        get { return _itemInfo == null ? 0 : _itemInfo._serial_no; }
     }
 
     public int item_key

@@ -118,7 +118,7 @@ public class fcUI_ExpItemGridLayout : fcUI_GridLayoutGroup
             }
             else
             {
-                GameObject goExpPotion  = GameObject.Instantiate(goExpPotionOrg) as GameObject;
+                GameObject goExpPotion  = GameObject.Instantiate(goExpPotionOrg);
                 expItemDragInfo         = goExpPotion.GetComponent<fcUI_ExpItemDragInfo>();
                 if (expItemDragInfo == null)
                     expItemDragInfo = goExpPotion.AddComponent<fcUI_ExpItemDragInfo>();

@@ -151,7 +151,7 @@ public class fcUI_GuildMemberListPopup : fcUI_PopupBase
 		if(_scroll)
 		{
 			//스크롤바 사이즈 최신화.
-			_scroll.UpdateContentObjectSize((fcUI_GridLayoutGroup)_groupItem, fcSingleton<fcGuildManager>.Instance.p_Guild_members.Count, 1.0f);
+			_scroll.UpdateContentObjectSize(_groupItem, fcSingleton<fcGuildManager>.Instance.p_Guild_members.Count, 1.0f);
 		}
 
 		if(_groupItem)

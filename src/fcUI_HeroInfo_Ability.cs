@@ -900,7 +900,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
             if (expUpPoint < 0)
                 expUpPoint = 0;
 
-            addRate += Time.deltaTime * (float)expValue * 0.5f;
+            addRate += Time.deltaTime * expValue * 0.5f;
 
             yield return null;
         }

@@ -140,7 +140,7 @@ public class fcUI_HeroInfo_CostumeJewelPopup : fcUI_PopupBase
     {
         // Re-fetches the owned costume so the update lands on the player's stored record rather
         // than on the param passed to open.
-        CostumeInfo costuminfo = fcSingleton<fcPlayerInfo>.Instance.GetHeroOwnCostumeInfo(_costumeinfo._hero_key, _costumeinfo._costume_key) as CostumeInfo;
+        CostumeInfo costuminfo = fcSingleton<fcPlayerInfo>.Instance.GetHeroOwnCostumeInfo(_costumeinfo._hero_key, _costumeinfo._costume_key);
 
         if (costuminfo != null)
         {

@@ -221,7 +221,7 @@ public class fcUI_HeroPreferencePopup : fcUI_PopupBase
 
 	private fcUI_HeroPreferenceItem AddScrollItem(GameObject prefab)
 	{
-		GameObject goChild = GameObject.Instantiate(prefab) as GameObject;
+		GameObject goChild = GameObject.Instantiate(prefab);
 
 		if (_scrollGrid)
 		{

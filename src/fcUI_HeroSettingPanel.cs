@@ -332,7 +332,7 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 		{
 			if (info != null && info.Length > i)
 			{
-				_restoreHeroDeck[index][i]	= (ulong)(info[i] == null ? 0 : info[i].hero_no);
+				_restoreHeroDeck[index][i]	= info[i] == null ? 0 : info[i].hero_no;
 			}
 			else
 			{
@@ -391,7 +391,7 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 	{
 		if (groupitem != null && groupitem.gameObject.activeInHierarchy == true)
 		{
-			_scrollRectHero.UpdateContentObjectSize((fcUI_GridLayoutGroup)groupitem, count, 0.5f, isUpdateGroupItem);
+			_scrollRectHero.UpdateContentObjectSize(groupitem, count, 0.5f, isUpdateGroupItem);
 		}
 	}
 
@@ -1057,7 +1057,7 @@ public class fcUI_HeroSettingPanel : fcUIBase, fcUI_ISubPanel
 
         for (int i = 0; i < backupDeck.Length; ++ i)
 		{
-			deckParty[i]			= (ulong)(backupDeck[i] == null ? 0 : backupDeck[i].hero_no);
+			deckParty[i]			= backupDeck[i] == null ? 0 : backupDeck[i].hero_no;
 		}
 
 		SetPartySelectMode(false);

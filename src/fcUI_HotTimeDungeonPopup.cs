@@ -67,7 +67,7 @@ public class fcUI_HotTimeDungeonPopup : fcUI_Lobby_PopupBase
     void _OnNotifySendHero( fcSyncSendInfo_Basic sendinfo )
     {
         // Remembers which stage the heroes were sent to, so ReceiveReward can report it.
-        _sendStarGateData = fcDataManager.Instance.GetDataInfo<fcDataInfoStarGate>((int)sendinfo._data_int1, fcE_DATAINFO_TYPE.StarGate);
+        _sendStarGateData = fcDataManager.Instance.GetDataInfo<fcDataInfoStarGate>(sendinfo._data_int1, fcE_DATAINFO_TYPE.StarGate);
     }
 
     protected override void _Inner_UnBind()

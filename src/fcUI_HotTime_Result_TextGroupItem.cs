@@ -70,7 +70,7 @@ public class fcUI_HotTime_Result_TextGroupItem : fcUI_GridLayoutGroup
 			}
 			else
 			{
-				GameObject goDragInfoInst = Instantiate(goDragInfoPrefab) as GameObject;
+				GameObject goDragInfoInst = Instantiate(goDragInfoPrefab);
 				dragInfo = goDragInfoInst.GetComponent<UnityEngine.UI.Text>();
 				
 				AddScrollItem(goDragInfoInst);

@@ -228,7 +228,7 @@ public class fcUI_HotTime_SelectHeroPopup : fcUI_Lobby_PopupBase
         {
             var itemPrefab = fcResourceManager.LoadPrefab(AssetName.Prefab.HOTTIME_SELECT_HERO_ITEM);
 
-            var selectItemPrefab = GameObject.Instantiate(itemPrefab) as GameObject;
+            var selectItemPrefab = GameObject.Instantiate(itemPrefab);
 
             selectItemPrefab.transform.SetParent(_selectItemGrid.transform);
             selectItemPrefab.transform.localScale = Vector3.one;

@@ -35,7 +35,7 @@ public class fcUI_InventoryScrollRect : fcUI_ScrollRect
 
 			if (ownedInventoryGroupItemObject)
 			{
-				GameObject createObject = (GameObject)Instantiate(ownedInventoryGroupItemObject);
+				GameObject createObject = Instantiate(ownedInventoryGroupItemObject);
 				createObject.transform.localPosition = Vector3.zero;
 				createObject.transform.localScale = Vector3.one;
 

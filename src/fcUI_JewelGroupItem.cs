@@ -171,7 +171,7 @@ public class fcUI_JewelGroupItem : fcUI_ReuseGridLayoutGroup
             }
             else
             {
-                GameObject clone        = GameObject.Instantiate(goEquipmentDragInfoPrefab) as GameObject;
+                GameObject clone        = GameObject.Instantiate(goEquipmentDragInfoPrefab);
                 JewelDragInfo           = clone.GetComponent<fcUI_ItemBase>();
 
                 JewelDragInfo.FindCanvasRenderer();
