@@ -52,8 +52,7 @@ public class fcUI_EquipmentItem : fcUI_ItemBase
     {
         get
         {
-            float total_height = rectTransform.rect.height + preferredOpenMenuHeight;
-            return total_height;
+            return rectTransform.rect.height + preferredOpenMenuHeight;
         }
     }
 

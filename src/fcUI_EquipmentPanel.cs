@@ -183,8 +183,7 @@ public class fcUI_EquipmentPanel : fcUIBase, fcUI_ISubPanel
         var lstEquipmentDragInfo = _scrollRectEquipment.GetGroupEquipmentDragItemList();
 
         int findIndex = lstSelect.FindIndex(delegate (bool item) {
-            bool value = true;
-            return item == value;
+            return item == true;
         });
 
         for (int loop = 0; loop < lstEquipmentDragInfo.Count; ++loop)
@@ -348,8 +347,7 @@ public class fcUI_EquipmentPanel : fcUIBase, fcUI_ISubPanel
         var lstEquipmentDragInfo = _scrollRectEquipment.GetGroupEquipmentDragItemList();
 
         int findIndex = lstSelect.FindIndex(delegate (bool item) {
-            bool value = true;
-            return item == value;
+            return item == true;
         });
 
         return lstEquipmentDragInfo.Find(delegate (fcUI_ItemBase item)

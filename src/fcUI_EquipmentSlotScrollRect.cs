@@ -152,7 +152,7 @@ public class fcUI_EquipmentSlotScrollRect : fcUI_ScrollRect
         UpdateContentObjectSize();
 
         // The empty text shows only when no child slot is active.
-        fcUIUtil.SetActive(_txt_empty, _ownedEquipmentGroupItem.lstChildren.Find(x => { bool bActive = true; return x.gameObject.activeSelf == bActive; }) == null);
+        fcUIUtil.SetActive(_txt_empty, _ownedEquipmentGroupItem.lstChildren.Find(x => { return x.gameObject.activeSelf == true; }) == null);
 
         yield return null;
 

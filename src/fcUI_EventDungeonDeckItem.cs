@@ -77,8 +77,7 @@ public class fcUI_EventDungeonDeckItem : fcUI_HeroItemBase, IDragItemHandler
     {
         get
         {
-            float i_height = this.rectTransform.rect.height + this.preferredOpenMenuHeight;
-            return i_height;
+            return this.rectTransform.rect.height + this.preferredOpenMenuHeight;
         }
     }
     public float preferredOpenMenuHeight

@@ -259,8 +259,7 @@ public class fcUI_HotTime_SelectHeroPopup : fcUI_Lobby_PopupBase
     {
         var activedItem = _lstSelectHeroItem.FindAll(x =>
         {
-            bool act = true;
-            return (x.gameObject.activeInHierarchy == act);
+            return (x.gameObject.activeInHierarchy == true);
         });
 
         // FindAll never returns null. The count of shown slots is the real number selected and is

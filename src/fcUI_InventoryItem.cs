@@ -43,8 +43,7 @@ public class fcUI_InventoryItem : fcUI_ItemBase
         {
             // Row height plus room for the open menu buttons, so callers can reserve space for an
             // expanded item.
-            float height = rectTransform.rect.height + preferredOpenMenuHeight;
-            return height;
+            return rectTransform.rect.height + preferredOpenMenuHeight;
         }
     }
 
