@@ -213,7 +213,7 @@ public class fcUI_EquipmentItem : fcUI_ItemBase
             _SetMenuOpen(fcE_MenuType.DropInfo,        _rewardPlaceInfoCount > 0 && ((serial_no == 0ul) || (serial_no > 0ul && _hero_no == 0ul)));
             _SetMenuOpen(fcE_MenuType.StatChange,      _grade >= 3);
 
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, 1, (object)this);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.OpenItemSelectMenu, (object)this);
 
             _isOpenMenu = true;
         }
@@ -228,7 +228,7 @@ public class fcUI_EquipmentItem : fcUI_ItemBase
     {
         if (_isOpenMenu)
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, 2);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenEquipment, (int)fcUI_EquipmentPanel.fcE_Sub_Type.CloseItemSelectMenu);
         }
 
         for (int i = 0; i < _lstIsOpenMenu.Length; ++i)

@@ -87,10 +87,8 @@ public class fcUI_EventDungeonDeckItem : fcUI_HeroItemBase, IDragItemHandler
             float i_height = 0;
             for(int i = 0; i < this._lstIsOpenMenu.Length; i++)
             {
-                // Adds the literal 81, which is the same value as MENUSIZE_Y, so the two have to
-                // be kept equal by hand.
                 if(this._lstIsOpenMenu[i])
-                    i_height += 81;
+                    i_height += MENUSIZE_Y;
             }
             return i_height;
         }

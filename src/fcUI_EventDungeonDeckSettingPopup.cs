@@ -51,11 +51,11 @@ public class fcUI_EventDungeonDeckSettingPopup : fcUI_PopupBase
     fcUI_EventDungeonDeckItem[] _lstHeroDeck = new fcUI_EventDungeonDeckItem[5];
 
     [SerializeField]
-    fcUIToggle[] _lstFilter_HeroRarity = new fcUIToggle[5];
-    GameObject[] _lstFilter_HeroRarity_Lock = new GameObject[5];
+    fcUIToggle[] _lstFilter_HeroRarity = new fcUIToggle[MAX_HERO_RARITY];
+    GameObject[] _lstFilter_HeroRarity_Lock = new GameObject[MAX_HERO_RARITY];
     [SerializeField]
-    fcUIToggle[] _lstFilter_HeroClass = new fcUIToggle[7];
-    GameObject[] _lstFilter_HeroClass_Lock = new GameObject[7];
+    fcUIToggle[] _lstFilter_HeroClass = new fcUIToggle[MAX_HERO_CLASS];
+    GameObject[] _lstFilter_HeroClass_Lock = new GameObject[MAX_HERO_CLASS];
 
     [SerializeField]
     fcUI_ScrollRect _scrollRect;

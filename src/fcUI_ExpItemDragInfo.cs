@@ -253,7 +253,7 @@ public class fcUI_ExpItemDragInfo : fcMono
 			}
 		}
 
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, 7, true);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.IsUpdateWhileCloseThisPopup, true);
 
 		// The count goes up only if the request was actually sent.
 		if (_currentExpType == fcE_ITEM_TYPE.ExpPotion)

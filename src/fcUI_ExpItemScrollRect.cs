@@ -86,7 +86,7 @@ public class fcUI_ExpItemScrollRect : fcUI_ScrollRect
 		this.gameObject.SetActive(false);
 		// Sub type 6 reads the render view flag from the object and the card frame flag from the
 		// bool: true and false on close, false and true on open.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, 6, (object)true, false);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.SetActiveEffectCardFrameAndRenderView, (object)true, false);
 	}
 
 	//==========================================================================================
@@ -108,7 +108,7 @@ public class fcUI_ExpItemScrollRect : fcUI_ScrollRect
             StopCoroutine("_UpdateContentSize");
             StartCoroutine("_UpdateContentSize");
         }
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, 6, false, true);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.SetActiveEffectCardFrameAndRenderView, false, true);
     }
 
     IEnumerator _UpdateContentSize()

@@ -108,13 +108,12 @@ public class fcUI_FigureItem : fcMono
 
 	void _SetConnect()
 	{
-		// Sub type 0 with true is sent to the figure popup; the popup chooses what that means.
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_FigurePopup, 0, true);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_FigurePopup, (int)fcUI_FigurePopup.fcE_Sub_Type.InitBuluetooth, true);
 	}
 
 	void _CallFigure()
 	{
-		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_FigurePopup, 4);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_FigurePopup, (int)fcUI_FigurePopup.fcE_Sub_Type.OpenFigureConnectPopup);
 	}
 
 	void _LockFigure()

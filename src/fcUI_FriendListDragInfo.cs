@@ -256,7 +256,7 @@ public class fcUI_FriendListDragInfo : ScrollItem
 
 		// Six is passed as the deck size the buddy stage expects. When the check fails, this
 		// handler returns without showing its own message.
-		if (fcSingleton<fcPlayerInfo>.Instance.CheckStageEnterDeckCount(StageType.Buddy, 6, null) == false) {
+		if (fcSingleton<fcPlayerInfo>.Instance.CheckStageEnterDeckCount(StageType.Buddy, (int)HeroDeckType.Arena, null) == false) {
 			return;
 		}
 

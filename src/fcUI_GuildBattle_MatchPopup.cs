@@ -231,8 +231,8 @@ public class fcUI_GuildBattle_MatchPopup : fcUI_PopupBase, fcI_AutoSetUIComp
     {
         // Selects the hero deck used for guild battle before the mission panel is opened, so the
         // panel edits that deck.
-        fcSingleton<fcPlayerInfo>.Instance.SetContentUseHeroDeckIndex(StageType.GuildBattle, 8, false);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, 4);
+        fcSingleton<fcPlayerInfo>.Instance.SetContentUseHeroDeckIndex(StageType.GuildBattle, (int)HeroDeckType.GuildBattle, false);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_BattlePanel.fcE_Sub_Type.GuildBattleDeckSetting);
     }
 
     void _OnClick_Help()

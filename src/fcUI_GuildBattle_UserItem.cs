@@ -253,7 +253,7 @@ public class fcUI_GuildBattle_UserItem : ScrollItem, fcI_AutoSetUIComp
         }
         else
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_GuildBattle_BattleUserPopup, 1, _battleUserInfo.p_Player_no);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Popup_GuildBattle_BattleUserPopup, (int)fcUI_GuildBattle_BattleUserPopup.fcE_Sub_Type.CloseDetailUser, _battleUserInfo.p_Player_no);
         }
     }
 

@@ -324,7 +324,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
 
     private void UpdateParameter(fcSyncSendInfo_Basic send_info)
     {
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, 7, true);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.IsUpdateWhileCloseThisPopup, true);
         UpdateParameter(false);
     }
 
@@ -1039,7 +1039,7 @@ public class fcUI_HeroInfo_Ability : fcUI_HeroInfo_Base
             if (pInfo != null && pInfo2 != null && pInfo._heroLevel != pInfo2._heroLevel)
             {
                 // (레벨업했으면) 캐릭터 레벨 좌표를 전송해서 파츠를 그림
-                fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, 2, _goCharacterLevel.transform.position);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.SetAnimationExpData, _goCharacterLevel.transform.position);
             }
             fcSingleton<fcSoundManager>.Instance.PlaySound(_soundNameUseExpPotion, true, fcE_SOUND_MIXER_GROUP.UI);
 

@@ -456,7 +456,7 @@ public class fcUI_HeroPartyDeck : fcMono
                 _BigDeckStringChange(_heroDeckIndex);
 
                 _CheckGuildBattle();
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 1);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.ResetScrollMovePosition);
                 bool isSizeUp = IsDeckSizeUp(deckIndex);
 
                 SetPartySelectSize(isSizeUp);
@@ -979,7 +979,6 @@ public class fcUI_HeroPartyDeck : fcMono
 
     private void _OnClickGuildBattleDeckSave()
     {
-        // Sends the current deck index with message code 9 to the hero list.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 9, _heroDeckIndex);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SaveCostDeck, _heroDeckIndex);
     }
 }

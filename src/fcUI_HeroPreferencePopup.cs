@@ -18,8 +18,8 @@ public class fcUI_HeroPreferencePopup : fcUI_PopupBase
 	[SerializeField] private fcUI_ScrollRect _scrollRect;
 	[SerializeField] private fcUI_GridLayoutGroup _scrollGrid;
 
-	[SerializeField] private fcUIToggle[] _lstOutpostFilter = new fcUIToggle[7];
-	[SerializeField] private fcUIToggle[] _lstWorldBossFilter = new fcUIToggle[4];
+	[SerializeField] private fcUIToggle[] _lstOutpostFilter = new fcUIToggle[OutpostCount];
+	[SerializeField] private fcUIToggle[] _lstWorldBossFilter = new fcUIToggle[WorldBossCount];
 
 	public enum HeroPreferenceType
 	{

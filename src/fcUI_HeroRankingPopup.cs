@@ -61,7 +61,7 @@ public class fcUI_HeroRankingPopup :fcUI_PopupBase
     /// <summary>
     /// The declared size is a placeholder; the inspector array decides the real length.
     /// </summary>
-    [SerializeField] fcUIToggle[]          _lstOutpostFilter = new fcUIToggle[(int)HeroRankingType.Outpost + 6];
+    [SerializeField] fcUIToggle[]          _lstOutpostFilter = new fcUIToggle[Outpost_Filter_Count];
 
     // worldboss filter
     [SerializeField] GameObject         _goWorldBossFilter;

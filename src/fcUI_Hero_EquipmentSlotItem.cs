@@ -405,7 +405,7 @@ public class fcUI_Hero_EquipmentSlotItem : fcUI_ItemBase
             return;
         }
 
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, 7, true);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_List_Preview, (int)fcUI_HeroPreviewManager.fcE_Sub_Type.IsUpdateWhileCloseThisPopup, true);
 
         if (serial_no > 0 && _hero_no > 0)
         {
