@@ -140,10 +140,10 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
             if (data == null)
                 return 0;
 
-            List<fcDataInfoEquipmentStat> itors = null;
-            if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipdata._statGroupKey, ref itors) == true)
+            List<fcDataInfoEquipmentStat> statList = null;
+            if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipdata._statGroupKey, ref statList) == true)
             {
-                foreach (fcDataInfoEquipmentStat i in itors)
+                foreach (fcDataInfoEquipmentStat i in statList)
                 {
                     if (i == null)
                         continue;

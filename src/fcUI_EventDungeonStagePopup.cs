@@ -346,17 +346,17 @@ public class fcUI_EventDungeonStagePopup : fcUI_PopupBase
 
             // Cost-type decks show the cost icon on all five slots. Other types show an icon only
             // where the slot has a condition other than None.
-            bool virtual_class = _eventDungeonData._eventDungeonDeckType == fcE_EventDungeonDeckType.Cost;
+            bool isCostDeck = _eventDungeonData._eventDungeonDeckType == fcE_EventDungeonDeckType.Cost;
 
             for (int i = 0; i < _lstDeckSlot.Length; i++)
             {
-                bool show = virtual_class || (_eventDungeonData._eventDungeonDeckTypeValue1.Length > i && _eventDungeonData._eventDungeonDeckTypeValue1[i] != fcE_EventDungeonDeckTypeValue.None);
+                bool show = isCostDeck || (_eventDungeonData._eventDungeonDeckTypeValue1.Length > i && _eventDungeonData._eventDungeonDeckTypeValue1[i] != fcE_EventDungeonDeckTypeValue.None);
 
                 fcUIUtil.SetActive(_lstDeckSlot[i]._imgCondition, show);
 
                 string imgName = string.Empty;
 
-                if (virtual_class)
+                if (isCostDeck)
                 {
                     imgName = "UI_HeroCostIcon";
                 }
@@ -622,8 +622,8 @@ public class fcUI_EventDungeonStagePopup : fcUI_PopupBase
             {
                 // Segment width between this milestone and the previous one, with 0 as the start
                 // for the first. Equal thresholds make this zero and the rate divides by it.
-                float magic = (float)_eventDungeonData._lstAhievePointValue[i] - (float)(i == 0 ? 0 : _eventDungeonData._lstAhievePointValue[i - 1]);
-                float rate = (float)currentPoint / magic;
+                float segmentWidth = (float)_eventDungeonData._lstAhievePointValue[i] - (float)(i == 0 ? 0 : _eventDungeonData._lstAhievePointValue[i - 1]);
+                float rate = (float)currentPoint / segmentWidth;
 
                 // Clamped at 0 so the bar never shows negative fill.
                 fillTargetSize = Mathf.Max(0, oneSliderWidth * (float)i + (rate * oneSliderWidth));

@@ -38,11 +38,11 @@ public class fcUI_GrowSupportItem : MonoBehaviour
 
         _playerLevel.text = _packgeInfo._level.ToString();
 
-        string temp = fcSingleton<fcGameText>.Instance.GetText("UI_Shop_GrowSupportPopup_ItemTitle");
+        string titleText = fcSingleton<fcGameText>.Instance.GetText("UI_Shop_GrowSupportPopup_ItemTitle");
         // Steps are shown starting at 1, so index 0 reads as step 1.
-        temp = temp.Replace("{Step}", (_index+1).ToString());
-        temp = temp.Replace("{Level}", _playerLevel.text);
-        _title.text = temp;
+        titleText = titleText.Replace("{Step}", (_index+1).ToString());
+        titleText = titleText.Replace("{Level}", _playerLevel.text);
+        _title.text = titleText;
         
        
         var rewardGroupList = fcSingleton<fcDataManager>.Instance.GetRewardGroupData(info._rewardGroupKey);

@@ -61,12 +61,12 @@ public class fcUI_GrowSupportPopup : fcUI_PopupBase
 
             fcUIUtil.CreateUIInstanceObject(out makeitem, _makeItem, _scrollrect.content.gameObject,string.Empty);
 
-            fcUI_GrowSupportItem tt = makeitem.GetComponent<fcUI_GrowSupportItem>();
-            if (tt == null)
-                tt = makeitem.AddComponent<fcUI_GrowSupportItem>();
+            fcUI_GrowSupportItem supportItem = makeitem.GetComponent<fcUI_GrowSupportItem>();
+            if (supportItem == null)
+                supportItem = makeitem.AddComponent<fcUI_GrowSupportItem>();
 
-            tt.Init(count, info);
-            _lstSupportItem.Add(tt);
+            supportItem.Init(count, info);
+            _lstSupportItem.Add(supportItem);
 
             count++;
         }
@@ -102,19 +102,19 @@ public class fcUI_GrowSupportPopup : fcUI_PopupBase
             _CloseWindow();
             return;
         }
-        bool mod = true;
+        bool allRewarded = true;
         // Exactly ten steps are read, so the package list and _is_rewarded must both hold at least
         // ten entries or this throws.
         for (int i = 0; i < 10; ++i)
         {
             _lstSupportItem[i].SetData(shopbuy._is_rewarded[i], shopbuy._product_key);
             if (shopbuy._is_rewarded[i] == false)
-                mod = false;
+                allRewarded = false;
         }
 
         // When every step has been claimed there is nothing left to do, so the pop-up closes
         // itself.
-        if(mod)
+        if(allRewarded)
             _CloseWindow();
     }
 

@@ -179,8 +179,8 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 			// When RemainTimeUpdate reports true, the boss fight has changed state. The player is
 			// told about the change, and every guild popup is closed so none keeps showing the old
 			// state. Other states show an empty message.
-			bool flag = guildBossTimeInfo.RemainTimeUpdate();
-			if (flag)
+			bool stateChanged = guildBossTimeInfo.RemainTimeUpdate();
+			if (stateChanged)
 			{
 				string text = string.Empty;
 				switch (fcSingleton<fcGuildManager>.Instance.p_Current_BossTimeInfo.p_State)
@@ -283,12 +283,12 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 	private void _SetGuildLog()
 	{
 		string_Expension.Reset(this._log);
-		int num = 0;
+		int lineIndex = 0;
 		// Every line gets a line break except the last, so the text ends without a blank line.
 		// Counting by index lets the loop know which line is last.
 		foreach (string current in this._player_guildInfo.p_Guild_log)
 		{
-			if (num == this._player_guildInfo.p_Guild_log.Count - 1)
+			if (lineIndex == this._player_guildInfo.p_Guild_log.Count - 1)
 			{
 				this._log.Append(current);
 			}
@@ -296,7 +296,7 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 			{
 				this._log.AppendLine(current);
 			}
-			num++;
+			lineIndex++;
 		}
 		this._guild_log.text = this._log.ToString();
 		RectTransform component = this._guild_log.gameObject.GetComponent<RectTransform>();
@@ -415,18 +415,18 @@ public class fcUI_GuildMainPopup : fcUI_PopupBase, fcI_AutoSetUIComp
 	}
 	private void _CheckNewTag()
 	{
-		int num = 0;
+		int requestCount = 0;
 		foreach (fcGuildMemberInfo current in fcSingleton<fcGuildManager>.Instance.p_Guild_members)
 		{
 			if (current.p_isRequestUser)
 			{
-				num++;
+				requestCount++;
 			}
 		}
 		// The mark counts members with a pending join request. It is hidden when the count is
 		// zero.
-		this._newTag.transform.parent.gameObject.SetActive(num > 0);
-		this._newTag.text = num.ToString();
+		this._newTag.transform.parent.gameObject.SetActive(requestCount > 0);
+		this._newTag.text = requestCount.ToString();
 	}
 	private void _CheckRewardTag()
 	{

@@ -735,7 +735,7 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
     private void _SetMaxJokerCount()
     {
         // 보유한 카드 갯수
-        int jocndCardCount = (int)fcSingleton<fcPlayerInfo>.Instance.GetJokerCardCount();
+        int jokerCardCount = (int)fcSingleton<fcPlayerInfo>.Instance.GetJokerCardCount();
         // The amount is reset first, so toggling Max off or failing any check below leaves zero
         // jokers chosen.
         _jokerCardAmount = 0;
@@ -752,17 +752,17 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
 
             // Max mode holds only if an upgrade row exists, the hero lacks cards and the player
             // owns at least one joker. Otherwise the toggle falls back to off.
-            _isMaxJoker = (upgrade_data != null && _heroInfo.card_cnt < upgrade_data._heroCardNum && jocndCardCount > 0);
+            _isMaxJoker = (upgrade_data != null && _heroInfo.card_cnt < upgrade_data._heroCardNum && jokerCardCount > 0);
 
             if (_isMaxJoker)
             {
                 // 조커 카드 갯수 설정
                 _jokerCardAmount = Mathf.Abs(upgrade_data._heroCardNum - _heroInfo.card_cnt);
-                _jokerCardAmount = _jokerCardAmount > jocndCardCount ? jocndCardCount : _jokerCardAmount;
+                _jokerCardAmount = _jokerCardAmount > jokerCardCount ? jokerCardCount : _jokerCardAmount;
             }
         }
 
-        _SetJokerUI(_jokerCardAmount, jocndCardCount);
+        _SetJokerUI(_jokerCardAmount, jokerCardCount);
     }
 
     /// <summary>
@@ -779,14 +779,14 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
         }
 
         // 보유한 카드 갯수
-        int jocndCardCount = (int)fcSingleton<fcPlayerInfo>.Instance.GetJokerCardCount();
+        int jokerCardCount = (int)fcSingleton<fcPlayerInfo>.Instance.GetJokerCardCount();
 
-        if (upgrade_data != null && jocndCardCount > 0)
+        if (upgrade_data != null && jokerCardCount > 0)
         {
             if (isCountUp)
             {
                 // 카드 갯수 증가
-                int limitCount = Mathf.Min(Mathf.Abs(upgrade_data._heroCardNum - _heroInfo.card_cnt), jocndCardCount);
+                int limitCount = Mathf.Min(Mathf.Abs(upgrade_data._heroCardNum - _heroInfo.card_cnt), jokerCardCount);
 
                 // The count only grows while hero cards plus chosen jokers stay below the
                 // requirement.
@@ -818,7 +818,7 @@ public class fcUI_HeroInfo_AdvancementPopup : fcUI_PopupBase
             _isMaxJoker = false;
         }
 
-        _SetJokerUI(_jokerCardAmount, jocndCardCount);
+        _SetJokerUI(_jokerCardAmount, jokerCardCount);
     }
 
     /// <summary>

@@ -300,10 +300,10 @@ public class fcUI_HeroInfo_Costume_Parts : fcMonoSync
         // Every slot is reset before the equipped costumes are applied, so slots with nothing
         // equipped show empty.
         _lstCostumeItemView.ForEach(x => x.SetHeroInfo(_heroInfo));
-        fcHeroEquipCostumeInfo coss = fcSingleton<fcPlayerInfo>.Instance.GetHeroEquipCostuemInfo(_heroInfo.hero_no);
-        if (coss != null)
+        fcHeroEquipCostumeInfo equipCostumeInfo = fcSingleton<fcPlayerInfo>.Instance.GetHeroEquipCostuemInfo(_heroInfo.hero_no);
+        if (equipCostumeInfo != null)
         {
-            foreach (var iter in coss.costume_key_list)
+            foreach (var iter in equipCostumeInfo.costume_key_list)
             {
                 // A key of 0 marks an empty equip position.
                 if (iter == 0)

@@ -376,8 +376,8 @@ public class fcUI_HeroInfo_HeroStory : fcUI_HeroInfo_Base
 				// they block the chest claim. SetData resets them first.
 				if(!_is_notExistHero) _is_notExistHero = heroStoryInfo == null;
 				if(!_is_notEnoughLevel && heroStoryInfo != null) _is_notEnoughLevel = heroStoryInfo.level < data._lstHeroLevel[i];
-				int val = data._lstHeroLevel[i];
-				heroInfo.SetData_ByLevel(data._lstHeroKey[i], heroStoryInfo == null || heroStoryInfo.level < data._lstHeroLevel[i], 0, val);
+				int requiredLevel = data._lstHeroLevel[i];
+				heroInfo.SetData_ByLevel(data._lstHeroKey[i], heroStoryInfo == null || heroStoryInfo.level < data._lstHeroLevel[i], 0, requiredLevel);
 				heroInfo.heroInfo = heroStoryInfo;
 				
 				fcUIUtil.SetActive(_lstNotOwend[i], heroStoryInfo == null);

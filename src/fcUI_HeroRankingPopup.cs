@@ -546,12 +546,12 @@ public class fcUI_HeroRankingPopup :fcUI_PopupBase
             float       sizeDeltaGap    = _rtTabGrid.sizeDelta.x - _tabScroll.rectTransformBase.sizeDelta.x;
             _twTabGrid._targetValue     = isPrev ? Vector2.zero : new Vector2(-Mathf.Max(0.0f, sizeDeltaGap), 0.0f);
 
-            float       temp            = fcUIUtil.RoundValue(_rtTabGrid.anchoredPosition.x, 3);
+            float       currentPosX     = fcUIUtil.RoundValue(_rtTabGrid.anchoredPosition.x, 3);
             // movePerc is how far the grid has already moved toward the target, as a fraction.
             // Division by zero, which gives infinity or NaN, is treated as 0, and negative values
             // are clamped. The remaining distance scales the 0.25 second duration. For example,
             // being halfway there gives 0.125 seconds.
-            float       movePerc        = float.IsInfinity(temp / _twTabGrid._targetValue.x) ? 0.0f : temp / _twTabGrid._targetValue.x;
+            float       movePerc        = float.IsInfinity(currentPosX / _twTabGrid._targetValue.x) ? 0.0f : currentPosX / _twTabGrid._targetValue.x;
                         movePerc        = float.IsNaN(movePerc) ? 0.0f : movePerc;
                         movePerc        = Mathf.Max(0.0f, movePerc);
             _twTabGrid.duration          = (1.0f - movePerc) * 0.25f;
@@ -859,8 +859,8 @@ public class fcUI_HeroRankingPopup :fcUI_PopupBase
         Dictionary<int, fcDataInfoBase> dicData     = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossData];
         int                             indexCount  = 0;
 
-        Dictionary<int, fcDataInfoBase>.KeyCollection t = dicData.Keys;
-        foreach(int key in t)
+        Dictionary<int, fcDataInfoBase>.KeyCollection keys = dicData.Keys;
+        foreach(int key in keys)
         {
             if(index == indexCount)    { return key; }
             ++indexCount;
@@ -886,9 +886,9 @@ public class fcUI_HeroRankingPopup :fcUI_PopupBase
                     // maps back to the current boss key. If the boss key is not found, the index
                     // equals the key count.
                     Dictionary<int, fcDataInfoBase> dicData = fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.WorldBossData];
-                    Dictionary<int, fcDataInfoBase>.KeyCollection t = dicData.Keys;
+                    Dictionary<int, fcDataInfoBase>.KeyCollection keys = dicData.Keys;
 
-                    foreach (int key in t)
+                    foreach (int key in keys)
                     {
                         if (key == fcSingleton<fcBattleManager>.Instance.worldBossInfo._boss_key) { break; }
                         ++index;

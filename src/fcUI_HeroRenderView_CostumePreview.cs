@@ -84,12 +84,12 @@ public class fcUI_HeroRenderView_CostumePreview : fcUI_PopupBase
 
 	private void _Set3DView( bool use_zoom, bool use_rotation )
 	{
-		var mainChour =fcResourceManager.LoadPrefabAndInstantiate( "UpgradeStand01" );
+		var stand =fcResourceManager.LoadPrefabAndInstantiate( "UpgradeStand01" );
 		// The stand becomes a child of the character, so it turns with drags and is destroyed with
 		// the clone.
-		mainChour.transform.parent =_character.transform;
-		mainChour.transform.localPosition =new Vector3( 0f, 0.05f, 0f );
-		mainChour.transform.localScale =new Vector3( 0.8f, 0.8f, 0.8f );
+		stand.transform.parent =_character.transform;
+		stand.transform.localPosition =new Vector3( 0f, 0.05f, 0f );
+		stand.transform.localScale =new Vector3( 0.8f, 0.8f, 0.8f );
 
 		_character.transform.localPosition =Vector3.zero;
 		_character.transform.localRotation =Quaternion.identity;

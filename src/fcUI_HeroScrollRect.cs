@@ -60,24 +60,24 @@ public class fcUI_HeroScrollRect : fcUI_ScrollRect
 		if (heroSettleItem == null)
 			return;
 
-		// The focus window is padded 5 units above the item and 5 below: t1 starts 5 above the
-		// item's top and t2 adds the height plus 10, so a 100-high item spans t1 to t1+110.
+		// The focus window is padded 5 units above the item and 5 below: focusTop starts 5 above the
+		// item's top and focusBottom adds the height plus 10, so a 100-high item spans focusTop to focusTop+110.
 		float posDelta		 = heroSettleItem.preferredHeight;
 		float firstPosition	 = fcUIUtil.ComputeRealLocalPositionRecursively(heroSettleItem.rectTransform, content).y * -1;
-		float t1			 = firstPosition - heroSettleItem.rectTransform.rect.height * 0.5f - 5;
-		float t2			 = t1 + posDelta + 10;
+		float focusTop		 = firstPosition - heroSettleItem.rectTransform.rect.height * 0.5f - 5;
+		float focusBottom	 = focusTop + posDelta + 10;
 
 		// The party deck covers the top of the view, so an item counts as hidden once it rises
 		// into the deck's height, not just past the viewport edge.
-		if (contentScroll > t1 - _heroPartyDeck.sizeDeltaY)
+		if (contentScroll > focusTop - _heroPartyDeck.sizeDeltaY)
 		{
 			// 위에 가리는 거
-			SetAutoScrollRate((t1 - (_heroPartyDeck.sizeDeltaY - 15)) / contentScrollSize, isImmediately);
+			SetAutoScrollRate((focusTop - (_heroPartyDeck.sizeDeltaY - 15)) / contentScrollSize, isImmediately);
 		}
-		else if (contentScroll + rectTransformBase.rect.height < t2)
+		else if (contentScroll + rectTransformBase.rect.height < focusBottom)
 		{
 			// 아래에 가리는 거
-			SetAutoScrollRate((t2 - rectTransformBase.rect.height) / contentScrollSize, isImmediately);
+			SetAutoScrollRate((focusBottom - rectTransformBase.rect.height) / contentScrollSize, isImmediately);
 		}
 	}
 

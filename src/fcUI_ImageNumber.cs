@@ -70,12 +70,12 @@ public class fcUI_ImageNumber : MonoBehaviour
 		{
 			// Only values up to 1 keep decimals, cut to _renderCommaCount digits and not rounded.
 			// For example, 0.375 with 2 shows "0.37".
-			string compute = (_renderNumber - (int)_renderNumber).ToString(System.Globalization.CultureInfo.InvariantCulture);
-			compute = compute.Replace("0.", string.Empty);
+			string fraction = (_renderNumber - (int)_renderNumber).ToString(System.Globalization.CultureInfo.InvariantCulture);
+			fraction = fraction.Replace("0.", string.Empty);
 			
-			if(compute.Length > _renderCommaCount)
-				compute = compute.Remove(_renderCommaCount);
-			strNumber = ((int)_renderNumber).ToString() + "." + compute;
+			if(fraction.Length > _renderCommaCount)
+				fraction = fraction.Remove(_renderCommaCount);
+			strNumber = ((int)_renderNumber).ToString() + "." + fraction;
 			
 			commaMarginWidth = _commaMarginWidth;
 		}
