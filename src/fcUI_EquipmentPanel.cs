@@ -19,12 +19,12 @@ public class fcUI_EquipmentPanel : fcUIBase, fcUI_ISubPanel
     /// One flag per equipment type (weapon first, three in all); exactly one entry is 1 after Awake
     /// and after any filter change, and list refresh keeps only types whose flag is 1.
     /// </summary>
-    int[] _filterEquipmentType = new int[3];
+    int[] _filterEquipmentType = new int[(int)EQUIPMENT_TYPE.Count];
     /// <summary>
     /// Counts of unworn pieces per type, rebuilt on every refresh regardless of the active filter.
     /// </summary>
-    int[] _EquipmentTypeCount = new int[3];
-    Text[] _filterText = new Text[3];
+    int[] _EquipmentTypeCount = new int[(int)EQUIPMENT_TYPE.Count];
+    Text[] _filterText = new Text[(int)EQUIPMENT_TYPE.Count];
 
     public enum fcE_Sub_Type
     {
@@ -298,7 +298,7 @@ public class fcUI_EquipmentPanel : fcUIBase, fcUI_ISubPanel
                 isSuccess = enumEquipmentInfo.MoveNext();
             }
 
-            for (EQUIPMENT_TYPE equipmentType = EQUIPMENT_TYPE.Equipment_Weapon; (int)equipmentType < 3; ++equipmentType)
+            for (EQUIPMENT_TYPE equipmentType = EQUIPMENT_TYPE.Equipment_Weapon; (int)equipmentType < (int)EQUIPMENT_TYPE.Count; ++equipmentType)
             {
                 string strSlotType = fcUIUtil.ConvertStringEquipmentType(equipmentType);
 

@@ -26,7 +26,7 @@ public class fcUI_GuildBattle_UserItem : ScrollItem, fcI_AutoSetUIComp
     [fcUIAttrAutoSetUIComp("PlayerInfo", "")] private RectTransform _rtDetail;
     private fcGuildBattle_BattleUserInfo _battleUserInfo;
     [SerializeField]
-    private Text[] _lstHeroClassInfo = new Text[7];
+    private Text[] _lstHeroClassInfo = new Text[(int)fcE_HERO_CLASS.Count];
     /// <summary>
     /// Returns 0 until data has been set.
     /// </summary>
@@ -177,7 +177,7 @@ public class fcUI_GuildBattle_UserItem : ScrollItem, fcI_AutoSetUIComp
 
         // Empty slots (null or key 0) are skipped. Heroes without base data fall into class 7,
         // which the length check drops.
-        int[] classCountArray = new int[7];
+        int[] classCountArray = new int[(int)fcE_HERO_CLASS.Count];
         for( int i = 0; i < _battleUserInfo.p_Deck_info.Length; i++ )
         {
             HeroInfo heroInfo = _battleUserInfo.p_Deck_info[i];

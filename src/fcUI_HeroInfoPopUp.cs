@@ -18,12 +18,12 @@ public class fcUI_HeroInfoPopUp : fcMonoSync {
 	HeroInfo												_hero_info;
 	fcDataInfoHero											_hero_data;
 
-	Text[]													_heroinfoToggleMarkText = new Text[4];	
-	Text[]													_heroinfoToggleText = new Text[4];	
-	Image[]													_heroinfoToggleIcon = new Image[4];
+	Text[]													_heroinfoToggleMarkText = new Text[(int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Count];	
+	Text[]													_heroinfoToggleText = new Text[(int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Count];	
+	Image[]													_heroinfoToggleIcon = new Image[(int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Count];
 
-	Color[]													_ToggleTextOrigin = new Color[4];
-	Color[]													_ToggleIconOrigin = new Color[4];
+	Color[]													_ToggleTextOrigin = new Color[(int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Count];
+	Color[]													_ToggleIconOrigin = new Color[(int)fcUI_Define.UI_HeroInfoPopup.HEROINFO_TYPE.Count];
 
 	public fcUI_HeroPanel_InfoPanel p_hero_panel{
 		get{ return _hero_panel; }

@@ -85,12 +85,10 @@ public class fcUI_ItemMenu : fcMono
 	//-----------------
 	private void _SetData(fcUI_InventoryItem item)
 	{
-		// lstIsOpenMenu slots, in order: 0 open, 1 group open, 2 drop info, 3 shop ticket. The
-		// list must hold at least four entries.
-		fcUIUtil.SetActive(_btn_open, item.lstIsOpenMenu[0]);
-		fcUIUtil.SetActive(_btn_group_open, item.lstIsOpenMenu[1]);
+		fcUIUtil.SetActive(_btn_open, item.lstIsOpenMenu[(int)fcUI_InventoryItem.fcE_MenuType.Open]);
+		fcUIUtil.SetActive(_btn_group_open, item.lstIsOpenMenu[(int)fcUI_InventoryItem.fcE_MenuType.GroupOpen]);
 		
-		if (_txt_group_open && item.lstIsOpenMenu[1])
+		if (_txt_group_open && item.lstIsOpenMenu[(int)fcUI_InventoryItem.fcE_MenuType.GroupOpen])
 		{
 			_txt_group_open.text = fcSingleton<fcGameText>.Instance.GetText("UI_ItemDragInfoMenu_GroupOpen");
 			// The text is reloaded every time so the placeholder is still there to replace. For
@@ -98,8 +96,8 @@ public class fcUI_ItemMenu : fcMono
 			_txt_group_open.text = _txt_group_open.text.Replace("{Value}", Mathf.Min(MAX_GROUP_OPEN_COUNT, item.p_amount).ToString());
 		}
 		
-		fcUIUtil.SetActive(_btnDropInfo, item.lstIsOpenMenu[2]);
-		fcUIUtil.SetActive(_btn_shopTicket, item.lstIsOpenMenu[3]);
+		fcUIUtil.SetActive(_btnDropInfo, item.lstIsOpenMenu[(int)fcUI_InventoryItem.fcE_MenuType.DropInfo]);
+		fcUIUtil.SetActive(_btn_shopTicket, item.lstIsOpenMenu[(int)fcUI_InventoryItem.fcE_MenuType.ShopTicket]);
 
 		_item = item;
 	}
