@@ -25,7 +25,7 @@ public class fcUI_JewelScrollRect : fcUI_ScrollRect
 			GameObject resource = fcResourceManager.LoadPrefab("UX_JewelGroupItem_NoTitleBar");
 			if (resource)
 			{
-                GameObject go = GameObject.Instantiate(resource) as GameObject;
+                GameObject go = GameObject.Instantiate(resource);
 				go.transform.localPosition = Vector3.zero;
 				go.transform.localScale = Vector3.one;
 				_ownedJewelGroupItem = go.GetComponent<fcUI_JewelGroupItem> ();

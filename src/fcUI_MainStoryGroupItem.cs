@@ -168,7 +168,7 @@ public class fcUI_MainStoryGroupItem : fcUI_GridLayoutGroup
             }
         }
 
-        List<RectTransform> actives = _lstChildren.FindAll(item => ((Component)item).gameObject.activeSelf);
+        List<RectTransform> actives = _lstChildren.FindAll(item => item.gameObject.activeSelf);
         if(_activeChildCount != actives.Count)
         {
             _activeChildCount = actives.Count;

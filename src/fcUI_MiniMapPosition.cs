@@ -86,7 +86,7 @@ public class fcUI_MiniMapPosition : MonoBehaviour
 			if ( null == _icon_ui )
 			{
 				GameObject prefab = fcResourceManager.LoadPrefab( _mini_map_position_type == fcE_MiniMap_Position_Type.Adventure ? "UX_AdventureIcon" : "UX_StageIcon", fcE_Preload_Type.None );
-				GameObject instance_go = GameObject.Instantiate( prefab ) as GameObject;
+				GameObject instance_go = GameObject.Instantiate( prefab );
 				// Instance name includes region and stage, e.g. UX_StageIcon_2_5.
 				instance_go.name = string.Format( "{0}_{1}_{2}", prefab.name, _region, _stage );
 				s = instance_go.GetComponent<fcUI_MiniMapIconStage>();
@@ -110,7 +110,7 @@ public class fcUI_MiniMapPosition : MonoBehaviour
 				if ( null == _icon_ui )
 				{
 					GameObject prefab = fcResourceManager.LoadPrefab( "UX_StageIcon", fcE_Preload_Type.None );
-					GameObject instance_go = GameObject.Instantiate( prefab ) as GameObject;
+					GameObject instance_go = GameObject.Instantiate( prefab );
 					instance_go.name = string.Format( "{0}_{1}_{2}", prefab.name, _region, _stage );
 					s2 = instance_go.GetComponent<fcUI_MiniMapIconStage>();
 					if ( null == s2 )
@@ -178,7 +178,7 @@ public class fcUI_MiniMapPosition : MonoBehaviour
 					if ( null == evt )
 					{
 						GameObject prefab = fcResourceManager.LoadPrefab( "UI_MinimapIconEffect", fcE_Preload_Type.None );
-						GameObject instance_go = GameObject.Instantiate( prefab ) as GameObject;
+						GameObject instance_go = GameObject.Instantiate( prefab );
 						fcUIUtil.ChangeParent( instance_go, this.gameObject );
 						instance_go.transform.localPosition = Vector3.zero;
 						instance_go.transform.localScale = Vector3.one;
@@ -195,7 +195,7 @@ public class fcUI_MiniMapPosition : MonoBehaviour
 					if ( null == spbox )
 					{
 						GameObject prefab = fcResourceManager.LoadPrefab( "UI_AdvertisementSpeechbox", fcE_Preload_Type.None );
-						GameObject instance_go = GameObject.Instantiate( prefab ) as GameObject;
+						GameObject instance_go = GameObject.Instantiate( prefab );
 						fcUIUtil.ChangeParent( instance_go, this.gameObject );
 						instance_go.transform.localPosition = Vector3.zero;
 						instance_go.transform.localScale = Vector3.one;

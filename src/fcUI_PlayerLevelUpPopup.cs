@@ -318,7 +318,7 @@ public class fcUI_PlayerLevelUpPopup : fcUI_PopupBase
                             {
                                 continue;
                             }
-                            itemDragInfo.SetData_SerialNo(rewardType, rewardInfo.p_serial_no, (int)rewardInfo.p_add_count, rewardInfo.p_reward_reason);
+                            itemDragInfo.SetData_SerialNo(rewardType, rewardInfo.p_serial_no, rewardInfo.p_add_count, rewardInfo.p_reward_reason);
                         }
                         break;
                     case fcE_REWARD_TYPE.Hero_Region:	// 영웅 지정 지급
@@ -352,7 +352,7 @@ public class fcUI_PlayerLevelUpPopup : fcUI_PopupBase
                         {
                             itemDragInfo = _CreateItemDragInfo(out goItemDragInfo, AssetName.Prefab.REWARD_COMMON_ITEM);
                             fcUIUtil.SetActive(itemDragInfo, true);
-                            itemDragInfo.SetData_Common(rewardType, (int)rewardInfo.p_add_count, rewardInfo.p_reward_reason);
+                            itemDragInfo.SetData_Common(rewardType, rewardInfo.p_add_count, rewardInfo.p_reward_reason);
                         }
                         break;
                 }

@@ -554,7 +554,7 @@ public class fcUI_PlayerStatus : fcMono
         StatusToastDataGroup data = null;
         if (loadObject != null)
         {
-            GameObject go = Instantiate(loadObject) as GameObject;
+            GameObject go = Instantiate(loadObject);
 
             fcUIUtil.ChangeParent(go, _goAnimationAnchor);
             go.SetActive(false);
@@ -576,7 +576,7 @@ public class fcUI_PlayerStatus : fcMono
         StatusToastDataGroup data = null;
         if (loadObject != null)
         {
-            GameObject go = Instantiate(loadObject) as GameObject;
+            GameObject go = Instantiate(loadObject);
 
             fcUIUtil.ChangeParent(go, _goAnimationAnchor);
             go.SetActive(false);
@@ -602,7 +602,7 @@ public class fcUI_PlayerStatus : fcMono
         StatusToastData data = null;
         if (loadObject != null)
         {
-            GameObject go = Instantiate(loadObject) as GameObject;
+            GameObject go = Instantiate(loadObject);
 
             fcUIUtil.ChangeParent(go, goParent);
 
@@ -844,7 +844,7 @@ public class fcUI_PlayerStatus : fcMono
                 {
                     // Shrinks the effect count to value - 1 (at least 1). Example: value 3 with
                     // count 5 gives count 2, so each effect carries 1 and the last carries 2.
-                    count = Mathf.Max((int)value - 1, 1);
+                    count = Mathf.Max(value - 1, 1);
                     isAllOne = value - count <= 0;
                 }
 

@@ -229,7 +229,7 @@ public class fcUI_RewardListPopup : fcUI_PopupBase
 		}
 
 		// 타입 재정의
-		ContentsRewardType contentsRewardType = (ContentsRewardType)((fcContentRewardInfo)contentsRewardInfoData)._contents_reward_type;
+		ContentsRewardType contentsRewardType = ((fcContentRewardInfo)contentsRewardInfoData)._contents_reward_type;
 		_currentViewReward = contentsRewardType;
 
 		SetRewardList(ref ((fcContentRewardInfo)contentsRewardInfoData)._reward_info_list, contentsRewardType);

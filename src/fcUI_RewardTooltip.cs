@@ -321,7 +321,7 @@ public class fcUI_RewardTooltip : fcBattleUI_ToolTip
                 pos += parentTransform.GetComponent<RectTransform>().anchoredPosition3D;
         }
 
-        RectTransform crt = goTarget as RectTransform;
+        RectTransform crt = goTarget;
 
         // Raises the position by half the target height plus half the tooltip height, e.g. a
         // 100-high target and a 60-high tooltip give +80. With centred pivots the tooltip then

@@ -239,7 +239,7 @@ public class fcUI_ShopScrollItem	: fcMonoSync
 				}
 				else
 				{
-					GameObject itemObject = GameObject.Instantiate(itemPrefab) as GameObject;
+					GameObject itemObject = GameObject.Instantiate(itemPrefab);
 					itemObject.name = "Item" + i;
 
 					RectTransform rt_child = itemObject.GetComponent<RectTransform>();

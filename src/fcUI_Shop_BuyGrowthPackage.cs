@@ -238,7 +238,7 @@ public class fcUI_Shop_BuyGrowthPackage : fcUI_Shop_BuyPopupBase
 	{        
 		// Clones are parented with worldPositionStays false so they take the grid's layout rather
 		// than keeping the template's world placement.
-		GameObject newObject = GameObject.Instantiate(_makeItem) as GameObject;
+		GameObject newObject = GameObject.Instantiate(_makeItem);
 		ItemInPackageText listItem = new ItemInPackageText(newObject); //아이템 UI들을 정리해 놓은 구조체. 이 구조체 모음으로 UI를 제어한다.
 		_lstItems.Add(listItem);
 

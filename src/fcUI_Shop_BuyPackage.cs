@@ -226,7 +226,7 @@ public class fcUI_Shop_BuyPackage : fcUI_Shop_BuyPopupBase
     }
     void AddItem()
 	{        
-		GameObject newObject = GameObject.Instantiate(_makeItem) as GameObject;
+		GameObject newObject = GameObject.Instantiate(_makeItem);
 		ItemInPackage newPackage = new ItemInPackage();
 		newPackage._gameObject = newObject;
 		fcUIUtil.FindComponent<Image>(newPackage._gameObject, "ItemIcon", ref newPackage._imageItem, false);

@@ -392,7 +392,7 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 			this._presetTweenFade._targetValue = ((!this._isOpenPreset) ? 0 : 1);
 			if (Immediately)
 			{
-				this._presetTweenFade._target.alpha = (float)this._presetTweenFade._targetValue;
+				this._presetTweenFade._target.alpha = this._presetTweenFade._targetValue;
 			}
 			else
 			{

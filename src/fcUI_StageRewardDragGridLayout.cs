@@ -153,7 +153,7 @@ public class fcUI_StageRewardDragGridLayout : fcUI_GridLayoutGroup
 
             if (rewardData._rewardType == fcE_REWARD_TYPE.Hero_Key)
             {
-                fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>((int)rewardData._rewardKey, fcE_DATAINFO_TYPE.Hero);
+                fcDataInfoHero heroData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoHero>(rewardData._rewardKey, fcE_DATAINFO_TYPE.Hero);
                 if (heroData != null)
                 {
                     //그룹 확률이 100 이하인 경우, 나올 수 있는 값의 sum을 구한다. (그룹 확률이 동일한 것은 한 번만 나올 수 있다.)
@@ -188,7 +188,7 @@ public class fcUI_StageRewardDragGridLayout : fcUI_GridLayoutGroup
                 List<fcDataInfoHero> regionRewardHeroData = null;
                 // The hero list comes back through ref; only heroes flagged as region rewards with
                 // exactly the row's output rarity are kept.
-                if (fcSingleton<fcDataManager>.Instance.GetHeroDataListByStageRegion(rewardData._rewardETC, (int)rewardData._rewardKey, ref regionRewardHeroData))
+                if (fcSingleton<fcDataManager>.Instance.GetHeroDataListByStageRegion(rewardData._rewardETC, rewardData._rewardKey, ref regionRewardHeroData))
                 {
                     foreach (fcDataInfoHero heroData in regionRewardHeroData)
                     {
@@ -259,7 +259,7 @@ public class fcUI_StageRewardDragGridLayout : fcUI_GridLayoutGroup
             }
             else if (rewardData._rewardType == fcE_REWARD_TYPE.Item_Key)
             {
-                fcDataInfoItem itemData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoItem>((int)rewardData._rewardKey, fcE_DATAINFO_TYPE.Item);
+                fcDataInfoItem itemData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoItem>(rewardData._rewardKey, fcE_DATAINFO_TYPE.Item);
                 if (itemData != null)
                 {
                     //그룹 확률이 100 이하인 경우, 나올 수 있는 값의 sum을 구한다. (그룹 확률이 동일한 것은 한 번만 나올 수 있다.)
@@ -287,7 +287,7 @@ public class fcUI_StageRewardDragGridLayout : fcUI_GridLayoutGroup
             }
             else if (rewardData._rewardType == fcE_REWARD_TYPE.Equipment_Key)
             {
-                fcDataInfoEquipment equipmentData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEquipment>((int)rewardData._rewardKey, fcE_DATAINFO_TYPE.Equipment);
+                fcDataInfoEquipment equipmentData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoEquipment>(rewardData._rewardKey, fcE_DATAINFO_TYPE.Equipment);
                 if (equipmentData != null)
                 {
                     //그룹 확률이 100 이하인 경우, 나올 수 있는 값의 sum을 구한다. (그룹 확률이 동일한 것은 한 번만 나올 수 있다.)
