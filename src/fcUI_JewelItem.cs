@@ -53,8 +53,7 @@ public class fcUI_JewelItem : fcUI_ItemBase
         get
         {
             // Cell height grows by the height of its open menu rows.
-            var height = this.rectTransform.rect.height + this.preferredOpenMenuHeight;
-            return height;
+            return this.rectTransform.rect.height + this.preferredOpenMenuHeight;
         }
     }
 

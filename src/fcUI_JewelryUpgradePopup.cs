@@ -204,8 +204,7 @@ public class fcUI_JewelryUpgradePopup : fcUI_PopupBase
             }
             
             fcUI_SkillInfoPopup.SkillInfo skillInfo = new fcUI_SkillInfoPopup.SkillInfo();
-            fcDataInfoSkill skillData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>(_skillKey, fcE_DATAINFO_TYPE.Skill);
-            skillInfo._skill_data = skillData;
+            skillInfo._skill_data = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>(_skillKey, fcE_DATAINFO_TYPE.Skill);
             skillInfo._hero_key = _heroKey;
             skillInfo._open_grade = _prevLevel;
             skillInfo._isJustShow = true;

@@ -345,8 +345,7 @@ public class fcUI_PlayerInfo : fcUIBase
                 {
                     // The level shown is capped at the player's real level, so a table lookup can
                     // never show a level the player has not reached.
-                    int level   = Mathf.Min( playerLevelUpData._key, (int)fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.level );
-                    _currentLevel = level;
+                    _currentLevel = Mathf.Min( playerLevelUpData._key, (int)fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.level );
                 }
 
                 float rate   = Mathf.Clamp( (float)( _currentExp - (playerLevelUpData._accExp - playerLevelUpData._exp) ) / (float)playerLevelUpData._exp, 0f, 1f );
@@ -431,8 +430,7 @@ public class fcUI_PlayerInfo : fcUIBase
                 if( _currentCostumeLevel != playerCostumeLevelUpData._key )
                 {
                     // Capped at the real costume level for the same reason as the account level.
-                    int level   = Mathf.Min( playerCostumeLevelUpData._key, (int)fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.costume_level );
-                    _currentCostumeLevel = level;
+                    _currentCostumeLevel = Mathf.Min( playerCostumeLevelUpData._key, (int)fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.costume_level );
                 }
 
                 float rate = Mathf.Clamp( (float)( _currentCostumeExp - (playerCostumeLevelUpData._costumeAccExp - playerCostumeLevelUpData._costumeExp) ) / (float)playerCostumeLevelUpData._costumeExp, 0f, 1f );

@@ -103,9 +103,7 @@ public class fcUI_QuestDragInfo : ScrollItem
         {
             // A target of zero gives infinity or NaN from the float division; Clamp limits the
             // fill to 0..1.
-            float fill = Mathf.Clamp((float)value / (float)_questData._questConditionValue, 0.0f, 1.0f);
-
-            _imgProgressGauge.fillAmount = fill;
+            _imgProgressGauge.fillAmount = Mathf.Clamp((float)value / (float)_questData._questConditionValue, 0.0f, 1.0f);
         }
 
         if (_txtProgressNum)

@@ -496,8 +496,7 @@ public class fcUI_RewardPlaceDragItem : fcMono {
 
             if ( _btnMove ) {
                 // Enabled only when the player has at least one region boss to show.
-                bool is_enable_rarea_boss = fcPlayerInfo.Instance._region_boss_display_list.Count > 0 ? true : false;
-                _btnMove.interactable = is_enable_rarea_boss;
+                _btnMove.interactable = fcPlayerInfo.Instance._region_boss_display_list.Count > 0 ? true : false;
             }
             break;
         }

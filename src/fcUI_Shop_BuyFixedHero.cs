@@ -107,9 +107,7 @@ public class fcUI_Shop_BuyFixedHero : fcUI_Shop_BuyPopupBase
     protected override void _OpenUI(object param)
     {
         _itemDataBase = param as fcDataInfoShopBase;
-        fcDataInfoShop itemData = param as fcDataInfoShop;
-
-        _itemData = itemData;
+        _itemData = param as fcDataInfoShop;
 
         // Non fixed-hero items leave the popup as it was, without opening or closing it.
         if (_itemData._product_type != ProductType.FixedHero)

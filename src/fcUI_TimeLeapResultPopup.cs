@@ -437,8 +437,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
             int nIndex = nRegionRewardCount + 1;
             if (nIndex > nMaxRegionRewardCount) { nIndex = nMaxRegionRewardCount; }
             string strPath = AssetName.Ui_Main.REGION_REWARD_ICON + nIndex.ToString();
-            Sprite image = fcResourceManager.Load<Sprite>(strPath);
-            _imgMissionReward.sprite = image;
+            _imgMissionReward.sprite = fcResourceManager.Load<Sprite>(strPath);
         }
 
         float goal_point = region_reward_info != null ? fcUIUtil.GetRegionRewardGoalPoint(fcSingleton<fcBattleManager>.Instance.p_select_continent, region_reward_info._complete_cnt) : 0f;

@@ -454,9 +454,7 @@ public class fcUserConfig : fcSingleton<fcUserConfig>
     {
 		if( DateTime.Now.Date.Ticks != _todayEndTime ) return false;
 
-        bool isOn = !((_notShow_today & (byte)type) == 0);
-
-        return isOn;
+        return !((_notShow_today & (byte)type) == 0);
     }
 	
 	public void SetBattleSpeedType( StageType stageType, BATTLE_SPEED_TYPE speedType ) 

@@ -71,8 +71,7 @@ public static partial class fcUtil
 			// Subtracts end from start, so (0,0) to (1,0) gives 180.
 			float deltaY = lineStart.y - lineEnd.y;
 			float deltaX = lineStart.x - lineEnd.x;
-			float dblreturnangle = Mathf.Atan2(deltaY,deltaX);
-			return dblreturnangle * (180.0f/Mathf.PI);
+			return Mathf.Atan2(deltaY,deltaX) * (180.0f/Mathf.PI);
 		}
 		
 		// 라인 간의 각도 구하기
