@@ -217,7 +217,7 @@ public class fcUI_JewelItem : fcUI_ItemBase
 
             // Message 1 tells the inventory slide a menu opened for this cell, and message 2 on
             // close tells it the menu closed. This is sent only when the state changes.
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, 1, (object)this);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, (int)fcUI_JewelPanel.fcE_Sub_Type.OpenSelectMenu, (object)this);
 
             _isOpenMenu = true;
         }
@@ -227,7 +227,7 @@ public class fcUI_JewelItem : fcUI_ItemBase
     {
         if(_isOpenMenu == true )
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, 2, (object)this);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, (int)fcUI_JewelPanel.fcE_Sub_Type.CloseSelectMenu, (object)this);
         }
 
         // Flags are cleared even when the menu was already closed.

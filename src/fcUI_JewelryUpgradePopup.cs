@@ -316,7 +316,7 @@ public class fcUI_JewelryUpgradePopup : fcUI_PopupBase
         fcSingleton<fcUIManager>.Instance.UiBlock.ReleaseBlock();
 
         // Tells the jewel inventory slide to refresh, so it can show the changed jewel.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, 0);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, (int)fcUI_JewelPanel.fcE_Sub_Type.Refresh);
 
         base._CloseWindow();
 

@@ -332,7 +332,7 @@ public class fcUI_MainSlidePanelView : fcUI_Scroll
 			_panal_info_list[_focusPanelIndex]._panel.NextTab();
 		}
 
-		fcUIManager.SendUIMessage( fcE_UI_Type.Panel_Main_Bottom, 0 );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Panel_Main_Bottom, (int)fcUI_Global_Bottom.fcE_Sub_Type.ChangeMainSlidePanel );
 
 		// The immediate path skips both the sound and the easing by placing the content at the
 		// centre directly.

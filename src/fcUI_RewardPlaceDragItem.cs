@@ -554,7 +554,7 @@ public class fcUI_RewardPlaceDragItem : fcMono {
 
                 fcDataInfoStage stageInfo = _rewardPlaceInfo.rewardPlaceValue as fcDataInfoStage;
 
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, 1, stageInfo._key);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.FocusStage, stageInfo._key);
             }
             break;
             //===========
@@ -565,14 +565,14 @@ public class fcUI_RewardPlaceDragItem : fcMono {
 
                 fcDataInfoStageRegion region = regionReward.p_stage_region;
                 // Message id 2 carries continent, region key and the requested difficulty.
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap,2, region._continent, region._regionKey, this._stage_difficulty);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap,(int)fcUI_Battle_Mission.fcE_Sub_Type.FocusRegion, region._continent, region._regionKey, this._stage_difficulty);
             }
             break;
             //===========
             case fcUI_Define.UI_RewardPlace.RewardPlaceType.Company: {
                 fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Npc_Making, false, true);
                 // The cast is not checked; a value that is not a company product throws here.
-                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making,1, (_rewardPlaceInfo.rewardPlaceValue as fcDataInfoCompanyProduct)._key);
+                fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making,(int)fcUI_Company_MakingPanel.fcE_Sub_Type.FocusProduct, (_rewardPlaceInfo.rewardPlaceValue as fcDataInfoCompanyProduct)._key);
             }
             break;
             //===========

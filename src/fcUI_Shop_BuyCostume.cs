@@ -175,7 +175,7 @@ public class fcUI_Shop_BuyCostume : fcUI_PopupBase
     {
         // A successful buy also closes the event costume purchase popup that opened this one.
         fcSingleton<fcUIManager>.Instance.CloseWindow(fcE_UI_Type.Popup_EventCostumePurchasePopup);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, 4);        // 이벤트 던전 리스트 다시 로드
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_ContentsEventList, (int)fcUI_ContentEventListPopup.fcE_Sub_Type.Refresh_BuyComplete_EventCostume);        // 이벤트 던전 리스트 다시 로드
         _CloseWindow();
     }
 

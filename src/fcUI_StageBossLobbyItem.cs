@@ -139,7 +139,7 @@ public class fcUI_StageBossLobbyItem : MonoBehaviour
 			fcSingleton<fcPlayerInfo>.Instance.RemoveRegionBossData( _region_boss_data._region_boss_no );
 			fcSingleton<fcPlayerInfo>.Instance.RefreshRegionBossData();
 
-			fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Mission_Minimap, 6 );
+			fcUIManager.SendUIMessage( fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.RefreshRegionBoss );
 			fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_StageBoss, ( int )fcUI_StageBossLobbyPopup.fcE_Sub_Type.Refresh );
 		}
 		else

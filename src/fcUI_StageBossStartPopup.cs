@@ -321,10 +321,10 @@ public class fcUI_StageBossStartPopup : fcUI_StageInfoPopupBase
 				fcSingleton<fcPlayerInfo>.Instance.RefreshRegionBossData();
 
 				// 리전보스 정보 초기화
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, 6);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.RefreshRegionBoss);
 
 				// 팝업 종료
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_StageBoss, 0);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_StageBoss, (int)fcUI_StageBossLobbyPopup.fcE_Sub_Type.Refresh);
 
 				// 지역보스 시작창 종료
 				_CloseWindow();
@@ -359,7 +359,7 @@ public class fcUI_StageBossStartPopup : fcUI_StageInfoPopupBase
 				}
 
 				// 리전보스 정보 초기화
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, 7);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.SaveMiniMapPos);
 
 				// 선택한 영웅 덱 인덱스를 메모리에 기록
 				fcSingleton<fcPlayerInfo>.Instance.SetContentUseHeroDeckIndex(_stageData._stageType, _heroDeckIndex);

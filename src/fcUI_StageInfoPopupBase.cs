@@ -438,7 +438,7 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 			fcUI_TalentPointPopup ui = fcSingleton<fcUIManager>.Instance.GetUI<fcUI_TalentPointPopup>(fcE_UI_Type.Popup_Hero_Lobby_Talent);
 			if (ui != null)
 			{
-				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Talent, 3, (int)this._presetIndex);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Talent, (int)fcUI_TalentPointPopup.fcE_Sub_Type.SelectPreset, (int)this._presetIndex);
 			}
 			break;
 		}

@@ -107,7 +107,7 @@ public class fcUI_TalentPointDragInfo : fcMono
 			fcUIUtil.SetActive( _levelUpEffect, true );
 		}
 
-        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Talent, 1, _heroClass, (int)_talent_stat_type, 1 );
+        fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Talent, (int)fcUI_TalentPointPopup.fcE_Sub_Type.SetPoint, _heroClass, (int)_talent_stat_type, 1 );
     }
 
 	// 달란트 레벨-다운!;
@@ -126,7 +126,7 @@ public class fcUI_TalentPointDragInfo : fcMono
 			fcUIUtil.SetActive( _levelUpEffect, true );
 		}
 
-		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Talent, 1, _heroClass, ( int )_talent_stat_type, -1 );
+		fcUIManager.SendUIMessage( fcE_UI_Type.Popup_Hero_Lobby_Talent, (int)fcUI_TalentPointPopup.fcE_Sub_Type.SetPoint, _heroClass, ( int )_talent_stat_type, -1 );
 	}
 
 
@@ -175,7 +175,7 @@ public class fcUI_TalentPointDragInfo : fcMono
         // The last argument is the level change: +1 from level-up, -1 from level-down, or the
         // count found here for max. The popup that receives it applies the change, and this panel
         // is only updated again through SetData.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Talent, 1, _heroClass, ( int )_talent_stat_type, level_up);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Hero_Lobby_Talent, (int)fcUI_TalentPointPopup.fcE_Sub_Type.SetPoint, _heroClass, ( int )_talent_stat_type, level_up);
     }
 
 

@@ -1058,7 +1058,7 @@ public class fcUI_TimeLeapResultPopup : fcUI_PopupBase
         }
 
         fcUIUtil.SetActive(_btnConfirm, true);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, 4);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Top_PlayerInfo, (int)fcUI_PlayerInfo.fcE_Sub_Type.PlayAnimationAnotherPosToNormalExp);
 
         yield return StartCoroutine("_NextRewardSlotDelay");
         yield return null;

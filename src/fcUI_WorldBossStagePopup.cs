@@ -244,7 +244,7 @@ public class fcUI_WorldBossStagePopup : fcUI_StageInfoPopupBase
     {
         // The deck index is saved first, so the deck settings screen opens with this stage's deck.
         fcSingleton<fcPlayerInfo>.Instance.SetContentUseHeroDeckIndex(_stageData._stageType, _heroDeckIndex, false);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, 3);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Panel, (int)fcUI_BattlePanel.fcE_Sub_Type.WorldBossDeckSetting);
     }
     #endregion
     #endregion
