@@ -309,7 +309,7 @@ public class fcUI_OpenContentsPopup : fcUI_PopupBase
 			case CONTENT_TYPE.Outpost:
 			{
 				fcDataInfoReward reward_day7 = null;
-				for ( int i = 0; i < 7; ++i ) {
+				for ( int i = 0; i < (int)fcUI_OutpostRewardPopup.eDay.Count; ++i ) {
 					for ( int j = 0; j < fcSingleton<fcDataManager>.Instance._lstOutpostRewardInfo.Count; ++j ) {
 						List<fcDataInfoReward> reward;
 						if ( fcUIUtil.GetContentsRewardOutPost( fcSingleton<fcDataManager>.Instance._lstOutpostRewardInfo[ j ], (fcUI_OutpostRewardPopup.eDay)i, out reward_day7, out reward ) ) {

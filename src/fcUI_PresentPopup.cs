@@ -163,7 +163,7 @@ public class fcUI_PresentPopup : fcUI_Lobby_PopupBase
 
 		// Walks categories from Goods up to 3, assuming Goods is 0 and exactly four categories map
 		// to the four tabs.
-		for (PRESENT_CALL_TYPE type = PRESENT_CALL_TYPE.Goods; (int)type < 4; ++type)
+		for (PRESENT_CALL_TYPE type = PRESENT_CALL_TYPE.Goods; (int)type < (int)PRESENT_CALL_TYPE.Max; ++type)
 		{
 			SetNewTagCount((int)type, fcSingleton<fcPlayerInfo>.Instance.GetPresentCount(type));
 			if(updateAck) _dicUpdateTimePresentType[type] = System.DateTime.Now.AddSeconds(10);

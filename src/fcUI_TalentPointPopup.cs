@@ -203,7 +203,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			}
 			// Every loop over classes covers enum values from Defender up to 6, matching the
 			// size-7 arrays indexed by class value.
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				int classIndex = (int)heroClass;
 				if (_tglClassType.Length > classIndex && _tglClassType[classIndex] != null)
@@ -276,7 +276,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 	{
 		for (int preset = 0; preset < 6; preset++)
 		{
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				// Fills all 12 stat types, including level 0, so origin dictionaries are never
 				// empty after _Init.
@@ -295,7 +295,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 
 	private void SetTalentPointUsedCount()
 	{
-		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 		{
 			SetTalentPointUsedCountByType(heroClass);
 		}
@@ -620,7 +620,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			{
 				continue;
 			}
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				if (changeList.ContainsKey(heroClass) && changeList[heroClass].Count > 0)
 				{
@@ -674,7 +674,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 		Dictionary<fcE_HERO_CLASS, Dictionary<HERO_TALENT_STAT_TYPE, int>> changeList = GetTelentPointList(_lstChangeTalentPoint, presetIndex);
 		TalentInfoPreset talentInfoPreset = new TalentInfoPreset();
 		fcSingleton<fcPlayerInfo>.Instance.playerTalentInfo._player_talent_info_preset[presetIndex]._preset_name.CopyTo(talentInfoPreset._preset_name, 0);
-		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 		{
 			// The packet's class array is offset by one from the enum value. Classes whose index
 			// falls outside that array are not sent.
@@ -716,7 +716,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 		}
 		foreach (Dictionary<fcE_HERO_CLASS, Dictionary<HERO_TALENT_STAT_TYPE, int>> changeList in _lstChangeTalentPoint.Values)
 		{
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				if (changeList.ContainsKey(heroClass) && changeList[heroClass].Count > 0)
 				{

@@ -127,7 +127,7 @@ public class fcUserConfig : fcSingleton<fcUserConfig>
     /// There is one byte per StageType value below 15. LoadUserConfig fills indexes 0..14, and a
     /// StageType cast to 15 or more would fall outside the array.
     /// </summary>
-    private byte[] _battleSpeed_type_contents = new byte[15];
+    private byte[] _battleSpeed_type_contents = new byte[(int)StageType.Count];
 
     public float _user_cam_zoom = 8.400001f;
 
@@ -277,7 +277,7 @@ public class fcUserConfig : fcSingleton<fcUserConfig>
 
         // The loop runs from StageType.Normal up to 15 and stores each speed under "BATTLE_SPEED_"
         // plus the enum name. Renaming a StageType member orphans its saved speed.
-        for (StageType i = StageType.Normal; (int)i < 15; i++)
+        for (StageType i = StageType.Normal; (int)i < (int)StageType.Count; i++)
         {
             // Zero is written first so a missing key leaves 0 instead of the previous character's
             // value.
