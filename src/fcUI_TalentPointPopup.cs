@@ -87,7 +87,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 	/// One list item per preset, indices 0..5. Index 4 is the arena preset and 5 is the guild
 	/// battle preset.
 	/// </summary>
-	private fcUI_TalentPointPresetItem[] _lstPresetItem = new fcUI_TalentPointPresetItem[6];
+	private fcUI_TalentPointPresetItem[] _lstPresetItem = new fcUI_TalentPointPresetItem[fcE_CONST.MAX_PRESET_COUNT];
 
 	private byte _presetIndex;
 
@@ -195,7 +195,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			fcUIUtil.SetGameTextToChild(_btnChangeName, "Text", "UI_ChangeName_Title_PlayerNick");
 		}
 		GameObject presetItemPrefab = fcResourceManager.LoadPrefab(AssetName.Prefab.TALENTPOINT_PRESETITEM);
-		for (int preset = 0; preset < 6; preset++)
+		for (int preset = 0; preset < fcE_CONST.MAX_PRESET_COUNT; preset++)
 		{
 			if (!_lstOriginTalentPoint.ContainsKey(preset))
 			{
@@ -274,7 +274,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 	/// </summary>
 	private void _Init()
 	{
-		for (int preset = 0; preset < 6; preset++)
+		for (int preset = 0; preset < fcE_CONST.MAX_PRESET_COUNT; preset++)
 		{
 			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
@@ -532,7 +532,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 		// The content height never goes below the scroll rect's default size.
 		sizeDelta.y = Mathf.Max(_scrollRect.defaultContentSize.y, _gridLayoutGroup.preferredHeight);
 		_scrollRect.content.sizeDelta = sizeDelta;
-		for (int k = 0; k < 6; k++)
+		for (int k = 0; k < fcE_CONST.MAX_PRESET_COUNT; k++)
 		{
 			if ((bool)_lstPresetItem[k])
 			{
@@ -613,7 +613,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			return;
 		}
 		_lstChagnePreset.Clear();
-		for (int preset = 0; preset < 6; preset++)
+		for (int preset = 0; preset < fcE_CONST.MAX_PRESET_COUNT; preset++)
 		{
 			Dictionary<fcE_HERO_CLASS, Dictionary<HERO_TALENT_STAT_TYPE, int>> changeList = GetTelentPointList(_lstChangeTalentPoint, preset);
 			if (changeList.Count <= 0)
