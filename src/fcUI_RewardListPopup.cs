@@ -362,7 +362,7 @@ public class fcUI_RewardListPopup : fcUI_PopupBase
 							fcDataInfoItem itemData = null;
 							if(rewardList[0].p_is_not_serial_no)
 							{
-								//Unity_L10N_072 고대유적 재화 아이템2의 보상에서 시리얼 넘버가 키값으로 들어가서 Dictionary에서 다시 찾는데 실패하는 버그가 존재합니다.
+								// For these rewards (e.g. ancient ruins currency items) p_serial_no holds the item key, not an inventory serial.
 								//시리얼 넘버가 키값으로 오기 때문에 데이터에서 키값으로 접근할 수 없다
 								itemData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoItem>((int)rewardList[0].p_serial_no, fcE_DATAINFO_TYPE.Item);
 							}
@@ -403,7 +403,7 @@ public class fcUI_RewardListPopup : fcUI_PopupBase
 							resultItemAmount = fcSingleton<fcGameText>.Instance.GetText("UI_CraftItemAmount");
 							break;
 						case fcUI_Define.UI_RewardListPopup.RewardType.Costume:
-							//Unity_L10N_072 코스튬 보상의 경우 바로 내용을 채운다.
+							// 코스튬 보상의 경우 바로 내용을 채운다.
 							int costumeKey = (int)rewardList[0].p_serial_no;
 							if(fcSingleton<fcDataManager>.Instance._dataHeroCostumeByCostumeKey.ContainsKey(costumeKey))
 							{
@@ -421,7 +421,7 @@ public class fcUI_RewardListPopup : fcUI_PopupBase
 					// placeholders.
 					if (resultItemName != string.Empty)
 					{
-						//Unity_L10N_072 코스튬 보상의 경우 완성된 문장이 주어진다. 그대로 사용한다
+						// 코스튬 보상의 경우 완성된 문장이 주어진다. 그대로 사용한다
 						if(rewardList[0].rewardType == fcUI_Define.UI_RewardListPopup.RewardType.Costume)
 						{
 							_txtItemName.text = resultItemName;

@@ -470,7 +470,7 @@ public class fcUI_StageInfoPopup : fcUI_StageInfoPopupBase
 					bool isEnoughItem = stamina_info._stamina >= useStamina;
 					string staminaValue = fcUIUtil.ConvertNumberToString(stamina_info._stamina);
 
-					// Reset comes from a helper not shown here; the builder is cleared before each
+					// Reset is the StringBuilder extension in string_Expension; the builder is cleared before each
 					// text is built.
 					_sbAdventureStaminaValue.Reset();
 					if (isEnoughItem)
