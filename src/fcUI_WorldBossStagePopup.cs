@@ -136,14 +136,13 @@ public class fcUI_WorldBossStagePopup : fcUI_StageInfoPopupBase
                 {
                     fcGameText.SetText("UI_StageInfoPopup_TicketAmount");
 
-                    // Despite the name, true means the player has enough tickets; only a shortfall
-                    // turns the count red.
-                    bool isLackStamina = (long)stamina_info._stamina >= useStamina;
+                    // Only a shortfall turns the count red.
+                    bool isEnoughStamina = (long)stamina_info._stamina >= useStamina;
 
                     string valueString = fcUIUtil.ConvertNumberToString(stamina_info._stamina);
                     string_Expension.Reset(_sbStaminaValue);
 
-                    if (isLackStamina)
+                    if (isEnoughStamina)
                     {
                         _sbStaminaValue.Append(valueString);
                     }
@@ -154,7 +153,7 @@ public class fcUI_WorldBossStagePopup : fcUI_StageInfoPopupBase
                         _sbStaminaValue.Append("</color>");
                     }
 
-                    _txtTicketAmount.supportRichText = !isLackStamina;
+                    _txtTicketAmount.supportRichText = !isEnoughStamina;
 
                     // fcGameText holds one shared scratch text, so SetText, Replace and reading
                     // p_temp_text must run in this order with no other use in between.
