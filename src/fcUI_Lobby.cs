@@ -320,10 +320,10 @@ public class fcUI_Lobby : fcUIBase, fcUI_ISubPanel
 
 		// Compares against local DateTime.Now, so the window depends on the device clock matching
 		// the stored times.
-		double tmp = (starGate._startRemain - DateTime.Now).TotalSeconds;
+		double secondsToStart = (starGate._startRemain - DateTime.Now).TotalSeconds;
 
 		//아직 스타게이트 안됨
-		if( tmp > 0 )
+		if( secondsToStart > 0 )
 		{
 			_btn_hottime.gameObject.SetActive(false) ;
 			return;
@@ -745,13 +745,13 @@ public class fcUI_Lobby : fcUIBase, fcUI_ISubPanel
 						newObjectRectTransform.anchoredPosition3D = 
 							new Vector3(position.x, position.y + ( newObjectRectTransform.sizeDelta.y * 0.5f ), newObjectRectTransform.anchoredPosition3D.z);
 
-						fcUI_LobbySpeechBox component = newObject.GetComponent<fcUI_LobbySpeechBox>();
+						fcUI_LobbySpeechBox speechBox = newObject.GetComponent<fcUI_LobbySpeechBox>();
 
-						if( component != null )
+						if( speechBox != null )
 						{
 							// The speech box is shown for 3 seconds; creation and teardown belong
 							// to the prefab and fcUI_LobbySpeechBox.
-							component.ShowSpeech( msg, 3f );
+							speechBox.ShowSpeech( msg, 3f );
 						}
 					}
 				}

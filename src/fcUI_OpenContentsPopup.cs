@@ -284,11 +284,11 @@ public class fcUI_OpenContentsPopup : fcUI_PopupBase
 
 				// The speed comes from the distance left at the start. For example, starting at
 				// 0.4 gives 0.6 per second times 3, or about 0.33 seconds to reach 1.
-				float temp			= 1f - _scroll_rect.horizontalNormalizedPosition;							// 남은값
-				float temp2			= _scroll_rect.horizontalNormalizedPosition;	// 현재값
-				while ( temp2 < 1f ) {
-					temp2 = Mathf.Min( temp2 + Time.deltaTime * temp * 3f, 1f );
-					_scroll_rect.horizontalNormalizedPosition = temp2;
+				float remainDistance			= 1f - _scroll_rect.horizontalNormalizedPosition;							// 남은값
+				float scrollPosition			= _scroll_rect.horizontalNormalizedPosition;	// 현재값
+				while ( scrollPosition < 1f ) {
+					scrollPosition = Mathf.Min( scrollPosition + Time.deltaTime * remainDistance * 3f, 1f );
+					_scroll_rect.horizontalNormalizedPosition = scrollPosition;
 					yield return null;
 				}
 				yield return new WaitForSeconds( 0.05f );

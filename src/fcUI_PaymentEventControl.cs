@@ -507,16 +507,16 @@ public class fcUI_PaymentEventControl : fcMonoSync
 
         foreach(fcDataInfoShopBase x in dailyPackageList)
         {
-            fcDataInfoCashShop temp = x as fcDataInfoCashShop;
+            fcDataInfoCashShop cashShopData = x as fcDataInfoCashShop;
             // If both keys had the same premium flag, the later one overwrites the earlier and the
             // other slot reads as sold out.
-            if (temp._premium)
+            if (cashShopData._premium)
             {
-                premiumData = temp;
+                premiumData = cashShopData;
 
             }
             else
-                normalData = temp;
+                normalData = cashShopData;
         }
 
         _DPInfo = new fcShopDailyPackageInfo(normalData == null, premiumData == null);

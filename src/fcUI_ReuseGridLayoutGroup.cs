@@ -236,15 +236,15 @@ public class fcUI_ReuseGridLayoutGroup : fcUI_GridLayoutGroup, IInfiniteScrollSe
             return;
         }
         
-        int flag = 0;
+        int scrollDirection = 0;
 
-        // flag is -1 when the view moved up since the last frame and 1 when it moved down; an
+        // scrollDirection is -1 when the view moved up since the last frame and 1 when it moved down; an
         // unchanged position leaves the frame without work.
         if (anchoredPosition != _moveScroll) {
-            flag = anchoredPosition > _moveScroll ? -1 : 1;
+            scrollDirection = anchoredPosition > _moveScroll ? -1 : 1;
             _moveScroll = anchoredPosition;
         }
-        if (0 == flag) {
+        if (0 == scrollDirection) {
 
             return;
         }
@@ -252,7 +252,7 @@ public class fcUI_ReuseGridLayoutGroup : fcUI_GridLayoutGroup, IInfiniteScrollSe
         /// 한 프레임 전의 현재 스크롤 데이터 index.
         int pre_current_itemno = _currentItemNo;
 
-        if (flag > 0) {
+        if (scrollDirection > 0) {
             // 그냥 scroll 했을 때.
             while (anchoredPosition + _diffEndCreateItemPosition - _diffPreFramePosition < -itemScale + gapValue && _currentItemNo < maxCount) {
                 // scroll 되면 아이템 위치 조정해서 다시 배치한다.
@@ -266,7 +266,7 @@ public class fcUI_ReuseGridLayoutGroup : fcUI_GridLayoutGroup, IInfiniteScrollSe
                     _diffPreFramePosition = GetAddFramePositionValue(scrollUpItemNo, -itemScale);
                 }
             }
-        } else if (flag < 0) {
+        } else if (scrollDirection < 0) {
             int current_itemno = Mathf.Max(_currentItemNo - lstScrollItem.Count, 0);
         
             // Scrolling up: current_itemno is the data index just above the first pooled item, so
@@ -407,9 +407,9 @@ public class fcUI_ReuseGridLayoutGroup : fcUI_GridLayoutGroup, IInfiniteScrollSe
 
         // Counts children on the lowest row, exact float equality with its y, which gives how many
         // items one scroll-up step moves.
-        List<RectTransform> temp = lstChildren.FindAll(item => item.anchoredPosition.y == -diffPos);
+        List<RectTransform> bottomRowChildren = lstChildren.FindAll(item => item.anchoredPosition.y == -diffPos);
 
-        return temp.Count;
+        return bottomRowChildren.Count;
     }
 
     /// <summary>

@@ -75,10 +75,10 @@ public class fcUI_Shop_NpcMent : fcMono
 
         // Random.Range with ints excludes the maximum, so the index stays within the list; an
         // empty list would throw here.
-        fcDataInfoNpcMent temp = listNpcMent[Random.Range(0, listNpcMent.Count)];
+        fcDataInfoNpcMent npcMent = listNpcMent[Random.Range(0, listNpcMent.Count)];
         if (_imgNpcFace)
         {
-            Sprite __sprite = fcResourceManager.Load<Sprite>(temp._npcImg, fcE_Preload_Type.None);
+            Sprite __sprite = fcResourceManager.Load<Sprite>(npcMent._npcImg, fcE_Preload_Type.None);
             // A sprite that fails to load keeps the previous image instead of clearing it.
             if (__sprite)
             {
@@ -88,7 +88,7 @@ public class fcUI_Shop_NpcMent : fcMono
 
         if (_imgMentBox)
         {
-            Sprite __sprite = fcResourceManager.Load<Sprite>(temp._speechBubbleImg, fcE_Preload_Type.None);
+            Sprite __sprite = fcResourceManager.Load<Sprite>(npcMent._speechBubbleImg, fcE_Preload_Type.None);
             if (__sprite)
             {
                 _imgMentBox.sprite = __sprite;
@@ -97,12 +97,12 @@ public class fcUI_Shop_NpcMent : fcMono
 
         if (_txtMent)
         {
-            _txtMent.text = temp._mentText;
+            _txtMent.text = npcMent._mentText;
         }
 
         if (_txtNpcName)
         {
-            _txtNpcName.text = temp._npcName;
+            _txtNpcName.text = npcMent._npcName;
         }
 
         if (_actionWave)

@@ -115,10 +115,10 @@ public class fcUI_StageInfoPopup2 : fcUI_StageInfoPopupBase
 				{
 					fcGameText.SetText("UI_StageInfoPopup_TicketAmount");
 					// With 1 ticket and a cost of 2, this is false and the count is drawn red.
-					bool flag = (long)stamina_info._stamina >= useStamina;
+					bool isEnoughStamina = (long)stamina_info._stamina >= useStamina;
 					string text = fcUIUtil.ConvertNumberToString(stamina_info._stamina);
 					string_Expension.Reset(this._sbOutpostStaminaValue);
-					if (flag)
+					if (isEnoughStamina)
 					{
 						this._sbOutpostStaminaValue.Append(text);
 					}
@@ -130,7 +130,7 @@ public class fcUI_StageInfoPopup2 : fcUI_StageInfoPopupBase
 					}
 					// Rich text is only enabled when the colour tags are present, so a plain
 					// number is never parsed as markup.
-					this._txtTicketAmount.supportRichText = !flag;
+					this._txtTicketAmount.supportRichText = !isEnoughStamina;
 					fcGameText.Replace("{currentValue}", this._sbOutpostStaminaValue.ToString());
 					fcGameText.Replace("{needValue}", fcUIUtil.ConvertNumberToString(maxStamina));
 					this._txtTicketAmount.text = fcGameText.p_temp_text;
@@ -188,9 +188,9 @@ public class fcUI_StageInfoPopup2 : fcUI_StageInfoPopupBase
 				// whether to continue or start from the beginning.
 				if (outpostData != null && outpostData.stageSkipStep > 1)
 				{
-					string arg = fcSingleton<fcGameText>.Instance.GetText(string.Format("UI_Preference_Outpost_Filter{0}", fcSingleton<fcPlayerInfo>.Instance.outpostInfo.wday), true);
-					string arg2 = fcSingleton<fcGameText>.Instance.GetText("UI_Outpost_Continued", true);
-					fcSingleton<fcUIManager>.Instance.ShowAskContinueOutpostPopup(arg2.Replace("{Value}", arg), new Callback<fcUI_AskContinueOutpostPopup.MessageType>(this.MessageBoxHandle_StartOutpost));
+					string dayText = fcSingleton<fcGameText>.Instance.GetText(string.Format("UI_Preference_Outpost_Filter{0}", fcSingleton<fcPlayerInfo>.Instance.outpostInfo.wday), true);
+					string continuedText = fcSingleton<fcGameText>.Instance.GetText("UI_Outpost_Continued", true);
+					fcSingleton<fcUIManager>.Instance.ShowAskContinueOutpostPopup(continuedText.Replace("{Value}", dayText), new Callback<fcUI_AskContinueOutpostPopup.MessageType>(this.MessageBoxHandle_StartOutpost));
 				}
 				else
 				{

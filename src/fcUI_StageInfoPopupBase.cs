@@ -116,12 +116,12 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 			while (enumerator.MoveNext())
 			{
 				GameObject current = enumerator.Current;
-				GameObject gameObject = null;
-				fcUIUtil.CreateUIInstanceObject(out gameObject, fcResourceManager.LoadPrefab(AssetName.Prefab.HERO_COMMON_INFO, fcE_Preload_Type.None, true), current, string.Empty);
-				fcUI_HeroCommonInfo component = gameObject.GetComponent<fcUI_HeroCommonInfo>();
-				component.rectTransform.localPosition = Vector3.zero;
-				fcUIUtil.SetLocalScale(component.rectTransform, gameObject.GetComponent<RectTransform>().sizeDelta);
-				this._lstHeroDragInfo.Add(component);
+				GameObject goHeroInfo = null;
+				fcUIUtil.CreateUIInstanceObject(out goHeroInfo, fcResourceManager.LoadPrefab(AssetName.Prefab.HERO_COMMON_INFO, fcE_Preload_Type.None, true), current, string.Empty);
+				fcUI_HeroCommonInfo heroCommonInfo = goHeroInfo.GetComponent<fcUI_HeroCommonInfo>();
+				heroCommonInfo.rectTransform.localPosition = Vector3.zero;
+				fcUIUtil.SetLocalScale(heroCommonInfo.rectTransform, goHeroInfo.GetComponent<RectTransform>().sizeDelta);
+				this._lstHeroDragInfo.Add(heroCommonInfo);
 			}
 		}
 		for (int i = 0; i < this._lstHeroDeckSlotToggle.Count; i++)
@@ -129,9 +129,9 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 			// The index is copied into a local so that each listener keeps its own value instead
 			// of sharing the loop variable.
 			int heroDeckIndex = i;
-			this._lstHeroDeckSlotToggle[i].onValueChanged.AddListener(delegate(bool arg0)
+			this._lstHeroDeckSlotToggle[i].onValueChanged.AddListener(delegate(bool isOn)
 			{
-				this._OnHandleChangeHeroDeck(arg0, heroDeckIndex);
+				this._OnHandleChangeHeroDeck(isOn, heroDeckIndex);
 			});
 		}
 		if (this._btnPreset)
@@ -139,18 +139,18 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 			this._btnPreset.onClick.AddListener(new UnityEngine.Events.UnityAction(this._OnHandle_OpenPreset));
 			this._rtArrow = fcUIUtil.FindComponent<RectTransform>(this._btnPreset.gameObject, "Arrow");
 		}
-		GameObject gameObject2 = fcUIUtil.FindChild(base.gameObject, "TalentpointSlot");
-		this._rtPresetContent = fcUIUtil.FindComponent<RectTransform>(gameObject2, "Content");
-		GameObject gameObject3 = fcResourceManager.LoadPrefab(AssetName.Prefab.TALENTPOINT_PRESETITEM, fcE_Preload_Type.None, true);
-		int num = 0;
+		GameObject goTalentpointSlot = fcUIUtil.FindChild(base.gameObject, "TalentpointSlot");
+		this._rtPresetContent = fcUIUtil.FindComponent<RectTransform>(goTalentpointSlot, "Content");
+		GameObject presetItemPrefab = fcResourceManager.LoadPrefab(AssetName.Prefab.TALENTPOINT_PRESETITEM, fcE_Preload_Type.None, true);
+		int presetItemCount = 0;
 		for (int j = 0; j < 5; j++)
 		{
-			if (gameObject3 != null && this._presetScrollList != null)
+			if (presetItemPrefab != null && this._presetScrollList != null)
 			{
-				GameObject gameObject4 = null;
-				fcUIUtil.CreateUIInstanceObject(out gameObject4, gameObject3, this._presetScrollList.content.gameObject, string.Empty);
-				this._lstPresetItem[j] = gameObject4.GetComponent<fcUI_TalentPointPresetItem>();
-				num++;
+				GameObject goPresetItem = null;
+				fcUIUtil.CreateUIInstanceObject(out goPresetItem, presetItemPrefab, this._presetScrollList.content.gameObject, string.Empty);
+				this._lstPresetItem[j] = goPresetItem.GetComponent<fcUI_TalentPointPresetItem>();
+				presetItemCount++;
 			}
 		}
 		if (this._presetScrollList && this._presetScrollList.content)
@@ -158,7 +158,7 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 			this._presetGrid = this._presetScrollList.content.GetComponent<GridLayoutGroup>();
 			// Sizes the content to hold exactly the items created. With a cell height of 100,
 			// spacing of 10 and 5 items: 5×100 + 4×10 = 540.
-			this._presetScrollList.content.sizeDelta = new Vector2(this._presetScrollList.content.sizeDelta.x, this._presetGrid.cellSize.y * (float)num + this._presetGrid.spacing.y * (float)(num - 1));
+			this._presetScrollList.content.sizeDelta = new Vector2(this._presetScrollList.content.sizeDelta.x, this._presetGrid.cellSize.y * (float)presetItemCount + this._presetGrid.spacing.y * (float)(presetItemCount - 1));
 		}
 		if (this._presetTweenPos)
 		{
@@ -253,34 +253,34 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 	{
 		// The loop is bounded by both the deck size and the number of views. Extra heroes are
 		// neither shown nor counted.
-		HeroInfo[] array = fcSingleton<fcPlayerInfo>.Instance.deckInfo[this._heroDeckIndex];
-		float num = 0f;
-		for (int i = 0; i < array.Length; i++)
+		HeroInfo[] deckHeroes = fcSingleton<fcPlayerInfo>.Instance.deckInfo[this._heroDeckIndex];
+		float totalScore = 0f;
+		for (int i = 0; i < deckHeroes.Length; i++)
 		{
 			if (i >= this._lstHeroDragInfo.Count)
 			{
 				break;
 			}
-			fcUI_HeroCommonInfo fcUI_HeroCommonInfo = this._lstHeroDragInfo[i];
-			bool flag = array != null && array[i] != null && array[i].hero_no != 0UL;
-			fcUI_HeroCommonInfo.gameObject.SetActive(flag);
-			if (flag)
+			fcUI_HeroCommonInfo heroCommonInfo = this._lstHeroDragInfo[i];
+			bool hasHero = deckHeroes != null && deckHeroes[i] != null && deckHeroes[i].hero_no != 0UL;
+			heroCommonInfo.gameObject.SetActive(hasHero);
+			if (hasHero)
 			{
-				HeroInfo heroInfo = array[i];
+				HeroInfo heroInfo = deckHeroes[i];
 				// The score depends on the selected preset, so a preset change has to recompute
 				// it.
-				num += fcUIUtil.ComputeHeroScore((int)this._presetIndex, heroInfo.hero_key, heroInfo.hero_no);
-				fcUI_HeroCommonInfo.SetData(heroInfo, false, false, false, true);
+				totalScore += fcUIUtil.ComputeHeroScore((int)this._presetIndex, heroInfo.hero_key, heroInfo.hero_no);
+				heroCommonInfo.SetData(heroInfo, false, false, false, true);
 			}
 		}
 		if (this._txtHeroDeckPointValue)
 		{
 			fcGameText.SetText("UI_StageInfoPopup_HeroDeckPointValue");
 			// The summed score is truncated to an int for display.
-			fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString((int)num));
+			fcGameText.Replace("{Value}", fcUIUtil.ConvertNumberToString((int)totalScore));
 			this._txtHeroDeckPointValue.text = fcGameText.p_temp_text;
 		}
-		return num;
+		return totalScore;
 	}
 
 	protected void _SetStageData(fcDataInfoStage data_stage)

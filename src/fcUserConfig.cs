@@ -50,23 +50,23 @@ public class fcUIM_Option_Info
     {
         // A throwaway instance supplies the field defaults, so this method and the field
         // initializers cannot drift apart.
-        fcUIM_Option_Info temp = new fcUIM_Option_Info();
-        _bgmSoundVolume = temp._bgmSoundVolume;
-        _effectSoundVolume = temp._effectSoundVolume;
-        _isBGMSoundMute = temp._isBGMSoundMute;
-        _isEffectSoundMute = temp._isEffectSoundMute;
-		_isSkillUI_LeftHand = temp._isSkillUI_LeftHand;
-		_use_action_camera = temp._use_action_camera;
-		_is_shake_camera = temp._is_shake_camera;
-		_use_damageText = temp._use_damageText;
-		_use_bossCutscene = temp._use_bossCutscene;
-		_target_fps = temp._target_fps;
+        fcUIM_Option_Info defaults = new fcUIM_Option_Info();
+        _bgmSoundVolume = defaults._bgmSoundVolume;
+        _effectSoundVolume = defaults._effectSoundVolume;
+        _isBGMSoundMute = defaults._isBGMSoundMute;
+        _isEffectSoundMute = defaults._isEffectSoundMute;
+		_isSkillUI_LeftHand = defaults._isSkillUI_LeftHand;
+		_use_action_camera = defaults._use_action_camera;
+		_is_shake_camera = defaults._is_shake_camera;
+		_use_damageText = defaults._use_damageText;
+		_use_bossCutscene = defaults._use_bossCutscene;
+		_target_fps = defaults._target_fps;
 
 		// This copies element by element instead of assigning the array, so any code holding a
 		// reference to _alarm_check sees the reset values.
 		for( int i = 0; i < _alarm_check.Length; i ++ )
 		{
-			_alarm_check[i] = temp._alarm_check[i];
+			_alarm_check[i] = defaults._alarm_check[i];
 		}
     }
 }

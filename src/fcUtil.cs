@@ -85,15 +85,15 @@ public static partial class fcUtil
 	}
 	
 	// 스트링으로 부터 벡터를 가져온다. 형식 x, y, z
-	public static Vector3 GetVector3ByString( string temp )
+	public static Vector3 GetVector3ByString( string text )
 	{
-		if ( temp == string.Empty )
+		if ( text == string.Empty )
 			return Vector3.zero;
 		
 		Vector3 v3Temp = new Vector3();
 		
 		List<float> fList = new List<float>();
-		temp.GetSplitList( ',', ref fList );
+		text.GetSplitList( ',', ref fList );
 		
 		if ( fList.Count != 3 )
 			return Vector3.zero;
