@@ -215,8 +215,8 @@ public class fcUI_JewelItem : fcUI_ItemBase
             _SetMenuOpen(fcE_MenuType.Upgrade,          key != 0 && _jewelInfo.p_Grade < ITEM_GRADE_TYPE.Grade7);
             _SetMenuOpen(fcE_MenuType.DropInfo,         jewlInfo.JewelData.p_rewardPlaceInfoCount > 0);
 
-            // Message 1 tells the inventory slide a menu opened for this cell, and message 2 on
-            // close tells it the menu closed. This is sent only when the state changes.
+            // OpenSelectMenu tells the inventory slide a menu opened for this cell, and CloseSelectMenu
+            // tells it the menu closed. This is sent only when the state changes.
             fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, (int)fcUI_JewelPanel.fcE_Sub_Type.OpenSelectMenu, (object)this);
 
             _isOpenMenu = true;

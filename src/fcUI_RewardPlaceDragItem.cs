@@ -564,7 +564,7 @@ public class fcUI_RewardPlaceDragItem : fcMono {
                 fcUI_RewardPlaceInfo_RegionReward regionReward = _rewardPlaceInfo.rewardPlaceValue as fcUI_RewardPlaceInfo_RegionReward;
 
                 fcDataInfoStageRegion region = regionReward.p_stage_region;
-                // Message id 2 carries continent, region key and the requested difficulty.
+                // FocusRegion carries continent, region key and the requested difficulty.
                 fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap,(int)fcUI_Battle_Mission.fcE_Sub_Type.FocusRegion, region._continent, region._regionKey, this._stage_difficulty);
             }
             break;
