@@ -81,7 +81,7 @@ public class fcUI_MiniMapPosition : MonoBehaviour
 		// 수정시 fcE_MiniMap_Position_Type.RegionBoss도 확인 할것
 		case fcE_MiniMap_Position_Type.Normal:
 		case fcE_MiniMap_Position_Type.Adventure:
-			var s = GetMinimapStage<fcUI_MiniMapIconStage>( ref isNew );
+			var stageIcon = GetMinimapStage<fcUI_MiniMapIconStage>( ref isNew );
 			// Created only once; later calls reuse the same icon and just refresh its data.
 			if ( null == _icon_ui )
 			{
@@ -89,15 +89,15 @@ public class fcUI_MiniMapPosition : MonoBehaviour
 				GameObject instance_go = GameObject.Instantiate( prefab );
 				// Instance name includes region and stage, e.g. UX_StageIcon_2_5.
 				instance_go.name = string.Format( "{0}_{1}_{2}", prefab.name, _region, _stage );
-				s = instance_go.GetComponent<fcUI_MiniMapIconStage>();
-				if ( null == s )
+				stageIcon = instance_go.GetComponent<fcUI_MiniMapIconStage>();
+				if ( null == stageIcon )
 				{
-					s = instance_go.AddComponent<fcUI_MiniMapIconStage>();
+					stageIcon = instance_go.AddComponent<fcUI_MiniMapIconStage>();
 				}
-				_icon_ui = s;
+				_icon_ui = stageIcon;
 				fcUIUtil.ChangeParent( instance_go, this.gameObject );
 			}
-			s.SetData( data );
+			stageIcon.SetData( data );
 			break;
 
 		// 수정시 fcE_MiniMap_Position_Type.Normal도 확인 할것
@@ -106,27 +106,27 @@ public class fcUI_MiniMapPosition : MonoBehaviour
 			// later.
 			if ( null != data )
 			{
-				var s2 = GetMinimapStage<fcUI_MiniMapIconStage>( ref isNew );
+				var bossIcon = GetMinimapStage<fcUI_MiniMapIconStage>( ref isNew );
 				if ( null == _icon_ui )
 				{
 					GameObject prefab = fcResourceManager.LoadPrefab( "UX_StageIcon", fcE_Preload_Type.None );
 					GameObject instance_go = GameObject.Instantiate( prefab );
 					instance_go.name = string.Format( "{0}_{1}_{2}", prefab.name, _region, _stage );
-					s2 = instance_go.GetComponent<fcUI_MiniMapIconStage>();
-					if ( null == s2 )
+					bossIcon = instance_go.GetComponent<fcUI_MiniMapIconStage>();
+					if ( null == bossIcon )
 					{
-						s2 = instance_go.AddComponent<fcUI_MiniMapIconStage>();
+						bossIcon = instance_go.AddComponent<fcUI_MiniMapIconStage>();
 					}
-					_icon_ui = s2;
+					_icon_ui = bossIcon;
 					fcUIUtil.ChangeParent( instance_go, this.gameObject );
 				}
-				s2.SetData( data );
-				fcUIUtil.SetActive( s2, true );
+				bossIcon.SetData( data );
+				fcUIUtil.SetActive( bossIcon, true );
 			}
 			else
 			{
-				var s3 = _icon_ui as fcUI_MiniMapIconStage;
-				fcUIUtil.SetActive( s3, false );
+				var bossIcon = _icon_ui as fcUI_MiniMapIconStage;
+				fcUIUtil.SetActive( bossIcon, false );
 			}
 			break;
 
