@@ -116,16 +116,16 @@ public class fcUI_StageInfoPopup2 : fcUI_StageInfoPopupBase
 					fcGameText.SetText("UI_StageInfoPopup_TicketAmount");
 					// With 1 ticket and a cost of 2, this is false and the count is drawn red.
 					bool isEnoughStamina = (long)stamina_info._stamina >= useStamina;
-					string text = fcUIUtil.ConvertNumberToString(stamina_info._stamina);
+					string staminaValue = fcUIUtil.ConvertNumberToString(stamina_info._stamina);
 					string_Expension.Reset(this._sbOutpostStaminaValue);
 					if (isEnoughStamina)
 					{
-						this._sbOutpostStaminaValue.Append(text);
+						this._sbOutpostStaminaValue.Append(staminaValue);
 					}
 					else
 					{
 						this._sbOutpostStaminaValue.Append("<color=" + fcUIUtil.ConvertColorString(Color.red) + ">");
-						this._sbOutpostStaminaValue.Append(text);
+						this._sbOutpostStaminaValue.Append(staminaValue);
 						this._sbOutpostStaminaValue.Append("</color>");
 					}
 					// Rich text is only enabled when the colour tags are present, so a plain

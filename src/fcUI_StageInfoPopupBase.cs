@@ -115,9 +115,9 @@ public abstract class fcUI_StageInfoPopupBase : fcUI_PopupBase
 		{
 			while (enumerator.MoveNext())
 			{
-				GameObject current = enumerator.Current;
+				GameObject goDeckSlot = enumerator.Current;
 				GameObject goHeroInfo = null;
-				fcUIUtil.CreateUIInstanceObject(out goHeroInfo, fcResourceManager.LoadPrefab(AssetName.Prefab.HERO_COMMON_INFO, fcE_Preload_Type.None, true), current, string.Empty);
+				fcUIUtil.CreateUIInstanceObject(out goHeroInfo, fcResourceManager.LoadPrefab(AssetName.Prefab.HERO_COMMON_INFO, fcE_Preload_Type.None, true), goDeckSlot, string.Empty);
 				fcUI_HeroCommonInfo heroCommonInfo = goHeroInfo.GetComponent<fcUI_HeroCommonInfo>();
 				heroCommonInfo.rectTransform.localPosition = Vector3.zero;
 				fcUIUtil.SetLocalScale(heroCommonInfo.rectTransform, goHeroInfo.GetComponent<RectTransform>().sizeDelta);
