@@ -16,7 +16,7 @@ public class GuildBossFlow
 	internal const string List = "MainPopUp_Canvas/UI_GuildRewardListPopup/";
 	internal const string Result = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_RegionBoss/";
 	const string OpenGuild = FlowTests.Login + "; wait 7; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; ";
-	const string Stage = ModesFlow2.Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage";
+	const string Stage = LobbyAndMinimapModesFlow.Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_NowStage";
 
 	public readonly string NoTicket;
 	public readonly string Output;
@@ -41,12 +41,12 @@ public class GuildBossFlow
 				+ "click " + Reward + "Btn_RewardHelp; wait 1; show " + List.TrimEnd('/') + "; click " + List + "Btn_Close; click " + Reward + "Btn_Close; wait 1; "
 				+ "click " + Main + "SquadWarBanner/Btn_RewardHelp; wait 1; show " + List + "Scroll; click " + List + "Btn_Close; "
 				// the squad war is over: its reward taken, a second click refused
-				+ "click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; "
-				+ "click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; quit", 90, "test-device-2");
+				+ "click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + RegionsAndGuildBattlesFlow.SquadWar + "Bottom_Info2/Btn_Reward; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; "
+				+ "click " + RegionsAndGuildBattlesFlow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; quit", 90, "test-device-2");
 			// the guild opened right after login, then again once the raid is known
 			Relogin = server.Play(FlowTests.Login + "; click " + Lobby + "Btn_Activity; wait 1; click " + Lobby + "MenuList/Btn_Guild; wait 1; click " + Main + "Btn_Close; wait 5; click " + Lobby + "MenuList/Btn_Guild; wait 2; "
 				+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + Main + "Boss/Btn_Boss; wait 2; show " + Reward.TrimEnd('/') + "; "
-				+ "click " + Reward + "Btn_Close; click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + Modes2Flow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; "
+				+ "click " + Reward + "Btn_Close; click " + Main + "SquadWarBanner/Btn_SquadWar; wait 2; click " + RegionsAndGuildBattlesFlow.SquadWar + "Bottom_Info2/Btn_Reward; wait 1; "
 				// stage 1-1, her next stage
 				+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 12; show UI_Canvas_Base/UIB_BattleResult/TitlePosition; quit", 60, "test-device-2");
 		}
@@ -115,7 +115,7 @@ public class GuildBossFlowTests : IClassFixture<GuildBossFlow>
 	[Fact]
 	public void SquadWarBattleRewardIsTakenOnce()
 	{
-		Assert.Matches("(?s)screen opened " + Modes2Flow.SquadWar.TrimEnd('/') + " \"[^\"]*Get reward\".*send Packet_ReceiveGuildBattleRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Gold x2,500", _run.Output);
+		Assert.Matches("(?s)screen opened " + RegionsAndGuildBattlesFlow.SquadWar.TrimEnd('/') + " \"[^\"]*Get reward\".*send Packet_ReceiveGuildBattleRewardReq.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Gold x2,500", _run.Output);
 		Assert.Single(Regex.Matches(_run.Output, "send Packet_ReceiveGuildBattleRewardReq"));
 		Assert.Contains("recv Packet_GetGuildBattleEnemyListAck", _run.Relogin);
 		Assert.DoesNotContain("send Packet_ReceiveGuildBattleRewardReq", _run.Relogin);

@@ -16,7 +16,7 @@ public class ModesFlow
 	internal const string Rival = ArenaList + "BattleScroll/Viewport/Content/UX_ArenaPlayerItem[2]/";
 	internal const string ArenaResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_Arena/";
 	internal const string WorldBoss = Battle + "Attach/UI_Mission_WorldBossPanel/";
-	internal const string Stage = ModesFlow2.Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage";
+	internal const string Stage = LobbyAndMinimapModesFlow.Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage";
 	internal const string Pause = "UI_Canvas_Base/UIB_Battle2/Btn_Pause";
 	internal const string Chat = "UI_Canvas_Base/UIB_Battle2/UIB_Chatting";
 
@@ -33,7 +33,7 @@ public class ModesFlow
 			// J2 outpost: today's rewards, an empty deck is refused, continue from the step reached before with the second deck (the seed's Archer, then Swordman), its score; the last ticket is spent
 			+ "click " + Battle + "Btn_Outpost; wait 1; click " + Outpost + "Main/Btn_RewardList; wait 1; click MainPopUp_Canvas/UI_OutpostRewardPopup/Btn_Close; "
 			+ "click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
-			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck2; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Continue; wait 5; show " + ModesFlow2.HpBars + "; wait 8; "
+			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck2; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Continue; wait 5; show " + LobbyAndMinimapModesFlow.HpBars + "; wait 8; "
 			+ "show " + OutpostResult + "ScorePanel; click " + OutpostResult + "Btn_GetReward; wait 1; click " + OutpostResult + "Menu/Btn_TryAgain; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + OutpostResult + "Menu/Btn_Return; wait 4; show " + Outpost + "Main; "
 			// J3 arena: fight the second opponent, claim the play-point reward on the result, the rank taken shows on the tab; its carat received; no ticket left
@@ -50,7 +50,7 @@ public class ModesFlow
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_Close; click " + Battle + "Btn_Mission; wait 1; "
 			// stage 1-1 paused, continued, paused again and left by Map; then fought to its win, whose region boss found line shows in the battle's chat
 			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; click " + Pause + "; wait 1; show UIB_BattleMenu; click UIB_BattleMenu/Btn_Play; wait 1; "
-			+ "click " + Pause + "; wait 1; click UIB_BattleMenu/Btn_WorldMap; wait 4; show " + ModesFlow2.Minimap + "StageName; "
+			+ "click " + Pause + "; wait 1; click UIB_BattleMenu/Btn_WorldMap; wait 4; show " + LobbyAndMinimapModesFlow.Minimap + "StageName; "
 			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait " + Chat + "/ChattingArea; show " + Chat, 170,
 			seed: state => state.Replace("[ 2, 0, 0, 0, 0 ]", "[ 2, 1, 0, 0, 0 ]").Replace("\"Hp\": 180,", "\"Hp\": 0,").Replace("\"Hp\": 500,", "\"Hp\": 0,"));
 	}
@@ -96,11 +96,11 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 	[Fact]
 	public void OutpostIsFoughtWithTheChosenDeckAndAnEmptyDeckIsRefused()
 	{
-		string bars = System.Text.RegularExpressions.Regex.Match(_output, "> show " + ModesFlow2.HpBars + "\n(  .*\n)*").Value;
+		string bars = System.Text.RegularExpressions.Regex.Match(_output, "> show " + LobbyAndMinimapModesFlow.HpBars + "\n(  .*\n)*").Value;
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"Outpost needs at least 1 hero in the deck. \\| OK\".*send Packet_StartOutpostReq", _output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_StartOutpostReq"));
-		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_1_Archer(2)\n", bars);
-		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_2_Swordman(1)\n", bars);
+		Assert.Contains(LobbyAndMinimapModesFlow.HpBars + "/UIB_HPbar_1_Archer(2)\n", bars);
+		Assert.Contains(LobbyAndMinimapModesFlow.HpBars + "/UIB_HPbar_2_Swordman(1)\n", bars);
 	}
 
 	[Fact]
@@ -128,7 +128,7 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 		Assert.Matches("(?s)^[^\n]*\n.*scene 3 BattleScene.*> click " + ModesFlow.Pause + "\n[^\n]*send Packet_BattlePauseReq\n.*recv Packet_BattlePauseAck\n"
 			+ "(?:(?!recv Packet_AttackInfoAck).)*> show UIB_BattleMenu\n  UI_ChattingCanvas/UIB_BattleMenu\n  UI_ChattingCanvas/UIB_BattleMenu/StageName \"Stage 1-1\"\n.*Btn_Play/Next_Text \"Continue\"\n.*Btn_WorldMap/WorldMap_Text \"Map\"\n"
 			+ ".*> click UIB_BattleMenu/Btn_Play\n[^\n]*send Packet_BattlePauseReq\n.*recv Packet_AttackInfoAck.*> click " + ModesFlow.Pause + "\n[^\n]*send Packet_BattlePauseReq\n"
-			+ ".*> click UIB_BattleMenu/Btn_WorldMap\n.*send Packet_ExitBattleReq.*recv Packet_ExitBattleAck\n.*scene 2 MainScene\n.*" + ModesFlow2.Minimap + "StageName \"First Region\"", fight);
+			+ ".*> click UIB_BattleMenu/Btn_WorldMap\n.*send Packet_ExitBattleReq.*recv Packet_ExitBattleAck\n.*scene 2 MainScene\n.*" + LobbyAndMinimapModesFlow.Minimap + "StageName \"First Region\"", fight);
 		Assert.DoesNotContain("There is no Resource Info : UIB_BATTLEMENU.PREFAB", _output);
 	}
 
@@ -143,7 +143,7 @@ public class ModesFlowTests : IClassFixture<ModesFlow>
 /// <summary>
 /// The second played run: the battle modes reached from the lobby and the minimap.
 /// </summary>
-public class ModesFlow2
+public class LobbyAndMinimapModesFlow
 {
 	internal const string Minimap = ModesFlow.Battle + "Attach/UI_Mission_MinimapPanel/";
 	internal const string BossList = "MainPopUp_Canvas/UI_StageBossLobbyPopup/Scroll/Viewport/Content/";
@@ -159,7 +159,7 @@ public class ModesFlow2
 
 	public readonly string Output;
 
-	public ModesFlow2()
+	public LobbyAndMinimapModesFlow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; "
 			// J7 hot time: the lobby's hot-time button, a gate, ten heroes cost more stamina than there is, five are sent; their trip (skipped to its end) and rewards
@@ -190,11 +190,11 @@ public class ModesFlow2
 	}
 }
 
-public class ModesFlow2Tests : IClassFixture<ModesFlow2>
+public class LobbyAndMinimapModesFlowTests : IClassFixture<LobbyAndMinimapModesFlow>
 {
 	readonly string _output;
 
-	public ModesFlow2Tests(ModesFlow2 flow)
+	public LobbyAndMinimapModesFlowTests(LobbyAndMinimapModesFlow flow)
 	{
 		_output = flow.Output;
 	}
@@ -202,7 +202,7 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	[Fact]
 	public void RegionBossFightEndsTheBossAndItsRewardGoesByDamageRank()
 	{
-		Assert.Matches("(?s)" + ModesFlow2.BossList + "UI_StageBossLobbyItem/Finder/Name \"Alice\".*UI_StageBossLobbyItem\\[2\\]/Finder/Name \"Tester\".*send Packet_GetRegionBossInfoReq.*recv Packet_GetRegionBossRankAck"
+		Assert.Matches("(?s)" + LobbyAndMinimapModesFlow.BossList + "UI_StageBossLobbyItem/Finder/Name \"Alice\".*UI_StageBossLobbyItem\\[2\\]/Finder/Name \"Tester\".*send Packet_GetRegionBossInfoReq.*recv Packet_GetRegionBossRankAck"
 			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup.*send Packet_StartRegionBossReq.*scene 3 BattleScene.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_StageBoss.*scene 2 MainScene", _output);
 		Assert.Matches("(?s)TotalRanking/Scroll/Viewport/Content/UI_StageBossRankingItem/Name \"Tester\".*send Packet_GetRegionBossRewardReq.*recv Packet_GetRegionBossRewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup"
 			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this boss.", _output);
@@ -211,7 +211,7 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	[Fact]
 	public void RegionBossResultShowsThisFightsPoints()
 	{
-		Assert.Matches("(?s)> show " + ModesFlow2.BossResult + "Reward/Mission\n.*Reward/Mission/Value \"180 pts\"\n", _output);
+		Assert.Matches("(?s)> show " + LobbyAndMinimapModesFlow.BossResult + "Reward/Mission\n.*Reward/Mission/Value \"180 pts\"\n", _output);
 	}
 
 	[Fact]
@@ -223,8 +223,8 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	[Fact]
 	public void RegionBossIsFoughtWithTheChosenDeckAndAnEmptyDeckIsRefused()
 	{
-		string boss = _output.Substring(0, _output.IndexOf("> click " + ModesFlow2.Stages));
-		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"[^\"]*needs at least 1 hero in the deck. \\| OK\".*DeckInfo/Point/Value \"282\".*send Packet_StartRegionBossReq.*> show " + ModesFlow2.HpBars + "\n  " + ModesFlow2.HpBars + "\n  " + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n", boss);
+		string boss = _output.Substring(0, _output.IndexOf("> click " + LobbyAndMinimapModesFlow.Stages));
+		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"[^\"]*needs at least 1 hero in the deck. \\| OK\".*DeckInfo/Point/Value \"282\".*send Packet_StartRegionBossReq.*> show " + LobbyAndMinimapModesFlow.HpBars + "\n  " + LobbyAndMinimapModesFlow.HpBars + "\n  " + LobbyAndMinimapModesFlow.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n", boss);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(boss, "send Packet_StartRegionBossReq"));
 		Assert.DoesNotContain("UIB_HPbar_2_Swordman", boss);
 	}
@@ -232,15 +232,15 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	[Fact]
 	public void HeroButtonsShowInAStageFightAndARetreatPressedInItsCoolTimeShowsWhy()
 	{
-		string fight = _output.Substring(0, _output.IndexOf("> show " + ModesFlow2.HpBars, _output.IndexOf("> click " + ModesFlow2.Stages)));
-		Assert.Matches("(?s)> click " + ModesFlow2.Hero + "Skill_1\n.*send Packet_UseSkillReq", fight);
-		Assert.Matches("(?s)> click " + ModesFlow2.Hero + "Face\n[^\n]*send Packet_RetreatHeroReq.*recv Packet_RetreatHeroAck.*> click " + ModesFlow2.Hero + "Face\n(?!.*send Packet_RetreatHeroReq).*AnimationAnchor/[^\n]*/Text \"This hero can't retreat now.\"", fight);
+		string fight = _output.Substring(0, _output.IndexOf("> show " + LobbyAndMinimapModesFlow.HpBars, _output.IndexOf("> click " + LobbyAndMinimapModesFlow.Stages)));
+		Assert.Matches("(?s)> click " + LobbyAndMinimapModesFlow.Hero + "Skill_1\n.*send Packet_UseSkillReq", fight);
+		Assert.Matches("(?s)> click " + LobbyAndMinimapModesFlow.Hero + "Face\n[^\n]*send Packet_RetreatHeroReq.*recv Packet_RetreatHeroAck.*> click " + LobbyAndMinimapModesFlow.Hero + "Face\n(?!.*send Packet_RetreatHeroReq).*AnimationAnchor/[^\n]*/Text \"This hero can't retreat now.\"", fight);
 	}
 
 	[Fact]
 	public void TimeLeapOnTheCleared12GivesItsRewardsAndUsesItsScrolls()
 	{
-		string leap = _output.Substring(_output.LastIndexOf("> show " + ModesFlow2.HpBars));
+		string leap = _output.Substring(_output.LastIndexOf("> show " + LobbyAndMinimapModesFlow.HpBars));
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-2 .*screen opened MainPopUp_Canvas/UI_TimeLeapPopup \"Time Leap .*\\| You have \\| 2 \\| Time Leap\".*send Packet_UseTimeLeapItemReq.*recv Packet_UseTimeLeapItemAck.*recv Packet_RewardAck"
 			+ ".*screen opened MainPopUp_Canvas/UI_TimeLeapResultPopup .*Rewards/Viewport/Content/UI_RewardCommonItem/Main/Amount \"x100\".*UI_TimeLeapPopup/MyTimeLeapDesc/Value \"1\"", leap);
 	}
@@ -248,13 +248,13 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	[Fact]
 	public void BossResultStatisticsShowEachHerosDamageAndShare()
 	{
-		Assert.Matches("(?s)> show " + ModesFlow2.BossResult + "Statistics\n.*Statistics/Hero1/HeroName \"Archer\"\n.*Statistics/Hero1/Text \"[1-9][0-9.]*%\"\n.*Statistics/Hero1/DamageText \"[1-9]", _output);
+		Assert.Matches("(?s)> show " + LobbyAndMinimapModesFlow.BossResult + "Statistics\n.*Statistics/Hero1/HeroName \"Archer\"\n.*Statistics/Hero1/Text \"[1-9][0-9.]*%\"\n.*Statistics/Hero1/DamageText \"[1-9]", _output);
 	}
 
 	[Fact]
 	public void StageOpenedOnTheMapIsFoughtFromTheMapAndFromTheResultsNext()
 	{
-		string stages = _output.Substring(_output.IndexOf("> click " + ModesFlow2.Stages));
+		string stages = _output.Substring(_output.IndexOf("> click " + LobbyAndMinimapModesFlow.Stages));
 		Assert.Matches("(?s)Btn_Next\n.*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage clear \\| Stage 1-2 .*scene 2 MainScene"
 			+ ".*screen opened MainPopUp_Canvas/UI_StageInfoPopup \"Stage 1-2 .*send Packet_StartBattleReq.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Stage clear \\| Stage 1-2 ", stages);
 		Assert.DoesNotContain("This step is not open yet.", stages);
@@ -263,8 +263,8 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	[Fact]
 	public void StageIsFoughtWithTheChosenDeck()
 	{
-		string stages = _output.Substring(_output.IndexOf("> click " + ModesFlow2.Stages));
-		Assert.Equal(3, stages.Split(ModesFlow2.HpBars + "/UIB_HPbar_1_Archer(2)\n").Length - 1);
+		string stages = _output.Substring(_output.IndexOf("> click " + LobbyAndMinimapModesFlow.Stages));
+		Assert.Equal(3, stages.Split(LobbyAndMinimapModesFlow.HpBars + "/UIB_HPbar_1_Archer(2)\n").Length - 1);
 		Assert.DoesNotContain("UIB_HPbar_1_Swordman", stages);
 	}
 
@@ -278,9 +278,9 @@ public class ModesFlow2Tests : IClassFixture<ModesFlow2>
 	public void HotTimeSendsTheHeroesTheStaminaAllowsAndTheirScorePicksTheReward()
 	{
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_HotTimeDungeonPopup \"Hot-time dungeon .*Gate of Dawn .*Gate of Dusk.*screen opened MainPopUp_Canvas/UI_HotTimeDungeonDeckSettingPopup \"Gate of Dawn"
-			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough stamina for that many heroes.*" + ModesFlow2.Send + "Btn_Send/Stamina \"5/5\"", _output);
+			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"Not enough stamina for that many heroes.*" + LobbyAndMinimapModesFlow.Send + "Btn_Send/Stamina \"5/5\"", _output);
 		Assert.Matches("(?s)send Packet_ReceiveStarGateRewardReq.*recv Packet_ReceiveStarGateRewardAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UI_HotTimeDungeonResultPopup \"Trip record \\| Gate of Dawn: the trip record"
-			+ ".*UI_HotTimeRecodeItem\\(Clone\\) \"\\w+ [a-z ]+ and got \\d+ Gold\\.\".*Rewards/Viewport/Content/UI_RewardCommonItem/Main/Amount \"x800\".*UI_RewardCommonItem\\[2\\]/Main/Amount \"x10\".*screen closed " + ModesFlow2.Trip.TrimEnd('/'), _output);
+			+ ".*UI_HotTimeRecodeItem\\(Clone\\) \"\\w+ [a-z ]+ and got \\d+ Gold\\.\".*Rewards/Viewport/Content/UI_RewardCommonItem/Main/Amount \"x800\".*UI_RewardCommonItem\\[2\\]/Main/Amount \"x10\".*screen closed " + LobbyAndMinimapModesFlow.Trip.TrimEnd('/'), _output);
 	}
 }
 

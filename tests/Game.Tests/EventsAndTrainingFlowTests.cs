@@ -4,7 +4,7 @@ using Xunit;
 /// Plays the event dungeon, training and time leap jobs once from the lobby, as the README's start
 /// command does; each job's test reads its part of that one output.
 /// </summary>
-public class Modes3Flow
+public class EventsAndTrainingFlow
 {
 	internal const string Events = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/Attach/UI_Hero_LobbyPanel/EventIcons/Btn_ContentsEvent";
 	internal const string Dungeon = "MainPopUp_Canvas/UI_EventDungeonStagePopup/";
@@ -28,7 +28,7 @@ public class Modes3Flow
 
 	public readonly string Output;
 
-	public Modes3Flow()
+	public EventsAndTrainingFlow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; "
 			// J8 event dungeon: the events list, the running dungeon with its own heroes set as its deck, its battle and points; no try left after; the first point reward
@@ -39,7 +39,7 @@ public class Modes3Flow
 			// event dungeon of class slots: its deck setting, the Archer refused by the Defender slot and set in the RangeAttacker slot, kept and fought; the deck shows again after
 			+ "click MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll/Viewport/Content/Group/UX_EventDungeonItem[2]; wait 2; click " + Dungeon + "Btn_DeckSetting; wait 1; "
 			+ "click " + DeckSetting + "Heroes/Viewport/Content/UI_EventDungeonDeckItem(Clone)/Btn_Main; click " + DeckSetting + "Deck/Slot1; click " + DeckSetting + "Deck/Slot2; wait 1; click " + DeckSetting + "Btn_Close; wait 1; "
-			+ "click " + Dungeon + "Btn_BattleStart; wait 5; show " + ModesFlow2.HpBars + "; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Dungeon + "Deck/Slot2; click " + Dungeon + "Btn_Close; "
+			+ "click " + Dungeon + "Btn_BattleStart; wait 5; show " + LobbyAndMinimapModesFlow.HpBars + "; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Dungeon + "Deck/Slot2; click " + Dungeon + "Btn_Close; "
 			+ "click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; "
 			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
 			// J9 training: bot grade A for 120 s; an empty deck is refused, the first deck fights to the result
@@ -52,8 +52,8 @@ public class Modes3Flow
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 13; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; "
 			// stage 1-1 with deck 4; its win finds the region boss, whose notice opens the boss list, where it is fought to its own result
 			+ "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
-			+ "show " + ModesFlow2.HpBars + "; wait 7; click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK; wait 1; click " + BossList + "UI_StageBossLobbyItem[3]/Btn_Move; wait 1; "
-			+ "click " + ModesFlow2.BossStart + "Btn_BattleStart; wait 24; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 5; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
+			+ "show " + LobbyAndMinimapModesFlow.HpBars + "; wait 7; click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK; wait 1; click " + BossList + "UI_StageBossLobbyItem[3]/Btn_Move; wait 1; "
+			+ "click " + LobbyAndMinimapModesFlow.BossStart + "Btn_BattleStart; wait 24; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 5; click MainPopUp_Canvas/UI_StageBossLobbyPopup/Btn_Close; "
 			// outpost with deck 4 from step 1: its clear time, then the favourites count the heroes that fought
 			+ "click " + ModesFlow.Battle + "Btn_Outpost; wait 1; click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck4; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Beginning; wait 18; show " + ModesFlow.OutpostResult + "ScorePanel/ClearTime; click " + ModesFlow.OutpostResult + "Btn_GetReward; wait 1; "
@@ -64,11 +64,11 @@ public class Modes3Flow
 	}
 }
 
-public class Modes3FlowTests : IClassFixture<Modes3Flow>
+public class EventsAndTrainingFlowTests : IClassFixture<EventsAndTrainingFlow>
 {
 	readonly string _output;
 
-	public Modes3FlowTests(Modes3Flow flow)
+	public EventsAndTrainingFlowTests(EventsAndTrainingFlow flow)
 	{
 		_output = flow.Output;
 	}
@@ -81,35 +81,35 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 			+ ".*recv Packet_SetEventDungeonDeckInfoAck.*Deck/Slot3/NotOwned/Text \"Not owned\""
 			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*scene 3 BattleScene.*recv Packet_BattleEventDungeonPointAck.*recv Packet_FinishEventDungeonAck"
 			+ ".*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_EventDungeon .*UIB_BattleResult_EventDungeon/Point/Value \"150\".*scene 2 MainScene"
-			+ ".*screen opened " + Modes3Flow.Dungeon.TrimEnd('/') + " .*ChallengeCount \"Tries left 0/1\".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this event dungeon today. \\| OK\""
+			+ ".*screen opened " + EventsAndTrainingFlow.Dungeon.TrimEnd('/') + " .*ChallengeCount \"Tries left 0/1\".*screen opened MainPopUp_Canvas/UI_Messagebox \"No tries left for this event dungeon today. \\| OK\""
 			+ ".*send Packet_ReceiveEventDungeonRewardReq.*recv Packet_ReceiveEventDungeonRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"x50 \\| x500 \\| OK\"", _output);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output.Substring(0, _output.IndexOf("> click " + Modes3Flow.Dungeon + "Btn_DeckSetting")), "send Packet_StartEventDungeonReq"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output.Substring(0, _output.IndexOf("> click " + EventsAndTrainingFlow.Dungeon + "Btn_DeckSetting")), "send Packet_StartEventDungeonReq"));
 	}
 
 	[Fact]
 	public void EventDungeonOfClassSlotsSetsItsDeckInTheDeckSettingAndFightsWithIt()
 	{
-		string deck = _output.Substring(_output.IndexOf("> click " + Modes3Flow.Dungeon + "Btn_DeckSetting"));
-		Assert.Matches("(?s)^[^\n]*\n.*screen opened " + Modes3Flow.DeckSetting.TrimEnd('/') + " \"Moonlit Ruins \\| Deck \\| heroes of each slot's class \\| Deck cost 1 \\| Deck cost 2 \\| Deck cost 3 \\| Deck cost 5 \\| Owned heroes\""
-			+ ".*nothing to click on " + Modes3Flow.DeckSetting + "Deck/Slot1\n.*> click " + Modes3Flow.DeckSetting + "Btn_Close\n.*send Packet_SetEventDungeonDeckInfoReq.*recv Packet_SetEventDungeonDeckInfoAck.*screen closed " + Modes3Flow.DeckSetting.TrimEnd('/')
-			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*" + ModesFlow2.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n.*recv Packet_FinishEventDungeonAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Battle over \\| Moonlit Ruins Courtyard \\|"
-			+ ".*> show " + Modes3Flow.Dungeon + "Deck/Slot2\n.*Deck/Slot2/Btn_Hero/HeroPosition/UI_HeroCommonItem/Level \"4\"", deck);
+		string deck = _output.Substring(_output.IndexOf("> click " + EventsAndTrainingFlow.Dungeon + "Btn_DeckSetting"));
+		Assert.Matches("(?s)^[^\n]*\n.*screen opened " + EventsAndTrainingFlow.DeckSetting.TrimEnd('/') + " \"Moonlit Ruins \\| Deck \\| heroes of each slot's class \\| Deck cost 1 \\| Deck cost 2 \\| Deck cost 3 \\| Deck cost 5 \\| Owned heroes\""
+			+ ".*nothing to click on " + EventsAndTrainingFlow.DeckSetting + "Deck/Slot1\n.*> click " + EventsAndTrainingFlow.DeckSetting + "Btn_Close\n.*send Packet_SetEventDungeonDeckInfoReq.*recv Packet_SetEventDungeonDeckInfoAck.*screen closed " + EventsAndTrainingFlow.DeckSetting.TrimEnd('/')
+			+ ".*send Packet_StartEventDungeonReq.*recv Packet_StartEventDungeonAck.*" + LobbyAndMinimapModesFlow.HpBars + "/UIB_HPbar_1_Archer\\(2\\)\n.*recv Packet_FinishEventDungeonAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Battle over \\| Moonlit Ruins Courtyard \\|"
+			+ ".*> show " + EventsAndTrainingFlow.Dungeon + "Deck/Slot2\n.*Deck/Slot2/Btn_Hero/HeroPosition/UI_HeroCommonItem/Level \"4\"", deck);
 	}
 
 	[Fact]
 	public void StageIsFoughtWithDeck4()
 	{
-		string stage = _output.Substring(_output.LastIndexOf("> click " + Modes3Flow.Stage));
-		string bars = System.Text.RegularExpressions.Regex.Match(stage, "> show " + ModesFlow2.HpBars + "\n(  .*\n)*").Value;
-		Assert.Matches("(?s)> click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4\n.*send Packet_StartBattleReq.*> show " + ModesFlow2.HpBars + "\n", stage);
-		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_1_Sorcerer(7)\n", bars);
-		Assert.Contains(ModesFlow2.HpBars + "/UIB_HPbar_2_Cleric(8)\n", bars);
+		string stage = _output.Substring(_output.LastIndexOf("> click " + EventsAndTrainingFlow.Stage));
+		string bars = System.Text.RegularExpressions.Regex.Match(stage, "> show " + LobbyAndMinimapModesFlow.HpBars + "\n(  .*\n)*").Value;
+		Assert.Matches("(?s)> click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck4\n.*send Packet_StartBattleReq.*> show " + LobbyAndMinimapModesFlow.HpBars + "\n", stage);
+		Assert.Contains(LobbyAndMinimapModesFlow.HpBars + "/UIB_HPbar_1_Sorcerer(7)\n", bars);
+		Assert.Contains(LobbyAndMinimapModesFlow.HpBars + "/UIB_HPbar_2_Cleric(8)\n", bars);
 	}
 
 	[Fact]
 	public void WonStageFindsTheRegionBossWhoseNoticeOpensTheBossListWhereItIsFought()
 	{
-		string stage = _output.Substring(_output.LastIndexOf("> click " + Modes3Flow.Stage));
+		string stage = _output.Substring(_output.LastIndexOf("> click " + EventsAndTrainingFlow.Stage));
 		Assert.Matches("(?s)recv Packet_NotifyCreateRegionBossAck.*screen opened MainPopUp_Canvas/UI_StageBossRequestPopup \"A region boss appeared! \\| Ridge Tyrant \\| A tyrant that rules the first region's ridge. \\| OK\""
 			+ ".*> click MainPopUp_Canvas/UI_StageBossRequestPopup/Btn_OK\n.*screen opened MainPopUp_Canvas/UI_StageBossLobbyPopup \"Region bosses \\|[^\n]*\\| Lv.\\d+ \\| Ridge Tyrant \\| Found by \\| Tester \\| Tries 3/3 \\|"
 			+ ".*screen opened MainPopUp_Canvas/UI_StageBossStartPopup \"Ridge Tyrant's Lair \\| Found by \\| Tester \\| Lv.\\d+ Ridge Tyrant \\| 100.0% .*send Packet_StartRegionBossReq.*recv Packet_StartRegionBossAck.*recv Packet_UpdateRegionBossPointAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Battle over \\| Ridge Tyrant's Lair\"", stage);
@@ -119,7 +119,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	[Fact]
 	public void RegionBossFoughtFromTheFoundNoticeShowsItsOwnResultNotTheStages()
 	{
-		string boss = _output.Substring(_output.LastIndexOf("> click " + ModesFlow2.BossStart + "Btn_BattleStart"));
+		string boss = _output.Substring(_output.LastIndexOf("> click " + LobbyAndMinimapModesFlow.BossStart + "Btn_BattleStart"));
 		Assert.Matches("(?s)recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss \"Damage "
 			+ ".*> show UI_Canvas_Base/UIB_BattleResult/ResultPanel\n(  [^\n]*\n)*  UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_StageBoss/Reward/Total/Value \"[1-9][0-9]* pts\"\n", boss);
 		Assert.DoesNotContain("UIB_BattleResult_Mission", boss.Substring(boss.IndexOf("recv Packet_FinishBattleAck")));
@@ -134,7 +134,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	[Fact]
 	public void OutpostFavouritesCountTheHeroesThatFought()
 	{
-		Assert.Matches("(?s)> click " + Modes3Flow.Outpost + "Main/Btn_HeroPreference\n.*recv Packet_GetFavoriteHeroRankOutpostAck\n.*screen opened MainPopUp_Canvas/UX_HeroPreferencePopup \"Favourites [^\n]*\\| Sorcerer \\| \\d+ pts \\|[^\n]*\\| Cleric \\| \\d+ pts\"", _output);
+		Assert.Matches("(?s)> click " + EventsAndTrainingFlow.Outpost + "Main/Btn_HeroPreference\n.*recv Packet_GetFavoriteHeroRankOutpostAck\n.*screen opened MainPopUp_Canvas/UX_HeroPreferencePopup \"Favourites [^\n]*\\| Sorcerer \\| \\d+ pts \\|[^\n]*\\| Cleric \\| \\d+ pts\"", _output);
 	}
 
 	[Fact]
@@ -143,7 +143,7 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_TrainningStageOptionPopup \"Training \\| Mode \\| Attack \\| Defense \\| Sparring bot \\| B \\| A \\| S \\| SS \\| Attack \\| 10 .*\\| Time limit \\| 60s \\| 120s \\| 180s"
 			+ ".*screen opened MainPopUp_Canvas/UI_StageInfoPopup2 \"Training Ground .*screen opened MainPopUp_Canvas/UI_Messagebox \"Mission needs at least 1 hero in the deck. \\| OK\""
 			+ ".*send Packet_StartTrainingReq.*recv Packet_StartTrainingAck.*scene 3 BattleScene.*recv Packet_FinishBattleAck"
-			+ ".*screen opened " + Modes3Flow.TrainingResult.TrimEnd('/') + " \"Damage \\| Max DPS \\| Average DPS .*Score/Value \"300\".*MaxDps/Value \"[1-9][0-9]*\".*AvgDps/Value \"[1-9][0-9]*\".*recv Packet_ExitBattleAck.*scene 2 MainScene", _output);
+			+ ".*screen opened " + EventsAndTrainingFlow.TrainingResult.TrimEnd('/') + " \"Damage \\| Max DPS \\| Average DPS .*Score/Value \"300\".*MaxDps/Value \"[1-9][0-9]*\".*AvgDps/Value \"[1-9][0-9]*\".*recv Packet_ExitBattleAck.*scene 2 MainScene", _output);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(_output, "send Packet_StartTrainingReq"));
 	}
 
@@ -160,8 +160,8 @@ public class Modes3FlowTests : IClassFixture<Modes3Flow>
 	[Fact]
 	public void TimeLeapInARegionWithNoRegionRewardRecordShowsItsRewardsAndCloses()
 	{
-		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; click " + Modes3Flow.Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
-			+ "click " + Modes3Flow.TimeLeap + "Btn_TimeLeap; wait 13; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; quit", 60,
+		string output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; click " + EventsAndTrainingFlow.Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
+			+ "click " + EventsAndTrainingFlow.TimeLeap + "Btn_TimeLeap; wait 13; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; quit", 60,
 			seed: s => s.Replace("\"RegionRewards\": [ { \"Continent\": 1, \"Region\": 1, \"Point\": 120, \"CompleteCount\": 0 } ]", "\"RegionRewards\": [ ]"));
 		Assert.Matches("(?s)recv Packet_RewardAck.*UI_RewardCommonItem/Main/Amount \"x200\".*screen closed MainPopUp_Canvas/UI_TimeLeapResultPopup", output);
 	}

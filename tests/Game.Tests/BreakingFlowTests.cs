@@ -1,7 +1,7 @@
 using Xunit;
 
-// The town's breaking jobs, walked in one player run (Shop2FlowTests.Run) from the lobby and checked again after a new login; each job asserts on its part of the output.
-public class Shop2FlowTests : IClassFixture<Shop2FlowTests.Run>
+// The town's breaking jobs, walked in one player run (BreakingFlowTests.Run) from the lobby and checked again after a new login; each job asserts on its part of the output.
+public class BreakingFlowTests : IClassFixture<BreakingFlowTests.Run>
 {
 	const string Npc = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Npc/UX_Npc";
 	const string Box = "MainPopUp_Canvas/UI_Messagebox";
@@ -58,7 +58,7 @@ public class Shop2FlowTests : IClassFixture<Shop2FlowTests.Run>
 
 	readonly string _output;
 
-	public Shop2FlowTests(Run run)
+	public BreakingFlowTests(Run run)
 	{
 		_output = run.Output;
 	}

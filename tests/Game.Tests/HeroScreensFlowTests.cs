@@ -6,7 +6,7 @@ using Xunit;
 /// and costume screens, then a second login on the same server state; each job asserts on
 /// its own part of the output.
 /// </summary>
-public class Heroes2Flow
+public class HeroScreensFlow
 {
 	internal const string Battle = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/";
 	internal const string Hero = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Hero/UX_Hero/";
@@ -39,7 +39,7 @@ public class Heroes2Flow
 
 	public readonly string Output;
 
-	public Heroes2Flow()
+	public HeroScreensFlow()
 	{
 		string[] steps =
 		{
@@ -99,11 +99,11 @@ public class Heroes2Flow
 	}
 }
 
-public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
+public class HeroScreensFlowTests : IClassFixture<HeroScreensFlow>
 {
-	readonly Heroes2Flow _flow;
+	readonly HeroScreensFlow _flow;
 
-	public Heroes2FlowTests(Heroes2Flow flow)
+	public HeroScreensFlowTests(HeroScreensFlow flow)
 	{
 		_flow = flow;
 	}
@@ -111,20 +111,20 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	[Fact]
 	public void ItemsTabListsTheItemsAndABoxOpensIntoItsRewardsAndIsKeptOneLess()
 	{
-		Assert.Matches("Info/ItemName \"[^\"]+\"\n.*Info/ItemDesc \"[^\"]+\"", _flow.Part("> show " + Heroes2Flow.Items + "Info", "> click"));
-		string menu = _flow.Part("> show " + Heroes2Flow.ItemMenu.TrimEnd('/'), "> click");
+		Assert.Matches("Info/ItemName \"[^\"]+\"\n.*Info/ItemDesc \"[^\"]+\"", _flow.Part("> show " + HeroScreensFlow.Items + "Info", "> click"));
+		string menu = _flow.Part("> show " + HeroScreensFlow.ItemMenu.TrimEnd('/'), "> click");
 		Assert.Contains("Btn_Open/Text \"Open\"", menu);
 		Assert.Contains("Btn_GroupOpen/Text \"Open 3\"", menu);
 		Assert.Matches("(?s)send Packet_OpenRandomBoxItemReq.*recv Packet_AddGoldAck.*recv Packet_AddItemAck.*recv Packet_OpenRandomBoxItemAck.*recv Packet_RewardAck"
 			+ ".*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Opened from the box \\| x500 \\| x2 \\| OK\"", _flow.Output);
-		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("> show " + Heroes2Flow.Box + "Amount", "> click"));
-		Assert.Contains(Heroes2Flow.Box + "Amount \"x2\"", _flow.Part("restart", null));
+		Assert.Contains(HeroScreensFlow.Box + "Amount \"x2\"", _flow.Part("> show " + HeroScreensFlow.Box + "Amount", "> click"));
+		Assert.Contains(HeroScreensFlow.Box + "Amount \"x2\"", _flow.Part("restart", null));
 	}
 
 	[Fact]
 	public void CostumeIsWornThenExchangedItsPartHiddenAndShownFullScreenAndKeptAfterANewLogin()
 	{
-		Assert.Matches("(?s)UX_CostumeItem/Name \"Knight's Helm\".*UX_CostumeItem\\[2\\]/Name \"Lancer's Hood\"", _flow.Part("> show " + Heroes2Flow.Costumes.TrimEnd('/'), "> click"));
+		Assert.Matches("(?s)UX_CostumeItem/Name \"Knight's Helm\".*UX_CostumeItem\\[2\\]/Name \"Lancer's Hood\"", _flow.Part("> show " + HeroScreensFlow.Costumes.TrimEnd('/'), "> click"));
 		Assert.Matches("(?s)send Packet_EquipCostumeReq.*recv Packet_EquipCostumeAck.*send Packet_ExchangeCostumeReq.*recv Packet_ExchangeCostumeAck.*send Packet_SetCostumeViewOptionReq.*recv Packet_SetCostumeViewOptionAck"
 			+ ".*screen opened MainPopUp_Canvas/UIH_CostumePreview \"Lancer \\| Confirm\"", _flow.Output);
 		string again = _flow.Part("restart", null);
@@ -137,7 +137,7 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public void CostumeJewelIsSetIntoTheWornHoodAndKeptAfterANewLoginButNotIntoAPartWithNoCostume()
 	{
 		Assert.Contains("Text \"Put on a costume first to set a jewel in it.\"", _flow.Part("> show MainUITop_Canvas/UX_Global_Top/AnimationAnchor", "> click"));
-		Assert.Matches("(?s)send Packet_EquipJewelReq.*recv Packet_EquipJewelAck.*> show " + System.Text.RegularExpressions.Regex.Escape(Heroes2Flow.Jewels.TrimEnd('/'))
+		Assert.Matches("(?s)send Packet_EquipJewelReq.*recv Packet_EquipJewelAck.*> show " + System.Text.RegularExpressions.Regex.Escape(HeroScreensFlow.Jewels.TrimEnd('/'))
 			+ "\n.*UX_JewelItemCostume/Name \"Lancer's Emerald\"\n[^>]*UX_JewelItemCostume/EquipMark\n[^>]*UX_JewelItemCostume\\[2\\]/Name \"Emerald\"", _flow.Output);
 		string again = _flow.Part("restart", null);
 		Assert.Contains("Parts_Head/Btn_OptionEquip/Icon", again);
@@ -147,30 +147,30 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	[Fact]
 	public void StoryChestGivesItsRewardsMovesTheStoryOnAndIsKeptAfterANewLogin()
 	{
-		string story = _flow.Part("> show " + Heroes2Flow.Story + "Scroll", "> click");
+		string story = _flow.Part("> show " + HeroScreensFlow.Story + "Scroll", "> click");
 		Assert.Contains("UI_HeroStorySpeechBox(Clone)/Left/Speech \"My spear was forged for one promise.\"", story);
 		Assert.Contains("UI_HeroStorySpeechBox(Clone)[2]/Right/Name \"Swordman\"", story);
 		Assert.Matches("(?s)send Packet_ReceiveHeroStoryRewardReq.*recv Packet_AddHeroAck.*recv Packet_UpdateHeroStoryAck.*recv Packet_RewardAck.*screen opened MainPopUp_Canvas/UIG_RewardListPopup \"Hero story rewards \\| x300 \\| Lv.1"
 			+ ".*screen opened MainPopUp_Canvas/UI_HeroStoryNoticePopup \"A new story book opened! \\| Ashes of the Mage", _flow.Output);
-		Assert.Contains("Chest1/Step \"(1/2)\"", _flow.Part("> show " + Heroes2Flow.Story + "Chests/Chest1/Step", "> click"));
-		Assert.Contains("Lock/Text \"This hero has no story yet.\"", _flow.Part("> show " + Heroes2Flow.Story + "Lock", "> click"));
+		Assert.Contains("Chest1/Step \"(1/2)\"", _flow.Part("> show " + HeroScreensFlow.Story + "Chests/Chest1/Step", "> click"));
+		Assert.Contains("Lock/Text \"This hero has no story yet.\"", _flow.Part("> show " + HeroScreensFlow.Story + "Lock", "> click"));
 		Assert.Contains("Chest1/Step \"(1/2)\"", _flow.Part("restart", null));
 	}
 
 	[Fact]
 	public void TalentLevelsSpendTheirPointsAndAreKeptAfterANewLogin()
 	{
-		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + Heroes2Flow.Talent + "TalentPoint", "> click"));
+		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + HeroScreensFlow.Talent + "TalentPoint", "> click"));
 		Assert.Matches("(?s)screen opened MainPopUp_Canvas/UI_Messagebox \"Save the talent points you spent\\? \\| Yes \\| No\".*send Packet_UpgradePlayerTalentInfoReq.*recv Packet_UpgradePlayerTalentInfoAck"
-			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 6 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
-		Assert.Matches("screen opened " + Heroes2Flow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 6 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
+			+ ".*> click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent\n.*screen opened " + HeroScreensFlow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 6 \\| Defense \\| \\+10 \\| Lv.2/5", _flow.Output);
+		Assert.Matches("screen opened " + HeroScreensFlow.Talent.TrimEnd('/') + " \"[^\"]*Talent points left: 6 \\| Defense \\| \\+10 \\| Lv.2/5 \\| 2 \\| Up \\| HP \\| \\+50 \\| Lv.1/5", _flow.Part("restart", null));
 	}
 
 	[Fact]
 	public void MeleeAttackerTalentIsKeptOnItsOwnClassAfterANewLogin()
 	{
 		string melee = _flow.Part("restart", null);
-		melee = melee.Substring(melee.IndexOf("> show " + Heroes2Flow.Talents.TrimEnd('/'), StringComparison.Ordinal));
+		melee = melee.Substring(melee.IndexOf("> show " + HeroScreensFlow.Talents.TrimEnd('/'), StringComparison.Ordinal));
 		Assert.Matches("UI_TalentPointItem/AbilityType \"Attack\"\n[^>]*UI_TalentPointItem\\[2\\]/AbilityType \"HP\"\n[^>]*\\[2\\]/AbilityValue \"\\+50\"\n[^>]*\\[2\\]/TalentLevel/Text \"Lv.1/5\""
 			+ "[^>]*UI_TalentPointItem\\[3\\]/AbilityType \"Critical\"", melee.Substring(0, melee.IndexOf("> click", StringComparison.Ordinal)));
 	}
@@ -178,7 +178,7 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	[Fact]
 	public void MeleeAttackerCriticalRisesWithItsUpButtonAndIsKeptAfterANewLogin()
 	{
-		Assert.DoesNotContain("no active object " + Heroes2Flow.Talents + "UI_TalentPointItem[3]/Btn_LevelUp", _flow.Output);
+		Assert.DoesNotContain("no active object " + HeroScreensFlow.Talents + "UI_TalentPointItem[3]/Btn_LevelUp", _flow.Output);
 		Assert.Matches("UI_TalentPointItem\\[3\\]/AbilityType \"Critical\"\n[^>]*\\[3\\]/AbilityValue \"\\+1\"\n[^>]*\\[3\\]/TalentLevel/Text \"Lv.1/5\"", _flow.Part("restart", null));
 	}
 
@@ -186,9 +186,9 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	public void EveryClassTabListsItsTalentsAndARaisedOneIsKeptAfterANewLogin()
 	{
 		string again = _flow.Part("restart", null);
-		foreach (string c in Heroes2Flow.TalentClasses)
+		foreach (string c in HeroScreensFlow.TalentClasses)
 		{
-			string tab = again.Substring(again.IndexOf("> click " + Heroes2Flow.Talent + "Classes/" + c + "\n", StringComparison.Ordinal));
+			string tab = again.Substring(again.IndexOf("> click " + HeroScreensFlow.Talent + "Classes/" + c + "\n", StringComparison.Ordinal));
 			tab = tab.Substring(0, tab.IndexOf("> click", 1, StringComparison.Ordinal));
 			Assert.Matches("UI_TalentPointItem\\[3\\]/AbilityType \"[^\"]+\"", tab);
 			Assert.Contains("UI_TalentPointItem/TalentLevel/Text \"Lv." + (c == "RangeHybrider" ? 1 : 0) + "/5\"", tab);
@@ -206,7 +206,7 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	[Fact]
 	public void MagicHeroInfoShowsItsMagicAttack()
 	{
-		string stats = _flow.Part("> show " + Heroes2Flow.Preview + "HeroName", "> click");
+		string stats = _flow.Part("> show " + HeroScreensFlow.Preview + "HeroName", "> click");
 		Assert.Contains("HeroName \"Lv.3 Sorcerer\"", stats);
 		Assert.Matches("(?s)Stats/Attack \"Magic attack\".*Stats/Value \"[1-9]", stats);
 	}
@@ -221,16 +221,16 @@ public class Heroes2FlowTests : IClassFixture<Heroes2Flow>
 	[Fact]
 	public void RankingOutpostTabRanksThePlayersByTheirBestOutpostScore()
 	{
-		string board = _flow.Part("> show " + Heroes2Flow.Ranking + "Scroll", "> click");
+		string board = _flow.Part("> show " + HeroScreensFlow.Ranking + "Scroll", "> click");
 		Assert.Matches("(?s)Content/UI_HeroRankingItem/Rank \"Rank 1\".*Content/UI_HeroRankingItem/Normal/Name \"Bruno\".*Content/UI_HeroRankingItem/Normal/Score \"900\""
 			+ ".*UI_HeroRankingItem\\[3\\]/Normal/Name \"Tester\".*UI_HeroRankingItem\\[3\\]/Normal/Score \"260\"", board);
-		Assert.Contains("MyRank/Rank \"Rank 3\"", _flow.Part("> show " + Heroes2Flow.Ranking + "MyRank", "> click"));
+		Assert.Contains("MyRank/Rank \"Rank 3\"", _flow.Part("> show " + HeroScreensFlow.Ranking + "MyRank", "> click"));
 	}
 
 	[Fact]
 	public void PreferenceListsTheHeroesOfTheModesDecksMostUsedFirst()
 	{
-		Assert.Matches("(?s)send Packet_GetFavoriteHeroRankArenaReq.*recv Packet_GetFavoriteHeroRankArenaAck.*screen opened " + Heroes2Flow.Preference.TrimEnd('/')
+		Assert.Matches("(?s)send Packet_GetFavoriteHeroRankArenaReq.*recv Packet_GetFavoriteHeroRankArenaAck.*screen opened " + HeroScreensFlow.Preference.TrimEnd('/')
 			+ " \"Favourites \\| 1 \\| Swordman \\| 6 pts \\| 2 \\| Archer \\| 6 pts \\| 3 \\| Guardian \\| 2 pts \\|", _flow.Output);
 	}
 }
@@ -247,9 +247,9 @@ public class HeroExpFlow
 	internal const string Result = "UI_Canvas_Base/UIB_BattleResult/ResultPanel";
 	internal const string Bars = "UI_Canvas_Base/UIB_Battle2/UIB_BattleResultInfo";
 	internal const string LevelUp = "MainPopUp_Canvas/UI_PlayerLevelUp";
-	internal const string Recovery = Heroes2Flow.Talents + "UI_TalentPointItem[3]";
+	internal const string Recovery = HeroScreensFlow.Talents + "UI_TalentPointItem[3]";
 	internal const string Tooltip = "MainUITop_Canvas/UX_Global_Tooltip";
-	internal const string OpenTalents = "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; show " + Heroes2Flow.Talent + "TalentPoint; click " + Heroes2Flow.Talent + "Classes/Supporter; wait 1; show " + Recovery;
+	internal const string OpenTalents = "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent; wait 1; show " + HeroScreensFlow.Talent + "TalentPoint; click " + HeroScreensFlow.Talent + "Classes/Supporter; wait 1; show " + Recovery;
 
 	public readonly string Output;
 
@@ -263,13 +263,13 @@ public class HeroExpFlow
 	{
 		string[] steps =
 		{
-			FlowTests.Login, OpenTalents, "click " + Heroes2Flow.Talent + "Btn_Close", "wait 1",
+			FlowTests.Login, OpenTalents, "click " + HeroScreensFlow.Talent + "Btn_Close", "wait 1",
 			"click " + HeroFlow.Hero + "Btn_Hero", "wait 1", Deck("Arena", "Slot1", true), Deck("WorldBoss", "Slot1", true), Deck("Adventure", "Slot3", true), "click " + HeroFlow.Hero + "Btn_Lobby", "wait 2",
-			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap", "wait 1", "click " + Modes3Flow.TimeLeap + "Btn_TimeLeap", "wait 13",
+			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + EventsAndTrainingFlow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap", "wait 1", "click " + EventsAndTrainingFlow.TimeLeap + "Btn_TimeLeap", "wait 13",
 			"show " + LevelUp + "/Mask/RewardScroll", "click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm", "click " + LevelUp + "/Mask/Btn_Confirm", "wait 2", "click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK", "wait 1",
 			OpenTalents, "click " + Recovery + "/Btn_LevelUp", "wait 1", "show " + Recovery + "/TalentLevel", "click " + Recovery + "/Icon", "wait 1", "show " + Tooltip,
-			"click " + Heroes2Flow.Talent + "Btn_Close", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1",
-			"click " + Modes3Flow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart", "wait 20", "show " + Result, "show " + Bars, "quit",
+			"click " + HeroScreensFlow.Talent + "Btn_Close", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1",
+			"click " + EventsAndTrainingFlow.Stage, "wait 1", "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart", "wait 20", "show " + Result, "show " + Bars, "quit",
 		};
 		string again = FlowTests.Login + "; click " + HeroFlow.Hero + "Btn_Hero; wait 1; " + Deck("Arena", "Slot1", false) + "; " + Deck("WorldBoss", "Slot1", false) + "; " + Deck("Adventure", "Slot3", false)
 			+ "; click " + HeroFlow.Deck + "DeckTabs/Deck1; wait 1; click " + HeroFlow.Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main; wait 1; click " + HeroFlow.Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information; wait 2; show " + HeroFlow.Level + "; show " + HeroFlow.Level.Replace("Level", "CardLevel") + "; quit";
@@ -324,10 +324,10 @@ public class HeroExpFlowTests : IClassFixture<HeroExpFlow>
 	[Fact]
 	public void PlayerLevelUpGivesItsTalentPointShownOnTheTalentScreen()
 	{
-		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + Heroes2Flow.Talent + "TalentPoint", "> click"));
+		Assert.Contains("TalentPoint \"Talent points left: 11\"", _flow.Part("> show " + HeroScreensFlow.Talent + "TalentPoint", "> click"));
 		Assert.Matches("(?s)recv Packet_SetPlayerLevelAndExpAck\n.*recv Packet_SetTalentPointAck\n.*recv Packet_RewardAck.*screen opened " + HeroExpFlow.LevelUp + " \"Level up! \\| 3 ", _flow.Output);
 		Assert.Contains("UI_RewardCommonItem/Main/Amount \"x1\"", _flow.Part("> show " + HeroExpFlow.LevelUp, "> click"));
-		Assert.Contains("TalentPoint \"Talent points left: 12\"", _flow.Part("> click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK", "> click " + Heroes2Flow.Talent + "Classes"));
+		Assert.Contains("TalentPoint \"Talent points left: 12\"", _flow.Part("> click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK", "> click " + HeroScreensFlow.Talent + "Classes"));
 	}
 
 	[Fact]

@@ -5,7 +5,7 @@ using Xunit;
 /// Plays the later battle-mode jobs once from the lobby, as the README's start command does, then
 /// logs in again; each job's test reads its part of that one output.
 /// </summary>
-public class Modes2Flow
+public class RegionsAndGuildBattlesFlow
 {
 	internal const string Minimap = "MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Battle/UX_Battle/Attach/UI_Mission_MinimapPanel/";
 	internal const string Replay = "MainPopUp_Canvas/UI_AutoReplaySettingPopup/Main/";
@@ -18,11 +18,11 @@ public class Modes2Flow
 		+ "click " + Menu + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; ";
 	internal const string FightFirst = "click " + Member + "/PlayerName; wait 1; click " + Member + "/PlayerInfo/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_GuildBattleStageInfoPopup/Btn_BattleStart; ";
 	internal const string GuildBattleResult = "UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_GuildBattle/";
-	internal const string OpenBook = Heroes2Flow.OpenPreview + "; " + Heroes2Flow.OpenStory + "; click " + Heroes2Flow.Story + "Btn_StoryBook; wait 1";
+	internal const string OpenBook = HeroScreensFlow.OpenPreview + "; " + HeroScreensFlow.OpenStory + "; click " + HeroScreensFlow.Story + "Btn_StoryBook; wait 1";
 
 	public readonly string Output;
 
-	public Modes2Flow()
+	public RegionsAndGuildBattlesFlow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
 			// J15 region reward: the full gauge's reward taken, then the next level's rewards listed
@@ -48,11 +48,11 @@ public class Modes2Flow
 	}
 }
 
-public class Modes2FlowTests : IClassFixture<Modes2Flow>
+public class RegionsAndGuildBattlesFlowTests : IClassFixture<RegionsAndGuildBattlesFlow>
 {
 	readonly string _output;
 
-	public Modes2FlowTests(Modes2Flow flow)
+	public RegionsAndGuildBattlesFlowTests(RegionsAndGuildBattlesFlow flow)
 	{
 		_output = flow.Output;
 	}
@@ -60,10 +60,10 @@ public class Modes2FlowTests : IClassFixture<Modes2Flow>
 	[Fact]
 	public void RegionRewardOfAFullGaugeIsTakenOnceAndTheNextLevelsAreListed()
 	{
-		Assert.Matches("(?s)" + Modes2Flow.Minimap + "RegionReward/Btn_Reward/NoticeIcon/NoticeText \"1\".*send Packet_GetRegionRewardReq.*recv Packet_GetRegionRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck"
+		Assert.Matches("(?s)" + RegionsAndGuildBattlesFlow.Minimap + "RegionReward/Btn_Reward/NoticeIcon/NoticeText \"1\".*send Packet_GetRegionRewardReq.*recv Packet_GetRegionRewardAck.*recv Packet_AddGoldAck.*recv Packet_RewardAck"
 			+ ".*screen opened MainPopUp_Canvas/UI_MissionRewardPopup \"Region reward 1 \\| First Region .*UI_RewardCommonItem/Main/Amount \"x500\".*UI_RewardCommonItem\\[2\\]/Main/Amount \"x2\""
 			+ ".*screen opened MainPopUp_Canvas/UI_MissionRewardInfoPopup \"Region rewards.*restart", _output);
-		Assert.Matches("(?s)restart.*" + Modes2Flow.Minimap + "RegionReward/Point \"13.33%\"", _output);
+		Assert.Matches("(?s)restart.*" + RegionsAndGuildBattlesFlow.Minimap + "RegionReward/Point \"13.33%\"", _output);
 		Assert.DoesNotMatch("(?s)restart.*NoticeText", _output);
 	}
 
@@ -78,21 +78,21 @@ public class Modes2FlowTests : IClassFixture<Modes2Flow>
 	[Fact]
 	public void GuildBattleFightAgainstAMemberOfTheOtherGuildTakesItsRankUntilNoBattleIsLeft()
 	{
-		Assert.Matches("(?s)recv Packet_GuildBattleMatchStateAck.*screen opened " + Modes2Flow.SquadWar.TrimEnd('/') + " \"Guild battle \\| Knights .*\\| Wolves .*Rank 1 \\| Chloe .*Rank 3 \\| Tester "
+		Assert.Matches("(?s)recv Packet_GuildBattleMatchStateAck.*screen opened " + RegionsAndGuildBattlesFlow.SquadWar.TrimEnd('/') + " \"Guild battle \\| Knights .*\\| Wolves .*Rank 1 \\| Chloe .*Rank 3 \\| Tester "
 			+ ".*send Packet_GetGuildBattleEnemyInfoReq.*recv Packet_GetGuildBattleEnemyInfoAck.*screen opened MainPopUp_Canvas/UI_GuildBattleStageInfoPopup \"Squad war "
 			+ ".*send Packet_StartGuildBattleReq.*scene 3 BattleScene.*recv Packet_BattleRoomAddPlayerAck.*recv Packet_GuildBattleRankSwapAck.*recv Packet_FinishBattleAck"
 			+ ".*Result/PlayerRank \"#1\".*Result/EnemyName \"Chloe\".*scene 2 MainScene", _output);
-		Assert.Matches("(?s)scene 2 MainScene.*" + Modes2Flow.Member + "/PlayerName/Name \"Tester\".*" + Modes2Flow.Member + "/PlayerName/WinRate \"1W 0L\".*RemainCount/CountText \"0/2\""
+		Assert.Matches("(?s)scene 2 MainScene.*" + RegionsAndGuildBattlesFlow.Member + "/PlayerName/Name \"Tester\".*" + RegionsAndGuildBattlesFlow.Member + "/PlayerName/WinRate \"1W 0L\".*RemainCount/CountText \"0/2\""
 			+ ".*screen opened MainPopUp_Canvas/UI_Messagebox \"No battles left.", _output);
 	}
 
 	[Fact]
 	public void HeroStoryBattleOfTheNextStepMovesTheStoryOnAndALaterStepIsRefused()
 	{
-		Assert.Matches("(?s)screen opened " + Modes2Flow.Book.TrimEnd('/') + " \"The Lancer's Oath \\| Step 0 of 8 \\| Step 1 \\| Lancer Lv.5, Swordman Lv.3 .*send Packet_StartHeroStoryReq.*recv Packet_StartHeroStoryAck"
+		Assert.Matches("(?s)screen opened " + RegionsAndGuildBattlesFlow.Book.TrimEnd('/') + " \"The Lancer's Oath \\| Step 0 of 8 \\| Step 1 \\| Lancer Lv.5, Swordman Lv.3 .*send Packet_StartHeroStoryReq.*recv Packet_StartHeroStoryAck"
 			+ ".*scene 3 BattleScene.*recv Packet_UpdateHeroStoryAck.*recv Packet_FinishBattleAck.*UIB_BattleResult_HeroStory/Reward/Slots/Viewport/Content/UI_RewardCommonItem"
 			+ ".*scene 2 MainScene.*Step1/State \"Cleared\".*send Packet_StartHeroStoryReq.*screen opened MainPopUp_Canvas/UI_Messagebox \"You cannot enter this battle now.", _output);
-		Assert.Matches("(?s)restart.*" + Modes2Flow.Book + "Progress \"Step 1 of 8\"", _output);
+		Assert.Matches("(?s)restart.*" + RegionsAndGuildBattlesFlow.Book + "Progress \"Step 1 of 8\"", _output);
 	}
 }
 
@@ -105,8 +105,8 @@ public class GuildBattleLossFlow
 
 	public GuildBattleLossFlow()
 	{
-		Output = FlowTests.Play(FlowTests.Login + "; " + Modes2Flow.JoinKnights + Modes2Flow.FightFirst + "wait " + Modes2Flow.GuildBattleResult + "Btn_WorldMap; click " + Modes2Flow.GuildBattleResult + "Btn_WorldMap; wait 4; quit", 80,
-			then: FlowTests.Login + "; click " + Modes2Flow.Menu + "Btn_Activity; wait 1; click " + Modes2Flow.Menu + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; quit",
+		Output = FlowTests.Play(FlowTests.Login + "; " + RegionsAndGuildBattlesFlow.JoinKnights + RegionsAndGuildBattlesFlow.FightFirst + "wait " + RegionsAndGuildBattlesFlow.GuildBattleResult + "Btn_WorldMap; click " + RegionsAndGuildBattlesFlow.GuildBattleResult + "Btn_WorldMap; wait 4; quit", 80,
+			then: FlowTests.Login + "; click " + RegionsAndGuildBattlesFlow.Menu + "Btn_Activity; wait 1; click " + RegionsAndGuildBattlesFlow.Menu + "MenuList/Btn_Guild; wait 2; click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; quit",
 			seed: state => state.Replace("\"Level\": 4, \"Attack\": 40, \"Defense\": 10, \"MaxHp\": 400", "\"Level\": 4, \"Attack\": 280, \"Defense\": 10, \"MaxHp\": 1800"));
 	}
 }
@@ -124,8 +124,8 @@ public class GuildBattleLossFlowTests : IClassFixture<GuildBattleLossFlow>
 	public void GuildBattleFightLostShowsItsResultAndCountsTheLossForBothSides()
 	{
 		Assert.Matches("(?s)send Packet_StartGuildBattleReq.*recv Packet_GuildBattleRankSwapAck.*recv Packet_FinishBattleAck.*screen opened UI_Canvas_Base/UIB_BattleResult \"Defeat \\| Squad war "
-			+ ".*screen opened " + Modes2Flow.GuildBattleResult.TrimEnd('/') + " \"Win \\| Lose \\| [0-9:]+ \\| Map \\| Statistics\".*scene 2 MainScene.*restart", _output);
-		Assert.Matches("(?s)restart.*screen opened " + Modes2Flow.SquadWar.TrimEnd('/') + " \"Guild battle \\| Knights [^\"]*\\| 3W 2L [^\"]*\\| Wolves [^\"]*\\| 2W 3L [^\"]*\\| Chloe \\| 1W 0L [^\"]*\\| Tester \\| 0W 1L ", _output);
+			+ ".*screen opened " + RegionsAndGuildBattlesFlow.GuildBattleResult.TrimEnd('/') + " \"Win \\| Lose \\| [0-9:]+ \\| Map \\| Statistics\".*scene 2 MainScene.*restart", _output);
+		Assert.Matches("(?s)restart.*screen opened " + RegionsAndGuildBattlesFlow.SquadWar.TrimEnd('/') + " \"Guild battle \\| Knights [^\"]*\\| 3W 2L [^\"]*\\| Wolves [^\"]*\\| 2W 3L [^\"]*\\| Chloe \\| 1W 0L [^\"]*\\| Tester \\| 0W 1L ", _output);
 	}
 }
 
@@ -140,17 +140,17 @@ public class EventCoinsFlow
 	internal const string Shop = List + "CostumeScroll/Viewport/Content/Group/UX_CostumeShopGroupItem/";
 	internal const string Item = Shop + "Grid/UI_CostumeShopItem(Clone)";
 	internal const string Buy = "/TwoBtn/Btn_BuyEventCoin; wait 1; click MainPopUp_Canvas/UI_EventCostumePurchasePopup/Btn_BuyEventCoin; wait 1; click MainPopUp_Canvas/UIS_Popup_CostumeShop/Btn_OK; wait 2";
-	internal const string Archer = Heroes2Flow.Hero + "Attach/UI_Hero_ListPanel/Scroll/Viewport/Content/UX_Hero_Top_PartySelect(Clone)/PartySelect/";
+	internal const string Archer = HeroScreensFlow.Hero + "Attach/UI_Hero_ListPanel/Scroll/Viewport/Content/UX_Hero_Top_PartySelect(Clone)/PartySelect/";
 
 	public readonly string Output;
 
 	public EventCoinsFlow()
 	{
-		Output = FlowTests.Play(FlowTests.Login + "; click " + Modes3Flow.Events + "; wait 2; click " + List + "Tabs/EventDungeon; wait 2; show " + List + "DungeonScroll"
+		Output = FlowTests.Play(FlowTests.Login + "; click " + EventsAndTrainingFlow.Events + "; wait 2; click " + List + "Tabs/EventDungeon; wait 2; show " + List + "DungeonScroll"
 			+ "; click " + List + "Tabs/CostumeShop; wait 2; show " + Shop.TrimEnd('/') + "; click " + Item + "[2]" + Buy + "; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm; wait 1; show " + Shop + "Top"
-			+ "; click " + Item + Buy + "; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + List + "Btn_Close; wait 1; click " + Heroes2Flow.Hero + "Btn_Hero; wait 1"
-			+ "; click " + Archer + "Slots/Slot2/UI_HeroSettingItem/Btn_Main; wait 1; click " + Archer + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; " + Heroes2Flow.OpenCostume
-			+ "; click " + Heroes2Flow.Costume + "Parts/Parts_Head; wait 2; show " + Heroes2Flow.Costumes.TrimEnd('/') + "; click " + Heroes2Flow.Costumes + "UX_CostumeItem; wait 1; click " + Heroes2Flow.Costumes + "UX_CostumeItem/Btn_Equip; wait 2; quit", 60,
+			+ "; click " + Item + Buy + "; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + List + "Btn_Close; wait 1; click " + HeroScreensFlow.Hero + "Btn_Hero; wait 1"
+			+ "; click " + Archer + "Slots/Slot2/UI_HeroSettingItem/Btn_Main; wait 1; click " + Archer + "Menu/UI_HeroSettingMenu/Btn_Information; wait 2; " + HeroScreensFlow.OpenCostume
+			+ "; click " + HeroScreensFlow.Costume + "Parts/Parts_Head; wait 2; show " + HeroScreensFlow.Costumes.TrimEnd('/') + "; click " + HeroScreensFlow.Costumes + "UX_CostumeItem; wait 1; click " + HeroScreensFlow.Costumes + "UX_CostumeItem/Btn_Equip; wait 2; quit", 60,
 			seed: state => state.Replace("\"Nickname\": \"Tester\",", "\"Nickname\": \"Tester\", \"EventDungeons\": [ { \"No\": 21, \"Point\": 300, \"Coin\": 250 } ],"));
 	}
 }
