@@ -5,7 +5,7 @@ using System.IO;
 
 public partial class GameServer
 {
-	bool HandleShop2(fcPacketType type, BinaryReader r, PlayerState state)
+	bool HandleBreaking(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
 		{

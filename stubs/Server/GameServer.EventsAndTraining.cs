@@ -9,7 +9,7 @@ public partial class GameServer
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck: the player's records of the running
 	/// event dungeons (EventDungeonDetailInfoListAck), whose coins the events list shows.
 	/// </summary>
-	void PushModes3(PlayerState state)
+	void PushEventsAndTraining(PlayerState state)
 	{
 		List<PlayerState.EventDungeonRecord> records = _player.EventDungeons.FindAll(e => RunningEvents(state.EventDungeons).Exists(r => r.No == e.No));
 		Send(fcPacketType.Packet_EventDungeonDetailInfoListAck, w =>
@@ -23,7 +23,7 @@ public partial class GameServer
 		});
 	}
 
-	bool HandleModes3(fcPacketType type, BinaryReader r, PlayerState state)
+	bool HandleEventsAndTraining(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
 		{

@@ -14,7 +14,7 @@ public partial class GameServer
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
 	/// </summary>
-	void PushHeroes2(PlayerState state)
+	void PushHeroScreens(PlayerState state)
 	{
 		Send(fcPacketType.Packet_NotifyRankingBoardBaseInfoAck, w => { w.Write(Today()); w.Write(state.WorldBoss.BossKey); });
 		SendList(fcPacketType.Packet_GetHeroStoryAck, _player.HeroStoryKeys, 10, (w, k) => w.Write(k));
@@ -27,7 +27,7 @@ public partial class GameServer
 		});
 	}
 
-	bool HandleHeroes2(fcPacketType type, BinaryReader r, PlayerState state)
+	bool HandleHeroScreens(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
 		{

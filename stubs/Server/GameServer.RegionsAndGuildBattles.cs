@@ -9,12 +9,12 @@ public partial class GameServer
 	/// <summary>
 	/// Pushed after a good CheckLogin, before GetLoginPlayerInfoAck.
 	/// </summary>
-	void PushModes2(PlayerState state)
+	void PushRegionsAndGuildBattles(PlayerState state)
 	{
 		Send(fcPacketType.Packet_GetGuildBattleDeckInfoAck, w => WriteDeck(w, GuildBattleDeck(_player), 10));
 	}
 
-	bool HandleModes2(fcPacketType type, BinaryReader r, PlayerState state)
+	bool HandleRegionsAndGuildBattles(fcPacketType type, BinaryReader r, PlayerState state)
 	{
 		switch (type)
 		{

@@ -194,7 +194,7 @@ public partial class GameServer
 				break;
 			default:
 				{
-					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroes2(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleModes2(type, r, state) || HandleModes3(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state) || HandleShop2(type, r, state) || HandleMinimap(type, r, state))
+					if (HandleShared(type, r, state) || HandleHeroes(type, r, state) || HandleHeroScreens(type, r, state) || HandleShop(type, r, state) || HandleModes(type, r, state) || HandleRegionsAndGuildBattles(type, r, state) || HandleEventsAndTraining(type, r, state) || HandleSocial(type, r, state) || HandleAccount(type, r, state) || HandleGuildBoss(type, r, state) || HandleBreaking(type, r, state) || HandleMinimap(type, r, state))
 					{
 						break;
 					}
@@ -278,11 +278,11 @@ public partial class GameServer
 		}
 		PushShared(state);
 		PushHeroes(state);
-		PushHeroes2(state);
+		PushHeroScreens(state);
 		PushShop(state);
 		PushModes(state);
-		PushModes2(state);
-		PushModes3(state);
+		PushRegionsAndGuildBattles(state);
+		PushEventsAndTraining(state);
 		PushSocial(state);
 		PushAccount(state);
 		PushGuildBoss(state);
