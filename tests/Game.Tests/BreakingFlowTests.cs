@@ -26,19 +26,19 @@ public class BreakingFlowTests : IClassFixture<BreakingFlowTests.Run>
 		{
 			Output = FlowTests.Play(FlowTests.Login
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC; wait 1"
-				// N7: nine jewels (by rarity, grade and key; the break Sapphire fifth, the enchanted break Ruby sixth, the plain break Ruby last); the enchanted one asks first and is let go;
+				// nine jewels (by rarity, grade and key; the break Sapphire fifth, the enchanted break Ruby sixth, the plain break Ruby last); the enchanted one asks first and is let go;
 				// the Sapphire and the plain Ruby are broken for their rewards
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionJewel; wait 1; show " + JewelList
 				+ "; click " + Jewel + "[6]; click " + Jewels + "/Btn_Discomposition; wait 1; click " + Box + "/Btn_No; click " + Jewel + "[6]"
 				+ "; click " + Jewel + "[5]; click " + Jewel + "[9]; click " + Jewels + "/Btn_Discomposition; wait 4; click " + Rewards + "/Frame/Btn_Confirm"
 				+ "; show " + JewelList
-				// N6: the nine pieces no hero wears (by rarity, grade and key; the enhanced Copper Greaves last); the greaves ask first and is let go;
+				// the nine pieces no hero wears (by rarity, grade and key; the enhanced Copper Greaves last); the greaves ask first and is let go;
 				// the common pieces not enhanced (the Bronze Helm and the Steel Vest) are picked by rarity and broken
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionEquipment; wait 1; show " + PieceList
 				+ "; click " + Piece + "[9]; click " + Pieces + "/Btn_Discomposition; wait 1; click " + Box + "/Btn_No; click " + Piece + "[9]"
 				+ "; click " + Pieces + "/SelectRarity/Btn_Common; click " + Pieces + "/Btn_Discomposition; wait 3; click " + Rewards + "/Frame/Btn_Confirm"
 				+ "; show " + PieceList
-				// N5: the two heroes with cards (the Sorcerer's one card, then the Brawler's three); breaking with none chosen sends nothing;
+				// the two heroes with cards (the Sorcerer's one card, then the Brawler's three); breaking with none chosen sends nothing;
 				// one card of each is broken, and the Sorcerer, out of cards, leaves the list
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionHero; wait 1; show " + HeroList + "; click " + Heroes + "/Btn_Discomposition; wait 1"
 				+ "; click " + Hero + "[1]/Btn_Main; show " + Heroes + "/HeroName; show " + Heroes + "/Amount; click " + Hero + "[2]/Btn_Main"
@@ -48,7 +48,7 @@ public class BreakingFlowTests : IClassFixture<BreakingFlowTests.Run>
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionJewel; wait 1; show " + JewelList
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionEquipment; wait 1; show " + PieceList
 				+ "; click " + Npc + "/Tabs/Btn_DiscompositionHero; wait 1; show " + HeroList
-				// N2: shards crafted from the stones, then the Hardnium slot, which takes the same stones; S8: a Sapphire bought from the jewel shop
+				// shards crafted from the stones, then the Hardnium slot, which takes the same stones; a Sapphire bought from the jewel shop
 				+ "; click " + Npc + "/Tabs/Btn_NPC; wait 1; click " + Slot + "; wait 1; click " + Craft + "/Btn_Confirm; wait 2; click " + Slot + "[3]; wait 1; click " + Craft + "/Btn_Cancel"
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; click MainUISlide_Canvas/UX_MainSlidePanel/Content/Panel_Shop/UX_Shop/Attach/UI_Shop_ListPanel/Scroll/Viewport/Content/Jewel/ItemList/Item0"
 				+ "; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2",

@@ -31,7 +31,7 @@ public class EventsAndTrainingFlow
 	public EventsAndTrainingFlow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; "
-			// J8 event dungeon: the events list, the running dungeon with its own heroes set as its deck, its battle and points; no try left after; the first point reward
+			// event dungeon: the events list, the running dungeon with its own heroes set as its deck, its battle and points; no try left after; the first point reward
 			+ "click " + Events + "; wait 2; click MainPopUp_Canvas/UI_ContentsEventListPopup/Tabs/EventDungeon; wait 2; show MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll; click MainPopUp_Canvas/UI_ContentsEventListPopup/DungeonScroll/Viewport/Content/Group/UX_EventDungeonItem; wait 2; "
 			+ "show " + Dungeon + "Deck; click " + Dungeon + "Btn_BattleStart; wait 16; show UI_Canvas_Base/UIB_BattleResult/ResultPanel; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
 			+ "show " + Dungeon + "ChallengeCount; click " + Dungeon + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
@@ -42,12 +42,12 @@ public class EventsAndTrainingFlow
 			+ "click " + Dungeon + "Btn_BattleStart; wait 5; show " + LobbyAndMinimapModesFlow.HpBars + "; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Dungeon + "Deck/Slot2; click " + Dungeon + "Btn_Close; "
 			+ "click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; "
 			+ "click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
-			// J9 training: bot grade A for 120 s; an empty deck is refused, the first deck fights to the result
+			// training: bot grade A for 120 s; an empty deck is refused, the first deck fights to the result
 			+ "click " + Minimap + "Btn_TestMission; wait 1; click " + Options + "TrainningStageOptionList/TrainningGrade/Grade_A; click " + Options + "TrainningStageOptionList/Timer/120s; "
 			+ "click " + Options + "Two_Btn/Btn_GameStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck1; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 16; "
 			+ "show " + TrainingResult + "Score; show " + TrainingResult + "MaxDps; show " + TrainingResult + "AvgDps; click " + TrainingResult + "Menu/Btn_WorldMap; wait 4; "
-			// J10 time leap: an empty deck is refused, then one run of the cleared stage 1-1 with the first deck
+			// time leap: an empty deck is refused, then one run of the cleared stage 1-1 with the first deck
 			+ "click " + Stage + "; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck3; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck1; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; click " + TimeLeap + "Btn_TimeLeap; wait 13; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; "
 			// stage 1-1 with deck 4; its win finds the region boss, whose notice opens the boss list, where it is fought to its own result

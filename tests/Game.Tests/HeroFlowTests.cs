@@ -38,50 +38,50 @@ public class HeroFlow
 		string[] steps =
 		{
 			FlowTests.Login, "show " + Hero + "Btn_Jewel",
-			// J10 the equipment inventory, the armor filter; J11 an armor level up without enough stones
+			// the equipment inventory, the armor filter; an armor level up without enough stones
 			"click " + Hero + "Btn_Equipment", "wait 2", "show " + Inventory.TrimEnd('/'), "click " + Inventory + "Toggle_Filter/Filter_Armor", "wait 1", "show " + Pieces + "Content",
 			"click " + Piece, "wait 1", "click " + PieceMenu + "Btn_LevelUp", "wait 1", "click " + Upgrade + "/Btn_Upgrade", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Upgrade + "/Btn_Close", "wait 1",
-			// J10 a weapon's menu; J11 its upgrade, then the other weapon's level up
+			// a weapon's menu; its upgrade, then the other weapon's level up
 			"click " + Inventory + "Toggle_Filter/Filter_Weapon", "wait 1", "click " + Piece, "wait 1", "show " + Pieces + "Menu", "click " + PieceMenu + "Btn_Upgrade", "wait 1", "show " + Upgrade,
 			"click " + Upgrade + "/Btn_Upgrade", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 5", "show " + Upgrade, "click " + Upgrade + "/Btn_Close", "wait 1",
 			"click " + Piece, "wait 1", "click " + PieceMenu + "Btn_LevelUp", "wait 1", "click " + Upgrade + "/Btn_Upgrade", "wait 4", "show " + Upgrade, "click " + Upgrade + "/Btn_Close", "wait 1",
-			// J12 the upgraded weapon's options changed and kept; a ring's change costs more gold than the player has
+			// the upgraded weapon's options changed and kept; a ring's change costs more gold than the player has
 			"click " + Piece, "wait 1", "click " + PieceMenu + "Btn_StatChange", "wait 1", "show " + Options, "click " + Options + "/Btn_Change", "wait 6", "show " + Options,
 			"click " + Options + "/Btn_Confirm", "wait 1", "click " + Options + "/Btn_Close", "wait 1", "show " + Inventory + "Info",
 			"click " + Inventory + "Toggle_Filter/Filter_Accessory", "wait 1", "click " + Piece, "wait 1", "click " + PieceMenu + "Btn_StatChange", "wait 1", "click " + Options + "/Btn_Change", "wait 1",
 			"click MainPopUp_Canvas/UI_Messagebox/Btn_No", "click " + Options + "/Btn_Close", "wait 1",
-			// J13 the jewel inventory; the best emerald's upgrade raises a skill, the next needs more dust than is left
+			// the jewel inventory; the best emerald's upgrade raises a skill, the next needs more dust than is left
 			"click " + Hero + "Btn_Jewel", "wait 2", "show " + Jewels.TrimEnd('/'), "click " + JewelGrid + "Content/UI_JewelItem(Clone)", "wait 1", "show " + JewelGrid + "Menu",
 			"click " + JewelGrid + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1", "show " + JewelUpgrade, "click " + JewelUpgrade + "/Btn_Upgrade", "wait 4", "show " + JewelUpgrade,
 			"click " + JewelUpgrade + "/Btn_Confirm", "wait 1", "show " + JewelUpgrade, "click " + JewelUpgrade + "/Btn_Upgrade", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK",
 			"click " + JewelUpgrade + "/Btn_Close", "wait 1",
 			"click " + Hero + "Btn_Hero", "wait 1", "show " + List.TrimEnd('/'),
-			// J2 the first owned hero into deck slot 3; the guild battle deck without a guild
+			// the first owned hero into deck slot 3; the guild battle deck without a guild
 			"click " + Owned + "Content/UI_HeroSettingItem(Clone)/Btn_Main", "wait 1", "click " + Deck + "PartySelect/Slots/Slot3", "wait 1",
 			"show " + Deck + "PartySelect/Slots/Slot3", "click " + Deck + "DeckTabs/GuildBattle", "wait 1", "click " + Deck + "GuildBattlePoint/Btn_Save", "wait 1",
 			"click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Deck + "DeckTabs/Deck1", "wait 1",
-			// J1 a hero not owned yet
+			// a hero not owned yet
 			"click " + NotOwned + "Content/UI_HeroSettingItem(Clone)/Btn_Main", "wait 1", "click " + NotOwned + "Menu/UI_HeroSettingMenu/Btn_Information", "wait 2",
 			"show " + Preview + "InfoPanel/UI_HeroPreview_Ability/NoHero", "click " + Preview + "Btn_X", "wait 1",
-			// J0 back to the lobby saves the deck
+			// back to the lobby saves the deck
 			"click " + Hero + "Btn_Lobby", "wait 2",
-			// J3 hero info of the hero in deck slot 1
+			// hero info of the hero in deck slot 1
 			"click " + Hero + "Btn_Hero", "wait 1", "click " + Deck + "PartySelect/Slots/Slot1/UI_HeroSettingItem/Btn_Main", "wait 1",
 			"click " + Deck + "PartySelect/Menu/UI_HeroSettingMenu/Btn_Information", "wait 2", "show " + Preview.TrimEnd('/'),
-			// J5 its first active skill up one level
+			// its first active skill up one level
 			"click " + Ability + "Skill/Active1", "wait 1", "show " + Skill, "click " + Skill + "/Btn_LevelUp", "wait 2", "show " + Skill,
 			"click " + Skill + "/Btn_Close",
-			// J4 an exp potion to the grade's level limit, then a card shard
+			// an exp potion to the grade's level limit, then a card shard
 			"click " + Level + "/Btn_UseExp", "wait 1", "show " + Preview + "ExpItemList", "click " + Potion + "Btn_Use", "wait 2", "show " + Level,
 			"click " + Potion + "Btn_Use", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Preview + "ExpItemList/Btn",
 			"click " + Level.Replace("Level", "CardLevel") + "/Btn_UseCardExp", "wait 1", "click " + Potion + "Btn_Use", "click " + Potion + "Btn_Use", "wait 2", "show " + Level.Replace("Level", "CardLevel"),
-			// J6 advancement: too few cards, then joker cards, then the advancement and its animation
+			// advancement: too few cards, then joker cards, then the advancement and its animation
 			"click " + Preview + "RenderView/Btn_Upgrade", "wait 1", "click " + Advance + "Btn_UpgradeStart", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_OK", "click " + Advance + "Btn_Close", "wait 1",
 			"click " + Preview + "RenderView/Btn_Joker", "wait 1", "click " + Advance + "Joker/Btn_Max", "click " + Advance + "Btn_UseJoker", "wait 1", "click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 2",
 			"show " + Advance + "RenderView/CardNumber", "click " + Advance + "Btn_UpgradeStart", "wait 1", "click MainPopUp_Canvas/UIA_Advancement/Btn_Skip", "wait 6",
 			"show MainPopUp_Canvas/UIA_Advancement", "click MainPopUp_Canvas/UIA_Advancement/Btn_Confirm", "wait 1", "show " + Advance + "Current/Ability5", "click " + Advance + "Btn_Close", "wait 1",
 			"show " + Level + "/MaxLevelText",
-			// J9 gear: an armor from the slot's list, off again by its menu, auto equip, unequip all, auto equip
+			// gear: an armor from the slot's list, off again by its menu, auto equip, unequip all, auto equip
 			"click " + Preview + "Tabs/Tab_Equipment", "wait 1", "show " + Slots, "click " + Slots + "/UIH_EquipmentItem[2]", "wait 1", "show " + Preview + "EquipmentList",
 			"click " + EquipList + "UIH_EquipmentItem(Clone)", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]", "wait 1", "click " + Slots + "/UIH_EquipmentItem[3]/ItemPosition/UI_Hero_EquipmentSlotItem/Menu/Btn_UnEquip", "wait 1",
 			"click " + Gear + "Btn_AutoEquip", "wait 1", "click " + Gear + "Btn_AutoUnequip", "wait 1", "click " + Gear + "Btn_AutoEquip", "wait 1", "show " + Slots,

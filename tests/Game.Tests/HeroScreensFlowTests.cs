@@ -44,7 +44,7 @@ public class HeroScreensFlow
 		string[] steps =
 		{
 			FlowTests.Login,
-			// J14 the items, then one supply box opened from its menu
+			// the items, then one supply box opened from its menu
 			"click " + Hero + "Btn_Inventory", "wait 2", "show " + Items + "Info", "click " + Box.TrimEnd('/'), "wait 1", "show " + ItemMenu.TrimEnd('/'),
 			"click " + ItemMenu + "Btn_Open", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 1", "show " + Box + "Amount",
 			// a Ruby and a Sapphire of the shop (the last of their kinds) each one grade up
@@ -52,16 +52,16 @@ public class HeroScreensFlow
 			"click " + JewelItem + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1", "click " + JewelUpgrade + "Btn_Upgrade", "wait 4", "click " + JewelUpgrade + "Btn_Confirm", "wait 1", "click " + JewelUpgrade + "Btn_Close", "wait 1",
 			"click " + JewelPanel + "Toggle_Filter/Filter_Sapphire", "wait 1", "click " + JewelItem + "Content/UI_JewelItem(Clone)[2]", "wait 1",
 			"click " + JewelItem + "Menu/UI_JewelItemMenu/Btn_Upgrade", "wait 1", "click " + JewelUpgrade + "Btn_Upgrade", "wait 4", "click " + JewelUpgrade + "Btn_Confirm", "wait 1", "click " + JewelUpgrade + "Btn_Close", "wait 1",
-			// J8's mistake: the jewel button of a part with no costume; J7 the Lancer (first of the list) wears the helm, then the hood for it (an exchange), hides the head and looks full screen
+			// a mistake: the jewel button of a part with no costume; the Lancer (first of the list) wears the helm, then the hood for it (an exchange), hides the head and looks full screen
 			OpenPreview, OpenCostume, "click " + Costume + "Parts/Parts_Body/Btn_OptionEquip", "wait 1", "show MainUITop_Canvas/UX_Global_Top/AnimationAnchor",
 			"click " + Costume + "Parts/Parts_Head", "wait 2", "show " + Costumes.TrimEnd('/'), "click " + Costumes + "UX_CostumeItem", "wait 1", "click " + Costumes + "UX_CostumeItem/Btn_Equip", "wait 2",
 			"click " + Preview + "Tabs/Tab_Costume", "wait 2", "click " + Costume + "Parts/Parts_Head", "wait 2", "click " + Costumes + "UX_CostumeItem[2]", "wait 1", "click " + Costumes + "UX_CostumeItem[2]/Btn_Equip", "wait 2",
 			"click " + Preview + "Tabs/Tab_Costume", "wait 2", "click " + Costume + "Parts/Parts_Head/Hide", "wait 2", "click " + Preview + "Tabs/Tab_Costume", "wait 2",
 			"click " + Costume + "Btn_Preview", "wait 2", "click MainPopUp_Canvas/UIH_CostumePreview/Btn_Close", "wait 1",
-			// J8 an emerald into the hood
+			// an emerald into the hood
 			"click " + Costume + "Parts/Parts_Head/Btn_OptionEquip", "wait 2", "show " + Jewels.TrimEnd('/'), "click " + Jewels + "UX_JewelItemCostume", "wait 1", "click " + Jewels + "UX_JewelItemCostume/Menu/Btn_Equip", "wait 2",
 			"show " + Jewels.TrimEnd('/'),
-			// J15 the Lancer's story: the first chest's rewards bring the Mage and its new story book; the next hero has no story
+			// the Lancer's story: the first chest's rewards bring the Mage and its new story book; the next hero has no story
 			OpenStory, "show " + Story + "Scroll", "click " + Story + "Chests/Chest1", "wait 2", "click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm", "wait 3",
 			"click MainPopUp_Canvas/UI_HeroStoryNoticePopup/Btn_Confirm", "wait 1", "show " + Story + "Chests/Chest1/Step", "click " + Preview + "Btn_Next", "wait 2",
 			"show " + Story + "Lock",
@@ -70,17 +70,17 @@ public class HeroScreensFlow
 			"click " + Ability + "Skill/Active1", "wait 1", "click " + SkillPopup + "Btn_Close", "wait 1", "click " + Preview + "Btn_Next", "wait 1", "click " + Preview + "Btn_Next", "wait 2",
 			"click " + Ability + "Skill/Active1", "wait 1", "click " + SkillPopup + "Btn_Close", "wait 1",
 			"click " + Preview + "Btn_X", "wait 1", "click " + Hero + "Btn_Lobby", "wait 2",
-			// J16 one more Defense and one HP level, the MeleeAttacker's HP and Critical and a RangeHybrider talent, kept on closing; the top bar's button opens the talents again
+			// one more Defense and one HP level, the MeleeAttacker's HP and Critical and a RangeHybrider talent, kept on closing; the top bar's button opens the talents again
 			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Talent", "wait 1", "show " + Talent + "TalentPoint",
 			"click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp",
 			"click " + Talent + "Classes/MeleeAttacker", "wait 1", "click " + Talents + "UI_TalentPointItem[2]/Btn_LevelUp", "click " + Talents + "UI_TalentPointItem[3]/Btn_LevelUp",
 			"click " + Talent + "Classes/RangeHybrider", "wait 1", "click " + Talents + "UI_TalentPointItem/Btn_LevelUp", "click " + Talent + "Classes/Defender", "wait 1", "click " + Talent + "Btn_Close", "wait 1",
 			"click MainPopUp_Canvas/UI_Messagebox/Btn_Yes", "wait 1", "click MainUITop_Canvas/UX_Global_Top/PlayerInfo/Btn_Talent", "wait 1", "click " + Talent + "Btn_Close",
 			"click " + Lobby + "Btn_Activity", "wait 1",
-			// J17 the outpost ranking
+			// the outpost ranking
 			"click " + Lobby + "Btn_Activity", "wait 1", "click " + Lobby + "MenuList/Btn_Ranking", "wait 1", "click " + Ranking + "Tabs/Viewport/Grid/Btn_Filter[2]", "wait 1",
 			"show " + Ranking + "Scroll", "show " + Ranking + "MyRank", "click " + Ranking + "Btn_Close",
-			// J18 the arena's favourite heroes
+			// the arena's favourite heroes
 			"click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle", "wait 2", "click " + Battle + "Btn_Arena", "wait 1",
 			"click " + Battle + "Attach/UI_Mission_ArenaPanel/Btn_HeroPreference", "wait 1", "click " + Preference + "Btn_Close",
 			"quit",

@@ -25,24 +25,24 @@ public class ModesFlow
 	public ModesFlow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Battle.TrimEnd('/') + "; "
-			// J1 adventure: the step after the cleared one, its battle, back on the slide one step on; region 2 costs more stamina than there is
+			// adventure: the step after the cleared one, its battle, back on the slide one step on; region 2 costs more stamina than there is
 			+ "click " + Battle + "Btn_AdventureMission; wait 1; click " + Adventure + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AdventureStageInfoPopup/Btn_BattleStart; wait 11; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; show " + Adventure + "BestStep; "
 			+ "click " + Adventure + "Btn_NextRegion; click " + Adventure + "Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AdventureStageInfoPopup/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_AdventureStageInfoPopup/Btn_Close; wait 1; "
-			// J2 outpost: today's rewards, an empty deck is refused, continue from the step reached before with the second deck (the seed's Archer, then Swordman), its score; the last ticket is spent
+			// outpost: today's rewards, an empty deck is refused, continue from the step reached before with the second deck (the seed's Archer, then Swordman), its score; the last ticket is spent
 			+ "click " + Battle + "Btn_Outpost; wait 1; click " + Outpost + "Main/Btn_RewardList; wait 1; click MainPopUp_Canvas/UI_OutpostRewardPopup/Btn_Close; "
 			+ "click " + Outpost + "Btn_OutpostStart; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck3; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/DeckTabs/Deck2; wait 2; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart; wait 1; click MainPopUp_Canvas/UI_AskContinueOutpostPopup/Btn_Continue; wait 5; show " + LobbyAndMinimapModesFlow.HpBars + "; wait 8; "
 			+ "show " + OutpostResult + "ScorePanel; click " + OutpostResult + "Btn_GetReward; wait 1; click " + OutpostResult + "Menu/Btn_TryAgain; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + OutpostResult + "Menu/Btn_Return; wait 4; show " + Outpost + "Main; "
-			// J3 arena: fight the second opponent, claim the play-point reward on the result, the rank taken shows on the tab; its carat received; no ticket left
+			// arena: fight the second opponent, claim the play-point reward on the result, the rank taken shows on the tab; its carat received; no ticket left
 			+ "click " + Battle + "Btn_Arena; wait 1; click " + Arena + "Btn_BattleList; wait 1; click " + Rival + "Base/Btn_Detail; wait 1; click " + Rival + "Detail/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 15; show " + ArenaResult + "Main; click " + ArenaResult + "Main/PointGauge/Btn_Reward; wait 1; "
 			+ "click " + ArenaResult + "Btn_WorldMap; wait 4; click " + Arena + "Btn_History; wait 1; show " + ArenaList + "HistoryScroll; click " + ArenaList + "Btn_Close; "
 			+ "click " + Arena + "Reward/Btn_Receive; wait 1; show " + Arena.TrimEnd('/') + "; click " + Arena + "Btn_BattleList; wait 1; click " + Rival + "Base/Btn_Detail; wait 1; click " + Rival + "Detail/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_Close; click " + ArenaList + "Btn_Close; "
-			// J4 world boss: the boss that is here, its fight, the damage and rank after, the rank list; no ticket left
+			// world boss: the boss that is here, its fight, the damage and rank after, the rank list; no ticket left
 			+ "click " + Battle + "Btn_WorldBoss; wait 1; show " + WorldBoss + "Top_WorldbossBattle; click " + WorldBoss + "Top_WorldbossBattle/Btn_WBStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_WorldBossStageInfoPopup/Btn_BattleStart; wait 12; click UI_Canvas_Base/UIB_BattleResult/WorldBossMenu/Btn_Return; wait 4; show " + WorldBoss + "Top_WorldbossBattle/NowRanking; "
 			+ "show " + WorldBoss + "Bottom_WorldbossInfo/BestScore; click " + WorldBoss + "Bottom_WorldbossInfo/BestRanking; wait 1; show MainPopUp_Canvas/UIB_WorldbossPopup/RankingPanel; "
@@ -162,7 +162,7 @@ public class LobbyAndMinimapModesFlow
 	public LobbyAndMinimapModesFlow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; "
-			// J7 hot time: the lobby's hot-time button, a gate, ten heroes cost more stamina than there is, five are sent; their trip (skipped to its end) and rewards
+			// hot time: the lobby's hot-time button, a gate, ten heroes cost more stamina than there is, five are sent; their trip (skipped to its end) and rewards
 			+ "click " + Lobby + "HotTime; wait 1; click " + Gates + "UI_HotTimeDungeonItem(Clone)/Btn_Start; wait 1; click " + Send + "Btn_AutoSet; click " + Send + "Btn_Send; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[6]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[7]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[8]; "
 			+ "click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[9]; click " + Send + "Heroes/Viewport/Content/UI_HotTimeHeroItem(Clone)[10]; wait 1; show " + Send + "Btn_Send; click " + Send + "Btn_Send; wait 2; "
@@ -172,7 +172,7 @@ public class LobbyAndMinimapModesFlow
 			+ "click " + ModesFlow.Battle + "Btn_Arena; wait 1; click " + ModesFlow.Arena + "Btn_BattleList; wait 1; click " + ModesFlow.Rival + "Base/Btn_Detail; wait 1; click " + ModesFlow.Rival + "Detail/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup2/Btn_BattleStart2; wait " + ModesFlow.ArenaResult + "Btn_WorldMap; click " + ModesFlow.ArenaResult + "Btn_WorldMap; wait 4; click " + ModesFlow.Arena + "Btn_History; wait 1; "
 			+ "show " + ModesFlow.ArenaList + "HistoryScroll; click " + ModesFlow.ArenaList + "Btn_Close; click " + ModesFlow.Battle + "Btn_Mission; wait 1; "
-			// J5 region boss: the bosses of the region, an empty deck is refused, the second deck's fight that ends the first, its reward by damage rank; the second has no try left
+			// region boss: the bosses of the region, an empty deck is refused, the second deck's fight that ends the first, its reward by damage rank; the second has no try left
 			+ "click " + Minimap + "Btn_RegionBoss; wait 1; show " + BossList.TrimEnd('/') + "; click " + BossList + "UI_StageBossLobbyItem/Btn_Move; wait 1; click " + BossStart + "DeckInfo/DeckTabs/Deck3; click " + BossStart + "Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + BossStart + "DeckInfo/DeckTabs/Deck2; wait 2; show " + BossStart + "DeckInfo/Point; click " + BossStart + "Btn_BattleStart; wait 5; show " + HpBars + "; wait 11; "
 			+ "click " + BossResult + "Btn_ChangePage; wait 3; show " + BossResult + "Statistics; click " + BossResult + "Btn_ChangePage; show " + BossResult + "Reward/Mission; click UI_Canvas_Base/UIB_BattleResult/RegionBossMenu/Btn_Return; wait 4; click " + BossList + "UI_StageBossLobbyItem/Btn_Reward; wait 1; show " + BossStart + "TotalRanking; "
@@ -182,7 +182,7 @@ public class LobbyAndMinimapModesFlow
 			+ "click " + Stages + "Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/DeckTabs/Deck2; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; "
 			+ "click " + Hero + "Skill_1; click " + Hero + "Face; wait 0.5; click " + Hero + "Face; wait 0.2; show MainUITop_Canvas/UX_Global_Top/AnimationAnchor; show " + HpBars + "; wait 1; show BattleUI_3D_Canvas/DamageDisplayPanel; wait 11; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_Next; wait 5; show " + HpBars + "; wait 14; click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; "
 			+ "click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 5; show " + HpBars + "; wait 12; "
-			// J10 time leap: one run of the cleared 1-2, then its scrolls left
+			// time leap: one run of the cleared 1-2, then its scrolls left
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; "
 			+ "click MainPopUp_Canvas/UI_TimeLeapPopup/Btn_TimeLeap; wait 10; show MainPopUp_Canvas/UI_TimeLeapResultPopup/Rewards; click MainPopUp_Canvas/UI_TimeLeapResultPopup/Btn_Confirm; wait 1; click " + Stages + "Stage_1_1/UX_StageIcon_1_1/Btn_Stage; wait 1; "
 			+ "click MainPopUp_Canvas/UI_StageInfoPopup/Btn_TimeLeap; wait 1; show MainPopUp_Canvas/UI_TimeLeapPopup/MyTimeLeapDesc", 170,

@@ -25,23 +25,23 @@ public class RegionsAndGuildBattlesFlow
 	public RegionsAndGuildBattlesFlow()
 	{
 		Output = FlowTests.Play(FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; "
-			// J15 region reward: the full gauge's reward taken, then the next level's rewards listed
+			// region reward: the full gauge's reward taken, then the next level's rewards listed
 			+ "show " + Minimap + "RegionReward; click " + Minimap + "RegionReward/Btn_Reward; wait 2; click MainPopUp_Canvas/UI_MissionRewardPopup/Frame/Btn_Skip; wait 1; "
 			+ "show MainPopUp_Canvas/UI_MissionRewardPopup/Frame; click MainPopUp_Canvas/UI_MissionRewardPopup/Frame/Btn_Confirm; "
 			+ "click " + Minimap + "RegionReward/Btn_Reward; wait 1; click MainPopUp_Canvas/UI_MissionRewardInfoPopup/Main/Btn_Close; "
-			// J14 repeat battle: two runs of stage 1 (a single run is refused), the second started by the result's repeat notice
+			// repeat battle: two runs of stage 1 (a single run is refused), the second started by the result's repeat notice
 			+ "click " + Minimap + "Scroll_MissionSelect/Viewport/Content/StageScrollItem/Icons/UI_StageIconParent_1/Stage_1_0/UX_StageIcon_1_0/Btn_Stage; wait 1; click MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; wait 1; "
 			+ "click " + Replay + "Options/CustomCount; type " + Replay + "Custom/Input 1; click " + Replay + "Btn_OK; wait 1; click MainPopUp_Canvas/UI_Messagebox/Btn_OK; "
 			+ "type " + Replay + "Custom/Input 2; click " + Replay + "Btn_OK; wait 1; show MainPopUp_Canvas/UI_StageInfoPopup/Toggle_Replay; click MainPopUp_Canvas/UI_StageInfoPopup/Btn_BattleStart; wait 24; "
 			+ "click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_PlayerLevelUp/Mask/Btn_Confirm; wait 1; click MainPopUp_Canvas/UI_OpenContentsPopup/Btn_OK_Difficulty; wait 20; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 4; "
-			// J12 guild battle: Tester joins Knights, fights Wolves' Chloe for her rank, then has no battle left
+			// guild battle: Tester joins Knights, fights Wolves' Chloe for her rank, then has no battle left
 			+ JoinKnights + "show " + SquadWar + "SquadScrollRectList; " + FightFirst + "wait 18; "
 			+ "show " + GuildBattleResult + "Main/Result; click " + GuildBattleResult + "Btn_WorldMap; wait 4; "
 			+ "click MainPopUp_Canvas/UI_GuildMainPopup/SquadWarBanner/Btn_SquadWar; wait 1; show " + SquadWar + "SquadScrollRectList; show " + SquadWar + "Bottom_Info1/RemainCount; "
 			+ "click " + Member + "[3]/PlayerName; wait 1; click " + Member + "[3]/PlayerInfo/Btn_BattleStart; wait 1; "
 			+ "click MainPopUp_Canvas/UI_Messagebox/Btn_OK; click " + SquadWar + "TopBackground/Btn_Cancel; click MainPopUp_Canvas/UI_GuildMainPopup/Btn_Close; wait 1; "
-			// J13 hero story: the Lancer's book from its story tab, the first step's battle, then a step the Lancer's level doesn't reach yet
+			// hero story: the Lancer's book from its story tab, the first step's battle, then a step the Lancer's level doesn't reach yet
 			+ OpenBook + "; click " + Book + "Scroll/Viewport/Content/Step1/Btn_Start; wait 18; show UI_Canvas_Base/UIB_BattleResult/ResultPanel/UIB_BattleResult_HeroStory/Reward; "
 			+ "click UI_Canvas_Base/UIB_BattleResult/NormalMenu/Btn_WorldMap; wait 5; " + OpenBook + "; show " + Book + "Scroll/Viewport/Content/Step1; click " + Book + "Scroll/Viewport/Content/Step3/Btn_Start; wait 1; quit", 200,
 			then: FlowTests.Login + "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Battle; wait 2; show " + Minimap + "RegionReward; " + OpenBook + "; show " + Book + "Progress; quit");

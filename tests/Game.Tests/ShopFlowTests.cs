@@ -24,38 +24,38 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 			Output = FlowTests.Play(FlowTests.Login
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; show " + List
 				+ "; click " + Shop + "/Tabs/Tab_Shop5; wait 1; show " + Shop + "/Attach"
-				// S9 (and S3's cash package): real money goes to the store stand-in, which a guest may not use
+				// real money (a gem pack, then a cash package) goes to the store stand-in, which a guest may not use
 				+ "; click " + List + "/Cash/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 1; click " + Box + "/Btn_OK"
 				+ "; click " + List + "/Package/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 1; click " + Box + "/Btn_OK"
 				+ "; click " + Shop + "/Tabs/Tab_Shop; wait 1"
-				// S2: buy one Experience Shard for 500 gold, see the gold left in the amount popup; Stamina Refill costs honor the player lacks
+				// buy one Experience Shard for 500 gold, see the gold left in the amount popup; Stamina Refill costs honor the player lacks
 				+ "; click " + List + "/Etc/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Amount/Btn_OK; wait 2; click " + Box + "/Btn_OK"
 				+ "; click " + List + "/Etc/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup_Amount/Btn_Cancel"
 				+ "; click " + List + "/Etc/ItemList/Item1; wait 1; click " + Box + "/Btn_OK"
-				// S3: a package for gold, its rewards listed in its popup
+				// a package for gold, its rewards listed in its popup
 				+ "; click " + List + "/Etc/ItemList/Item2; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
-				// S5: a card of today's hero for gems, then its popup again with one card fewer
+				// a card of today's hero for gems, then its popup again with one card fewer
 				+ "; click " + List + "/FixedHero/ItemList/Item0; wait 1; click " + Fixed + "/Btn_OK; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm"
 				+ "; click " + List + "/FixedHero/ItemList/Item0; wait 1; click " + Fixed + "/Btn_Close"
-				// S7: the free hero card, then ten cards for gems, drawn again from the card screen until the gems run out
+				// the free hero card, then ten cards for gems, drawn again from the card screen until the gems run out
 				+ "; click " + List + "/Hero/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2; click " + Card + "; wait 9"
 				+ "; show " + List + "/Hero/ItemList/Item0/FreeBuy"
 				+ "; click " + List + "/Hero/ItemList/Item1; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2; click " + Card + "; wait 9"
 				+ "; show " + Pluck + "/TenMulti/Scroll/Viewport/Content; click " + Pluck + "/Btn_Repurchase; wait 2; click " + Card + "; wait 9"
 				+ "; click " + Pluck + "/Btn_Confirm; wait 1; click " + List + "/Hero/ItemList/Item1; wait 1; click " + Box + "/Btn_No"
-				// S8: a jewel for gold, sold out afterwards; new jewels for gems
+				// a jewel for gold, sold out afterwards; new jewels for gems
 				+ "; click " + List + "/Jewel/ItemList/Item0; wait 1; click MainPopUp_Canvas/UIS_Popup/Btn_OK; wait 2; click MainPopUp_Canvas/UIS_Popup_JewelryDrawing/Btn_OK"
 				+ "; show " + List + "/Jewel/ItemList/Item0/SoldOut; click " + List + "/Jewel/Btn_Refresh; wait 1; click " + Box + "/Btn_Yes; wait 2; show " + List + "/Jewel/ItemList"
-				// S5: too few gems left for another card
+				// too few gems left for another card
 				+ "; click " + List + "/FixedHero/ItemList/Item0; wait 1; click " + Fixed + "/Btn_OK; wait 1; click " + Box + "/Btn_No; click " + Fixed + "/Btn_Close"
-				// N1: the town's workshops
+				// the town's workshops
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_NPC; wait 1; show " + Npc + "/Attach"
-				// N2 and N4: craft two Experience Shards, then finish them at once for gems
+				// craft two Experience Shards, then finish them at once for gems
 				+ "; click " + Slot + "; wait 1; click " + Craft + "/Btn_Confirm; wait 2; show " + Slot + "/WorkingMenu"
 				+ "; click " + Slot + "; wait 1; click " + Box + "/Btn_Yes; wait 2; click MainPopUp_Canvas/UIG_RewardListPopup/Frame/Btn_Confirm"
-				// N3: the guild's instant slot, collected at once into a hero card
+				// the guild's instant slot, collected at once into a hero card
 				+ "; click " + Guild + "; wait 1; click " + Craft + "/Btn_Confirm; wait 2; click " + Guild + "; wait 6"
-				// N2: a slot without its materials
+				// a slot without its materials
 				+ "; click " + Slot + "[2]; wait 1; click " + Craft + "/Btn_Confirm; wait 1; click " + Box + "/Btn_OK; click " + Craft + "/Btn_Cancel"
 				+ "; wait 1", 130);
 		}
@@ -123,7 +123,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 		string draw = Part("> click " + List + "/Hero/ItemList/Item0", "> click " + List + "/Jewel/ItemList/Item0");
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Hero Card | One random hero card | Free 1/1 | Buy | Cancel\"", draw);
 		Assert.Matches("recv Packet_PurchaseShopAck[\\s\\S]*recv Packet_GetShopFreeProductInfoAck[\\s\\S]*recv Packet_AddHeroAck[\\s\\S]*recv Packet_RewardAck[\\s\\S]*screen opened " + Pluck, draw);
-		// the free draw is used up; the hero ticket from the package (S3) pays the next one
+		// the free draw is used up; the hero ticket from the package bought for gold pays the next one
 		Assert.Contains("Hero/ItemList/Item0/FreeBuy/Text \"Ticket x1\"", draw);
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"10 Hero Cards | Ten random hero cards | 150 | Buy | Cancel\"", draw);
 		Assert.Contains("/Content/UI_CardPluck_TenMultiItem[10]/Count \"x1\"", draw);
@@ -230,28 +230,28 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 		public Run()
 		{
 			string output = FlowTests.Play(FlowTests.Login
-				// S6: the events button lists the running event dungeon, whose costumes the shop then sells
+				// the events button lists the running event dungeon, whose costumes the shop then sells
 				+ "; click " + Lobby + "/Btn_ContentsEvent; wait 2; click MainPopUp_Canvas/UI_ContentsEventListPopup/Btn_Close; wait 1"
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Shop; wait 1; click " + Shop + "/Tabs/Tab_Shop5; wait 1"
 				+ "; click " + List + "/Costume/ItemList/Item0; wait 1; click " + Costume + "/Btn_BuyCash; wait 1"
 				+ "; click MainPopUp_Canvas/UIS_Popup_CostumeShop/Btn_OK; wait 1; click " + Box + "/Btn_OK; wait 1; click " + Costume + "/Btn_Close; wait 1"
-				// S4: the growth package for money is refused to a guest; a voucher box for gold, then the package for a voucher
+				// the growth package for money is refused to a guest; a voucher box for gold, then the package for a voucher
 				+ "; click " + List + "/Package/ItemList/Item3; wait 1; click MainPopUp_Canvas/UIS_Popup_GrowthPackage/Btn_OK; wait 1; click " + Box + "/Btn_OK"
 				+ "; click " + Shop + "/Tabs/Tab_Shop; wait 1; click " + List + "/Etc/ItemList/Item4; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
 				+ "; click " + Shop + "/Tabs/Tab_Shop5; wait 1; click " + List + "/Package/ItemList/Item3; wait 1; click MainPopUp_Canvas/UIS_Popup_GrowthPackage/Btn_OK; wait 2; click " + Box + "/Btn_OK"
-				// S11: a monthly pension for a voucher
+				// a monthly pension for a voucher
 				+ "; click " + List + "/Package/ItemList/Item1; wait 1; click MainPopUp_Canvas/UIS_Popup_Package/Btn_OK; wait 2; click " + Box + "/Btn_OK"
-				// S4: the lobby's growth button; the three steps up to level 5 claimed
+				// the lobby's growth button; the three steps up to level 5 claimed
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero; wait 2; show " + Lobby + "; click " + Lobby + "/Btn_GrowthPackage; wait 1"
 				+ "; click " + Growth + "/Scroll/Viewport/Content/Step/Btn_GetReward; wait 1; click " + Box + "/Btn_OK; wait 1"
 				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[2]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK; wait 1"
 				+ "; click " + Growth + "/Scroll/Viewport/Content/Step[3]/Btn_GetReward; wait 1; click " + Box + "/Btn_OK; wait 1"
 				+ "; click " + Growth + "/Btn_Close; wait 1; show " + Lobby + "/Btn_GrowthPackage"
-				// S10: the special package (money refused, the premium one for a voucher) and the first purchase offer
+				// the special package (money refused, the premium one for a voucher) and the first purchase offer
 				+ "; click " + Lobby + "/Btn_SpecialPackage; wait 1; click " + Special + "/Normal/Btn_Buy; wait 1; click " + Box + "/Btn_OK"
 				+ "; click " + Special + "/Premium/Btn_Buy; wait 2; click " + Box + "/Btn_OK"
 				+ "; click " + Lobby + "/Btn_FirstPayment; wait 1; click MainPopUp_Canvas/UIH_Popup_FirstPayment/Btn_Buy; wait 2"
-				// S11: my packages and one in detail
+				// my packages and one in detail
 				+ "; click UI_Canvas_Base/UX_Global_Bottom/Tab_Hero; wait 2; click " + Lobby + "/Btn_MyPackage; wait 1"
 				+ "; click " + Mine + "/Scroll/Viewport/Content/UI_MyPackageListItem/Btn_Detail; wait 1; click MainPopUp_Canvas/UI_MyPackageDetailInfoPopup/Btn_OK"
 				+ "; click " + Mine + "/Btn_Close; wait 1; quit", 90,
