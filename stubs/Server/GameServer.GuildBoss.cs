@@ -212,7 +212,7 @@ public partial class GameServer
 	{
 		PlayerState.NotoriousBossData boss = guild == null ? null : state.NotoriousBosses.Find(b => b.GuildNo == guild.GuildNo);
 		List<ulong> ranked = RankedGuilds(state);
-		w.Write((long)(boss?.Damages.Sum(d => (long)d.Damage) ?? 0));
+		w.Write(boss?.Damages.Sum(d => (long)d.Damage) ?? 0);
 		w.Write((long)(guild == null ? 0 : GuildBossReward(ranked.IndexOf(guild.GuildNo) + 1, ranked.Count)));
 	}
 

@@ -644,7 +644,7 @@ public partial class GameServer
 					string name = ReadChars(r, 21);
 					PlayerState.PlayerData found = state.Players.Find(p => p.Nickname == name);
 					bool ok = found != null && IsOnline(found);
-					Send(type + 1, w => { w.Write((byte)(ok ? CHAT_SUCCESS : CHAT_NOT_FOUND_PLAYER)); w.Write(me.PlayerNo); w.Write(ok ? found.PlayerNo : 0UL); WriteChars(w, ok ? found.Nickname : name, 21); });
+					Send(type + 1, w => { w.Write(ok ? CHAT_SUCCESS : CHAT_NOT_FOUND_PLAYER); w.Write(me.PlayerNo); w.Write(ok ? found.PlayerNo : 0UL); WriteChars(w, ok ? found.Nickname : name, 21); });
 					return true;
 				}
 			case fcPacketType.Packet_SetChatBlockPlayerReq:

@@ -221,7 +221,7 @@ namespace UnityEngine
 			{
 				if (!_instanced)
 				{
-					_shared = _shared != null ? (Mesh)Instantiate(_shared) : new Mesh();
+					_shared = _shared != null ? Instantiate(_shared) : new Mesh();
 					_instanced = true;
 				}
 				return _shared;
