@@ -92,8 +92,8 @@ namespace UnityEngine
 			if (t == null || t == typeof(Object) || t.IsAbstract)
 			{
 				string ext = Path.GetExtension(lower);
-				string tn = new[] { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".bmp" }.Contains(ext) ? "Texture2D" : new[] { ".wav", ".mp3", ".ogg" }.Contains(ext) ? "AudioClip" : ext == ".mat" ? "Material" : ext == ".shader" ? "Shader" : TextExt.Contains(ext) ? "TextAsset" : null;
-				Type found = tn == null ? null : ViewReader.FindType("UnityEngine." + tn);
+				string typeName = new[] { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".bmp" }.Contains(ext) ? "Texture2D" : new[] { ".wav", ".mp3", ".ogg" }.Contains(ext) ? "AudioClip" : ext == ".mat" ? "Material" : ext == ".shader" ? "Shader" : TextExt.Contains(ext) ? "TextAsset" : null;
+				Type found = typeName == null ? null : ViewReader.FindType("UnityEngine." + typeName);
 				if (found == null || !Fits(want, found)) return null;
 				t = found;
 			}

@@ -77,9 +77,9 @@ namespace UnityEngine
 					foreach (string part in Split(line.Substring(colon + 1), ','))
 					{
 						int brace = part.IndexOf('{');
-						string tn = (brace < 0 ? part : part.Substring(0, brace)).Trim();
-						Type t = FindType(tn);
-						if (t == null || !typeof(Component).IsAssignableFrom(t)) { Application.Log("View " + viewName + ": unknown component " + tn, "", LogType.Warning); continue; }
+						string typeName = (brace < 0 ? part : part.Substring(0, brace)).Trim();
+						Type t = FindType(typeName);
+						if (t == null || !typeof(Component).IsAssignableFrom(t)) { Application.Log("View " + viewName + ": unknown component " + typeName, "", LogType.Warning); continue; }
 						comps.Add((t, brace < 0 ? null : part.Substring(brace + 1, part.LastIndexOf('}') - brace - 1)));
 					}
 				while (stack.Count > depth) stack.RemoveAt(stack.Count - 1);
@@ -159,8 +159,8 @@ namespace UnityEngine
 			{
 				string path = v.Substring(1);
 				string comp = null;
-				int cc = path.IndexOf(':');
-				if (cc >= 0) { comp = path.Substring(cc + 1).Trim(); path = path.Substring(0, cc).Trim(); }
+				int colon = path.IndexOf(':');
+				if (colon >= 0) { comp = path.Substring(colon + 1).Trim(); path = path.Substring(0, colon).Trim(); }
 				Transform t = path == "." || path.Length == 0 ? root.transform : root.transform.Find(path);
 				if (t == null) throw new ArgumentException("no object at " + path);
 				if (comp != null) return t.gameObject.GetComponent(FindType(comp));
