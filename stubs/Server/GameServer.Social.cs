@@ -757,7 +757,7 @@ public partial class GameServer
 						WriteRanks(w, state, p);
 						w.Write(deck);
 						ulong[] decked = p == null || deck >= DECK_COUNT ? null : HeroDeck(deck, p);
-						for (int i = 0; i < 5; i++)
+						for (int i = 0; i < DECK_SLOTS; i++)
 						{
 							PlayerState.HeroData hero = decked == null ? null : p.Heroes.Find(x => x.HeroNo == decked[i]);
 							w.Write(hero == null ? 0 : (int)hero.HeroKey);
