@@ -72,7 +72,7 @@ public class BreakingFlowTests : IClassFixture<BreakingFlowTests.Run>
 	}
 
 	[Fact]
-	public void N7_JewelsAreBrokenForTheirRewardsAndAnEnchantedOneAsksFirst()
+	public void JewelsAreBrokenForTheirRewardsAndAnEnchantedOneAsksFirst()
 	{
 		string list = Part("> show " + JewelList, "> click");
 		Assert.Contains("screen opened " + Jewels + " \"Choose up to ten jewels to break. | Break jewels | Rewards | Emerald | Topaz | Ruby | Sapphire\"", _output);
@@ -91,7 +91,7 @@ public class BreakingFlowTests : IClassFixture<BreakingFlowTests.Run>
 	}
 
 	[Fact]
-	public void N6_EquipmentIsBrokenForItsRewardsAndAnEnhancedPieceAsksFirst()
+	public void EquipmentIsBrokenForItsRewardsAndAnEnhancedPieceAsksFirst()
 	{
 		Assert.Contains("screen opened " + Pieces + " \"Choose up to ten pieces to break. | Break equipment | Rewards | Weapon | Armor | Accessory | +1", _output);
 		string list = Part("> show " + PieceList, "> click");
@@ -110,7 +110,7 @@ public class BreakingFlowTests : IClassFixture<BreakingFlowTests.Run>
 	}
 
 	[Fact]
-	public void N5_HeroCardsAreBrokenIntoShardsAndAHeroOutOfCardsLeavesTheList()
+	public void HeroCardsAreBrokenIntoShardsAndAHeroOutOfCardsLeavesTheList()
 	{
 		Assert.Contains("screen opened " + Heroes + " \"Choose up to five heroes whose cards to break. | Cards to break | Break cards | Common | Magic | Rare | Unique\"", _output);
 		string list = Part("> show " + HeroList, "> click");
@@ -130,7 +130,7 @@ public class BreakingFlowTests : IClassFixture<BreakingFlowTests.Run>
 	}
 
 	[Fact]
-	public void N2_ACraftLeavesTheMaterialsCountAndABoughtJewelHasItsStat()
+	public void ACraftLeavesTheMaterialsCountAndABoughtJewelHasItsStat()
 	{
 		string after = Part("> click " + Craft + "/Btn_Confirm", "> click " + Craft + "/Btn_Cancel", _output.IndexOf("restart"));
 		Assert.Contains("screen opened " + Craft + " \"Hardnium | Refined stone for upgrades. | Takes | 300 | Materials | 4/2 |", after);

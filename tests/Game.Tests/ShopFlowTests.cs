@@ -77,7 +77,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S1_ShopTabsListTheCategoriesAndProductsOfTheirShopClass()
+	public void ShopTabsListTheCategoriesAndProductsOfTheirShopClass()
 	{
 		string shop = Part("> show " + List, "> click " + Shop + "/Tabs/Tab_Shop5");
 		Assert.Contains(List + "/Top_Character/NpcMent/Name \"Merchant Rita\"", shop);
@@ -93,7 +93,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S2_BuyingForGoldGrantsTheItemAndTakesTheGoldAndTooLittleHonorIsRefused()
+	public void BuyingForGoldGrantsTheItemAndTakesTheGoldAndTooLittleHonorIsRefused()
 	{
 		string buy = Part("> click " + List + "/Etc/ItemList/Item0", "> click " + List + "/Etc/ItemList/Item2");
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Amount \"Experience Shard | Choose how many to buy. | 1/20 | 500 | Buy", buy);
@@ -105,7 +105,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void N1_TownTabListsTheWorkshopsWithEachSlotsState()
+	public void TownTabListsTheWorkshopsWithEachSlotsState()
 	{
 		string town = Part("> show " + Npc + "/Attach", "> click " + Slot);
 		string slots = Npc + "/Attach/UI_Npc_MakingPanel/Scroll/Viewport/Content/Company2001/Slots/UX_NPCResultItem(Clone)";
@@ -118,7 +118,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S7_HeroCardsAreDrawnFreeAndForGemsAndDrawnAgainUntilTheGemsRunOut()
+	public void HeroCardsAreDrawnFreeAndForGemsAndDrawnAgainUntilTheGemsRunOut()
 	{
 		string draw = Part("> click " + List + "/Hero/ItemList/Item0", "> click " + List + "/Jewel/ItemList/Item0");
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup \"Hero Card | One random hero card | Free 1/1 | Buy | Cancel\"", draw);
@@ -133,7 +133,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S3_APackageForGoldListsItsRewardsAndGrantsThem()
+	public void APackageForGoldListsItsRewardsAndGrantsThem()
 	{
 		string package = Part("> click " + List + "/Etc/ItemList/Item2", "> click " + List + "/FixedHero/ItemList/Item0");
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_Package \"Starter Box | Gems, shards and a hero ticket | Gems, shards and a hero ticket | 200 | 5 | 1 | 2,000 | Buy | Cancel\"", package);
@@ -142,7 +142,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S5_CardsOfTodaysHeroAreBoughtUntilTheGemsRunShort()
+	public void CardsOfTodaysHeroAreBoughtUntilTheGemsRunShort()
 	{
 		string fixedHero = Part("> click " + List + "/FixedHero/ItemList/Item0", "> click " + List + "/Hero/ItemList/Item0");
 		// today's hero is drawn among the heroes of the product's rarity (Magic)
@@ -160,7 +160,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S8_AJewelIsBoughtOnceAndNewJewelsComeForGems()
+	public void AJewelIsBoughtOnceAndNewJewelsComeForGems()
 	{
 		string jewel = Part("> click " + List + "/Jewel/ItemList/Item0", "> click " + List + "/FixedHero/ItemList/Item0");
 		Assert.Matches("screen opened MainPopUp_Canvas/UIS_Popup \"(Emerald|Topaz|Ruby|Sapphire) \\| (800|1,500) \\| Buy \\| Cancel\"", jewel);
@@ -172,7 +172,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void N2_N4_ACraftTakesGoldAndMaterialsRunsOnItsTimerAndFinishesNowForGems()
+	public void ACraftTakesGoldAndMaterialsRunsOnItsTimerAndFinishesNowForGems()
 	{
 		string craft = Part("> click " + Slot + "\n", "> click " + Guild + "\n");
 		Assert.Matches("screen opened " + Craft + " \"Experience Shards \\| Two shards of experience from rough stone\\. \\|.* Takes \\| 100 \\| Materials \\| 5/1 \\| x1 \\| How many \\| Craft \\| Cancel\"", craft);
@@ -189,7 +189,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void N3_AFinishedCraftIsCollectedIntoItsReward()
+	public void AFinishedCraftIsCollectedIntoItsReward()
 	{
 		string collect = Part("> click " + Guild + "\n", "> click " + Slot + "[2]");
 		Assert.Contains("screen opened " + Craft + " \"Archer Card | Recruits an archer. | Finish now | 1,000", collect);
@@ -197,7 +197,7 @@ public class ShopFlowTests : IClassFixture<ShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S9_RealMoneyReachesTheStoreStandInAndAGuestIsRefused()
+	public void RealMoneyReachesTheStoreStandInAndAGuestIsRefused()
 	{
 		string cash = Part("> click " + List + "/Cash/ItemList/Item0", "> click " + Shop + "/Tabs/Tab_Shop\n");
 		Assert.Contains("log GoogleIAB: Nothing is paid here", _output);
@@ -281,7 +281,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S6_AnEventDungeonsCostumeIsOfferedInTheShopAndAGuestMayNotPayForIt()
+	public void AnEventDungeonsCostumeIsOfferedInTheShopAndAGuestMayNotPayForIt()
 	{
 		string costume = Part("> click " + Lobby + "/Btn_ContentsEvent", "> click " + List + "/Package/ItemList/Item3");
 		Assert.Matches("send Packet_EventDungeonInfoListReq[\\s\\S]*recv Packet_EventDungeonInfoListAck", costume);
@@ -293,7 +293,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S4_TheGrowthPackageForAVoucherGivesGemsAtEachReachedLevel()
+	public void TheGrowthPackageForAVoucherGivesGemsAtEachReachedLevel()
 	{
 		string buy = Part("> click " + List + "/Package/ItemList/Item3", "> click " + List + "/Package/ItemList/Item1");
 		Assert.Contains("screen opened MainPopUp_Canvas/UIS_Popup_GrowthPackage \"Growth Package | Gems at every level step | Claim gems each time you reach a step's level; ten steps up to level 25. | ① | Level 1 | 50 | ② | Level 3 | 50 | ③ | Level 5 | 100 |", buy);
@@ -310,7 +310,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S10_TheLobbyOffersTheSpecialPackageAndTheFirstPurchasePresent()
+	public void TheLobbyOffersTheSpecialPackageAndTheFirstPurchasePresent()
 	{
 		string special = Part("> click " + Lobby + "/Btn_SpecialPackage", "> click " + Lobby + "/Btn_FirstPayment");
 		Assert.Contains("screen opened " + Special + " \"Special Package | Special offer | From level 1 | Daily rewards for 30 days | Once per account | Adventurer's Pack | Caratx300 | Experience Shardx10 | Every day for 30 days | x20 | x600 | Special price | Buy | Hero's Pack | Caratx600 | Experience Shardx20 | Hero Ticketx2 | Every day for 30 days | x50 | x1,500 | Special price | Ticket x1\"", special);
@@ -325,7 +325,7 @@ public class CashShopFlowTests : IClassFixture<CashShopFlowTests.Run>
 	}
 
 	[Fact]
-	public void S11_MyPackagesListTheBoughtPensionsAndTheirDaysLeft()
+	public void MyPackagesListTheBoughtPensionsAndTheirDaysLeft()
 	{
 		string mine = Part("> click " + Lobby + "/Btn_MyPackage", "> click " + Mine + "/Btn_Close");
 		Assert.Contains("screen opened " + Mine + " \"My Packages | Special Package+ | Days left | 30/30 | Details | Monthly Gems | Days left | 30/30 | Details\"", mine);
