@@ -127,7 +127,7 @@ namespace UnityEngine
 			Application.Log("View " + viewName + ": " + c.GetType().Name + " has no member " + member, "", LogType.Warning);
 		}
 
-		static float F(string s) { return float.Parse(s.Trim().TrimEnd('f'), CultureInfo.InvariantCulture); }
+		static float ParseFloat(string s) { return float.Parse(s.Trim().TrimEnd('f'), CultureInfo.InvariantCulture); }
 
 		static object Parse(Type type, string v, GameObject root, string viewName)
 		{
@@ -182,7 +182,7 @@ namespace UnityEngine
 				n = Enumerable.Range(0, h.Length / 2).Select(i => Convert.ToInt32(h.Substring(i * 2, 2), 16) / 255f).ToArray();
 				if (n.Length == 3) n = n.Concat(new[] { 1f }).ToArray();
 			}
-			else n = v.Trim('(', ')').Split(',').Select(F).ToArray();
+			else n = v.Trim('(', ')').Split(',').Select(ParseFloat).ToArray();
 			if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
 			if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
 			if (type == typeof(Vector4)) return new Vector4(n[0], n[1], n[2], n[3]);

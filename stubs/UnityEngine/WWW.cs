@@ -152,14 +152,14 @@ namespace UnityEngine
 			{
 				if (!Multipart) return Encoding.UTF8.GetBytes(string.Join("&", _fields.Select(f => WWW.EscapeURL(f.name) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(f.data)))));
 				MemoryStream m = new MemoryStream();
-				void W(string s) { byte[] b = Encoding.UTF8.GetBytes(s); m.Write(b, 0, b.Length); }
+				void WriteText(string s) { byte[] b = Encoding.UTF8.GetBytes(s); m.Write(b, 0, b.Length); }
 				foreach (var f in _fields)
 				{
-					W("--" + _boundary + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"" + (f.file != null ? "; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime : "") + "\r\n\r\n");
+					WriteText("--" + _boundary + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"" + (f.file != null ? "; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime : "") + "\r\n\r\n");
 					m.Write(f.data, 0, f.data.Length);
-					W("\r\n");
+					WriteText("\r\n");
 				}
-				W("--" + _boundary + "--\r\n");
+				WriteText("--" + _boundary + "--\r\n");
 				return m.ToArray();
 			}
 		}
