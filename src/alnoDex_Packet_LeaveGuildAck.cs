@@ -22,7 +22,6 @@ public class alnoDex_Packet_LeaveGuildAck : fcGameMessage
             // Only code 101 shows a message; other nonzero codes fail with no message.
             switch (_ack.result)
             {
-                //34656 길드 탈퇴 버그 수정
                 case 101:
                     fcSingleton<fcUIManager>.Instance.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("UI_Guild_Cant_Leave_Secede_InGuildBattle"));
                     break;
@@ -43,7 +42,7 @@ public class alnoDex_Packet_LeaveGuildAck : fcGameMessage
         fcSingleton<fcUIManager>.Instance.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("UI_Guild_Leave_Success")
             , fcE_MESSAGEBOX_TYPE.OK, null, 0f, fcSingleton<fcSoundManager>.Instance.GetFileName(fcE_SOUND_TYPE.GUILD_QUIT));
 
-        // 35512 길드 탈퇴후 길드일 관련 튜토리얼 방송 표시 하지 않는 버그 수정
+        // 길드 탈퇴후 길드일 관련 튜토리얼 방송 표시 하지 않는 버그 수정
         fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_Lobby, 0); 
 
 

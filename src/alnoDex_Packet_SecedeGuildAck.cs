@@ -22,7 +22,6 @@ public class alnoDex_Packet_SecedeGuildAck : fcGameMessage
         {
             switch (_ack.result)
             {
-                //34656 길드 탈퇴 버그 수정
                 case 101:
                     fcSingleton<fcUIManager>.Instance.ShowMessageBox(fcSingleton<fcGameText>.Instance.GetText("UI_Guild_Cant_Leave_Secede_InGuildBattle"));
                     break;

@@ -256,7 +256,6 @@ public class fcBattleStateResult : fcBattleState
 	{
 		var sector = fcSingleton<fcStageManager>.Instance.FindSector(fcSingleton<fcBattleManager>.Instance.selectStageData._sectorIndex);
 		
-		// BUG#8997 - [Gem][S2][클라이언트] 주둔지 대상 전투 결과 문제
 		// 큰놈이 중앙에 서도록 변경한다..
 		_result_character_list.Sort
 		(

@@ -24,7 +24,7 @@ public class fcUI_HeroSettingMenu : fcMono
     fcUIButton _btnHeroInformation;
     
     [SerializeField]    
-    fcUIButton _btnDropInfo;    // #0005033 획득처 버튼(UI 개선작업)
+    fcUIButton _btnDropInfo;    // 획득처 버튼(UI 개선작업)
 
     bool _isJoinPartyHero;
     public bool isJoinPartyHero
