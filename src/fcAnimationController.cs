@@ -390,7 +390,7 @@ public class fcAnimationController : MonoBehaviour
 
 	public void PlayArrivalActive()
 	{
-		fcDataInfoSkill skillData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>( character.useSkillKey, fcE_DATAINFO_TYPE.Skill )as fcDataInfoSkill;
+		fcDataInfoSkill skillData = fcSingleton<fcDataManager>.Instance.GetDataInfo<fcDataInfoSkill>( character.useSkillKey, fcE_DATAINFO_TYPE.Skill );
 		// The arrival animation is the skill animation plus "_E", for example "Skill1_E".
 		string arrivalAni = skillData._animation_name + "_E";
 		Play( arrivalAni, BASE_ANI_BATTLE_IDLE );
@@ -426,8 +426,7 @@ public class fcAnimationController : MonoBehaviour
 		string anim_name = anim.name;
 		int index = anim_name.IndexOf( "_" );
 		// With no underscore, IndexOf gives -1 and the whole name is kept.
-		string name = anim_name.Substring( index + 1 );
-		return name;
+		return anim_name.Substring( index + 1 );
 	}
 
 	/// <summary>
@@ -526,13 +525,13 @@ public class fcAnimationController : MonoBehaviour
 
         // Re-enabling resets the Animator, so idle plays first and then the previous animation is
         // played again.
-        string temp = _currentAnimName;
+        string lastAnimName = _currentAnimName;
 
-        if (temp != string.Empty)
+        if (lastAnimName != string.Empty)
         {
             _currentAnimName = string.Empty;
             Play(BASE_ANI_IDLE, _GetNextAnimation() );
-            Play(temp, _GetNextAnimation() );
+            Play(lastAnimName, _GetNextAnimation() );
             return;
         }
     }

@@ -1412,7 +1412,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
                     // fraction that the int cast cut off, so the hits add up exactly to
                     // info.damage. Example: 10.5 over 3 frames gives 3 + 1 + 0.5 = 4.5, then 3 and
                     // 3.
-                    tmInfo.damage = (tempDealDamage + (tempBaseDamage % tempFrameAttackCount)) + (baseDamage - (int)(tempBaseDamage));
+                    tmInfo.damage = (tempDealDamage + (tempBaseDamage % tempFrameAttackCount)) + (baseDamage - tempBaseDamage);
                     // Shield damage is split the same way, without a fraction because it is
                     // already an int. Example: 7 over 3 frames gives 3, 2 and 2.
                     tmInfo.damge_shield = (tempDealShield + (tempBaseShieldDamage % tempFrameAttackCount));
@@ -2097,24 +2097,24 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
                 return;
         }
 
-        fcAbnormal fresult_Abnormal = null;
+        fcAbnormal addedAbnormal = null;
         if (0 < abnormalInfo.abnormal_key)
         {
-            fresult_Abnormal = target.abnormalController.AddAbnormal(abnormalData, abnormalInfo.abnormal_uid, attacker, abnormalInfo.abnormal_time, abnormalInfo.param_value);
+            addedAbnormal = target.abnormalController.AddAbnormal(abnormalData, abnormalInfo.abnormal_uid, attacker, abnormalInfo.abnormal_time, abnormalInfo.param_value);
 
-            if (fresult_Abnormal == null)
+            if (addedAbnormal == null)
                 return;
             
-            fcBattleUIManager.instance.SendMessageAddAbnromalStatus(new fcBattleUIMessage_AddAbnormal(abnormalData, target.characterInfo.p_Battle_id, abnormalInfo.abnormal_uid, attacker, target, fresult_Abnormal.p_time));
+            fcBattleUIManager.instance.SendMessageAddAbnromalStatus(new fcBattleUIMessage_AddAbnormal(abnormalData, target.characterInfo.p_Battle_id, abnormalInfo.abnormal_uid, attacker, target, addedAbnormal.p_time));
         }
         else
         {
-            fresult_Abnormal = target.abnormalController.FindAbnormal(abnormalInfo.abnormal_uid);
-            if( fresult_Abnormal != null )
+            addedAbnormal = target.abnormalController.FindAbnormal(abnormalInfo.abnormal_uid);
+            if( addedAbnormal != null )
             {
                 // For every type except Shield, the final parameter is stored before removal.
-                if(fresult_Abnormal.p_data_abnormal._abnormal_type != fcE_ABNORMAL_TYPE.Shield )
-                    fresult_Abnormal.p_param_value = abnormalInfo.param_value;
+                if(addedAbnormal.p_data_abnormal._abnormal_type != fcE_ABNORMAL_TYPE.Shield )
+                    addedAbnormal.p_param_value = abnormalInfo.param_value;
             }
 
             target.abnormalController.RemoveAbnormal(abnormalInfo.abnormal_uid);
@@ -2666,9 +2666,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
         if (_dicBattleAttackInfo.TryGetValue(attackerId, out tmpAttackInfos) == false)
             return null;
 
-        List<fcBattleAttackInfo> nonApplyAttackInfos = tmpAttackInfos.FindAll(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
-
-        return nonApplyAttackInfos;
+        return tmpAttackInfos.FindAll(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
     }
 
     public fcBattleAttackInfo GetNonCalculatedAttackInfo(string namekey, int attackerId)
@@ -2677,9 +2675,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
         if (_dicBattleAttackInfo.TryGetValue(attackerId, out tmpAttackInfos) == false)
             return null;
 
-        fcBattleAttackInfo findAttackInfo = tmpAttackInfos.Find(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
-
-        return findAttackInfo;
+        return tmpAttackInfos.Find(x => x._isCalCulated == false && x._AttackInfoId_hash == namekey);
     }
 
     void _CheckRemoveChain(int hashKey)
@@ -2871,13 +2867,13 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
 
         foreach (fcFrameBase item in total_frameAttack)
         {
-            foreach (fcFrameAttack item2 in lstOriginAttack)
+            foreach (fcFrameAttack originAttack in lstOriginAttack)
             {
                 // Frames are kept in their lstOriginAttack order for each match in sets 0 and
                 // findFrameIndex. A frame found in both sets is added twice.
-                if (item.Equals(item2) == true)
+                if (item.Equals(originAttack) == true)
                 {
-                    attack_list.Add(item2);
+                    attack_list.Add(originAttack);
                 }
             }
         }
@@ -2964,7 +2960,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
                     HeroInfo heroInfo = deck[i];
                     // Empty deck slots get level 1 and exp 0. The deck must not be larger than
                     // MAX_HERO_STACK.
-                    battleHeroNo[i] = (ulong)(heroInfo == null ? 0 : heroInfo.hero_no);
+                    battleHeroNo[i] = heroInfo == null ? 0 : heroInfo.hero_no;
                     battleStartHeroLevel[i] = (heroInfo == null ? 1 : heroInfo.level);
                     battleStartHeroExp[i] = (heroInfo == null ? 0 : heroInfo.exp);
 
@@ -3086,7 +3082,7 @@ public class fcBattleManager : fcSingleton<fcBattleManager>
             for (int i = 0; i < deck.Length; i++)
             {
                 HeroInfo heroInfo = deck[i];
-                battleHeroNo[i] = (ulong)(heroInfo == null ? 0 : heroInfo.hero_no);
+                battleHeroNo[i] = heroInfo == null ? 0 : heroInfo.hero_no;
                 battleStartHeroLevel[i] = (heroInfo == null ? 1 : heroInfo.level);
                 battleStartHeroExp[i] = (heroInfo == null ? 0 : heroInfo.exp);
 

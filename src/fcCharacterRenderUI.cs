@@ -108,7 +108,7 @@ public class fcCharacterRenderUI
 		// Matching ignores case and the ".prefab" suffix, and the first hero that matches wins.
 		ChracterPrefabName = ChracterPrefabName.Replace(".prefab", string.Empty);
 
-		foreach (fcDataInfoHero data in fcSingleton<fcDataManager>.Instance._data_list[2].Values)
+		foreach (fcDataInfoHero data in fcSingleton<fcDataManager>.Instance._data_list[(int)fcE_DATAINFO_TYPE.Hero].Values)
 		{
 			if (data._hero_prefab.ToLower() == ChracterPrefabName.ToLower())
 			{
@@ -472,8 +472,7 @@ public class fcCharacterRenderUI
 	private float ConvertRound(float animTime)
 	{
 		// Rounds to two decimals for display. For example, 1.2345 becomes 1.23.
-		float roundTo2 = Mathf.Round(animTime * 100.0f) / 100.0f;
-		return roundTo2;
+		return Mathf.Round(animTime * 100.0f) / 100.0f;
 	}
 
 	private float _GetAnimationLength(string animationNameKey)

@@ -16,14 +16,14 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     private string _current_to_whisper_name = string.Empty;
     private CHAT_TYPE _current_chat_type;
     /// <summary>
-    /// Indexed by the CHAT_TYPE / raw chat type byte, so every type value must stay below 4.
+    /// Indexed by the CHAT_TYPE / raw chat type byte, so every type value must stay below Count.
     /// </summary>
-    private fcChatManager2.fcChatItemContainer[] _chat_items = new fcChatManager2.fcChatItemContainer[4];
+    private fcChatManager2.fcChatItemContainer[] _chat_items = new fcChatManager2.fcChatItemContainer[(int)CHAT_TYPE.Count];
     private List<fcChatItemBase> _chat_guildLog = new List<fcChatItemBase>();
     private List<fcChatItem_Herald> _heraldMessages = new List<fcChatItem_Herald>();
     private string _last_message = string.Empty;
     private fcSimpleTimer _chatLimit_Timer = new fcSimpleTimer();
-    private fcSimpleTimer _chatLimit_Timer2 = new fcSimpleTimer();
+    private fcSimpleTimer _restriction_Timer = new fcSimpleTimer();
     private int _chatLimit_Count;
     private double _restriction_remainTime;
     private bool _chatLimitOn;
@@ -33,7 +33,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
 
     public fcChatManager2()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)CHAT_TYPE.Count; i++)
         {
             this._chat_items[i] = new fcChatManager2.fcChatItemContainer();
             this._chat_items[i].Clear();
@@ -95,9 +95,9 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     {
         fcChatItem_Guild item = new fcChatItem_Guild(message, true);
         this._chat_guildLog.Insert(0, item);
-        if (this._chat_guildLog.Count > 3)
+        if (this._chat_guildLog.Count > _guildLogMessage_MAX)
             this._chat_guildLog.RemoveAt(this._chat_guildLog.Count - 1);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, 1, 3);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, (int)SYSTEM_CHAT_REFRESH_TYPE.NEW_CHAT, (int)CHAT_TYPE.Guild);
     }
 
     public void ClearChatGuildLog()
@@ -137,8 +137,8 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
 
     public List<fcChatItemBase> GetNoticeChatItems()
     {
-        // Slot 2 is the type that AddChatQueue also routes to herald messages.
-        return this._chat_items[2].p_Chatitems;
+        // Notices are the type that AddChatQueue also routes to herald messages.
+        return this._chat_items[(int)CHAT_TYPE.Notice].p_Chatitems;
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     }
 
     /// <summary>
-    /// A null from the factory drops the message entirely. Type 2 becomes a herald instead of the
+    /// A null from the factory drops the message entirely. A notice becomes a herald instead of the
     /// last-message banner, but is still stored in its list.
     /// </summary>
     public void AddChatQueue(byte type, ulong recv_no, ulong sender_no, string sender_name, string text, AUTH_LEVEL senderAuthLevel)
@@ -181,7 +181,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         fcChatItemBase chatItemBase = fcChatItemBase.Factory(type, recv_no, sender_no, sender_name, text, senderAuthLevel);
         if (chatItemBase == null)
             return;
-        if (type == 2)
+        if (type == (byte)CHAT_TYPE.Notice)
             this.AddNoticeHerald(chatItemBase.p_Display_Text);
         else
             this._SetLastMessage(chatItemBase.p_Display_Text, chatItemBase.GetDisplayColor(), false);
@@ -196,7 +196,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     {
         this._heraldMessages.Insert(0, chatHerald);
         this._SetLastMessage(chatHerald.p_HeraldMessageString, Color.white, true);
-        if (this._heraldMessages.Count <= 5)
+        if (this._heraldMessages.Count <= _heraldMessage_MAX)
             return;
         this._heraldMessages.RemoveAt(this._heraldMessages.Count - 1);
     }
@@ -214,21 +214,21 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
 
     /// <summary>
     /// Starts a restriction of remainTime, counted down in ChatLimitCheck by the elapsed time of
-    /// the second timer.
+    /// _restriction_Timer.
     /// </summary>
     public void ChatLimitSet(long remainTime)
     {
         this._restriction_remainTime = (double)remainTime;
         this._chatLimitOn = true;
-        this._chatLimit_Timer2.Reset();
+        this._restriction_Timer.Reset();
     }
 
     private void _SetLastMessage(string message, Color setcolor, bool richtext = false)
     {
         this._last_message = message;
-        if ((UnityEngine.Object)fcUI_PlayerStatus.instance != (UnityEngine.Object)null)
+        if (fcUI_PlayerStatus.instance != null)
             fcUI_PlayerStatus.instance.ShowSimpleMessage(this._last_message, setcolor, richtext);
-        if (!((UnityEngine.Object)fcBattleUIManager.instance != (UnityEngine.Object)null))
+        if (!(fcBattleUIManager.instance != null))
             return;
         fcBattleUIManager.instance.ShowSimpleMessage(this._last_message, setcolor, richtext);
     }
@@ -241,16 +241,16 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     private bool ChatLimitCheck()
     {
         fcChatRestriction chatRestriction = fcSingleton<fcDataManager>.Instance._other_data.p_ChatRestriction;
-        double num = this._chatLimit_Timer.Get_Elapse();
+        double windowElapsed = this._chatLimit_Timer.Get_Elapse();
         // The remaining time is decremented by the time since the previous check, then the timer
         // restarts so no interval is counted twice.
-        this._restriction_remainTime -= this._chatLimit_Timer2.Get_Elapse();
-        this._chatLimit_Timer2.Reset();
+        this._restriction_remainTime -= this._restriction_Timer.Get_Elapse();
+        this._restriction_Timer.Reset();
         if (this._chatLimitOn && this._restriction_remainTime < 0.0)
             this._chatLimitOn = false;
         // The window only resets when idle long enough and no restriction is active; during a
         // restriction the count keeps growing.
-        if (num > (double) chatRestriction._checkTime && !this._chatLimitOn)
+        if (windowElapsed > (double) chatRestriction._checkTime && !this._chatLimitOn)
         {
             this._chatLimit_Count = 1;
             this._chatLimit_Timer.Reset();
@@ -276,7 +276,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         // The notice is posted as a local system message on the current chat type, with sender
         // number 0, so it cannot open a player menu.
         fcSingleton<fcChatManager2>.Instance.AddChatQueue((byte) this._current_chat_type, 0UL, 0UL, fcSingleton<fcGameText>.Instance.GetText("UI_Chat_Sender_System", true), message, AUTH_LEVEL.Admin);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, 1, (int) this._current_chat_type);
+        fcUIManager.SendUIMessage(fcE_UI_Type.Popup_Common_Chatting, (int)SYSTEM_CHAT_REFRESH_TYPE.NEW_CHAT, (int) this._current_chat_type);
     }
 
     public void SendChatMessage(string message)
@@ -323,12 +323,12 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         string channelName = this.GetDefaultChannelName();
         uint hash = string_Expension.Hash(channelName);
 
-        uint other = (uint) (this.p_Current_room_no >> 32);
-        if (hash != other)
+        uint roomHash = (uint) (this.p_Current_room_no >> 32);
+        if (hash != roomHash)
         {
             this._CollectChannel();
-            if (!this._collect_channel.TryGetValue(other, out channelName))
-                channelName = other.ToString();
+            if (!this._collect_channel.TryGetValue(roomHash, out channelName))
+                channelName = roomHash.ToString();
         }
         return channelName;
     }
@@ -343,8 +343,8 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
             return;
         for (int index = 0; index < fcVersionInfo.s_country_list.Count; ++index)
         {
-            string s = fcVersionInfo.s_country_list[index];
-            this._collect_channel.Add(string_Expension.Hash(s), s);
+            string countryName = fcVersionInfo.s_country_list[index];
+            this._collect_channel.Add(string_Expension.Hash(countryName), countryName);
         }
     }
 
@@ -372,9 +372,9 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
     public bool IsCurrentDefaultChannel()
     {
         uint hash = string_Expension.Hash(fcSingleton<fcChatManager2>.Instance.GetDefaultChannelName());
-        uint channelType = (uint) (fcSingleton<fcUserConfig>.Instance.p_last_channel_number >> 32);
+        uint lastChannelHash = (uint) (fcSingleton<fcUserConfig>.Instance.p_last_channel_number >> 32);
         // A saved channel of 0 means none chosen yet, which counts as the default channel.
-        return fcSingleton<fcUserConfig>.Instance.p_last_channel_number == 0UL || (int) hash == (int) channelType;
+        return fcSingleton<fcUserConfig>.Instance.p_last_channel_number == 0UL || (int) hash == (int) lastChannelHash;
     }
 
     /// <summary>
@@ -412,7 +412,7 @@ public class fcChatManager2 : fcSingleton<fcChatManager2>
         {
             this._isAddNew = true;
             this._chatitems.Insert(0, item);
-            if (this._chatitems.Count <= 100)
+            if (this._chatitems.Count <= _chatItem_MAX)
                 return;
             this._chatitems.RemoveAt(this._chatitems.Count - 1);
         }

@@ -7,10 +7,10 @@ using System.Collections.Generic;
 public class fcCommunityInfo
 {
 	/// <summary>
-	/// Indexed by casting fcE_Buddy_Type to int, so every enum value must stay below 5 or lookups
-	/// throw.
+	/// Indexed by casting fcE_Buddy_Type to int, one slot per value below Count; other values make
+	/// lookups throw.
 	/// </summary>
-	private List<BuddyInfo>[] _buddy_info_list = new List<BuddyInfo>[5];
+	private List<BuddyInfo>[] _buddy_info_list = new List<BuddyInfo>[(int)fcE_Buddy_Type.Count];
 	private List<ulong> _chatAddFriend_list = new List<ulong>();
 
 	/// <summary>
@@ -30,8 +30,7 @@ public class fcCommunityInfo
 	public BuddyInfo GetBuddyInfo(fcE_Buddy_Type buddy_type, ulong player_no)
 	{
 		List<BuddyInfo> buddy_info_list = GetBuddyInfoList(buddy_type);
-		var query = buddy_info_list.Find(item => item._player_no == player_no);
-		return query;
+		return buddy_info_list.Find(item => item._player_no == player_no);
 	}
 
 	/// <summary>

@@ -288,8 +288,8 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
 
         if( fcGameServiceType.VOICE_TYPE != fcE_VOICE_TYPE.KOR )
         {
-            System.Type aaa = typeof(fcE_SOUND_MIXER_GROUP);
-            MemberInfo[] memInfo = aaa.GetMember(group.ToString());
+            System.Type mixerGroupType = typeof(fcE_SOUND_MIXER_GROUP);
+            MemberInfo[] memInfo = mixerGroupType.GetMember(group.ToString());
             if( memInfo.Length > 0 )
             {
                 object[] newAttributes = memInfo[0].GetCustomAttributes(typeof(fcAttrMixerTypeAttribute), false);
@@ -451,7 +451,7 @@ public class fcSoundManager : fcSingleton<fcSoundManager>
         AudioSource[] soundSource = sourcer.GetComponents<AudioSource>();
         if(soundSource != null)
         {
-            for( int i = 0; i < (int)soundSource.Length; ++i  )
+            for( int i = 0; i < soundSource.Length; ++i  )
             {
                 AudioSource find_source = soundSource[i];
                 if( find_source.clip == null )

@@ -65,7 +65,7 @@ public class fcStartSceneObject : MonoBehaviour {
         }
 
         Canvas temp_canvas = _background_obejct.transform.root.GetComponent<Canvas>();
-        temp_canvas.sortingOrder    = 200;
+        temp_canvas.sortingOrder    = (int)fcE_Canvas_SortOrder.Background;
         temp_canvas.worldCamera     = fcSingleton<fcUIManager>.Instance.uiCamera;
     }
 
@@ -261,8 +261,8 @@ public class fcStartSceneObject : MonoBehaviour {
                 break;
             case Step.DownloadStartText: {
                     fcVersionInfo.Info_StartGameTextDown((fcDownInfo down, bool err) => {
-                        string err1 = string.Empty;
-                        if (fcSingleton<fcGameText>.Instance.LoadStartText(ref err1) == false) {
+                        string load_error = string.Empty;
+                        if (fcSingleton<fcGameText>.Instance.LoadStartText(ref load_error) == false) {
                         }
                         this._ChangeStep(Step.Logo);
                     });

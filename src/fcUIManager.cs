@@ -86,13 +86,13 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		fcUIManager.fcui_PopUpControlInfo controlInfo;
 		if (this._dicPopupUI.TryGetValue(ipopup.gameObject.GetInstanceID(), out controlInfo))
 		{
-			int num = 1000;
+			int rootSortingOrder = 1000;
 			UnityEngine.Canvas componentInParent = ipopup.gameObject.GetComponentInParent<UnityEngine.Canvas>();
 			if (componentInParent != null)
 			{
-				num = componentInParent.rootCanvas.sortingOrder;
+				rootSortingOrder = componentInParent.rootCanvas.sortingOrder;
 			}
-			popupindex = this.GetPopupIndex(num, controlInfo._depth);
+			popupindex = this.GetPopupIndex(rootSortingOrder, controlInfo._depth);
 			return true;
 		}
 		return false;
@@ -144,10 +144,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		this._dicPopupUI.Add(popui.gameObject.GetInstanceID(), controlInfo);
 		// The popup needs its own Canvas and GraphicRaycaster so it can sort and receive clicks on
 		// its own. ReleasePopUpUI destroys both again.
-		UnityEngine.Canvas component = popui.gameObject.GetComponent<UnityEngine.Canvas>();
-		if (component == null)
+		UnityEngine.Canvas popupCanvas = popui.gameObject.GetComponent<UnityEngine.Canvas>();
+		if (popupCanvas == null)
 		{
-			component = popui.gameObject.AddComponent<UnityEngine.Canvas>();
+			popupCanvas = popui.gameObject.AddComponent<UnityEngine.Canvas>();
 		}
 		popui.gameObject.AddComponent<UnityEngine.UI.GraphicRaycaster>();
 		// Registered popups start hidden. They only appear through OpenPopUp.
@@ -266,13 +266,13 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		foreach (object obj in values)
 		{
 			fcE_Canvas_SortOrder sortOrder = (fcE_Canvas_SortOrder)((int)obj);
-			System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>(4);
+			System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>((int)fcE_PopupDepth.Count);
 			this._popup_depth_index.Add((int)sortOrder, list);
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < (int)fcE_PopupDepth.Count; i++)
 			{
 				// Depth slots are 100 apart so that up to nine nested opens of 10 each fit inside
 				// one depth band before reaching the next band's base.
-				list.Add((int)sortOrder + i * 100);
+				list.Add((int)sortOrder + i * _popup_depthIndex_gap);
 			}
 		}
 	}
@@ -293,7 +293,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		System.Collections.Generic.List<int> list = null;
 		if (this._popup_depth_index.TryGetValue(sort_order_type, out list))
 		{
-			list[(int)depth] = sort_order_type + (int)depth * 100;
+			list[(int)depth] = sort_order_type + (int)depth * _popup_depthIndex_gap;
 		}
 	}
 
@@ -311,11 +311,11 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		}
 		// 1000 is the root sorting order used when the popup has no Canvas above it. The same
 		// fallback is used in TryGetPopupIndex, so both agree on which table row to use.
-		int num = 1000;
+		int rootSortingOrder = 1000;
 		UnityEngine.Canvas componentInParent = ipopup.gameObject.GetComponentInParent<UnityEngine.Canvas>();
 		if (componentInParent != null)
 		{
-			num = componentInParent.rootCanvas.sortingOrder;
+			rootSortingOrder = componentInParent.rootCanvas.sortingOrder;
 		}
 		// Callers set the focus before this runs. On close, a null focus means the stack is now
 		// empty, so the whole table is reset rather than decremented.
@@ -325,25 +325,21 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			return;
 		}
 		System.Collections.Generic.List<int> list = null;
-		if (this._popup_depth_index.TryGetValue(num, out list))
+		if (this._popup_depth_index.TryGetValue(rootSortingOrder, out list))
 		{
 			if (open)
 			{
-				System.Collections.Generic.List<int> list2 = list;
-				int num2 = (int)controlInfo._depth;
-				list2[num2] += 10;
+				list[(int)controlInfo._depth] += _popupindexValue;
 			}
 			else
 			{
-				System.Collections.Generic.List<int> list3 = list;
-				int num3 = (int)controlInfo._depth;
-				list3[num3] -= 10;
+				list[(int)controlInfo._depth] -= _popupindexValue;
 			}
 			// Clamps the slot so it never drops below its depth's base value, even when closes
 			// outnumber opens.
-			if (list[(int)controlInfo._depth] < num + (int)controlInfo._depth * 100)
+			if (list[(int)controlInfo._depth] < rootSortingOrder + (int)controlInfo._depth * _popup_depthIndex_gap)
 			{
-				this._ResetPopUpIndex(num, controlInfo._depth);
+				this._ResetPopUpIndex(rootSortingOrder, controlInfo._depth);
 			}
 		}
 	}
@@ -399,28 +395,28 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	private bool SetEmoticonData(fcDataSheet data_sheet)
 	{
 		string text = string.Empty;
-		int num = 0;
+		int emoticonCode = 0;
 		if (!data_sheet.GetData<string>("Name", ref text, false))
 		{
 			return false;
 		}
 		text = text.Trim();
-		if (!data_sheet.GetData<int>("Code", ref num, false))
+		if (!data_sheet.GetData<int>("Code", ref emoticonCode, false))
 		{
 			return false;
 		}
-		bool flag = false;
+		bool isKnownEmoticon = false;
 		foreach (object obj in System.Enum.GetValues(typeof(fcE_EMOTICON_TYPE)))
 		{
 			fcE_EMOTICON_TYPE emoticonType = (fcE_EMOTICON_TYPE)((int)obj);
 			if (text == emoticonType.ToString())
 			{
-				this._EmoticonList.Add(num);
-				flag = true;
+				this._EmoticonList.Add(emoticonCode);
+				isKnownEmoticon = true;
 				break;
 			}
 		}
-		return flag;
+		return isKnownEmoticon;
 	}
 
 	/// <summary>
@@ -568,11 +564,11 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		if (this._system_message_box != null)
 		{
 			OpenUI(this._system_message_box, param);
-			UnityEngine.Canvas component = this._system_message_box.GetComponent<UnityEngine.Canvas>();
-			if (component != null)
+			UnityEngine.Canvas messageBoxCanvas = this._system_message_box.GetComponent<UnityEngine.Canvas>();
+			if (messageBoxCanvas != null)
 			{
-				component.overrideSorting = true;
-				component.sortingOrder = 2600;
+				messageBoxCanvas.overrideSorting = true;
+				messageBoxCanvas.sortingOrder = (int)fcE_Canvas_SortOrder.SystemMessage;
 			}
 		}
 	}
@@ -618,14 +614,14 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	public void Init()
 	{
-		if (this._ui_scenes[1] != null)
+		if (this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.LoginScene] != null)
 		{
 			return;
 		}
-		this._ui_scenes[1] = new fcUISceneLogin();
-		this._ui_scenes[2] = new fcUISceneMain();
-		this._ui_scenes[3] = new fcUISceneBattle();
-		this._ui_scenes[4] = new fcUISceneStory();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.LoginScene] = new fcUISceneLogin();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.MainScene] = new fcUISceneMain();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.BattleScene] = new fcUISceneBattle();
+		this._ui_scenes[(int)fcE_GAME_SCENE_TYPE.StoryScene] = new fcUISceneStory();
 		this._InitDepthIndex();
 		// The waiting-message and system-message canvases get fcUI_DontDestroyObject, so they are
 		// expected to survive scene changes. _LoadCanvasUI clears its map and then finds these
@@ -774,8 +770,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	private void _OpenUI(fcUIBase open_ui, object param)
 	{
-		System.Type typeFromHandle = typeof(fcUIBase);
-		System.Reflection.MethodInfo method = typeFromHandle.GetMethod("OpenUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		System.Type uiBaseType = typeof(fcUIBase);
+		System.Reflection.MethodInfo method = uiBaseType.GetMethod("OpenUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 		method.Invoke(open_ui, new object[]
 		{
 			param
@@ -811,16 +807,16 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			this._last_dequeue = null;
 			return;
 		}
-		fcUIManager.QueuePopupInfo queuePopupInfo2 = this._popup_queue.Peek();
-		if (queuePopupInfo._uitype == queuePopupInfo2._uitype)
+		fcUIManager.QueuePopupInfo nextQueuePopupInfo = this._popup_queue.Peek();
+		if (queuePopupInfo._uitype == nextQueuePopupInfo._uitype)
 		{
-			fcUI_PopUpChecker component = close_ui.gameObject.GetComponent<fcUI_PopUpChecker>();
-			component.DelayOpen();
+			fcUI_PopUpChecker popupChecker = close_ui.gameObject.GetComponent<fcUI_PopUpChecker>();
+			popupChecker.DelayOpen();
 			return;
 		}
-		this._last_dequeue = queuePopupInfo2;
+		this._last_dequeue = nextQueuePopupInfo;
 		this._last_dequeue._show = true;
-		this.OpenUI(queuePopupInfo2._uitype, queuePopupInfo2._param, queuePopupInfo2._sort_order);
+		this.OpenUI(nextQueuePopupInfo._uitype, nextQueuePopupInfo._param, nextQueuePopupInfo._sort_order);
 	}
 
 	/// <summary>
@@ -944,8 +940,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	private void _CloseWindow(fcUIBase close_ui)
 	{
-		System.Type typeFromHandle = typeof(fcUIBase);
-		System.Reflection.MethodInfo method = typeFromHandle.GetMethod("CloseWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		System.Type uiBaseType = typeof(fcUIBase);
+		System.Reflection.MethodInfo method = uiBaseType.GetMethod("CloseWindow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 		method.Invoke(close_ui, null);
 	}
 
@@ -1226,28 +1222,28 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	public UnityEngine.GameObject LoadUI(string ui_name, UnityEngine.GameObject parent, bool active = false, bool set_trans = false)
 	{
-		UnityEngine.GameObject gameObject = fcResourceManager.LoadPrefab(ui_name, fcE_Preload_Type.None, true);
-		if (gameObject == null)
+		UnityEngine.GameObject prefab = fcResourceManager.LoadPrefab(ui_name, fcE_Preload_Type.None, true);
+		if (prefab == null)
 		{
 			return null;
 		}
-		UnityEngine.GameObject gameObject2 = null;
-		fcUIUtil.CreateUIInstanceObject(out gameObject2, gameObject, parent, string.Empty);
-		if (gameObject2 == null)
+		UnityEngine.GameObject uiObject = null;
+		fcUIUtil.CreateUIInstanceObject(out uiObject, prefab, parent, string.Empty);
+		if (uiObject == null)
 		{
 			return null;
 		}
 		if (set_trans)
 		{
-			fcUIUtil.SetRectTransform(gameObject2, gameObject);
+			fcUIUtil.SetRectTransform(uiObject, prefab);
 		}
-		fcUIBase component = gameObject2.GetComponent<fcUIBase>();
-		if (component != null)
+		fcUIBase uiBase = uiObject.GetComponent<fcUIBase>();
+		if (uiBase != null)
 		{
-			this._AddUIList(component);
+			this._AddUIList(uiBase);
 		}
-		gameObject2.SetActive(active);
-		return gameObject2;
+		uiObject.SetActive(active);
+		return uiObject;
 	}
 
 	/// <summary>
@@ -1304,7 +1300,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 	/// </summary>
 	private void _AddCanvas(fcE_Canvas_SortOrder canvas_type)
 	{
-		bool flag = true;
+		bool useUICamera = true;
 		string text = string.Empty;
 		switch (canvas_type)
 		{
@@ -1314,17 +1310,17 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case fcE_Canvas_SortOrder.Background:
 		{
 			text = "UI_Canvas_Background";
-			UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find(text);
-			if (gameObject != null)
+			UnityEngine.GameObject backgroundObject = UnityEngine.GameObject.Find(text);
+			if (backgroundObject != null)
 			{
-				this._canvas_list.Add(canvas_type, gameObject.GetComponent<UnityEngine.Canvas>());
+				this._canvas_list.Add(canvas_type, backgroundObject.GetComponent<UnityEngine.Canvas>());
 				return;
 			}
 			break;
 		}
 		case fcE_Canvas_SortOrder.SlideUI:
 			text = "MainUISlide_Canvas";
-			flag = false;
+			useUICamera = false;
 			break;
 		case fcE_Canvas_SortOrder.BaseUI:
 			text = "UI_Canvas_Base";
@@ -1346,10 +1342,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			break;
 		case fcE_Canvas_SortOrder.Loading:
 		{
-			UnityEngine.GameObject gameObject2 = UnityEngine.GameObject.Find("UI_LoadingCanvas");
+			UnityEngine.GameObject loadingObject = UnityEngine.GameObject.Find("UI_LoadingCanvas");
 			// Adding a key that is already present makes Dictionary.Add throw, so the canvas map
 			// must be empty before this runs.
-			this._canvas_list.Add(canvas_type, gameObject2.GetComponent<UnityEngine.Canvas>());
+			this._canvas_list.Add(canvas_type, loadingObject.GetComponent<UnityEngine.Canvas>());
 			return;
 		}
 		case fcE_Canvas_SortOrder.Notice:
@@ -1358,10 +1354,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case fcE_Canvas_SortOrder.WaitingMessage:
 		{
 			text = "UI_Canvas_WaitingMessage";
-			UnityEngine.GameObject gameObject3 = UnityEngine.GameObject.Find(text);
-			if (gameObject3 != null)
+			UnityEngine.GameObject waitingMessageObject = UnityEngine.GameObject.Find(text);
+			if (waitingMessageObject != null)
 			{
-				this._canvas_list.Add(canvas_type, gameObject3.GetComponent<UnityEngine.Canvas>());
+				this._canvas_list.Add(canvas_type, waitingMessageObject.GetComponent<UnityEngine.Canvas>());
 				return;
 			}
 			break;
@@ -1369,10 +1365,10 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case fcE_Canvas_SortOrder.SystemMessage:
 		{
 			text = "UI_Canvas_SystemMessage";
-			UnityEngine.GameObject gameObject4 = UnityEngine.GameObject.Find(text);
-			if (gameObject4 != null)
+			UnityEngine.GameObject systemMessageObject = UnityEngine.GameObject.Find(text);
+			if (systemMessageObject != null)
 			{
-				this._canvas_list.Add(canvas_type, gameObject4.GetComponent<UnityEngine.Canvas>());
+				this._canvas_list.Add(canvas_type, systemMessageObject.GetComponent<UnityEngine.Canvas>());
 				return;
 			}
 			break;
@@ -1383,18 +1379,18 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		default:
 			return;
 		}
-		UnityEngine.GameObject gameObject5 = fcResourceManager.LoadPrefabAndInstantiate(text);
-		if (gameObject5 == null)
+		UnityEngine.GameObject canvasObject = fcResourceManager.LoadPrefabAndInstantiate(text);
+		if (canvasObject == null)
 		{
 			return;
 		}
-		UnityEngine.Canvas component = gameObject5.GetComponent<UnityEngine.Canvas>();
-		component.sortingOrder = (int)canvas_type;
-		if (flag)
+		UnityEngine.Canvas canvas = canvasObject.GetComponent<UnityEngine.Canvas>();
+		canvas.sortingOrder = (int)canvas_type;
+		if (useUICamera)
 		{
-			component.worldCamera = this.uiCamera;
+			canvas.worldCamera = this.uiCamera;
 		}
-		this._canvas_list.Add(canvas_type, component);
+		this._canvas_list.Add(canvas_type, canvas);
 	}
 
 	public UnityEngine.Canvas GetCanvas(fcE_Canvas_SortOrder canvas_type)
@@ -1596,8 +1592,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		{
 			if (this._currentFocusPopup.p_ui_type == fcE_UI_Type.Popup_Common_MessageBox || this._currentFocusPopup.p_ui_type == fcE_UI_Type.Popup_Common_MessageBox_System)
 			{
-				fcUI_MessageBox component = this._currentFocusPopup.gameObject.GetComponent<fcUI_MessageBox>();
-				if (component.p_messageBoxType == fcE_MESSAGEBOX_TYPE.OK || component.p_messageBoxType == fcE_MESSAGEBOX_TYPE.WAIT)
+				fcUI_MessageBox messageBox = this._currentFocusPopup.gameObject.GetComponent<fcUI_MessageBox>();
+				if (messageBox.p_messageBoxType == fcE_MESSAGEBOX_TYPE.OK || messageBox.p_messageBoxType == fcE_MESSAGEBOX_TYPE.WAIT)
 				{
 					return;
 				}
@@ -1617,8 +1613,8 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			}
 			if (!(fcBattleUIManager.instance == null) && !(fcBattleUIManager.instance.scBattleMenu == null))
 			{
-				bool flag = !fcBattleUIManager.instance.scBattleMenu.IsActiveSelf;
-				if (flag)
+				bool isMenuInactive = !fcBattleUIManager.instance.scBattleMenu.IsActiveSelf;
+				if (isMenuInactive)
 				{
 					fcBattleUIManager.instance.BattleGamePause();
 				}
@@ -1875,7 +1871,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case ShortcutContent.Battle_Mission:
 			if (arg0 != null)
 			{
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, 0, (int)arg0);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Minimap, (int)fcUI_Battle_Mission.fcE_Sub_Type.SelectStage, (int)arg0);
 			}
 			else
 			{
@@ -1886,7 +1882,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Mission_Adventure, false, true);
 			if (arg0 != null)
 			{
-				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, 0, (int)arg0);
+				fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Mission_Adventure, (int)fcUI_Battle_Adventure.fcE_Sub_Type.SelectRegion, (int)arg0);
 			}
 			break;
 		case ShortcutContent.Battle_Suppression:
@@ -1897,7 +1893,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 			break;
 		case ShortcutContent.Hero_Hero:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Hero_List, false, true);
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 11, (arg0 != null) ? ((int)arg0) : 0);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.SetFocusChild, (arg0 != null) ? ((int)arg0) : 0);
 			break;
 		case ShortcutContent.Hero_Lobby:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Hero_Lobby, false, true);
@@ -1926,7 +1922,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case ShortcutContent.NpcCompany_JewelBreak:
 		case ShortcutContent.NpcCompany_EquipmentBreak:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Npc_Making, false, true);
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, 0, (int)content);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Npc_Making, (int)fcUI_Company_MakingPanel.fcE_Sub_Type.OpenShortcut, (int)content);
 			break;
 		case ShortcutContent.Shop_Hero:
 		case ShortcutContent.Shop_Carat:
@@ -1935,7 +1931,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		case ShortcutContent.Shop_Mileage:
 			fcUI_MainSlidePanelView.instance.SetFocusPanel(fcE_UI_Type.Slide_Shop_Panel, false, true);
 			// A missing arg0 is sent as -1.
-			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, 0, (int)content, (arg0 != null) ? ((int)arg0) : -1);
+			fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Shop_Panel, (int)fcUI_ShopPanel.fcE_Sub_Type.OpenShortcut, (int)content, (arg0 != null) ? ((int)arg0) : -1);
 			break;
 		}
 	}
@@ -2017,7 +2013,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 		{
 			fcUIManager.SendUIMessage(uiType, subType);
 		}
-		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom, 2);
+		fcUIManager.SendUIMessage(fcE_UI_Type.Panel_Main_Bottom, (int)fcUI_Global_Bottom.fcE_Sub_Type.UpdateNewIconStatus);
 	}
 
 	public bool IsActivePopupWindow(fcE_UI_Type popupType)
@@ -2156,7 +2152,7 @@ public class fcUIManager : fcSingleton<fcUIManager>
 
 	private System.Collections.Generic.Dictionary<fcE_Canvas_SortOrder, UnityEngine.Canvas> _canvas_list = new System.Collections.Generic.Dictionary<fcE_Canvas_SortOrder, UnityEngine.Canvas>();
 
-	private fcUIScene[] _ui_scenes = new fcUIScene[5];
+	private fcUIScene[] _ui_scenes = new fcUIScene[(int)fcE_GAME_SCENE_TYPE.Count];
 
 	private System.Collections.Generic.Dictionary<fcE_UI_Type, System.Collections.Generic.List<fcUIBase>> _ui_list = new System.Collections.Generic.Dictionary<fcE_UI_Type, System.Collections.Generic.List<fcUIBase>>();
 

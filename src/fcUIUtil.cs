@@ -560,7 +560,7 @@ public static partial class fcUIUtil
                     var itemInfo = fcSingleton<fcPlayerInfo>.Instance.GetItemInfoByItemKey(key);
                     // An item the player does not own counts as 0, so the check becomes Limit >=
                     // amount.
-                    return Limit >= (uint)(itemInfo == null ? 0 : itemInfo._value) + amount;
+                    return Limit >= (itemInfo == null ? 0 : itemInfo._value) + amount;
                 }
 
                 break;
@@ -856,9 +856,7 @@ public static partial class fcUIUtil
         if (data != null && data._is_clear == true)
             last_clear_difficulty = data._difficulty;
 
-        var max_count = fcSingleton<fcDataManager>.Instance._other_data.GetRegionRewardMaxCount(last_clear_difficulty);
-
-        return max_count;
+        return fcSingleton<fcDataManager>.Instance._other_data.GetRegionRewardMaxCount(last_clear_difficulty);
     }
 
     /// <summary>

@@ -57,11 +57,11 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
     /// <summary>
     /// UI 컨텐츠 잠금 오브젝트
     /// </summary>
-    private GameObject[] _lock_object = new GameObject[17];
+    private GameObject[] _lock_object = new GameObject[(int)CONTENT_TYPE.Count];
     /// <summary>
     /// UI 컨텐츠 캔버스 그룹
     /// </summary>
-    private CanvasGroup[] _lock_canvas_group = new CanvasGroup[17];
+    private CanvasGroup[] _lock_canvas_group = new CanvasGroup[(int)CONTENT_TYPE.Count];
 
     /// <summary>
     /// New 태그 리스트
@@ -91,11 +91,11 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
         if (obj != null)
         {
             fcUIUtil.SetGameTextToChild(obj, "Text", "UI_StageIcon_StageTypeAdventure");
-            GameObject obj2 = fcUIUtil.FindChild(obj, "Lock");
-            if (obj2 != null)
+            GameObject lockObject = fcUIUtil.FindChild(obj, "Lock");
+            if (lockObject != null)
             {
                 // The adventure tab never shows a lock and has no gate in _IsChangeTab.
-                obj2.SetActive(false);
+                lockObject.SetActive(false);
             }
         }
         
@@ -280,9 +280,9 @@ public class fcUI_BattlePanel : fcUI_MainPanelBase
     {
         // The hero panel must switch to its hero tab before the shortcut content is set and the
         // deck setup UI is requested; the three steps run in this order.
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 10);   // 영웅 탭으로 이동
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.OpenFromShortCutSet);   // 영웅 탭으로 이동
         fcUIManager.Instance.SetShortcutContent(ShortcutContent.Hero_Hero);
-        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, 0, (int)deckType);     // 덱 설정 UI 호출
+        fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_List, (int)fcUI_HeroSettingPanel.fcE_Sub_Type.ChangePartySlot, (int)deckType);     // 덱 설정 UI 호출
     }
 
     private void _UpdateOpenContentsTab()

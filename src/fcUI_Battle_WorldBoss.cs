@@ -237,7 +237,7 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
         {
             //생성
 
-            GameObject obj = GameObject.Instantiate(this._goSkillIcon as GameObject);
+            GameObject obj = GameObject.Instantiate(this._goSkillIcon);
             obj.transform.SetParent(this._skillIcon_Grid.transform, false);
 
             res = new WB_SkillIcon(obj);
@@ -380,7 +380,7 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
         }
         else
         {
-            fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, 3, fcE_Canvas_SortOrder.Popup);
+            fcSingleton<fcUIManager>.Instance.OpenUI(fcE_UI_Type.Popup_Common_HeroPrefrence, (int)fcUI_HeroPreferencePopup.HeroPreferenceType.WorldBoss, fcE_Canvas_SortOrder.Popup);
         }
     }
 
@@ -535,10 +535,10 @@ public class fcUI_Battle_WorldBoss : fcUIBase, fcUI_ISubPanel
                 int dataCount = 0;
                 foreach(fcDataInfoSkill skillData in lstMonsterSkillIcon)
                 {
-                    WB_SkillIcon info2 = this._GetSkillIconInfo(dataCount);
-                    info2.SetData(skillData);
+                    WB_SkillIcon skillIcon = this._GetSkillIconInfo(dataCount);
+                    skillIcon.SetData(skillData);
 
-                    info2.SetActive(true);
+                    skillIcon.SetActive(true);
                     ++dataCount;
                     // At most four skill icons are shown, however many skills the monster has.
                     if(dataCount >= 4)

@@ -73,7 +73,7 @@ public class fcUI_EquipmentSlotScrollRect : fcUI_ScrollRect
 
             if (prefab)
             {
-                GameObject goEquipmentSlot01 = GameObject.Instantiate(prefab) as GameObject;
+                GameObject goEquipmentSlot01 = GameObject.Instantiate(prefab);
                 goEquipmentSlot01.transform.localPosition = Vector3.zero;
                 goEquipmentSlot01.transform.localScale = Vector3.one;
 
@@ -152,7 +152,7 @@ public class fcUI_EquipmentSlotScrollRect : fcUI_ScrollRect
         UpdateContentObjectSize();
 
         // The empty text shows only when no child slot is active.
-        fcUIUtil.SetActive(_txt_empty, _ownedEquipmentGroupItem.lstChildren.Find(x => { bool bActive = true; return x.gameObject.activeSelf == bActive; }) == null);
+        fcUIUtil.SetActive(_txt_empty, _ownedEquipmentGroupItem.lstChildren.Find(x => { return x.gameObject.activeSelf == true; }) == null);
 
         yield return null;
 

@@ -140,10 +140,10 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
             if (data == null)
                 return 0;
 
-            List<fcDataInfoEquipmentStat> itors = null;
-            if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipdata._statGroupKey, ref itors) == true)
+            List<fcDataInfoEquipmentStat> statList = null;
+            if (fcSingleton<fcDataManager>.Instance.GetEquipmentStatGroupData(_equipdata._statGroupKey, ref statList) == true)
             {
-                foreach (fcDataInfoEquipmentStat i in itors)
+                foreach (fcDataInfoEquipmentStat i in statList)
                 {
                     if (i == null)
                         continue;
@@ -859,8 +859,8 @@ public class fcUI_EquipmentUpgradePopup : fcUI_PopupBase
                     fcUI_RewardCommonItem itemcon = created.GetComponent<fcUI_RewardCommonItem>();
                     ItemInfo haveItemData = fcSingleton<fcPlayerInfo>.Instance.GetItemInfoByItemKey(i._itemKey);
 
-                    itemcon.SetData_Material(itemdata, haveItemData == null ? 0 : (int)haveItemData._value, (int)(i._itemValue));
-                    itemcon.amountTextColor = _IsEnoughItemAmount(i._itemKey, (int)(i._itemValue)) == true ? _defaultMaterialAmountColor : Color.red;
+                    itemcon.SetData_Material(itemdata, haveItemData == null ? 0 : (int)haveItemData._value, i._itemValue);
+                    itemcon.amountTextColor = _IsEnoughItemAmount(i._itemKey, i._itemValue) == true ? _defaultMaterialAmountColor : Color.red;
                     itemcon.AttachToolTip();
                     itemcon.SetPosTooltipPos(_rtTooltipAnchor.anchoredPosition);
                     // Copies index so each button's callback receives its own position.

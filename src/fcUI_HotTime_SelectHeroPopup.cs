@@ -228,7 +228,7 @@ public class fcUI_HotTime_SelectHeroPopup : fcUI_Lobby_PopupBase
         {
             var itemPrefab = fcResourceManager.LoadPrefab(AssetName.Prefab.HOTTIME_SELECT_HERO_ITEM);
 
-            var selectItemPrefab = GameObject.Instantiate(itemPrefab) as GameObject;
+            var selectItemPrefab = GameObject.Instantiate(itemPrefab);
 
             selectItemPrefab.transform.SetParent(_selectItemGrid.transform);
             selectItemPrefab.transform.localScale = Vector3.one;
@@ -259,8 +259,7 @@ public class fcUI_HotTime_SelectHeroPopup : fcUI_Lobby_PopupBase
     {
         var activedItem = _lstSelectHeroItem.FindAll(x =>
         {
-            bool act = true;
-            return (x.gameObject.activeInHierarchy == act);
+            return (x.gameObject.activeInHierarchy == true);
         });
 
         // FindAll never returns null. The count of shown slots is the real number selected and is

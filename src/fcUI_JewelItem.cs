@@ -53,8 +53,7 @@ public class fcUI_JewelItem : fcUI_ItemBase
         get
         {
             // Cell height grows by the height of its open menu rows.
-            var height = this.rectTransform.rect.height + this.preferredOpenMenuHeight;
-            return height;
+            return this.rectTransform.rect.height + this.preferredOpenMenuHeight;
         }
     }
 
@@ -216,9 +215,9 @@ public class fcUI_JewelItem : fcUI_ItemBase
             _SetMenuOpen(fcE_MenuType.Upgrade,          key != 0 && _jewelInfo.p_Grade < ITEM_GRADE_TYPE.Grade7);
             _SetMenuOpen(fcE_MenuType.DropInfo,         jewlInfo.JewelData.p_rewardPlaceInfoCount > 0);
 
-            // Message 1 tells the inventory slide a menu opened for this cell, and message 2 on
-            // close tells it the menu closed. This is sent only when the state changes.
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, 1, (object)this);
+            // OpenSelectMenu tells the inventory slide a menu opened for this cell, and CloseSelectMenu
+            // tells it the menu closed. This is sent only when the state changes.
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, (int)fcUI_JewelPanel.fcE_Sub_Type.OpenSelectMenu, (object)this);
 
             _isOpenMenu = true;
         }
@@ -228,7 +227,7 @@ public class fcUI_JewelItem : fcUI_ItemBase
     {
         if(_isOpenMenu == true )
         {
-            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, 2, (object)this);
+            fcUIManager.SendUIMessage(fcE_UI_Type.Slide_Hero_InvenJewel, (int)fcUI_JewelPanel.fcE_Sub_Type.CloseSelectMenu, (object)this);
         }
 
         // Flags are cleared even when the menu was already closed.

@@ -87,7 +87,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 	/// One list item per preset, indices 0..5. Index 4 is the arena preset and 5 is the guild
 	/// battle preset.
 	/// </summary>
-	private fcUI_TalentPointPresetItem[] _lstPresetItem = new fcUI_TalentPointPresetItem[6];
+	private fcUI_TalentPointPresetItem[] _lstPresetItem = new fcUI_TalentPointPresetItem[fcE_CONST.MAX_PRESET_COUNT];
 
 	private byte _presetIndex;
 
@@ -195,7 +195,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			fcUIUtil.SetGameTextToChild(_btnChangeName, "Text", "UI_ChangeName_Title_PlayerNick");
 		}
 		GameObject presetItemPrefab = fcResourceManager.LoadPrefab(AssetName.Prefab.TALENTPOINT_PRESETITEM);
-		for (int preset = 0; preset < 6; preset++)
+		for (int preset = 0; preset < fcE_CONST.MAX_PRESET_COUNT; preset++)
 		{
 			if (!_lstOriginTalentPoint.ContainsKey(preset))
 			{
@@ -203,7 +203,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			}
 			// Every loop over classes covers enum values from Defender up to 6, matching the
 			// size-7 arrays indexed by class value.
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				int classIndex = (int)heroClass;
 				if (_tglClassType.Length > classIndex && _tglClassType[classIndex] != null)
@@ -274,9 +274,9 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 	/// </summary>
 	private void _Init()
 	{
-		for (int preset = 0; preset < 6; preset++)
+		for (int preset = 0; preset < fcE_CONST.MAX_PRESET_COUNT; preset++)
 		{
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				// Fills all 12 stat types, including level 0, so origin dictionaries are never
 				// empty after _Init.
@@ -295,7 +295,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 
 	private void SetTalentPointUsedCount()
 	{
-		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 		{
 			SetTalentPointUsedCountByType(heroClass);
 		}
@@ -532,7 +532,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 		// The content height never goes below the scroll rect's default size.
 		sizeDelta.y = Mathf.Max(_scrollRect.defaultContentSize.y, _gridLayoutGroup.preferredHeight);
 		_scrollRect.content.sizeDelta = sizeDelta;
-		for (int k = 0; k < 6; k++)
+		for (int k = 0; k < fcE_CONST.MAX_PRESET_COUNT; k++)
 		{
 			if ((bool)_lstPresetItem[k])
 			{
@@ -613,14 +613,14 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 			return;
 		}
 		_lstChagnePreset.Clear();
-		for (int preset = 0; preset < 6; preset++)
+		for (int preset = 0; preset < fcE_CONST.MAX_PRESET_COUNT; preset++)
 		{
 			Dictionary<fcE_HERO_CLASS, Dictionary<HERO_TALENT_STAT_TYPE, int>> changeList = GetTelentPointList(_lstChangeTalentPoint, preset);
 			if (changeList.Count <= 0)
 			{
 				continue;
 			}
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				if (changeList.ContainsKey(heroClass) && changeList[heroClass].Count > 0)
 				{
@@ -674,7 +674,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 		Dictionary<fcE_HERO_CLASS, Dictionary<HERO_TALENT_STAT_TYPE, int>> changeList = GetTelentPointList(_lstChangeTalentPoint, presetIndex);
 		TalentInfoPreset talentInfoPreset = new TalentInfoPreset();
 		fcSingleton<fcPlayerInfo>.Instance.playerTalentInfo._player_talent_info_preset[presetIndex]._preset_name.CopyTo(talentInfoPreset._preset_name, 0);
-		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+		for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 		{
 			// The packet's class array is offset by one from the enum value. Classes whose index
 			// falls outside that array are not sent.
@@ -716,7 +716,7 @@ public class fcUI_TalentPointPopup : fcUI_Lobby_PopupBase
 		}
 		foreach (Dictionary<fcE_HERO_CLASS, Dictionary<HERO_TALENT_STAT_TYPE, int>> changeList in _lstChangeTalentPoint.Values)
 		{
-			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < 7; heroClass++)
+			for (fcE_HERO_CLASS heroClass = fcE_HERO_CLASS.Defender; (int)heroClass < (int)fcE_HERO_CLASS.Count; heroClass++)
 			{
 				if (changeList.ContainsKey(heroClass) && changeList[heroClass].Count > 0)
 				{

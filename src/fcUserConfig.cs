@@ -50,23 +50,23 @@ public class fcUIM_Option_Info
     {
         // A throwaway instance supplies the field defaults, so this method and the field
         // initializers cannot drift apart.
-        fcUIM_Option_Info temp = new fcUIM_Option_Info();
-        _bgmSoundVolume = temp._bgmSoundVolume;
-        _effectSoundVolume = temp._effectSoundVolume;
-        _isBGMSoundMute = temp._isBGMSoundMute;
-        _isEffectSoundMute = temp._isEffectSoundMute;
-		_isSkillUI_LeftHand = temp._isSkillUI_LeftHand;
-		_use_action_camera = temp._use_action_camera;
-		_is_shake_camera = temp._is_shake_camera;
-		_use_damageText = temp._use_damageText;
-		_use_bossCutscene = temp._use_bossCutscene;
-		_target_fps = temp._target_fps;
+        fcUIM_Option_Info defaults = new fcUIM_Option_Info();
+        _bgmSoundVolume = defaults._bgmSoundVolume;
+        _effectSoundVolume = defaults._effectSoundVolume;
+        _isBGMSoundMute = defaults._isBGMSoundMute;
+        _isEffectSoundMute = defaults._isEffectSoundMute;
+		_isSkillUI_LeftHand = defaults._isSkillUI_LeftHand;
+		_use_action_camera = defaults._use_action_camera;
+		_is_shake_camera = defaults._is_shake_camera;
+		_use_damageText = defaults._use_damageText;
+		_use_bossCutscene = defaults._use_bossCutscene;
+		_target_fps = defaults._target_fps;
 
 		// This copies element by element instead of assigning the array, so any code holding a
 		// reference to _alarm_check sees the reset values.
 		for( int i = 0; i < _alarm_check.Length; i ++ )
 		{
-			_alarm_check[i] = temp._alarm_check[i];
+			_alarm_check[i] = defaults._alarm_check[i];
 		}
     }
 }
@@ -127,7 +127,7 @@ public class fcUserConfig : fcSingleton<fcUserConfig>
     /// There is one byte per StageType value below 15. LoadUserConfig fills indexes 0..14, and a
     /// StageType cast to 15 or more would fall outside the array.
     /// </summary>
-    private byte[] _battleSpeed_type_contents = new byte[15];
+    private byte[] _battleSpeed_type_contents = new byte[(int)StageType.Count];
 
     public float _user_cam_zoom = 8.400001f;
 
@@ -277,7 +277,7 @@ public class fcUserConfig : fcSingleton<fcUserConfig>
 
         // The loop runs from StageType.Normal up to 15 and stores each speed under "BATTLE_SPEED_"
         // plus the enum name. Renaming a StageType member orphans its saved speed.
-        for (StageType i = StageType.Normal; (int)i < 15; i++)
+        for (StageType i = StageType.Normal; (int)i < (int)StageType.Count; i++)
         {
             // Zero is written first so a missing key leaves 0 instead of the previous character's
             // value.
@@ -454,9 +454,7 @@ public class fcUserConfig : fcSingleton<fcUserConfig>
     {
 		if( DateTime.Now.Date.Ticks != _todayEndTime ) return false;
 
-        bool isOn = !((_notShow_today & (byte)type) == 0);
-
-        return isOn;
+        return !((_notShow_today & (byte)type) == 0);
     }
 	
 	public void SetBattleSpeedType( StageType stageType, BATTLE_SPEED_TYPE speedType ) 

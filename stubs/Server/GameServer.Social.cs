@@ -644,7 +644,7 @@ public partial class GameServer
 					string name = ReadChars(r, 21);
 					PlayerState.PlayerData found = state.Players.Find(p => p.Nickname == name);
 					bool ok = found != null && IsOnline(found);
-					Send(type + 1, w => { w.Write((byte)(ok ? CHAT_SUCCESS : CHAT_NOT_FOUND_PLAYER)); w.Write(me.PlayerNo); w.Write(ok ? found.PlayerNo : 0UL); WriteChars(w, ok ? found.Nickname : name, 21); });
+					Send(type + 1, w => { w.Write(ok ? CHAT_SUCCESS : CHAT_NOT_FOUND_PLAYER); w.Write(me.PlayerNo); w.Write(ok ? found.PlayerNo : 0UL); WriteChars(w, ok ? found.Nickname : name, 21); });
 					return true;
 				}
 			case fcPacketType.Packet_SetChatBlockPlayerReq:
@@ -757,7 +757,7 @@ public partial class GameServer
 						WriteRanks(w, state, p);
 						w.Write(deck);
 						ulong[] decked = p == null || deck >= DECK_COUNT ? null : HeroDeck(deck, p);
-						for (int i = 0; i < 5; i++)
+						for (int i = 0; i < DECK_SLOTS; i++)
 						{
 							PlayerState.HeroData hero = decked == null ? null : p.Heroes.Find(x => x.HeroNo == decked[i]);
 							w.Write(hero == null ? 0 : (int)hero.HeroKey);

@@ -77,9 +77,9 @@ namespace UnityEngine
 					foreach (string part in Split(line.Substring(colon + 1), ','))
 					{
 						int brace = part.IndexOf('{');
-						string tn = (brace < 0 ? part : part.Substring(0, brace)).Trim();
-						Type t = FindType(tn);
-						if (t == null || !typeof(Component).IsAssignableFrom(t)) { Application.Log("View " + viewName + ": unknown component " + tn, "", LogType.Warning); continue; }
+						string typeName = (brace < 0 ? part : part.Substring(0, brace)).Trim();
+						Type t = FindType(typeName);
+						if (t == null || !typeof(Component).IsAssignableFrom(t)) { Application.Log("View " + viewName + ": unknown component " + typeName, "", LogType.Warning); continue; }
 						comps.Add((t, brace < 0 ? null : part.Substring(brace + 1, part.LastIndexOf('}') - brace - 1)));
 					}
 				while (stack.Count > depth) stack.RemoveAt(stack.Count - 1);
@@ -127,7 +127,7 @@ namespace UnityEngine
 			Application.Log("View " + viewName + ": " + c.GetType().Name + " has no member " + member, "", LogType.Warning);
 		}
 
-		static float F(string s) { return float.Parse(s.Trim().TrimEnd('f'), CultureInfo.InvariantCulture); }
+		static float ParseFloat(string s) { return float.Parse(s.Trim().TrimEnd('f'), CultureInfo.InvariantCulture); }
 
 		static object Parse(Type type, string v, GameObject root, string viewName)
 		{
@@ -159,8 +159,8 @@ namespace UnityEngine
 			{
 				string path = v.Substring(1);
 				string comp = null;
-				int cc = path.IndexOf(':');
-				if (cc >= 0) { comp = path.Substring(cc + 1).Trim(); path = path.Substring(0, cc).Trim(); }
+				int colon = path.IndexOf(':');
+				if (colon >= 0) { comp = path.Substring(colon + 1).Trim(); path = path.Substring(0, colon).Trim(); }
 				Transform t = path == "." || path.Length == 0 ? root.transform : root.transform.Find(path);
 				if (t == null) throw new ArgumentException("no object at " + path);
 				if (comp != null) return t.gameObject.GetComponent(FindType(comp));
@@ -182,7 +182,7 @@ namespace UnityEngine
 				n = Enumerable.Range(0, h.Length / 2).Select(i => Convert.ToInt32(h.Substring(i * 2, 2), 16) / 255f).ToArray();
 				if (n.Length == 3) n = n.Concat(new[] { 1f }).ToArray();
 			}
-			else n = v.Trim('(', ')').Split(',').Select(F).ToArray();
+			else n = v.Trim('(', ')').Split(',').Select(ParseFloat).ToArray();
 			if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
 			if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
 			if (type == typeof(Vector4)) return new Vector4(n[0], n[1], n[2], n[3]);
