@@ -26,17 +26,17 @@ public class alnoDex_Packet_OpenPresentAck : fcGameMessage
 		if (this._result == 0)
 		{
 			fcSingleton<fcPlayerInfo>.Instance.RemovePresentInfo((PRESENT_CALL_TYPE)this._present_call_type, this._present_no);
-			bool flag = false;
+			bool presentLeft = false;
 			// existPresentCount is 1 if at least one call-type list still holds an entry, across
 			// all types.
 			foreach (System.Collections.Generic.List<PresentInfo> current in fcSingleton<fcPlayerInfo>.Instance.dicPresentInfo.Values)
 			{
 				if (current.Count > 0)
 				{
-					flag = true;
+					presentLeft = true;
 				}
 			}
-			fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.existPresentCount = ((!flag) ? 0 : 1);
+			fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.existPresentCount = ((!presentLeft) ? 0 : 1);
 			fcSingleton<fcUIManager>.Instance.UpdateNewTag(fcE_UI_Type.Slide_Hero_Lobby, 0);
 		}
 		else

@@ -33,16 +33,16 @@ public class alnoDex_Packet_OpenPresentGroupAck : fcGameMessage
 			{
 				fcSingleton<fcPlayerInfo>.Instance.RemovePresentInfo((PRESENT_CALL_TYPE)this._present_call_type, this._present_no[i]);
 			}
-			bool flag = false;
+			bool presentLeft = false;
 			foreach (System.Collections.Generic.List<PresentInfo> current in fcSingleton<fcPlayerInfo>.Instance.dicPresentInfo.Values)
 			{
 				if (current.Count > 0)
 				{
-					flag = true;
+					presentLeft = true;
 				}
 			}
 			// Recomputes the any-gift-left flag across all types after the removals.
-			fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.existPresentCount = ((!flag) ? 0 : 1);
+			fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.existPresentCount = ((!presentLeft) ? 0 : 1);
 			fcSingleton<fcUIManager>.Instance.UpdateNewTag(fcE_UI_Type.Slide_Hero_Lobby, 0);
 		}
 		else

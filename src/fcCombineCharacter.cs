@@ -416,11 +416,11 @@ public class fcCombineCharacter
 				var list = new System.Collections.Generic.List<Transform>();
 				for (int n = 0; n < bones.Length; n++)
 				{
-					for (int num2 = 0; num2 < baseTransforms.Length; num2++)
+					for (int baseIndex = 0; baseIndex < baseTransforms.Length; baseIndex++)
 					{
-						if (bones[n].name == baseTransforms[num2].name)
+						if (bones[n].name == baseTransforms[baseIndex].name)
 						{
-							list.Add(baseTransforms[num2]);
+							list.Add(baseTransforms[baseIndex]);
 							break;
 						}
 					}
