@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Reply to an add-mileage request. The final total is stored, the change is queued as a reward
-/// entry, and the mileage display is refreshed.
+/// Reply to an add-mileage request. On success the final total is stored, the change is queued as
+/// a reward entry, and the mileage display is refreshed.
 /// </summary>
 public class alnoDex_Packet_AddMileageAck : fcGameMessage
 {
@@ -33,6 +33,11 @@ public class alnoDex_Packet_AddMileageAck : fcGameMessage
 
     public override bool Update()
     {
+        // Any non-zero result is a failure. In that case nothing is stored and no reward entry is
+        // queued.
+        if (_result != 0)
+            return false;
+
         // Read before the store below so the change can be taken from CurrentMileage.
         uint before_mileage = fcSingleton<fcPlayerInfo>.Instance.CurrentMileage;
 

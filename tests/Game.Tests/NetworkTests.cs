@@ -107,6 +107,24 @@ public class NetworkTests
 		}
 	}
 
+	[Fact]
+	public void FailedAddMileageAckKeepsTheStoredMileage()
+	{
+		MemoryStream body = new MemoryStream();
+		BinaryWriter w = new BinaryWriter(body);
+		w.Write(7u);
+		w.Write((int)ContentsRewardType.Present);
+		w.Write((ushort)0);
+		w.Write((byte)1);
+		w.Write(25u);
+		w.Write(65u);
+		fcPlayerInfo.Instance.playerBasicInfo.mileage = 40;
+		alnoDex_Packet_AddMileageAck ack = new alnoDex_Packet_AddMileageAck();
+		ack.SetData(Frame(fcPacketType.Packet_AddMileageAck, 0, body.ToArray()));
+		ack.Update();
+		Assert.Equal(40u, fcPlayerInfo.Instance.playerBasicInfo.mileage);
+	}
+
 	static Task<string> Serve(int status, string reply, out string url)
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
