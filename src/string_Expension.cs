@@ -48,7 +48,7 @@ public static class string_Expension
 		return strTemp;
 	}
 	
-	public static void ConvertString ( this string strString, char[] strParam )
+	public static void ConvertString ( ref string strString, char[] strParam )
 	{
 		string strTemp = new string( strParam );
 		int iEnd = strTemp.IndexOf ( '\0' );

@@ -195,6 +195,14 @@ public class NetworkTests
 	}
 
 	[Fact]
+	public void CharBufferConvertsIntoTheGivenString()
+	{
+		string text = string.Empty;
+		string_Expension.ConvertString(ref text, "Hero\0\0".ToCharArray());
+		Assert.Equal("Hero", text);
+	}
+
+	[Fact]
 	public void TextThatFillsItsWholeBufferIsReadBackWhole()
 	{
 		char[] line = new char[16];
