@@ -30,11 +30,10 @@ public class WebApiPacket_WebAuthBase : WebApiPacket
 
 public class WebApiPacket_WebAuthLogin : WebApiPacket_WebAuthBase
 {
-	public WebApiPacket_WebAuthLogin(string userId) : base("Account/Valrelio/login")
+	public WebApiPacket_WebAuthLogin(string userId, string password) : base("Account/Valrelio/login")
 	{
 		_jsonClass["Username"] = userId;
-		// The password hash is sent as a fixed value; only the user name changes between calls.
-		_jsonClass["PasswordHash"] = "a";
+		_jsonClass["PasswordHash"] = password;
 	}
 }
 

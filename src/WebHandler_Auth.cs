@@ -92,9 +92,9 @@ public class WebHandler_Auth : WebHandler
     }
 
     // WebApi 인증
-    public void WebPacket_ValrelioWebAuth(string userId, System.Action error_callback)
+    public void WebPacket_ValrelioWebAuth(string userId, string password, System.Action error_callback)
     {
-        var req = new WebApiPacket_WebAuthLogin(userId);
+        var req = new WebApiPacket_WebAuthLogin(userId, password);
         req.Responded += (success) =>
         {
             WebAuth_Responded(req, success, eLOGIN_TYPE.NONE, error_callback);

@@ -60,7 +60,7 @@ public class fcUI_Login : fcUIBase
         }
 
         fcGameManager.loginStep = fcGameManager.LoginStep.WaitWebAuth;
-        fcNetManager.Instance._webHandler_Auth.WebPacket_ValrelioWebAuth(_testId, TryAgain_RequestLogin);
+        fcNetManager.Instance._webHandler_Auth.WebPacket_ValrelioWebAuth(_testId, _testPassword, TryAgain_RequestLogin);
         _ShowMessageBox(fcGameText.Instance.GetText("SYSTEM_LoginStep_WebAuth"), fcE_MESSAGEBOX_TYPE.WAIT);
 
         if (null != _btnLogin)

@@ -163,14 +163,15 @@ public class NetworkTests
 		string url;
 		Task<string> served = Serve(200, "{\"Result\":0,\"Reason\":0,\"AccountNo\":123456789012,\"Token\":\"tok\",\"LastLoginWorldNo\":3}", out url);
 		fcVersionInfo.s_web_auth_url = url;
-		WebApiPacket_WebAuthLogin req = new WebApiPacket_WebAuthLogin("tester");
+		WebApiPacket_WebAuthLogin req = new WebApiPacket_WebAuthLogin("tester", "s3cret");
 		bool? success = null;
 		req.Responded += ok => success = ok;
 		Request(req, () => success != null);
 
 		string received = await served;
 		Assert.StartsWith("POST /Account/Valrelio/login application/json {", received);
-		Assert.Equal("tester", SimpleJSON.JSON.Parse(received.Substring(received.IndexOf('{')))["Username"].Value);
+		SimpleJSON.JSONNode sent = SimpleJSON.JSON.Parse(received.Substring(received.IndexOf('{')));
+		Assert.Equal(("tester", "s3cret"), (sent["Username"].Value, sent["PasswordHash"].Value));
 		Assert.True(success);
 		Assert.Equal((0, 123456789012L, "tok", 3), (req.result, req.accountNo, req.accessKey, req.lastLoginWorldNo));
 	}
