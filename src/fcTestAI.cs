@@ -88,7 +88,7 @@ public class fcTestAI : MonoBehaviour {
                         Renderer rd = obj.GetComponent<Renderer>();
                         rd.material.color = Color.red;
                         //	타겟으로 이동.
-                        obj.AddComponent<fcTargetMove>();
+                        obj.AddComponent<fcTargetMove>().SetData(targetObj.gameObject, Vector3.zero, m_fMoveSpeed);
                         
                     }
                     
