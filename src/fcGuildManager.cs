@@ -1025,9 +1025,8 @@ public class fcGuildManager : fcSingleton<fcGuildManager>, IDisposable, fcI_Sync
 
     /// <summary>
     /// The ack may describe either side of the match. Whichever side's guild_no matches yours
-    /// becomes "my" side. In the else branch _player_guild's name is used as the target's name, so
-    /// the name and point pairing here differs from the first branch. _player_guild must not be
-    /// null.
+    /// becomes "my" side, and the other side's name, points and world become the target's.
+    /// _player_guild must not be null.
     /// </summary>
     public void SetGuildMatchInfo(fcPacket_GetGuildBattleEnemyListAck ack)
     {
@@ -1046,7 +1045,7 @@ public class fcGuildManager : fcSingleton<fcGuildManager>, IDisposable, fcI_Sync
         }
         else
         {
-            targetMatchGuildName = this._player_guild.p_Name;
+            targetMatchGuildName = fcNetManager.ConvertString(ack._guild_name);
             targetMatchGuildPoint = ack._guild_Battle_point;
             myMatchGuildName = fcNetManager.ConvertString(ack._target_guild_name);
             myMatchGuildPoint = ack._target_guild_Battle_point;

@@ -51,6 +51,29 @@ public class ManagersTests
 	}
 
 	[Fact]
+	public void GuildMatchSentFromTheEnemySideNamesTheEnemyGuildAsTarget()
+	{
+		fcGuildManager guilds = fcSingleton<fcGuildManager>.Instance;
+		GuildInfo mine = new GuildInfo { _guild_no = 1 };
+		fcNetManager.ConvertString(ref mine._guild_name, "Knights", 24);
+		guilds.GuildInfoUpdate(mine, null);
+		try
+		{
+			fcPacket_GetGuildBattleEnemyListAck ack = new fcPacket_GetGuildBattleEnemyListAck { _guild_no = 2 };
+			fcNetManager.ConvertString(ref ack._guild_name, "Wolves", 24);
+			fcNetManager.ConvertString(ref ack._target_guild_name, "Knights", 24);
+			guilds.SetGuildMatchInfo(ack);
+			Assert.Equal(("Knights", "Wolves"), (guilds.p_MyguildMatchInfo.p_Guild_name, guilds.p_TargetguildMatchInfo.p_Guild_name));
+		}
+		finally
+		{
+			guilds.GuildInfoReset();
+			fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.guild_no = 0;
+			fcSingleton<fcPlayerInfo>.Instance.playerBasicInfo.guild_point = 0;
+		}
+	}
+
+	[Fact]
 	public void MessengerDeliversToListenersAndEnforcesSignatures()
 	{
 		Messenger.RemoveListenerAll();
