@@ -167,8 +167,10 @@ public class fcUI_ChatWindow : fcUI_PopupBase
     if (_cvGroup.alpha <= 0) _cvGroup.alpha = 0;
 
     _alphaSlider.onValueChanged.AddListener(OnValueChangedAlphaSlider); //슬라이더 변경시 호출
-    // Setting the slider value raises its listener, which applies and saves the 0.5–1 alpha again.
+    // Setting the slider value raises its listener only when the value changes, so the listener is
+    // also called here to apply and save the 0.5–1 alpha.
     _alphaSlider.value = _cvGroup.alpha;
+    OnValueChangedAlphaSlider(_alphaSlider.value);
     _chatLatest_Btn.onClick.AddListener(_OnClickLatest);
     _chatLatest_Btn.SetActive(false);
   }

@@ -148,6 +148,24 @@ public class UiLogicTests
 	}
 
 	[Fact]
+	public void ChatWindowOpenedAtTheSavedLowestOpacityStaysHalfOpaque()
+	{
+		AssetBundle bundle = AssetBundle.LoadFromFile(Application.streamingAssetsPath + "/ui_common.assetbundle");
+		fcSingleton<fcUserConfig>.Instance.Save_ChatWindow_Alpha(0.5f);
+		GameObject window = UnityEngine.Object.Instantiate(bundle.LoadAsset<GameObject>("UIG_Chatting"));
+		try
+		{
+			Assert.Equal(0.5f, window.GetComponent<CanvasGroup>().alpha);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(window);
+			bundle.Unload(true);
+			fcSingleton<fcUserConfig>.Instance.Save_ChatWindow_Alpha(1f);
+		}
+	}
+
+	[Fact]
 	public void UiMessageClosesOnlyBoundPopupsOfItsType()
 	{
 		fcUI_FigureConnectPopup popup = new GameObject("FigureConnectPopup").AddComponent<fcUI_FigureConnectPopup>();
