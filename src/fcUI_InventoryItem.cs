@@ -264,9 +264,10 @@ public class fcUI_InventoryItem : fcUI_ItemBase
     {
         // Rebinding by serial number; the info comes from the player's current inventory.
         var itemInfo = fcSingleton<fcPlayerInfo>.Instance.GetItemInfo(key);
-        SetData(itemInfo);
-        // The menu is closed after rebind so a recycled item never shows another item's menu.
+        // The menu is closed before rebind, which clears the open flag, so the close message still
+        // goes out and a recycled item never shows another item's menu.
         CloseMenu();
+        SetData(itemInfo);
     }
 
 

@@ -192,6 +192,39 @@ public class UiLogicTests
 	}
 
 	[Fact]
+	public void InventoryItemRecycledWithItsMenuOpenSendsTheClose()
+	{
+		fcDataManager data = fcSingleton<fcDataManager>.Instance;
+		Dictionary<int, fcDataInfoBase> items = data._data_list[(int)fcE_DATAINFO_TYPE.Item];
+		GameObject go = new GameObject("UI_InventoryItem", typeof(RectTransform), typeof(fcUIButton));
+		List<int> sent = new List<int>();
+		Action<fcUIMessage_Basic> listen = message => sent.Add(message._sub_type);
+		fcSyncBinder binder;
+		fcSingleton<fcSyncUIManager>.Instance.TryGetBinder(fcE_SyncBindType.UI, out binder);
+		try
+		{
+			items.Add(990031, new fcDataInfoItem { _key = 990031, _itemType = fcE_ITEM_TYPE.RandomBox });
+			fcPlayerInfo.Instance.AddItemInfo(new ItemInfo { _serial_no = 990031, _key = 990031, _value = 2 });
+			fcUI_InventoryItem item = go.AddComponent<fcUI_InventoryItem>();
+			typeof(fcUI_InventoryItem).GetField("_txtAmount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, Child(go, "Amount", typeof(Text)).GetComponent<Text>());
+			item.UpdateItem(990031);
+			item.Notify_Active(true);
+			binder.Bind(fcE_UI_Type.Slide_Hero_InvenMaterial, listen);
+
+			item.UpdateItem(990031);
+
+			Assert.Equal(new[] { (int)fcUI_InventoryPanel.fcE_Sub_Type.CloseItemSelectMenu }, sent);
+		}
+		finally
+		{
+			binder.UnBind(fcE_UI_Type.Slide_Hero_InvenMaterial, listen);
+			fcPlayerInfo.Instance.dicItemList.Remove(990031);
+			items.Remove(990031);
+			UnityEngine.Object.DestroyImmediate(go);
+		}
+	}
+
+	[Fact]
 	public void GuildBossRanksSkipPastATie()
 	{
 		List<fcGuildBossRewardInfo> list = new List<fcGuildBossRewardInfo>();
