@@ -277,9 +277,8 @@ public class fcUI_PresentDragInfo : ScrollItem
 
     void _OnHandleMorReq()
     {
-        // The "load more" row still needs a gift set earlier, so a row that never showed a gift
-        // sends nothing.
-        if (_presentInfo == null)
+        // A row without a paging cursor (no "load more" in its list) sends nothing.
+        if (_last_present_no == 0)
         {
             return;
         }

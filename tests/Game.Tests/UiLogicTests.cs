@@ -245,6 +245,35 @@ public class UiLogicTests
 	}
 
 	[Fact]
+	public void LoadMoreRowThatNeverShowedAGiftAsksForTheNextPage()
+	{
+		GameObject row = new GameObject("UI_PresentItem", typeof(RectTransform));
+		GameObject icon = new GameObject("UI_RewardCommonItem");
+		try
+		{
+			fcResourceManager.Init();
+			fcResourceManager.AddPreloadObject(fcE_Preload_Type.None, "UI_REWARDCOMMONITEM.PREFAB", icon);
+			row.SetActive(false);
+			fcUIButton more = Child(row, "More/Btn_More", typeof(fcUIButton)).GetComponent<fcUIButton>();
+			fcUI_PresentDragInfo info = row.AddComponent<fcUI_PresentDragInfo>();
+			typeof(fcUI_PresentDragInfo).GetField("_btnMore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(info, more);
+			row.SetActive(true);
+
+			info.SetMoreData(PRESENT_CALL_TYPE.Goods, 42);
+			more.onClick.Invoke();
+
+			Assert.True(fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.isShowMore);
+		}
+		finally
+		{
+			fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.isShowMore = false;
+			fcResourceManager.Init();
+			UnityEngine.Object.DestroyImmediate(row);
+			UnityEngine.Object.DestroyImmediate(icon);
+		}
+	}
+
+	[Fact]
 	public void RewardGridListsMaterialsBeforeOtherItems()
 	{
 		fcDataManager data = fcSingleton<fcDataManager>.Instance;
