@@ -90,6 +90,14 @@ public class fcUI_MessageBox : fcUI_PopupBase
         this._button_no.onClick.AddListener(ClickAction_Cancel);
     }
 
+    protected override void _OnDestroy()
+    {
+        if (this._handler != null)
+        {
+            Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(this._handler.ToString(), this._handler);
+        }
+    }
+
     protected virtual void Update()
     {
         float deltaTime = fcGlobalObject.p_GlobalObject.p_delta_time;

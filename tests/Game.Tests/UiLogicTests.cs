@@ -225,6 +225,35 @@ public class UiLogicTests
 	}
 
 	[Fact]
+	public void MessageBoxDestroyedBeforeAnAnswerLeavesNoHandlerForOtherBoxes()
+	{
+		GameObject root = new GameObject("UI_Messagebox");
+		int calls = 0;
+		Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> handler = type => calls++;
+		try
+		{
+			root.SetActive(false);
+			Child(root, "Text", typeof(Text));
+			foreach (string button in new[] { "Btn_OK", "Btn_Yes", "Btn_No", "Btn_Cancel" })
+				Child(Child(root, button, typeof(fcUIButton)), "Text", typeof(Text));
+			fcUI_MessageBox box = root.AddComponent<fcUI_MessageBox>();
+			root.SetActive(true);
+			fcUIManager.OpenUI(box, new fcUI_MessageBox.Info { _message = "Sure?", _message_type = fcE_MESSAGEBOX_TYPE.OKCANCEL, _call_back = handler });
+
+			UnityEngine.Object.DestroyImmediate(root);
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
+
+			Assert.Equal(0, calls);
+		}
+		finally
+		{
+			if (calls > 0)
+				Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(handler.ToString(), handler);
+			UnityEngine.Object.DestroyImmediate(root);
+		}
+	}
+
+	[Fact]
 	public void GuildBossRanksSkipPastATie()
 	{
 		List<fcGuildBossRewardInfo> list = new List<fcGuildBossRewardInfo>();
