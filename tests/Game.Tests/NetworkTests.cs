@@ -107,6 +107,24 @@ public class NetworkTests
 		}
 	}
 
+	[Fact]
+	public void FailedAddMileageAckKeepsTheStoredMileage()
+	{
+		MemoryStream body = new MemoryStream();
+		BinaryWriter w = new BinaryWriter(body);
+		w.Write(7u);
+		w.Write((int)ContentsRewardType.Present);
+		w.Write((ushort)0);
+		w.Write((byte)1);
+		w.Write(25u);
+		w.Write(65u);
+		fcPlayerInfo.Instance.playerBasicInfo.mileage = 40;
+		alnoDex_Packet_AddMileageAck ack = new alnoDex_Packet_AddMileageAck();
+		ack.SetData(Frame(fcPacketType.Packet_AddMileageAck, 0, body.ToArray()));
+		ack.Update();
+		Assert.Equal(40u, fcPlayerInfo.Instance.playerBasicInfo.mileage);
+	}
+
 	static Task<string> Serve(int status, string reply, out string url)
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -145,14 +163,15 @@ public class NetworkTests
 		string url;
 		Task<string> served = Serve(200, "{\"Result\":0,\"Reason\":0,\"AccountNo\":123456789012,\"Token\":\"tok\",\"LastLoginWorldNo\":3}", out url);
 		fcVersionInfo.s_web_auth_url = url;
-		WebApiPacket_WebAuthLogin req = new WebApiPacket_WebAuthLogin("tester");
+		WebApiPacket_WebAuthLogin req = new WebApiPacket_WebAuthLogin("tester", "s3cret");
 		bool? success = null;
 		req.Responded += ok => success = ok;
 		Request(req, () => success != null);
 
 		string received = await served;
 		Assert.StartsWith("POST /Account/Valrelio/login application/json {", received);
-		Assert.Equal("tester", SimpleJSON.JSON.Parse(received.Substring(received.IndexOf('{')))["Username"].Value);
+		SimpleJSON.JSONNode sent = SimpleJSON.JSON.Parse(received.Substring(received.IndexOf('{')));
+		Assert.Equal(("tester", "s3cret"), (sent["Username"].Value, sent["PasswordHash"].Value));
 		Assert.True(success);
 		Assert.Equal((0, 123456789012L, "tok", 3), (req.result, req.accountNo, req.accessKey, req.lastLoginWorldNo));
 	}
@@ -174,6 +193,14 @@ public class NetworkTests
 		Assert.NotNull(error);
 		Assert.False(responded);
 		Assert.Empty(req._world_list);
+	}
+
+	[Fact]
+	public void CharBufferConvertsIntoTheGivenString()
+	{
+		string text = string.Empty;
+		string_Expension.ConvertString(ref text, "Hero\0\0".ToCharArray());
+		Assert.Equal("Hero", text);
 	}
 
 	[Fact]

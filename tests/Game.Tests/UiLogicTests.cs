@@ -148,6 +148,24 @@ public class UiLogicTests
 	}
 
 	[Fact]
+	public void ChatWindowOpenedAtTheSavedLowestOpacityStaysHalfOpaque()
+	{
+		AssetBundle bundle = AssetBundle.LoadFromFile(Application.streamingAssetsPath + "/ui_common.assetbundle");
+		fcSingleton<fcUserConfig>.Instance.Save_ChatWindow_Alpha(0.5f);
+		GameObject window = UnityEngine.Object.Instantiate(bundle.LoadAsset<GameObject>("UIG_Chatting"));
+		try
+		{
+			Assert.Equal(0.5f, window.GetComponent<CanvasGroup>().alpha);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(window);
+			bundle.Unload(true);
+			fcSingleton<fcUserConfig>.Instance.Save_ChatWindow_Alpha(1f);
+		}
+	}
+
+	[Fact]
 	public void UiMessageClosesOnlyBoundPopupsOfItsType()
 	{
 		fcUI_FigureConnectPopup popup = new GameObject("FigureConnectPopup").AddComponent<fcUI_FigureConnectPopup>();
@@ -174,6 +192,68 @@ public class UiLogicTests
 	}
 
 	[Fact]
+	public void InventoryItemRecycledWithItsMenuOpenSendsTheClose()
+	{
+		fcDataManager data = fcSingleton<fcDataManager>.Instance;
+		Dictionary<int, fcDataInfoBase> items = data._data_list[(int)fcE_DATAINFO_TYPE.Item];
+		GameObject go = new GameObject("UI_InventoryItem", typeof(RectTransform), typeof(fcUIButton));
+		List<int> sent = new List<int>();
+		Action<fcUIMessage_Basic> listen = message => sent.Add(message._sub_type);
+		fcSyncBinder binder;
+		fcSingleton<fcSyncUIManager>.Instance.TryGetBinder(fcE_SyncBindType.UI, out binder);
+		try
+		{
+			items.Add(990031, new fcDataInfoItem { _key = 990031, _itemType = fcE_ITEM_TYPE.RandomBox });
+			fcPlayerInfo.Instance.AddItemInfo(new ItemInfo { _serial_no = 990031, _key = 990031, _value = 2 });
+			fcUI_InventoryItem item = go.AddComponent<fcUI_InventoryItem>();
+			typeof(fcUI_InventoryItem).GetField("_txtAmount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, Child(go, "Amount", typeof(Text)).GetComponent<Text>());
+			item.UpdateItem(990031);
+			item.Notify_Active(true);
+			binder.Bind(fcE_UI_Type.Slide_Hero_InvenMaterial, listen);
+
+			item.UpdateItem(990031);
+
+			Assert.Equal(new[] { (int)fcUI_InventoryPanel.fcE_Sub_Type.CloseItemSelectMenu }, sent);
+		}
+		finally
+		{
+			binder.UnBind(fcE_UI_Type.Slide_Hero_InvenMaterial, listen);
+			fcPlayerInfo.Instance.dicItemList.Remove(990031);
+			items.Remove(990031);
+			UnityEngine.Object.DestroyImmediate(go);
+		}
+	}
+
+	[Fact]
+	public void MessageBoxDestroyedBeforeAnAnswerLeavesNoHandlerForOtherBoxes()
+	{
+		GameObject root = new GameObject("UI_Messagebox");
+		int calls = 0;
+		Callback<fcE_MESSAGEBOX_CONFIRM_TYPE> handler = type => calls++;
+		try
+		{
+			root.SetActive(false);
+			Child(root, "Text", typeof(Text));
+			foreach (string button in new[] { "Btn_OK", "Btn_Yes", "Btn_No", "Btn_Cancel" })
+				Child(Child(root, button, typeof(fcUIButton)), "Text", typeof(Text));
+			fcUI_MessageBox box = root.AddComponent<fcUI_MessageBox>();
+			root.SetActive(true);
+			fcUIManager.OpenUI(box, new fcUI_MessageBox.Info { _message = "Sure?", _message_type = fcE_MESSAGEBOX_TYPE.OKCANCEL, _call_back = handler });
+
+			UnityEngine.Object.DestroyImmediate(root);
+			Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.Broadcast(handler.ToString(), fcE_MESSAGEBOX_CONFIRM_TYPE.OK);
+
+			Assert.Equal(0, calls);
+		}
+		finally
+		{
+			if (calls > 0)
+				Messenger<fcE_MESSAGEBOX_CONFIRM_TYPE>.RemoveListener(handler.ToString(), handler);
+			UnityEngine.Object.DestroyImmediate(root);
+		}
+	}
+
+	[Fact]
 	public void GuildBossRanksSkipPastATie()
 	{
 		List<fcGuildBossRewardInfo> list = new List<fcGuildBossRewardInfo>();
@@ -191,6 +271,35 @@ public class UiLogicTests
 		Assert.True(attack.LoadJson());
 		Assert.Equal(1f, attack.p_bullet_info._effect_scale);
 		Assert.True(attack.p_bullet_info._follow_target);
+	}
+
+	[Fact]
+	public void LoadMoreRowThatNeverShowedAGiftAsksForTheNextPage()
+	{
+		GameObject row = new GameObject("UI_PresentItem", typeof(RectTransform));
+		GameObject icon = new GameObject("UI_RewardCommonItem");
+		try
+		{
+			fcResourceManager.Init();
+			fcResourceManager.AddPreloadObject(fcE_Preload_Type.None, "UI_REWARDCOMMONITEM.PREFAB", icon);
+			row.SetActive(false);
+			fcUIButton more = Child(row, "More/Btn_More", typeof(fcUIButton)).GetComponent<fcUIButton>();
+			fcUI_PresentDragInfo info = row.AddComponent<fcUI_PresentDragInfo>();
+			typeof(fcUI_PresentDragInfo).GetField("_btnMore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(info, more);
+			row.SetActive(true);
+
+			info.SetMoreData(PRESENT_CALL_TYPE.Goods, 42);
+			more.onClick.Invoke();
+
+			Assert.True(fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.isShowMore);
+		}
+		finally
+		{
+			fcSingleton<fcPlayerInfo>.Instance.p_presentNoticeUpdateInfo.isShowMore = false;
+			fcResourceManager.Init();
+			UnityEngine.Object.DestroyImmediate(row);
+			UnityEngine.Object.DestroyImmediate(icon);
+		}
 	}
 
 	[Fact]
